@@ -94,6 +94,17 @@ namespace PlanningEditor.DrawLib
         /// <summary>
         /// Indicates that the click point contains a handle of the selected shape.
         /// </summary>
-        Handle
+        Handle,
+
+        /// <summary>
+        /// The names the shapes use for a hit on their body (Shape) or on body and caption
+        /// (ShapeAndCaption); Shape | Caption is ShapeAndCaption.
+        /// </summary>
+        Body = Shape,
+        Fill = Shape,
+        Stroke = Shape,
+        Full = ShapeAndCaption,
+        FillCaption = ShapeAndCaption,
+        CaptionAndBounds = ShapeAndCaption
     }
 }

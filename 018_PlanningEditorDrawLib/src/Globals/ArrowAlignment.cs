@@ -7,6 +7,7 @@ namespace PlanningEditor.DrawLib.Globals
     {
         Default = 0,
         End,
-        AllCorners
+        AllCorners,
+        None
     }
 }

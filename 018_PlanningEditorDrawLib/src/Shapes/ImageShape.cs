@@ -294,7 +294,7 @@ namespace PlanningEditor.DrawLib.Shapes
         // Basics
         IsSelected = this.selected,
         ActualScale = this.actualScale,
-        IsAttached = this.IsAttached,
+        IsAttached = this.isAttached,
 
         // Drawing Params
         DrawingArgs = new DrawingParams()

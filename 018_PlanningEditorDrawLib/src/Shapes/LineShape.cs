@@ -214,6 +214,8 @@ namespace PlanningEditor.DrawLib.Shapes
         {
         }
 
+        public override Rect Bounds { get { return new Rect(lineStart, lineEnd); } }
+
         public override PolylineShapeArgs GetShapeArgs()
         {
             // Move and resize are always saved as false for lines, whatever the shape allows at

@@ -1,5 +1,4 @@
 using PlanningEditor.DrawLib.Globals;
-using PlanningEditorInterfaces;
 using System;
 using System.Linq;
 using System.Windows;
@@ -305,6 +304,8 @@ namespace PlanningEditor.DrawLib.Shapes
         {
 
         }
+
+        public override Rect Bounds { get { return pathGeometry.Bounds; } }
 
         public override PolylineShapeArgs GetShapeArgs()
         {

@@ -5,11 +5,6 @@ using System.Windows.Input;
 using System.Windows.Media;
 using System.Windows.Media.Imaging;
 using PlanningEditor.DrawLib.Globals;
-using PlanningEditorInterfaces.ViewModels;
-using PlanningEditorInterfaces.Layers;
-using PlanningEditorInterfaces.Models.Planning;
-using PlanningEditorInterfaces.Messaging;
-using PlanningEditorInterfaces.Settings;
 
 namespace PlanningEditor.DrawLib.Shapes
 {

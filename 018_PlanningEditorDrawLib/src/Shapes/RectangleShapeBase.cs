@@ -216,7 +216,7 @@ namespace PlanningEditor.DrawLib.Shapes
                 BackgroundSelectionRectangle(drawingContext, Rectangle, groupSelectionBrush, selPen);
                 return;
             }
-            else BackgroundSelectionRectangle(drawingContext, Rectangle, selectionBackgroundBrush, selPen);
+            else BackgroundSelectionRectangle(drawingContext, Rectangle, selectionBrush, selPen);
 
             // Handle numbers 1 to SelectionHandleCount are turned into CursorDirection by parsing
             // the number as text, so the enum values must match these numbers.
@@ -1061,7 +1061,7 @@ namespace PlanningEditor.DrawLib.Shapes
             returnValue.Height = r.Height;
             returnValue.LeftMostPoint = new Point(returnValue.Left, returnValue.Top);
             returnValue.LockMode = LockMode;
-            returnValue.SelectionBrush = this.selectionBackgroundBrush;
+            returnValue.SelectionBrush = this.selectionBrush;
             returnValue.SelectionHandleBrush = this.selectionHandleBrush;
             returnValue.GroupSelectionBrush = this.GroupSelectionBrush;
             return (U)(object)returnValue;

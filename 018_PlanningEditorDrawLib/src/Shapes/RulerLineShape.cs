@@ -298,6 +298,8 @@ namespace PlanningEditor.DrawLib.Shapes
     {
     }
 
+    public override Rect Bounds { get { return new Rect(this.lineStart, this.lineEnd); } }
+
     public override PolylineShapeArgs GetShapeArgs()
     {
       PolylineShapeArgs lineShapeArgs = new PolylineShapeArgs(ID)
@@ -305,7 +307,7 @@ namespace PlanningEditor.DrawLib.Shapes
         // Basics
         IsSelected = this.selected,
         ActualScale = this.actualScale,
-        IsAttached = this.IsAttached,
+        IsAttached = this.isAttached,
 
         // Drawing Params
         DrawingArgs = new DrawingParams()
