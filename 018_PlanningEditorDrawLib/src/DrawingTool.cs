@@ -58,7 +58,17 @@ namespace PlanningEditor.DrawLib
 
         AutoConnection,
 
-        Text
+        Text,
+
+        /// <summary>
+        /// The names the toolbar uses: Select is the pointer (Normal), Panning is Pan, Calibration
+        /// is RulerCalibration, FreeHand draws a polygon, ConnectionShape is Connection.
+        /// </summary>
+        Select = Normal,
+        Panning = Pan,
+        Calibration = RulerCalibration,
+        FreeHand = Polygon,
+        ConnectionShape = Connection
     }
 
     /// <summary>

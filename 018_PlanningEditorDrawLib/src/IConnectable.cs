@@ -11,6 +11,9 @@ namespace PlanningEditor.DrawLib
     /// </summary>
     public interface IConnectable
     {
+        //The id of the shape that offers the connection points.
+        string ID { get; }
+
         //Gets the number of connection points on the shape.
         int ConnectionHandleCount { get; }
 

@@ -221,7 +221,7 @@ namespace PlanningEditor.DrawLib.Controls
             // rubber band selection is started for this click.
             if (userActionMode == UserAction.Delete && newShapeObj != null)
             { //User is going to delete the selected shape
-                var result = ShapeFactory.Instance.DeleteShape(newShapeObj.ID);
+                ShapeFactory.Instance.DeleteShape(newShapeObj.ID);
             }
 
 

@@ -4,7 +4,6 @@ using System.Windows.Controls;
 using System.Windows.Input;
 using System.Windows.Media;
 using PlanningEditor.DrawLib.Globals;
-using PlanningEditor.DrawLib.Resources;
 using PlanningEditor.DrawLib.Shapes;
 
 namespace PlanningEditor.DrawLib.Controls

@@ -96,7 +96,19 @@ namespace PlanningEditor.DrawLib.Globals
             CADVectorDrawing,
             ImageDrawing,
             CADImageDrawing,
-            None
+            None,
+
+            // The names the framework stores and loads backgrounds under.
+            Image = ImageDrawing,
+            ImageCAD = CADImageDrawing,
+            Drawing = CADVectorDrawing,
+            DXF,
+
+            // Backgrounds the user has just imported: a picture, a DXF drawn as vectors, and a
+            // DXF turned into a JPEG picture.
+            DynamicAJPEG,
+            DynamicADXF,
+            DynamicDXFToJPEG
         }
     }
 }

@@ -122,6 +122,11 @@ namespace PlanningEditor.DrawLib.Globals
 
         public bool AllowResize { get; set; }
 
+        /// <summary>
+        /// Shows the shape's delete icon, so the user can close it from the canvas.
+        /// </summary>
+        public bool AllowCloseFromUI { get; set; }
+
         public System.Windows.Media.Brush SelectionBrush { get; set; }
 
         public System.Windows.Media.Brush SelectionHandleBrush { get; set; }

@@ -15,6 +15,20 @@ namespace PlanningEditor.DrawLib.Globals
         Selection,
         Connection,
         ClosedFreeFormShape,
-        Text
+        Text,
+
+        /// <summary>
+        /// The names the framework registers shape templates under and the toolbar reads them
+        /// by: the freehand tool draws a polygon, and a LINE template is a connection.
+        /// </summary>
+        RECTANGLE = Rectangle,
+        ELLIPSE = Ellipse,
+        POLYGON = Polygon,
+        FreeHand = Polygon,
+        POLYLINE = Polyline,
+        IMAGE = Image,
+        TEXT = Text,
+        LINE = Connection,
+        ConnectionShape = Connection
     }
 }

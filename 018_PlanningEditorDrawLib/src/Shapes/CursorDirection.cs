@@ -13,6 +13,11 @@ namespace PlanningEditor.DrawLib.Shapes
         BottomCenter,
         BottomLeft,
         LeftCenter,
-        RotateTopCenter
+        RotateTopCenter,
+
+        /// <summary>
+        /// Drags the far corner from the press point, as a new rubber band or shape is sized.
+        /// </summary>
+        MoveInterior = BottomRight
     }
 }
