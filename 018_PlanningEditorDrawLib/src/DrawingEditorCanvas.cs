@@ -887,7 +887,8 @@ namespace PlanningEditor.DrawLib
         }
 
         /// <summary>
-        /// Reports each selected shape as deleted, then takes it off the canvas.
+        /// Deletes the selected shapes the way the shape's delete icon does (ShapeFactory.DeleteShape
+        /// unhooks connections and reports each deletion).
         /// </summary>
         private void DeleteSelection()
         {
@@ -898,10 +899,19 @@ namespace PlanningEditor.DrawLib
             }
             foreach (IShape shape in selected)
             {
-                this.NotifyCanvasOnShapeEventChanged(ShapeEventMode.DeleteShape, shape);
+                ShapeFactory.Instance.DeleteShape(shape.ID);
             }
-            CanvasUtils.DeleteSelection(this);
             this.NotifyCanvasOnSelectionChanged(new List<string>());
+        }
+
+        public bool BringToFront(string shapeId)
+        {
+            return CanvasUtils.BringToFront(this, shapeId);
+        }
+
+        public bool SendToBack(string shapeId)
+        {
+            return CanvasUtils.SendToBack(this, shapeId);
         }
 
         #endregion
