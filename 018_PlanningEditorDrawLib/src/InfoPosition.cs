@@ -21,5 +21,17 @@ namespace PlanningEditor.DrawLib
         BottomRightBelow,
         BottomCenterAbove,
         BottomCenterBelow,
+
+        /// <summary>
+        /// The names the framework places captions and area labels by: TopLeft is above the
+        /// top-left corner, BottomLeft inside the bottom-left corner, AreaCaption in the middle,
+        /// Partition (the area label) inside the bottom-right corner; NotAllowed is for shapes
+        /// that show no such label.
+        /// </summary>
+        TopLeft = TopLeftAbove,
+        BottomLeft = 10,
+        AreaCaption = Center,
+        Partition = BottomRightAbove,
+        NotAllowed = 16
     }
 }

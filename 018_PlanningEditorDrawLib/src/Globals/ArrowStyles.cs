@@ -8,5 +8,9 @@ namespace PlanningEditor.DrawLib.Globals
         None = 0,
         Bidirectional = 1,
         Unidirectional = 2,
+
+        // The names the wireless plug-in uses for a single arrow head.
+        Forward = Unidirectional,
+        ArrowStart = Unidirectional,
     }
 }

@@ -14,6 +14,13 @@ namespace PlanningEditor.DrawLib.Globals
         Lock,
         Cut,
         Copy,
-        Paste
+        Paste,
+
+        // The names the framework's handlers are keyed by.
+        Add = AddShape,
+        Delete = DeleteShape,
+        Move = MoveShape,
+        Resize = ResizeShape,
+        Rotate = RotateShape
     }
 }

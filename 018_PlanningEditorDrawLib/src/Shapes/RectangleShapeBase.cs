@@ -779,6 +779,10 @@ namespace PlanningEditor.DrawLib.Shapes
                     infoRectLeft = rectRight - infoText.Width;
                     infoRectTop = rectBottom - infoText.Height;
                     break;
+                case InfoPosition.BottomLeft:
+                    infoRectLeft = rectLeft;
+                    infoRectTop = rectBottom - infoText.Height;
+                    break;
                 case InfoPosition.BottomRightBelow:
                     infoRectLeft = rectRight - infoText.Width;
                     infoRectTop = rectBottom;
