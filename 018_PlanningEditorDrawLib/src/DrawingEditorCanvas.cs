@@ -668,7 +668,14 @@ namespace PlanningEditor.DrawLib
             using (DrawingContext context = page.RenderOpen())
             {
                 context.DrawRectangle(this.Background ?? Brushes.White, null, bounds);
-                context.DrawRectangle(new VisualBrush(this) { Stretch = Stretch.None, AlignmentX = AlignmentX.Left, AlignmentY = AlignmentY.Top, Transform = new ScaleTransform(1 / this.scale, 1 / this.scale) }, null, bounds);
+                context.DrawRectangle(new VisualBrush(this)
+                    {
+                        Stretch = Stretch.None,
+                        ViewboxUnits = BrushMappingMode.Absolute,
+                        Viewbox = bounds,
+                        ViewportUnits = BrushMappingMode.Absolute,
+                        Viewport = bounds
+                    }, null, bounds);
             }
             RenderTargetBitmap bitmap = new RenderTargetBitmap((int)Math.Ceiling(bounds.Width), (int)Math.Ceiling(bounds.Height), 96, 96, PixelFormats.Pbgra32);
             bitmap.Render(page);
