@@ -243,7 +243,15 @@ namespace PlanningEditor.DrawLib
 
         public bool AllowAutoConnection { get; set; }
         public bool AllowGroup { get; set; }
-        public bool AllowDragDrop { get; set; }
+        /// <summary>
+        /// Lets entities be dropped onto the plan (the canvas then raises Drop).
+        /// </summary>
+        public bool AllowDragDrop
+        {
+            get { return this.AllowDrop; }
+            set { this.AllowDrop = value; }
+        }
+
         public bool AllowNewConnections { get; set; }
         public bool AllowCanvasEdit { get; set; }
         public bool AllowCanvasFreeze { get; set; }
