@@ -57,7 +57,7 @@ namespace PlanningEditor.DrawLib
             this.ActiveShapeBackOpacity = 1;
             this.rulerMeasurement = new RulerMeasurementFactor() { MeasuringUnit = MeasuringUnit.Inch, ScaleFactor = 96 };
 
-            this.CustomToolTip = new ToolTip() { Placement = System.Windows.Controls.Primitives.PlacementMode.Mouse };
+            this.CustomToolTip = new ToolTip() { PlacementTarget = this, Placement = System.Windows.Controls.Primitives.PlacementMode.Mouse };
             this.DefaultToolTipBorder = new Border() { Child = new TextBlock() { TextWrapping = TextWrapping.Wrap }, Padding = new Thickness(2) };
             this.ToolTipShowDelayTimer = new System.Timers.Timer() { AutoReset = false };
             this.ToolTipShowDurationTimer = new System.Timers.Timer() { AutoReset = false };
