@@ -142,7 +142,7 @@ namespace PlanningEditor.DrawLib
         public AutoConnection AutoConnect { get; private set; }
 
         /// <summary>
-        /// Set when shapes moved so that connection decorators need arranging again.
+        /// Set when shapes moved, so that AutoConnection recomputes its routing lines.
         /// </summary>
         public bool isLayoutChanged { get; set; }
 
@@ -193,10 +193,6 @@ namespace PlanningEditor.DrawLib
                 this.activeControl = control;
                 if (control != null)
                 {
-                    if (value != DrawingMode.Normal)
-                    {
-                        CanvasUtils.DeselectAll(this);
-                    }
                     control.SetShapeArgs(this.shapeArgs);
                     control.SetCursor(this);
                 }
@@ -746,11 +742,6 @@ namespace PlanningEditor.DrawLib
             if (this.activeControl != null)
             {
                 this.activeControl.OnMouseUp(this, e);
-            }
-            if (this.isLayoutChanged && this.AllowAutoConnection)
-            {
-                this.isLayoutChanged = false;
-                CanvasUtils.ArrangeConnectionAutoDecorator(this);
             }
         }
 
