@@ -783,11 +783,13 @@ namespace PlanningEditor.DrawLib
                 case Key.Right:
                 case Key.Up:
                 case Key.Down:
+                    // Each MoveRectTo* moves 5 units; the flag picks the direction (Down with
+                    // true, Up, Left and Right with false move the way the key points).
                     foreach (IShape shape in this.Selection.ToList())
                     {
-                        if (e.Key == Key.Left) CanvasUtils.MoveRectToLeft(this, shape, true);
-                        if (e.Key == Key.Right) CanvasUtils.MoveRectToRight(this, shape, true);
-                        if (e.Key == Key.Up) CanvasUtils.MoveRectToUp(this, shape, true);
+                        if (e.Key == Key.Left) CanvasUtils.MoveRectToLeft(this, shape, false);
+                        if (e.Key == Key.Right) CanvasUtils.MoveRectToRight(this, shape, false);
+                        if (e.Key == Key.Up) CanvasUtils.MoveRectToUp(this, shape, false);
                         if (e.Key == Key.Down) CanvasUtils.MoveRectToDown(this, shape, true);
                     }
                     break;
