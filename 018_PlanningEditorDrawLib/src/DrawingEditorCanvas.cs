@@ -439,6 +439,7 @@ namespace PlanningEditor.DrawLib
                 this.CustomToolTip.Background = value.BackBrush;
                 this.CustomToolTip.Foreground = value.ForeBrush;
                 this.CustomToolTip.MaxWidth = value.MaxWidth > 0 ? value.MaxWidth : double.PositiveInfinity;
+                this.DefaultToolTipBorder.Background = value.BackBrush;
                 TextBlock text = this.DefaultToolTipBorder.Child as TextBlock;
                 if (text != null)
                 {
