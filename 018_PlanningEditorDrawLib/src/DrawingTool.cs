@@ -58,7 +58,17 @@ namespace PlanningEditor.DrawLib
 
         AutoConnection,
 
-        Text
+        Text,
+
+        /// <summary>
+        /// The names the toolbar uses: Select is the pointer (Normal), Panning is Pan, Calibration
+        /// is RulerCalibration, FreeHand draws a polygon, ConnectionShape is Connection.
+        /// </summary>
+        Select = Normal,
+        Panning = Pan,
+        Calibration = RulerCalibration,
+        FreeHand = Polygon,
+        ConnectionShape = Connection
     }
 
     /// <summary>
@@ -94,6 +104,17 @@ namespace PlanningEditor.DrawLib
         /// <summary>
         /// Indicates that the click point contains a handle of the selected shape.
         /// </summary>
-        Handle
+        Handle,
+
+        /// <summary>
+        /// The names the shapes use for a hit on their body (Shape) or on body and caption
+        /// (ShapeAndCaption); Shape | Caption is ShapeAndCaption.
+        /// </summary>
+        Body = Shape,
+        Fill = Shape,
+        Stroke = Shape,
+        Full = ShapeAndCaption,
+        FillCaption = ShapeAndCaption,
+        CaptionAndBounds = ShapeAndCaption
     }
 }
