@@ -3,7 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Diagnostics;
-using Utilities;
+using static DXFImport.Utilities;
 using System.Collections.Generic;
 
 namespace DXFImport

@@ -1,7 +1,7 @@
 using System;
 using System.Globalization;
 using System.Drawing;
-using Utilities;
+using static DXFImport.Utilities;
 
 namespace DXFImport
 {

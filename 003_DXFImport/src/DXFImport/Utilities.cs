@@ -20,6 +20,7 @@ namespace DXFImport
         [SerializableAttribute()]
         public enum Units
         {
+            UNITLESS = -1,
             INCHES,
             FEET,
             MILES,
