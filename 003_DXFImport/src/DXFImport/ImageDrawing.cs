@@ -904,7 +904,7 @@ namespace DXFImport
             // The image is saved under a temporary name ending in "_", copied to the final name,
             // and then removed.
             sOriginalFilename = sLocation + "\\" + strOutPutImageName + "_" + ".jpg";
-            currbmpImgObject.Save(sOriginalFilename);
+            currbmpImgObject.Save(sOriginalFilename.Replace('\\', Path.DirectorySeparatorChar));
             File.Copy(sOriginalFilename, sLocation + "\\" + strOutPutImageName + ".jpg");
             if (File.Exists(sOriginalFilename))
                 File.Delete(sOriginalFilename);
@@ -912,7 +912,7 @@ namespace DXFImport
             // The thumbnail size is a tenth of the picture plus 50 pixels. For example, 800x600
             // gives 130x110. The callback never aborts.
             Image imgThumb = currbmpImgObject.GetThumbnailImage(currbmpImgObject.Width / 10 + 50, currbmpImgObject.Height / 10 + 50, new System.Drawing.Image.GetThumbnailImageAbort(tnCallbackMethod), IntPtr.Zero);
-            imgThumb.Save(sLocation + "\\" + strOutPutImageName + "_BV.jpg");
+            imgThumb.Save((sLocation + "\\" + strOutPutImageName + "_BV.jpg").Replace('\\', Path.DirectorySeparatorChar));
 
             graphicsObject.Dispose();
             currbmpImgObject.Dispose();
