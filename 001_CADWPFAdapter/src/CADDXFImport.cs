@@ -10,9 +10,8 @@ using System.IO ;
 using System.Windows.Media.Imaging;
 using System.Windows;
 using System.Windows.Forms;
-using Logger;
 using System.Drawing;
-using DXFImport.Utilities;
+using static DXFImport.Utilities;
 using System.Globalization;
 
 namespace CADWPFAdapter
@@ -425,7 +424,7 @@ namespace CADWPFAdapter
 
                 // The start point takes X from the first point and Y from the last point; the
                 // segment then also draws to the first point. An empty point list throws here.
-                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[(PolylinePointslist.Count - 1)].Y);//from where the line has to start
+                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[0].Y);//from where the line has to start
 
                 myPathFigure.Segments.Add(myPolyLineSegment);
                 // pathfigurecollection only accumulates figures and is not read anywhere else in
@@ -466,7 +465,7 @@ namespace CADWPFAdapter
                 myPolyLineSegment.Points = new System.Windows.Media.PointCollection(objPoint);
 
                 // Same start-point rule as polylines: X of the first point, Y of the last.
-                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[(SolidPointslist.Count - 1)].Y);//from where the line has to start
+                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[0].Y);//from where the line has to start
 
                 myPathFigure.Segments.Add(myPolyLineSegment);
                 pathfigurecollection.Add(myPathFigure);

@@ -1,5 +1,4 @@
 using System.Windows.Media;
-using DXFReader;
 
 namespace CADWPFAdapter
 {

@@ -10,7 +10,7 @@ using System.Windows.Media.Imaging;
 using System.Drawing;
 using System;
 using System.Linq;
-using DXFImport.Utilities;
+using static DXFImport.Utilities;
 
 namespace CADWPFAdapter
 {
@@ -114,7 +114,7 @@ namespace CADWPFAdapter
                 System.Windows.Point[] objPoint = PolylinePointslist.ToArray();
                 myPolyLineSegment.Points = new System.Windows.Media.PointCollection(objPoint);
 
-                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[(PolylinePointslist.Count - 1)].Y);//from where the line has to start
+                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[0].Y);//from where the line has to start
 
                 myPathFigure.Segments.Add(myPolyLineSegment);
                 pathfigurecollection.Add(myPathFigure);
@@ -161,7 +161,7 @@ namespace CADWPFAdapter
                 System.Windows.Point[] objPoint = SolidPointslist.ToArray();
                 myPolyLineSegment.Points = new System.Windows.Media.PointCollection(objPoint);
 
-                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[(SolidPointslist.Count - 1)].Y);//from where the line has to start
+                myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[0].Y);//from where the line has to start
 
                 myPathFigure.Segments.Add(myPolyLineSegment);
                 pathfigurecollection.Add(myPathFigure);
@@ -519,6 +519,36 @@ namespace CADWPFAdapter
         public bool UnInitialize()
         {
             return true;
+        }
+
+        /// <summary>
+        /// The parsed layers drawn in their colours, as the source of the one shared Image.
+        /// </summary>
+        public System.Windows.Controls.Image GetImage()
+        {
+            return GetImage(GetLayerNames());
+        }
+
+        /// <summary>
+        /// Only the named layers that were parsed are drawn; names not in the drawing are skipped.
+        /// </summary>
+        public System.Windows.Controls.Image GetImage(string[] LayerNames)
+        {
+            DrawingGroup drawingGroup = new DrawingGroup();
+            if (LayerNames != null)
+            {
+                foreach (string layerName in LayerNames)
+                {
+                    CADLayerInfo layer;
+                    if (layerName != null && cadLayersInfo.TryGetValue(layerName, out layer))
+                    {
+                        System.Windows.Media.Pen pen = new System.Windows.Media.Pen(new SolidColorBrush(layer.LayerColor), layer.LineThickness);
+                        drawingGroup.Children.Add(new GeometryDrawing(null, pen, layer.CADElementsGroup));
+                    }
+                }
+            }
+            image.Source = new DrawingImage(drawingGroup);
+            return image;
         }
 
         public ImageSource GetImageSource(string FileName)
