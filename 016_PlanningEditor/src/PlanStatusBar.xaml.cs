@@ -6,8 +6,6 @@ using System.Windows.Threading;
 
 using System.Threading;
 
-using PlanningEditorInterfaces;
-using PlanningEditorDrawLib;
 
 
 

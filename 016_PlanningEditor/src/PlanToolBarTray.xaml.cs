@@ -11,7 +11,6 @@ using System.IO;
 using System.Xml.Serialization;
 using System.Threading;
 using PlanningEditor.DrawLib.Globals;
-using PlanningEditor.Globals;
 using PlanningEditor.DrawLib;
 
 namespace PlanningEditor
@@ -606,7 +605,7 @@ namespace PlanningEditor
                 // Kept to restore the working directory if the file is rejected, since the file
                 // dialog may change it.
                 String currentDir = Environment.CurrentDirectory;
-                BackGroundDrawingArgs bgDrawingArgs = null;
+                BackGroundDrawingArgs bgDrawingArgs = new BackGroundDrawingArgs();
 
                 OpenFileDialog openFileDialog1 = new OpenFileDialog();
                 openFileDialog1.Filter = " JPEG,GIF,BMP,PNG|*.jpg;*.jpeg;*.gif;*.bmp;*.png|DXF (.dxf)|*.dxf";
@@ -811,7 +810,7 @@ namespace PlanningEditor
 
                 cadDrawingParser.ShowLayerList(layerlistwindow);
 
-                BackGroundDrawingArgs bgDrawingArgs = null;
+                BackGroundDrawingArgs bgDrawingArgs = new BackGroundDrawingArgs();
 
                 Mouse.SetCursor(Cursors.Wait);
 

@@ -7,7 +7,6 @@ using System.Windows.Shapes;
 using System.Windows.Threading;
 
 using PlanningEditor.DrawLib.Globals;
-using DrawEntities = PlanningEditor.DrawLib.Entities;
 using Point = System.Windows.Point;
 using Size = System.Windows.Size;
 using System.Windows;
