@@ -1,0 +1,10 @@
+namespace ToolFramework
+{
+    /// <summary>
+    /// Kind of a function block.
+    /// </summary>
+    public enum enmBlockType
+    {
+
+    }
+}

@@ -1,0 +1,12 @@
+namespace ToolFramework
+{
+    /// <summary>
+    /// State of an event: whether it may be raised.
+    /// </summary>
+    public enum enmEventState
+    {
+        Enabled,
+        Disabled,
+        ALLOW
+    }
+}

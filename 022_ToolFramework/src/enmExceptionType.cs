@@ -1,0 +1,55 @@
+namespace ToolFramework
+{
+    /// <summary>
+    /// Kind of a message given to the exception manager; the files spell several kinds more than one way, and each spelling has its own member.
+    /// </summary>
+    public enum enmExceptionType
+    {
+        Application,
+        BlockingException,
+        Bug,
+        Business,
+        BusinessException,
+        CRITICAL,
+        CatchException,
+        Critical,
+        DATABASE,
+        Data,
+        Debug,
+        Display,
+        ERROR,
+        Error,
+        Exception,
+        Fatal,
+        General,
+        HANDLED,
+        HANDLEDBYTOOL,
+        Handled,
+        ICAL,
+        INFO,
+        INFORMATION,
+        INFORMATIONMATION,
+        Info,
+        Information,
+        Log,
+        LogAndContinue,
+        Manageable,
+        Mandatory,
+        None,
+        Others,
+        STANDARD,
+        Technical,
+        Trace,
+        UNEXPECTEDEXCEPTION,
+        USER_MESSAGE,
+        Unexpected,
+        Unknown,
+        UnknownException,
+        UserDefined,
+        UserDefinedExceptionType,
+        WARNING,
+        Warn,
+        Warning,
+        info
+    }
+}

@@ -1,0 +1,10 @@
+namespace ToolFramework
+{
+    /// <summary>
+    /// How a form is added to the main frame.
+    /// </summary>
+    public enum enmFormStyle
+    {
+        Floating
+    }
+}

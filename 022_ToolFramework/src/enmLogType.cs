@@ -1,0 +1,13 @@
+namespace ToolFramework
+{
+    /// <summary>
+    /// Severity of a migration log line.
+    /// </summary>
+    public enum enmLogType
+    {
+        INFORMATION,
+        DEBUG,
+        WARNING,
+        ERROR
+    }
+}

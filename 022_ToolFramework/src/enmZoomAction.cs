@@ -1,0 +1,10 @@
+namespace ToolFramework
+{
+    /// <summary>
+    /// Zoom step reported by a canvas.
+    /// </summary>
+    public enum enmZoomAction
+    {
+
+    }
+}
