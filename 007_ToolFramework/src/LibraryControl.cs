@@ -7,7 +7,6 @@ using System.Resources;
 using System.Collections;
 using System.Text;
 using System.Text.RegularExpressions;
-using EntityTransportMDK;
 using System.Collections.Generic;
 
 namespace ToolFramework

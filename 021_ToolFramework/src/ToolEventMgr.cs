@@ -9,7 +9,6 @@ using System.Windows.Forms;
 
 
 
-using ToolFrameworkInterface; // for Connect function. (This is required for all Add-ins)
 
 namespace ToolFramework
 {

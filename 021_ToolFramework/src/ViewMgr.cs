@@ -6,7 +6,6 @@ using System.Xml;
 using System.Collections;
 using System.IO;
 using System.Windows;
-using UIForUserMgmt;
 using ToolFramework;
 namespace ToolFramework
 {

@@ -23,6 +23,20 @@ namespace ToolFramework
             string strHelp);
 
         /// <summary>
+        /// Overload without a help text.
+        /// </summary>
+        void HandleInfo(
+            string strFileName,
+            string strMethodName,
+            string strMessage,
+            enmExceptionType eExceptionType);
+
+        /// <summary>
+        /// Overload that logs an exception object, without a help text.
+        /// </summary>
+        void HandleInfo(string strFileName, string strMethodName, System.Exception ex, enmExceptionType eExceptionType);
+
+        /// <summary>
         /// Overload with an extra type string.
         /// </summary>
         void HandleInfo(

@@ -1,4 +1,5 @@
 using System;
+using PlanningEditor.DrawLib.Globals;
 
 namespace ToolFramework
 {

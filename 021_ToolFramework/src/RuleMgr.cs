@@ -1,0 +1,138 @@
+using System;
+using System.Collections;
+using System.Globalization;
+using System.Resources;
+
+namespace ToolFramework
+{
+    /// <summary>
+    /// The plug-in's rules (editor, search, enumeration, connection, naming rules). The rule
+    /// files are not read yet: the rule lists stay empty and the queries find no rule.
+    /// </summary>
+    public class RuleMgr : IRuleMgr
+    {
+        private IToolInfrastructure m_objIToolInfrastructure;
+        private CultureInfo m_objCultureInfo;
+        private ResourceManager m_objRM;
+        private readonly ArrayList m_arrSearchFilterRules = new ArrayList();
+        private readonly ArrayList m_arrEnumerationRules = new ArrayList();
+        private readonly ArrayList m_arrConnectionRules = new ArrayList();
+        private readonly ArrayList m_arrEditorRules = new ArrayList();
+
+        public void Connect(IToolInfrastructure objIToolInfrastructure) { m_objIToolInfrastructure = objIToolInfrastructure; }
+
+        public System.Collections.ArrayList GetSearchFilterRules() { return m_arrSearchFilterRules; }
+
+        public System.Collections.ArrayList GetEnumerationRules() { return m_arrEnumerationRules; }
+
+        public System.Collections.ArrayList GetConnectionRules() { return m_arrConnectionRules; }
+
+        public string ResolveDisplayFormat(Entity objEntity, string strPropertyName) { return null; }
+
+        public string GetPropertyValue(int nEntityTypeCode, string strProperty) { return null; }
+
+        public string GetAttributeValue(int nEntityTypeCode, string strProperty, string strAttribute) { return null; }
+
+        public System.Collections.ArrayList GetEditorRules() { return m_arrEditorRules; }
+
+        public System.Collections.Generic.IList<SearchRule> GetSearchRules() { return default(System.Collections.Generic.IList<SearchRule>); }
+
+        public bool GetEditorRuleForEntity(int nEntityTypeCode, string strAction, string strViewName, ref EditorRules objEditorRules) { return false; }
+
+        public System.Collections.Generic.IList<SearchRule> GetSearchRule(string strViewName, enmWindowType enmWindowType) { return default(System.Collections.Generic.IList<SearchRule>); }
+
+        public SearchRule GetSearchRule(int iEntityTypeCode, string strViewName, enmWindowType enmWindowType) { return default(SearchRule); }
+
+        public bool GetEnumerationRules(int nEntityTypeCode, string strSourcePropertyName, string strSourcePropertyValue, ref string[] strDependentPropertyName, ref string[] strDependentPropertyValue) { return false; }
+
+        public void GenerateEntityIdentity(string PrjId, string ParentId, string EntityType, bool IsCopied, string CopiedName, bool RetainName, ref string EntityName, ref string Id, ref int GroupId, ref int ParentLevelId) {  }
+
+        public void GenerateEntityIdentity(Entity objProject, ref Entity objEntity, bool HastoPersistInfo, bool RetainCopiedName) {  }
+
+        public bool IsValidValue(Entity objEntity, string strPropertyName, string strValue) { return false; }
+
+        public System.Collections.ArrayList GetContextMenu(Entity objSelectedEntity, string strWindowName, string strViewName, enmWindowType enmWindowType, bool bContextEvents, bool bAddChild, bool bPasteOnParent) { return default(System.Collections.ArrayList); }
+
+        public System.Collections.ArrayList GetContextMenu(Entity objSelectedEntity, string strWindowName, EditorRules objEditorRule, bool bContextEvents, bool bAddChild, bool bPasteOnParent) { return default(System.Collections.ArrayList); }
+
+        public System.Collections.ArrayList GetContextMenu(Entity objSelectedEntity, string strWindowName, Entity objParentEntity, string strViewName, enmWindowType enmWindowType, bool bContextEvents, bool bAddChild, bool bContextWithRespectToParent) { return default(System.Collections.ArrayList); }
+
+        public System.Collections.ArrayList GetAddChildContextMenu(Entity objSelectedEntity, EditorRules objEditorRule) { return default(System.Collections.ArrayList); }
+
+        public System.Collections.ArrayList GetAddChildContextMenu(Entity objSelectedEntity, EditorRules objEditorRule, EditorRules objParentRule) { return default(System.Collections.ArrayList); }
+
+        public System.Collections.ArrayList GetEntityEventsContextMenu(Entity objSelectedEntity, EditorRules objEditorRule) { return default(System.Collections.ArrayList); }
+
+        public System.Collections.ArrayList GetEditContextMenu(Entity objSelectedEntity, string strWindowName, EditorRules objEditorRule, bool bPasteOnParent) { return default(System.Collections.ArrayList); }
+
+        public MaxChild CanAddTypeCode(Entity objParentEntity, int ChildEntityTypeCode) { return default(MaxChild); }
+
+        public bool IsEntityNameValid(Entity objEntity, string strName) { return false; }
+
+        public string HandleReferenceAndCustomEditor(Entity objEntity, string strPropertyName,ref string strReferenceID) { return null; }
+
+        public bool IsValidChild(Entity objChildEntity, Entity objParentEntity) { return false; }
+
+        public bool GetPropertiesWithAttribute(Entity objEntity, TFAttribute objAttribute, ref PropertyCollection objPropCol) { return false; }
+
+        public EditorRules GetEditorRuleForEntity(Entity objEntity, string strViewName, enmWindowType enmWindowType) { return default(EditorRules); }
+
+        public bool IsAlphaNumeric(string strToCheck) { return false; }
+
+        public string GetEntityNameCode(string strName) { return null; }
+
+        public bool SetAttributeValue(int nEntityTypeCode, string strPropertyName, string strAttributeName, string strAttributeValue) { return false; }
+
+        public string GetEntityInfoInTextForPrint(Entity objEntity) { return null; }
+
+        public EntityNameValidationRules GetEntityNameValidationRules() { return default(EntityNameValidationRules); }
+
+        public string GetEditorsOfEntity(int nEntityTypeCode) { return null; }
+
+        public string GetEntityType(string strMenuDisplayText) { return null; }
+
+        public System.Collections.ArrayList getFrameworkEvtCode() { return default(System.Collections.ArrayList); }
+
+        public System.Collections.Hashtable getEntityTypeCode_EntityEvts() { return default(System.Collections.Hashtable); }
+
+        public System.Collections.Hashtable getPropValueChanges() { return default(System.Collections.Hashtable); }
+
+        public System.Collections.Hashtable getPluginEvents() { return default(System.Collections.Hashtable); }
+
+        public enmBlockType GetBlockType(string EntityType) { return default(enmBlockType); }
+
+        public string GetColor(string EntityType) { return null; }
+
+        public string GetEOIdent(string EntityType) { return null; }
+
+        public string GetRefProperty(string EntityType) { return null; }
+
+        public System.Array GetSimRules() { return default(System.Array); }
+
+        public string GetPathRuleMaxChild(string strPathRuleProperty) { return null; }
+
+        public System.Collections.Hashtable GetEntityTypeAndCount(string strParentGuid, string strSelectedEntityGuid, string strSelectedCorner) { return default(System.Collections.Hashtable); }
+
+        public bool IsRelationValid(System.Collections.Hashtable objHashEntityTypes, string strPathRuleMaxChild) { return false; }
+
+        public TrendDisplayInfo GetTrendRule(string strAssociatedElement) { return default(TrendDisplayInfo); }
+
+        public System.Collections.Hashtable GetTrendRules() { return default(System.Collections.Hashtable); }
+
+        public bool Initialize() { return m_objIToolInfrastructure != null; }
+
+        public bool Uninitialize() { return true; }
+
+        public void Localize(CultureInfo objCultureInfo, ResourceManager objRM)
+        {
+            if (objCultureInfo != null && objRM != null)
+            {
+                m_objCultureInfo = objCultureInfo;
+                m_objRM = objRM;
+            }
+        }
+
+        public void EventHandler(object sender, EntityEventArgs args) {  }
+
+    }
+}
