@@ -22,5 +22,40 @@ namespace ToolFramework
             get { return m_strHelpId; }
             set { m_strHelpId = value; }
         }
+
+        /// <summary>
+        /// Raised when the window becomes active, stops being active and is about to close, so an
+        /// editor shown in it can join and leave the framework's events (its entity is the Tag).
+        /// </summary>
+        public event EditorActivateHandler EditorActivate;
+        public event EditorActivateHandler EditorInActivate;
+        public event EditorActivateHandler EditorClosing;
+
+        protected override void OnActivated(System.EventArgs e)
+        {
+            base.OnActivated(e);
+            if (EditorActivate != null)
+            {
+                EditorActivate("EditorActivate", this.Text, this.Tag);
+            }
+        }
+
+        protected override void OnDeactivate(System.EventArgs e)
+        {
+            base.OnDeactivate(e);
+            if (EditorInActivate != null)
+            {
+                EditorInActivate("EditorInActivate", this.Text, this.Tag);
+            }
+        }
+
+        protected override void OnFormClosing(FormClosingEventArgs e)
+        {
+            base.OnFormClosing(e);
+            if (!e.Cancel && EditorClosing != null)
+            {
+                EditorClosing("EditorClosing", this.Text, this.Tag);
+            }
+        }
     }
 }

@@ -13,6 +13,7 @@ namespace ToolFramework
         public const string ATTRIBUTEVALUE_CONTROL_FEATURE = "ControlFeature";
         public const string ATTRIBUTE_NAME = "Name";
         public const string ATTRIBUTE_VALUE = "Value";
+        public const string ATTR_DATATYPE = "DataType";
         public const string ATTR_DEFAULTVALUE = "DefaultValue";
         public const string ATTR_DISPLAYNAME = "DisplayName";
         public const string ATTR_DISPLAYORDER = "DisplayOrder";
@@ -29,18 +30,25 @@ namespace ToolFramework
         public const string AT_PromptPercent_TAG = "PromptPercent";
         public const string AT_TAG = "AuditTrail";
         public const string A_ELEMENT = "A";
+        public const string BODY_COLOR = "BodyColor";
+        public const string BODY_TEXT_COLOR = "BodyTextColor";
+        public const string BORDER_COLOR = "BorderColor";
         public const int CAPTIONSIZE = 24;
         public const char CHAR_COMMA = ',';
         public const char CHAR_PIPE = '|';
         public const char CHAR_SEMICOLON = ';';
         public const string CONTROLLIBRARYFONTFAMILY = "Microsoft Sans Serif";
         public const float CONTROLLIBRARYFONTSIZE = 8.25f;
+        public const string COORDINATES = "Coordinates";
         public const int CPHEIGHT = 200;
         public const string ConstConnectorPenColor = "Black";
         public static readonly System.Drawing.Color DEFAULTCOLOR = System.Drawing.Color.LightSteelBlue;
         public const string DEFAULTCOLORTHEAM = "LightSteelBlue";
         public const int DEFAULTCURRENTIMAGEID = 0;
         public const string DEFAULT_CHILDREN = "All";
+        public const string DEFAULT_COLOR_PROP = "BodyColor";
+        public const string DEFAULT_OBSTRUCTION_COLOR_PROP = "ObstructionColor";
+        public const string DEFAULT_SCALE_PROP = "ScaleFactor";
         public const string DEFAULT_TOOLBAR_BUTTON_SAVE = "Save";
         public const string DEFAULT_TOOL_ITEM_TYPE = "Button";
         public const string DESCRIPTION = "Description";
@@ -48,6 +56,7 @@ namespace ToolFramework
         public const int DYNAMIC_MENU_MAX_VALUE = 1999;
         public const int DYNAMIC_MENU_MIN_VALUE = 1000;
         public const string EC_ELEMENT = "EC";
+        public const string EDITOR_IMAGE = "EntityImage";
         public const string EDLFILE = "EDLFile";
         public const string EDLFILE_PATH = "Path";
         public const string ELEMENT = "Element";
@@ -56,6 +65,7 @@ namespace ToolFramework
         public const int ENTITYTYPECODE_MENUS_MENU = 0;
         public const string ENTITY_NAME = "Name";
         public const string ENTITY_TYPE = "EntityType";
+        public const string EPE_PROPERTY = "PoleDirection";
         public const string EVC_ELEMENT = "EVC";
         public const string EVENTMAP_ENTITY_TYPECODE = "EntityTypeCode";
         public const string EVENTMAP_EVENTCODE = "EventCode";
@@ -79,6 +89,8 @@ namespace ToolFramework
         public const string HELPFILE_INDEX = "Index";
         public const string HELPFILE_NAME = "Name";
         public const string HELPFILE_PATH = "Path";
+        public const string Id = "Id";
+        public const string IMAGE_32 = "Image32";
         public const string INCLUDEFILE = "IncludeFile";
         public const string INITIALIZE = "Initialize";
         public const int INSTALL_LICENSE_EVENT_CODE_BEGIN = 228;
@@ -92,6 +104,7 @@ namespace ToolFramework
         public const int INT_6 = 6;
         public const int INT_8 = 8;
         public const int INT_LVCOLUMN2WIDTH = 200;
+        public const string LAYOUT_PROP = "LayoutSize";
         public const string LIBRARY_NAME = "LibraryName";
         public const string LIB_ENTITY = "Entity";
         public const string LIB_ENTITYTYPE = "EntityType";
@@ -162,6 +175,7 @@ namespace ToolFramework
         public const string MENU_REMOVE_STATUS_ENABLE = "E:";
         public const string MENU_SEPARATOR_KEY = "&";
         public const string MENU_SEPARATOR_TEXT = "-";
+        public const string NAME = "Name";
         public const string NAV_ENTITY = "NavEntity";
         public const string NULL_STRING = null;
         public const string NUM_FALSE = "0";
@@ -189,6 +203,8 @@ namespace ToolFramework
         public const string PROPERTYCODE = "PropertyCode";
         public const string P_ELEMENT = "P";
         public const string READONLY = "ReadOnly";
+        public const string ROTATED_ANGLE = "RotatedAngle";
+        public const string SIZE = "Size";
         public const string STRING_ACTIVE = "Active";
         public const string STRING_CLOSESQUAREBRACKET = "]";
         public const string STRING_COLON = ":";
@@ -207,6 +223,8 @@ namespace ToolFramework
         public const int SUBITEMSCOUNT = 2;
         public const string S_ELEMENT = "S";
         public const int TERMINATE_LICENSE_EVENT_CODE_BEGIN = 234;
+        public const string TEXT = "Text";
+        public const string TEXTPARAMS = "TextParams";
         public const string TOOLBAR_DISPLAY_NAME = "DisplayName";
         public const string TOOLBAR_ENABLE = "Enable";
         public const string TOOLBAR_ICON = "Icon";

@@ -1,4 +1,3 @@
-using PlanningEditor.Interfaces;
 
 namespace ToolFramework
 {

@@ -13,6 +13,7 @@ using PlanningEditor.DrawLib;
 using System.Runtime.Remoting.Contexts;
 using System.Windows.Threading;
 using System.Windows.Controls;
+using Serializers = PlanningEditor.DrawLib.Globals.Serializers;
 
 namespace PlanningEditor.FrameworkAdapter
 {

@@ -11,7 +11,6 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using ToolFramework;
 using PlanningEditor.DrawLib.Globals;
-using PlanningEditor.PlanningEditorClasses;
 using PlanningEditor.DrawLib;
 #endregion
 

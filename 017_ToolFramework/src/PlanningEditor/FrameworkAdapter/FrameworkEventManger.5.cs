@@ -16,6 +16,7 @@ using System.Windows.Media.Imaging;
 using ToolFramework;
 using PlanningEditor.DrawLib.Globals;
 using System.Diagnostics;
+using Serializers = PlanningEditor.DrawLib.Globals.Serializers;
 
 namespace PlanningEditor.FrameworkAdapter
 {

@@ -4,12 +4,8 @@ namespace PlanningEditor.FrameworkAdapter
 {
     using System.Collections;
     using System.Collections.Generic;
-    using Controller;
     using System.Windows.Controls;
     using ToolFramework;
-    using PlanningEditorInterfaces;
-    using Controls;
-    using PlanningEditor.Controller.Events;
     using System.Linq;
 
     public partial class FrameworkEventManger

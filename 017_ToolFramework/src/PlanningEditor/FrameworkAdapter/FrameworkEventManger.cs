@@ -1,7 +1,5 @@
 using PlanningEditor.DrawLib;
 using PlanningEditor.DrawLib.Globals;
-using PlanningEditor.DrawLib.TabularControl;
-using PlanningEditor.DrawLib.UtilitySettings;
 using System;
 using System.Collections;
 using System.Collections.Generic;
@@ -20,7 +18,6 @@ using System.Windows.Media;
 using System.Windows.Media.Effects;
 using System.Windows.Media.Imaging;
 using System.Windows.Shapes;
-using InternalToolFramework;
 using PlanningEditor.DrawLib.Globals.Serializers;
 using ToolFramework;
 using Button = System.Windows.Controls.Button;
