@@ -23,11 +23,11 @@ namespace UserManagement
 				//Organization object to hold organization informations.
 				Organization objOrg = null;
 				//Connection object for database connection
-				System.Data.OleDb.OleDbConnection dbConnection = null;
+				MySqlConnector.MySqlConnection dbConnection = null;
 				//SqlCommand object for executing SQL statements.
-				System.Data.OleDb.OleDbCommand cmdStatement = null;
+				MySqlConnector.MySqlCommand cmdStatement = null;
 				//SqlDataReader object for storing values retrieved from the database.
-				System.Data.OleDb.OleDbDataReader myDataReader = null;
+				MySqlConnector.MySqlDataReader myDataReader = null;
 				//Stores all Organizations
 				System.Collections.ArrayList arrOrganizations = new System.Collections.ArrayList();
 				//Holds SQL statement.
@@ -69,7 +69,7 @@ namespace UserManagement
 				{
 					throw new UserManagementException("OrganizationManagerMssqlDao >> getAllOrganizations() >> UserManagementException in retrieving all the Organizations \nReason : "+userManagementException.Message);
 				}//end of catch UserManagementException
-				catch(System.Data.OleDb.OleDbException sqlException)
+				catch(MySqlConnector.MySqlException sqlException)
 				{
 					throw new UserManagementException("OrganizationManagerMssqlDao >> getAllOrganizations() >> SQLException in retrieving all the Organizations \nReason : "+sqlException.Message);
 				}//end of catch SQLExcception
@@ -109,11 +109,11 @@ namespace UserManagement
 
 			int iOrganizationId = 0;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object to execute a SQL query.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object to temporarily store values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//Holds SQL statement.
 			System.Text.StringBuilder query = new System.Text.StringBuilder();
 			string strNewCode;
@@ -167,7 +167,7 @@ namespace UserManagement
 				// the inner exception object.
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Add() >> UserManagementException in adding the Organization "+objOrganization.Name+ "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Add() >> SQLException in adding the Organization "+objOrganization.Name+ "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -201,11 +201,11 @@ namespace UserManagement
 			// ends in an exception, so a caller never actually receives false.
 			bool blnResult = false;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object to execute SQL query.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object to temporarily hold values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//Holds SQL statement.
 			StringBuilder query = new StringBuilder();
 			//Related departments
@@ -215,7 +215,7 @@ namespace UserManagement
 			//Related Resources
 			ResourceManagerMssqlDao objResourceManager;
 			//Transaction object for enabling transaction operations.
-			System.Data.OleDb.OleDbTransaction objTran;
+			MySqlConnector.MySqlTransaction objTran;
 
 			//return value after executing the delete statement.
 			int iResult;
@@ -336,7 +336,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Delete() >> UserManagementException in deleting the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Delete() >> SQLException in deleting the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -379,9 +379,9 @@ namespace UserManagement
 			ValidateDBNonNullFields(objOrganization,"Update()");
 			bool blnResult = false;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object to execute SQL query.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
@@ -427,7 +427,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Update() >> UserManagementException in updating the Organization "+ objOrganization.Id + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Update() >> SQLException in updating the Organization "+ objOrganization.Id + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -460,11 +460,11 @@ namespace UserManagement
 			//Organization object to hold organization details.
 			Organization objOrganization = null ;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 		
@@ -511,7 +511,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetOrganization() >> UserManagementException in retrieving the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetOrganization() >> SQLException in retrieving the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -545,11 +545,11 @@ namespace UserManagement
 			System.Collections.ArrayList  arrDeptIds = new System.Collections.ArrayList();
 			System.Collections.ArrayList  arrRetult = new System.Collections.ArrayList();
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 			//DepartmentManagerMssqlDao object to retrieve department details.
@@ -585,7 +585,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetDepartments() >> UserManagementException in retrieving the Departments in the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetDepartments() >> SQLException in retrieving the Departments in the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -630,11 +630,11 @@ namespace UserManagement
 			System.Collections.ArrayList  arrRoleIds = new System.Collections.ArrayList();
 			System.Collections.ArrayList  arrRetult = new System.Collections.ArrayList();
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 			//RoleManagerMssqlDao object to retrieve Role details.
@@ -670,7 +670,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetRoles() >> UserManagementException in retrieving the Roles in the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetRoles() >> SQLException in retrieving the Roles in the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -711,11 +711,11 @@ namespace UserManagement
 			System.Collections.ArrayList  arrResourceIds = new System.Collections.ArrayList();
 			System.Collections.ArrayList  arrRetult = new System.Collections.ArrayList();
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 			//ResourceManagerMssqlDao object to retrieve Resource details.
@@ -749,7 +749,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetResources() >> UserManagementException in retrieving the Resources in the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetResources() >> SQLException in retrieving the Resources in the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception

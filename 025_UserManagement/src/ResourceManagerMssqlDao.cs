@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using MySqlConnector;
 using System.Collections;
 using System.Text;
 using UserManagement.Util;
@@ -22,9 +22,9 @@ namespace UserManagement
             // Resource never reaches the database.
             ValidateDBNonNullFields(objResource, "Add()");
             int iResourceId = 0;
-            OleDbConnection objConn = null;
-            OleDbCommand objCmd = null;
-            OleDbDataReader objDR = null;
+            MySqlConnection objConn = null;
+            MySqlCommand objCmd = null;
+            MySqlDataReader objDR = null;
             StringBuilder strBldQuery = new StringBuilder();
             try
             {
@@ -79,7 +79,7 @@ namespace UserManagement
                 // the resource, with the inner message kept as the Reason.
                 throw (new UserManagementException("ResourceManagerMssqlDao >> Add() >> UserManagementException in adding the Resource " + objResource.Name + "\nReason : " + excpUM.Message));
             }
-            catch (OleDbException excpSQL)
+            catch (MySqlException excpSQL)
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> Add() >> SQLException in adding the Resource " + objResource.Name + "\nReason : " + excpSQL.Message));
             }
@@ -113,9 +113,9 @@ namespace UserManagement
             // Both deletes share one transaction, so links and resource are meant to be removed
             // together.
             bool bDeleted = false;
-            OleDbConnection objConn = null;
-            OleDbCommand objCmd = null;
-            OleDbTransaction objTrans;
+            MySqlConnection objConn = null;
+            MySqlCommand objCmd = null;
+            MySqlTransaction objTrans;
             StringBuilder strBldQuery = new StringBuilder();
             try
             {
@@ -166,7 +166,7 @@ namespace UserManagement
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> Delete() >> UserManagementException in deleting the Resource " + iResourceId + "\nReason : " + excpUM.Message));
             }
-            catch (OleDbException excpSQL)
+            catch (MySqlException excpSQL)
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> Delete() >> SQLException in deleting the Resource " + iResourceId + "\nReason : " + excpSQL.Message));
             }
@@ -203,8 +203,8 @@ namespace UserManagement
             // The same name and organization checks as Add apply before anything is written.
             ValidateDBNonNullFields(objResource, "Update()");
             bool bUpdated = false;
-            OleDbConnection objConn = null;
-            OleDbCommand objCmd = null;
+            MySqlConnection objConn = null;
+            MySqlCommand objCmd = null;
             StringBuilder strBldQuery = new StringBuilder();
             try
             {
@@ -249,7 +249,7 @@ namespace UserManagement
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> Update() >> UserManagementException in updating the Resource " + objResource.Id + "\nReason : " + excpUM.Message));
             }
-            catch (OleDbException excpSQL)
+            catch (MySqlException excpSQL)
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> Update() >> SQLException in updating the Resource " + objResource.Id + "\nReason : " + excpSQL.Message));
             }
@@ -281,9 +281,9 @@ namespace UserManagement
         {
             // A null result never reaches the caller: a missing row throws below.
             Resource objRes = null;
-            OleDbConnection objConn = null;
-            OleDbCommand objCmd = null;
-            OleDbDataReader objDR = null;
+            MySqlConnection objConn = null;
+            MySqlCommand objCmd = null;
+            MySqlDataReader objDR = null;
             StringBuilder strBldQuery = new StringBuilder();
             try
             {
@@ -323,7 +323,7 @@ namespace UserManagement
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> GetResource() >> UserManagementException in retrieving the Resource " + iResourceId + "\nReason : " + excpUM.Message));
             }
-            catch (OleDbException excpSQL)
+            catch (MySqlException excpSQL)
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> GetResource() >> SQLException in retrieving the Resource " + iResourceId + "\nReason : " + excpSQL.Message));
             }
@@ -353,9 +353,9 @@ namespace UserManagement
         /// <returns>ArrayList of UserManagement.Privilege</returns>
         public ArrayList GetPrivileges(int iResourceId)
         {
-            OleDbConnection objConn = null;
-            OleDbCommand objCmd = null;
-            OleDbDataReader objDR = null;
+            MySqlConnection objConn = null;
+            MySqlCommand objCmd = null;
+            MySqlDataReader objDR = null;
             StringBuilder strBldQuery = new StringBuilder();
             // If the resource has no links, both lists stay empty and an empty ArrayList is
             // returned.
@@ -388,7 +388,7 @@ namespace UserManagement
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> GetPrivileges() >> UserManagementException in retrieving the Privilege Id of the Resource " + iResourceId + "\nReason : " + excpUM.Message));
             }
-            catch (OleDbException excpSQL)
+            catch (MySqlException excpSQL)
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> GetPrivileges() >> SQLException in retrieving the Privilege Id of the Resource " + iResourceId + "\nReason : " + excpSQL.Message));
             }
@@ -431,8 +431,8 @@ namespace UserManagement
         public bool AssociatePrivilege(int iResourceId, int iPrivilegeId)
         {
             bool bAssociated = false;
-            OleDbConnection objConn = null;
-            OleDbCommand objCmd = null;
+            MySqlConnection objConn = null;
+            MySqlCommand objCmd = null;
             StringBuilder strBldQuery = new StringBuilder();
             try
             {
@@ -468,7 +468,7 @@ namespace UserManagement
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> AssociatePrivilege() >> UserManagementException in Resource-Privilege Association (" + iResourceId + "," + iPrivilegeId + ")\nReason : " + excpUM.Message));
             }
-            catch (OleDbException excpSQL)
+            catch (MySqlException excpSQL)
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> AssociatePrivilege() >> SQLException in Resource-Privilege Association (" + iResourceId + "," + iPrivilegeId + ")\nReason : " + excpSQL.Message));
             }
@@ -501,8 +501,8 @@ namespace UserManagement
         public bool DissociatePrivilege(int iResourceId, int iPrivilegeId)
         {
             bool bDissociated = false;
-            OleDbConnection objConn = null;
-            OleDbCommand objCmd = null;
+            MySqlConnection objConn = null;
+            MySqlCommand objCmd = null;
             StringBuilder strBldQuery = new StringBuilder();
             try
             {
@@ -538,7 +538,7 @@ namespace UserManagement
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> DissociatePrivilege() >> UserManagementException in Resource-Privilege Dissociation (" + iResourceId + "," + iPrivilegeId + ")\nReason : " + excpUM.Message));
             }
-            catch (OleDbException excpSQL)
+            catch (MySqlException excpSQL)
             {
                 throw (new UserManagementException("ResourceManagerMssqlDao >> DissociatePrivilege() >> SQLException in Resource-Privilege Dissociation (" + iResourceId + "," + iPrivilegeId + ")\nReason : " + excpSQL.Message));
             }

@@ -2,7 +2,7 @@ using System;
 using System.Collections;
 using System.Text;
 
-using System.Data.OleDb;
+using MySqlConnector;
 using UserManagement.Util;
 
 namespace UserManagement
@@ -28,9 +28,9 @@ namespace UserManagement
 			ValidateDBNonNullFields(objRole, "Add()");
 			int iRoleId = 0;
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
-			System.Data.OleDb.OleDbDataReader rs = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
+			MySqlConnector.MySqlDataReader rs = null;
 			StringBuilder sbQuery = new StringBuilder();
 
 			try
@@ -79,7 +79,7 @@ namespace UserManagement
 				// inner message as the reason.
 				throw new UserManagementException("RoleManagerMssqlDao >> Add() >> UserManagementException in adding the Role " + objRole.Name + "\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> Add() >> SQLException in adding the Role " + objRole.Name + "\nReason : " + e.Message);
 			}
@@ -113,10 +113,10 @@ namespace UserManagement
 		{
 			bool bRetVal = false;
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
 			StringBuilder sbQuery = new StringBuilder();
-			System.Data.OleDb.OleDbTransaction tr = null;
+			MySqlConnector.MySqlTransaction tr = null;
 
 			try
 			{
@@ -180,7 +180,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> Delete() >> UserManagementException in deleting the Role " + iRoleId + "\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> Delete() >> SQLException in deleting the Role " + iRoleId + "\nReason : " + e.Message);
 			}
@@ -220,8 +220,8 @@ namespace UserManagement
 			ValidateDBNonNullFields(objRole, "Update()");
 			bool bRetVal = false;
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
 			StringBuilder sbQuery = new StringBuilder();
 
 			try
@@ -260,7 +260,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> Update() >> UserManagementException in updating the Role " + objRole.Id + "\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> Update() >> SQLException in updating the Role " + objRole.Id + "\nReason : " + e.Message);
 			}
@@ -291,9 +291,9 @@ namespace UserManagement
 		{
 			Role objRole = null;
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
-			System.Data.OleDb.OleDbDataReader rs = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
+			MySqlConnector.MySqlDataReader rs = null;
 			StringBuilder sbQuery = new StringBuilder();
 			
 			try
@@ -336,7 +336,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> GetRole() >> UserManagementException in retrieving the Role " + iRoleId + "\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> GetRole() >> SQLException in retrieving the Role " + iRoleId + "\nReason : " + e.Message);
 			}
@@ -367,9 +367,9 @@ namespace UserManagement
 		/// </summary>
 		public ArrayList GetPrivileges(int iRoleId)
 		{
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
-			System.Data.OleDb.OleDbDataReader rs = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
+			MySqlConnector.MySqlDataReader rs = null;
 			StringBuilder sbQuery = new StringBuilder();
 			ArrayList alPrivilegeIds = new ArrayList();
 			ArrayList alPrivileges = new ArrayList();
@@ -401,7 +401,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> GetPrivileges() >> UserManagementException in retrieving the Privilege of the Role " + iRoleId + "\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> GetPrivileges() >> SQLException in retrieving the Privilege of the Role " + iRoleId + "\nReason : " + e.Message);
 			}
@@ -445,9 +445,9 @@ namespace UserManagement
 			ArrayList alUserIds = new ArrayList();
 			ArrayList alUsers = new ArrayList();
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
-			System.Data.OleDb.OleDbDataReader rs = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
+			MySqlConnector.MySqlDataReader rs = null;
 			StringBuilder sbQuery = new StringBuilder();
 
 			
@@ -478,7 +478,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> GetUsers() >> UserManagementException in retrieving the Users with the Role " + iRoleId + "\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> GetUsers() >> SQLException in retrieving the Users with the Role " + iRoleId + "\nReason : " + e.Message);
 			}
@@ -519,8 +519,8 @@ namespace UserManagement
 		{
 			bool bRetVal = false;
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
 			StringBuilder sbQuery = new StringBuilder();
 
 			try
@@ -555,7 +555,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> AssociatePrivilege() >> UserManagementException in Role-Privilege Association (" + iRoleId + "," + iPrivilegeId + ")\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> AssociatePrivilege() >> SQLException in Role-Privilege Association (" + iRoleId + "," + iPrivilegeId + ")\nReason : " + e.Message);
 			}
@@ -587,8 +587,8 @@ namespace UserManagement
 		{
 			bool bRetVal = false;
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
 			StringBuilder sbQuery = new StringBuilder();
 
 			try
@@ -621,7 +621,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> DissociatePrivilege() >> UserManagementException in Role-Privilege Dissociation (" + iRoleId + "," + iPrivilegeId + ")\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> DissociatePrivilege() >> SQLException in Role-Privilege Dissociation (" + iRoleId + "," + iPrivilegeId + ")\nReason : " + e.Message);
 			}
@@ -680,9 +680,9 @@ namespace UserManagement
 		{
 			int iRoleId = 0;
 			
-			System.Data.OleDb.OleDbConnection conn = null;
-			System.Data.OleDb.OleDbCommand command = null;
-			System.Data.OleDb.OleDbDataReader rs = null;
+			MySqlConnector.MySqlConnection conn = null;
+			MySqlConnector.MySqlCommand command = null;
+			MySqlConnector.MySqlDataReader rs = null;
 			StringBuilder sbQuery = new StringBuilder();
 
 			
@@ -719,7 +719,7 @@ namespace UserManagement
 				// The messages name GetRole, not GetRoleId, so logs from both methods read alike.
 				throw new UserManagementException("RoleManagerMssqlDao >> GetRole() >> UserManagementException in retrieving the Role " + RoleName + "\nReason : " + e.Message);
 			}
-			catch (System.Data.OleDb.OleDbException e)
+			catch (MySqlConnector.MySqlException e)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >> GetRole() >> SQLException in retrieving the Role " + RoleName + "\nReason : " + e.Message);
 			}

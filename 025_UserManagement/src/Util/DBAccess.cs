@@ -1,5 +1,5 @@
 using System;
-using System.Data.OleDb;
+using MySqlConnector;
 
 namespace UserManagement.Util {
 	/// <summary>
@@ -12,7 +12,7 @@ namespace UserManagement.Util {
 		/// static variable to hold the properties loader instance
 		/// </summary>
 		public static LoadPropertiesFromFile objLoadPropertiesFromFile = new LoadPropertiesFromFile();
-		private static OleDbConnection Connection = null;
+		private static MySqlConnection Connection = null;
 		/// <summary>
 		/// This method opens the database connection
 		/// </summary>
@@ -22,7 +22,7 @@ namespace UserManagement.Util {
 		/// </remarks>
 		public static void OpenConnection() {
 			// Setting the initial values of all local variables declared.
-			OleDbConnection objConnection = null;
+			MySqlConnection objConnection = null;
 			try {
 				// Getting the database connection string from the configuration settings
                 String strConnectionString = LoadPropertiesFromFile.strUM_Connection_String;
@@ -35,8 +35,8 @@ namespace UserManagement.Util {
                                           "User Id=sa;" +
                                           "Password=";
                 }
-                    // Creating a new OleDbConnection object using the connection string obtained earlier
-				OleDbConnection objTempConnection = new OleDbConnection(strConnectionString);
+                    // Creating a new MySqlConnection object using the connection string obtained earlier
+				MySqlConnection objTempConnection = new MySqlConnection(strConnectionString);
 				// Assigning the connection created to the local variable
 				objConnection = objTempConnection;
 				// Opening the SQL connection
@@ -45,7 +45,7 @@ namespace UserManagement.Util {
 				// If there is no properties file or the connection string is wrong
 				throw new UserManagementException("DBAccess >> OpenConnection() >> UserManagementException in getting the DB Connection\nReason:" + objException.Message);
 			} // End of Try-Catch block
-			catch (System.Data.OleDb.OleDbException objException) {
+			catch (MySqlConnector.MySqlException objException) {
 				// If there is a problem in getting the DB connection
 				throw new UserManagementException("DBAccess >> OpenConnection() >> SQLException in getting the DB Connection\nReason:" + objException.Message);
 			} catch (Exception objException) {
@@ -59,9 +59,9 @@ namespace UserManagement.Util {
 		/// This method is responsible for getting the shared connection object, opening it first if needed.
 		/// </summary>
 		/// <returns>
-		/// Returns the OleDbConnection object.
+		/// Returns the MySqlConnection object.
 		/// </returns>
-		public static OleDbConnection GetConnection() {
+		public static MySqlConnection GetConnection() {
 			// check to see if the connection is already present
 			if (Connection == null) {
 				try {
@@ -71,7 +71,7 @@ namespace UserManagement.Util {
 					// If there is an error in getting the connection
 					throw new UserManagementException("DBAccess >> GetConnection() >> UserManagementException in getting the DB Connection\nReason:" + objException.Message);
 				} // End of Try-Catch block
-				catch (System.Data.OleDb.OleDbException objException) {
+				catch (MySqlConnector.MySqlException objException) {
 					// If there is an error in getting the connection
 					throw new UserManagementException("DBAccess >> GetConnection() >> SQLException in getting the DB Connection\nReason:" + objException.Message);
 				} catch (Exception objException) {
@@ -86,9 +86,9 @@ namespace UserManagement.Util {
 		/// This method validates the connection object
 		/// </summary>
 		/// <param name="objConnection">
-		/// objConnection is the OleDbConnection object
+		/// objConnection is the MySqlConnection object
 		/// </param>
-		public static void ValidateConnection(OleDbConnection objConnection) {
+		public static void ValidateConnection(MySqlConnection objConnection) {
 			// Throw an exception if there is no connection object
 			if (objConnection == null)
 				throw new UserManagementException("DBAccess >> ValidateConnection() >> No DataBase Connection Available");
@@ -113,23 +113,23 @@ namespace UserManagement.Util {
 		/// <param name="strSql">
 		/// strSql is the sql statement to be prepared
 		/// </param>
-		public static OleDbCommand PrepareStatement(OleDbConnection objConnection, string strSql) {
-			OleDbCommand objCommand = objConnection.CreateCommand(); // Creates an OleDbCommand object 
+		public static MySqlCommand PrepareStatement(MySqlConnection objConnection, string strSql) {
+			MySqlCommand objCommand = objConnection.CreateCommand(); // Creates an MySqlCommand object 
 			objCommand.CommandText = strSql; // Sets the command text property with the sql statement
 			return objCommand; // Returns the prepares statement
 		} // End of method
 		/// <summary>
-		/// This method is a setter method for the OleDbCommand object
+		/// This method is a setter method for the MySqlCommand object
 		/// </summary>
 		/// <param name="objCommand">
-		/// objCommand is the OleDbCommand object created earlier
+		/// objCommand is the MySqlCommand object created earlier
 		/// </param>
 		/// <param name="iParameterIndex">
-		/// iParameterIndex is the index value of the OleDbCommand object
+		/// iParameterIndex is the index value of the MySqlCommand object
 		/// </param>
 		/// <param name="objParameter">
 		/// objParameter is the value of the parameter</param>
-		public static void SetValue(OleDbCommand objCommand, int iParameterIndex, object objParameter) {
+		public static void SetValue(MySqlCommand objCommand, int iParameterIndex, object objParameter) {
 			if (objCommand.Parameters.Count < iParameterIndex) {
 				objCommand.Parameters.Add(objCommand.CreateParameter()); // Sets the value to the prepared statement object
 			}
@@ -139,9 +139,9 @@ namespace UserManagement.Util {
 		/// This method is responsible for commiting the database operations
 		/// </summary>
 		/// <param name="objCommand">
-		/// objCommand is the OleDbCommand object created earlier
+		/// objCommand is the MySqlCommand object created earlier
 		/// </param>
-		public static void Commit(OleDbCommand objCommand) {
+		public static void Commit(MySqlCommand objCommand) {
 			if (objCommand != null)
 				objCommand.Transaction.Commit(); // Commits the transaction of the command
 		} // End of method
@@ -149,9 +149,9 @@ namespace UserManagement.Util {
 		/// This method is responsible for roll backing all the database operations performed by the user
 		/// </summary>
 		/// <param name="objCommand">
-		/// objCommand is the OleDbCommand object created earlier
+		/// objCommand is the MySqlCommand object created earlier
 		/// </param>
-		public static void RollBack(OleDbCommand objCommand) {
+		public static void RollBack(MySqlCommand objCommand) {
 			if (objCommand != null)
 				objCommand.Transaction.Rollback(); // Rolls back the transaction of the command
 		} // End of method

@@ -28,9 +28,9 @@ namespace UserManagement.Util {
 					// Setting the initial values for all local variables declared.
 					String strFile = null;
 					if (strIniFileName.IndexOf(':') == -1) {
-						// If the file name has no drive, looking for it in the Windows directory
-						strFile = strFile + System.Environment.GetEnvironmentVariable("windir");
-						strFile = strFile + "\\";
+						// If the file name has no drive, looking for it in the Windows directory (where there is none, in the program's folder)
+						strFile = strFile + (System.Environment.GetEnvironmentVariable("windir") ?? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
+						strFile = strFile + Path.DirectorySeparatorChar;
 					} // End of if
 					strFile = strFile + strIniFileName;
 					// initializing the local variable for holding the string of the file
