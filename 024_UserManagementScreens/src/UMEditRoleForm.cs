@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using System.Resources;
 using System.Collections;
 
-using UserManagementClient;
+//using UserManagementClient; (that library is not in the build; no type of it is used)
 
 namespace User_Management_Screens
 {

@@ -4,7 +4,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Security.Cryptography;
-using usermanagement;
+//using usermanagement; (that library is not in the build; no type of it is used)
 
 namespace User_Management_Screens 
 {	

@@ -4,7 +4,7 @@ using System.Collections;
 using System.ComponentModel;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
-using NDataComm.Client;
+//using NDataComm.Client; (that library is not in the build; no type of it is used)
 
 namespace User_Management_Screens
 {

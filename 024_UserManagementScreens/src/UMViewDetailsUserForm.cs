@@ -5,7 +5,7 @@ namespace User_Management_Screens
 	using System.Collections;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using Hotkey;
+	//using Hotkey; (that library is not in the build; no type of it is used)
 	public struct CEntities
 	{
 		public bool bRead;

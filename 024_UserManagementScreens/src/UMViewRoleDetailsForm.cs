@@ -4,7 +4,7 @@ namespace User_Management_Screens
 	using System.Drawing;
 	using System.ComponentModel;
 	using System.Windows.Forms;
-	using Hotkey;
+	//using Hotkey; (that library is not in the build; no type of it is used)
 	
 	public class UMViewRoleDetailsForm : UMBaseForm
 	{

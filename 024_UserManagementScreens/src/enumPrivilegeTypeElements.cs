@@ -41,7 +41,9 @@ namespace User_Management_Screens
 		NoPerm,
 		Read,
 		Write,
-		ReadWrite
+		ReadWrite,
+		// The names the host's UserMgr uses for the same rights
+		None = NoPerm, View = Read, CanViewAndModify = Write, CanDelete = ReadWrite
 	};
 
 	public enum EventAccessPerm : byte
@@ -49,7 +51,9 @@ namespace User_Management_Screens
 		NoAction,
 		Raise,
 		Subscribe,
-		RaiseSubscribe
+		RaiseSubscribe,
+		// The names the host's UserMgr uses: None and CanView cannot raise the event, CanDelete can do all
+		None = NoAction, CanView = Subscribe, CanDelete = RaiseSubscribe
 	};
 
 	/// <summary>
