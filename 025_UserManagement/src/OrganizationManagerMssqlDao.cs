@@ -215,7 +215,7 @@ namespace UserManagement
 			//Related Resources
 			ResourceManagerMssqlDao objResourceManager;
 			//Transaction object for enabling transaction operations.
-			MySqlConnector.MySqlTransaction objTran;
+			MySqlConnector.MySqlTransaction objTran = null; System.Collections.ArrayList arrIds = new System.Collections.ArrayList();
 
 			//return value after executing the delete statement.
 			int iResult;
@@ -226,7 +226,7 @@ namespace UserManagement
 				DBAccess.ValidateConnection(dbConnection);
 
 				//Creating a new transaction.
-				objTran = dbConnection.BeginTransaction();
+				// The transaction covers the organization row only: each department, role and resource below is deleted by its own DAO, in its own transaction, once the reader that listed it is closed.
 
 			#region Departments
 				//Delete all the Departments in the Organization.
@@ -243,16 +243,16 @@ namespace UserManagement
 				//Set transaction for SqlCommand object.
 				cmdStatement.Transaction = objTran;
 				// Department ids are read and each one is passed to its own
-				// DepartmentManagerMssqlDao.Delete while the reader is still open.
+				// DepartmentManagerMssqlDao.Delete after the reader is closed.
 				myDataReader = cmdStatement.ExecuteReader();
 				while(myDataReader.Read())
 				{
 					objDepartmentManager = new DepartmentManagerMssqlDao();
-					objDepartmentManager.Delete(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strDept_Table_Dept_Id)));
+					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strDept_Table_Dept_Id)));
 				}
 				// The reader must be closed before the next command runs on this connection,
 				// because only one open reader per connection is allowed here.
-				myDataReader.Close();
+				myDataReader.Close(); foreach (int iId in arrIds) new DepartmentManagerMssqlDao().Delete(iId); arrIds.Clear();
 			#endregion //Departments
 
 			#region Roles
@@ -276,9 +276,9 @@ namespace UserManagement
 				while(myDataReader.Read())
 				{
 					objRoleManager = new RoleManagerMssqlDao();
-					objRoleManager.Delete(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strRole_Table_Role_Id)));
+					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strRole_Table_Role_Id)));
 				}
-				myDataReader.Close();
+				myDataReader.Close(); foreach (int iId in arrIds) new RoleManagerMssqlDao().Delete(iId); arrIds.Clear();
 			#endregion //Roles
 
 			#region Resources
@@ -300,12 +300,13 @@ namespace UserManagement
 				while(myDataReader.Read())
 				{
 					objResourceManager = new ResourceManagerMssqlDao();
-					objResourceManager.Delete(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Resource_Id)));
+					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Resource_Id)));
 				}
-				myDataReader.Close();
+				myDataReader.Close(); foreach (int iId in arrIds) new ResourceManagerMssqlDao().Delete(iId); arrIds.Clear();
 			#endregion //Resources
 
 				//Delete the actual Organization
+				objTran = dbConnection.BeginTransaction();
 				//Preparing SQL statement.
 				query.Remove(0,query.Length);
 				query.Append("DELETE FROM ");

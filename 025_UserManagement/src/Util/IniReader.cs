@@ -28,8 +28,8 @@ namespace UserManagement.Util {
 					// Setting the initial values for all local variables declared.
 					String strFile = null;
 					if (strIniFileName.IndexOf(':') == -1) {
-						// If the file name has no drive, looking for it in the Windows directory (where there is none, in the program's folder)
-						strFile = strFile + (System.Environment.GetEnvironmentVariable("windir") ?? AppDomain.CurrentDomain.BaseDirectory.TrimEnd('/', '\\'));
+						// If the file name has no drive, looking for it in the Windows directory (where there is none, in the folder of this library)
+						strFile = strFile + (System.Environment.GetEnvironmentVariable("windir") ?? Path.GetDirectoryName(typeof(IniReader).Assembly.Location));
 						strFile = strFile + Path.DirectorySeparatorChar;
 					} // End of if
 					strFile = strFile + strIniFileName;
