@@ -66,6 +66,22 @@ namespace PlanningEditor
                 }
             };
 
+            // The angle picked or typed (then Enter) in the toolbar turns the selected shapes to it.
+            planToolBarTray.cmbRotateAngle.SelectionChanged += (sender, e) =>
+            {
+                if (planToolBarTray.cmbRotateAngle.SelectedItem != null)
+                {
+                    RotateSelection(planToolBarTray.cmbRotateAngle.SelectedItem.ToString());
+                }
+            };
+            planToolBarTray.cmbRotateAngle.KeyDown += (sender, e) =>
+            {
+                if (e.Key == Key.Enter)
+                {
+                    RotateSelection(planToolBarTray.cmbRotateAngle.Text);
+                }
+            };
+
             activeCanvas.CanvasPropertyChanged += activeCanvas_CanvasPropertyChanged;
             activeCanvas.MouseMove += activeCanvas_MouseMove;
             scrollViewer.ScrollChanged += (sender, e) =>
@@ -104,6 +120,22 @@ namespace PlanningEditor
             if (activeCanvas.Height > 0)
             {
                 FitZoom(scrollViewer.ViewportHeight / activeCanvas.Height);
+            }
+        }
+
+        /// <summary>
+        /// Turns every selected shape to the angle; text that is not a number is ignored.
+        /// </summary>
+        private void RotateSelection(string angleText)
+        {
+            double angle;
+            if (!double.TryParse(angleText, NumberStyles.Float, CultureInfo.CurrentCulture, out angle))
+            {
+                return;
+            }
+            foreach (IShape shape in activeCanvas.Selection.ToList())
+            {
+                ShapeFactory.Instance.RotateShape(shape.ID, angle, true);
             }
         }
 
@@ -163,6 +195,12 @@ namespace PlanningEditor
                     {
                         lastDrawingMode = drawingMode;
                         ShowRulerCalibration();
+                    }
+                    if (drawingMode == DrawingMode.Calibration && lastDrawingMode != DrawingMode.Calibration)
+                    {
+                        // A new calibration starts without the last line, so leaving it without
+                        // drawing (Esc) opens no dialog.
+                        activeCanvas.RulerCalibrationInfo = new RulerCalibrationData();
                     }
                     lastDrawingMode = drawingMode;
                     break;
