@@ -51,13 +51,13 @@ namespace ToolFramework
         /// </summary>
         internal static Point PointParse(string value, CultureInfo culture)
         {
-            double[] numbers = ParsePair(value);
+            double[] numbers = ParsePair(value, culture);
             return new Point(numbers[0], numbers[1]);
         }
 
         internal static Size SizeParse(string value, CultureInfo culture)
         {
-            double[] numbers = ParsePair(value);
+            double[] numbers = ParsePair(value, culture);
             return new Size(numbers[0], numbers[1]);
         }
 
@@ -165,21 +165,28 @@ namespace ToolFramework
             return "Solid";
         }
 
-        private static double[] ParsePair(string value)
+        /// <summary>
+        /// Reads "x,y" in the invariant culture; a value with ';' between the numbers (as
+        /// Point.ToString writes under a culture whose decimal separator is ',') is read in the
+        /// given culture.
+        /// </summary>
+        private static double[] ParsePair(string value, CultureInfo culture)
         {
             if (value == null)
             {
                 throw new FormatException("No value");
             }
-            string[] parts = value.Split(ValueSeparator);
+            bool listSeparated = value.Contains(';');
+            IFormatProvider numberFormat = listSeparated ? (IFormatProvider)(culture ?? CultureInfo.CurrentCulture) : CultureInfo.InvariantCulture;
+            string[] parts = value.Split(listSeparated ? ';' : ValueSeparator);
             if (parts.Length != 2)
             {
-                throw new FormatException("Expected two values separated by a comma: " + value);
+                throw new FormatException("Expected two values: " + value);
             }
             return new[]
             {
-                double.Parse(parts[0].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture),
-                double.Parse(parts[1].Trim(), NumberStyles.Float, CultureInfo.InvariantCulture)
+                double.Parse(parts[0].Trim(), NumberStyles.Float, numberFormat),
+                double.Parse(parts[1].Trim(), NumberStyles.Float, numberFormat)
             };
         }
     }
