@@ -340,9 +340,8 @@ namespace PlanningEditor.FrameworkAdapter
                         if (selShapeEntity_Rect.Count() > 0)
                         {
                             ShapeEntity shapeEntity = selShapeEntity_Rect.Single();
-                            // The stored Lock value is the enum name that ToString() returns for
-                            // LockMode.
-                            string newLockState = shapeArgs.LockMode.ToString();
+                            // The Lock value is stored in the form GetLockModeFromString reads back.
+                            string newLockState = GetLockModeString(shapeArgs.LockMode);
 
                             entityChangedFromEditor = true;
                             propertyValueChangedTracker.Add(shapeEntity.Id, "Lock");

@@ -103,6 +103,7 @@ namespace PlanningEditor.FrameworkAdapter
                 shapeArgs.GroupId = groupId;
                 shapeArgs.IsGrouped = true;
             }
+            shapeArgs.LockMode = GetLockModeFromString(graphicalEntity.GetPropertyValue("Lock"));
         }
 
         private void CreateRectanglePartition(string strGUID, string strCoordinates, string strSize, Entity graphicalEntity, bool isPrimaryImage)
@@ -177,6 +178,7 @@ namespace PlanningEditor.FrameworkAdapter
             polygonShapeArgs.Caption = CreateCaption(registered != null ? registered.Caption : null, graphicalEntity, isPrimaryImage);
             polygonShapeArgs.Points = Helper.GetPointsFromString(strCoordinates);
             polygonShapeArgs.PolygonComplete = true;
+            polygonShapeArgs.LockMode = GetLockModeFromString(graphicalEntity.GetPropertyValue("Lock"));
             ShapeFactory.Instance.AddShape(polygonShapeArgs);
         }
 
@@ -268,6 +270,23 @@ namespace PlanningEditor.FrameworkAdapter
             ConnectionEntity connectionEntity = new ConnectionEntity(strGUID) { FrameworkEntity = graphicalEntity };
             ShapeEntityCollection.Add(connectionEntity);
             SubscribePropertyValueChanged(connectionEntity.FrameworkEntity);
+        }
+
+        /// <summary>
+        /// A shape's lock as stored in the "Lock" property: "LockAll", or the single locks joined
+        /// by '|' (e.g. "LockMove|LockRotate"), or empty when unlocked.
+        /// </summary>
+        private static string GetLockModeString(LockMode lockMode)
+        {
+            if ((lockMode & LockMode.LockAll) == LockMode.LockAll)
+            {
+                return "LockAll";
+            }
+            List<string> locks = new List<string>();
+            if ((lockMode & LockMode.Move) == LockMode.Move) locks.Add("LockMove");
+            if ((lockMode & LockMode.Resize) == LockMode.Resize) locks.Add("LockResize");
+            if ((lockMode & LockMode.Rotate) == LockMode.Rotate) locks.Add("LockRotate");
+            return string.Join("|", locks);
         }
 
         /// <summary>
