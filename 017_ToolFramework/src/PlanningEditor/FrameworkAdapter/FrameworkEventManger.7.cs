@@ -83,7 +83,9 @@ namespace PlanningEditor.FrameworkAdapter
                 shapeArgs.SupportsSubLevel = registered.SupportsSubLevel;
             }
             shapeArgs.Caption = CreateCaption(registered != null ? registered.Caption : null, graphicalEntity, isPrimaryImage);
-            Point location = Helper.PointParse(strCoordinates, frameworkCulture);
+            // An entity with no place yet (a new one dropped from the tree gets its place right
+            // after it is added) starts at the canvas origin.
+            Point location = string.IsNullOrWhiteSpace(strCoordinates) ? new Point() : Helper.PointParse(strCoordinates, frameworkCulture);
             shapeArgs.Left = location.X;
             shapeArgs.Top = location.Y;
             if (!string.IsNullOrWhiteSpace(strSize))
