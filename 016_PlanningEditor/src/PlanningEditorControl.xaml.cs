@@ -86,9 +86,10 @@ namespace PlanningEditor
             activeCanvas.MouseMove += activeCanvas_MouseMove;
             scrollViewer.ScrollChanged += (sender, e) =>
             {
-                // The rulers sit outside the scroll viewer and move with its offsets.
+                // The rulers sit outside the scroll viewer and move with its offsets. The vertical
+                // ruler is the horizontal one turned 90 degrees, so it moves along its own x axis.
                 hRuler.RenderTransform = new TranslateTransform(-e.HorizontalOffset, 0);
-                vRuler.RenderTransform = new TranslateTransform(0, -e.VerticalOffset);
+                vRuler.RenderTransform = new TranslateTransform(-e.VerticalOffset, 0);
             };
 
             ShowScaleInformation(activeCanvas.RulerMeasurement);
