@@ -187,8 +187,15 @@ namespace Tests.UserManagement
         public void ChangePasswordNeedsTheOldPassword()
         {
             uint uiUser = User("dora", Role("Viewer"));
-            Assert.False(m_objHandler.ChangePassword(uiUser, "new-pass", "wrong"));
-            Assert.True(m_objHandler.ChangePassword(uiUser, "new-pass", "secret"));
+            using (ChangePasswordForm objForm = new ChangePasswordForm(uiUser, m_objHandler))
+            {
+                objForm.m_txtOldPassword.Text = "wrong";
+                objForm.m_txtNewPassword.Text = objForm.m_txtConfirmPassword.Text = "new-pass";
+                Assert.Equal("The old password is wrong.", objForm.ChangePassword());
+                objForm.m_txtOldPassword.Text = "secret";
+                objForm.m_txtNewPassword.Text = objForm.m_txtConfirmPassword.Text = "new-pass";
+                Assert.Null(objForm.ChangePassword());
+            }
             Assert.True(new UserManagerMssqlDao().Authenticate((int)uiUser, "new-pass"));
             Assert.False(new UserManagerMssqlDao().Authenticate((int)uiUser, "secret"));
         }
