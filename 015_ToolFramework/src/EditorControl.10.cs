@@ -19,6 +19,8 @@ namespace ToolFramework
 
 		#region Enumerations
 
+		// enmMode is declared once, in EditorControl.12.cs (the fuller copy); this older copy stays out of the build.
+#if false
 		/// <summary>
 		/// Enumerates the different modes in which the editor control can operate.
 		/// </summary>
@@ -30,6 +32,7 @@ namespace ToolFramework
 			RotationMode,
             HandOverMode
 		}
+#endif
 
 
 		#endregion Enumerations

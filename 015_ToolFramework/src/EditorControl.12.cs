@@ -22,7 +22,7 @@ namespace ToolFramework
 
         public enum ImportedFileType
         {
-            DXF,
+            Dxf,
             Image,
             None
         }
@@ -64,7 +64,9 @@ namespace ToolFramework
             SectionMode = 2,
             ConnectionMode = 3,
             HandOverMode = 4,
-            RotationMode = 5
+            RotationMode = 5,
+            SelectMode = 6,
+            ModifyMode = 7
 
         }
         public enum enmActionFlag

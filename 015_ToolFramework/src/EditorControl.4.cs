@@ -8,7 +8,7 @@ using System.Drawing.Drawing2D;
 using System.IO;
 using System.Reflection;
 
-using ToolFramework.Properties;
+using ToolFramework;
 #endregion Using Directives..
 
 namespace ToolFramework

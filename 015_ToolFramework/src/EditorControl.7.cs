@@ -6,7 +6,7 @@ using System.Drawing.Drawing2D;
 using System.Linq;
 using System.Text.RegularExpressions;
 using System.Windows.Forms;
-using PlanMonEditor;
+using ToolFramework;
 
 
 namespace ToolFramework

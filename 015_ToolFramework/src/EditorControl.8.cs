@@ -8,7 +8,7 @@ namespace ToolFramework
 	using System.Drawing;
 	using System.Drawing.Design;
 	using System.Drawing.Imaging;
-	using ExclusiveTool.DXFParser;
+	using DXFImport;
 	using System.Drawing.Drawing2D;
 	#endregion
 
