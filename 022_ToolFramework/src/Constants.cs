@@ -13,7 +13,12 @@ namespace ToolFramework
         public const string ATTRIBUTEVALUE_CONTROL_FEATURE = "ControlFeature";
         public const string ATTRIBUTE_NAME = "Name";
         public const string ATTRIBUTE_VALUE = "Value";
+        public const string ATTR_DATATYPE = "DataType";
         public const string ATTR_DEFAULTVALUE = "DefaultValue";
+        public const string ATTR_REFERENCEID = "ReferenceId";
+        public const string ReferenceEntity = "ReferenceEntity";
+        public const string ReferenceProperty = "ReferenceProperty";
+        public const string NULL = "NULL";
         public const string ATTR_DISPLAYNAME = "DisplayName";
         public const string ATTR_DISPLAYORDER = "DisplayOrder";
         public const string ATTR_IOTYPE = "IOType";

@@ -81,6 +81,7 @@ namespace ToolFramework
     {
         None = 0,
         BackgroundImage = 1,
+        BackgroundPlan = BackgroundImage,
         DeviceWithConnection = 2,
         Partition = 4,
         All = 7
@@ -96,7 +97,16 @@ namespace ToolFramework
         LockResize = 1,
         LockRotate = 2,
         LockMove = 4,
-        LockAll = 7
+        LockAll = 7,
+        // names the plan editor (015) uses for the same locks
+        Size = LockResize,
+        Resizable = LockResize,
+        Rotation = LockRotate,
+        Move = LockMove,
+        ElementMove = LockMove,
+        RestrictedPoint = LockMove,
+        All = LockAll,
+        NotSet = 8
     }
 
     public struct EventMap
