@@ -76,10 +76,10 @@ namespace ToolFramework
         private int m_intDiffX;
         private int m_intDiffY;
 
-        internal EditorObject m_arlstShape = new EditorObject();
-        internal EditorObject m_arlstPartition = new EditorObject();
-        internal EditorObject m_arlstConnection = new EditorObject();
         internal ArrayList m_arlstZIndexLayers = new ArrayList();
+        internal EditorObject m_arlstShape;
+        internal EditorObject m_arlstPartition;
+        internal EditorObject m_arlstConnection = new EditorObject();
         internal ArrayList m_arlstListOfSelectedEntities = new ArrayList();
         private ArrayList m_arlstOldEntityData = new ArrayList();
         private ArrayList m_arlstOldRectOfDevices = new ArrayList();
@@ -198,6 +198,8 @@ namespace ToolFramework
         public EditorControl()
         {
             InitializeComponent();
+            m_arlstShape = new EditorObject { ZOrder = m_arlstZIndexLayers };
+            m_arlstPartition = new EditorObject { ZOrder = m_arlstZIndexLayers };
             m_objCurrentShape = new Shape(false);
             m_objTFEventShowProp = new TFEvent(ShowProperties);
         }
@@ -276,6 +278,27 @@ namespace ToolFramework
                 AddDeviceReferences(objShape);
             foreach (Connection objConnection in m_arlstConnection)
                 AddConnectionReferences(objConnection);
+        }
+
+        /// <summary>
+        /// Draws the plan entity's children that are already there when the editor opens: zones
+        /// and devices first, then the connections between them.
+        /// </summary>
+        internal void LoadEditorEntities()
+        {
+            if (m_objEditorEntity == null)
+                return;
+            ArrayList arlstConnections = new ArrayList();
+            foreach (Entity objChild in m_objEditorEntity.EntityCollection)
+            {
+                if (m_objIRulesMgr.GetPropertyValue(objChild.EntityTypeCode, "Category") == "5")
+                    arlstConnections.Add(objChild);
+                else
+                    CreateCanvasElement(objChild);
+            }
+            foreach (Entity objChild in arlstConnections)
+                CreateCanvasElement(objChild);
+            Refresh();
         }
 
         #endregion
@@ -721,16 +744,13 @@ namespace ToolFramework
         }
 
         /// <summary>
-        /// Display text of a device: the value of its display property, or its name.
+        /// Display text of a device: the value of the property chosen for display, if any.
         /// </summary>
         private void AssignText(Shape objShape)
         {
-            if (objShape.m_objEntity == null)
+            if (objShape.m_objEntity == null || string.IsNullOrEmpty(objShape.m_strDisplayProperty))
                 return;
-            if (!string.IsNullOrEmpty(objShape.m_strDisplayProperty))
-                objShape.m_strDisplayText = objShape.m_objEntity.GetPropertyValue(objShape.m_strDisplayProperty);
-            else
-                objShape.m_strDisplayText = objShape.m_objEntity.Name;
+            objShape.m_strDisplayText = objShape.m_objEntity.GetPropertyValue(objShape.m_strDisplayProperty) ?? string.Empty;
         }
 
         private void UpdateCurrentContextMenu(bool blnChild)

@@ -72,6 +72,15 @@ namespace ToolFramework
             set { m_objHorizontalRuler.Visible = value; m_objVerticalRuler.Visible = value; }
         }
 
+        /// <summary>
+        /// Draws the plan's zones, devices and connections once the editor is connected.
+        /// </summary>
+        public bool Initialize()
+        {
+            m_objEditorCtrl.LoadEditorEntities();
+            return true;
+        }
+
         public void SetToDefaultMode()
         {
             m_objEditorCtrl.CurrentMode = EditorControl.enmMode.DefaultMode;
