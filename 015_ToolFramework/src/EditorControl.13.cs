@@ -795,17 +795,18 @@ namespace ToolFramework
         }
 
         /// <summary>
-        /// The shape's entity leaves its parent (the plan entity) too.
+        /// The shape's entity leaves its parent (the plan entity the editor shows) too.
         /// </summary>
         private void RemoveEntity(BaseShape objShape)
         {
             if (objShape.m_objEntity == null)
                 return;
             m_objHtAllGraphicObjects.Remove(objShape.m_objEntity.GetPropertyValue("Id"));
-            if (objShape.m_objEntity.ParentEntity != null)
+            Entity objParent = objShape.m_objEntity.ParentEntity ?? m_objEditorEntity;
+            if (objParent != null)
             {
                 m_blnEntityChangeBlockFlag = true;
-                objShape.m_objEntity.ParentEntity.EntityCollection.Remove(objShape.m_objEntity);
+                objParent.EntityCollection.Remove(objShape.m_objEntity);
                 m_blnEntityChangeBlockFlag = false;
             }
         }

@@ -121,7 +121,15 @@ namespace ToolFramework
                 if (!objReader.IsParseSuccess)
                     return false;
                 _graphicsPathList = objReader.GetDrawingObject(1);
-                m_objEditorCtrl.m_objBmpImage = null;
+                // the drawing as a picture of the plan's size, for the overview and the export
+                Bitmap objDrawing = new Bitmap(Math.Max(1, objReader.Width), Math.Max(1, objReader.Height));
+                using (Graphics objGraphics = Graphics.FromImage(objDrawing))
+                {
+                    objGraphics.Clear(Color.White);
+                    foreach (Utilities.GraphicsPathObject objPath in _graphicsPathList)
+                        objGraphics.DrawPath(objPath.pen, objPath.gp);
+                }
+                m_objEditorCtrl.m_objBmpImage = objDrawing;
                 m_objEditorCtrl.ImportedFile = EditorControl.ImportedFileType.Dxf;
                 m_objEditorCtrl.SetEditorSize(objReader.Width, objReader.Height);
             }

@@ -1,0 +1,163 @@
+using System;
+using System.Collections;
+using System.Drawing;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using DXFImport;
+using Moq;
+using ToolFramework;
+using Xunit;
+
+namespace Tests.DXF
+{
+    /// <summary>
+    /// The older GDI+ plan editor (015): RulerControl and EditorControl opened on a plan entity
+    /// with a DXF background, and DXFExport writing the plan into the DXF.
+    /// </summary>
+    public class PlanEditorTests
+    {
+        private const int DEVICE = 10, ZONE = 20, LINK = 30;
+
+        private static Entity Ent(string id, int code, params string[] nameValues)
+        {
+            Entity entity = new Entity();
+            entity.AddProperty(new Property { Name = "Id", Value = id }, enmType.Framework);
+            entity.AddProperty(new Property { Name = "Name", Value = id }, enmType.Framework);
+            entity.AddProperty(new Property { Name = "EntityTypeCode", Value = code.ToString() }, enmType.Framework);
+            for (int i = 0; i < nameValues.Length; i += 2)
+                entity.AddProperty(new Property { Name = nameValues[i], Value = nameValues[i + 1] }, enmType.Framework);
+            return entity;
+        }
+
+        private static IToolInfrastructure Infrastructure()
+        {
+            Mock<IRuleMgr> rules = new Mock<IRuleMgr>();
+            rules.Setup(r => r.GetPropertyValue(DEVICE, "Category")).Returns("3");
+            rules.Setup(r => r.GetPropertyValue(ZONE, "Category")).Returns("4");
+            rules.Setup(r => r.GetPropertyValue(LINK, "Category")).Returns("5");
+            rules.Setup(r => r.GetPropertyValue(DEVICE, "Symbol")).Returns("30,30|RECTANGLE:30,30|LINE:0,0!30,30");
+            Mock<IPluginContainer> container = new Mock<IPluginContainer>();
+            container.Setup(c => c.GetIRulesMgr()).Returns(rules.Object);
+            container.Setup(c => c.GetIProjectMgr()).Returns(new Mock<IProjectMgr>().Object);
+            container.Setup(c => c.GetIEntityMgr()).Returns(new Mock<IEntityMgr>().Object);
+            Mock<IPluginMgr> plugins = new Mock<IPluginMgr>();
+            plugins.Setup(p => p.GetIPluginContainer()).Returns(container.Object);
+            Mock<IToolInfrastructure> infrastructure = new Mock<IToolInfrastructure>();
+            infrastructure.Setup(i => i.GetIPluginMgr()).Returns(plugins.Object);
+            infrastructure.Setup(i => i.GetIExceptionMgr()).Returns(new Mock<IExceptionMgr>().Object);
+            infrastructure.Setup(i => i.GetIToolEventMgr()).Returns(new Mock<IToolEventMgr>().Object);
+            return infrastructure.Object;
+        }
+
+        /// <summary>
+        /// A floor with two zones, two devices and a connection between the devices.
+        /// </summary>
+        private static Entity Floor()
+        {
+            Entity floor = Ent("Floor1", 1);
+            floor.EntityCollection.Add(Ent("ZoneA", ZONE, "Coordinates", "100,80", "Size", "400,250", "ShapeCategory", "Rectangle"));
+            floor.EntityCollection.Add(Ent("ZoneB", ZONE, "Coordinates", "700,300", "Size", "300,300", "ShapeCategory", "Circle"));
+            floor.EntityCollection.Add(Ent("Dev1", DEVICE, "Coordinates", "200,150", "Size", "30,30", "EntityType", "Detector"));
+            floor.EntityCollection.Add(Ent("Dev2", DEVICE, "Coordinates", "800,420", "Size", "30,30", "EntityType", "Detector"));
+            floor.EntityCollection.Add(Ent("Link1", LINK, "Source", "Dev1.RightCenter", "Destination", "Dev2.LeftCenter", "Coordinates", ""));
+            return floor;
+        }
+
+        private static RulerControl OpenEditor(IToolInfrastructure infrastructure, Entity floor, string background)
+        {
+            RulerControl ruler = new RulerControl();
+            ruler.m_objEditorCtrl.Connect(infrastructure, floor, "PlanView");
+            Assert.True(ruler.LoadBackground(background));
+            ruler.Initialize();
+            return ruler;
+        }
+
+        private static ArrayList List(EditorControl editor, string field)
+        {
+            return (ArrayList)typeof(EditorControl).GetField(field, BindingFlags.NonPublic | BindingFlags.Instance).GetValue(editor);
+        }
+
+        private static Bitmap Paint(EditorControl editor, float zoom)
+        {
+            editor.Fzoomlevel = zoom;
+            Bitmap bitmap = new Bitmap(1600, 900);
+            using (Graphics g = Graphics.FromImage(bitmap))
+            {
+                g.Clear(editor.BackColor);
+                typeof(EditorControl).GetMethod("EditorControl_Paint", BindingFlags.NonPublic | BindingFlags.Instance)
+                    .Invoke(editor, new object[] { editor, new PaintEventArgs(g, new Rectangle(0, 0, 1600, 900)) });
+            }
+            return bitmap;
+        }
+
+        [Fact]
+        public void EditorOpensPlanWithZonesDevicesConnectionOnDxfBackgroundAndZooms()
+        {
+            RulerControl ruler = OpenEditor(Infrastructure(), Floor(), DXFImportTests.DataFile("plan.dxf"));
+            EditorControl editor = ruler.m_objEditorCtrl;
+
+            Assert.Equal(2, List(editor, "m_arlstPartition").Count);
+            Assert.Equal(2, List(editor, "m_arlstShape").Count);
+            Assert.Equal(1, List(editor, "m_arlstConnection").Count);
+            Assert.Equal(new[] { "WALLS", "DEVICES" }, ruler._graphicsPathList.Select(p => p.layerName).ToArray());
+
+            Color background = editor.BackColor;
+            using (Bitmap full = Paint(editor, 1f))
+            using (Bitmap half = Paint(editor, 0.5f))
+            {
+                // inside ZoneA (100,80 400x250), away from its caption and the DXF lines
+                Assert.NotEqual(background.ToArgb(), full.GetPixel(450, 300).ToArgb());
+                // at zoom 0.5 the same zone covers (225,150), and (450,300) is outside it
+                Assert.NotEqual(background.ToArgb(), half.GetPixel(225, 150).ToArgb());
+                Assert.NotEqual(full.GetPixel(450, 300).ToArgb(), half.GetPixel(450, 300).ToArgb());
+            }
+        }
+
+        [Fact]
+        public void DeletingADeviceRemovesItsConnectionAndEntities()
+        {
+            Entity floor = Floor();
+            EditorControl editor = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf")).m_objEditorCtrl;
+
+            editor.DeselectAll();
+            editor.SelectEntity(floor.EntityCollection.GetEntity("Dev1", false), enmSelectInfoType.Selected);
+            typeof(EditorControl).GetMethod("deleteToolStripMenuItem_Click", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(editor, new object[] { null, EventArgs.Empty });
+
+            Assert.Equal(1, List(editor, "m_arlstShape").Count);
+            Assert.Empty(List(editor, "m_arlstConnection"));
+            Assert.Null(floor.EntityCollection.GetEntity("Dev1", false));
+            Assert.Null(floor.EntityCollection.GetEntity("Link1", false));
+            Assert.DoesNotContain(List(editor, "m_arlstZIndexLayers").Cast<object>(), o => o is Shape && ((Shape)o).m_objEntity.Name == "Dev1");
+        }
+
+        [Fact]
+        public void ExportWritesThePlanIntoTheDxfThatReadsBack()
+        {
+            string dir = DXFImportTests.TempDir();
+            string background = Path.Combine(dir, "plan.dxf");
+            File.Copy(DXFImportTests.DataFile("plan.dxf"), background);
+            IToolInfrastructure infrastructure = Infrastructure();
+            Entity floor = Floor();
+            EditorControl editor = OpenEditor(infrastructure, floor, background).m_objEditorCtrl;
+
+            Type exportType = typeof(EditorControl).Assembly.GetType("ToolFramework.DXFExport");
+            object export = Activator.CreateInstance(exportType, true);
+            exportType.GetMethod("Connect").Invoke(export, new object[] { floor, infrastructure, "PlanView" });
+            Assert.True((bool)exportType.GetMethod("Initialize").Invoke(export, new object[] { background,
+                List(editor, "m_arlstShape"), List(editor, "m_arlstPartition"), List(editor, "m_arlstConnection"), editor }));
+            Assert.True((bool)exportType.GetMethod("ReadAndExportDXF").Invoke(export, null));
+
+            DXFParser parser = new DXFParser();
+            int rc;
+            using (FileStream fs = new FileStream(Path.Combine(dir, "plan_FirePlan.dxf"), FileMode.Open, FileAccess.Read))
+                rc = parser.Parser(fs);
+            Assert.Equal(1, rc);
+            // the drawing's own entities stay, and the zones, devices and connection are added
+            Assert.True(parser.listElementNodes.Count > 7, "elements: " + parser.listElementNodes.Count);
+            Assert.Contains(parser.listElementNodes, e => e.strElemName == "TEXT" && e.Data.Text.strText == "ROOM 1");
+        }
+    }
+}
