@@ -61,7 +61,7 @@ namespace Tests.DXF
             floor.EntityCollection.Add(Ent("ZoneB", ZONE, "Coordinates", "700,300", "Size", "300,300", "ShapeCategory", "Circle"));
             floor.EntityCollection.Add(Ent("Dev1", DEVICE, "Coordinates", "200,150", "Size", "30,30", "EntityType", "Detector"));
             floor.EntityCollection.Add(Ent("Dev2", DEVICE, "Coordinates", "800,420", "Size", "30,30", "EntityType", "Detector"));
-            floor.EntityCollection.Add(Ent("Link1", LINK, "Source", "Dev1.RightCenter", "Destination", "Dev2.LeftCenter", "Coordinates", ""));
+            floor.EntityCollection.Add(Ent("Link1", LINK, "Source", "Dev1.RightCenter", "Destination", "Dev2.LeftCenter", "Coordinates", "230,165,0:800,435,1|ArrowPoints!0,1,End|ArrowWidth!5"));
             return floor;
         }
 
@@ -155,9 +155,12 @@ namespace Tests.DXF
             using (FileStream fs = new FileStream(Path.Combine(dir, "plan_FirePlan.dxf"), FileMode.Open, FileAccess.Read))
                 rc = parser.Parser(fs);
             Assert.Equal(1, rc);
-            // the drawing's own entities stay, and the zones, devices and connection are added
-            Assert.True(parser.listElementNodes.Count > 7, "elements: " + parser.listElementNodes.Count);
+            // the drawing's own entities stay, and the zones, devices and connection are added on
+            // layers of their own
             Assert.Contains(parser.listElementNodes, e => e.strElemName == "TEXT" && e.Data.Text.strText == "ROOM 1");
+            Assert.Equal(2, parser.listElementNodes.Count(e => e.strLayerName == "BRISARIA_Partition"));
+            Assert.Equal(2, parser.listElementNodes.Count(e => e.strLayerName == "BRISARIA_Device" && e.strElemName == "INSERT"));
+            Assert.Equal(1, parser.listElementNodes.Count(e => e.strLayerName == "BRISARIA_Connection"));
         }
     }
 }
