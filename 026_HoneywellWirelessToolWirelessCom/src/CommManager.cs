@@ -17,7 +17,7 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <summary>
         /// <see cref="ConnectionType"/>
         /// </summary>
-        private ConnectionType m_enmConnectionType = ConnectionType.Serial;
+        private ConnectionType m_enmConnectionType = ConnectionType.SerialPort;
 
         /// <summary>
         /// Reference to protocol interface implementation
@@ -295,7 +295,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                             break;
 
 
-                        case ConnectionType.Serial:
+                        case ConnectionType.SerialPort:
                             m_objIPhyLayer = new SerialCommLayer();
                             // The data-received handler is attached only after the serial layer
                             // initializes, so calling Initialize again adds another handler to the
@@ -367,7 +367,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                 {
                     // m_enmConnectionType is always Serial here, so the probe runs no matter what
                     // ConnectionType was passed to Initialize.
-                    if (m_enmConnectionType == ConnectionType.Serial)
+                    if (m_enmConnectionType == ConnectionType.SerialPort)
                     {
                         bool bPortFound = false;
 
@@ -491,6 +491,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                             enmResult = EResult.OK;
 
                             m_enmCommState = CommState.Idle;
+                            RaiseUSBAdapterConnectivityEvent(true, m_strPort);
                         }
                         else
                         {
@@ -498,6 +499,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                             m_enmCommState = CommState.Initialized;
 
                             RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
+                            RaiseUSBAdapterConnectivityEvent(false, CommStrings.E_CANNOT_OPEN_PORT);
                         }
 
                     }
@@ -2799,5 +2801,108 @@ namespace Honeywell.WirelessTool.WirelessComm
             if (m_objIPhyLayer != null)
                 m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
         }
+            #region USB adapter
+
+        private USBAdapterConnectivityDataReceivedEventHandler m_hdrUSBAdapterConnectivityEventHandler;
+
+        /// <summary>
+        /// Whether the last OpenPort found the adapter; the connectivity event is raised when this
+        /// changes.
+        /// </summary>
+        private bool m_bUSBAdapterConnected = false;
+
+        /// <summary>
+        /// Event raised when the adapter is found after being absent, or is no longer found.
+        /// </summary>
+        public event USBAdapterConnectivityDataReceivedEventHandler EventUSBAdapterConnectivityDataReceivedEventHandler
+        {
+            add { m_hdrUSBAdapterConnectivityEventHandler += value; }
+            remove { m_hdrUSBAdapterConnectivityEventHandler -= value; }
+        }
+
+        /// <summary>
+        /// Set by the views to stop a long read; it ends the physical layer's wait.
+        /// </summary>
+        public bool UserCancelled
+        {
+            get { return m_bUserCancelled; }
+            set
+            {
+                m_bUserCancelled = value;
+                if (value && m_objIPhyLayer != null)
+                    m_objIPhyLayer.setExitFlag();
+            }
+        }
+        private bool m_bUserCancelled = false;
+
+        /// <summary>
+        /// Flags kept for the views; the manager itself does not interpret them.
+        /// </summary>
+        public int HYBERMODE_CHANGED { get; set; }
+
+        public int iFlagOnceParse { get; set; }
+
+        /// <summary>
+        /// Whether the system lists the port.
+        /// </summary>
+        public bool isComPortExits(string strPortName)
+        {
+            return Array.IndexOf(SerialPort.GetPortNames(), strPortName) >= 0;
+        }
+
+        /// <summary>
+        /// This adapter protocol has no command reporting adapter flags, so none are read.
+        /// </summary>
+        public List<int> readUSBFlags()
+        {
+            return null;
+        }
+
+        /// <summary>
+        /// The adapter of this protocol has no power modes; it always runs in mode 0.
+        /// </summary>
+        public int getPowerMode()
+        {
+            return 0;
+        }
+
+        /// <summary>
+        /// Closes and drops the physical layer; 0 when done, -1 on failure.
+        /// </summary>
+        public int DisposePhyLayer()
+        {
+            try
+            {
+                if (m_objIPhyLayer != null)
+                {
+                    m_objIPhyLayer.DataReceived -= new DataReceivedEventHandler(PhyLayer_DataReceived);
+                    m_objIPhyLayer.Dispose();
+                    m_objIPhyLayer = null;
+                }
+                m_enmCommState = CommState.Unintialized;
+                return 0;
+            }
+            catch (Exception ex)
+            {
+                RaiseErrorOccuredEvent(ex);
+                return -1;
+            }
+        }
+
+        private void RaiseUSBAdapterConnectivityEvent(bool bConnected, string strMessage)
+        {
+            if (bConnected == m_bUSBAdapterConnected)
+                return;
+            m_bUSBAdapterConnected = bConnected;
+            if (m_hdrUSBAdapterConnectivityEventHandler != null)
+            {
+                USBAdapterConnectivityDataReceivedEventArgs args = new USBAdapterConnectivityDataReceivedEventArgs();
+                args.USBConnectionStatus = bConnected;
+                args.USBStatusMessage = strMessage;
+                m_hdrUSBAdapterConnectivityEventHandler(this, args);
+            }
+        }
+
+        #endregion USB adapter
     }
 }

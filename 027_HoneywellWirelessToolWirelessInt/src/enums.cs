@@ -356,7 +356,18 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         FRESHBatteries,
 
         Unknown,
-        NA
+        NA,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        NO_BATTERY = 9,
+        USABLE = 10,
+        OK = 11,
+        FAULT = 12,
+        AC = 13,
+        Faulty = 14,
+        Low = 15,
+        Medium = 16,
+        NearEndOfLife = 17,
+        Bad = 18
     }
 
     /// <summary>
@@ -430,7 +441,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         _MoreThan8HoursOfAlarmTime,
 
         Unknown,
-        NA
+        NA,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        AC_POWERED = 33
     }
 
     #endregion
@@ -485,7 +498,51 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         MU_CANCEL_REQUEST = 0x8B,
         MU_CANCEL_RESPONSE = 0x8C,
         MU_STATUS_UPDATE_REQUEST = 0x95,
-        MU_STATUS_UPDATE_RESPONSE = 0x96
+        MU_STATUS_UPDATE_RESPONSE = 0x96,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        DIAGNOSTICS = 0x97,
+        PRINTDIAGNOSTICS = 0x98,
+        LIVE_EVENTS_LOG_PARSING = 0x99,
+        NODE_STATUS = 0x9A,
+        PRINT_NETWORK_DIAGNOSTICS = 0x9B,
+        HISTORY_DETAILS = 0x9C,
+        NETWORK_DIAGNOSTICS = 0x9D,
+        NETWORK_DIAGNOSTICS_LOG_PARSING = 0x9E,
+        BLACK_BOX = 0x9F,
+        PRINT_HISTORY = 0xA0,
+        PRINT_SERIAL_NO = 0xA1,
+        TRANSMIT_PACKET_RETURN = 0xA2,
+        DNP = 0xA3,
+        SuccessLocal = 0xA4,
+        diagConfiguration = 0xA5,
+        GET_DEVICE_DIAGNOSTIC_INFORMATION = 0xA6,
+        NETWORK_PACKET = 0xA7,
+        e_DiagNodeRelation = 0xA8,
+        STOP_LISTENING = 0xA9,
+        LOGMESSAGE = 0xAA,
+        NV_MEMORY_READ = 0xAB,
+        WRITE_DEVICE_CONFIG = 0xAC,
+        NETWORK_FORM_DEVICE_REQUEST = 0xAD,
+        ALL_STATISTICS = 0xAE,
+        ALL_STATISTICS_DEVICE = 0xAF,
+        ParseNetworkTopologyMetadata = 0xB0,
+        PARSING_ERASE_CODE = 0xB1,
+        PARSING_SELECTION_MESSAGE = 0xB2,
+        PARSING_FIRMWARE_DOWNLOAD = 0xB3,
+        BinaryCommand = 0xB4,
+        MU_InitICommand = 0xB5,
+        MU_StartRequest = 0xB6,
+        MUFirmwareTransfer = 0xB7,
+        MUNetworkTopology = 0xB8,
+        BACKUP = 0xB9,
+        FIRMWAREUPDATEINFO = 0xBA,
+        WIRELESS_NG_IO = 0xBB,
+        None = 0xBC,
+        MsgDeviceCommissioning = 0xBD,
+        MsgStartParseDeviceCommissioning = 0xBE,
+        MsgLiveEventParse = 0xBF,
+        MsgGetAttachedDevices = 0xC0,
+        MAINTENANCE_ENABLE_AND_DISABLE = 0xC1
 
     };
 
@@ -514,7 +571,32 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         ClassA = 16,
         UptoDate=17,
         Ineligible = 18,
-        Aborted = 19
+        Aborted = 19,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        UPDATE_COMPLETED = 20,
+        OTA_COMPLETED = 21,
+        TRANSFER_COMPLETED = 22,
+        linkDeviceFailed = 23,
+        swVersion = 24,
+        RFUpdateSuccess = 25,
+        configRead = 26,
+        linkDevice = 27,
+        updateFailed = 28,
+        updateDone = 29,
+        UPLOADING = 30,
+        WAITING = 31,
+        SUCCESS = 32,
+        CANCELED = 33,
+        RF_SET_PASSWORD_FAILED = 34,
+        FAILURE = 35,
+        Same_Bootloader = 36,
+        ERROR = 37,
+        NotAvailable = 38,
+        Blank = 39,
+        NotSupported = 40,
+        Incompatible = 41,
+        Low_Battery = 42,
+        Inuse = 43
     }
 
     public enum DeviceDiagnosticData
@@ -528,7 +610,10 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
     {
         SerialPort,
         ParallelPort,
-        USB
+        USB,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        Logging = 4,
+        Network = 5
     }
 
     public enum CommState
@@ -539,7 +624,12 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         Listening = 0x03,
         Validating = 0x04,
         Initialized = 0x05,
-        Idle = 0x06
+        Idle = 0x06,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        Unintialized = 7,
+        Busy = 8,
+        Transmission = 9,
+        Scanning = 10
     };
 
     /// <summary>
@@ -559,7 +649,52 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         UserCancelled,
         UnSupported,
         FailToOpenPort,
-        USBINBootLoader
+        USBINBootLoader,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        E_UNKNOWN = 13,
+        E_CONNECTION_NOT_SUPPORTED = 14,
+        OK = 15,
+        E_EXCEPTION = 16,
+        E_FAIL = 17,
+        E_NOT_IMPLEMENTED = 18,
+        E_NODATA = 19,
+        E_NODE_REJECTED = 20,
+        E_CANNOT_OPEN_PORT = 21,
+        UnExpectedError = 22,
+        NONE = 23,
+        NOT_SUITABLE_NODE = 24,
+        CANNOT_RESET_NODE = 25,
+        PASS = 26,
+        SUCCESS = 27,
+        Failed = 28,
+        Unknown = 29,
+        Successful = 30,
+        eSucceed = 31,
+        E_SUCCEED = 32,
+        FAIL = 33,
+        eFail = 34,
+        LIVE_EVENTS_STOP_FAILED = 35,
+        E_SUCCESS = 36,
+        UNEXPECTED_ERROR = 37,
+        TIMEOUT = 38,
+        Communication_Failure = 39,
+        FAILED = 40,
+        ERRED_API = 41,
+        SYSTEM_EXCEPTION = 42,
+        RESET_FAILED = 43,
+        E_INVALID_ARG = 44,
+        E_HONEYWELL_USBCOMM_DEVICE_NOT_CONNECTED = 45,
+        USB_IN_BOOTLOADER_MODE = 46,
+        USB_GETOSCFG_FAIL = 47,
+        NORESPONSE = 48,
+        CANCELLED = 49,
+        PORT_HANDSHAKE_ERROR = 50,
+        RESULT_CANCEL = 51,
+        RESULT_OK = 52,
+        INVALID_INPUT_PARAMETER = 53,
+        ACTION_UNSUCCESSFUL = 54,
+        UNEXPECTED_EXCEPTION = 55,
+        E_TIMEOUT = 56
     }
 
 
@@ -589,7 +724,23 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         THIRTYSIX_MORE,
         NA,
         [DescriptionAttribute("Unknown")]
-        UNKNOWN
+        UNKNOWN,
+        // Named by the parts that use this enum; numbers chosen to be unique here.
+        LOW = 16,
+        MEDIUM = 17,
+        HIGH = 18,
+        FAULT = 19,
+        FRESH_BATTERY = 20,
+        LESS_THAN_6_MONTHS = 21,
+        MORE_THAN_6_MONTHS = 22,
+        NotSupported = 23,
+        Unknown = 24,
+        BOOTLOADER = 25,
+        Low = 26,
+        LifeLow = 27,
+        LifeMedium = 28,
+        LifeHigh = 29,
+        ZeroPercentage = 30
     }
     #endregion
 
