@@ -9,10 +9,10 @@ namespace Honeywell.WirelessTool.WirelessComm
     /// <summary>
     /// Serial physical layer to the USB radio adapter.
     /// On the line every frame the protocol layer builds is wrapped as '{' frame '}'. Frames of one
-    /// message follow each other either directly ("}{") or with two 0xEB bytes between them
-    /// ("}\xEB\xEB{"), and a message ends with the two check bytes 0xED 0xED after its last '}'.
+    /// message follow each other directly ("}{"; two 0xEB bytes between them, "}\xEB\xEB{", are
+    /// accepted too), and a message ends with the two bytes 0xED 0xED after its last '}'.
     /// The adapter writes its ACK frame directly in front of the reply ("{ACK}{reply}..."), so a
-    /// reply's own message type stands at offset 6 and the last frame's XOR byte four bytes from
+    /// reply's own message type stands at offset 6 and the last frame's check byte four bytes from
     /// the end, where CommManager's parsing and checkCRC read them.
     /// A reader thread collects every byte from the port; while live events are active and the
     /// data-received handler is attached, whole messages go to lstLiveEventsByt and DataReceived
