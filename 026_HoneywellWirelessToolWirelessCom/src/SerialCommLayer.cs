@@ -14,10 +14,10 @@ namespace Honeywell.WirelessTool.WirelessComm
     /// The adapter writes its ACK frame directly in front of the reply ("{ACK}{reply}..."), so a
     /// reply's own message type stands at offset 6 and the last frame's check byte four bytes from
     /// the end, where CommManager's parsing and checkCRC read them.
-    /// A reader thread collects every byte from the port; while live events are active and the
-    /// data-received handler is attached, whole messages go to lstLiveEventsByt and DataReceived
-    /// is raised, otherwise they wait in the receive buffer for ReceiveFrame and
-    /// readResponseFromCommPort.
+    /// A reader thread collects every byte from the port into the receive buffer, where
+    /// ReceiveFrame and readResponseFromCommPort read them; while live events are active and the
+    /// data-received handler is attached, the bytes also go to lstLiveEventsByt, and DataReceived
+    /// is raised for each whole message.
     /// </summary>
     public class SerialCommLayer : IPhyLayer
     {
@@ -191,12 +191,17 @@ namespace Honeywell.WirelessTool.WirelessComm
         }
 
         /// <summary>
-        /// Writes one frame wrapped as '{' data '}' followed by the message end.
+        /// Writes one frame wrapped as '{' data '}' followed by the message end. What is still
+        /// unread from before is dropped first, so the next read sees the reply to this frame.
         /// </summary>
         public EResult SendFrame(byte[] data)
         {
             if (data == null)
                 return EResult.E_FAIL;
+            lock (m_objRxLock)
+            {
+                m_lstRxBuffer.Clear();
+            }
             byte[] bWire = new byte[data.Length + 4];
             bWire[0] = FrameStart;
             data.CopyTo(bWire, 1);
@@ -397,6 +402,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                     lock (m_objRxLock)
                     {
                         m_dtLastReceived = DateTime.Now;
+                        for (int i = 0; i < iRead; i++)
+                            m_lstRxBuffer.Add(bChunk[i]);
                         if (IsLiveEventsActive && m_bHandlerAttached)
                         {
                             if (lstLiveEventsByt == null)
@@ -404,11 +411,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                             for (int i = 0; i < iRead; i++)
                                 lstLiveEventsByt.Add(bChunk[i]);
                             bRaise = EndsWithMessageEnd(lstLiveEventsByt);
-                        }
-                        else
-                        {
-                            for (int i = 0; i < iRead; i++)
-                                m_lstRxBuffer.Add(bChunk[i]);
                         }
                         Monitor.PulseAll(m_objRxLock);
                     }

@@ -182,6 +182,16 @@ namespace RadioAdapter
                 return;
             }
 
+            if (frame[0] <= 0x14)
+            {
+                // Adapter frames are for the adapter itself: a ping is answered with the node count.
+                if (type == MessageType.PingAdapter)
+                    Write(true, AdapterFrame(MessageType.PingAdapterReply, new byte[] { (byte)Nodes.Count }));
+                else
+                    Write(true);
+                return;
+            }
+
             Node node = Nodes.FirstOrDefault(n => n.Serial == serial);
             if (node == null)
             {

@@ -1,0 +1,210 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Threading;
+using Honeywell.WirelessTool.WirelessComm;
+using Honeywell.WirelessTool.WirelessInterfaces;
+using Xunit;
+
+namespace Tests.Comm
+{
+    /// <summary>
+    /// The communication jobs, each through CommManager against the radio adapter stand-in.
+    /// </summary>
+    public class CommManagerTests : IClassFixture<RadioAdapterFixture>
+    {
+        private readonly CommManager m_comm;
+
+        public CommManagerTests(RadioAdapterFixture fixture)
+        {
+            m_comm = fixture.Comm;
+        }
+
+        private static WirelessNode Node(string serial, NodeType type)
+        {
+            return new WirelessNode { SerialNo = serial, Type = type };
+        }
+
+        private static WirelessPacket Packet(WirelessNode node, MessageType type, byte[] payload = null)
+        {
+            WirelessPacket packet = new WirelessPacket(node, payload);
+            packet.MessageType = type;
+            return packet;
+        }
+
+        [Fact]
+        public void OpenPort_FindsTheAdapterByProbing_AndClosesIt()
+        {
+            Assert.Equal(EResult.OK, m_comm.OpenPort());
+            Assert.Equal("/dev/ttyUSB" + RadioAdapterFixture.PortNumber, m_comm.PortName);
+            Assert.Equal(EResult.OK, m_comm.ClosePort());
+            Assert.Equal(CommState.Initialized, m_comm.CommState);
+        }
+
+        [Fact]
+        public void SendPacket_AdapterFrameAndNodeFrame_RepliesAreDecoded()
+        {
+            Assert.Equal(EResult.OK, m_comm.OpenPort());
+            WirelessPacket reply;
+
+            WirelessPacket ping = new WirelessPacket();
+            ping.MessageType = MessageType.PingAdapter;
+            ping.NodeType = NodeType.InvalidNodeType;
+            Assert.Equal(EResult.OK, m_comm.SendPacket(ping));
+            Assert.Equal(EResult.OK, m_comm.ReceiveData(out reply));
+            Assert.Equal(MessageType.PingAdapterReply, reply.MessageType);
+            Assert.Equal(6, reply.Payload[0]);
+
+            // The MCP's serial puts a '}' inside both frames.
+            Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(Node("197245", NodeType.MCP), MessageType.HistoryEventRequest)));
+            Assert.Equal(EResult.OK, m_comm.ReceiveData(out reply));
+            Assert.Equal(MessageType.HistoryEventReply, reply.MessageType);
+            Assert.Equal(NodeType.MCP, reply.NodeType);
+            Assert.Equal("197245", reply.SerialNo);
+            m_comm.ClosePort();
+        }
+
+        [Fact]
+        public void StartNodeScan_RaisesTheListOfNodes()
+        {
+            WirelessPacket result = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            DataReceivedEventHandler handler = (s, e) => { if (e.Packet.MessageType == MessageType.SCAN_NODES_REPLY) { result = e.Packet; done.Set(); } };
+            m_comm.DataReceived += handler;
+            try
+            {
+                Assert.Equal(EResult.OK, m_comm.OpenPort());
+                Assert.Equal(EResult.OK, m_comm.StartNodeScan());
+                Assert.True(done.WaitOne(45000));
+            }
+            finally
+            {
+                m_comm.DataReceived -= handler;
+                m_comm.ClosePort();
+            }
+            // Six bytes a node: type, serial (4), state.
+            List<uint> serials = Enumerable.Range(0, result.Payload.Length / 6).Select(i => BitConverter.ToUInt32(result.Payload, i * 6 + 1)).ToList();
+            Assert.Equal(new uint[] { 100001, 200001, 200002, 197245, 100002, 200004 }, serials);
+            Assert.Equal((byte)NodeType.FNM225A, result.Payload[6]);
+        }
+
+        [Fact]
+        public void Profile_SentRetrievedAndResetOnTheDevice()
+        {
+            WirelessNode node = Node("200001", NodeType.FNM225A);
+            byte[] profile = Enumerable.Range(0, 59).Select(i => (byte)i).ToArray();
+            profile[32] = 26;
+            WirelessPacket retrieved;
+
+            Assert.Equal(EResult.OK, m_comm.SendProfile(Packet(node, MessageType.SEND_PROFILE, profile), 300, 150, 0));
+            Assert.Equal(EResult.OK, m_comm.RetrieveProfile(Packet(node, MessageType.RETRIEVE_PROFILE), 300, 150, 0, out retrieved));
+            Assert.Equal(profile, retrieved.Payload);
+            Assert.Equal(MessageType.RETRIEVE_CONFIGURATION_REPLY, retrieved.MessageType);
+
+            Assert.Equal(EResult.OK, m_comm.ResetDevice(Packet(node, MessageType.RESET), 300, 150, 0));
+            Assert.Equal(EResult.OK, m_comm.RetrieveProfile(Packet(node, MessageType.RETRIEVE_PROFILE), 300, 150, 0, out retrieved));
+            Assert.Equal(new byte[33], retrieved.Payload);
+        }
+
+        [Fact]
+        public void VerifyPassword_RightPassword_AuthenticatesTheNode()
+        {
+            WirelessNode node = Node("200002", NodeType.Detector);
+            Assert.Equal(EResult.OK, m_comm.VerifyPassword(node, "2222"));
+            Assert.True(m_comm.IsNodeAuthenticated(node));
+
+            // The overload that reads the reply's flag from the raw response (offset 13).
+            WirelessNode node2 = Node("200004", NodeType.Sounder);
+            Assert.Equal(EResult.OK, m_comm.VerifyPassword(node2, "4444", 300, 100, 0));
+        }
+
+        [Fact]
+        public void VerifyPassword_WrongPassword_Fails()
+        {
+            WirelessNode node = Node("100002", NodeType.Gateway);
+            Assert.Equal(EResult.E_FAIL, m_comm.VerifyPassword(node, "0000"));
+            Assert.False(m_comm.IsNodeAuthenticated(node));
+        }
+
+        [Fact]
+        public void LiveEvents_AreHandedOnThroughLiveEventsDataReceived()
+        {
+            List<WirelessPacket> events = null;
+            ManualResetEvent done = new ManualResetEvent(false);
+            LiveEventsDataReceivedEventHandler handler = (s, e) => { events = e.PacketList; done.Set(); };
+            m_comm.LiveEventsDataReceived += handler;
+            try
+            {
+                Assert.Equal(EResult.OK, m_comm.OpenPort());
+                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(Node("100001", NodeType.Gateway), MessageType.NODE_LIVE_EVENTS)));
+                Assert.True(SerialCommLayer.IsLiveEventsActive);
+                Assert.True(done.WaitOne(10000));
+            }
+            finally
+            {
+                m_comm.LiveEventsDataReceived -= handler;
+                // Any other command ends the stream and live events.
+                WirelessPacket ping = new WirelessPacket();
+                ping.MessageType = MessageType.PingAdapter;
+                ping.NodeType = NodeType.InvalidNodeType;
+                m_comm.SendPacket(ping);
+                m_comm.ClosePort();
+            }
+            WirelessPacket first = events[0];
+            Assert.Equal(MessageType.LIVE_EVENT_LOG, first.MessageType);
+            Assert.Equal(0x04, first.Payload[0]);
+            Assert.Equal(200001u, BitConverter.ToUInt32(first.Payload, 2));
+            Assert.False(SerialCommLayer.IsLiveEventsActive);
+        }
+
+        [Fact]
+        public void Diagnostics_HistoryStatisticsAndTopologyRepliesAreParsed()
+        {
+            List<WirelessPacket> packets;
+            Assert.Equal(EResult.OK, m_comm.OpenPort());
+            try
+            {
+                WirelessNode gateway = Node("100001", NodeType.Gateway);
+                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(Node("200002", NodeType.Detector), MessageType.HistoryEventRequest), 300, 100, 0, out packets, DiagnosticParsing.HISTORY_DETAILS));
+                Assert.Equal(MessageType.BLACK_BOX_EVENTS_REPLY, packets[1].MessageType);
+                Assert.Equal("200002", packets[1].SerialNo);
+                // The node's event log: this request is its last entry, before the check byte.
+                Assert.Equal((byte)MessageType.HistoryEventRequest, packets[1].Payload[packets[1].Payload.Length - 2]);
+
+                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkStatsRequest), 300, 100, 0, out packets, DiagnosticParsing.NETWORK_DIAGNOSTICS));
+                Assert.Equal(MessageType.NETWORK_STATS_EVENTS_REPLY, packets[1].MessageType);
+                Assert.Equal(6 * 7 + 1, packets[1].Payload.Length);
+
+                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkTopologyRequest), 300, 100, 0, out packets, DiagnosticParsing.NETWORK_DIAGNOSTICS_LOG_PARSING));
+                Assert.Equal(3, packets.Count);
+                Assert.Equal("100001", packets[1].SerialNo);
+                Assert.Equal(new byte[] { 5, 1, 3 }, packets[1].Payload.Take(3).ToArray());
+                // Hop table: serial and hop count of each of the gateway's three devices.
+                Assert.Equal(new uint[] { 200001, 200002, 197245 }, Enumerable.Range(0, 3).Select(i => BitConverter.ToUInt32(packets[2].Payload, i * 5)).ToArray());
+            }
+            finally
+            {
+                m_comm.ClosePort();
+            }
+        }
+    }
+
+    /// <summary>
+    /// With no adapter on any port, the probe fails and says so.
+    /// </summary>
+    public class CommManagerNoAdapterTests
+    {
+        [Fact]
+        public void OpenPort_NoAdapterOnAnyPort_FailsAndReportsIt()
+        {
+            CommManager comm = new CommManager();
+            comm.Initialize(new ComCustomParam());
+            List<string> errors = new List<string>();
+            comm.CommErrorOccured += (s, e) => errors.Add(e.Message);
+
+            Assert.Equal(EResult.E_FAIL, comm.OpenPort());
+            Assert.Contains("Cannot open the port: no USB radio adapter answered on any serial port.", errors);
+            comm.Uninitialize();
+        }
+    }
+}

@@ -1,0 +1,96 @@
+using System;
+using System.Diagnostics;
+using System.IO;
+using System.Threading;
+using Honeywell.WirelessTool.WirelessComm;
+using Honeywell.WirelessTool.WirelessInterfaces;
+
+namespace Tests.Comm
+{
+    /// <summary>
+    /// Starts the radio adapter stand-in (stubs/RadioAdapter/start.sh) on a pseudo-terminal with a
+    /// node list of two gateways and four devices, and creates the CommManager the way the
+    /// program does (new CommManager, Initialize with a default ComCustomParam).
+    /// </summary>
+    public sealed class RadioAdapterFixture : IDisposable
+    {
+        public const int PortNumber = 7;
+        public const string NodeList =
+            "Gateway 100001 4321\n" +
+            "FNM225A 200001 1111 100001\n" +
+            "Detector 200002 2222 100001\n" +
+            // 197245 is 7D 02 03 00 on the line: a '}' inside the frame.
+            "MCP 197245 3333 100001\n" +
+            "Gateway 100002 8765\n" +
+            "Sounder 200004 4444 100002\n";
+
+        private readonly Process m_process;
+        public readonly CommManager Comm;
+
+        public RadioAdapterFixture()
+        {
+            Comm = new CommManager();
+            Comm.Initialize(new ComCustomParam());
+            m_process = StartPseudoTerminal("\"" + Path.Combine(RepoRoot, "stubs/RadioAdapter/start.sh") + "\" " + PortNumber + " \"" + WriteNodeList() + "\"",
+                "/dev/ttyUSB" + PortNumber);
+        }
+
+        public static string RepoRoot
+        {
+            get { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(RadioAdapterFixture).Assembly.Location), "..")); }
+        }
+
+        private static string WriteNodeList()
+        {
+            string path = Path.Combine(Path.GetTempPath(), "comm-tests-nodes.txt");
+            File.WriteAllText(path, NodeList);
+            return path;
+        }
+
+        /// <summary>
+        /// Runs a bash command line that links a pseudo-terminal at the given path and waits for it.
+        /// </summary>
+        public static Process StartPseudoTerminal(string arguments, string link)
+        {
+            if ((Environment.GetEnvironmentVariable("LD_PRELOAD") ?? "").IndexOf("libptymodem", StringComparison.Ordinal) < 0)
+                throw new InvalidOperationException("Run the tests through tests/run: the pseudo-terminal needs LD_PRELOAD=$(stubs/RadioAdapter/start.sh --lib).");
+            ProcessStartInfo psi = new ProcessStartInfo("bash", arguments);
+            psi.UseShellExecute = false;
+            psi.RedirectStandardError = true;
+            Process process = Process.Start(psi);
+            System.Text.StringBuilder errors = new System.Text.StringBuilder();
+            process.ErrorDataReceived += (s, e) => { lock (errors) errors.AppendLine(e.Data); };
+            process.BeginErrorReadLine();
+            for (int i = 0; i < 300 && !Linked(link); i++)
+                Thread.Sleep(100);
+            if (!Linked(link))
+                throw new InvalidOperationException(link + " did not appear: " + errors);
+            Thread.Sleep(500);
+            return process;
+        }
+
+        private static bool Linked(string link)
+        {
+            return Array.IndexOf(Directory.GetFileSystemEntries(Path.GetDirectoryName(link)), link) >= 0;
+        }
+
+        public static void Stop(Process process)
+        {
+            try
+            {
+                // SIGTERM lets socat remove its link and end the stand-in.
+                Process.Start("kill", "-TERM " + process.Id).WaitForExit();
+                process.WaitForExit(5000);
+            }
+            catch
+            {
+            }
+        }
+
+        public void Dispose()
+        {
+            Comm.Uninitialize();
+            Stop(m_process);
+        }
+    }
+}
