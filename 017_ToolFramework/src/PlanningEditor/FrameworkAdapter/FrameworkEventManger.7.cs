@@ -442,8 +442,9 @@ namespace PlanningEditor.FrameworkAdapter
         }
 
         /// <summary>
-        /// Shapes about to be deleted take their connections with them: the connections attached
-        /// to them are added to the entities the delete removes.
+        /// Before the framework deletes entities drawn on this plan, the plan's selection is
+        /// cleared, so the selection and its context menu keep no shape that is about to go (the
+        /// shapes and their connections are removed as each entity-removed event arrives).
         /// </summary>
         private void Framework_DeleteBegin(object sender, EntityEventArgs e)
         {
@@ -451,23 +452,15 @@ namespace PlanningEditor.FrameworkAdapter
             {
                 return;
             }
-            List<Entity> connectionsToDelete = new List<Entity>();
             for (int index = 0; index < e.EntitiesOnEvent.Count; index++)
             {
                 Entity entity = e.EntitiesOnEvent[index];
-                if (entity == null || entity.ParentEntity != EditorEntity)
+                if (entity != null && GetShapeEntity(entity.GetPropertyValue(Constants.Id)) != null)
                 {
-                    continue;
-                }
-                foreach (ConnectionEntity connection in GetMatchingConnectionsForShapeEntity(entity.GetPropertyValue(Constants.Id)))
-                {
-                    if (!e.EntitiesOnEvent.Contains(connection.FrameworkEntity) && !connectionsToDelete.Contains(connection.FrameworkEntity))
-                    {
-                        connectionsToDelete.Add(connection.FrameworkEntity);
-                    }
+                    ShapeFactory.Instance.DeselectAll();
+                    return;
                 }
             }
-            connectionsToDelete.ForEach(connection => e.EntitiesOnEvent.Add(connection));
         }
 
         #endregion
