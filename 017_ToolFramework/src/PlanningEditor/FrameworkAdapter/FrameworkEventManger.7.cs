@@ -382,11 +382,14 @@ namespace PlanningEditor.FrameworkAdapter
         }
 
         /// <summary>
-        /// Draws the entities pasted into this plan (the entity-added event skips pastes); each
-        /// further paste of one copy moves another step, so copies do not cover each other.
+        /// Draws the entities pasted into this plan (the entity-added event skips pastes). Pasted
+        /// where the context menu was opened, the first item goes to that point and the others
+        /// keep their distance from it; otherwise each further paste of one copy moves another
+        /// step, so the copies do not cover each other.
         /// </summary>
         private void Framework_PasteCompleted(object sender, EntityEventArgs e)
         {
+            Point contextPoint = Canvas.ContextPoint;
             try
             {
                 if (e.EntitiesOnEvent == null && e.EntityOnEvent != null)
@@ -398,10 +401,14 @@ namespace PlanningEditor.FrameworkAdapter
                 {
                     return;
                 }
-                if (isOffsetRequired)
+                bool atContextPoint = contextPoint.X != 0 || contextPoint.Y != 0;
+                if (isOffsetRequired && !atContextPoint)
                 {
                     OffSet += offsetValue;
                 }
+                isFirstEntity = true;
+                // The places are worked out here, so the shapes are built at the stored places.
+                Canvas.ContextPoint = new Point();
                 for (int index = 0; index < e.EntitiesOnEvent.Count; index++)
                 {
                     Entity pastedEntity = e.EntitiesOnEvent[index];
@@ -414,15 +421,28 @@ namespace PlanningEditor.FrameworkAdapter
                     {
                         continue;
                     }
-                    if (graphicalEntityCode != GraphicalEntityCode.Connection && OffSet > 0)
+                    previousCoordinates = pastedEntity.GetPropertyValue(Constants.COORDINATES);
+                    if (graphicalEntityCode != GraphicalEntityCode.Connection && !string.IsNullOrWhiteSpace(previousCoordinates))
                     {
-                        string coordinates = pastedEntity.GetPropertyValue(Constants.COORDINATES);
-                        Point location;
                         try
                         {
-                            location = Helper.PointParse(coordinates, frameworkCulture);
+                            Point location = Helper.PointParse(previousCoordinates, frameworkCulture);
+                            if (atContextPoint)
+                            {
+                                if (isFirstEntity)
+                                {
+                                    firstEntityCoordinates = previousCoordinates;
+                                    isFirstEntity = false;
+                                }
+                                offsetBetweenEntities = location - Helper.PointParse(firstEntityCoordinates, frameworkCulture);
+                                location = contextPoint + offsetBetweenEntities;
+                            }
+                            else
+                            {
+                                location.Offset(OffSet, OffSet);
+                            }
                             entityChangedFromEditor = true;
-                            pastedEntity.SetPropertyValue(Constants.COORDINATES, Helper.FormStringFromCoordinates(location.X + OffSet, location.Y + OffSet, frameworkCulture));
+                            pastedEntity.SetPropertyValue(Constants.COORDINATES, Helper.FormStringfromPoint(location, frameworkCulture));
                         }
                         catch (FormatException)
                         {
@@ -438,6 +458,10 @@ namespace PlanningEditor.FrameworkAdapter
             catch (Exception exception)
             {
                 ExceptionMgr.HandleInfo("FrameworkEventManager.cs", "Framework_PasteCompleted", "Err: " + exception.Message, enmExceptionType.Error, exception.StackTrace);
+            }
+            finally
+            {
+                Canvas.ContextPoint = contextPoint;
             }
         }
 
