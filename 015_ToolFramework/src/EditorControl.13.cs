@@ -231,7 +231,7 @@ namespace ToolFramework
             this.SuspendLayout();
             this.AllowDrop = true;
             this.AutoScroll = true;
-            this.BackColor = System.Drawing.Color.Gray;
+            this.BackColor = System.Drawing.Color.White;
             this.DoubleBuffered = true;
             this.Name = "EditorControl";
             this.Size = new System.Drawing.Size(600, 400);
@@ -299,6 +299,42 @@ namespace ToolFramework
             foreach (Entity objChild in arlstConnections)
                 CreateCanvasElement(objChild);
             Refresh();
+        }
+
+        internal EntityEventArgs CurrentContext
+        {
+            get { return m_objCurrentContext; }
+        }
+
+        /// <summary>
+        /// The plan object drawn for the entity with this Id, if any.
+        /// </summary>
+        internal BaseShape GetShape(string strEntityId)
+        {
+            return strEntityId == null ? null : m_objHtAllGraphicObjects[strEntityId] as BaseShape;
+        }
+
+        /// <summary>
+        /// The whole plan (background, zones, devices, connections) at zoom 1, as the editor
+        /// paints it.
+        /// </summary>
+        internal Bitmap GetPlanBitmap()
+        {
+            if (m_objBmpEditor == null)
+                return null;
+            float fltZoom = Fzoomlevel;
+            Point objScroll = AutoScrollPosition;
+            Fzoomlevel = 1;
+            AutoScrollPosition = Point.Empty;
+            Bitmap objPlan = new Bitmap(m_objBmpEditor.Width, m_objBmpEditor.Height);
+            using (Graphics objGraphics = Graphics.FromImage(objPlan))
+            {
+                objGraphics.Clear(BackColor);
+                EditorControl_Paint(this, new PaintEventArgs(objGraphics, new Rectangle(0, 0, objPlan.Width, objPlan.Height)));
+            }
+            Fzoomlevel = fltZoom;
+            AutoScrollPosition = new Point(-objScroll.X, -objScroll.Y);
+            return objPlan;
         }
 
         #endregion

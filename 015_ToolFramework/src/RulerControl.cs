@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Globalization;
+using System.Resources;
 using System.Windows.Forms;
 using DXFImport;
 
@@ -8,10 +10,11 @@ namespace ToolFramework
 {
     /// <summary>
     /// Host of the plan editor: a tool strip and the rulers around the EditorControl. It holds
-    /// the settings the editor reads (lock mode, shown layers, ruler scale) and loads the plan's
-    /// background, a picture or a DXF drawing.
+    /// the settings the editor reads (lock mode, shown layers, ruler scale), loads the plan's
+    /// background, a picture or a DXF drawing, and is the editor the framework opens
+    /// (IPlanMonEditor).
     /// </summary>
-    public class RulerControl : UserControl
+    public class RulerControl : UserControl, IPlanMonEditor
     {
         public EditorControl m_objEditorCtrl;
         internal ToolStrip m_objToolStrip;
@@ -27,6 +30,9 @@ namespace ToolFramework
         /// <summary>Paths of the DXF background, one per layer, at zoom 1.</summary>
         public IList<Utilities.GraphicsPathObject> _graphicsPathList;
 
+        private Entity m_objEditorEntity;
+        private ResourceManager m_objRM;
+        private List<string> m_lstUnits = new List<string>();
         private EntityLockMode m_enmLockMode = EntityLockMode.None;
         private EditorLayers m_enmShowEditorLayers = EditorLayers.All;
 
@@ -34,6 +40,21 @@ namespace ToolFramework
         {
             m_objToolStrip = new ToolStrip();
             m_objToolStrip.Name = "m_objToolStrip";
+            AddTool("m_tsBtnSelect", "Select", delegate { SetToDefaultMode(); });
+            AddTool("m_tsBtnShape", "Zone", delegate { m_objEditorCtrl.CurrentMode = EditorControl.enmMode.SectionMode; });
+            AddTool("m_tsBtnConnection", "Connect", delegate { m_objEditorCtrl.CurrentMode = EditorControl.enmMode.ConnectionMode; });
+            AddTool("m_tsBtnRotate", "Rotate", delegate { m_objEditorCtrl.CurrentMode = EditorControl.enmMode.RotationMode; });
+            AddTool("m_tsBtnZoomIn", "Zoom +", delegate { Zoom(m_objEditorCtrl.Fzoomlevel * 1.25f); });
+            AddTool("m_tsBtnZoomOut", "Zoom -", delegate { Zoom(m_objEditorCtrl.Fzoomlevel / 1.25f); });
+            AddTool("m_tsBtnFit", "Fit", delegate { AutoFit(); });
+            AddTool("m_tsBtnBackground", "Background...", delegate { ImportBackground(); });
+            ToolStripLabel objSearchLabel = new ToolStripLabel("Search:");
+            objSearchLabel.Name = "m_lblSearchMessage";
+            m_objToolStrip.Items.Add(objSearchLabel);
+            ToolStripTextBox objSearchBox = new ToolStripTextBox();
+            objSearchBox.Name = "m_tsTxtSearch";
+            objSearchBox.KeyDown += delegate(object sender, KeyEventArgs e) { if (e.KeyCode == Keys.Enter) Find(objSearchBox.Text); };
+            m_objToolStrip.Items.Add(objSearchBox);
             m_objHorizontalRuler = new Panel();
             m_objHorizontalRuler.Height = 20;
             m_objHorizontalRuler.Dock = DockStyle.Top;
@@ -52,6 +73,33 @@ namespace ToolFramework
             this.Controls.Add(m_objToolStrip);
             this.Name = "RulerControl";
             this.Size = new Size(800, 600);
+        }
+
+        private void AddTool(string strName, string strText, System.EventHandler objClick)
+        {
+            ToolStripButton objButton = new ToolStripButton(strText);
+            objButton.Name = strName;
+            objButton.Click += objClick;
+            m_objToolStrip.Items.Add(objButton);
+        }
+
+        private void Zoom(float fltZoom)
+        {
+            m_objEditorCtrl.Fzoomlevel = fltZoom;
+            if (m_objEditorCtrl.m_objBmpEditor != null)
+                m_objEditorCtrl.AutoScrollMinSize = new Size((int)(m_objEditorCtrl.m_objBmpEditor.Width * fltZoom), (int)(m_objEditorCtrl.m_objBmpEditor.Height * fltZoom));
+            m_objEditorCtrl.Invalidate();
+            RefreshRulers();
+        }
+
+        private void ImportBackground()
+        {
+            using (OpenFileDialog objDialog = new OpenFileDialog())
+            {
+                objDialog.Filter = "Plan (*.dxf;*.jpg;*.bmp;*.png)|*.dxf;*.jpg;*.jpeg;*.bmp;*.png";
+                if (objDialog.ShowDialog(this) == DialogResult.OK)
+                    LoadBackground(objDialog.FileName);
+            }
         }
 
         public EntityLockMode LockMode
@@ -108,6 +156,307 @@ namespace ToolFramework
                 if (objItem.Name.IndexOf("Rotat", StringComparison.OrdinalIgnoreCase) != -1)
                     objItem.Enabled = blnOneZone;
         }
+
+        #region IPlanMonEditor
+
+        public void Connect(Entity objEntity, IToolInfrastructure objIToolInfrastructure, EditorRules objRule)
+        {
+            m_objEditorEntity = objEntity;
+            if (objRule != null)
+                m_strViewName = objRule.m_strSourceView;
+            m_objEditorCtrl.Connect(objIToolInfrastructure, objEntity, m_strViewName);
+        }
+
+        public void Localize(CultureInfo objCultureInfo, ResourceManager objRM)
+        {
+            m_objRM = objRM;
+            m_objEditorCtrl.Localize(objCultureInfo, objRM);
+        }
+
+        public bool Uninitialize()
+        {
+            m_objEditorCtrl.UnSubscribeShowProperties();
+            return true;
+        }
+
+        /// <summary>
+        /// Framework events on the plan entity's children reach the editor's handlers.
+        /// </summary>
+        public void EventHandler(object sender, EntityEventArgs args)
+        {
+            if (args == null)
+                return;
+            switch (args.EventName)
+            {
+                case "EntityAddedBegin": m_objEditorCtrl.EntityAddedBeginEvent(sender, args); break;
+                case "EntityAdded": m_objEditorCtrl.EntityAdded_Editor(sender, args); break;
+                case "EntityRemovedBegin": m_objEditorCtrl.EntityRemovedBeginEvent(sender, args); break;
+                case "EntityRemoved": m_objEditorCtrl.EntityRemoved_Editor(sender, args); break;
+                case "EntityReplaced": m_objEditorCtrl.EntityReplaced_Editor(sender, args); break;
+                case "PasteCompleted": m_objEditorCtrl.PasteCompleted(sender, args); break;
+                case "PropertyValueChanged": m_objEditorCtrl.PropertyValueChanged(sender, args); break;
+            }
+        }
+
+        public EntityEventArgs GetContext()
+        {
+            return m_objEditorCtrl.CurrentContext;
+        }
+
+        public string GetCurrentEvent()
+        {
+            return m_objEditorCtrl.CurrentContext != null ? m_objEditorCtrl.CurrentContext.EventName : string.Empty;
+        }
+
+        public void SelectEntity(Entity objEntity, enmSelectInfoType enmInfoType)
+        {
+            m_objEditorCtrl.SelectEntity(objEntity, enmInfoType);
+        }
+
+        public void SelectAll()
+        {
+            m_objEditorCtrl.SelectAll();
+        }
+
+        public void Rename(Entity objEntity)
+        {
+            m_objEditorCtrl.DoRefresh();
+        }
+
+        /// <summary>
+        /// Finds and selects the plan objects whose name (or search property) matches, among all
+        /// entity types.
+        /// </summary>
+        public void Find(string strValue)
+        {
+            m_objEditorCtrl.Search(strValue, m_objRM != null ? m_objRM.GetString("ALL") : "ALL");
+        }
+
+        public void Replace(string strOldValue, string strNewValue)
+        {
+        }
+
+        public void RefreshView()
+        {
+            m_objEditorCtrl.DoRefresh();
+        }
+
+        public bool SetEntityBackColor(string strEntityGUID, string strBackColor)
+        {
+            BaseShape objShape = m_objEditorCtrl.GetShape(strEntityGUID);
+            if (objShape == null)
+                return false;
+            objShape.m_cBorderColor = Color.FromName(strBackColor);
+            if (objShape is Partition)
+                ((Partition)objShape).m_cBodyColor = objShape.m_cBorderColor;
+            m_objEditorCtrl.Invalidate();
+            return true;
+        }
+
+        public bool SetEntityForeColor(string strEntityGUID, string strForeColor)
+        {
+            BaseShape objShape = m_objEditorCtrl.GetShape(strEntityGUID);
+            if (objShape == null)
+                return false;
+            objShape.m_cTextColor = Color.FromName(strForeColor);
+            m_objEditorCtrl.Invalidate();
+            return true;
+        }
+
+        public Entity GetParentEntity()
+        {
+            return m_objEditorEntity;
+        }
+
+        public void HandleContextMenuItem(object Sender, MenuDetails objMenuDetails)
+        {
+            m_objEditorCtrl.ContextMenuItem(Sender, objMenuDetails);
+        }
+
+        public void Locate(EntityCollection objEntityCollection, Entity objParentEntity)
+        {
+            m_objEditorCtrl.Search(objEntityCollection, objParentEntity);
+        }
+
+        public Bitmap GetBitMap()
+        {
+            return m_objEditorCtrl.GetPlanBitmap();
+        }
+
+        public bool AddCircleToEditor(string strUniqueName, RectangleF objRectF, Color objBorderColor, Color objFillColor)
+        {
+            return AddPluginShape(m_objEditorCtrl.m_objHtPlugInCircles, strUniqueName, objRectF, objBorderColor, objFillColor);
+        }
+
+        public bool RemoveCircleFromEditor(string strUniqueName)
+        {
+            return RemovePluginShape(m_objEditorCtrl.m_objHtPlugInCircles, strUniqueName);
+        }
+
+        public bool ClearCircles()
+        {
+            m_objEditorCtrl.m_objHtPlugInCircles.Clear();
+            m_objEditorCtrl.Invalidate();
+            return true;
+        }
+
+        public bool AddRectangleToEditor(string strUniqueName, RectangleF objRectF, Color objBorderColor, Color objFillColor)
+        {
+            return AddPluginShape(m_objEditorCtrl.m_objHtPlugInRectangles, strUniqueName, objRectF, objBorderColor, objFillColor);
+        }
+
+        public bool RemoveRectangleFromEditor(string strUniqueName)
+        {
+            return RemovePluginShape(m_objEditorCtrl.m_objHtPlugInRectangles, strUniqueName);
+        }
+
+        public bool ClearRectangles()
+        {
+            m_objEditorCtrl.m_objHtPlugInRectangles.Clear();
+            m_objEditorCtrl.Invalidate();
+            return true;
+        }
+
+        private bool AddPluginShape(System.Collections.ArrayList objList, string strUniqueName, RectangleF objRectF, Color objBorderColor, Color objFillColor)
+        {
+            RemovePluginShape(objList, strUniqueName);
+            PluginShape objShape = new PluginShape();
+            objShape.m_strUniqueName = strUniqueName;
+            objShape.m_objRectF = objRectF;
+            objShape.m_objBorderColor = objBorderColor;
+            objShape.m_objFillColor = objFillColor;
+            objList.Add(objShape);
+            m_objEditorCtrl.Invalidate();
+            return true;
+        }
+
+        private bool RemovePluginShape(System.Collections.ArrayList objList, string strUniqueName)
+        {
+            for (int intIndex = 0; intIndex < objList.Count; intIndex++)
+            {
+                if (((PluginShape)objList[intIndex]).m_strUniqueName == strUniqueName)
+                {
+                    objList.RemoveAt(intIndex);
+                    m_objEditorCtrl.Invalidate();
+                    return true;
+                }
+            }
+            return false;
+        }
+
+        public string[] GetToolbarItems()
+        {
+            string[] strItems = new string[m_objToolStrip.Items.Count];
+            for (int intIndex = 0; intIndex < strItems.Length; intIndex++)
+                strItems[intIndex] = m_objToolStrip.Items[intIndex].Name;
+            return strItems;
+        }
+
+        public bool AddToolbarItem(ToolStripItem objToolStripItem)
+        {
+            m_objToolStrip.Items.Add(objToolStripItem);
+            return true;
+        }
+
+        public bool AddToolbarItem(ToolStripItem objToolStripItem, int intItemIndex)
+        {
+            m_objToolStrip.Items.Insert(Math.Min(Math.Max(0, intItemIndex), m_objToolStrip.Items.Count), objToolStripItem);
+            return true;
+        }
+
+        public bool HideToolbarItem(string strToolItemName)
+        {
+            return SetToolbarItemVisible(strToolItemName, false);
+        }
+
+        public bool ShowToolbarItem(string strToolItemName)
+        {
+            return SetToolbarItemVisible(strToolItemName, true);
+        }
+
+        private bool SetToolbarItemVisible(string strToolItemName, bool blnVisible)
+        {
+            ToolStripItem[] arrItems = m_objToolStrip.Items.Find(strToolItemName, true);
+            foreach (ToolStripItem objItem in arrItems)
+                objItem.Visible = blnVisible;
+            return arrItems.Length > 0;
+        }
+
+        public bool FreezeEditor()
+        {
+            m_objEditorCtrl.m_objFeatures.m_bAllowCanvasFreeze = true;
+            return true;
+        }
+
+        public bool UnFreezeEditor()
+        {
+            m_objEditorCtrl.m_objFeatures.m_bAllowCanvasFreeze = false;
+            return true;
+        }
+
+        public string[] GetUnits()
+        {
+            return m_lstUnits.ToArray();
+        }
+
+        public bool AddUnit(string strUnitName)
+        {
+            if (string.IsNullOrEmpty(strUnitName) || m_lstUnits.Contains(strUnitName))
+                return false;
+            m_lstUnits.Add(strUnitName);
+            return true;
+        }
+
+        public bool RemoveUnit(string strUnitName)
+        {
+            return m_lstUnits.Remove(strUnitName);
+        }
+
+        public bool SendToBack(Entity objEntity)
+        {
+            return m_objEditorCtrl.SendToBack(objEntity);
+        }
+
+        public bool BringToFront(Entity objEntity)
+        {
+            return m_objEditorCtrl.BringToFront(objEntity);
+        }
+
+        /// <summary>
+        /// Comma-separated DXF layer names to show; an empty string shows every layer.
+        /// </summary>
+        public bool SetDefaultCADLayers(string strDefaultLayers)
+        {
+            m_objEditorCtrl.m_strSelectedLayers = string.IsNullOrEmpty(strDefaultLayers) ? null : strDefaultLayers.Split(',');
+            m_objEditorCtrl.Invalidate();
+            return true;
+        }
+
+        public void AutoFitToWidth()
+        {
+            if (m_objEditorCtrl.m_objBmpEditor != null)
+                Zoom((float)m_objEditorCtrl.ClientSize.Width / m_objEditorCtrl.m_objBmpEditor.Width);
+        }
+
+        public void AutoFitToHeight()
+        {
+            if (m_objEditorCtrl.m_objBmpEditor != null)
+                Zoom((float)m_objEditorCtrl.ClientSize.Height / m_objEditorCtrl.m_objBmpEditor.Height);
+        }
+
+        public void AutoFit()
+        {
+            if (m_objEditorCtrl.m_objBmpEditor != null)
+                Zoom(Math.Min((float)m_objEditorCtrl.ClientSize.Width / m_objEditorCtrl.m_objBmpEditor.Width,
+                              (float)m_objEditorCtrl.ClientSize.Height / m_objEditorCtrl.m_objBmpEditor.Height));
+        }
+
+        public void SetCanvasBackColor(Color color)
+        {
+            m_objEditorCtrl.BackColor = color;
+        }
+
+        #endregion
 
         /// <summary>
         /// Loads the plan's background: a DXF file is parsed and kept as one path per layer, any

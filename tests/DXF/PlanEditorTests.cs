@@ -67,10 +67,12 @@ namespace Tests.DXF
 
         private static RulerControl OpenEditor(IToolInfrastructure infrastructure, Entity floor, string background)
         {
+            // as the framework opens an editor: Connect with the rule, then Initialize
             RulerControl ruler = new RulerControl();
-            ruler.m_objEditorCtrl.Connect(infrastructure, floor, "PlanView");
+            IPlanMonEditor view = ruler;
+            view.Connect(floor, infrastructure, new EditorRules { m_strSourceView = "PlanView" });
             Assert.True(ruler.LoadBackground(background));
-            ruler.Initialize();
+            Assert.True(view.Initialize());
             return ruler;
         }
 
