@@ -116,7 +116,7 @@ namespace ToolFramework
         private SizeF m_objEntitySize;
         private Point m_ptFHDStartPoint;
         private float m_fltCurrPartitionOriginalAngle;
-        private int m_intPartitionEntityTypeCode;
+        internal int m_intPartitionEntityTypeCode;
 
         private enmMode m_enmMode = enmMode.DefaultMode;
         private enmActionFlag m_enmActionFlag;

@@ -165,6 +165,10 @@ namespace ToolFramework
             if (objRule != null)
                 m_strViewName = objRule.m_strSourceView;
             m_objEditorCtrl.Connect(objIToolInfrastructure, objEntity, m_strViewName);
+            // the zone tool draws entities of the type the rules name Partition
+            int intPartitionTypeCode;
+            if (int.TryParse(objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr().GetEntityNameCode("Partition"), out intPartitionTypeCode))
+                m_objEditorCtrl.m_intPartitionEntityTypeCode = intPartitionTypeCode;
         }
 
         public void Localize(CultureInfo objCultureInfo, ResourceManager objRM)

@@ -11,8 +11,8 @@ namespace ToolFramework
         public const string AC_ELEMENT = "AC";
         public const string APPLICATION = "Application";
         public const string ATTRIBUTEVALUE_CONTROL_FEATURE = "ControlFeature";
-        public const string ATTRIBUTE_NAME = "Name";
-        public const string ATTRIBUTE_VALUE = "Value";
+        public const string ATTRIBUTE_NAME = "PropertyName";
+        public const string ATTRIBUTE_VALUE = "PropertyValue";
         public const string ATTR_DATATYPE = "DataType";
         public const string ATTR_DEFAULTVALUE = "DefaultValue";
         public const string ATTR_REFERENCEID = "ReferenceId";

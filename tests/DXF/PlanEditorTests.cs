@@ -38,9 +38,17 @@ namespace Tests.DXF
             rules.Setup(r => r.GetPropertyValue(ZONE, "Category")).Returns("4");
             rules.Setup(r => r.GetPropertyValue(LINK, "Category")).Returns("5");
             rules.Setup(r => r.GetPropertyValue(DEVICE, "Symbol")).Returns("30,30|RECTANGLE:30,30|LINE:0,0!30,30");
+            rules.Setup(r => r.GetEntityNameCode("Partition")).Returns(ZONE.ToString());
+            // the project creates a new zone entity and puts it under its parent
+            Mock<IProjectMgr> project = new Mock<IProjectMgr>();
+            project.Setup(p => p.CreateEntity(It.IsAny<string>(), It.IsAny<string>(), It.IsAny<int>(), It.IsAny<bool>()))
+                .Returns<string, string, int, bool>((projectId, parentId, code, template) =>
+                    Ent("New" + code, code, "Coordinates", "0,0", "Size", "0,0", "ShapeCategory", "Rectangle", "BodyColor", "#808080"));
+            project.Setup(p => p.AddToParent(It.IsAny<Entity>(), It.IsAny<Entity>()))
+                .Returns<Entity, Entity>((child, parent) => parent.EntityCollection.Add(child) >= 0);
             Mock<IPluginContainer> container = new Mock<IPluginContainer>();
             container.Setup(c => c.GetIRulesMgr()).Returns(rules.Object);
-            container.Setup(c => c.GetIProjectMgr()).Returns(new Mock<IProjectMgr>().Object);
+            container.Setup(c => c.GetIProjectMgr()).Returns(project.Object);
             container.Setup(c => c.GetIEntityMgr()).Returns(new Mock<IEntityMgr>().Object);
             Mock<IPluginMgr> plugins = new Mock<IPluginMgr>();
             plugins.Setup(p => p.GetIPluginContainer()).Returns(container.Object);
@@ -133,6 +141,30 @@ namespace Tests.DXF
             Assert.Null(floor.EntityCollection.GetEntity("Dev1", false));
             Assert.Null(floor.EntityCollection.GetEntity("Link1", false));
             Assert.DoesNotContain(List(editor, "m_arlstZIndexLayers").Cast<object>(), o => o is Shape && ((Shape)o).m_objEntity.Name == "Dev1");
+        }
+
+        [Fact]
+        public void DrawingAZoneInZoneModeAddsItsEntityToTheFloor()
+        {
+            Entity floor = Floor();
+            EditorControl editor = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf")).m_objEditorCtrl;
+
+            editor.CurrentMode = EditorControl.enmMode.SectionMode;
+            Mouse(editor, "EditorControl_MouseDown", 560, 120);
+            Mouse(editor, "EditorControl_MouseMove", 620, 160);
+            Mouse(editor, "EditorControl_MouseUp", 620, 160);
+
+            Assert.Equal(3, List(editor, "m_arlstPartition").Count);
+            Entity zone = floor.EntityCollection.GetEntity("New" + ZONE, false);
+            Assert.NotNull(zone);
+            Assert.Equal("560,120", zone.GetPropertyValue("Coordinates"));
+            Assert.Equal("60,40", zone.GetPropertyValue("Size"));
+        }
+
+        private static void Mouse(EditorControl editor, string handler, int x, int y)
+        {
+            typeof(EditorControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(editor, new object[] { editor, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
         [Fact]
