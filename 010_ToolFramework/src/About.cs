@@ -73,7 +73,9 @@ namespace ToolFramework
                     + objAboutInfo.strCopyrightInfo;
                 if (objAboutInfo.strAboutImage != null && File.Exists(objAboutInfo.strAboutImage))
                 {
-                    m_objPicture.Image = Image.FromFile(objAboutInfo.strAboutImage);
+                    // Read through a stream: the configured path is Windows-style, which GDI+
+                    // under Mono cannot open by name.
+                    m_objPicture.Image = Image.FromStream(new MemoryStream(File.ReadAllBytes(objAboutInfo.strAboutImage)));
                 }
                 bRet = true;
             }

@@ -13,7 +13,8 @@ namespace ToolFramework
     /// The tool's infrastructure: it creates the framework's managers, hands each of them to the
     /// others (every manager reaches the rest through it), and starts the tool: configuration,
     /// exception settings, splash, event and memory managers, then the plug-in manager, which
-    /// loads the plug-in and brings up the plug-in container's managers and the main frame.
+    /// loads the plug-in and brings up the plug-in container's managers, the main frame, the
+    /// licence and audit-trail managers; then the user and help managers.
     /// </summary>
     public class ToolInfrastructure : IToolInfrastructure
     {
@@ -33,6 +34,8 @@ namespace ToolFramework
         private readonly IHelpMgr m_objIHelpMgr;
         private readonly IPluginMgr m_objIPluginMgr;
         private readonly IAuditTrailMgr m_objIAuditTrailMgr;
+        private readonly ILicenseMgr m_objILicenseMgr;
+        private readonly IUserMgr m_objIUserMgr;
         private Splash m_objSplash;
         private readonly List<string> m_lstMissingResxKeys = new List<string>();
 
@@ -50,6 +53,8 @@ namespace ToolFramework
             m_objIHelpMgr = new HelpMgr();
             m_objIPluginMgr = new PluginMgr();
             m_objIAuditTrailMgr = new AuditTrailMgr();
+            m_objILicenseMgr = new LicenseMgr();
+            m_objIUserMgr = new UserMgr();
         }
 
         public void Connect(string[] strCommandLineArgs, IMainFrame objIMainFrame)
@@ -118,6 +123,11 @@ namespace ToolFramework
 
             if (bRet)
             {
+                // The user manager asks the loaded plug-in whether it supports user management.
+                m_objIUserMgr.Connect(this);
+                m_objIUserMgr.Localize(m_objCultureInfo, m_objRM);
+                m_objIUserMgr.Initialize();
+
                 m_objIHelpMgr.Connect(this);
                 m_objIHelpMgr.Localize(m_objCultureInfo, m_objRM);
                 m_objIHelpMgr.Initialize();
@@ -142,11 +152,9 @@ namespace ToolFramework
 
         public ResourceManager GetResourceManager() { return m_objRM; }
 
-        /// <summary>The licence manager is not in the build yet (user-management branch).</summary>
-        public ILicenseMgr GetILicenseMgr() { return null; }
+        public ILicenseMgr GetILicenseMgr() { return m_objILicenseMgr; }
 
-        /// <summary>The user manager is not in the build yet (user-management branch).</summary>
-        public IUserMgr GetIUserMgr() { return null; }
+        public IUserMgr GetIUserMgr() { return m_objIUserMgr; }
 
         public IVersionMgr GetIVersionMgr() { return m_objIVersionMgr; }
 
