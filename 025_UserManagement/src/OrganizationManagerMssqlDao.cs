@@ -23,11 +23,11 @@ namespace UserManagement
 				//Organization object to hold organization informations.
 				Organization objOrg = null;
 				//Connection object for database connection
-				System.Data.OleDb.OleDbConnection dbConnection = null;
+				MySqlConnector.MySqlConnection dbConnection = null;
 				//SqlCommand object for executing SQL statements.
-				System.Data.OleDb.OleDbCommand cmdStatement = null;
+				MySqlConnector.MySqlCommand cmdStatement = null;
 				//SqlDataReader object for storing values retrieved from the database.
-				System.Data.OleDb.OleDbDataReader myDataReader = null;
+				MySqlConnector.MySqlDataReader myDataReader = null;
 				//Stores all Organizations
 				System.Collections.ArrayList arrOrganizations = new System.Collections.ArrayList();
 				//Holds SQL statement.
@@ -69,7 +69,7 @@ namespace UserManagement
 				{
 					throw new UserManagementException("OrganizationManagerMssqlDao >> getAllOrganizations() >> UserManagementException in retrieving all the Organizations \nReason : "+userManagementException.Message);
 				}//end of catch UserManagementException
-				catch(System.Data.OleDb.OleDbException sqlException)
+				catch(MySqlConnector.MySqlException sqlException)
 				{
 					throw new UserManagementException("OrganizationManagerMssqlDao >> getAllOrganizations() >> SQLException in retrieving all the Organizations \nReason : "+sqlException.Message);
 				}//end of catch SQLExcception
@@ -109,11 +109,11 @@ namespace UserManagement
 
 			int iOrganizationId = 0;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object to execute a SQL query.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object to temporarily store values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//Holds SQL statement.
 			System.Text.StringBuilder query = new System.Text.StringBuilder();
 			string strNewCode;
@@ -167,7 +167,7 @@ namespace UserManagement
 				// the inner exception object.
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Add() >> UserManagementException in adding the Organization "+objOrganization.Name+ "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Add() >> SQLException in adding the Organization "+objOrganization.Name+ "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -201,11 +201,11 @@ namespace UserManagement
 			// ends in an exception, so a caller never actually receives false.
 			bool blnResult = false;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object to execute SQL query.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object to temporarily hold values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//Holds SQL statement.
 			StringBuilder query = new StringBuilder();
 			//Related departments
@@ -215,7 +215,7 @@ namespace UserManagement
 			//Related Resources
 			ResourceManagerMssqlDao objResourceManager;
 			//Transaction object for enabling transaction operations.
-			System.Data.OleDb.OleDbTransaction objTran;
+			MySqlConnector.MySqlTransaction objTran = null; System.Collections.ArrayList arrIds = new System.Collections.ArrayList();
 
 			//return value after executing the delete statement.
 			int iResult;
@@ -226,7 +226,7 @@ namespace UserManagement
 				DBAccess.ValidateConnection(dbConnection);
 
 				//Creating a new transaction.
-				objTran = dbConnection.BeginTransaction();
+				// The transaction covers the organization row only: each department, role and resource below is deleted by its own DAO, in its own transaction, once the reader that listed it is closed.
 
 			#region Departments
 				//Delete all the Departments in the Organization.
@@ -243,16 +243,16 @@ namespace UserManagement
 				//Set transaction for SqlCommand object.
 				cmdStatement.Transaction = objTran;
 				// Department ids are read and each one is passed to its own
-				// DepartmentManagerMssqlDao.Delete while the reader is still open.
+				// DepartmentManagerMssqlDao.Delete after the reader is closed.
 				myDataReader = cmdStatement.ExecuteReader();
 				while(myDataReader.Read())
 				{
 					objDepartmentManager = new DepartmentManagerMssqlDao();
-					objDepartmentManager.Delete(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strDept_Table_Dept_Id)));
+					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strDept_Table_Dept_Id)));
 				}
 				// The reader must be closed before the next command runs on this connection,
 				// because only one open reader per connection is allowed here.
-				myDataReader.Close();
+				myDataReader.Close(); foreach (int iId in arrIds) new DepartmentManagerMssqlDao().Delete(iId); arrIds.Clear();
 			#endregion //Departments
 
 			#region Roles
@@ -276,9 +276,9 @@ namespace UserManagement
 				while(myDataReader.Read())
 				{
 					objRoleManager = new RoleManagerMssqlDao();
-					objRoleManager.Delete(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strRole_Table_Role_Id)));
+					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strRole_Table_Role_Id)));
 				}
-				myDataReader.Close();
+				myDataReader.Close(); foreach (int iId in arrIds) new RoleManagerMssqlDao().Delete(iId); arrIds.Clear();
 			#endregion //Roles
 
 			#region Resources
@@ -300,12 +300,13 @@ namespace UserManagement
 				while(myDataReader.Read())
 				{
 					objResourceManager = new ResourceManagerMssqlDao();
-					objResourceManager.Delete(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Resource_Id)));
+					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Resource_Id)));
 				}
-				myDataReader.Close();
+				myDataReader.Close(); foreach (int iId in arrIds) new ResourceManagerMssqlDao().Delete(iId); arrIds.Clear();
 			#endregion //Resources
 
 				//Delete the actual Organization
+				objTran = dbConnection.BeginTransaction();
 				//Preparing SQL statement.
 				query.Remove(0,query.Length);
 				query.Append("DELETE FROM ");
@@ -336,7 +337,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Delete() >> UserManagementException in deleting the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Delete() >> SQLException in deleting the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -379,9 +380,9 @@ namespace UserManagement
 			ValidateDBNonNullFields(objOrganization,"Update()");
 			bool blnResult = false;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object to execute SQL query.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
@@ -427,7 +428,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Update() >> UserManagementException in updating the Organization "+ objOrganization.Id + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> Update() >> SQLException in updating the Organization "+ objOrganization.Id + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -460,11 +461,11 @@ namespace UserManagement
 			//Organization object to hold organization details.
 			Organization objOrganization = null ;
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 		
@@ -511,7 +512,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetOrganization() >> UserManagementException in retrieving the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetOrganization() >> SQLException in retrieving the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -545,11 +546,11 @@ namespace UserManagement
 			System.Collections.ArrayList  arrDeptIds = new System.Collections.ArrayList();
 			System.Collections.ArrayList  arrRetult = new System.Collections.ArrayList();
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 			//DepartmentManagerMssqlDao object to retrieve department details.
@@ -585,7 +586,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetDepartments() >> UserManagementException in retrieving the Departments in the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetDepartments() >> SQLException in retrieving the Departments in the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -630,11 +631,11 @@ namespace UserManagement
 			System.Collections.ArrayList  arrRoleIds = new System.Collections.ArrayList();
 			System.Collections.ArrayList  arrRetult = new System.Collections.ArrayList();
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 			//RoleManagerMssqlDao object to retrieve Role details.
@@ -670,7 +671,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetRoles() >> UserManagementException in retrieving the Roles in the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetRoles() >> SQLException in retrieving the Roles in the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
@@ -711,11 +712,11 @@ namespace UserManagement
 			System.Collections.ArrayList  arrResourceIds = new System.Collections.ArrayList();
 			System.Collections.ArrayList  arrRetult = new System.Collections.ArrayList();
 			//Connection object for database connection
-			System.Data.OleDb.OleDbConnection dbConnection = null;
+			MySqlConnector.MySqlConnection dbConnection = null;
 			//SqlCommand object for executing SQL statements.
-			System.Data.OleDb.OleDbCommand cmdStatement = null;
+			MySqlConnector.MySqlCommand cmdStatement = null;
 			//SqlDataReader object for temporarily storing values.
-			System.Data.OleDb.OleDbDataReader myDataReader = null;
+			MySqlConnector.MySqlDataReader myDataReader = null;
 			//holds SQL statement
 			StringBuilder query = new StringBuilder();
 			//ResourceManagerMssqlDao object to retrieve Resource details.
@@ -749,7 +750,7 @@ namespace UserManagement
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetResources() >> UserManagementException in retrieving the Resources in the Organization "+ iOrganizationId + "\nReason : "+userManagementException.Message);
 			}//end of catch UserManagementException
-			catch(System.Data.OleDb.OleDbException sqlException)
+			catch(MySqlConnector.MySqlException sqlException)
 			{
 				throw new UserManagementException("OrganizationManagerMssqlDao >> GetResources() >> SQLException in retrieving the Resources in the Organization "+ iOrganizationId + "\nReason : "+sqlException.Message);
 			}//end of catch SQLExcception
