@@ -105,7 +105,8 @@ namespace Tests.DXF
         [Fact]
         public void EditorOpensPlanWithZonesDevicesConnectionOnDxfBackgroundAndZooms()
         {
-            RulerControl ruler = OpenEditor(Infrastructure(), Floor(), DXFImportTests.DataFile("plan.dxf"));
+            using (RulerControl ruler = OpenEditor(Infrastructure(), Floor(), DXFImportTests.DataFile("plan.dxf")))
+            {
             EditorControl editor = ruler.m_objEditorCtrl;
 
             Assert.Equal(2, List(editor, "m_arlstPartition").Count);
@@ -123,13 +124,15 @@ namespace Tests.DXF
                 Assert.NotEqual(background.ToArgb(), half.GetPixel(225, 150).ToArgb());
                 Assert.NotEqual(full.GetPixel(450, 300).ToArgb(), half.GetPixel(450, 300).ToArgb());
             }
+            }
         }
 
         [Fact]
         public void DeletingADeviceRemovesItsConnectionAndEntities()
         {
             Entity floor = Floor();
-            EditorControl editor = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf")).m_objEditorCtrl;
+            RulerControl ruler = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf"));
+            EditorControl editor = ruler.m_objEditorCtrl;
 
             editor.DeselectAll();
             editor.SelectEntity(floor.EntityCollection.GetEntity("Dev1", false), enmSelectInfoType.Selected);
@@ -141,13 +144,15 @@ namespace Tests.DXF
             Assert.Null(floor.EntityCollection.GetEntity("Dev1", false));
             Assert.Null(floor.EntityCollection.GetEntity("Link1", false));
             Assert.DoesNotContain(List(editor, "m_arlstZIndexLayers").Cast<object>(), o => o is Shape && ((Shape)o).m_objEntity.Name == "Dev1");
+            ruler.Dispose();
         }
 
         [Fact]
         public void DrawingAZoneInZoneModeAddsItsEntityToTheFloor()
         {
             Entity floor = Floor();
-            EditorControl editor = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf")).m_objEditorCtrl;
+            RulerControl ruler = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf"));
+            EditorControl editor = ruler.m_objEditorCtrl;
 
             editor.CurrentMode = EditorControl.enmMode.SectionMode;
             Mouse(editor, "EditorControl_MouseDown", 560, 120);
@@ -159,6 +164,7 @@ namespace Tests.DXF
             Assert.NotNull(zone);
             Assert.Equal("560,120", zone.GetPropertyValue("Coordinates"));
             Assert.Equal("60,40", zone.GetPropertyValue("Size"));
+            ruler.Dispose();
         }
 
         private static void Mouse(EditorControl editor, string handler, int x, int y)
@@ -175,7 +181,8 @@ namespace Tests.DXF
             File.Copy(DXFImportTests.DataFile("plan.dxf"), background);
             IToolInfrastructure infrastructure = Infrastructure();
             Entity floor = Floor();
-            EditorControl editor = OpenEditor(infrastructure, floor, background).m_objEditorCtrl;
+            RulerControl ruler = OpenEditor(infrastructure, floor, background);
+            EditorControl editor = ruler.m_objEditorCtrl;
 
             Type exportType = typeof(EditorControl).Assembly.GetType("ToolFramework.DXFExport");
             object export = Activator.CreateInstance(exportType, true);
@@ -183,6 +190,7 @@ namespace Tests.DXF
             Assert.True((bool)exportType.GetMethod("Initialize").Invoke(export, new object[] { background,
                 List(editor, "m_arlstShape"), List(editor, "m_arlstPartition"), List(editor, "m_arlstConnection"), editor }));
             Assert.True((bool)exportType.GetMethod("ReadAndExportDXF").Invoke(export, null));
+            ruler.Dispose();
 
             DXFParser parser = new DXFParser();
             int rc;
