@@ -163,7 +163,25 @@ namespace ToolFramework
         {
             m_objEditorEntity = objEntity;
             if (objRule != null)
+            {
                 m_strViewName = objRule.m_strSourceView;
+                // the rule's features switch the editor's abilities on, as for the graphical editor
+                if (!string.IsNullOrEmpty(objRule.m_strFeatures))
+                {
+                    foreach (string strFeature in objRule.m_strFeatures.Split(','))
+                    {
+                        switch (strFeature.ToLower())
+                        {
+                            case "allowdragdrop":
+                                m_objEditorCtrl.m_objFeatures.m_bAllowDragDrop = true;
+                                break;
+                            case "allowcanvasfreeze":
+                                m_objEditorCtrl.m_objFeatures.m_bAllowCanvasFreeze = true;
+                                break;
+                        }
+                    }
+                }
+            }
             m_objEditorCtrl.Connect(objIToolInfrastructure, objEntity, m_strViewName);
             // the zone tool draws entities of the type the rules name Partition
             int intPartitionTypeCode;
