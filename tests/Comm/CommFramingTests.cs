@@ -11,13 +11,13 @@ using Xunit;
 namespace Tests.Comm
 {
     /// <summary>
-    /// A pseudo-terminal pair: CommManager finds one end as /dev/ttyUSB8, the test answers on the
+    /// A pseudo-terminal pair: CommManager finds one end as a free /dev/ttyUSB<n>, the test answers on the
     /// other end with the bytes it sets, so replies with wrong check bytes or types can be sent.
     /// The adapter probe is answered with a valid scan reply.
     /// </summary>
     public sealed class CraftedDeviceFixture : IDisposable
     {
-        private const string DeviceEnd = "/tmp/comm-tests-device";
+        private static readonly string DeviceEnd = "/tmp/comm-tests-device-" + Process.GetCurrentProcess().Id;
         private readonly Process m_process;
         private readonly SerialPort m_device;
         private readonly Thread m_responder;
@@ -27,7 +27,8 @@ namespace Tests.Comm
 
         public CraftedDeviceFixture()
         {
-            m_process = RadioAdapterFixture.StartPseudoTerminal("-c \"exec socat PTY,link=/dev/ttyUSB8,raw,echo=0 PTY,link=" + DeviceEnd + ",raw,echo=0\"", DeviceEnd);
+            PortLock.Acquire();
+            m_process = RadioAdapterFixture.StartPseudoTerminal("-c \"exec socat PTY,link=/dev/ttyUSB" + RadioAdapterFixture.FreePortNumber() + ",raw,echo=0 PTY,link=" + DeviceEnd + ",raw,echo=0\"", DeviceEnd);
             m_device = new SerialPort(DeviceEnd, 115200);
             m_device.ReadTimeout = 200;
             m_device.Open();
@@ -97,6 +98,7 @@ namespace Tests.Comm
             m_responder.Join(2000);
             m_device.Close();
             RadioAdapterFixture.Stop(m_process);
+            PortLock.Release();
         }
     }
 

@@ -14,10 +14,12 @@ namespace Tests.Comm
     public class CommManagerTests : IClassFixture<RadioAdapterFixture>
     {
         private readonly CommManager m_comm;
+        private readonly int m_portNumber;
 
         public CommManagerTests(RadioAdapterFixture fixture)
         {
             m_comm = fixture.Comm;
+            m_portNumber = fixture.PortNumber;
         }
 
         private static WirelessNode Node(string serial, NodeType type)
@@ -36,7 +38,7 @@ namespace Tests.Comm
         public void OpenPort_FindsTheAdapterByProbing_AndClosesIt()
         {
             Assert.Equal(EResult.OK, m_comm.OpenPort());
-            Assert.Equal("/dev/ttyUSB" + RadioAdapterFixture.PortNumber, m_comm.PortName);
+            Assert.Equal("/dev/ttyUSB" + m_portNumber, m_comm.PortName);
             Assert.Equal(EResult.OK, m_comm.ClosePort());
             Assert.Equal(CommState.Initialized, m_comm.CommState);
         }
@@ -197,14 +199,22 @@ namespace Tests.Comm
         [Fact]
         public void OpenPort_NoAdapterOnAnyPort_FailsAndReportsIt()
         {
-            CommManager comm = new CommManager();
-            comm.Initialize(new ComCustomParam());
-            List<string> errors = new List<string>();
-            comm.CommErrorOccured += (s, e) => errors.Add(e.Message);
+            PortLock.Acquire();
+            try
+            {
+                CommManager comm = new CommManager();
+                comm.Initialize(new ComCustomParam());
+                List<string> errors = new List<string>();
+                comm.CommErrorOccured += (s, e) => errors.Add(e.Message);
 
-            Assert.Equal(EResult.E_FAIL, comm.OpenPort());
-            Assert.Contains("Cannot open the port: no USB radio adapter answered on any serial port.", errors);
-            comm.Uninitialize();
+                Assert.Equal(EResult.E_FAIL, comm.OpenPort());
+                Assert.Contains("Cannot open the port: no USB radio adapter answered on any serial port.", errors);
+                comm.Uninitialize();
+            }
+            finally
+            {
+                PortLock.Release();
+            }
         }
     }
 }

@@ -14,7 +14,7 @@ namespace Tests.Comm
     /// </summary>
     public sealed class RadioAdapterFixture : IDisposable
     {
-        public const int PortNumber = 7;
+        public readonly int PortNumber;
         public const string NodeList =
             "Gateway 100001 4321\n" +
             "FNM225A 200001 1111 100001\n" +
@@ -29,6 +29,8 @@ namespace Tests.Comm
 
         public RadioAdapterFixture()
         {
+            PortLock.Acquire();
+            PortNumber = FreePortNumber();
             Comm = new CommManager();
             Comm.Initialize(new ComCustomParam());
             m_process = StartPseudoTerminal("\"" + Path.Combine(RepoRoot, "stubs/RadioAdapter/start.sh") + "\" " + PortNumber + " \"" + WriteNodeList() + "\"",
@@ -42,7 +44,7 @@ namespace Tests.Comm
 
         private static string WriteNodeList()
         {
-            string path = Path.Combine(Path.GetTempPath(), "comm-tests-nodes.txt");
+            string path = Path.Combine(Path.GetTempPath(), "comm-tests-nodes-" + Process.GetCurrentProcess().Id + ".txt");
             File.WriteAllText(path, NodeList);
             return path;
         }
@@ -69,7 +71,7 @@ namespace Tests.Comm
             return process;
         }
 
-        private static bool Linked(string link)
+        public static bool Linked(string link)
         {
             return Array.IndexOf(Directory.GetFileSystemEntries(Path.GetDirectoryName(link)), link) >= 0;
         }
@@ -87,10 +89,75 @@ namespace Tests.Comm
             }
         }
 
+        /// <summary>
+        /// A /dev/ttyUSB number that nothing links yet.
+        /// </summary>
+        public static int FreePortNumber()
+        {
+            int n = 10;
+            while (Linked("/dev/ttyUSB" + n))
+                n++;
+            return n;
+        }
+
         public void Dispose()
         {
             Comm.Uninitialize();
             Stop(m_process);
+            PortLock.Release();
+        }
+    }
+
+    /// <summary>
+    /// OpenPort probes every serial port, so test runs on one machine take turns: the first to
+    /// create the lock file holds it until it is done (a lock left by a process that has ended is
+    /// taken over).
+    /// </summary>
+    public static class PortLock
+    {
+        private const string LockFile = "/tmp/comm-tests.lock";
+        private static readonly string Me = Process.GetCurrentProcess().Id.ToString();
+
+        public static void Acquire()
+        {
+            for (int i = 0; i < 1800; i++)
+            {
+                try
+                {
+                    using (FileStream fs = new FileStream(LockFile, FileMode.CreateNew, FileAccess.Write))
+                    {
+                        byte[] pid = System.Text.Encoding.ASCII.GetBytes(Me);
+                        fs.Write(pid, 0, pid.Length);
+                    }
+                    return;
+                }
+                catch (IOException)
+                {
+                    try
+                    {
+                        string holder = File.ReadAllText(LockFile).Trim();
+                        if (holder.Length > 0 && !Directory.Exists("/proc/" + holder))
+                            File.Delete(LockFile);
+                    }
+                    catch
+                    {
+                    }
+                    Thread.Sleep(500);
+                }
+            }
+            throw new TimeoutException(LockFile + " stayed taken");
+        }
+
+        public static void Release()
+        {
+            try
+            {
+                if (File.ReadAllText(LockFile).Trim() == Me)
+                    File.Delete(LockFile);
+            }
+            catch
+            {
+            }
         }
     }
 }
