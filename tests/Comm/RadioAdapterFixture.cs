@@ -25,6 +25,7 @@ namespace Tests.Comm
             "Sounder 200004 4444 100002\n";
 
         private readonly Process m_process;
+        private readonly string m_nodeList;
         public readonly CommManager Comm;
 
         public RadioAdapterFixture()
@@ -33,7 +34,8 @@ namespace Tests.Comm
             PortNumber = FreePortNumber();
             Comm = new CommManager();
             Comm.Initialize(new ComCustomParam());
-            m_process = StartPseudoTerminal("\"" + Path.Combine(RepoRoot, "stubs/RadioAdapter/start.sh") + "\" " + PortNumber + " \"" + WriteNodeList() + "\"",
+            m_nodeList = WriteNodeList();
+            m_process = StartPseudoTerminal("\"" + Path.Combine(RepoRoot, "stubs/RadioAdapter/start.sh") + "\" " + PortNumber + " \"" + m_nodeList + "\"",
                 "/dev/ttyUSB" + PortNumber);
         }
 
@@ -104,6 +106,7 @@ namespace Tests.Comm
         {
             Comm.Uninitialize();
             Stop(m_process);
+            File.Delete(m_nodeList);
             PortLock.Release();
         }
     }
