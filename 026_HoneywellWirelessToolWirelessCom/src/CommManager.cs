@@ -1083,6 +1083,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                     && dRequest != DiagnosticParsing.LIVE_EVENTS_LOG_PARSING
                     && dRequest != DiagnosticParsing.NODE_STATUS
                     && dRequest != DiagnosticParsing.PRINT_NETWORK_DIAGNOSTICS
+                    && dRequest != DiagnosticParsing.e_DiagNodeRelation && dRequest != DiagnosticParsing.MUNetworkTopology
+                    && dRequest != DiagnosticParsing.WRITE_DEVICE_CONFIG && dRequest != DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST
                     )
                 {
                     // Except for the listed request types, the whole response must pass the XOR
@@ -1141,6 +1143,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                             {
                                 iStartIndex = i;
                                 bAppendToPayload = true;
+                                iLength = 1;
                             }
                         }
                         catch (Exception)
@@ -1210,12 +1213,15 @@ namespace Honeywell.WirelessTool.WirelessComm
                                     switch (dRequest)
                                     {
                                         case DiagnosticParsing.DIAGNOSTICS:
+                                        case DiagnosticParsing.e_DiagNodeRelation:
+                                        case DiagnosticParsing.MUNetworkTopology:
 
                                             bCheckForCrc = true;
 
                                             m_objPacket = m_objIProtocol.Decode(bTempForparsing);
                                             break;
                                         case DiagnosticParsing.HISTORY_DETAILS:
+                                        case DiagnosticParsing.BACKUP:
 
                                             // The first frame (empty list) is decoded as FORMAT;
                                             // every later frame is treated as black-box data.
@@ -1274,6 +1280,8 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                                             break;
                                         case DiagnosticParsing.NETWORK_DIAGNOSTICS:
+                                        case DiagnosticParsing.ALL_STATISTICS:
+                                        case DiagnosticParsing.ALL_STATISTICS_DEVICE:
 
                                             HistoryData m_enumNetworkStats = HistoryData.FORMAT;
                                             m_objPacket = new WirelessPacket();
@@ -1552,6 +1560,24 @@ namespace Honeywell.WirelessTool.WirelessComm
                                         // Same layout as print history, except the loop is bounded
                                         // by the payload length rather than by an end offset.
                                         case DiagnosticParsing.PRINT_SERIAL_NO://77
+                                        case DiagnosticParsing.None:
+                                        case DiagnosticParsing.STOP_LISTENING:
+                                        case DiagnosticParsing.WIRELESS_NG_IO:
+                                        case DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE:
+                                        case DiagnosticParsing.MsgDeviceCommissioning:
+                                        case DiagnosticParsing.MsgStartParseDeviceCommissioning:
+                                        case DiagnosticParsing.MsgLiveEventParse:
+                                        case DiagnosticParsing.MsgGetAttachedDevices:
+                                        case DiagnosticParsing.NV_MEMORY_READ:
+                                        case DiagnosticParsing.FIRMWAREUPDATEINFO:
+                                        case DiagnosticParsing.ParseNetworkTopologyMetadata:
+                                        case DiagnosticParsing.PARSING_ERASE_CODE:
+                                        case DiagnosticParsing.PARSING_SELECTION_MESSAGE:
+                                        case DiagnosticParsing.PARSING_FIRMWARE_DOWNLOAD:
+                                        case DiagnosticParsing.BinaryCommand:
+                                        case DiagnosticParsing.MU_InitICommand:
+                                        case DiagnosticParsing.MU_StartRequest:
+                                        case DiagnosticParsing.MUFirmwareTransfer:
                                             m_objPacket = new WirelessPacket();
                                             if (lstwirelesspackets.Count == 0)
                                             {
@@ -1592,6 +1618,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                                             break;
                                         case DiagnosticParsing.PRINTDIAGNOSTICS:
                                         case DiagnosticParsing.PRINT_NETWORK_DIAGNOSTICS:
+                                        case DiagnosticParsing.WRITE_DEVICE_CONFIG:
+                                        case DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST:
                                             m_objPacket = new WirelessPacket();
 
                                             m_objPacket.Payload = new byte[bTempForparsing.Length];
@@ -1741,11 +1769,14 @@ namespace Honeywell.WirelessTool.WirelessComm
                         // For DIAGNOSTICS the checksum byte is the last byte and covers everything
                         // before it: bytes 0x01 0x02 0x03 must be followed by 0x00.
                         case DiagnosticParsing.DIAGNOSTICS:
+                        case DiagnosticParsing.e_DiagNodeRelation:
+                        case DiagnosticParsing.MUNetworkTopology:
 
                             iStart = 0;
                             iEnd = data.Length - 1;
                             break;
                         case DiagnosticParsing.HISTORY_DETAILS:
+                        case DiagnosticParsing.BACKUP:
 
                             // Here a 6-byte header is left out and the checksum sits 4 bytes from
                             // the end; the 3 bytes after it are not covered. The 4-second sleep
@@ -1789,6 +1820,8 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                             break;
                         case DiagnosticParsing.NETWORK_DIAGNOSTICS:
+                        case DiagnosticParsing.ALL_STATISTICS:
+                        case DiagnosticParsing.ALL_STATISTICS_DEVICE:
 
                             iStart = 6;
                             iEnd = data.Length - 4;
@@ -1796,6 +1829,24 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                             break;
                         case DiagnosticParsing.PRINT_SERIAL_NO:
+                        case DiagnosticParsing.None:
+                        case DiagnosticParsing.STOP_LISTENING:
+                        case DiagnosticParsing.WIRELESS_NG_IO:
+                        case DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE:
+                        case DiagnosticParsing.MsgDeviceCommissioning:
+                        case DiagnosticParsing.MsgStartParseDeviceCommissioning:
+                        case DiagnosticParsing.MsgLiveEventParse:
+                        case DiagnosticParsing.MsgGetAttachedDevices:
+                        case DiagnosticParsing.NV_MEMORY_READ:
+                        case DiagnosticParsing.FIRMWAREUPDATEINFO:
+                        case DiagnosticParsing.ParseNetworkTopologyMetadata:
+                        case DiagnosticParsing.PARSING_ERASE_CODE:
+                        case DiagnosticParsing.PARSING_SELECTION_MESSAGE:
+                        case DiagnosticParsing.PARSING_FIRMWARE_DOWNLOAD:
+                        case DiagnosticParsing.BinaryCommand:
+                        case DiagnosticParsing.MU_InitICommand:
+                        case DiagnosticParsing.MU_StartRequest:
+                        case DiagnosticParsing.MUFirmwareTransfer:
                             iStart = 6;
                             iEnd = data.Length - 4;
                             break;

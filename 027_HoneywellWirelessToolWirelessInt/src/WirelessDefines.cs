@@ -1149,8 +1149,8 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         /// </summary>
         Empty = 999,
         // Named by the parts that use this enum; numbers chosen to be unique here.
-        ACK = 0x10,
-        NAK = 0x11,
+        ACK = Ack,
+        NAK = Nack,
         SCAN_NODES_REPLY = 0x12,
         SCAN_NODES = 0x21,
         AUTHENTICATE_NODE = 0x22,

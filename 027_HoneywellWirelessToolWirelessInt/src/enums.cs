@@ -519,7 +519,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         NETWORK_PACKET = 0xA7,
         e_DiagNodeRelation = 0xA8,
         STOP_LISTENING = 0xA9,
-        LOGMESSAGE = 0xAA,
+        LOGMESSAGE = NETWORK_DIAGNOSTICS,
         NV_MEMORY_READ = 0xAB,
         WRITE_DEVICE_CONFIG = 0xAC,
         NETWORK_FORM_DEVICE_REQUEST = 0xAD,

@@ -24,6 +24,11 @@ namespace RadioAdapter
         public int Requests;
         public int Naks;
         public List<byte> Events = new List<byte>();
+        public bool Locked;
+        /// <summary>Trouble-reporting settings (MAINTENANCE): the last code sent per setting pair.</summary>
+        public Dictionary<int, byte> Maintenance = new Dictionary<int, byte>();
+        /// <summary>Firmware image bytes received since the last erase.</summary>
+        public int FirmwareBytes;
     }
 
     class Program
@@ -122,8 +127,19 @@ namespace RadioAdapter
         /// </summary>
         static void Write(bool ack, params byte[][] frames)
         {
+            Send(ack ? AdapterFrame(MessageType.ACK, new byte[0]) : null, true, frames);
+        }
+
+        /// <summary>
+        /// Writes the first frame (ACK or NAK, or none) and the frames. With wholeCheck, the last
+        /// frame's check byte covers everything from offset 6 (as Write describes); without it,
+        /// every frame keeps its own check byte (replies read frame by frame).
+        /// </summary>
+        static void Send(byte[] first, bool wholeCheck, params byte[][] frames)
+        {
+            bool ack = first != null && wholeCheck;
             List<byte[]> all = new List<byte[]>();
-            if (ack) all.Add(AdapterFrame(MessageType.ACK, new byte[0]));
+            if (first != null) all.Add(first);
             all.AddRange(frames);
             List<byte> m = new List<byte>();
             foreach (byte[] f in all)
@@ -193,6 +209,8 @@ namespace RadioAdapter
             }
 
             Node node = Nodes.FirstOrDefault(n => n.Serial == serial);
+            if (node == null && (frame[1] == (byte)NodeType.USB_ADAPTER || type == MessageType.PING))
+                node = new Node { Type = (NodeType)frame[1], Serial = serial };   // the adapter itself
             if (node == null)
             {
                 Console.Error.WriteLine("RadioAdapter: no node {0}, NAK", serial);
@@ -238,19 +256,6 @@ namespace RadioAdapter
                 byte[] record = new byte[] { (byte)node.State }.Concat(node.Events).ToArray();
                 Write(true, NodeFrame((byte)MessageType.HistoryEventReply, node, record));
             }
-            else if (type == MessageType.NetworkStatsRequest)
-            {
-                // Statistics of every node: serial (4), requests, NAKs, state.
-                List<byte> stats = new List<byte>();
-                foreach (Node n in Nodes)
-                {
-                    stats.AddRange(BitConverter.GetBytes(n.Serial));
-                    stats.Add((byte)Math.Min(n.Requests, 255));
-                    stats.Add((byte)Math.Min(n.Naks, 255));
-                    stats.Add((byte)n.State);
-                }
-                Write(true, NodeFrame((byte)MessageType.NetworkStatsReply, node, stats.ToArray()));
-            }
             else if (type == MessageType.NetworkTopologyRequest)
             {
                 // Snapshot: the gateway's own record ('E' frame), then one hop-table frame per child.
@@ -262,10 +267,231 @@ namespace RadioAdapter
                 frames.Add(HopTable(gateway, children));
                 Write(true, frames.ToArray());
             }
+            else if (type == MessageType.Diagnostics || type == MessageType.MUNetworkTopology)
+            {
+                Send(AdapterFrame(MessageType.ACK, new byte[0]), false, Topology(node));
+            }
+            else if (type == MessageType.NetworkStatsRequest || type == MessageType.NeighbourDiscoveryStatsRequest)
+            {
+                Write(true, NodeFrame((byte)MessageType.NetworkStatsReply, GatewayOf(node), Statistics(GatewayOf(node))));
+            }
+            else if (type == MessageType.TakeStats)
+            {
+                Write(true, NodeFrame((byte)MessageType.NetworkStats2Response, GatewayOf(node), Neighbours(GatewayOf(node))));
+            }
+            else if (Commands.ContainsKey(type))
+            {
+                byte[] reply = Command(node, type, payload);
+                Send(AdapterFrame(reply == null ? MessageType.NAK : MessageType.ACK, new byte[0]), true,
+                    NodeFrame(Commands[type], node, reply ?? new byte[] { 0 }));
+            }
             else
             {
                 Write(true);
             }
+        }
+
+        /// <summary>
+        /// Commands answered with ACK and one reply frame (the reply type beside each), whose
+        /// payload Command computes; a NAK leads the reply when the node refuses.
+        /// </summary>
+        static readonly Dictionary<MessageType, byte> Commands = new Dictionary<MessageType, byte>
+        {
+            { MessageType.MsgGWDeviceReset, (byte)MessageType.ResetNodeAck },
+            { MessageType.FACTORY_RESET_COMMAND, (byte)MessageType.ResetNodeAck },
+            { MessageType.MsgGWDeviceResetPwd, (byte)MessageType.PasswordResetResonse },
+            { MessageType.MsgChangePassword, (byte)MessageType.ChangePasswordResponse },
+            { MessageType.WIRELESS_AUTHENTICATION_COMMAND, (byte)MessageType.VarifyPasswordReply },
+            { MessageType.PROFILE_INFORMATION_DOWNLOAD, (byte)MessageType.SendConfigDataAck },
+            { MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, (byte)MessageType.LockGatewayResponse },
+            { MessageType.MAINTENANCE, (byte)MessageType.WeakLinkCommandReply },
+            { MessageType.MAINTENANCE_MODE, (byte)MessageType.SilenceCollapsingResponse },
+            { MessageType.NETWORK_OPERATION_REQUEST, (byte)MessageType.SilenceCollapsingResponse },
+            { MessageType.MsgStartDeviceCommissioning, (byte)MessageType.StartCommisioningProcessAck },
+            { MessageType.MsgStopDeviceCommissioning, (byte)MessageType.EndCommisioningProcessAck },
+            { MessageType.MsgUploadEventData, (byte)MessageType.HistoryEventReply },
+            { MessageType.MsgGetAttacheddevices1, (byte)MessageType.NetworkTopologyReply },
+            { MessageType.ScanTimeConfiguration, (byte)MessageType.SiteSurveyResponse },
+            { MessageType.PING, (byte)MessageType.PingAdapterReply },
+            { MessageType.PUT_IN_BOOTLOADER_MODE, (byte)MessageType.BootLoaderReply },
+            { MessageType.REQUEST_BOOTLOADER, (byte)MessageType.BootLoaderReply },
+            { MessageType.MESSAGE_ERASE_CODE, (byte)MessageType.AppEraseResponse },
+            { MessageType.MESSAGE_ERASE_CODE_MU, (byte)MessageType.AppEraseResponse },
+            { MessageType.MESSAGE_SELECTION_MESSAGE, (byte)MessageType.SelectionResponse },
+            { MessageType.MESSAGE_FIRMWARE_DOWNLOAD, (byte)MessageType.AppDownloadResponse },
+            { MessageType.MESSAGE_FIRMWARE_DOWNLOAD_USB, (byte)MessageType.AppDownloadResponse },
+            { MessageType.BinaryCommand, (byte)MessageType.MU_DOWNLOAD_BINARY_ANALYSIS_RESPONSE },
+            { MessageType.BinaryCommand_Gateway, (byte)MessageType.MU_DOWNLOAD_BINARY_ANALYSIS_RESPONSE },
+            { MessageType.MU_InitCommand, (byte)MessageType.MU_DOWNLOAD_BINARY_INIT_RESPONSE },
+            { MessageType.MU_StartRequestCommand, (byte)MessageType.MU_START_RESPONSE },
+            { MessageType.MUFirmwareTransfer, (byte)MessageType.MU_DOWNLOAD_BINARY_RESPONSE },
+        };
+
+        /// <summary>The reply payload of a command (its first byte the result), or null to refuse it.</summary>
+        static byte[] Command(Node node, MessageType type, byte[] payload)
+        {
+            string text = new string(payload.Select(b => (char)b).ToArray());
+            switch (type)
+            {
+                case MessageType.MsgGWDeviceReset:
+                case MessageType.FACTORY_RESET_COMMAND:
+                    node.Profile = null;
+                    node.State = NodeState.FactoryFresh;
+                    break;
+                case MessageType.MsgGWDeviceResetPwd:
+                    node.Password = string.Empty;
+                    break;
+                case MessageType.MsgChangePassword:
+                    node.Password = text;
+                    break;
+                case MessageType.WIRELESS_AUTHENTICATION_COMMAND:
+                    if (text != node.Password) { node.Naks++; return null; }
+                    break;
+                case MessageType.PROFILE_INFORMATION_DOWNLOAD:
+                    node.Profile = payload;
+                    node.State = NodeState.PreCommissioned;
+                    break;
+                case MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND:
+                    // 2 locks, 1 unlocks; 255 when the gateway already is so.
+                    bool lockNow = payload.Length > 0 && payload[0] == 2;
+                    if (node.Locked == lockNow) return new byte[] { 255 };
+                    node.Locked = lockNow;
+                    return new byte[] { payload[0] };
+                case MessageType.MAINTENANCE:
+                    // Codes 1/2 (enable/disable) and 3/4 are pairs: the node keeps the last of each.
+                    if (payload.Length == 0 || payload[0] == 0) return null;
+                    node.Maintenance[(payload[0] - 1) / 2] = payload[0];
+                    return new byte[] { payload[0] };
+                case MessageType.MESSAGE_ERASE_CODE:
+                case MessageType.MESSAGE_ERASE_CODE_MU:
+                    node.FirmwareBytes = 0;
+                    break;
+                case MessageType.MESSAGE_FIRMWARE_DOWNLOAD:
+                case MessageType.MESSAGE_FIRMWARE_DOWNLOAD_USB:
+                case MessageType.MUFirmwareTransfer:
+                    if (payload.Length == 0) return new byte[] { 0 };
+                    node.FirmwareBytes += payload.Length;
+                    break;
+                case MessageType.MsgGetAttacheddevices1:
+                    return new byte[] { 1, (byte)Nodes.Count(n => n.Parent == GatewayOf(node).Serial) };
+            }
+            return new byte[] { 1 };
+        }
+
+        static Node GatewayOf(Node node)
+        {
+            return node.Parent != 0 ? Nodes.First(n => n.Serial == node.Parent) : node;
+        }
+
+        /// <summary>Slot of a device under its gateway (1, 2, ...); the gateway's own slot is 50.</summary>
+        static byte Slot(Node node)
+        {
+            if (node.Parent == 0) return 50;
+            return (byte)(Nodes.Where(n => n.Parent == node.Parent).ToList().IndexOf(node) + 1);
+        }
+
+        /// <summary>
+        /// Topology (Diagnostics, MU network topology): the status frame (device count, two more
+        /// bytes), then one record per device of the gateway, at the offsets the topology reader
+        /// takes: slot, serial (4), SLC address, type, parent 1 slot and RSSI, parent 2 slot and
+        /// RSSI, software revision, trouble status, battery, parent 3 slot and RSSI, AV-base battery
+        /// and configuration (3), hardware revision, MU session, MU versions (3).
+        /// </summary>
+        static byte[][] Topology(Node node)
+        {
+            Node gateway = GatewayOf(node);
+            List<Node> children = Nodes.Where(n => n.Parent == gateway.Serial).ToList();
+            List<byte[]> frames = new List<byte[]>();
+            frames.Add(NodeFrame((byte)MessageType.NetworkStatistics, gateway, new byte[] { (byte)children.Count, 0, 0 }));
+            foreach (Node c in children)
+            {
+                List<byte> r = new List<byte> { Slot(c) };
+                r.AddRange(BitConverter.GetBytes(c.Serial));
+                r.Add(Slot(c));                                   // SLC address
+                r.Add((byte)c.Type);
+                r.AddRange(new byte[] { Slot(gateway), 60, 0, 0 });  // parent 1 (the gateway), parent 2 none
+                r.Add(1);                                         // software revision
+                r.Add((byte)(c.Naks > 0 ? 1 : 0));                // trouble status
+                r.Add(3);                                         // battery
+                r.AddRange(new byte[10]);
+                frames.Add(NodeFrame((byte)MessageType.Diagnostics, c, r.ToArray()));
+            }
+            return frames.ToArray();
+        }
+
+        /// <summary>Seven time bytes as the statistics readers take them: second, minute, hour, day, month, year (low byte first).</summary>
+        static byte[] Time(DateTime t)
+        {
+            return new byte[] { (byte)t.Second, (byte)t.Minute, (byte)t.Hour, (byte)t.Day, (byte)t.Month, (byte)(t.Year & 0xFF), (byte)(t.Year >> 8) };
+        }
+
+        /// <summary>
+        /// Network statistics of a gateway in the layout fillNetworkStatData reads (firmware before
+        /// 3.0): device count, gateway time, stats time, fourteen 2-byte counters, slot time
+        /// exceeded, DMA fail, jamming and retry counts (2 each), data packets received (4), next
+        /// slot, noise floor (present, min, max), PHY threshold, child count and child slots, the
+        /// 1536-byte multi-gateway block, then 55 bytes per device.
+        /// </summary>
+        static byte[] Statistics(Node gateway)
+        {
+            List<Node> children = Nodes.Where(n => n.Parent == gateway.Serial).ToList();
+            DateTime now = DateTime.Now;
+            List<byte> p = new List<byte> { (byte)children.Count };
+            p.AddRange(Time(now));
+            p.AddRange(Time(now));
+            ushort[] counters = new ushort[14];
+            counters[7] = (ushort)gateway.Naks;                   // watchdog resets
+            counters[13] = (ushort)gateway.Requests;              // panel commands
+            foreach (ushort c in counters) p.AddRange(BitConverter.GetBytes(c));
+            p.Add(0);                                             // slot time exceeded
+            p.AddRange(new byte[6]);                              // DMA fail, jamming, retry
+            p.AddRange(BitConverter.GetBytes((uint)children.Sum(c => c.Requests)));
+            p.Add((byte)(children.Count + 1));                    // next available slot
+            p.AddRange(new byte[] { 90, 85, 100, 80 });           // noise floor, PHY threshold
+            p.Add((byte)children.Count);
+            foreach (Node c in children) p.Add(Slot(c));
+            p.AddRange(new byte[1536]);
+            foreach (Node c in children)
+            {
+                List<byte> r = new List<byte>();
+                r.AddRange(BitConverter.GetBytes(c.Serial));
+                r.Add(Slot(c)); r.Add((byte)c.Type); r.Add(Slot(c));
+                r.Add(Slot(gateway)); r.Add(0);                   // parents
+                r.AddRange(new byte[] { 60, 0, 60, 0 });          // RSSI min and current from P1, P2
+                r.AddRange(new byte[15]);                         // time sync ... complete health retry
+                r.AddRange(new byte[4]);                          // health retries P1, P2
+                r.AddRange(new byte[8]);                          // battery levels
+                r.AddRange(BitConverter.GetBytes((ushort)30));    // overall battery VCC
+                r.AddRange(BitConverter.GetBytes((ushort)c.Requests));   // data packets generated
+                r.AddRange(new byte[6]);                          // routed, no health traffic, false RSSI
+                r.AddRange(new byte[5]);                          // slot time exceeded, children 1-4
+                r.Add(0);                                         // record end
+                p.AddRange(r);
+            }
+            return p.ToArray();
+        }
+
+        /// <summary>
+        /// Neighbour RSSI table in the layout fillNetworkStatData2 reads: device count, two times,
+        /// the 50 neighbour SLC addresses, then per device serial (4), SLC address, type and the
+        /// RSSI from each of the 50 neighbours.
+        /// </summary>
+        static byte[] Neighbours(Node gateway)
+        {
+            List<Node> children = Nodes.Where(n => n.Parent == gateway.Serial).ToList();
+            List<Node> all = new List<Node> { gateway };
+            all.AddRange(children);
+            List<byte> p = new List<byte> { (byte)children.Count };
+            p.AddRange(Time(DateTime.Now));
+            p.AddRange(Time(DateTime.Now));
+            for (int i = 0; i < 50; i++) p.Add(i < all.Count ? Slot(all[i]) : (byte)0);
+            foreach (Node c in children)
+            {
+                p.AddRange(BitConverter.GetBytes(c.Serial));
+                p.Add(Slot(c)); p.Add((byte)c.Type);
+                for (int i = 0; i < 50; i++) p.Add(i < all.Count && all[i] != c ? (byte)60 : (byte)0);
+            }
+            return p.ToArray();
         }
 
         /// <summary>Type, serial (4) and state of every node.</summary>

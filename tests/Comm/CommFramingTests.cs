@@ -153,6 +153,26 @@ namespace Tests.Comm
         }
 
         [Fact]
+        public void Frames_AfterAnEbEbSeparator_AreCutAtTheirBraces()
+        {
+            List<WirelessPacket> packets;
+            byte[] record = NodeFrame(MessageType.NETWORK_OPERATION_REQUEST, 1);
+            byte[] message = CraftedDeviceFixture.Message(Ack, record);
+            // "}{" between the frames becomes "}\xEB\xEB{".
+            m_device.NextReply = message.Take(Ack.Length + 2).Concat(new byte[] { 0xEB, 0xEB }).Concat(message.Skip(Ack.Length + 2)).ToArray();
+            Assert.Equal(EResult.OK, m_device.Comm.OpenPort());
+            try
+            {
+                m_device.Comm.SendPacket(Packet(MessageType.NETWORK_OPERATION_REQUEST), 300, 20, 0, out packets, DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST);
+            }
+            finally
+            {
+                m_device.Comm.ClosePort();
+            }
+            Assert.Equal(record, packets[1].Payload);
+        }
+
+        [Fact]
         public void Command_AckWithWrongCheckByteOrNak_IsRejected()
         {
             Assert.Equal(EResult.OK, m_device.Comm.OpenPort());

@@ -173,9 +173,15 @@ namespace Tests.Comm
                 // The node's event log: this request is its last entry, before the check byte.
                 Assert.Equal((byte)MessageType.HistoryEventRequest, packets[1].Payload[packets[1].Payload.Length - 2]);
 
-                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkStatsRequest), 300, 100, 0, out packets, DiagnosticParsing.NETWORK_DIAGNOSTICS));
+                // LOGMESSAGE, the name the statistics reader sends request 66 with.
+                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkStatsRequest), 300, 100, 0, out packets, DiagnosticParsing.LOGMESSAGE));
                 Assert.Equal(MessageType.NETWORK_STATS_EVENTS_REPLY, packets[1].MessageType);
-                Assert.Equal(6 * 7 + 1, packets[1].Payload.Length);
+                // fillNetworkStatData's layout: 3 devices; 59 header bytes; child count and slots;
+                // the 1536-byte multi-gateway block; 56 bytes a device (and the check byte).
+                Assert.Equal(3, packets[1].Payload[0]);
+                Assert.Equal(new byte[] { 3, 1, 2, 3 }, packets[1].Payload.Skip(59).Take(4).ToArray());
+                Assert.Equal(200002u, BitConverter.ToUInt32(packets[1].Payload, 63 + 1536 + 56));
+                Assert.Equal(63 + 1536 + 3 * 56 + 1, packets[1].Payload.Length);
 
                 Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkTopologyRequest), 300, 100, 0, out packets, DiagnosticParsing.NETWORK_DIAGNOSTICS_LOG_PARSING));
                 Assert.Equal(3, packets.Count);
@@ -188,6 +194,66 @@ namespace Tests.Comm
             {
                 m_comm.ClosePort();
             }
+        }
+    }
+
+    /// <summary>
+    /// The parse modes of the diagnostic view and the wireless plug-in, on the stand-in's replies.
+    /// </summary>
+    public class CommParseModeTests : IClassFixture<RadioAdapterFixture>
+    {
+        private readonly CommManager m_comm;
+
+        public CommParseModeTests(RadioAdapterFixture fixture)
+        {
+            m_comm = fixture.Comm;
+        }
+
+        private List<WirelessPacket> Send(string serial, NodeType nodeType, MessageType type, DiagnosticParsing mode, params byte[] payload)
+        {
+            List<WirelessPacket> packets;
+            WirelessPacket packet = new WirelessPacket(new WirelessNode { SerialNo = serial, Type = nodeType }, payload);
+            packet.MessageType = type;
+            Assert.Equal(EResult.OK, m_comm.OpenPort());
+            try
+            {
+                m_comm.SendPacket(packet, 600, 100, 0, out packets, mode);
+            }
+            finally
+            {
+                m_comm.ClosePort();
+            }
+            return packets;
+        }
+
+        [Fact]
+        public void Topology_NodeRelation_StatusThenOneRecordPerDevice()
+        {
+            List<WirelessPacket> packets = Send("100001", NodeType.Gateway, MessageType.Diagnostics, DiagnosticParsing.e_DiagNodeRelation);
+            // The topology reader needs 2 + the device count from the status packet.
+            Assert.Equal(2 + 3, packets.Count);
+            Assert.Equal(3, packets[1].Payload[0]);
+            // Slot, serial (4), SLC address, type, parent 1 slot: the gateway's 50.
+            Assert.Equal(new byte[] { 2, 0x42, 0x0D, 0x03, 0x00, 2, (byte)NodeType.Detector, 50 }, packets[3].Payload.Take(8).ToArray());
+        }
+
+        [Fact]
+        public void Command_FirstFrameAckOrNak_ReplyDecoded()
+        {
+            // The plug-in reads the first frame's first byte: 1 (ACK) succeeds, 2 (NAK) fails.
+            Assert.Equal(1, Send("200004", NodeType.Sounder, MessageType.WIRELESS_AUTHENTICATION_COMMAND, DiagnosticParsing.WIRELESS_NG_IO, (byte)'4', (byte)'4', (byte)'4', (byte)'4')[0].Payload[0]);
+            Assert.Equal(2, Send("200004", NodeType.Sounder, MessageType.WIRELESS_AUTHENTICATION_COMMAND, DiagnosticParsing.WIRELESS_NG_IO, (byte)'0')[0].Payload[0]);
+            // Firmware commands read the second packet's result byte.
+            Assert.Equal(1, Send("200002", NodeType.Detector, MessageType.MESSAGE_ERASE_CODE, DiagnosticParsing.PARSING_ERASE_CODE)[1].Payload[0]);
+        }
+
+        [Fact]
+        public void LockGateway_RawFrames_ResultAtByte7()
+        {
+            Assert.Equal(2, Send("100002", NodeType.Gateway, MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, DiagnosticParsing.WRITE_DEVICE_CONFIG, 2)[1].Payload[7]);
+            // Locking a locked gateway: 255.
+            Assert.Equal(255, Send("100002", NodeType.Gateway, MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, DiagnosticParsing.WRITE_DEVICE_CONFIG, 2)[1].Payload[7]);
+            Assert.Equal(1, Send("100002", NodeType.Gateway, MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, DiagnosticParsing.WRITE_DEVICE_CONFIG, 1)[1].Payload[7]);
         }
     }
 
