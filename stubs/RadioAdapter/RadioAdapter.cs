@@ -252,9 +252,7 @@ namespace RadioAdapter
             }
             else if (type == MessageType.HistoryEventRequest)
             {
-                // The node's event log after its state byte: one byte per request it received.
-                byte[] record = new byte[] { (byte)node.State }.Concat(node.Events).ToArray();
-                Write(true, NodeFrame((byte)MessageType.HistoryEventReply, node, record));
+                Write(true, History(node));
             }
             else if (type == MessageType.NetworkTopologyRequest)
             {
@@ -376,6 +374,31 @@ namespace RadioAdapter
                     return new byte[] { 1, (byte)Nodes.Count(n => n.Parent == GatewayOf(node).Serial) };
             }
             return new byte[] { 1 };
+        }
+
+        /// <summary>
+        /// A node's history as the history backup reads it: a node frame whose payload is the
+        /// record count, the node's time (7), one spare byte and the first record; then one frame
+        /// per further record, the last with 4 trailing bytes (its last the check byte). A record
+        /// is its event code, its fields and its time (7): Mode Change (5: state), Trouble Messages
+        /// (80: refused requests) and Device Found (3: slot, serial, type) for each device of a
+        /// gateway.
+        /// </summary>
+        static byte[][] History(Node node)
+        {
+            DateTime now = DateTime.Now;
+            List<byte[]> records = new List<byte[]>();
+            records.Add(new byte[] { 5, (byte)node.State }.Concat(Time(now.AddMinutes(-60))).ToArray());
+            if (node.Naks > 0)
+                records.Add(new byte[] { 80, (byte)Math.Min(node.Naks, 255) }.Concat(Time(now.AddMinutes(-1))).ToArray());
+            foreach (Node c in Nodes.Where(n => n.Parent == node.Serial && node.Parent == 0))
+                records.Add(new byte[] { 3, Slot(c) }.Concat(BitConverter.GetBytes(c.Serial)).Concat(new[] { (byte)c.Type }).Concat(Time(now.AddMinutes(-30))).ToArray());
+            List<byte[]> frames = new List<byte[]>();
+            frames.Add(NodeFrame((byte)MessageType.HistoryEventReply, node,
+                new[] { (byte)records.Count }.Concat(Time(now)).Concat(new byte[] { 0 }).Concat(records[0]).ToArray()));
+            for (int i = 1; i < records.Count; i++)
+                frames.Add(i == records.Count - 1 ? records[i].Concat(new byte[4]).ToArray() : records[i]);
+            return frames.ToArray();
         }
 
         static Node GatewayOf(Node node)

@@ -167,11 +167,14 @@ namespace Tests.Comm
             try
             {
                 WirelessNode gateway = Node("100001", NodeType.Gateway);
-                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(Node("200002", NodeType.Detector), MessageType.HistoryEventRequest), 300, 100, 0, out packets, DiagnosticParsing.HISTORY_DETAILS));
+                // BACKUP, the history backup's mode: the gateway's time (7), a spare byte, then its
+                // first record (Mode Change), then one record a device (Device Found: 3, slot, serial).
+                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.HistoryEventRequest), 300, 100, 0, out packets, DiagnosticParsing.BACKUP));
                 Assert.Equal(MessageType.BLACK_BOX_EVENTS_REPLY, packets[1].MessageType);
-                Assert.Equal("200002", packets[1].SerialNo);
-                // The node's event log: this request is its last entry, before the check byte.
-                Assert.Equal((byte)MessageType.HistoryEventRequest, packets[1].Payload[packets[1].Payload.Length - 2]);
+                Assert.Equal("100001", packets[1].SerialNo);
+                Assert.Equal(5, packets[1].Payload[8]);
+                Assert.Equal(2 + 3, packets.Count);
+                Assert.Equal(new byte[] { 3, 2, 0x42, 0x0D, 0x03, 0x00 }, packets[3].Payload.Take(6).ToArray());
 
                 // LOGMESSAGE, the name the statistics reader sends request 66 with.
                 Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkStatsRequest), 300, 100, 0, out packets, DiagnosticParsing.LOGMESSAGE));
