@@ -11,7 +11,6 @@ using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.WirelessComm;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
-using Honeywell.WirelessTool.Generic;
 using ToolFramework;
 
 namespace Honeywell.WirelessTool.WirelessPlugin

@@ -11,7 +11,6 @@ using Honeywell.WirelessTool.WirelessPlugin.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
 using System.Threading;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.ActivationAndSyncStatus.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics;

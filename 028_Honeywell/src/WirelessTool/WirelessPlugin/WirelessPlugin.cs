@@ -35,7 +35,7 @@ using System.Security.Principal;
 using System.Windows.Media.Imaging;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.AdvancedToolOptionsMenu;
 using Honeywell.PCTools.Diagnostics.PAL.DeviceToolTip;
-using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 using System.Data;
 
 
