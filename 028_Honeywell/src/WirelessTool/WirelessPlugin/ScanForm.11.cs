@@ -11,6 +11,7 @@ using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.WirelessComm;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
+//using Honeywell.WirelessTool.Generic;
 using ToolFramework;
 
 namespace Honeywell.WirelessTool.WirelessPlugin

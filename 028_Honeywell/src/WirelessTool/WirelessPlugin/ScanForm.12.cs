@@ -6,11 +6,19 @@ using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessComm;
 using Honeywell.WirelessTool.DiagnosticView.Business;
+//using Honeywell.WirelessTool.WirelessUI;
+//using Honeywell.ProcessSolutions.Wireless.PluginFramework.Utility.UIControl;
+//using Honeywell.WirelessTool.P2PConfiguration.Business;
 using ToolFramework;
+//using PlanningEditorInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using Honeywell.WirelessTool.DiagnosticView;
 using System.Reflection;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.P2P;
+//using Honeywell.WirelessTool.WirelessPlugin.NetworkView.UI;
+//using Honeywell.WirelessTool.BackgroundScan;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.LiveEvents;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.BAL;
 
 

@@ -8,8 +8,15 @@ using System.Threading;
 using System.Collections.Generic;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using ToolFramework;
+//using Honeywell.WirelessTool.AssetManagement;
+//using Honeywell.WirelessTool.FrequencyDiversity;
+//using Honeywell.WirelessTool.FrequencyDiversity.WpfApplication;
+//using ALTASLib;
+//using PlanningEditorInterfaces;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.Bolt;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheAir;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.BAL;
 
 namespace Honeywell.WirelessTool.WirelessPlugin

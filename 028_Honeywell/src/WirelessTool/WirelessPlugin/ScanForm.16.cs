@@ -6,8 +6,11 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Constants;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.DisplayConstants;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Constants.FirmwareUpdate; 
 namespace Honeywell.WirelessTool.WirelessPlugin
 {
     public partial class ScanForm : ToolFramework.CustomWindow

@@ -7,7 +7,11 @@ using System.Windows.Forms;
 using System.Drawing;
 
 using Honeywell.WirelessTool.WirelessInterfaces;
+//using Honeywell.PCTools.Diagnostics.NodeAttributes;
 using Honeywell.PCTools.Diagnostics;
+//using Honeywell.WirelessTool.NodeAttributes;
+//using Honeywell.WirelessTool.NetworkManager;
+//using Honeywell.WirelessTool.AppLayer;
 using ToolFramework;
 using Honeywell.PCTools.Diagnostics.PAL.DeviceToolTip;
 

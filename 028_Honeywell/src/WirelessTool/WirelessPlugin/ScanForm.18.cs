@@ -6,6 +6,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
     using Honeywell.WirelessTool.WirelessInterfaces;
     using Honeywell.WirelessTool.WirelessComm;
     using System.Collections.Generic;
+    //using Honeywell.WirelessTool.Core;
     using System.Xml.Serialization;
     using System.Resources;
     using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;

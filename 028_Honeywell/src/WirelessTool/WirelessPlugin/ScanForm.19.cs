@@ -11,6 +11,7 @@ using Honeywell.WirelessTool.WirelessPlugin.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
 using System.Threading;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.ActivationAndSyncStatus.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics;

@@ -5,6 +5,7 @@ using System.Windows.Forms;
 using System.Reflection;
 using wdc = Honeywell.WirelessTool.WirelessDataCommunication;
 
+//using Honeywell.WirelessTool.WirelessDataCommunication;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Security.Permissions;
 using Honeywell.WirelessTool.WirelessPlugin;

@@ -12,6 +12,17 @@ using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.DiagnosticView.Business;
+//using Honeywell.PlanningEditorInterface;
+//using Honeywell.WirelessTool.DiagnosticView.Client.Extensions;
+//using Honeywell.WirelessTool.WirelessBAL;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.PortScanning;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.LogChart;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.FireFighterProduct;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.DeepSleepFunctionality;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.AutoMessage;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.ProductionAccessLite;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.ComplianceCertificate__OPP__01__025_;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.PortScanning.GridScan;
 
 namespace Honeywell.WirelessTool.WirelessPlugin
 {

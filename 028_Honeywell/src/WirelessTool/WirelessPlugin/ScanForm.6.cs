@@ -5,6 +5,9 @@ using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Threading;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Messages;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Messages.GCP;
+//using Honeywell.WirelessTool.WirelessPlugin.BAL;
 using System.Data;
 using ToolFramework;
 namespace Honeywell.WirelessTool.WirelessPlugin

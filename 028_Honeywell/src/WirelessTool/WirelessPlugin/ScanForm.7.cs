@@ -5,6 +5,7 @@ using System.Threading;
 using ToolFramework;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
+//using Honeywell.WirelessTool.WirelessPlugin.DataAccess;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using PlanningEditor;
 namespace Honeywell.WirelessTool.WirelessPlugin
