@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
+using Honeywell.WirelessTool.WirelessPlugin.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL;
 using ToolFramework;
@@ -123,6 +124,28 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             R303 = 3
         }
 
+        /// <summary>Result of a statistics retrieval the user cancelled.</summary>
+        private const int cancellationOnStatsRetrieval = -4;
+
+        /// <summary>First payload byte of a scan record that describes a newly found device.</summary>
+        private enum EndDeviceMessageTypes
+        {
+            EP_NEW_DEVICE_DETAILS = 1
+        }
+
+        /// <summary>The request types of the history and mesh-update status reads.</summary>
+        private static class IsaComm
+        {
+            public static class ComValueTypes
+            {
+                public enum MESSAGE_TYPE
+                {
+                    HISTORY_REQUEST = (int)MessageType.HistoryEventRequest,
+                    DIAGNOSTICS_REQUEST = (int)MessageType.MU_STATUS_UPDATE_REQUEST
+                }
+            }
+        }
+
         private static class ScreenNames
         {
             public const WirelessPlugin.ScreenNameAlpha3 SCN_SCAN = WirelessPlugin.ScreenNameAlpha3.NONE;
@@ -222,7 +245,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bUSBArrived;
         private bool bUSBNotConnected = true;
         private bool bUSBRmovedInDiagnostics;
-        private bool cancellationOnStatsRetrieval;
         private bool communicatorSorted;
         private bool importCancelled;
         private bool isDeviceWentOffline;

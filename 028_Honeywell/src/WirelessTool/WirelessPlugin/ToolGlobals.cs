@@ -154,6 +154,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         /// below.
         /// </summary>
         public static string strFFHex = "65535";
+        public const int COMM_ERROR = -99;
         public static GatewayState enumGatewayStateDuringMeshFormation_Previous = GatewayState.DEFAULT;
         public static GatewayState enumGatewayStateDuringMeshFormation_Current = GatewayState.DEFAULT;
         #endregion

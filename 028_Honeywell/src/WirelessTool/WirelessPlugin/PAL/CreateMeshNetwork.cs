@@ -3,6 +3,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.AdvancedToolOptionsMenu;
+using Honeywell.WirelessTool.WirelessPlugin.PAL;
 using ToolFramework;
 
 namespace Honeywell.WirelessTool.WirelessPlugin

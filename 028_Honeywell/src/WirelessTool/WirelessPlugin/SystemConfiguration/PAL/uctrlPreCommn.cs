@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.AdvancedToolOptionsMenu;
+using Honeywell.WirelessTool.WirelessPlugin.PAL;
 
 namespace Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL
 {

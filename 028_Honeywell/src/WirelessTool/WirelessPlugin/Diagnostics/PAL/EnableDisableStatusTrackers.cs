@@ -1,4 +1,4 @@
-namespace Honeywell.WirelessTool.WirelessPlugin.Common
+namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 {
     public enum WeakLinksEnableDisableStatusTracker_Status { ENABLED, DISABLED, UNAVAILABLE }
     public enum MaxGatewayEnableDisableStatusTracker_Status { ENABLED, DISABLED, UNAVAILABLE }
