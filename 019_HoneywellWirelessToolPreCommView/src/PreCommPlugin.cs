@@ -44,7 +44,7 @@ namespace Honeywell.WirelessTool.PreCommView
         public static List<bool> bChannelList = new List<bool>(36); // Site Survey channel 0-35
 
         /// <summary>
-        /// Keyed by MenuRootDataItems value. The same item instances are added to the Tools menu
+        /// Keyed by PreCommMenuItems value. The same item instances are added to the Tools menu
         /// and later removed from it, so entries must not be replaced between Initialize and
         /// Uninitialize.
         /// </summary>

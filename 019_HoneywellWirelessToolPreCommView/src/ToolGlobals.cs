@@ -132,12 +132,12 @@ namespace Honeywell.WirelessTool.PreCommView
 				Entity entDownList = m_objPrjRootEntity.EntityCollection.GetEntity("DownloadedNodesList");
 				if (entDownList == null)
 				{
-					entDownList = m_objIProjectMgr.CreateEntity(projectID, m_objPrjRootEntity.GetPropertyValue("Id"), (int)ToolFramework.EntityTypeMgmt.ProjectDefinedTypes.EntityTwoNumber, true);
+					entDownList = m_objIProjectMgr.CreateEntity(projectID, m_objPrjRootEntity.GetPropertyValue("Id"), PreComEntityTypeCode.DownloadedNodesList, true);
 				}
 				if (entDownList != null)
 				{
 					// The child entity is created here.
-					Entity entDownloadedNodesList = m_objIProjectMgr.CreateEntity(projectID, entDownList.GetPropertyValue("Id"), (int)ToolFramework.EntityTypeMgmt.ProjectDefinedTypes.EntityThreeNumber, true);
+					Entity entDownloadedNodesList = m_objIProjectMgr.CreateEntity(projectID, entDownList.GetPropertyValue("Id"), PreComEntityTypeCode.DownloadedNodes, true);
 					// The child is loaded up to leaf level before its properties are set.
 					m_objIProjectMgr.LoadEntityUptoLeaf(ref entDownloadedNodesList); //create dummy child entity
 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration;
+using static Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration;
 using System.Drawing;
 
 namespace Honeywell.WirelessTool.PreCommView.GUI

@@ -6,7 +6,7 @@ using System.Windows.Forms;
 using ToolFramework;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.PreCommView.Managers;
-using Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration;
+using static Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration;
 using System.Text.RegularExpressions;
 
 namespace Honeywell.WirelessTool.PreCommView.GUI

@@ -450,6 +450,39 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             }
         }
 
+        /// <summary>
+        /// Sends the selected profile to the checked rows, in list order. The form stays locked,
+        /// with Close disabled, until UpdateProgress_Invoke reports the last device; a cancelled
+        /// password prompt unlocks it again without sending.
+        /// </summary>
+        private void btnSendProfile_Click(object sender, EventArgs e)
+        {
+            m_lstNodeChecked = new List<Entity>();
+            foreach (ListViewItem myLvi in this.lstviewFactoryDefaultDevices.CheckedItems)
+            {
+                m_lstNodeChecked.Add(myLvi.Tag as Entity);
+            }
+            if (m_lstNodeChecked.Count == 0)
+                return;
+
+            bformLocked = true;
+            btnSendProfile.Enabled = false;
+            chkbxSelectAll.Enabled = false;
+            btnClose.Enabled = false;
+            progressBar1.Value = 0;
+            bIsPasswordCancelled = false;
+
+            Send();
+
+            if (bIsPasswordCancelled)
+            {
+                bformLocked = false;
+                btnSendProfile.Enabled = true;
+                chkbxSelectAll.Enabled = true;
+                btnClose.Enabled = true;
+            }
+        }
+
         private void btnClose_Click(object sender, EventArgs e)
         {
             this.Close();

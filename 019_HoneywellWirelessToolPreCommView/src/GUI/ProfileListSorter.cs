@@ -1,7 +1,6 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
-using Honeywell.WirelessTool.Resource;
 using ToolFramework;
 
 namespace Honeywell.WirelessTool.PreCommView.GUI

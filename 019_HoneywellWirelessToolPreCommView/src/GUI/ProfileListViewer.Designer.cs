@@ -72,7 +72,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             // btnRemove
             // 
             this.btnRemove.DisplayStyle = System.Windows.Forms.ToolStripItemDisplayStyle.Image;
-            this.btnRemove.Image = Honeywell.WirelessTool.PreCommView.GUI.ControlStrings.Delete;
+            this.btnRemove.Image = Honeywell.WirelessTool.PreCommView.ControlStrings.Delete;
             this.btnRemove.ImageTransparentColor = System.Drawing.Color.Magenta;
             this.btnRemove.Name = "btnRemove";
             this.btnRemove.Size = new System.Drawing.Size(23, 22);

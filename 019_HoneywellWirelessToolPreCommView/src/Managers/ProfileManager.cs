@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using ToolFramework;
-using Honeywell.WirelessTool.PreCommView.Managers.Data;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Windows.Forms;
 using System.Threading;
@@ -129,7 +128,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
         /// </summary>
         public Entity CreateProfile()
         {
-            Entity profile = m_objIProjectMgr.CreateEntity(projectID, profilesParentID, (int)enmEntityTypeID.PRECOMMPROFILE, true);
+            Entity profile = m_objIProjectMgr.CreateEntity(projectID, profilesParentID, (int)PreComEntityTypeCode.PreCommProfileCode, true);
             if (profile != null)
             {
                 string profileName = FindNewProfileName();

@@ -1,7 +1,6 @@
 #region USING_DIRECTIVES
 
 using System;
-using Honeywell.WirelessTool.WirelessInterface;
 using System.Collections.Generic;
 
 #endregion
