@@ -390,7 +390,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 chkbxSelectAll.Checked = false;
             }
 			// Here Freq settings are not applicable for Honeyview loaded profile 
-            if ((ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC || ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_CONTINUATION) && ToolGlobals.enumNavigatedFromWhichConfigButtonClick == NavigatedFromWhichConfigButtonClick.NODE_PAGE)
+            if ((ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_NEW || ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_CONTINUATION) && ToolGlobals.enumNavigatedFromWhichConfigButtonClick == NavigatedFromWhichConfigButtonClick.NODE_PAGE)
             {
                 listFrequency.Enabled = false;
             }

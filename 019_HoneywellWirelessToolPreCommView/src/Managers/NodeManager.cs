@@ -742,7 +742,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                 WirelessPacket packet = new WirelessPacket(node);
                 packet.MessageType = MessageType.RETRIEVE_PROFILE;
                 //Send Packet
-                EResult eResult = m_objCommManager.RetrieveProfile(packet, 300, 150, 0, ref m_objPacket);
+                EResult eResult = m_objCommManager.RetrieveProfile(packet, 300, 150, 0, out m_objPacket);
 
                 // A close requested while the retrieve was pending discards the reply without
                 // touching the entity.
