@@ -1,6 +1,7 @@
 using System;
 using System.Collections;
 using System.Windows.Forms;
+// using Honeywell.WirelessTool.Resource;
 using ToolFramework;
 
 namespace Honeywell.WirelessTool.PreCommView.GUI

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using ToolFramework;
+// using Honeywell.WirelessTool.PreCommView.Managers.Data;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Windows.Forms;
 using System.Threading;

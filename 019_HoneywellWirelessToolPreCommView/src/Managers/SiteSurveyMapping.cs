@@ -1,6 +1,7 @@
 #region USING_DIRECTIVES
 
 using System;
+// using Honeywell.WirelessTool.WirelessInterface;
 using System.Collections.Generic;
 
 #endregion
