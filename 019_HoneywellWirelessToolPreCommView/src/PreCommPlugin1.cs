@@ -60,6 +60,24 @@ namespace Honeywell.WirelessTool.PreCommView
             return new PlanningEditorSettings();
         }
 
+        /// <summary>
+        /// The view has no planning editor, so there are no editor events to attach, and the
+        /// project database is neither migrated nor recovered by this view.
+        /// </summary>
+        public void InitializePlanningEditorEvents(IPlanMonEditorX planMonEditor, string sourceView, ToolFramework.Entity editorEntity)
+        {
+        }
+
+        public bool IsAutoDBMigrationNeeded()
+        {
+            return false;
+        }
+
+        public bool IsProjectExtensionRecoveryRequired()
+        {
+            return false;
+        }
+
         public bool CanMainFrameBeClosed()
         {
             return true;

@@ -255,7 +255,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         #region Private Members
          
         private System.ComponentModel.IContainer components = null;
-        private AdvancedPrecomDetails m_objselectedAdvProfile = null;
+        private AdvancedPrecomDetails m_objselectedAdvProfile;
         private List<Frequency> m_objSelectedFrequency = null;
         private bool isChecked = true;
        

@@ -47,7 +47,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         /// <summary>
         /// Store The Current Advance Setting Of The Node
         /// </summary>
-        private AdvancedPrecomDetails m_objCurrentAdvSettigs = null;
+        private AdvancedPrecomDetails m_objCurrentAdvSettigs;
 
         /// <summary>
         /// Store The Current Freqency Settings
@@ -1330,7 +1330,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 // The frequency flag is set on any OK, even when the profile did not change. A
                 // changed profile marks the data modified but does not enable Save by itself.
                 ToolGlobals.bUserConfiguredFrequencies = true;
-                // object.Equals also treats two null profiles as equal.
+                // The profile is a struct, so object.Equals compares it field by field.
                 if (object.Equals(m_objCurrentAdvSettigs, consolidatedSettingsUserControl.SelectedAdvProfile))
                     return;
                 m_objCurrentAdvSettigs = consolidatedSettingsUserControl.SelectedAdvProfile;

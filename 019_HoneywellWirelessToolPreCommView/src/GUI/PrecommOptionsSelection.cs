@@ -12,7 +12,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
     /// start-up scan of MainContainer read; the MainContainer is then opened through the
     /// delegate the plug-in gives, and this form closes. Next without a mode only asks for one.
     /// </summary>
-    public class PrecommOptionsSelection : Form
+    public class PrecommOptionsSelection : CustomWindow
     {
         #region Private Members
 

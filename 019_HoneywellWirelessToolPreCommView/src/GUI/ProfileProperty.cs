@@ -48,7 +48,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
 
 
         #region Variables
-        private Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration.AdvancedPrecomDetails m_objCurrentAdvSettigs = null;
+        private Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration.AdvancedPrecomDetails m_objCurrentAdvSettigs;
         private List<Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration.Frequency> m_objCurrentFreqSettings = null;
 
         private WirelessInterfaces.RegionConfiguration.CountryType m_objSelectedcountry;
@@ -300,7 +300,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             {
                 // Only a change of the advanced profile marks the panel dirty. The frequency list
                 // is replaced on every OK, and the next ApplyChanges writes it.
-                if (m_objCurrentAdvSettigs == null || !m_objCurrentAdvSettigs.Equals(advform.SelectedAdvProfile))
+                if (!m_objCurrentAdvSettigs.Equals(advform.SelectedAdvProfile))
                 {
                     m_objCurrentAdvSettigs = advform.SelectedAdvProfile;
                     isDataModified = true;

@@ -174,7 +174,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                 if (prjtMgr != null && commMgr != null)
                 {                    
                     m_objCommManager = commMgr;
-                    m_objCommManager.DataReceived += new DataReceivedEventHandler(m_objCommManager_DataReceived);
+                    m_objCommManager.DataReceived += new Honeywell.WirelessTool.WirelessInterfaces.DataReceivedEventHandler(m_objCommManager_DataReceived);
                     m_objCommManager.CommErrorOccured += new CommErrorEventHandler(m_objCommManager_CommErrorOccured);
                     m_objIProjectMgr = prjtMgr; 
                     m_objPrjRootEntity = m_objIProjectMgr.GetActiveProject();
