@@ -1,6 +1,6 @@
 #pragma warning disable 1591
 
-namespace Honeywell.WirelessTool.DiagnosticView
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     
     /// <summary>

@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Data;
 using System.Resources;
@@ -22,6 +23,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Refreshes the data in dtNetworkTopology - inactive devices removed
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private void RefreshDataTable()
         {
             // The copy loop below moves values by column index, so this column order is the
@@ -454,6 +456,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 }
             }
         }
+#endif
 
         /// <summary>
         /// Gets the list of potential parents of the selected device
@@ -536,6 +539,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <param name="strSerial1">Serial number to check in the Signal stength list</param>
         /// <param name="strSerial2">Serial number to check in the Signal stength list</param>
         /// <returns>boolean</returns>
+#if DIAGNOSTICVIEW_002
         private bool IsAConsiderableWeakLink(string strSerial1, string strSerial2)
         {
             if (lstNetworkStatsPair != null)
@@ -1007,6 +1011,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 enumImageTypeOfCurrentDevice = ImageType.NORMAL;
             }
         }
+#endif
         #endregion
     }
 }

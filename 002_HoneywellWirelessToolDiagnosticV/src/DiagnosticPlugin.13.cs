@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Data;
 using System.Collections.Generic;
@@ -5,14 +6,14 @@ using System.Drawing;
 using System.Windows.Forms;
 using ToolFramework;
 using ToolFramework.Utility;
-using Honeywell.Wireless.ConfigTool.ProjectMgr;
+//using Honeywell.Wireless.ConfigTool.ProjectMgr;
 using System.Globalization;
 using System.Threading;
 using System.Resources;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.Aegis.Controls.TreeViews;
+//using Honeywell.Aegis.Controls.TreeViews;
 using Excel = Microsoft.Office.Interop.Excel;
-using Honeywell.WirelessTool.DiagnosticView.Managers;
+//using Honeywell.WirelessTool.DiagnosticView.Managers;
 using Honeywell.Aegis.Docking;
 using System.Timers;
 
@@ -30,6 +31,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         private Entity m_objprjrootentity = null;
 
+#if DIAGNOSTICVIEW_002
         private bool bCompleteNetwork = true; 
         
         int nNumberOfHardcodedNodes = 4; 
@@ -37,6 +39,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private System.Timers.Timer t = new System.Timers.Timer();
 
         int iLiveEventsTestSet = 1;
+#endif
         #region Datatables for Diagnostics
 
         /// <summary>
@@ -74,7 +77,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Form used for displaying retrieved network statistics
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private GUI.NetworkStatsDisplayForm m_frmNetworkStatsDisplay = null;
+#endif
 
         /// <summary>
         /// The root entity for Entity Tree.
@@ -91,7 +96,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// The name of the class file being used for handling exceptions.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private string strFileName = "DiagnosticPlugin.cs";
+#endif
 
         /// <summary>
         /// ToolInfrastructureInterface Object
@@ -146,7 +153,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// List of diagnostics menu items managed by the plugin
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private Dictionary<int, ToolStripItem> m_dctDiagMenuItems = new Dictionary<int, ToolStripItem>();
+#endif
 
         /// <summary>
         /// Current state of the screen - based on various user interactions
@@ -181,6 +190,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Display string for messages RETRIEVE_NETWORK_STATISTICS.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         readonly string RETRIEVE_NETWORK_STATISTICS = ControlStrings.RETRIEVE_NETWORK_STATISTICS;
 
         /// <summary>
@@ -197,6 +207,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Display string for messages EVENT_INFORMATION.
         /// </summary>
         readonly string EVENT_INFORMATION = ControlStrings.EVENT_INFORMATION;        
+#endif
 
         /// <summary>
         /// Live Events Manager
@@ -206,12 +217,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Maintains the ConnectionEntityTypeCode for the Connection Entity
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private int nConnectionEntityTypeCode = 14;
 
         /// <summary>
         /// Hop count read from project - whether it is a complete network or not
         /// </summary>
         int nHopCountReadFromProject = -1;
+#endif
 
         /// <summary>
         /// OrphanDevices count read from project - whether it is a complete network or not
@@ -221,6 +234,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Delimiter used to merge single device properties into one
         /// </summary>
+#if DIAGNOSTICVIEW_002
         char chPropertiesMergingDelimiter = ':';
 
         /// <summary>
@@ -236,6 +250,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         public int nSerialNumberDisplayDigits = -1;
 
         object lockObject = new object();
+#endif
 
         /// <summary>
         /// Wireless packet of the selected node
@@ -245,7 +260,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Queue built to hold the live events received from device
         /// </summary>
+#if DIAGNOSTICVIEW_002
         Queue<Object> m_QueueLiveEvents = new Queue<Object>();
+#endif
 
         /// <summary>
         /// Holds Live Events Wireless Packet
@@ -256,6 +273,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// flag to check whether property window/content is shown or not
         /// </summary>
         bool m_bIsPropertyWindowContentFormShown = false;
+#if DIAGNOSTICVIEW_002
         PropertiesForm propForm = new PropertiesForm();
 
         /// <summary>
@@ -267,6 +285,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// To hold device labels read from properties xml file.
         /// </summary>
         List<DeviceLabelsMapping> lstDeviceLabelsMapping = new List<DeviceLabelsMapping>();
+#endif
 
         /// <summary>
         /// To hold the orphan device properties values to read in one shot and to write in one shot
@@ -276,6 +295,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// To hold the frequency channels which need to read from the properties xml file
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private List<Byte> lstFrequencyChannels = null;
 
         /// <summary>
@@ -290,6 +310,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private Color clrSelectedEntity = Color.AliceBlue;
         private Color clrParentEntity = Color.Red;
         private Color clrChildEntity = Color.Black;
+#endif
 
         /// <summary>
         /// Active status message form. This will contain diagnostic none select state message required to inform the user, 
@@ -302,13 +323,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// to handle the show/hide properties i.e. when tool first loads and all the project nodes are closed. 
         /// then the property pane should not be shown.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         bool bAddPropertiesForm = true;
+#endif
         /// <summary>
         /// Copy of Current(Latest/Non-Historical) Network Topology Table
         /// </summary>
         DataTable dtCurrentNetworkTopologyBackup = null;
+#if DIAGNOSTICVIEW_002
         private enum CurrentFeature { NONE, MESHNETWORK, RESATEUPDATE,LIVEEVENTS,HISTORICLEVENTS,PRECOMMVIEW,SNAPSHOT};
         CurrentFeature enumCurrentFeature = CurrentFeature.NONE;
+#endif
         /// <summary>
         /// Flag to check the Diag view has entered the Precommissioned Node View 
         /// </summary>
@@ -330,12 +355,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// The list holds the set of devices which is on fire and the set of devices which are away from the device which is on fire 
         /// If Network Status detects any device on the list, it will display as device on fire.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         public List<String> m_lstDevicesOnFire = new List<String>();              
 
         /// <summary>
         /// The RSSI value upto which the device is considered to be healthy (or) No DeviceOnFire (or) Strong Links.
         /// </summary>
         string strHealthyRSSI = "60";              
+#endif
 
         /// <summary>
         /// Before Starting Live Events, the flag is checked to make sure that Live events are not started automatically for the device replaced or removed from the network.
@@ -358,6 +385,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// To hold the condition that if the RSSI value is outside the valid range -95dBm to 0dBm(187-160 as per the code) use this nRSSIForDotttedLines value.
         /// used in the selected device menu click handler method to know if the incoming connection drawing event is from Info Pane selection or Info Pane intentional event i.e. used Right Click on Info Pane.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         byte nRSSIForDottedLines = 200;
 
         /// <summary>
@@ -365,6 +393,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Used to know which are the connections drawn on the snapshot in case of Info Pane Selection and to draw normal solid line.
         /// </summary>
         List<ParentChildEntities> lstParentChildEntities = new List<ParentChildEntities>();
+#endif
 
 
         /// <summary>
@@ -387,6 +416,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// To hold the strap height offset depending upon whether status strap is shown or not
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private int nStrapHeight = 20;
 
         /// <summary>
@@ -396,6 +426,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         private string prjID = string.Empty; // Gateway's ID
         private string parentID = string.Empty; // Project ID
+#endif
 
         /// <summary>
         /// Contains the Current Network Topology Entity
@@ -409,7 +440,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         #region Excel
 
         IDocumentMgr objIDocumMgr = null;
+#if DIAGNOSTICVIEW_002
         IPlanMonEditor objIPlanEditor = null; 
+#endif
 
         #endregion
 
@@ -433,12 +466,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Contains the list of ConnectionEntityRelationship.
         /// Useful to properly Generate MultiCast ports Connections on the Snapshot Mode
         /// </summary>
+#if DIAGNOSTICVIEW_002
         List<ConnectionEntityRelationship> lstConnectionEntityRelationship = new List<ConnectionEntityRelationship>();
 
         /// <summary>
         /// Connection Lines Thickness
         /// </summary>
         int nConnectionLinesThickness = 3;
+#endif
         
         /// <summary>
         /// To hold the repeater entity to consider the selected Device is repeater and draw the lines until Device at Last Slot i.e. Slot 15
@@ -450,7 +485,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Contains the ParentChildRelationship which could not be drawn on the snapshot.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         List<ParentChildRelationship> lstRelationsPool = new List<ParentChildRelationship>();
+#endif
 
         /// <summary>
         /// Contains Network Stats of all devices which could be parsed from the NetworkStats Command
@@ -465,7 +502,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         
 
+#if DIAGNOSTICVIEW_002
         bool m_NetworkStatusTopologyChanged = false;        
+#endif
 
         /// <summary>
         /// Object for the form which display the snapshot
@@ -477,6 +516,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// To hold network snapshot images of the snapshots taken/displayed
         /// </summary>
+#if DIAGNOSTICVIEW_002
         List<Bitmap> lstbmpsSnapshots = new List<Bitmap>();
 
         /// <summary>
@@ -548,6 +588,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             //we do not want to do any thing - For the details of the parameters please refer the Plug-in developer's guide.            
             return (false);
         }
+#endif
 
         #endregion               
 
@@ -559,6 +600,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         /// <param name="strEntityId">this is the entity id of the gateway of the corresponding project</param>
         /// <returns></returns>
+#if DIAGNOSTICVIEW_002
         public Entity GetEntityFromProject(string strEntityId)
         {
             Entity objentChildEntity = null;
@@ -872,6 +914,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 }
             }
         }
+#endif
         #endregion
 
         #region Network Topology Data
@@ -879,6 +922,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Fills the parent and child serial numbers of every device from the slot numbers of the other devices
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private void UpdateSerialNumbers()
         {
             // Column indexes follow the order in DefineDatatables: 0 slot, 1 serial, 4/5 Parent1
@@ -1106,6 +1150,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         {
             return true;
         }
+#endif
 
         #endregion
 
@@ -1115,6 +1160,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         /// <param name="objWW">Source of the Event.</param>
         /// <param name="objEvent">EntityEventArgs to determine which event occured.</param>
+#if DIAGNOSTICVIEW_002
         public void EventHandler(object objWW, EntityEventArgs objEvent)
         {
             bool bIsRetryValue = false;
@@ -1148,6 +1194,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 } 
             }
         }
+#endif
         #endregion        
     }
 }

@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
@@ -6,7 +7,7 @@ using Microsoft.Win32;
 using ToolFramework;
 
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.WirelessTool.DiagnosticView.Managers;
+//using Honeywell.WirelessTool.DiagnosticView.Managers;
 
 namespace Honeywell.WirelessTool.DiagnosticView
 {
@@ -30,6 +31,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// match the table's column layout. LAST sits after the real columns and equals their count
         /// (32).
         /// </summary>
+#if DIAGNOSTICVIEW_002
         public enum NetworkTopologyTableColumns
         {
             SLOT_NUMBER = 0,
@@ -70,6 +72,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             PRECOMMISSIONED,
             LAST
         }
+#endif
 
         public enum enmConnectionStyle
         {
@@ -82,6 +85,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Records whether a device appears in the precommissioned set, in the retrieved set, in
         /// both, or in neither.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         enum DeviceExistence
         {
             PRECOMMISSIONED_AND_RETRIEVED = 0,
@@ -234,6 +238,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             DEVICE_STATUS,
             LAST
         }
+#endif
         #endregion Enumerations
 
         #region Delegates
@@ -243,6 +248,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Each delegate's signature matches the method it is built to call, so changing a method's
         /// parameters means changing its delegate too.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private delegate void UpdateLiveEventsForm_CallBack(string sText);
         private delegate void AddPropertiesForm_Callback();
         private delegate void ShowWaitCursor_CallBack(bool bWait);
@@ -253,12 +259,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private delegate void LiveEventsForEndCommissioning(Object sender, LiveEventsEndCommissioningEventArgs e);
         private delegate void AddLiveEventsTrackerForm_Callback();
         private delegate void LiveEventsReferenceDataUpdatedDelagate(Object sender, LiveEventsPacketEventArgs e);
+#endif
         #endregion
 
         #region Structures
         /// <summary>
         /// One parent/child link, stored as the two slots and the RSSI measured on that link.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private struct ParentChildRelationship
         {
             public byte nParentSlot;
@@ -297,6 +305,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
             public ConnectionLineType enumConnectionLineType;
         }
+#endif
 
         #endregion Structures
 	}

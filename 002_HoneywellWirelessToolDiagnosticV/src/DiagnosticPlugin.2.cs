@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 #region using directives
 using System;
 using System.Collections.Generic;
@@ -7,10 +8,10 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using Microsoft.Office.Interop.Excel;
 using System.Net.Sockets;
 using System.Reflection.Emit;
-using Honeywell.Firewall;
-using Honeywell.ThirdParty.CommonUtilities;
-using ALTASLib;
-using Honeywell.PlantMonEditor;
+//using Honeywell.Firewall;
+//using Honeywell.ThirdParty.CommonUtilities;
+//using ALTASLib;
+//using Honeywell.PlantMonEditor;
 #endregion
 
 namespace Honeywell.WirelessTool.DiagnosticView
@@ -22,6 +23,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
         /// swallowed, so the caller sees no error and the earlier entCurrentNetworkTopology value
         /// may remain.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         public void ReadNetworkTopologyEntity()
         {
             try
@@ -39,6 +41,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                 
             }
         }
+#endif
         /// <summary>
         /// Returns false on any parse failure, so the caller can retry with the next entity.
         /// nHopCountReadFromProject is set as a side effect, and it is assigned before the
@@ -254,6 +257,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
         /// <summary>
         /// Returns -1 for a missing, non-numeric or out-of-range value.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private int GetIntPropertyOfAnEntity(ToolFramework.Entity objEntity, string strPropertyName)
         {
             try
@@ -700,5 +704,6 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
             entCurrentNetworkTopology.EntityCollection = objDest;
             //ver 2.0.0 : Removal of repeated entities in the current entitycollection   -----------  End
         }
+#endif
   }
 }

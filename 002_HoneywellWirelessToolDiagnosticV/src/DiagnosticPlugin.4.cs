@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Data;
 using System.Linq;
@@ -16,6 +17,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Method UpdatePropertiesFormAndRelationships
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private void UpdatePropertiesFormAndRelationships(bool bIsOrphan, string strParam)
         {
             // Fills the properties window for the chosen device and highlights its links. Orphans
@@ -460,6 +462,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
             catch { }
         }
+#endif
 
         /// <summary>
         /// Casts the raw integer to NodeType and maps it to a display string. A value with no
@@ -518,6 +521,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// This is the reverse of GetNodeTypeString, but it covers fewer names. Null, empty or
         /// unmatched text, including site survey, orphan and unknown, all map to INVALID.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private byte GetNodeTypeValueFromString(string strValue)
         {
             if (strValue != null && !strValue.Equals(string.Empty))
@@ -730,5 +734,6 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
             return MeshNetworkType.NONE;
         }
+#endif
     }
 }

@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
@@ -6,12 +7,12 @@ using System.ComponentModel.Design;
 using ToolFramework;
 using Honeywell.Aegis.Docking;
 
-using ALTASLib;
+//using ALTASLib;
 using Excel = Microsoft.Office.Interop.Excel;
 
 
 
-using PlanMonEditor;
+//using PlanMonEditor;
 
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Windows.Forms;
@@ -26,6 +27,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Any value other than CLASSA or CLASSB is shown as none.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private string GetMeshNetworkTypeDisplayString(MeshNetworkType enumMeshNetworkType)
         {
             if (enumMeshNetworkType == MeshNetworkType.CLASSA)
@@ -183,6 +185,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
             return string.Empty;
         }
+#endif
 
 
         /// <summary>
@@ -314,10 +317,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Byte 7 of the payload is shown as seconds. The payload must have at least 8 bytes, or
         /// indexing throws.
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private string GetEndToEndLatency(byte[] bytearrStatusPacketPayload)
         {
             return bytearrStatusPacketPayload[7].ToString() + " " + ControlStrings.SECONDS;
         }
+#endif
         #endregion
 
         #region IWirelessView Members
@@ -325,6 +330,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Unintializing the viewmager of tool
         /// </summary>
+#if DIAGNOSTICVIEW_002
         public EResult UninitializeViewManagers()
         {
             //Clear all before leaving
@@ -364,6 +370,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         public void AbortView()
         {
         }
+#endif
 
         #endregion
 
@@ -371,6 +378,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Initializes the Diagnostic View Plugin
         /// </summary>
+#if DIAGNOSTICVIEW_002
         public bool Initialize()
         {
             CreateDiagnosticMenuItems();
@@ -423,6 +431,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             // The active project is read once, when Connect runs.
             m_objRootEntity = m_objIProjectMgr.GetActiveProject(); //Get the root entity
         }
+#endif
 
         #endregion
 
@@ -433,6 +442,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         /// <param name="objd">Honeywell_Diagnostic_Menu menu item</param>
         /// <param name="e">Contextual information about the event</param>
+#if DIAGNOSTICVIEW_002
         public void MenuEventHandler(object objd, EventArgs e)
         {
             String strMethodName = "MenuEventHandler";
@@ -1027,6 +1037,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 HandleStopLiveEventsMessageFreeze_Delegated(bBeforeStop);
             }
         }
+#endif
 
 
         #endregion

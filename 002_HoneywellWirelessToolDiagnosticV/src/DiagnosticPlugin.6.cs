@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -8,15 +9,15 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 
-using Honeywell.UPM.Lib;
-using Honeywell.UPM.Lib.EventArguments;
-using Honeywell.UPM.Lib.Type;
-using Honeywell.UPMAdapter;
-using Honeywell.WirelessTool.DiagnosticView.GUI;
+//using Honeywell.UPM.Lib;
+//using Honeywell.UPM.Lib.EventArguments;
+//using Honeywell.UPM.Lib.Type;
+//using Honeywell.UPMAdapter;
+//using Honeywell.WirelessTool.DiagnosticView.GUI;
 using Honeywell.WirelessTool.DiagnosticView.HelperClasses;
-using Honeywell.WirelessTool.DiagnosticView.Managers;
-using Honeywell.WirelessTool.DiagnosticView.Properties;
-using Honeywell.WirelessTool.DiagnosticView.ReportGeneration;
+//using Honeywell.WirelessTool.DiagnosticView.Managers;
+//using Honeywell.WirelessTool.DiagnosticView.Properties;
+//using Honeywell.WirelessTool.DiagnosticView.ReportGeneration;
 using Honeywell.WirelessTool.WirelessInterfaces;
 
 using ToolFramework;
@@ -30,6 +31,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         #region Global Functions
 
+#if DIAGNOSTICVIEW_002
         private void HandleStopLiveEventsMessageFreeze_Delegated(bool bBeforeStop)
         {
 
@@ -581,6 +583,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 }
             }
         }
+#endif
 
         private byte GetSlotNumberFromSerialNumber(byte[] bytearrSerialNumber)
         {
@@ -615,6 +618,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return (byte)GlobalConstants.DISCONNECT_SLOTNUMBER;
         }
 
+#if DIAGNOSTICVIEW_002
         private void RemoveDevice(byte nSlotNumber)
         {
             if (dtNetworkTopology != null &&
@@ -1061,11 +1065,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 }
             }
         }
+#endif
 
         #endregion
 
         #region Events
 
+#if DIAGNOSTICVIEW_002
         private void m_objLiveEventsManager_LiveEventsEndCommissioning(object sender, LiveEventsEndCommissioningEventArgs e)
         {
             try
@@ -1129,6 +1135,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
             RetrieveNetworkTopology(nodeGlobal);
         }
+#endif
         #endregion
     }
 }

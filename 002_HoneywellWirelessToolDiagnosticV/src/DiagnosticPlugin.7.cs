@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -6,11 +7,11 @@ using System.Xml;
 using System.Threading;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using ToolFramework;
-using Honeywell.WirelessTool.DiagnosticView.Managers;
+//using Honeywell.WirelessTool.DiagnosticView.Managers;
 using System.Data;
-using Honeywell.WirelessTool.DiagnosticView.Exports;
-using Honeywell.WirelessTool.DiagnosticView.GUI;
-using Honeywell.WirelessTool.DiagnosticView.CMD;
+//using Honeywell.WirelessTool.DiagnosticView.Exports;
+//using Honeywell.WirelessTool.DiagnosticView.GUI;
+//using Honeywell.WirelessTool.DiagnosticView.CMD;
 using System.Xml.Schema;
 using XmlSchemaException = System.Xml.Schema.XmlSchemaException;
 using XmlSchemaValidationException = System.Xml.Schema.XmlSchemaValidationException;
@@ -27,6 +28,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// This function will send command based on what use has
         /// requested
         /// </summary>
+#if DIAGNOSTICVIEW_002
         WirelessNode ScanNetworkAndGetSelectedNode(out ViewRequestEventArgs retArgs)
         {
             // This placeholder is returned when scanning, connecting or authenticating fails.
@@ -85,6 +87,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return node;
 
         }
+#endif
         public WirelessNode AfterConnectingToANode()
         {
             bEnteredPrecommView = false;
@@ -151,10 +154,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return node;
         }
 
+#if DIAGNOSTICVIEW_002
         private void DeviceDiagnostics(WirelessNode node)
         {
             System.Windows.Forms.MessageBox.Show("Device Diagnostics..");
         }
+#endif
         
 
 
@@ -165,6 +170,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// This function will clear all the entities
         /// </summary>
+#if DIAGNOSTICVIEW_002
         void ClearAllEntitiesOnPlanningEditor()
         {
             try
@@ -235,7 +241,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
 
         }
+#endif
         #endregion CLEANUP_FUNCTIONS
+#if DIAGNOSTICVIEW_002
         private void ShowWaitCursor(bool bWait)
         {
             // Cursor changes must run on the UI thread, so calls from other threads are marshalled
@@ -774,6 +782,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 liveEventsTrackerForm.LiveEventsText = sText + Environment.NewLine + liveEventsTrackerForm.LiveEventsText;
             }
         }
+#endif
 
     }
 }

@@ -1,30 +1,31 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Collections.Generic;
 using System.Text;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using ToolFramework;
-using ALTAS;
+//using ALTAS;
 using Honeywell.Aegis.Docking;
-using Honeywell.WirelessTool.DiagnosticView.Converters;
+//using Honeywell.WirelessTool.DiagnosticView.Converters;
 using System.Timers;
 using System.Data;
-using Honeywell.WirelessTool.DiagnosticView.GUI;
-using Honeywell.WirelessTool.DiagnosticView.Managers;
-using Honeywell.WirelessTool.Converters.BusinessObjects;
-using Honeywell.WirelessTool.Converters;
+//using Honeywell.WirelessTool.DiagnosticView.GUI;
+//using Honeywell.WirelessTool.DiagnosticView.Managers;
+//using Honeywell.WirelessTool.Converters.BusinessObjects;
+//using Honeywell.WirelessTool.Converters;
 using System.Xml.Serialization;
 using System.Drawing.Imaging;
 using System.Drawing;
-using Honeywell.WirelessTool.DiagnosticView.Helpers;
+//using Honeywell.WirelessTool.DiagnosticView.Helpers;
 using Excel = Microsoft.Office.Interop.Excel;
 using System.Threading;
-using Honeywell.WirelessTool.DiagnosticView.Validators;
-using Honeywell.WirelessTool.DiagnosticView.Serializers;
+//using Honeywell.WirelessTool.DiagnosticView.Validators;
+//using Honeywell.WirelessTool.DiagnosticView.Serializers;
 using System.Security.Cryptography.X509Certificates;
-using Honeywell.WirelessTool.DiagnosticView.Providers;
-using Honeywell.WirelessTool.Converters.Network;
-using PlanMonEditor;
+//using Honeywell.WirelessTool.DiagnosticView.Providers;
+//using Honeywell.WirelessTool.Converters.Network;
+//using PlanMonEditor;
 
 namespace Honeywell.WirelessTool.DiagnosticView
 {
@@ -33,6 +34,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         #region enums
 
+#if DIAGNOSTICVIEW_002
         public enum DisplayMessageType
         {
             ERROR,
@@ -62,6 +64,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             LIVE_EVENTS,
             START_MESH_WIRELESS_SERVICE
         };
+#endif
 
         #endregion
 
@@ -69,13 +72,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         public List<byte[]> m_objEventEntitiesList;
 
+#if DIAGNOSTICVIEW_002
         private const int I_SERIALNUMBER_LENGTH = 4;
+#endif
 
         private WirelessNode nodeGlobal;
 
+#if DIAGNOSTICVIEW_002
         ViewRequestEventHandler br;
 
         EventHandler bs;
+#endif
 
         public static int nStatSerialNumberDisplayDigits;
 
@@ -89,6 +96,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         private List<Entity> lstRemovedEntities;
 
+#if DIAGNOSTICVIEW_002
         private ToolFramework.IPlanMonEditor m_objIPlanMonEditor;
 
         private void DNPTestStaticMethods()
@@ -175,6 +183,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
             return null;
         }
+#endif
 
         /// <summary>
         /// A DisplayMessageType value that matches no branch returns DialogResult.None without
@@ -208,6 +217,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// drive root such as "C:\". Paths on different drives are returned unchanged, and an empty
         /// or null argument returns "".
         /// </summary>
+#if DIAGNOSTICVIEW_002
         private static string GetRelativePath(String strCurrentDirectory, String strFilePath)
         {
             string strRetVal = "";
@@ -817,6 +827,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             m_objLiveEventsManager.iTestSet = iTestSet;
             m_objLiveEventsManager.TestLiveEvents();
         }
+#endif
 
         #endregion
 
@@ -824,6 +835,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         #region IWirelessViewPlugin Members
 
+#if DIAGNOSTICVIEW_002
         public event ViewRequestEventHandler ViewRequest
         {
             // Synchronized locks the instance, so add and remove cannot interleave and lose a
@@ -861,6 +873,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 return ViewType.DIAGNOSTIC_TOOLS;
             }
         }
+#endif
 
         #endregion
 
@@ -869,6 +882,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         #region IView Members
 
         // -------------------------------------------------------------------------
+#if DIAGNOSTICVIEW_002
         public bool IsReadyToClose
         {
             get
@@ -877,11 +891,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 return true;
             }
         }
+#endif
 
         #endregion
 
         #region Unimplemented Members
 
+#if DIAGNOSTICVIEW_002
         public bool IsDataModified
         {
             get
@@ -889,8 +905,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 return true;
             }
         }
+#endif
 
         #endregion
+#if DIAGNOSTICVIEW_002
         public bool CanMainFrameBeClosed()
         {
             return true;
@@ -1022,5 +1040,6 @@ namespace Honeywell.WirelessTool.DiagnosticView
             // were found.
             DrawConnectionLinesForAllEntities();
         }
+#endif
     }
 }

@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>
     /// Implements the Connect Node GUI.

@@ -4,17 +4,17 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Data;
-using Honeywell.WirelessTool.DiagnosticView.Managers;
-using Honeywell.WirelessTool.DiagnosticView.AppFaultClass;
-using Honeywell.WirelessTool.DiagnosticView.EventManagement;
+//using Honeywell.WirelessTool.DiagnosticView.Managers;
+//using Honeywell.WirelessTool.DiagnosticView.AppFaultClass;
+//using Honeywell.WirelessTool.DiagnosticView.EventManagement;
 using System.Drawing;
 using System.Reflection;
-using AdapterWrapper;
-using Honeywell.WirelessConfigTool.NetworkOver.GUI;
+//using AdapterWrapper;
+//using Honeywell.WirelessConfigTool.NetworkOver.GUI;
 using System.Runtime.InteropServices;
-using Honeywell.WirelessTool.DiagnosticView.GUI;
+//using Honeywell.WirelessTool.DiagnosticView.GUI;
 
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>
     /// Shows a gateway's event history in one grid on one tab. From here the user can sort, filter,

@@ -4,7 +4,7 @@ using System.Collections.Generic;
 using Honeywell.WirelessTool.WirelessInterfaces;
 #endregion
 
-namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
+namespace Honeywell.WirelessTool.DiagnosticView.Business
 {
     /// <summary>
     /// Class to capture Device Battery Values
@@ -127,6 +127,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
     /// Defines the attribues to be displayed as part of Device Diagnosis provided
     /// by user.
     /// </summary>
+#if DIAGNOSTICVIEW_002 // 028 Business/DeviceDiagnosticManager.cs holds this class; the value classes above are 002-only and built
     public class DeviceDiagnosticManager
     {
         #region Object declarations
@@ -391,4 +392,5 @@ namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
         }
         #endregion
     }
+#endif
 }

@@ -5,7 +5,7 @@ using System.Collections.Generic;
 
 #endregion
 
-namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
+namespace Honeywell.WirelessTool.DiagnosticView
 {
     /// <summary>
     /// A strucutre for holding the snapshot package.

@@ -1,4 +1,4 @@
-namespace Honeywell.WirelessTool.DiagnosticView.Managers
+namespace Honeywell.WirelessTool.DiagnosticView.Business
 {
     /// <summary>
     /// The type of statement represented by the parsed XML.

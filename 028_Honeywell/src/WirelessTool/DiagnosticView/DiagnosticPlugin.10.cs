@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using ToolFramework;
 using Honeywell.WirelessTool.DiagnosticView.Common;
-using Honeywell.WirelessTool.WirelessPackets;
-using Honeywell.WirelessTool.WirelessPackets.Enum;
+//using Honeywell.WirelessTool.WirelessPackets;
+//using Honeywell.WirelessTool.WirelessPackets.Enum;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessComm;
 

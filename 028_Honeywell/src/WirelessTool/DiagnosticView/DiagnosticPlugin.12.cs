@@ -9,7 +9,7 @@ using System.Linq;
 using System.Windows.Controls;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using ControlLibrary;
+//using ControlLibrary;
 using Honeywell.WirelessTool.WirelessComm;
 using WirelessManager = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin;
 using Honeywell.Aegis.Docking;

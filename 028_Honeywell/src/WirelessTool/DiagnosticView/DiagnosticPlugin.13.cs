@@ -4,18 +4,18 @@ using System.Resources;
 
 using ToolFramework;
 
-using Honeywell.AFE.CoreFoundationObjects;
-using Infragistics.Win.UltraWinDock;
-using Infragistics.Win.UltraWinTabControl;
-using Honeywell.AFE.PortIntegrationEmulator;
+//using Honeywell.AFE.CoreFoundationObjects;
+//using Infragistics.Win.UltraWinDock;
+//using Infragistics.Win.UltraWinTabControl;
+//using Honeywell.AFE.PortIntegrationEmulator;
 
 using Honeywell.WirelessTool.WirelessInterfaces;
-using doSmart.dockSmart;
+//using doSmart.dockSmart;
 using System.Windows.Forms;
 using System.Windows.Forms.DataVisualization.Charting;
 using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
-using Honeywell.WirelessTool.PlanningEditorAdapter;
+//using Honeywell.WirelessTool.PlanningEditorAdapter;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;

@@ -11,24 +11,24 @@ using ToolFramework;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Behaviors;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Entities;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Presentation;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Repository;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Behaviors;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Entities;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Presentation;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Repository;
 using System.Collections.Generic;
 using Honeywell.Aegis.Docking;
-using Honeywell.Device.Base.DLLAccess;
-using Honeywell.Device.Comm.Common.DLLAccess;
-using Honeywell.Integration.NetworkWizard;
+//using Honeywell.Device.Base.DLLAccess;
+//using Honeywell.Device.Comm.Common.DLLAccess;
+//using Honeywell.Integration.NetworkWizard;
 using PlanningEditor.DrawLib.Globals;
-using Honeywell.Device.Base.Objects;
-using Honeywell.Device.Comm.Common.Objects;
-using Honeywell.Device.SmartRadio.DLLAccess;
+//using Honeywell.Device.Base.Objects;
+//using Honeywell.Device.Comm.Common.Objects;
+//using Honeywell.Device.SmartRadio.DLLAccess;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Windows.Media;
-using Honeywell.Device.SmartMux.DLLAccess;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.values;
+//using Honeywell.Device.SmartMux.DLLAccess;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.values;
 
 
 namespace Honeywell.WirelessTool.DiagnosticView

@@ -15,12 +15,12 @@ using System.Windows.Media;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin;
 
-using Honeywell.WirelessTool.DiagnosticView.Presentation.DrawnObjects;
-using Honeywell.WirelessTool.WirelessPlugin.Repeater;
+//using Honeywell.WirelessTool.DiagnosticView.Presentation.DrawnObjects;
+//using Honeywell.WirelessTool.WirelessPlugin.Repeater;
 using System.Data;
-using Honeywell.WirelessTool.WirelessPlugin.MeshNetwork_Functions;
-using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses.DiagnosticClasses;
-using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses;
+//using Honeywell.WirelessTool.WirelessPlugin.MeshNetwork_Functions;
+//using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses.DiagnosticClasses;
+//using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses;
 using Honeywell.Aegis.Docking;
 
 namespace Honeywell.WirelessTool.DiagnosticView

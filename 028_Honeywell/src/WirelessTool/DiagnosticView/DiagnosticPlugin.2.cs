@@ -5,7 +5,7 @@ using System.Windows;
 using System.Windows.Controls;
 using System.Windows.Documents;
 using ToolFramework;
-using Honeywell.Wireless.NEST.DataModel;
+//using Honeywell.Wireless.NEST.DataModel;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using System.Runtime.CompilerServices;

@@ -7,34 +7,34 @@ using System.Threading;
 using System.Timers;
 using System.Windows.Forms;
 
-using Honeywell.WirelessTool.DiagnosticView.ZZJunkSnapshots;
+//using Honeywell.WirelessTool.DiagnosticView.ZZJunkSnapshots;
 using Honeywell.WirelessTool.DiagnosticView.Business;
-using Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager;
-using Honeywell.WirelessTool.DiagnosticView.Business.NetworkDiagnosticsManager;
-using Honeywell.WirelessTool.DiagnosticView.Business.SnapshotManager;
-using Honeywell.WirelessTool.WSNCommunication.ErrorResponses;
-using Honeywell.WirelessTool.WSNCommunication.MessageFormats;
-using Honeywell.WirelessTool.WSNCommunication.PayloadFormats;
-using Honeywell.WirelessTool.WSNCommunication.MessageFormats.Formats;
-using Honeywell.WirelessTool.WSNCommunication.MessageFormats.Payloads;
-using Honeywell.WirelessTool.WSNCommunication.MessageFormats.Payloads.Responses;
-using Honeywell.WirelessTool.WSNCommunication.MessageIdentifiers;
-using Honeywell.WirelessTool.WirelessInterfaces.GUI;
-using Honeywell.WirelessTool.WSNCommunication.Utilities;
+//using Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager;
+//using Honeywell.WirelessTool.DiagnosticView.Business.NetworkDiagnosticsManager;
+//using Honeywell.WirelessTool.DiagnosticView.Business.SnapshotManager;
+//using Honeywell.WirelessTool.WSNCommunication.ErrorResponses;
+//using Honeywell.WirelessTool.WSNCommunication.MessageFormats;
+//using Honeywell.WirelessTool.WSNCommunication.PayloadFormats;
+//using Honeywell.WirelessTool.WSNCommunication.MessageFormats.Formats;
+//using Honeywell.WirelessTool.WSNCommunication.MessageFormats.Payloads;
+//using Honeywell.WirelessTool.WSNCommunication.MessageFormats.Payloads.Responses;
+//using Honeywell.WirelessTool.WSNCommunication.MessageIdentifiers;
+//using Honeywell.WirelessTool.WirelessInterfaces.GUI;
+//using Honeywell.WirelessTool.WSNCommunication.Utilities;
 
 using System.Text;
-using WirelessTool.WSNCommunication;
+//using WirelessTool.WSNCommunication;
 using ToolFramework;
-using Honeywell.WirelessTool.DiagnosticView.LocalizedResources;
+//using Honeywell.WirelessTool.DiagnosticView.LocalizedResources;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using PlanningEditor.DrawLib.Globals;
 
 using System.Text.RegularExpressions;
-using Honeywell.WirelessTool.DiagnosticView.zzzPendingCleanup.Business;
+//using Honeywell.WirelessTool.DiagnosticView.zzzPendingCleanup.Business;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;
-using Honeywell.WirelessTool.WirelessPlugin.WirelessPacketization.zWMoveFromHere1.ares;
-using Honeywell.WirelessTool.WSNCommunication;
-using WirelessTool.ComponentConfiguration;
+//using Honeywell.WirelessTool.WirelessPlugin.WirelessPacketization.zWMoveFromHere1.ares;
+//using Honeywell.WirelessTool.WSNCommunication;
+//using WirelessTool.ComponentConfiguration;
 #pragma warning disable 1591
 
 namespace Honeywell.WirelessTool.DiagnosticView

@@ -15,30 +15,30 @@ namespace Honeywell.WirelessTool.DiagnosticView
     using ToolFramework.TCAException;
     using ToolFramework.Util;
     using ToolFramework.LogManager;
-    using DiagnosticView.Presentation;
-    using DiagnosticView.ReportGenerator;
-    using DiagnosticView.Presentation.FilterProjects;
-    using DiagnosticView.Presentation.NetworkTopology.ReportView;
-    using DiagnosticView.View.ConfigurationAlarmSummary;
-    using DiagnosticView.View.OptimizationView;
-    using DiagnosticView.View;
-    using DiagnosticView.View.CommonServices;
-    using DiagnosticView.View.Configuration;
-    using DiagnosticView.Presentation.ChartManagerView.ChartOptions;
-    using DiagnosticView.Presentation.ChartManagerView;
+    //using DiagnosticView.Presentation;
+    //using DiagnosticView.ReportGenerator;
+    //using DiagnosticView.Presentation.FilterProjects;
+    //using DiagnosticView.Presentation.NetworkTopology.ReportView;
+    //using DiagnosticView.View.ConfigurationAlarmSummary;
+    //using DiagnosticView.View.OptimizationView;
+    //using DiagnosticView.View;
+    //using DiagnosticView.View.CommonServices;
+    //using DiagnosticView.View.Configuration;
+    //using DiagnosticView.Presentation.ChartManagerView.ChartOptions;
+    //using DiagnosticView.Presentation.ChartManagerView;
     using System.Windows.Threading;
 
-    using Honeywell.WirelessTool.Retriever;
-    using Honeywell.Ozone.Common;
+    //using Honeywell.WirelessTool.Retriever;
+    //using Honeywell.Ozone.Common;
     using Honeywell.WirelessTool.WirelessPlugin;
     using Honeywell.WirelessTool.DiagnosticView.Common;
-    using Honeywell.WirelessTool.DiagnosticView.Presentation.AlarmManagerView;
+    //using Honeywell.WirelessTool.DiagnosticView.Presentation.AlarmManagerView;
     using System.Runtime.CompilerServices;
 
     using System.Windows.Markup;
     using System.Diagnostics.Contracts;
-    using TI.Math.Simulators.TwoBody;
-    using TI.Math;
+    //using TI.Math.Simulators.TwoBody;
+    //using TI.Math;
 
     using System.Diagnostics.Eventing;
     using System.Diagnostics.Eventing.Reader;
@@ -46,13 +46,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
     using System.Security.Cryptography;
 
     using ToolFramework.Project;
-    using Honeywell.Planning.Lib.BusinessObjects;
-    using InterfaceWithPEProvider;
-    using Honeywell.WirelessTool.DiagnosticView.Common.CommandService;
+    //using Honeywell.Planning.Lib.BusinessObjects;
+    //using InterfaceWithPEProvider;
+    //using Honeywell.WirelessTool.DiagnosticView.Common.CommandService;
 
     using Microsoft.Win32;
-    using Honeywell.Planning.Lib.BusinessObjects.Editor;
-    using Honeywell.Planning.Forms;
+    //using Honeywell.Planning.Lib.BusinessObjects.Editor;
+    //using Honeywell.Planning.Forms;
 
 
     /// <summary>

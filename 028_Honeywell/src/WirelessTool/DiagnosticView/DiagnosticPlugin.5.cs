@@ -9,10 +9,10 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.DiagnosticView.Common;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.DiagnosticView;
-using DiagnosticView;
-using Simulation;
+//using DiagnosticView;
+//using Simulation;
 using PlanningEditorInterfaces;
-using Model;
+//using Model;
 
 
 namespace Honeywell.WirelessTool.DiagnosticView

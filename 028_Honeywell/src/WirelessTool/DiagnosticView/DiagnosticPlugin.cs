@@ -1,15 +1,15 @@
 using System;
 using System.Linq;
 using System.Windows.Threading;
-using CornerstoneToolFramework;
+//using CornerstoneToolFramework;
 using ToolFramework;
-using WirelessInterfaces;
-using ALTASLib;
+//using WirelessInterfaces;
+//using ALTASLib;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.DiagnosticView.Common;
-using Honeywell.WirelessTool.ALMS.IntegrationTool;
-using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
-using Honeywell.WirelessTool.WirelessInterfaces.ChangeLogAttributes;
+//using Honeywell.WirelessTool.ALMS.IntegrationTool;
+//using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+//using Honeywell.WirelessTool.WirelessInterfaces.ChangeLogAttributes;
 
 namespace Honeywell.WirelessTool.DiagnosticView
 {

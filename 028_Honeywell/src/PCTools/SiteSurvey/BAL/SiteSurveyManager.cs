@@ -4,12 +4,12 @@ using System.Linq;
 using ToolFramework;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.PCTools.DeviceManagement.PAL;
+//using Honeywell.PCTools.DeviceManagement.PAL;
 using Honeywell.PCTools.Diagnostics.Common;
 using Honeywell.WirelessTool.WirelessPlugin.PAL;
-using PlanningEditorAdaptor;
+//using PlanningEditorAdaptor;
 using PlanningEditorInterfaces;
-using Honeywell.WirelessTool.WirelessPlugin.BAL;
+//using Honeywell.WirelessTool.WirelessPlugin.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.SiteSurvey.BAL;
 
 

@@ -8,7 +8,7 @@ using Honeywell.WirelessTool.DiagnosticView.Common;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
-using Honeywell.WirelessTool.DiagnosticView.Business.HistoryUploadManager;
+//using Honeywell.WirelessTool.DiagnosticView.Business.HistoryUploadManager;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere;
 

@@ -9,7 +9,7 @@ using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics;
 using Microsoft.Office.Interop.Excel;
 using System.Diagnostics;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
-using Honeywell.PCTools.Diagnostics.ALTAS;
+//using Honeywell.PCTools.Diagnostics.ALTAS;
 using ControlStrings = Honeywell.WirelessTool.DiagnosticView.Presentation.ControlStrings;
 
 

@@ -8,11 +8,11 @@ using System.Windows.Forms.DataVisualization.Charting;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 
 using ToolFramework;
-using WirelessComm;
+//using WirelessComm;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Globalization;
 using System.Windows;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.CustomControls;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.CustomControls;
 
 
 namespace Honeywell.WirelessTool.DiagnosticView.Business

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 using Honeywell.Firesecurity.NetworkStatistics;
-using WirelessPlugin;
+//using WirelessPlugin;
 using System.Windows.Controls;
 using System.Windows;
 using System.Collections;

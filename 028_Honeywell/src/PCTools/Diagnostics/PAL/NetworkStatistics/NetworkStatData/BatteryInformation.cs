@@ -4,8 +4,8 @@ using System.Windows.Media.Imaging;
 using System.Windows;
 using System.Windows.Controls;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
-using WirelessPluginInterface;
-using WirelessPlugin;
+//using WirelessPluginInterface;
+//using WirelessPlugin;
 using Honeywell.Firesecurity.NetworkStatistics;
 using System.Collections;
 namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 
 using Honeywell.Firesecurity.NetworkStatistics;
-using WirelessPluginInterface;
-using WirelessPlugin;
+//using WirelessPluginInterface;
+//using WirelessPlugin;
 using System.Windows.Media.Imaging;
 using System.Windows.Controls;
 using System.Windows;

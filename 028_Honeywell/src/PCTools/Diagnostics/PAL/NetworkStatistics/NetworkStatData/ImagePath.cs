@@ -1,7 +1,7 @@
 using System;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 using Honeywell.Firesecurity.NetworkStatistics;
-using WirelessPluginInterface;
+//using WirelessPluginInterface;
 
 namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
 {

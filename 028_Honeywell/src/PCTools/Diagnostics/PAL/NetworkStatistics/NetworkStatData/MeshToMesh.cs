@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
-using WirelessPluginInterface;
+//using WirelessPluginInterface;
 using Honeywell.Firesecurity.NetworkStatistics;
 using System.Collections;
 namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
