@@ -72,7 +72,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Form used for displaying the event information along with search and filter options.
         /// </summary>
-        public GUI.EventManagementDisplayForm m_frmEventManagementDisplay = null;
+        public Presentation.EventManagementDisplayForm m_frmEventManagementDisplay = null;
 
         /// <summary>
         /// Form used for displaying retrieved network statistics
@@ -148,7 +148,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Mapper for the event message codes to text
         /// </summary>        
-        private Managers.EventMapManager m_objEventMapMgr = null;
+        private Business.EventMapManager m_objEventMapMgr = null;
 
         /// <summary>
         /// List of diagnostics menu items managed by the plugin
@@ -212,7 +212,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Live Events Manager
         /// </summary>
-        Managers.LiveEventsManager m_objLiveEventsManager = null;
+        Business.LiveEventsManager m_objLiveEventsManager = null;
 
         /// <summary>
         /// Maintains the ConnectionEntityTypeCode for the Connection Entity
@@ -316,7 +316,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Active status message form. This will contain diagnostic none select state message required to inform the user, 
         /// but don't need to put into event.
         /// </summary>
-        GUI.LiveEventsStatusMessageForm frmLiveEventsMessage = null;
+        Presentation.LiveEventsStatusMessageForm frmLiveEventsMessage = null;
 
         /// <summary>
         /// To hold the Properties Form is added as a Tab or Docking Container
@@ -509,9 +509,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Object for the form which display the snapshot
         /// </summary>
-        GUI.NetworkSnapshotMain objfrmNetworkSnapshotMain = null;
+        Presentation.NetworkSnapshotMain objfrmNetworkSnapshotMain = null;
 
-        HelperClasses.NetworkSnapshotsManager objNetworkSnapshotsManager = null;
+        Business.NetworkSnapshotsManager objNetworkSnapshotsManager = null;
 
         /// <summary>
         /// To hold network snapshot images of the snapshots taken/displayed

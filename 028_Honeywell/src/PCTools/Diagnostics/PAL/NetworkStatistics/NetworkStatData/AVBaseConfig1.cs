@@ -1,5 +1,5 @@
 using System.Collections.Generic;
-using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 using Honeywell.Firesecurity.NetworkStatistics;
 //using WirelessPlugin;
 using System.Windows.Controls;

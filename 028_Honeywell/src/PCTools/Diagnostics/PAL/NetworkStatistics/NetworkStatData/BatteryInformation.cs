@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Windows.Media.Imaging;
 using System.Windows;
 using System.Windows.Controls;
-using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 //using WirelessPluginInterface;
 //using WirelessPlugin;
 using Honeywell.Firesecurity.NetworkStatistics;

@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 using System.Windows;
 using System.Windows.Controls;
-using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 //using WirelessPluginInterface;
 using Honeywell.Firesecurity.NetworkStatistics;
 using System.Collections;

@@ -1,5 +1,5 @@
 using System;
-using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 using Honeywell.Firesecurity.NetworkStatistics;
 //using WirelessPluginInterface;
 

@@ -1,6 +1,6 @@
 using System;
 using System.Collections.Generic;
-using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 using Honeywell.Firesecurity.NetworkStatistics;
 //using WirelessPluginInterface;
 //using WirelessPlugin;
