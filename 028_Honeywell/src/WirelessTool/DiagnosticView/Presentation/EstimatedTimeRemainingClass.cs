@@ -1,0 +1,10 @@
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
+{
+    /// <summary>
+    /// The estimate of the time left that DiagnosticPlugin keeps (objEstimatedTimeRemaining); no
+    /// caller reads it.
+    /// </summary>
+    public class EstimatedTimeRemainingClass
+    {
+    }
+}
