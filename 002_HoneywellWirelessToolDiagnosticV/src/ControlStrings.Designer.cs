@@ -2247,5 +2247,491 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 return ResourceManager.GetString("USB_ADAPTER", resourceCulture);
             }
         }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to AV base.
+        /// </summary>
+        internal static string AV_BASE {
+            get {
+                return ResourceManager.GetString("AV_BASE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Acclimate.
+        /// </summary>
+        internal static string Acclimate {
+            get {
+                return ResourceManager.GetString("Acclimate", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Battery level indication battery.
+        /// </summary>
+        internal static string BATTERY_LVL_INDIC_BATTERY {
+            get {
+                return ResourceManager.GetString("BATTERY_LVL_INDIC_BATTERY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Child.
+        /// </summary>
+        internal static string CHILD {
+            get {
+                return ResourceManager.GetString("CHILD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Commissioning mode count.
+        /// </summary>
+        internal static string COMMISSIONING_MODE_COUNT {
+            get {
+                return ResourceManager.GetString("COMMISSIONING_MODE_COUNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Complete health packet retry.
+        /// </summary>
+        internal static string COMPLETE_HEALTH_PACKET_RETRY {
+            get {
+                return ResourceManager.GetString("COMPLETE_HEALTH_PACKET_RETRY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Current RSSI from.
+        /// </summary>
+        internal static string CURRENT_RSSI_FRM {
+            get {
+                return ResourceManager.GetString("CURRENT_RSSI_FRM", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Data packets generated.
+        /// </summary>
+        internal static string DATA_PACKETS_GENERATED {
+            get {
+                return ResourceManager.GetString("DATA_PACKETS_GENERATED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Data packets received.
+        /// </summary>
+        internal static string DATA_PACKETS_RECIEVED {
+            get {
+                return ResourceManager.GetString("DATA_PACKETS_RECIEVED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Data packets routed.
+        /// </summary>
+        internal static string DATA_PACKETS_ROUTED {
+            get {
+                return ResourceManager.GetString("DATA_PACKETS_ROUTED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device rejoin count.
+        /// </summary>
+        internal static string DEVICE_REJOIN_COUNT {
+            get {
+                return ResourceManager.GetString("DEVICE_REJOIN_COUNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Device type.
+        /// </summary>
+        internal static string DEVICE_TYPE {
+            get {
+                return ResourceManager.GetString("DEVICE_TYPE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to DMA transfer fail.
+        /// </summary>
+        internal static string DMA_TRANS_FAIL {
+            get {
+                return ResourceManager.GetString("DMA_TRANS_FAIL", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to ERM entry count.
+        /// </summary>
+        internal static string ERM_ENTRY_COUNT {
+            get {
+                return ResourceManager.GetString("ERM_ENTRY_COUNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to False RSSI detection.
+        /// </summary>
+        internal static string FALSE_RSSI_DET {
+            get {
+                return ResourceManager.GetString("FALSE_RSSI_DET", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Gateway child.
+        /// </summary>
+        internal static string GATEWAY_CHILD {
+            get {
+                return ResourceManager.GetString("GATEWAY_CHILD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Gateway rebooted.
+        /// </summary>
+        internal static string GATEWAY_REBOOTED {
+            get {
+                return ResourceManager.GetString("GATEWAY_REBOOTED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Health packet retry with respect.
+        /// </summary>
+        internal static string HEALTH_PACKET_RETRY_WITH_RESPECT {
+            get {
+                return ResourceManager.GetString("HEALTH_PACKET_RETRY_WITH_RESPECT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Heat.
+        /// </summary>
+        internal static string Heat {
+            get {
+                return ResourceManager.GetString("Heat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Jamming count.
+        /// </summary>
+        internal static string JAMMING_CNT {
+            get {
+                return ResourceManager.GetString("JAMMING_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Last fail state.
+        /// </summary>
+        internal static string LAST_FAIL_STATE {
+            get {
+                return ResourceManager.GetString("LAST_FAIL_STATE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mesh optimisation fail count.
+        /// </summary>
+        internal static string MESH_OPT_FAIL_CNT {
+            get {
+                return ResourceManager.GetString("MESH_OPT_FAIL_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mesh restructuring.
+        /// </summary>
+        internal static string MESH_RESTRUCTURING {
+            get {
+                return ResourceManager.GetString("MESH_RESTRUCTURING", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Mesh restructuring count.
+        /// </summary>
+        internal static string MESH_RESTRUCTURING_COUNT {
+            get {
+                return ResourceManager.GetString("MESH_RESTRUCTURING_COUNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Min noise floor.
+        /// </summary>
+        internal static string MIN_NOISE_FLOOR {
+            get {
+                return ResourceManager.GetString("MIN_NOISE_FLOOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Min RSSI from parent.
+        /// </summary>
+        internal static string MIN_RSSI_FRM_P {
+            get {
+                return ResourceManager.GetString("MIN_RSSI_FRM_P", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Max noise floor.
+        /// </summary>
+        internal static string MX_NOISE_FLOOR {
+            get {
+                return ResourceManager.GetString("MX_NOISE_FLOOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Monitor.
+        /// </summary>
+        internal static string Monitor {
+            get {
+                return ResourceManager.GetString("Monitor", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Next available slot.
+        /// </summary>
+        internal static string NEXT_AVAIL_SLOT {
+            get {
+                return ResourceManager.GetString("NEXT_AVAIL_SLOT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Non health traffic count.
+        /// </summary>
+        internal static string NON_HEALTH_TRAFFIC_COUNT {
+            get {
+                return ResourceManager.GetString("NON_HEALTH_TRAFFIC_COUNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Overall battery.
+        /// </summary>
+        internal static string OVERALL_BATTERY {
+            get {
+                return ResourceManager.GetString("OVERALL_BATTERY", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Panel commands.
+        /// </summary>
+        internal static string PANEL_CMNDS {
+            get {
+                return ResourceManager.GetString("PANEL_CMNDS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Parent.
+        /// </summary>
+        internal static string PARENT {
+            get {
+                return ResourceManager.GetString("PARENT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Partial link recovery count.
+        /// </summary>
+        internal static string PARTIAL_LINK_RECOVERY_CNT {
+            get {
+                return ResourceManager.GetString("PARTIAL_LINK_RECOVERY_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Partial link recovery fail count.
+        /// </summary>
+        internal static string PARTIAL_LINK_RECOVERY_FAIL_CNT {
+            get {
+                return ResourceManager.GetString("PARTIAL_LINK_RECOVERY_FAIL_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to PHY threshold.
+        /// </summary>
+        internal static string PHY_THRESHOLD {
+            get {
+                return ResourceManager.GetString("PHY_THRESHOLD", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Present noise floor.
+        /// </summary>
+        internal static string PRESENT_NOISE_FLOOR {
+            get {
+                return ResourceManager.GetString("PRESENT_NOISE_FLOOR", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Photo.
+        /// </summary>
+        internal static string Photo {
+            get {
+                return ResourceManager.GetString("Photo", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Photo Heat.
+        /// </summary>
+        internal static string Photo_Heat {
+            get {
+                return ResourceManager.GetString("Photo_Heat", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Pull.
+        /// </summary>
+        internal static string Pull {
+            get {
+                return ResourceManager.GetString("Pull", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Rescue mode entry count.
+        /// </summary>
+        internal static string RESCUE_MODE_ENTRY_CNT {
+            get {
+                return ResourceManager.GetString("RESCUE_MODE_ENTRY_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Retry count.
+        /// </summary>
+        internal static string RETRY_CNT {
+            get {
+                return ResourceManager.GetString("RETRY_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Relay.
+        /// </summary>
+        internal static string Relay {
+            get {
+                return ResourceManager.GetString("Relay", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to SLC address.
+        /// </summary>
+        internal static string SLC_ADDRESS {
+            get {
+                return ResourceManager.GetString("SLC_ADDRESS", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Slot No..
+        /// </summary>
+        internal static string SLOT_NO {
+            get {
+                return ResourceManager.GetString("SLOT_NO", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Slot time exceed.
+        /// </summary>
+        internal static string SLOT_TIME_EXCEED {
+            get {
+                return ResourceManager.GetString("SLOT_TIME_EXCEED", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Sync module.
+        /// </summary>
+        internal static string SYNC_MODULE {
+            get {
+                return ResourceManager.GetString("SYNC_MODULE", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Tamper trouble count.
+        /// </summary>
+        internal static string TAMPER_TRBLE_CNT {
+            get {
+                return ResourceManager.GetString("TAMPER_TRBLE_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Time sync CRC from.
+        /// </summary>
+        internal static string TIME_SYNC_CRC_FRM {
+            get {
+                return ResourceManager.GetString("TIME_SYNC_CRC_FRM", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Walkie talkie detection count.
+        /// </summary>
+        internal static string WALKIE_TALKIE_DET_CNT {
+            get {
+                return ResourceManager.GetString("WALKIE_TALKIE_DET_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Walkie talkie entry count.
+        /// </summary>
+        internal static string WALKIE_TALKIE_ENTRY_CNT {
+            get {
+                return ResourceManager.GetString("WALKIE_TALKIE_ENTRY_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Watch dog reset.
+        /// </summary>
+        internal static string WATCH_DOG_RESET {
+            get {
+                return ResourceManager.GetString("WATCH_DOG_RESET", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Watch dog reset count.
+        /// </summary>
+        internal static string WATCH_DOG_RESET_CNT {
+            get {
+                return ResourceManager.GetString("WATCH_DOG_RESET_CNT", resourceCulture);
+            }
+        }
+        
+        /// <summary>
+        ///   Looks up a localized string similar to Worst case time sync CRC from.
+        /// </summary>
+        internal static string WORST_CASE_TIME_SYNC_CRRC_FRM {
+            get {
+                return ResourceManager.GetString("WORST_CASE_TIME_SYNC_CRRC_FRM", resourceCulture);
+            }
+        }
     }
 }

@@ -217,6 +217,25 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
             return 0;
         }
 
+        // Sheet iSheet_count of the workbook (Excel collections are 1-based); a sheet is added
+        // after the last one while the workbook has fewer.
+        private int getWorkSheet( ref Worksheet worksheet )
+        {
+            try
+            {
+                while( excelSheets.Count < iSheet_count )
+                {
+                    excelSheets.Add( Type.Missing, excelSheets[excelSheets.Count], Type.Missing, Type.Missing );
+                }
+                worksheet = (Worksheet)excelSheets[iSheet_count];
+            }
+            catch( Exception )
+            {
+                return -1;
+            }
+            return 0;
+        }
+
         int SaveAndClose( string strExcelPath )
         {
             try
