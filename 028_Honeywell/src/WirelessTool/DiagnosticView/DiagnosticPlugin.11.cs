@@ -418,7 +418,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         }
 
         //Device type like PDM, PMM, etc
+#if REPEATED_DECLARATION // DeviceType is declared in DiagnosticPlugin.2.cs
         public int DeviceType { get; set; }
+#endif
 
         //Session ID of MU Mode 
         public string MUSessionID { get; set; }

@@ -400,7 +400,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return DialogResult.Yes;
         }
 
+#if REPEATED_DECLARATION // declared in DiagnosticPlugin.20.cs
         delegate void HandleStopLiveEventsMessageFreeze_Callback(bool bBeforeStop);
+#endif
         /// <summary>
         /// The main function which freezes the ActiveMdiChild whenever stop live events started.
         /// </summary>

@@ -107,6 +107,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private string strHealthyRSSI = "60";
         public List<string> m_lstDevicesOnFire = new List<string>();
         #region Enumerated Features Declared For Selecting the Current Feature
+#if REPEATED_DECLARATION // CurrentFeature is declared in DiagnosticPlugin.20.cs with the members the code uses
         private enum CurrentFeature
         {
             NONE,
@@ -116,6 +117,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             CONNECTION_LINES_TO_PARENT_ADDED,
             GRAPHICAL_VIEW_SELECTED
         }
+#endif
         #endregion
 
         /// <summary>

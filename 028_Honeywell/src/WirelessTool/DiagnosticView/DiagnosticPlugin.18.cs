@@ -882,12 +882,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// One candidate parent for an unconnected device, with the number of child slots that
         /// parent still has free.
         /// </summary>
+#if REPEATED_DECLARATION // ParentChildEntities is declared in DiagnosticPlugin.20.cs
         public class ParentChildEntities
         {
             public ToolFramework.Entity entChild { get; set; }
             public ToolFramework.Entity entParent { get; set; }
             public int nAvailableNumberOfSlots { get; set; }
         }//END ParentChildEntities
+#endif
         #endregion [ADDITIONAL CLASS INVOLVED]
     }//END CLASS DiagnosticPlugin
 }//END NameSpace Honeywell.WirelessTool.DiagnosticView

@@ -25,11 +25,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         #region Private Variables
 
+#if REPEATED_DECLARATION // Parent is declared in DiagnosticPlugin.20.cs
         private enum Parent
         {
             FIRST = 0,
             SECOND = 1
         }
+#endif
 
         #endregion Private Variables
 
