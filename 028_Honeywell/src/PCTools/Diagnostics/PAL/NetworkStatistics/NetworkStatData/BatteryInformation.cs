@@ -6,7 +6,7 @@ using System.Windows.Controls;
 //using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 //using WirelessPluginInterface;
 //using WirelessPlugin;
-using Honeywell.Firesecurity.NetworkStatistics;
+//using Honeywell.Firesecurity.NetworkStatistics;
 using System.Collections;
 namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
 {

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 //using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
-using Honeywell.Firesecurity.NetworkStatistics;
+//using Honeywell.Firesecurity.NetworkStatistics;
 //using WirelessPluginInterface;
 //using WirelessPlugin;
 using System.Windows.Controls;

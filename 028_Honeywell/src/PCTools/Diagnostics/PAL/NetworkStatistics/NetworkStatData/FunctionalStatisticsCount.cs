@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Controls;
 //using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 //using WirelessPluginInterface;
-using Honeywell.Firesecurity.NetworkStatistics;
+//using Honeywell.Firesecurity.NetworkStatistics;
 using System.Collections;
 
 namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData

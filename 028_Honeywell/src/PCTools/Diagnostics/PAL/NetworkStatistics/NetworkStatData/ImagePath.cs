@@ -1,6 +1,6 @@
 using System;
 //using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
-using Honeywell.Firesecurity.NetworkStatistics;
+//using Honeywell.Firesecurity.NetworkStatistics;
 //using WirelessPluginInterface;
 
 namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData

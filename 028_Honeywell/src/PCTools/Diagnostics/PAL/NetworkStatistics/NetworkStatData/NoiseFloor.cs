@@ -1,6 +1,6 @@
 using System.Collections.Generic;
 //using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
-using Honeywell.Firesecurity.NetworkStatistics;
+//using Honeywell.Firesecurity.NetworkStatistics;
 //using WirelessPlugin;
 using System.Windows.Controls;
 using System.Windows;

@@ -25,4 +25,13 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics
         Gateway,
         Device
     }
+
+    /// <summary>
+    /// Validation result of one network statistics value, shown with it in the statistics views.
+    /// The rows are built with NONE.
+    /// </summary>
+    public enum NetworkStatsValidationError
+    {
+        NONE = 0
+    }
 }
