@@ -20,6 +20,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         public string strDeviceType;
         public string strNetworkState;
         public string strBatteryLife;
+        public string strBatteryNewString;
         public string strMeshNetworkType;
         public string strDeviceCount;
         public string strDeviceLabel;
@@ -103,7 +104,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     /// <summary>
     /// Structure for network mesh type
     /// </summary>
-    public enum MeshNetworkType { CLASSA, CLASSB, NONE };
+    public enum MeshNetworkType { CLASSA, CLASSB, NONE, MESH2MESH_NU, MESH2MESH_UNOPTIMISED, MESH2MESH_SINGLE, MESH2MESH_OPTIMISED, DISCOVERY, ZIGBEE250, Geo, Dynamic, HART, ExternallyManaged, LINEARMESH, S_SERIES, FibreOptic, V3 };
 
     /// <summary>
     /// Basic information regarding the potential parents..
@@ -125,6 +126,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
         TAMPER_TROUBLE = 1,
         JAMMING_TROUBLE = 2,
         LOW_BATTERY_TROUBLE = 3,
-        FIRE_DEACTIVATION = 4
+        FIRE_DEACTIVATION = 4,
+        // The troubles 028's event parser also names, numbered on from the ones above.
+        AV_BATTERY_TROUBLE = 5,
+        CLASS_A_FAULT = 6,
+        DUPLICATE_ADDRESS = 7,
+        WEAK_LINKS = 8
     }
 }

@@ -113,4 +113,43 @@ namespace Honeywell.WirelessTool.DiagnosticView
         CONTROLLER = 0xF3,
         UI = 0xF4
     }
+
+    /// <summary>
+    /// Topology table columns under the names 002's entity-reading methods
+    /// (ReadEntitiesValuesIntoDatatable and the methods it calls) use.
+    /// </summary>
+    public enum enDiagnosticColumn
+    {
+        SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.SLOT_NUMBER,
+        FieldDeviceSerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.DEVICE_SERIAL_NUMBER,
+        SLCAddress = DiagnosticPlugin.NetworkTopologyTableColumns.SLC_ADDRESS,
+        NodeType = DiagnosticPlugin.NetworkTopologyTableColumns.DEVICE_TYPE,
+        Parent1SerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT1_ADDRESS,
+        Parent1SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT1_SLOT,
+        Parent1RSSIValue = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT1_RSSI,
+        Parent2SerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT2_ADDRESS,
+        Parent2SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT2_SLOT,
+        Parent2RSSIValue = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT2_RSSI,
+        Parent3SerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT3_ADDRESS,
+        Parent3SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT3_SLOT,
+        Parent3RSSIValue = DiagnosticPlugin.NetworkTopologyTableColumns.PARENT3_RSSI,
+        Child1SerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD1_ADDRESS,
+        Child2SerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD2_ADDRESS,
+        Child3SerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD3_ADDRESS,
+        Child4SerialNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD4_ADDRESS,
+        Child1SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD1_SLOT,
+        Child2SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD2_SLOT,
+        Child3SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD3_SLOT,
+        Child4SlotNumber = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD4_SLOT,
+        Child1RSSIValue = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD1_RSSI,
+        Child2RSSIValue = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD2_RSSI,
+        Child3RSSIValue = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD3_RSSI,
+        Child4RSSIValue = DiagnosticPlugin.NetworkTopologyTableColumns.CHILD4_RSSI,
+        BatteryLife = DiagnosticPlugin.NetworkTopologyTableColumns.BATTERY_LIFE,
+        NumberOfNotJoinedDevices = DiagnosticPlugin.NetworkTopologyTableColumns.NUMBER_OF_NOT_JOINED_DEVICES,
+        NotJoinedDevicesCommaSeparatedInfo = DiagnosticPlugin.NetworkTopologyTableColumns.NOT_JOINED_DEVICES_COMMA_SEPARATED_INFO,
+        DeviceCount = DiagnosticPlugin.NetworkTopologyTableColumns.DEVICE_COUNT,
+        MeshNetworkType = DiagnosticPlugin.NetworkTopologyTableColumns.MESH_NETWORK_TYPE,
+        BuildNumber = DiagnosticPlugin.NetworkTopologyTableColumns.BUILD_NUMBER
+    }
 }

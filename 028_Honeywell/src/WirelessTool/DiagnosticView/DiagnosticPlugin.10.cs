@@ -225,7 +225,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // A third parent is written only for linear mesh networks. In
                                     // other mesh types ParentAddress3/Slot3/RSSI3 are left
                                     // untouched.
-                                    if (DiagnosticsGlobal.enumMeshNetworkType == NetworkType.LINEARMESH)
+                                    if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.LINEARMESH)
                                     {
                                         if (!dtNetworkTopology.Rows[j][13].ToString().Equals(127.ToString()))
                                         {
@@ -546,7 +546,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             entNode.SetPropertyValue("ParentSlot2", string.Empty);
                         }
 
-                        if (DiagnosticsGlobal.enumMeshNetworkType == NetworkType.LINEARMESH)
+                        if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.LINEARMESH)
                         {
                             if (!dtNetworkTopology.Rows[j][13].ToString().Equals(127.ToString()))
                             {

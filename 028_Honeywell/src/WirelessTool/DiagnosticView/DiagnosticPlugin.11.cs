@@ -216,7 +216,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                 // A third parent is read only for externally managed mesh networks; otherwise the
                 // ParentAddress3, ParentRSSI3 and ParentSlot3 properties are left unset.
-                if (DiagnosticsGlobal.enumMeshNetworkType == DiagnosticsGlobal.MeshNetworkType.ExternallyManaged)
+                if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.ExternallyManaged)
                 {
                     if (!row[13].ToString().Equals(127.ToString()))
                     {

@@ -157,7 +157,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                         // The third parent is only handled for S_SERIES networks; for other types
                         // its fields are left as they were.
-                        if (DiagnosticsGlobal.enumMeshNetworkType == WirelessConstants.NetworkType.S_SERIES)
+                        if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.S_SERIES)
                         {
                             if (objEntity.GetPropertyValue("ParentSlot3") != string.Empty)
                             {

@@ -744,7 +744,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         return;
                     }
                     else if (DiagnosticsGlobal.enumMeshNetworkType ==
-                        Honeywell.WirelessTool.WirelessInterfaces.MeshNetworkType.V3 &&
+                        MeshNetworkType.V3 &&
                         entity.GetPropertyValue("ParentAddress3") == strOldSerialNumber)
                     {
                         entity.SetPropertyValue("ParentAddress3", strNewSerialNumber);

@@ -132,7 +132,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             }
                             // A third parent is recorded only when the mesh network type is
                             // FibreOptic.
-                            if ((DiagnosticsGlobal.enumMeshNetworkType == ENUM_MESH_NETWORK_TYPE.FibreOptic) && (objEntity.GetPropertyValue("ParentSlot3") != null
+                            if ((DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.FibreOptic) && (objEntity.GetPropertyValue("ParentSlot3") != null
                                 && !objEntity.GetPropertyValue("ParentSlot3").Equals(string.Empty)))
                             {
                                 dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][13] = int.Parse(objEntity.GetPropertyValue("ParentSlot3"));

@@ -467,12 +467,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         public static int WEAK_LINK_THRESHOLD_RSSI = 120;
 
         public static byte NETWORK_CAPACITY = 0;
+#if REPEATED_DECLARATION // the code uses the namespace-level MeshNetworkType (002 Structures.cs)
         public enum MeshNetworkType
         {
             NONE = 0,
             CLASS_A = 1,
             CLASS_B = 2
         }
+#endif
 
         public static MeshNetworkType enumMeshNetworkType = MeshNetworkType.NONE;
 
@@ -510,14 +512,18 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         public static WirelessNode objGatewayConnected = null;
 
-        public enum FeatureUnderExecution
-        {
+    }
+
+    public enum FeatureUnderExecution
+    {
             NONE = 0,
             MESH_TABLE = 1,
             HISTORY = 2,
             DATALOG = 3,
-            MESH_FORMATION = 4
-        }
-
+            MESH_FORMATION = 4,
+            TOPOLOGY,
+            HISTORY_VIEWER,
+            LIVE_EVENTS,
+            SCAN
     }
 }
