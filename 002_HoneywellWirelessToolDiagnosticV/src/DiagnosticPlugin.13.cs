@@ -50,12 +50,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Holds network topology results
         /// </summary>
-        private DataTable dtNetworkTopology = null;
+        internal DataTable dtNetworkTopology = null;
 
         #endregion
 
-        ICommManager m_objCommMgr = null;
-        IConfigManager m_objConfigMgr = null;
+        internal ICommManager m_objCommMgr = null;
+        internal IConfigManager m_objConfigMgr = null;
 
         /// <summary>
         /// Flag to store whether the live data events are started or not.
@@ -123,7 +123,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// The PSM interface object used as a Wrapper.
         /// </summary>
-        private IProjectMgr m_objIProjectMgr = null;
+        internal IProjectMgr m_objIProjectMgr = null;
 
         /// <summary>
         /// The StatusBarMgr interface object.
@@ -165,7 +165,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// The Manager for Docking UI if you are using Docking UI 
         /// </summary>
-        private DockingManager m_objDockingMgr = null;
+        internal DockingManager m_objDockingMgr = null;
 
         /// <summary>
         /// Device properties window content
@@ -431,7 +431,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Contains the Current Network Topology Entity
         /// </summary>
-        Entity entCurrentNetworkTopology = null;
+        internal Entity entCurrentNetworkTopology = null;
 
         /// <summary>
         /// Added to facilitate Excel functionality in the tool.
@@ -450,7 +450,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Contains BRISARIA Entities in the Current Tool Instance
         /// Retrieved and cached only once for the existance of the Plugin
         /// </summary>
-        List<Entity> lstBRISARIAEntities = null;
+        internal List<Entity> lstBRISARIAEntities = null;
 
         /// <summary>
         /// Added to fix the issue with where the devices are allowed to join at different Personality ID's / Subnet IDs

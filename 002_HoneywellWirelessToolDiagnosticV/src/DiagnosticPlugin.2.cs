@@ -76,7 +76,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
         /// Appends gateway and device entities to lstNetworkTopologyEntities without clearing it
         /// first, so calling it twice lists them twice.
         /// </summary>
-        private void ListAllDeviceEntities()
+        internal void ListAllDeviceEntities()
         {
             if (entCurrentNetworkTopology != null)
             {
@@ -97,7 +97,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
         /// Builds one table row per entity in the topology collection, whatever its type, and then
         /// fills in missing parent serial numbers.
         /// </summary>
-        private void ReadEntitiesValuesIntoDatatable()
+        internal void ReadEntitiesValuesIntoDatatable()
         {
             if (entCurrentNetworkTopology != null)
             {

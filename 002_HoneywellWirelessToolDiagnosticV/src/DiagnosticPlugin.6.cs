@@ -585,7 +585,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         }
 #endif
 
-        private byte GetSlotNumberFromSerialNumber(byte[] bytearrSerialNumber)
+        internal byte GetSlotNumberFromSerialNumber(byte[] bytearrSerialNumber)
         {
             if (dtNetworkTopology != null &&
                 dtNetworkTopology.Rows != null)

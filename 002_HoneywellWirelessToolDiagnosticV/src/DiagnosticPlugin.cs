@@ -76,11 +76,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private const int I_SERIALNUMBER_LENGTH = 4;
 #endif
 
-        private WirelessNode nodeGlobal;
+        internal WirelessNode nodeGlobal;
 
-#if DIAGNOSTICVIEW_002
         ViewRequestEventHandler br;
 
+#if DIAGNOSTICVIEW_002
         EventHandler bs;
 #endif
 

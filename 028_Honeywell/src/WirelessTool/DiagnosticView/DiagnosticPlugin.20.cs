@@ -193,7 +193,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// canvas and are recorded in orphanedDevices. Every other child entity is removed. All
         /// exceptions are swallowed.
         /// </summary>
-        public void ClearAllEntitiesOnPlanningEditor(bool includeOrphan, bool saveChanges = true)
+        public void ClearAllEntitiesOnPlanningEditor(bool includeOrphan = false, bool saveChanges = true)
         {
             try
             {
@@ -759,7 +759,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
         {
             TROUBLE_PRESENT,
             TROUBLE_ABSENT,
-            INFORMATION_NOT_AVAILABLE
+            INFORMATION_NOT_AVAILABLE,
+            // Other names the plug-in uses for the first two.
+            PRESENT = TROUBLE_PRESENT,
+            CLASS_A_TROUBLE = TROUBLE_PRESENT,
+            NO_CLASS_A_TROUBLE = TROUBLE_ABSENT
         }
 
         public enum ConnectionLineType

@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Honeywell.PCTools.Diagnostics.PAL.DeviceToolTip;
 using Honeywell.WirelessTool.WirelessInterfaces;
-//using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;

@@ -8,7 +8,7 @@ using ToolFramework;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.DiagnosticView.Common;
 //using Honeywell.WirelessTool.ALMS.IntegrationTool;
-//using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 //using Honeywell.WirelessTool.WirelessInterfaces.ChangeLogAttributes;
 
 namespace Honeywell.WirelessTool.DiagnosticView

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Honeywell.WirelessTool.WirelessInterfaces;
-//using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 
 namespace Honeywell.WirelessTool.DiagnosticView.Business
 {

@@ -2,7 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere;
-//using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 using Honeywell.WirelessTool.DiagnosticView.Common;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 //using Honeywell.WirelessTool.WirelessPlugin.PresentationLayer.Diagnostics;

@@ -1,7 +1,7 @@
 using System;
 using System.Windows;
 using Honeywell.WirelessTool.WirelessInterfaces;
-//using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 
