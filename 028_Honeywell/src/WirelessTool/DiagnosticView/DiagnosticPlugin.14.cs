@@ -11,24 +11,24 @@ using ToolFramework;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Behaviors;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Entities;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Presentation;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Repository;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Behaviors;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Entities;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Presentation;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Repository;
 using System.Collections.Generic;
 using Honeywell.Aegis.Docking;
-using Honeywell.Device.Base.DLLAccess;
-using Honeywell.Device.Comm.Common.DLLAccess;
-using Honeywell.Integration.NetworkWizard;
+//using Honeywell.Device.Base.DLLAccess;
+//using Honeywell.Device.Comm.Common.DLLAccess;
+//using Honeywell.Integration.NetworkWizard;
 using PlanningEditor.DrawLib.Globals;
-using Honeywell.Device.Base.Objects;
-using Honeywell.Device.Comm.Common.Objects;
-using Honeywell.Device.SmartRadio.DLLAccess;
+//using Honeywell.Device.Base.Objects;
+//using Honeywell.Device.Comm.Common.Objects;
+//using Honeywell.Device.SmartRadio.DLLAccess;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Windows.Media;
-using Honeywell.Device.SmartMux.DLLAccess;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.values;
+//using Honeywell.Device.SmartMux.DLLAccess;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.values;
 
 
 namespace Honeywell.WirelessTool.DiagnosticView
@@ -107,6 +107,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private string strHealthyRSSI = "60";
         public List<string> m_lstDevicesOnFire = new List<string>();
         #region Enumerated Features Declared For Selecting the Current Feature
+#if REPEATED_DECLARATION // CurrentFeature is declared in DiagnosticPlugin.20.cs with the members the code uses
         private enum CurrentFeature
         {
             NONE,
@@ -116,6 +117,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             CONNECTION_LINES_TO_PARENT_ADDED,
             GRAPHICAL_VIEW_SELECTED
         }
+#endif
         #endregion
 
         /// <summary>

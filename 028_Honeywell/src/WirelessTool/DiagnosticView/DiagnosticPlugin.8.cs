@@ -7,7 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using Honeywell.PCTools.Diagnostics.PAL.DeviceToolTip;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;
@@ -744,7 +744,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         return;
                     }
                     else if (DiagnosticsGlobal.enumMeshNetworkType ==
-                        Honeywell.WirelessTool.WirelessInterfaces.MeshNetworkType.V3 &&
+                        MeshNetworkType.V3 &&
                         entity.GetPropertyValue("ParentAddress3") == strOldSerialNumber)
                     {
                         entity.SetPropertyValue("ParentAddress3", strNewSerialNumber);

@@ -2,17 +2,17 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using Honeywell.WirelessTool.DiagnosticView.Business;
-using Honeywell.WirelessTool.DiagnosticView.Forms;
+//using Honeywell.WirelessTool.DiagnosticView.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using ToolFramework;
 using ToolFramework.Messages;
-using Honeywell.WirelessTool.WirelessComm.UIComponents;
-using Honeywell.WirelessTool.Utilities;
-using Honeywell.WirelessTool.WirelessInterfaces.ExportNetLogForSAP;
-using Honeywell.WirelessTool.ExportNetLogForSAP;
-using Honeywell.WirelessTool.ExportNetLogForSAP.Entities;
+//using Honeywell.WirelessTool.WirelessComm.UIComponents;
+//using Honeywell.WirelessTool.Utilities;
+//using Honeywell.WirelessTool.WirelessInterfaces.ExportNetLogForSAP;
+//using Honeywell.WirelessTool.ExportNetLogForSAP;
+//using Honeywell.WirelessTool.ExportNetLogForSAP.Entities;
 using System.Text;
 using ToolFramework.Utilities;
 using System.Linq;
@@ -25,11 +25,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         #region Private Variables
 
+#if REPEATED_DECLARATION // Parent is declared in DiagnosticPlugin.20.cs
         private enum Parent
         {
             FIRST = 0,
             SECOND = 1
         }
+#endif
 
         #endregion Private Variables
 

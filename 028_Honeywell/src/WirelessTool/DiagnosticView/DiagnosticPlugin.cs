@@ -1,15 +1,15 @@
 using System;
 using System.Linq;
 using System.Windows.Threading;
-using CornerstoneToolFramework;
+//using CornerstoneToolFramework;
 using ToolFramework;
-using WirelessInterfaces;
-using ALTASLib;
+//using WirelessInterfaces;
+//using ALTASLib;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.DiagnosticView.Common;
-using Honeywell.WirelessTool.ALMS.IntegrationTool;
-using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
-using Honeywell.WirelessTool.WirelessInterfaces.ChangeLogAttributes;
+//using Honeywell.WirelessTool.ALMS.IntegrationTool;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+//using Honeywell.WirelessTool.WirelessInterfaces.ChangeLogAttributes;
 
 namespace Honeywell.WirelessTool.DiagnosticView
 {
@@ -132,7 +132,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             }
                             // A third parent is recorded only when the mesh network type is
                             // FibreOptic.
-                            if ((DiagnosticsGlobal.enumMeshNetworkType == ENUM_MESH_NETWORK_TYPE.FibreOptic) && (objEntity.GetPropertyValue("ParentSlot3") != null
+                            if ((DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.FibreOptic) && (objEntity.GetPropertyValue("ParentSlot3") != null
                                 && !objEntity.GetPropertyValue("ParentSlot3").Equals(string.Empty)))
                             {
                                 dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][13] = int.Parse(objEntity.GetPropertyValue("ParentSlot3"));

@@ -1,10 +1,10 @@
 using System.Collections.Generic;
 
-using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
 
-using Honeywell.Firesecurity.NetworkStatistics;
-using WirelessPluginInterface;
-using WirelessPlugin;
+//using Honeywell.Firesecurity.NetworkStatistics;
+//using WirelessPluginInterface;
+//using WirelessPlugin;
 using System.Windows.Media.Imaging;
 using System.Windows.Controls;
 using System.Windows;

@@ -1,9 +1,9 @@
 using System;
 using System.Collections.Generic;
-using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
-using Honeywell.Firesecurity.NetworkStatistics;
-using WirelessPluginInterface;
-using WirelessPlugin;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.DataModel;
+//using Honeywell.Firesecurity.NetworkStatistics;
+//using WirelessPluginInterface;
+//using WirelessPlugin;
 using System.Windows.Controls;
 using System.Windows;
 using System.Collections;
