@@ -22,5 +22,11 @@ namespace ToolFramework
             get { return m_strHelpId; }
             set { m_strHelpId = value; }
         }
+
+        /// <summary>Where the main frame shows the window (a plug-in's screens ask for TOPMOST).</summary>
+        public enmWindowType WindowType { get; set; }
+
+        /// <summary>The state a plug-in gives its window; Inactive until it is used.</summary>
+        public CustomWindowState State { get; set; }
     }
 }

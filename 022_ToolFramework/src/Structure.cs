@@ -41,7 +41,8 @@ namespace ToolFramework
     {
         Normal,
         Maximized,
-        Minimized
+        Minimized,
+        Inactive
     }
 
     /// <summary>

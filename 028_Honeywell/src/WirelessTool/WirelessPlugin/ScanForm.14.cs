@@ -10,7 +10,7 @@ using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate;
-using WirelessComm;
+//using WirelessComm;
 namespace Honeywell.WirelessTool.WirelessPlugin
 {
     public partial class ScanForm : CustomWindow

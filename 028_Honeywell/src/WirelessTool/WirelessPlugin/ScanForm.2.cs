@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using System.Reflection;
-using wdc = Honeywell.WirelessTool.WirelessDataCommunication;
+//using wdc = Honeywell.WirelessTool.WirelessDataCommunication;
 
 //using Honeywell.WirelessTool.WirelessDataCommunication;
 using Honeywell.WirelessTool.WirelessInterfaces;

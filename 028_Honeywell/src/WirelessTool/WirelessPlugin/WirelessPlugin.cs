@@ -22,7 +22,7 @@ using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using System.Net.NetworkInformation;
 using Honeywell.WirelessTool.WirelessPlugin.PAL;
 
-using PlanningEditor.DrawLib.DataStatusArgs;
+//using PlanningEditor.DrawLib.DataStatusArgs;
 using Honeywell.WirelessTool.DiagnosticView.Common;
 using CommonPAL = Honeywell.PCTools.Diagnostics.PAL.CommonPAL;
 using Honeywell.WirelessTool.WirelessPlugin.Common;

@@ -3,23 +3,23 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
-using Honeywell.AEP.AltasUniversal.AltasNative;
-using Honeywell.AEP.AltasUniversal.PlanningEditorV2.Interfaces;
-using Honeywell.AEP.AltasUniversal.PlanningEditorV2.Presentation.BaseComponents;
-using Honeywell.AEP.AltasUniversal.PlanningEditorV2.Presentation.Dialogs;
-using Honeywell.WirelessTool.Velledex.Domain;
-using Honeywell.WirelessTool.Velledex.Domain.ICU;
+//using Honeywell.AEP.AltasUniversal.AltasNative;
+//using Honeywell.AEP.AltasUniversal.PlanningEditorV2.Interfaces;
+//using Honeywell.AEP.AltasUniversal.PlanningEditorV2.Presentation.BaseComponents;
+//using Honeywell.AEP.AltasUniversal.PlanningEditorV2.Presentation.Dialogs;
+//using Honeywell.WirelessTool.Velledex.Domain;
+//using Honeywell.WirelessTool.Velledex.Domain.ICU;
 using Honeywell.WirelessTool.DiagnosticView;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
-using Honeywell.WirelessTool.BAL;
-using Honeywell.WirelessTool.OnWire.SystemSettings;
-using Honeywell.WirelessTool.OnWire;
+//using Honeywell.WirelessTool.BAL;
+//using Honeywell.WirelessTool.OnWire.SystemSettings;
+//using Honeywell.WirelessTool.OnWire;
 
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.WirelessTool.Velledex.Domain.Enums;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Resources;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Views.DeviceView.ServicePage;
+//using Honeywell.WirelessTool.Velledex.Domain.Enums;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Resources;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Views.DeviceView.ServicePage;
 using ToolFramework;
 
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL

@@ -1,6 +1,6 @@
 using Honeywell.WirelessTool.DiagnosticView;
-using Honeywell.WirelessTool.PlanningEditorInterfaces;
-using Honeywell.WirelessTool.toolframeworkinterface.Common;
+//using Honeywell.WirelessTool.PlanningEditorInterfaces;
+//using Honeywell.WirelessTool.toolframeworkinterface.Common;
 using Honeywell.WirelessTool.WirelessComm;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;

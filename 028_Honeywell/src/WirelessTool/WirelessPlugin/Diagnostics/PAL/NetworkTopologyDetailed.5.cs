@@ -6,9 +6,9 @@ using System.Threading;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.DiagnosticView;
 using Honeywell.WirelessTool.WirelessComm;
-using PALEventlib;
-using Honeywell.WirelessTool.DiagnosticView.Helper_DIGs;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Forms;
+//using PALEventlib;
+//using Honeywell.WirelessTool.DiagnosticView.Helper_DIGs;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Forms;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
 
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL

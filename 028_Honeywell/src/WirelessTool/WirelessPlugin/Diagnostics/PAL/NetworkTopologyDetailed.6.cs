@@ -4,13 +4,13 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using ToolFramework;
 using System.Windows.Forms;
 using Microsoft.VisualBasic;
-using PlanningEditorInterface;
+//using PlanningEditorInterface;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using System.Drawing;
 using System.Collections.Generic;
-using Honeywell.WirelessTool.WirelessPlugin.PlanningEditor;
-using Honeywell.WirelessTool.WirelessPlugin.ScanFormClasses;
-using Honeywell.WirelessTool.WirelessPlugin.ToolExtensions;
+//using Honeywell.WirelessTool.WirelessPlugin.PlanningEditor;
+//using Honeywell.WirelessTool.WirelessPlugin.ScanFormClasses;
+//using Honeywell.WirelessTool.WirelessPlugin.ToolExtensions;
 using System.Linq;
 
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL

@@ -7,27 +7,27 @@ using ToolFramework;
 using System.Xml.Serialization;
 using System.Security.Permissions;
 using System.Drawing;
-using Honeywell.WirelessTool.DiagnosticView.BindingList;
+//using Honeywell.WirelessTool.DiagnosticView.BindingList;
 using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
-using Honeywell.WirelessTool.DiagnosticView.Properties;
+//using Honeywell.WirelessTool.DiagnosticView.Properties;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using DiagnosticCommunication;
-using Honeywell.WirelessTool.WirelessToolTip;
-using System.Windows.Forms.DataVisualization.Charting;
-using Honeywell.WirelessTool.DiagnosticView.Visualization;
+//using DiagnosticCommunication;
+//using Honeywell.WirelessTool.WirelessToolTip;
+//using System.Windows.Forms.DataVisualization.Charting;
+//using Honeywell.WirelessTool.DiagnosticView.Visualization;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
-using Honeywell.WirelessTool.Component.Utilities;
-using Honeywell.WirelessTool.Component.CustomControls;
+//using Honeywell.WirelessTool.Component.Utilities;
+//using Honeywell.WirelessTool.Component.CustomControls;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData;
 using Honeywell.WirelessTool.WirelessPlugin;
-using AxMSFlexGridLib;
+//using AxMSFlexGridLib;
 using Microsoft.Win32;
 
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics;
-using Honeywell.PCTools.Diagnostics.PAL.NetworkHealthInfo;
-using Honeywell.PCTools.Diagnostics.PAL.DeviceSettings;
-using Honeywell.PCTools.Diagnostics.PAL.Metrics;
+//using Honeywell.PCTools.Diagnostics.PAL.NetworkHealthInfo;
+//using Honeywell.PCTools.Diagnostics.PAL.DeviceSettings;
+//using Honeywell.PCTools.Diagnostics.PAL.Metrics;
 
 
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL

@@ -11,7 +11,7 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.PAL;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics;
-using Honeywell.PCTools.Diagnostics.PAL.Utilities;
+//using Honeywell.PCTools.Diagnostics.PAL.Utilities;
 using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
-using ALTAS;
+//using ALTAS;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
 using System.Linq;

@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.IO.Ports;
 using System.Threading;
 using System.Windows.Forms;
-using Honeywell.WirelessTool.GatewayInterface;
-using Honeywell.WirelessTool.Wireless;
+//using Honeywell.WirelessTool.GatewayInterface;
+//using Honeywell.WirelessTool.Wireless;
 using Honeywell.WirelessTool.WirelessInterfaces;
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 {
