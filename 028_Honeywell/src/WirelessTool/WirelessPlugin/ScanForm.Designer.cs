@@ -155,8 +155,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         #region Modules and shared state
         public static PasswordManagement objPasswordManagement = null;
         private ICommManager m_objCommMgrLocal;
-        public static uCtrlSiteSurvey uControl;
-        public static uctrlPreCommn uctrlPreComm;
+        public uCtrlSiteSurvey uControl;
+        public uctrlPreCommn uctrlPreComm;
         private GatewayLock objLockGateway;
         public MagnetActivationTimer fMagnetTimer;
         private USBDetection udtFormUSBDetection;

@@ -7,7 +7,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
     /// <summary>
     /// MDI child that hosts the current view plug-in of the jobsite.
     /// </summary>
-    public class MultipleTabs : Form
+    public class MultipleTabs : CustomWindow
     {
         public IWirelessViewPlugin m_CurrentPlugin;
         public IToolInfrastructure m_objIToolInfrastructure;

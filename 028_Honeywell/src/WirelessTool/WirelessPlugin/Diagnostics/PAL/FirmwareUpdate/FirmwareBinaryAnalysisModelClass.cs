@@ -9,7 +9,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
     public class FirmwareBinaryAnalysisModelClass
     {
         public string strSerialNumber;
-        public string strSlotNumber;
+        public short strSlotNumber;
         public string strSLCAddress;
         public NodeType DeviceType;
         public string strSoftwareVersion;
@@ -25,12 +25,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
         public AVBaseAttributes.AVBaseConfig1 AVBaseConfig1;
         public AVBaseAttributes.AVBaseConfig2 AVBaseConfig2;
         public AVBaseAttributes.AVBaseBatteryInfo AVBaseBatteryVal;
-        public string strParent1Slot;
+        public short strParent1Slot;
         public string strParent1Address;
         public string strParent1RSSI;
         public NodeType Parent1DeviceType;
         public BatteryStatus Parent1RFBatteyStatus;
-        public string strParent2Slot;
+        public short strParent2Slot;
         public string strParent2Address;
         public string strParent2RSSI;
         public NodeType Parent2DeviceType;

@@ -14,7 +14,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string SerialNo { get; set; }
         public NodeType type { get; set; }
         public int meshSLCAddress { get; set; }
-        public string SlotNum { get; set; }
+        public short SlotNum { get; set; }
         public string MeshID { get; set; }
         public FireBrand BrandType { get; set; }
         public FirmwareBinDeviceType DeviceType { get; set; }
@@ -73,7 +73,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
     {
         public string Name { get; set; }
         public string Version { get; set; }
-        public List<FirmwareFile> FirmwareFiles { get; set; }
+        public IList<FirmwareFile> FirmwareFiles { get; set; }
     }
 
     /// <summary>One mesh (gateway) in range, with its devices and update state.</summary>
@@ -84,6 +84,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string MeshID { get; set; }
         public string DevicesCount { get; set; }
         public bool SelectedGateway { get; set; }
+        public bool IsRadioButtonEnabled { get; set; }
         public MeshOverallStatus Status { get; set; }
         public ObservableCollection<DevicesAttributes> DevicesInRange { get; set; }
         public List<FirmwareBinaryAnalysisModelClass> FirmwareBinaryAnalysisCollection { get; set; }
