@@ -21,11 +21,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
 
 		public event PALEventHandlers.switchScan scanSwitchEvent;
 
-		public void switchScanEvent(bool bFlag)
+		public void switchScanEvent(bool status)
 		{
 			if (this.scanSwitchEvent != null)
 			{
-				this.scanSwitchEvent(bFlag);
+				this.scanSwitchEvent(status);
 			}
 		}
 
@@ -45,7 +45,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
 
 		public event PALEventHandlers.dlgtypeFetchNetworkTopology dlgFetchNetworkTopology;
 
-		public void FetchNetworkTopology(WirelessNode wNode, bool showProgress)
+		public void FetchNetworkTopology(WirelessNode wNode, bool showProgress = false)
 		{
 			if (this.dlgFetchNetworkTopology != null)
 			{

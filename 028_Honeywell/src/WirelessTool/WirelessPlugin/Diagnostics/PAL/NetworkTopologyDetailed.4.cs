@@ -363,7 +363,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             {
                 enumNetworkStateOfRetrievedTopology = NodeState.Commissioned;
 
-                ReadjustScreen(isMainScreenEnlarged: true, isWindowFullScreen: false, bReinitializeAfterScreenChange: false, bKeepOrphanStatus: false);
+                ReadjustScreen(true, true, true);
                 WirelessPlugin.dlgInitializeDiagnosticsPlugin();
                 WirelessPlugin.objDiagnosticPlugin.RetrieveNetworkTopology(null, showprogress: false);
 
@@ -401,7 +401,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     // With minus twenty the screen layout is left untouched. The result of the
                     // retrieval is still returned.
                     if (WirelessPlugin.objDiagnosticPlugin.nPacketsRecieved_ForMessageDisplay != -20)
-                        ReadjustScreen(isMainScreenEnlarged: true, isWindowFullScreen: false, bReinitializeAfterScreenChange: false, bKeepOrphanStatus: false);
+                        ReadjustScreen(true, true, true);
 
 
                     return bTopoValid;
@@ -754,7 +754,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 // The screen name is set before the layout is readjusted, so the full-screen
                 // layout applies to the right screen.
                 WirelessPlugin.enumScreenNameAlpha3 = WirelessPlugin.ScreenNameAlpha3.NETWORK_TOPOLOGY_ON_GATEWAY_SELECTION_FULL_SCREEN;
-                ReadjustScreen(isMainScreenEnlarged: true, isWindowFullScreen: true, bReinitializeAfterScreenChange: true, bKeepOrphanStatus: false);
+                ReadjustScreen(true, true, true);
                 RetrieveDiagnosticUIState();
             }
             catch
