@@ -221,7 +221,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bFlagIsTopologyFetched;
         private bool bISScanStoppedIn;
         private bool bIfOfflineDevicesInMesh;
-        private bool bIfUSBRemoved;
+        public bool bIfUSBRemoved;
         private bool bIsBatteryStatusChanged;
         private bool bIsCalledFromSort;
         private bool bIsFlagColorGlobal;
@@ -231,7 +231,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bIsMessageBoxYesRequest;
         private bool bIsMessageShownDiagnostics;
         private bool bIsPopUpNeeded = true;
-        private bool bIsScanIsOffByOpearation;
+        public bool bIsScanIsOffByOpearation;
         private bool bIsStateChanged;
         private bool bIsUSBFirmwareRequestInProgress;
         private bool bIsUSBFirmwareUpdate;

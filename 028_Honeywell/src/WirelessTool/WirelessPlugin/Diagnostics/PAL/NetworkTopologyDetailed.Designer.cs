@@ -26,7 +26,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         }
 
         private bool DeviceJoinsRefreshRequired;
-        public System.Windows.Forms.Panel NetworkStats;
+        public System.Windows.Forms.TabControl NetworkStats;
         public System.Windows.Forms.TabControl TabCTRLTopology;
         public System.Windows.Forms.TabPage TabHistory;
         private bool bAddedLiveEventsStatusWindowsHeightToPanelMainHolder;
@@ -197,7 +197,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         public System.Windows.Forms.Panel panelLegend;
         public System.Windows.Forms.Panel panelMainHolder;
         public System.Windows.Forms.Panel panelPlanningEditor;
-        private Honeywell.WirelessTool.DiagnosticView.Presentation.RetrieveHistoryEvent retrieveHistoryEvent;
+        public Honeywell.WirelessTool.DiagnosticView.Presentation.RetrieveHistoryEvent retrieveHistoryEvent;
         private const string str127 = "127";
         private const string str255 = "255";
         private const string strAVBase = "AV Base";
@@ -372,7 +372,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.tabPageBasic = new System.Windows.Forms.TabPage();
             this.tabPageChildren = new System.Windows.Forms.TabPage();
             this.tabPageParents = new System.Windows.Forms.TabPage();
-            this.NetworkStats = new System.Windows.Forms.Panel();
+            this.NetworkStats = new System.Windows.Forms.TabControl();
             this.TabCTRLTopology = new System.Windows.Forms.TabControl();
             this.TabHistory = new System.Windows.Forms.TabPage();
             this.tabControlProp = new System.Windows.Forms.TabControl();
@@ -967,12 +967,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.tabPageNeighbors.Controls.Add(this.gridNeighbors);
             this.tabPageNeighbors.Controls.Add(this.lblRSSITime);
             this.TabCTRLTopology.Controls.Add(this.tabPageProperties);
-            this.TabCTRLTopology.Controls.Add(this.TabHistory);
-            this.TabCTRLTopology.Controls.Add(this.tabPageStatistics);
-            this.TabCTRLTopology.Controls.Add(this.tabPageNeighbors);
-            this.NetworkStats.Controls.Add(this.networkStatHolder);
-            this.NetworkStats.Controls.Add(this.lblNWStatRetrievalInfo);
-            this.NetworkStats.Controls.Add(this.nwStatHeaderPanel);
+            this.tabPageStatistics.Controls.Add(this.networkStatHolder);
+            this.tabPageStatistics.Controls.Add(this.lblNWStatRetrievalInfo);
+            this.tabPageStatistics.Controls.Add(this.nwStatHeaderPanel);
+            this.NetworkStats.Controls.Add(this.TabHistory);
+            this.NetworkStats.Controls.Add(this.tabPageStatistics);
+            this.NetworkStats.Controls.Add(this.tabPageNeighbors);
             this.panelMainHolder.Controls.Add(this.panelPlanningEditor);
             this.panelMainHolder.Controls.Add(this.TabCTRLTopology);
             this.panTopBannerFullScreen.Controls.Add(this.btnShowHelp);

@@ -85,6 +85,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string DevicesCount { get; set; }
         public bool SelectedGateway { get; set; }
         public bool IsRadioButtonEnabled { get; set; }
+        public double PercentComplete { get; set; }
+        public System.Windows.Visibility ProgressUpdateGoingOn { get; set; }
         public MeshOverallStatus Status { get; set; }
         public ObservableCollection<DevicesAttributes> DevicesInRange { get; set; }
         public List<FirmwareBinaryAnalysisModelClass> FirmwareBinaryAnalysisCollection { get; set; }
