@@ -57,7 +57,7 @@ namespace PlanningEditor.DrawLib
             this.ActiveShapeBackOpacity = 1;
             this.rulerMeasurement = new RulerMeasurementFactor() { MeasuringUnit = MeasuringUnit.Inch, ScaleFactor = 96 };
 
-            this.CustomToolTip = new ToolTip() { Placement = System.Windows.Controls.Primitives.PlacementMode.Mouse };
+            this.CustomToolTip = new ToolTip() { PlacementTarget = this, Placement = System.Windows.Controls.Primitives.PlacementMode.Mouse };
             this.DefaultToolTipBorder = new Border() { Child = new TextBlock() { TextWrapping = TextWrapping.Wrap }, Padding = new Thickness(2) };
             this.ToolTipShowDelayTimer = new System.Timers.Timer() { AutoReset = false };
             this.ToolTipShowDurationTimer = new System.Timers.Timer() { AutoReset = false };
@@ -142,7 +142,7 @@ namespace PlanningEditor.DrawLib
         public AutoConnection AutoConnect { get; private set; }
 
         /// <summary>
-        /// Set when shapes moved so that connection decorators need arranging again.
+        /// Set when shapes moved, so that AutoConnection recomputes its routing lines.
         /// </summary>
         public bool isLayoutChanged { get; set; }
 
@@ -193,10 +193,6 @@ namespace PlanningEditor.DrawLib
                 this.activeControl = control;
                 if (control != null)
                 {
-                    if (value != DrawingMode.Normal)
-                    {
-                        CanvasUtils.DeselectAll(this);
-                    }
                     control.SetShapeArgs(this.shapeArgs);
                     control.SetCursor(this);
                 }
@@ -243,7 +239,15 @@ namespace PlanningEditor.DrawLib
 
         public bool AllowAutoConnection { get; set; }
         public bool AllowGroup { get; set; }
-        public bool AllowDragDrop { get; set; }
+        /// <summary>
+        /// Lets entities be dropped onto the plan (the canvas then raises Drop).
+        /// </summary>
+        public bool AllowDragDrop
+        {
+            get { return this.AllowDrop; }
+            set { this.AllowDrop = value; }
+        }
+
         public bool AllowNewConnections { get; set; }
         public bool AllowCanvasEdit { get; set; }
         public bool AllowCanvasFreeze { get; set; }
@@ -435,6 +439,7 @@ namespace PlanningEditor.DrawLib
                 this.CustomToolTip.Background = value.BackBrush;
                 this.CustomToolTip.Foreground = value.ForeBrush;
                 this.CustomToolTip.MaxWidth = value.MaxWidth > 0 ? value.MaxWidth : double.PositiveInfinity;
+                this.DefaultToolTipBorder.Background = value.BackBrush;
                 TextBlock text = this.DefaultToolTipBorder.Child as TextBlock;
                 if (text != null)
                 {
@@ -668,7 +673,14 @@ namespace PlanningEditor.DrawLib
             using (DrawingContext context = page.RenderOpen())
             {
                 context.DrawRectangle(this.Background ?? Brushes.White, null, bounds);
-                context.DrawRectangle(new VisualBrush(this) { Stretch = Stretch.None, AlignmentX = AlignmentX.Left, AlignmentY = AlignmentY.Top, Transform = new ScaleTransform(1 / this.scale, 1 / this.scale) }, null, bounds);
+                context.DrawRectangle(new VisualBrush(this)
+                    {
+                        Stretch = Stretch.None,
+                        ViewboxUnits = BrushMappingMode.Absolute,
+                        Viewbox = bounds,
+                        ViewportUnits = BrushMappingMode.Absolute,
+                        Viewport = bounds
+                    }, null, bounds);
             }
             RenderTargetBitmap bitmap = new RenderTargetBitmap((int)Math.Ceiling(bounds.Width), (int)Math.Ceiling(bounds.Height), 96, 96, PixelFormats.Pbgra32);
             bitmap.Render(page);
@@ -732,11 +744,6 @@ namespace PlanningEditor.DrawLib
             {
                 this.activeControl.OnMouseUp(this, e);
             }
-            if (this.isLayoutChanged && this.AllowAutoConnection)
-            {
-                this.isLayoutChanged = false;
-                CanvasUtils.ArrangeConnectionAutoDecorator(this);
-            }
         }
 
         protected override void OnMouseLeave(MouseEventArgs e)
@@ -777,11 +784,13 @@ namespace PlanningEditor.DrawLib
                 case Key.Right:
                 case Key.Up:
                 case Key.Down:
+                    // Each MoveRectTo* moves 5 units; the flag picks the direction (Down with
+                    // true, Up, Left and Right with false move the way the key points).
                     foreach (IShape shape in this.Selection.ToList())
                     {
-                        if (e.Key == Key.Left) CanvasUtils.MoveRectToLeft(this, shape, true);
-                        if (e.Key == Key.Right) CanvasUtils.MoveRectToRight(this, shape, true);
-                        if (e.Key == Key.Up) CanvasUtils.MoveRectToUp(this, shape, true);
+                        if (e.Key == Key.Left) CanvasUtils.MoveRectToLeft(this, shape, false);
+                        if (e.Key == Key.Right) CanvasUtils.MoveRectToRight(this, shape, false);
+                        if (e.Key == Key.Up) CanvasUtils.MoveRectToUp(this, shape, false);
                         if (e.Key == Key.Down) CanvasUtils.MoveRectToDown(this, shape, true);
                     }
                     break;
