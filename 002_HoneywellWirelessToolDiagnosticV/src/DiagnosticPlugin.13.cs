@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ToolFramework;
-using ToolFramework.Utility;
+//using ToolFramework.Utility;
 //using Honeywell.Wireless.ConfigTool.ProjectMgr;
 using System.Globalization;
 using System.Threading;

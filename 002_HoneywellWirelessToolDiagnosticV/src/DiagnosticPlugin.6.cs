@@ -14,7 +14,7 @@ using System.Windows.Forms;
 //using Honeywell.UPM.Lib.Type;
 //using Honeywell.UPMAdapter;
 //using Honeywell.WirelessTool.DiagnosticView.GUI;
-using Honeywell.WirelessTool.DiagnosticView.HelperClasses;
+//using Honeywell.WirelessTool.DiagnosticView.HelperClasses;
 //using Honeywell.WirelessTool.DiagnosticView.Managers;
 //using Honeywell.WirelessTool.DiagnosticView.Properties;
 //using Honeywell.WirelessTool.DiagnosticView.ReportGeneration;
@@ -593,8 +593,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 // The serial bytes are compared in their raw integer string form, without
                 // FormatDisplaySerialNumber. A match therefore depends on how the display column
                 // was written.
-                string strSerialNumberDisplay = Honeywell.WirelessTool.DiagnosticView.HelperClasses.CommonMethods
-                                                    .ConvertBytesArrayToInt(bytearrSerialNumber).ToString();
+                string strSerialNumberDisplay = Honeywell.WirelessTool.DiagnosticView.Common.CommonMethods
+                                                    .ConvertBytesArrayToInt____MOVED(bytearrSerialNumber).ToString();
                 for (int i = 0; i < dtNetworkTopology.Rows.Count; i++)
                 {
                     if (dtNetworkTopology.Rows[i][NetworkTopologyTableIndices.SERIALNO_DISPLAY] != null &&

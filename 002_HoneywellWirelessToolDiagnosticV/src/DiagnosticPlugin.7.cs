@@ -20,6 +20,7 @@ using System.Linq;
 using Honeywell.Aegis.Docking;
 
 
+using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     public partial class DiagnosticPlugin : IWirelessViewPlugin, IPlugin, IMgr, ILocalizable, IHandler, IDisposable

@@ -27,6 +27,7 @@ using System.Security.Cryptography.X509Certificates;
 //using Honeywell.WirelessTool.Converters.Network;
 //using PlanMonEditor;
 
+using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     public partial class DiagnosticPlugin : IWirelessViewPlugin

@@ -104,7 +104,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     /// <summary>
     /// Structure for network mesh type
     /// </summary>
-    public enum MeshNetworkType { CLASSA, CLASSB, NONE, MESH2MESH_NU, MESH2MESH_UNOPTIMISED, MESH2MESH_SINGLE, MESH2MESH_OPTIMISED, DISCOVERY, ZIGBEE250, Geo, Dynamic, HART, ExternallyManaged, LINEARMESH, S_SERIES, FibreOptic, V3 };
+    public enum MeshNetworkType { CLASSA, CLASSB, NONE, MESH2MESH_NU, MESH2MESH_UNOPTIMISED, MESH2MESH_SINGLE, MESH2MESH_OPTIMISED, DISCOVERY, ZIGBEE250, Geo, Dynamic, HART, ExternallyManaged, LINEARMESH, S_SERIES, FibreOptic, V3, ISA100 };
 
     /// <summary>
     /// Basic information regarding the potential parents..

@@ -174,6 +174,12 @@ namespace Microsoft.Office.Interop.Excel
             set { Apply(c => c.Value = value); }
         }
 
+        /// <summary>The whole columns the range spans.</summary>
+        public Range EntireColumn
+        {
+            get { return new Range(Sheet, 1, Column1, Worksheet.MAX_ROWS, Column2); }
+        }
+
         public Font Font
         {
             get { return new Font(this); }

@@ -1,4 +1,4 @@
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     partial class DeviceDiagnostic
     {

@@ -2,10 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.WirelessTool.DiagnosticView.HelperClasses;
+using Honeywell.WirelessTool.DiagnosticView.Business;
 using System.Threading;
 using System.Text;
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     public partial class DeviceDiagnostic : Form
     {
@@ -380,7 +381,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.GUI
         /// RSSI values and 30 debug bytes. A payload that is too short throws, and the method
         /// returns -1.
         /// </summary>
-        int fillDeviceAttributes(List<WirelessPacket> lstResponse, ref Honeywell.WirelessTool.DiagnosticView.HelperClasses.DeviceDiagnosticManager m_Devicemanger)
+        int fillDeviceAttributes(List<WirelessPacket> lstResponse, ref Honeywell.WirelessTool.DiagnosticView.Business.DeviceDiagnosticManager m_Devicemanger)
         {
             try
             {

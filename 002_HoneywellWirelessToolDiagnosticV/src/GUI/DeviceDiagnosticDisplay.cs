@@ -3,8 +3,8 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
 using System.Windows.Forms;
-using Honeywell.WirelessTool.DiagnosticView.HelperClasses;
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+using Honeywell.WirelessTool.DiagnosticView.Business;
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>
     /// Class to Display the Wireless Battery and Status Details

@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>
     /// Plain holder for one table row, and no property checks its value. Until set, the string

@@ -4,7 +4,7 @@ using System.Linq;
 using System.Text;
 using System.Windows.Forms;
 using System.Data;
-//using Honeywell.WirelessTool.DiagnosticView.Managers;
+using Honeywell.WirelessTool.DiagnosticView.Business;
 //using Honeywell.WirelessTool.DiagnosticView.AppFaultClass;
 //using Honeywell.WirelessTool.DiagnosticView.EventManagement;
 using System.Drawing;
@@ -14,6 +14,7 @@ using System.Reflection;
 using System.Runtime.InteropServices;
 //using Honeywell.WirelessTool.DiagnosticView.GUI;
 
+using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
 namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>

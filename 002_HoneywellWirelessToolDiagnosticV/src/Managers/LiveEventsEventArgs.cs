@@ -7,7 +7,7 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 
 #endregion
 
-namespace Honeywell.WirelessTool.DiagnosticView.Managers
+namespace Honeywell.WirelessTool.DiagnosticView.Business
 {
     /// <summary>
     /// Signature for handlers raised when commissioning ends; the event arguments carry no data.
@@ -20,6 +20,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
     /// </summary>
     public delegate void LiveEventsPacketEventHandler(object sender, LiveEventsPacketEventArgs e);
 
+#if DIAGNOSTICVIEW_002 // 028 Business/LiveEventsPacketEventArgs.cs and LiveEventsEndCommissioningEventArgs.cs hold these classes
     /// <summary>
     /// This class would be used by the LiveEvents Manager to notify the LiveEventsPacketRecieved event to
     /// registered event handlers.
@@ -119,4 +120,5 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
         {
         }
     }
+#endif
 }

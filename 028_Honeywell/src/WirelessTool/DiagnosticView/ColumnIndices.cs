@@ -152,4 +152,22 @@ namespace Honeywell.WirelessTool.DiagnosticView
         MeshNetworkType = DiagnosticPlugin.NetworkTopologyTableColumns.MESH_NETWORK_TYPE,
         BuildNumber = DiagnosticPlugin.NetworkTopologyTableColumns.BUILD_NUMBER
     }
+
+    /// <summary>
+    /// Topology table columns 002's slot lookup reads by name (GetSlotNumberFromSerialNumber).
+    /// </summary>
+    public static class NetworkTopologyTableIndices
+    {
+        public const int SLOT_NUMBER = (int)DiagnosticPlugin.NetworkTopologyTableColumns.SLOT_NUMBER;
+        public const int SERIALNO_DISPLAY = (int)DiagnosticPlugin.NetworkTopologyTableColumns.DEVICE_SERIAL_NUMBER;
+    }
+
+    /// <summary>
+    /// The slot number that stands for "no slot": the value the parent and child slot columns
+    /// hold where there is no link (MaxRSSIRange.INVALID).
+    /// </summary>
+    public static class GlobalConstants
+    {
+        public const int DISCONNECT_SLOTNUMBER = (int)MaxRSSIRange.INVALID;
+    }
 }

@@ -8,7 +8,7 @@ using System.Windows.Controls;
 using Microsoft.VisualBasic;
 using System.Diagnostics;
 using System.Windows.Forms;
-using PlanningEditorInterfaces;
+//using PlanningEditorInterfaces;
 //using PlanningEditorAdaptor;
 using ToolFramework;
 using System.Windows.Input;

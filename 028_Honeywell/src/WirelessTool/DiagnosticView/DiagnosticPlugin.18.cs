@@ -10,7 +10,7 @@ using System.Drawing;
 using Honeywell.WirelessTool.WirelessComm;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using System.Windows.Documents;
-using PlanningEditor.Connections;
+//using PlanningEditor.Connections;
 using System.Windows.Media;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin;
@@ -110,7 +110,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     }
 
                     // FOR ISA100 ONLY    A100v5.7 Bug fix - Re-Draw Connect lines from Switch Mgr / Reso Mgr to Network devices are wrong after save downloaded network
-                    if (DiagnosticsGlobal.enumMeshNetworkType == DiagnosticsGlobal.Mesh_Network_Type.ISA100)
+                    if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.ISA100)
                     {
                         if (dtNetworkTopology.Rows[iRowCounter][13] != null
                         && dtNetworkTopology.Rows[iRowCounter][13].ToString() != "127"

@@ -12,12 +12,12 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Drawing;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using PlanningEditor.DrawLib.Globals;
-using PlanningEditor.DrawLib.Config;
+//using PlanningEditor.DrawLib.Config;
 using PlanningEditor.DrawLib;
 using System.Windows.Media;
 using System.Windows.Forms.Integration;
 using System.Globalization;
-using PlanningEditor.DrawLib.Config.Connection;
+//using PlanningEditor.DrawLib.Config.Connection;
 using System.Windows.Controls;
 using Honeywell.WirelessTool.WirelessPlugin;
 

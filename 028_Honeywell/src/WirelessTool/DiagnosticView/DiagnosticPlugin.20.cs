@@ -9,7 +9,7 @@ using System.Windows.Forms;
 
 //using Honeywell.WirelessTool.DiagnosticView.ZZJunkSnapshots;
 using Honeywell.WirelessTool.DiagnosticView.Business;
-//using Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager;
+using static Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager;
 //using Honeywell.WirelessTool.DiagnosticView.Business.NetworkDiagnosticsManager;
 //using Honeywell.WirelessTool.DiagnosticView.Business.SnapshotManager;
 //using Honeywell.WirelessTool.WSNCommunication.ErrorResponses;
@@ -770,7 +770,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         {
             SOLID,
             DOTTED_DASHED,
-            NONE
+            NONE,
+            // Compared with, but not given to any line.
+            LIVE_CONNECTION
         }
 
         public enum ConnectionLineTytpe
@@ -820,7 +822,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
             PRECOMMISSIONED_BUT_NOT_RETRIEVED,
             NOT_PRECOMMISSIONED_BUT_RETRIEVED,
             CIRCLES_AND_SQUARES_FOR_MESH_CONFIGURATION_PAGE,
-            NONE
+            NONE,
+            // Compared with, but not set by GetDeviceExistence.
+            PRECOMMISSIONED,
+            NORMAL
         }
 
         private delegate void DisplayStatusMessage_CallBack(string strMessage, enmMessgeType msgType);
@@ -1058,7 +1063,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
         {
             PRESENT,
             ABSENT,
-            UNAVAILABLE
+            UNAVAILABLE,
+            // Other names the code uses for the first two.
+            TRUE = PRESENT,
+            FALSE = ABSENT
         }
 
         public struct WeakLinksTracker

@@ -89,6 +89,22 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         private bool bIsNeighborFeatureProvided = false;
 
+        /// <summary>
+        /// The plug-in has no database of its own to migrate.
+        /// </summary>
+        public bool IsAutoDBMigrationNeeded()
+        {
+            return false;
+        }
+
+        /// <summary>
+        /// The plug-in adds no project extension that would need recovery.
+        /// </summary>
+        public bool IsProjectExtensionRecoveryRequired()
+        {
+            return false;
+        }
+
         #region Live event message texts
         private string strParentLinkLost = "Parent link lost for device ";
         private string strPartialLinkRecovered = "Partial link recovered: ";

@@ -12,9 +12,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
     using Honeywell.WirelessTool.WirelessInterfaces;
 
     using ToolFramework;
-    using ToolFramework.TCAException;
-    using ToolFramework.Util;
-    using ToolFramework.LogManager;
+    //using ToolFramework.TCAException;
+    //using ToolFramework.Util;
+    //using ToolFramework.LogManager;
     //using DiagnosticView.Presentation;
     //using DiagnosticView.ReportGenerator;
     //using DiagnosticView.Presentation.FilterProjects;
@@ -45,7 +45,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     using System.Reflection.Emit;
     using System.Security.Cryptography;
 
-    using ToolFramework.Project;
+    //using ToolFramework.Project;
     //using Honeywell.Planning.Lib.BusinessObjects;
     //using InterfaceWithPEProvider;
     //using Honeywell.WirelessTool.DiagnosticView.Common.CommandService;

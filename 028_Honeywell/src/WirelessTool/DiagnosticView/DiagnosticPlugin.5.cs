@@ -11,7 +11,7 @@ using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.DiagnosticView;
 //using DiagnosticView;
 //using Simulation;
-using PlanningEditorInterfaces;
+//using PlanningEditorInterfaces;
 //using Model;
 
 

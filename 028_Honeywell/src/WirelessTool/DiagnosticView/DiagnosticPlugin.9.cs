@@ -7,14 +7,14 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using ToolFramework;
-using ToolFramework.Messages;
+//using ToolFramework.Messages;
 //using Honeywell.WirelessTool.WirelessComm.UIComponents;
 //using Honeywell.WirelessTool.Utilities;
 //using Honeywell.WirelessTool.WirelessInterfaces.ExportNetLogForSAP;
 //using Honeywell.WirelessTool.ExportNetLogForSAP;
 //using Honeywell.WirelessTool.ExportNetLogForSAP.Entities;
 using System.Text;
-using ToolFramework.Utilities;
+//using ToolFramework.Utilities;
 using System.Linq;
 using System.Windows.Forms;
 

@@ -462,6 +462,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
         public static int NUMBER_OF_PARENTS_CLASSB = 2;
         public static int MAX_NUMBER_OF_CHILDREN = 4;
         /// <summary>
+        /// The slot number given to devices that have no slot of their own (RefreshDataTable drops
+        /// their entities).
+        /// </summary>
+        public static int MAX_NUMBER_OF_SLOT = 50;
+        /// <summary>
         /// RSSI threshold for a weak link, on the same byte scale as ChildDetails.nRSSI.
         /// </summary>
         public static int WEAK_LINK_THRESHOLD_RSSI = 120;

@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Text;
 using System.Drawing;
 using Honeywell.WirelessTool.WirelessInterfaces;
+using PlanningEditor.DrawLib.Globals;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.BAL;
 

@@ -8,7 +8,7 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.PCTools.Diagnostics.Common;
 using Honeywell.WirelessTool.WirelessPlugin.PAL;
 //using PlanningEditorAdaptor;
-using PlanningEditorInterfaces;
+//using PlanningEditorInterfaces;
 //using Honeywell.WirelessTool.WirelessPlugin.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.SiteSurvey.BAL;
 

@@ -1162,7 +1162,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                 } 
                             }
 
-                            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus objDevicesBatteryStatus = new NetworkStatData.DevicesBatteryStatus()
+                            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus objDevicesBatteryStatus = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus()
                                 {
                                     DevicesBatteryStatus_PropertyName = "Device - " +
                                      GetTypePrefix( WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.lstDeviceStatistics[localCount].deviceType ) +

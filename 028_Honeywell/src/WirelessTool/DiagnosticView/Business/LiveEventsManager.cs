@@ -200,7 +200,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
             this.nodeGlobal = nodeGlobal;
             this.m_CommonProperties = objCommonProperties;
             this.m_lstDeviceExtraProperties = lstDeviceExtraProperties;
-            this.nNetworkCapacity = Convert.ToInt32(Honeywell.WirelessTool.DiagnosticView.Business.DiagnosticsGlobal.NETWORK_CAPACITY);
+            this.nNetworkCapacity = Convert.ToInt32(DiagnosticsGlobal.NETWORK_CAPACITY);
             this.m_diagPlugin = diagplugin;
         }
 

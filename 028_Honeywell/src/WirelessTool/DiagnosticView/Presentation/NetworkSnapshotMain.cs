@@ -9,7 +9,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
     /// Window that shows the downloaded network snapshots (one bitmap of the topology per
     /// snapshot, drawn by DisplayAndCaptureScreenshots), one at a time with Previous/Next.
     /// </summary>
-    public class NetworkSnapshotMain : Form
+    public class NetworkSnapshotMain : ToolFramework.CustomWindow
     {
         private PictureBox picSnapshot;
         private Button btnPrevious;
