@@ -10,6 +10,7 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 
 using ToolFramework;
 
+using Honeywell.WirelessTool.DiagnosticView.Presentation;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     public partial class DiagnosticPlugin : IWirelessViewPlugin

@@ -28,6 +28,7 @@ using System.Security.Cryptography.X509Certificates;
 //using PlanMonEditor;
 
 using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
+using Honeywell.WirelessTool.DiagnosticView.Presentation;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     public partial class DiagnosticPlugin : IWirelessViewPlugin
