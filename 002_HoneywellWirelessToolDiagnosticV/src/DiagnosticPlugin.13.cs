@@ -212,7 +212,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Live Events Manager
         /// </summary>
-        Business.LiveEventsManager m_objLiveEventsManager = null;
+        internal Business.LiveEventsManager m_objLiveEventsManager = null;
 
         /// <summary>
         /// Maintains the ConnectionEntityTypeCode for the Connection Entity

@@ -3,6 +3,7 @@ using System.Windows.Forms;
 using System.ComponentModel;
 using System.Drawing;
 
+using Honeywell.WirelessTool.DiagnosticView.Presentation;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     /// <summary>

@@ -234,7 +234,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 
                 // Arguments passed as they stand: 1200, 50 and 3 go to SendPacket, whose meaning
                 // is defined there.
-                EResult enumErrorResult = m_objICommManager.SendPacket(Packet, 1200, 50, 3, ref lstResponses, enumDiagnosticParsing);
+                EResult enumErrorResult = m_objICommManager.SendPacket(Packet, 1200, 50, 3, out lstResponses, enumDiagnosticParsing);
                 // At least two responses are needed because the diagnostic data is read from
                 // lstResponses[1]; element 0 is never parsed here.
                 if (enumErrorResult == EResult.SUCCESS && lstResponses != null && lstResponses.Count > 1)

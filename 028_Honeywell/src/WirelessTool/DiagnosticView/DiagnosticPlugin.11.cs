@@ -97,7 +97,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             {
                 // Every node type other than 255 takes the circle and square image path, which
                 // also decorates the entity.
-                GetImagePathForCirclesAndSquaresAndSetEntityAndDecorateCircleAndSquare((byte)row[3], isRFConfigInstallerNode: false, node: entCreatedDevice);
+                GetImagePathForCirclesAndSquaresAndSetEntityAndDecorateCircleAndSquare((byte)row[3], false, entCreatedDevice);
             }
             entCreatedDevice.SetPropertyValue("NetworkState", objCommonProperties.strNetworkState);
             entCreatedDevice.SetPropertyValue("BuildNumber", row[33].ToString());
@@ -439,7 +439,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         {
             m_objCommMgr = commmgr;
             m_objConfigMgr = configmgr;
-            m_objCommMgr.DataReceived += new DataReceivedEventHandler(m_objCommMgr_DataReceived);
+            m_objCommMgr.DataReceived += new Honeywell.WirelessTool.WirelessInterfaces.DataReceivedEventHandler(m_objCommMgr_DataReceived);
             m_objCommMgr.LiveEventsDataReceived += new LiveEventsDataReceivedEventHandler(m_objCommMgr_LiveEventsDataReceived);
             m_objCommMgr.EventUSBAdapterConnectivityDataReceivedEventHandler += new USBAdapterConnectivityDataReceivedEventHandler(m_objCommMgr_EventUSBAdapterConnectivityDataReceivedEventHandler);
             m_objCommMgr.CommErrorOccured += new CommErrorEventHandler(m_objCommMgr_CommErrorOccured);

@@ -23,6 +23,7 @@ using System.Data;
 //using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses;
 using Honeywell.Aegis.Docking;
 
+using PlanningEditor.DrawLib.Globals;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     public partial class DiagnosticPlugin : IWirelessViewPlugin

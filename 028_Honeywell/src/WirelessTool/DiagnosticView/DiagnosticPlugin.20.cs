@@ -772,7 +772,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
             DOTTED_DASHED,
             NONE,
             // Compared with, but not given to any line.
-            LIVE_CONNECTION
+            LIVE_CONNECTION,
+            // The dotted line drawn to a potential parent that does not meet the class guidelines.
+            GUIDELINES_NOT_MET
         }
 
         public enum ConnectionLineTytpe

@@ -15,7 +15,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     //using ToolFramework.TCAException;
     //using ToolFramework.Util;
     //using ToolFramework.LogManager;
-    //using DiagnosticView.Presentation;
+    using DiagnosticView.Presentation;
     //using DiagnosticView.ReportGenerator;
     //using DiagnosticView.Presentation.FilterProjects;
     //using DiagnosticView.Presentation.NetworkTopology.ReportView;

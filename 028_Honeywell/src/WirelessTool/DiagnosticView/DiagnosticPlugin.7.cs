@@ -353,7 +353,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 lstNewFoundDevices.Add(lstdrTemp[nIndexToUse][1].ToString());
 
                                 bool IsThreadCross = false;
-                                Entity _entity = CreateEntityForDeviceFoundAndAddToParent(lstdrTemp[nIndexToUse] , entCurrentNetworkTopology , AddNewEntityTopLevel: true , IsThreadCross: ref IsThreadCross);
+                                Entity _entity = CreateEntityForDeviceFoundAndAddToParent(lstdrTemp[nIndexToUse] , entCurrentNetworkTopology , true , ref IsThreadCross);
                                 WirelessPlugin.WirelessPlugin.Log("Dignostics_business.cs" , "GetEventMessage" , new Exception("Device Found Event") , enmExceptionType.Info , "DeviceFound - SLC:" + lstdrTemp[nIndexToUse][2].ToString() + ", SerialNo:" + lstdrTemp[nIndexToUse][1].ToString());
                                 // When the factory method reports a thread crossing, it has
                                 // already added the entity. Otherwise the entity is added to its

@@ -18,6 +18,7 @@ using System.Text;
 using System.Linq;
 using System.Windows.Forms;
 
+using PlanningEditor.DrawLib.Globals;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     #region Grouping Logic
@@ -337,7 +338,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             m_objprjrootentity = m_objIProjectMgr.GetActiveProject();
 
             #region Test TakenOut
-            List<WirelessNode> lstDownloadedNodes = DiagnosticsGlobal.GetDownloadedNodesList(m_objprjrootentity, m_objIProjectMgr);
+            EntityCollection lstDownloadedNodes = DiagnosticsGlobal.GetDownloadedNodesList(m_objprjrootentity, m_objIProjectMgr);
             #endregion Test TakenOut
         }
 

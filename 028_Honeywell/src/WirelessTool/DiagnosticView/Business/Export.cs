@@ -1169,7 +1169,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                      WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.lstDeviceStatistics[localCount].deviceSLCAddress,
                                     DevicesBatteryStatus_PropertyValue = validVCC.Equals( "0" ) ? "NA" : validVCC + " V",
                                     DevicesBatteryStatus_MissingBatteriesNumbers = lstBatteryMissing,
-                                    DevicesBatteryStatus_PropertyValidationError = NetworkStatData.NetworkStatsValidationError.NONE,
+                                    DevicesBatteryStatus_PropertyValidationError = Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatsValidationError.NONE,
                                     DevicesBatteryStatus_PropertyTooltip = ""
                                 };
 

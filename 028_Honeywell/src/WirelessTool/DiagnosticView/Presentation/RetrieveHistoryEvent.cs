@@ -73,7 +73,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
             }
             if (lstEvents == null || lstEvents.Count == 0)
             {
-                MessageBox.Show(this, PopupMessages____MOVED.HISTORY_EVENTS_ERROR, ControlStrings.MESH_WIRELESS, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                MessageBox.Show(this, PopupMessages____MOVED.HISTORY_EVENTS_ERROR_MESSAGE, ControlStrings.MESH_WIRELESS, MessageBoxButtons.OK, MessageBoxIcon.Error);
                 this.DialogResult = DialogResult.Cancel;
                 return;
             }
