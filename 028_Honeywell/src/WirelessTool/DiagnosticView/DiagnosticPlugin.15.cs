@@ -6,7 +6,7 @@ using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
 using System.Diagnostics;
-using UI = Honeywell.WirelessTool.DiagnosticView.UI;
+//using UI = Honeywell.WirelessTool.DiagnosticView.UI;
 //using ALTASLib;
 using wf = System.Windows.Forms;
 using Common = Honeywell.WirelessTool.DiagnosticView.Common;

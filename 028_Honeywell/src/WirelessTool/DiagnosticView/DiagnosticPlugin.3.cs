@@ -13,9 +13,9 @@ using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;
 
-using NotificationStateType = Honeywell.WirelessTool.WirelessPlugin.NotificationStateType;
-using NotificationInfoType = Honeywell.WirelessTool.WirelessPlugin.NotificationInfoType;
-using NetworkTopologyStatus = Honeywell.WirelessTool.WirelessPlugin.NetworkTopologyStatus;
+//using NotificationStateType = Honeywell.WirelessTool.WirelessPlugin.NotificationStateType;
+//using NotificationInfoType = Honeywell.WirelessTool.WirelessPlugin.NotificationInfoType;
+//using NetworkTopologyStatus = Honeywell.WirelessTool.WirelessPlugin.NetworkTopologyStatus;
 
 namespace Honeywell.WirelessTool.DiagnosticView
 {
