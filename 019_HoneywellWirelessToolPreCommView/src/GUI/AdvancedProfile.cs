@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
 using Honeywell.WirelessTool.WirelessInterfaces;
-using Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration;
+using static Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration;
 using System.Drawing;
 
 namespace Honeywell.WirelessTool.PreCommView.GUI
@@ -255,7 +255,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         #region Private Members
          
         private System.ComponentModel.IContainer components = null;
-        private AdvancedPrecomDetails m_objselectedAdvProfile = null;
+        private AdvancedPrecomDetails m_objselectedAdvProfile;
         private List<Frequency> m_objSelectedFrequency = null;
         private bool isChecked = true;
        
@@ -390,7 +390,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 chkbxSelectAll.Checked = false;
             }
 			// Here Freq settings are not applicable for Honeyview loaded profile 
-            if ((ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC || ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_CONTINUATION) && ToolGlobals.enumNavigatedFromWhichConfigButtonClick == NavigatedFromWhichConfigButtonClick.NODE_PAGE)
+            if ((ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_NEW || ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_CONTINUATION) && ToolGlobals.enumNavigatedFromWhichConfigButtonClick == NavigatedFromWhichConfigButtonClick.NODE_PAGE)
             {
                 listFrequency.Enabled = false;
             }
