@@ -7,6 +7,12 @@ namespace ToolFramework
     /// </summary>
     public class Constants
     {
+        // Read by the diagnostic view: the entity property that holds a shape's group, and the
+        // numbers its site-survey parser indexes with.
+        public const string GroupId = "GroupId";
+        public const int Zero = 0;
+        public const int Seven = 7;
+        public const int Eight = 8;
         public const string ACCESS_CONTROL = "AccessControl";
         public const string AC_ELEMENT = "AC";
         public const string APPLICATION = "Application";
