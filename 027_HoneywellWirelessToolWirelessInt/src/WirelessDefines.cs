@@ -968,7 +968,14 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         DEV_RESERVE_4 = 13,
         DEV_GATEWAY = 14,
         DEV_O2T_DETECTOR = 15,
-        DEV_INVALID = 16
+        DEV_INVALID = 16,
+        // Named by the diagnostic view's node list (002 ConnectNode); numbers chosen to be unique here.
+        VisualDevice = 400,
+        SmokeDevice = 401,
+        SiteServicePoint = 402,
+        IntelligentSounder = 403,
+        IP = 404,
+        HandHeld = 405
 
     }
 

@@ -2783,7 +2783,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 Entity objCreateNewEntity = WirelessPlugin.WirelessPlugin.m_objIProjectMgr.CreateEntity(
                     strProjectEntityID,
                     strDiagnosticViewID,
-                    Convert.ToUInt32(56),
+                    Convert.ToInt32(56),
                     true);                       
 
                WirelessPlugin.WirelessPlugin.m_objIProjectMgr.AddToParent(objCreateNewEntity, objDiagnosticView);
