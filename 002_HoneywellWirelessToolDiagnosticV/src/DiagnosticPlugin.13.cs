@@ -5,7 +5,7 @@ using System.Collections.Generic;
 using System.Drawing;
 using System.Windows.Forms;
 using ToolFramework;
-using ToolFramework.Utility;
+//using ToolFramework.Utility;
 //using Honeywell.Wireless.ConfigTool.ProjectMgr;
 using System.Globalization;
 using System.Threading;
@@ -212,7 +212,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Live Events Manager
         /// </summary>
-        Business.LiveEventsManager m_objLiveEventsManager = null;
+        internal Business.LiveEventsManager m_objLiveEventsManager = null;
 
         /// <summary>
         /// Maintains the ConnectionEntityTypeCode for the Connection Entity

@@ -27,6 +27,8 @@ using System.Security.Cryptography.X509Certificates;
 //using Honeywell.WirelessTool.Converters.Network;
 //using PlanMonEditor;
 
+using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
+using Honeywell.WirelessTool.DiagnosticView.Presentation;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     public partial class DiagnosticPlugin : IWirelessViewPlugin

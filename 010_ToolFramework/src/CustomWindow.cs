@@ -23,11 +23,6 @@ namespace ToolFramework
             set { m_strHelpId = value; }
         }
 
-        /// <summary>Where the main frame shows the window (a plug-in's screens ask for TOPMOST).</summary>
-        public enmWindowType WindowType { get; set; }
-
-        /// <summary>The state a plug-in gives its window; Inactive until it is used.</summary>
-        public CustomWindowState State { get; set; }
         /// <summary>
         /// Raised when the window becomes active, stops being active and is about to close, so an
         /// editor shown in it can join and leave the framework's events (its entity is the Tag).
@@ -35,6 +30,7 @@ namespace ToolFramework
         public event EditorActivateHandler EditorActivate;
         public event EditorActivateHandler EditorInActivate;
         public event EditorActivateHandler EditorClosing;
+
         protected override void OnActivated(System.EventArgs e)
         {
             base.OnActivated(e);
@@ -43,6 +39,7 @@ namespace ToolFramework
                 EditorActivate("EditorActivate", this.Text, this.Tag);
             }
         }
+
         protected override void OnDeactivate(System.EventArgs e)
         {
             base.OnDeactivate(e);
@@ -51,6 +48,7 @@ namespace ToolFramework
                 EditorInActivate("EditorInActivate", this.Text, this.Tag);
             }
         }
+
         protected override void OnFormClosing(FormClosingEventArgs e)
         {
             base.OnFormClosing(e);
@@ -59,5 +57,9 @@ namespace ToolFramework
                 EditorClosing("EditorClosing", this.Text, this.Tag);
             }
         }
+        /// <summary>Where the main frame shows the window (a plug-in's screens ask for TOPMOST).</summary>
+        public enmWindowType WindowType { get; set; }
+        /// <summary>The state a plug-in gives its window; Inactive until it is used.</summary>
+        public CustomWindowState State { get; set; }
     }
 }

@@ -12,10 +12,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
     using Honeywell.WirelessTool.WirelessInterfaces;
 
     using ToolFramework;
-    using ToolFramework.TCAException;
-    using ToolFramework.Util;
-    using ToolFramework.LogManager;
-    //using DiagnosticView.Presentation;
+    //using ToolFramework.TCAException;
+    //using ToolFramework.Util;
+    //using ToolFramework.LogManager;
+    using DiagnosticView.Presentation;
     //using DiagnosticView.ReportGenerator;
     //using DiagnosticView.Presentation.FilterProjects;
     //using DiagnosticView.Presentation.NetworkTopology.ReportView;
@@ -45,7 +45,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     using System.Reflection.Emit;
     using System.Security.Cryptography;
 
-    using ToolFramework.Project;
+    //using ToolFramework.Project;
     //using Honeywell.Planning.Lib.BusinessObjects;
     //using InterfaceWithPEProvider;
     //using Honeywell.WirelessTool.DiagnosticView.Common.CommandService;

@@ -7,17 +7,18 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using ToolFramework;
-using ToolFramework.Messages;
+//using ToolFramework.Messages;
 //using Honeywell.WirelessTool.WirelessComm.UIComponents;
 //using Honeywell.WirelessTool.Utilities;
 //using Honeywell.WirelessTool.WirelessInterfaces.ExportNetLogForSAP;
 //using Honeywell.WirelessTool.ExportNetLogForSAP;
 //using Honeywell.WirelessTool.ExportNetLogForSAP.Entities;
 using System.Text;
-using ToolFramework.Utilities;
+//using ToolFramework.Utilities;
 using System.Linq;
 using System.Windows.Forms;
 
+using PlanningEditor.DrawLib.Globals;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     #region Grouping Logic
@@ -337,7 +338,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             m_objprjrootentity = m_objIProjectMgr.GetActiveProject();
 
             #region Test TakenOut
-            List<WirelessNode> lstDownloadedNodes = DiagnosticsGlobal.GetDownloadedNodesList(m_objprjrootentity, m_objIProjectMgr);
+            EntityCollection lstDownloadedNodes = DiagnosticsGlobal.GetDownloadedNodesList(m_objprjrootentity, m_objIProjectMgr);
             #endregion Test TakenOut
         }
 

@@ -1162,14 +1162,14 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                 } 
                             }
 
-                            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus objDevicesBatteryStatus = new NetworkStatData.DevicesBatteryStatus()
+                            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus objDevicesBatteryStatus = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus()
                                 {
                                     DevicesBatteryStatus_PropertyName = "Device - " +
                                      GetTypePrefix( WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.lstDeviceStatistics[localCount].deviceType ) +
                                      WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.lstDeviceStatistics[localCount].deviceSLCAddress,
                                     DevicesBatteryStatus_PropertyValue = validVCC.Equals( "0" ) ? "NA" : validVCC + " V",
                                     DevicesBatteryStatus_MissingBatteriesNumbers = lstBatteryMissing,
-                                    DevicesBatteryStatus_PropertyValidationError = NetworkStatData.NetworkStatsValidationError.NONE,
+                                    DevicesBatteryStatus_PropertyValidationError = Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatsValidationError.NONE,
                                     DevicesBatteryStatus_PropertyTooltip = ""
                                 };
 
