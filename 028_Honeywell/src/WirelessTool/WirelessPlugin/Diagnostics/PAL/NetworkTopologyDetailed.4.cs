@@ -92,7 +92,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                     if (bRetreivedTopologyAtleastOnce && (null != WirelessPlugin.objDiagnosticPlugin))
                     {
-                        WirelessPlugin.objDiagnosticPlugin.ShowHideToolbar(show: true);
+                        WirelessPlugin.objDiagnosticPlugin.ShowHideToolbar(true);
                     }
                     ShowHidebuttonViewSavedTopology();
                     ShowHideSilenceCollapseTrafficButtons(bTopologyRetrieved);
@@ -220,7 +220,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                     if (bRetreivedTopologyAtleastOnce && (null != WirelessPlugin.objDiagnosticPlugin))
                     {
-                        WirelessPlugin.objDiagnosticPlugin.ShowHideToolbar(show: true);
+                        WirelessPlugin.objDiagnosticPlugin.ShowHideToolbar(true);
                     }
                     ShowHidebuttonViewSavedTopology();
                     ShowHideSilenceCollapseTrafficButtons(bTopologyRetrieved);
@@ -365,7 +365,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                 ReadjustScreen(true, true, true);
                 WirelessPlugin.dlgInitializeDiagnosticsPlugin();
-                WirelessPlugin.objDiagnosticPlugin.RetrieveNetworkTopology(null, showprogress: false);
+                WirelessPlugin.objDiagnosticPlugin.RetrieveNetworkTopology(null, false);
 
                 return true;
             }

@@ -25,6 +25,7 @@ using Honeywell.WirelessTool.WirelessPlugin;
 using Microsoft.Win32;
 
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics;
+using NetworkStatData = Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData;
 //using Honeywell.PCTools.Diagnostics.PAL.NetworkHealthInfo;
 //using Honeywell.PCTools.Diagnostics.PAL.DeviceSettings;
 //using Honeywell.PCTools.Diagnostics.PAL.Metrics;

@@ -180,7 +180,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         public PALEventHandlers mHandler = new PALEventHandlers();
         private Honeywell.WirelessTool.DiagnosticView.Presentation.EventManagementDisplayForm m_frmEventManagementDisplay;
         private ICommManager m_objCommMgrLocal;
-        private List<Honeywell.WirelessTool.DiagnosticView.EventEntities> m_objEventEntitiesListHistory;
+        private List<byte[]> m_objEventEntitiesListHistory;
         private IToolInfrastructure m_objIToolInfrastructure;
         private Entity m_objRootEntity;
         private Honeywell.WirelessTool.DiagnosticView.Business.EventManager mgr;
@@ -1062,7 +1062,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         /// <summary>Exports the gateway history shown in the History tab to an Excel file the user names.</summary>
         private void ExportEvents()
         {
-            if (m_objEventEntitiesListHistory == null || m_objEventEntitiesListHistory.Count == 0)
+            if (m_frmEventManagementDisplay == null || m_frmEventManagementDisplay.EventEntities == null || m_frmEventManagementDisplay.EventEntities.Count == 0)
             {
                 MessageBox.Show(strNoData, strError, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -1073,7 +1073,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 {
                     return;
                 }
-                if (new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcel(sfd.FileName, m_objEventEntitiesListHistory) == 0)
+                if (new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcel(sfd.FileName, m_frmEventManagementDisplay.EventEntities) == 0)
                 {
                     MessageBox.Show(strMessage1, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
@@ -1167,7 +1167,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         }
 
         /// <summary>Fills the search list with the topology's devices: label to serial number.</summary>
-        private void FillSearchCombobox(string strMeshID)
+        public void FillSearchCombobox(string strMeshID)
         {
             dctSearch.Clear();
             if (WirelessPlugin.objDiagnosticPlugin == null || WirelessPlugin.objDiagnosticPlugin.dtNetworkTopology == null)

@@ -729,7 +729,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                                     WirelessPlugin.objScanForm.bIsUpdateCommandsInProgress = false;
                                     WirelessPlugin.objScanForm.bIsMUSessionValid = false;
                                     WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.cmbBoxFirmwareVersion.IsEnabled = true;
-                                    WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(isMeshUpdateSuccessful: false, isMeshUpdateFailed: true);
+                                    WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(false, true);
                                     Application.DoEvents();
                                     return;
                                 }
@@ -744,7 +744,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                                 // it are then silent because the flag is cleared.
                                 if (WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.MeshesInRange.Any(mesh => mesh.GatewaySerialNo == gtwSerialNo && mesh.Status == MeshOverallStatus.UpdateSucceeded))
                                 {
-                                    WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(isMeshUpdateSuccessful: true, isMeshUpdateFailed: false);
+                                    WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(true, false);
                                     WirelessPlugin.objDiagnosticPlugin.bShowGatewayRebootMessage = false;
                                     Application.DoEvents();                                    
                                 }

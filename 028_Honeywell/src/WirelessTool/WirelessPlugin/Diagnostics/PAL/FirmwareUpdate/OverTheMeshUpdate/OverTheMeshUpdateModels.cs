@@ -14,7 +14,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string SerialNo { get; set; }
         public NodeType type { get; set; }
         public int meshSLCAddress { get; set; }
-        public short SlotNum { get; set; }
+        public int SlotNum { get; set; }
         public string MeshID { get; set; }
         public FireBrand BrandType { get; set; }
         public FirmwareBinDeviceType DeviceType { get; set; }
@@ -85,7 +85,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string DevicesCount { get; set; }
         public bool SelectedGateway { get; set; }
         public bool IsRadioButtonEnabled { get; set; }
-        public double PercentComplete { get; set; }
+        public string PercentComplete { get; set; }
         public System.Windows.Visibility ProgressUpdateGoingOn { get; set; }
         public MeshOverallStatus Status { get; set; }
         public ObservableCollection<DevicesAttributes> DevicesInRange { get; set; }
