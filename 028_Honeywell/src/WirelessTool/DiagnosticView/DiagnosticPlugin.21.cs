@@ -29,6 +29,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         public bool boolDNPHardcoded = false;
 
+        /// <summary>The network statistics table the wireless plug-in shows (menu 1311).</summary>
+        public WirelessPlugin.TabularTopology frmTabularTopology = null;
+
         /// <summary>
         /// The gateway whose commissioning or topology retrieval the communicator started.
         /// </summary>

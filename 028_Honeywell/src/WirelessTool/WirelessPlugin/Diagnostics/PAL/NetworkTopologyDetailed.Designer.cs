@@ -242,6 +242,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         private System.ComponentModel.IContainer components = null;
         private ToolOptionsHolder objToolOptions;
 
+        /// <summary>Marshals a live-event line onto the screen's thread.</summary>
+        private delegate void deltypeAddLiveEventsDetails(string strDetails, string gtwSerialNo);
+
         private void InitializeComponent()
         {
             this.components = new System.ComponentModel.Container();
