@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using Honeywell.WirelessTool.DiagnosticView;
 using System.Drawing;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
@@ -17,7 +20,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
     {
         public PALEventHandlers objPALEventHandlers = new PALEventHandlers();
         public Panel panelPlanningEditor;
+        /// <summary>The gateways listed, in row order, and the row selected.</summary>
+        public List<WirelessNode> lstDisplayedNode = new List<WirelessNode>();
+        public int nRowIndexSelected = 0;
         private DataGridView gridGateways;
+        private Label labelStatus;
         private ToolOptionsHolder objToolOptions;
 
         public CreateMeshNetwork()
@@ -27,8 +34,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             gridGateways.Columns.Add("colMeshID", "Mesh ID");
             gridGateways.Columns.Add("colDevices", "Devices");
             gridGateways.CellDoubleClick += new DataGridViewCellEventHandler(gridGateways_CellDoubleClick);
+            gridGateways.SelectionChanged += delegate { if (gridGateways.CurrentRow != null) nRowIndexSelected = gridGateways.CurrentRow.Index; };
             panelPlanningEditor = new Panel { Dock = DockStyle.Fill };
+            labelStatus = new Label { Dock = DockStyle.Bottom, Height = 22 };
             Controls.Add(panelPlanningEditor);
+            Controls.Add(labelStatus);
             Controls.Add(gridGateways);
             Text = "Mesh Configuration";
         }
@@ -44,15 +54,72 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         public void PopulateDatagrid()
         {
             gridGateways.Rows.Clear();
+            lstDisplayedNode.Clear();
             if (WirelessPlugin.objScanForm == null)
             {
                 return;
             }
             foreach (WirelessNode objGateway in WirelessPlugin.objScanForm.lstGUINodesGateways)
             {
+                lstDisplayedNode.Add(objGateway);
                 int iDevices = objGateway.gateOnlyAttributes == null ? 0 : objGateway.gateOnlyAttributes.iNumberOfDevices;
                 gridGateways.Rows.Add(objGateway.SerialNo, objGateway.strMeshID, iDevices);
             }
+        }
+
+        /// <summary>
+        /// Writes a device found during mesh formation into a row of the topology table: its
+        /// serial number, SLC address, type, firmware version and battery state.
+        /// </summary>
+        public void PopulateDeviceFieldsInDatatable(DataTable dtTopology, int iRowIndex, WirelessNode objNode)
+        {
+            DataRow objRow = dtTopology.Rows[iRowIndex];
+            objRow[(int)DT_NwtColIndex.NwtSerialNumber] = objNode.SerialNo;
+            objRow[(int)DT_NwtColIndex.SLC_Station_ID] = objNode.iSLCAddress.ToString();
+            objRow[(int)DT_NwtColIndex.NwtHwModelNum] = objNode.Type.ToString();
+            objRow[(int)DT_NwtColIndex.NwtFwRevNum] = objNode.strSoftwareVersion;
+            objRow[(int)DT_NwtColIndex.NodeBatteryStatus] = objNode.BatteyStatus.ToString();
+        }
+
+        /// <summary>The gateway list again, with the latest counts, while the mesh forms.</summary>
+        public void UpdateMeshFormationDetailsDynamically()
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action(UpdateMeshFormationDetailsDynamically));
+                return;
+            }
+            int iSelected = nRowIndexSelected;
+            PopulateDatagrid();
+            if (iSelected < gridGateways.Rows.Count)
+            {
+                nRowIndexSelected = iSelected;
+            }
+        }
+
+        public void ChangeStatus_MeshFormationStarted()
+        {
+            SetStatus("Mesh formation in progress...");
+        }
+
+        public void ChangeStatus_MOStarted()
+        {
+            SetStatus("Mesh optimization in progress...");
+        }
+
+        public void RestructuringDone()
+        {
+            SetStatus("Mesh restructuring done.");
+        }
+
+        private void SetStatus(string strStatus)
+        {
+            if (InvokeRequired)
+            {
+                Invoke(new Action<string>(SetStatus), strStatus);
+                return;
+            }
+            labelStatus.Text = strStatus;
         }
 
         /// <summary>

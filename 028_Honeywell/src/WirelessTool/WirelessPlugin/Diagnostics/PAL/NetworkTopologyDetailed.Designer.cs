@@ -242,6 +242,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         private System.ComponentModel.IContainer components = null;
         private ToolOptionsHolder objToolOptions;
 
+        /// <summary>Whether the RSSI values are shown on the links.</summary>
+        public bool RSSIVisibilityStatus { get { return checkBoxRSSI.Checked; } }
+
+        /// <summary>Whether the repeater suggestions are shown on the links.</summary>
+        public bool RepeaterVisibilityStatus { get { return checkBoxRepeater.Checked; } }
+
         /// <summary>Marshals a live-event line onto the screen's thread.</summary>
         private delegate void deltypeAddLiveEventsDetails(string strDetails, string gtwSerialNo);
 
@@ -1188,7 +1194,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         }
 
         /// <summary>The trouble-reporting states last set on the selected gateway, shown in the advanced options.</summary>
-        private void RetrieveDiagnosticUIState()
+        public void RetrieveDiagnosticUIState()
         {
             if (WirelessPlugin.objAdvancedFunctions == null || wirelessNodeSelectedOnCommunicator == null)
             {

@@ -13,6 +13,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     {
         private readonly Action actCancel;
         private string strCancelConfirmation = "Do you want to cancel the operation?";
+        private bool bConfirmCancel = true;
         private Label labelMessage;
         private ProgressBar progressBar;
         private Button buttonCancel;
@@ -57,6 +58,18 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             progressBar.Value = 0;
         }
 
+        /// <summary>Lets the user cancel, or not.</summary>
+        public void EnableCancel(bool bEnable)
+        {
+            buttonCancel.Enabled = bEnable;
+        }
+
+        /// <summary>Cancel then acts at once, without asking for confirmation.</summary>
+        public void DisableConfirmationScreen()
+        {
+            bConfirmCancel = false;
+        }
+
         public void ProgressStepUp()
         {
             if (progressBar.Style != ProgressBarStyle.Marquee && progressBar.Value < progressBar.Maximum)
@@ -67,7 +80,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(this, strCancelConfirmation, "SWIFT Tools", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (!bConfirmCancel || MessageBox.Show(this, strCancelConfirmation, "SWIFT Tools", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 buttonCancel.Enabled = false;
                 if (actCancel != null)
