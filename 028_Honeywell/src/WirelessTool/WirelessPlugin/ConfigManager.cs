@@ -539,20 +539,79 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         #region Public Methods
 
         /// <summary>
-        /// This returns true without using path or loading anything into xmldoc, so every reader
-        /// above sees an empty document.
+        /// Loads the configuration file into xmldoc: the settings XML under WirelessConfiguration,
+        /// stored encrypted the way the plug-in's DecryptFile reads it (a plain XML file is read as
+        /// it is), then builds the region configuration from it. A file that is missing or does not
+        /// read gives false.
         /// </summary>
         public bool Initialize(string path)
         {
-             return true;
+            try
+            {
+                byte[] btBuffer = System.IO.File.ReadAllBytes(path);
+                string strXml;
+                try
+                {
+                    using (System.Security.Cryptography.Aes aes = System.Security.Cryptography.Aes.Create())
+                    {
+                        aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
+                        aes.KeySize = 128;
+                        aes.Key = new byte[16];
+                        aes.IV = new byte[16];
+                        using (System.Security.Cryptography.ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV))
+                        {
+                            strXml = System.Text.Encoding.UTF8.GetString(decryptor.TransformFinalBlock(btBuffer, 0, btBuffer.Length));
+                        }
+                    }
+                }
+                catch (System.Security.Cryptography.CryptographicException)
+                {
+                    strXml = System.Text.Encoding.UTF8.GetString(btBuffer);
+                }
+                xmldoc.LoadXml(strXml.TrimStart('\uFEFF'));
+                GetConfiguration();
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         /// <summary>
-        /// Returns objRegionConfig, which nothing shown here assigns, so the result stays at its
-        /// default of null.
+        /// Builds the region configuration from the loaded settings, once; later calls return the
+        /// same object.
         /// </summary>
         public RegionConfiguration GetConfiguration()
         {
+            if (objRegionConfig == null)
+            {
+                objRegionConfig = new RegionConfiguration();
+                objRegionConfig.sRegionInformation = GetInnerText("RegionInformation");
+                objRegionConfig.sOEMID = GetInnerText("OEMID");
+                int iLength;
+                if (int.TryParse(GetInnerText("SerialNumberLength"), out iLength))
+                {
+                    objRegionConfig.iSerialNumberLength = iLength;
+                }
+                objRegionConfig.sNoOfSerialNumberBytes = GetInnerText("NoOfSerialNumberBytes");
+                objRegionConfig.lstCountries = GetCountryValues("Countries", "Country");
+                objRegionConfig.lstFrequencies = GetFrequencyuListValues("Frequencies", "Frequency");
+                objRegionConfig.sDefaultCountry = GetAttribute("Default", "Countries");
+                objRegionConfig.sDefaultPanel = GetInnerText("DefaultPanel");
+                objRegionConfig.sDeviceType = GetInnerText("DeviceType");
+                objRegionConfig.sDefaultDevice = GetInnerText("DefaultDevice");
+                objRegionConfig.lstFirePanelBrandConfig = GetFirePanelBrandsAndPanelTypes("FirePanelBrands", "FirePanelBrand");
+                objRegionConfig.lstDeviceSupported = GetNodeValues("DevicesSupported", "Device");
+                objRegionConfig.lstAdvancePreComSpecification = GetAdvcancePreComDetails("AdvancePreComSpecification", "Specification");
+                objRegionConfig.lstWirelessAdaptorTypes = GetAdaptorTypes("WirelessAdaptorTypes", "AdaptorType");
+                objRegionConfig.objComCustomParam = GetComCustomParamDetails("ComCustomParam");
+                int iDevices;
+                if (int.TryParse(GetInnerText("NumberOfDevices"), out iDevices))
+                {
+                    objRegionConfig.nNumberOfDevices = iDevices;
+                }
+            }
             return objRegionConfig;
         }
 
