@@ -6,8 +6,9 @@ using System.Resources;
 namespace ToolFramework
 {
     /// <summary>
-    /// The plug-in's rules (editor, search, enumeration, connection, naming rules). The rule
-    /// files are not read yet: the rule lists stay empty and the queries find no rule.
+    /// The plug-in's rules. Property values and attributes of entity types, and which types may
+    /// be children of which, come from the entity definitions (EDL). The rule files (RDL: editor,
+    /// search, enumeration, connection, naming rules) are not read yet: those lists stay empty.
     /// </summary>
     public class RuleMgr : IRuleMgr
     {
@@ -29,9 +30,19 @@ namespace ToolFramework
 
         public string ResolveDisplayFormat(Entity objEntity, string strPropertyName) { return null; }
 
-        public string GetPropertyValue(int nEntityTypeCode, string strProperty) { return null; }
+        /// <summary>A property of an entity type, as its definition (EDL) gives it.</summary>
+        public string GetPropertyValue(int nEntityTypeCode, string strProperty)
+        {
+            Entity objTemplate = GetTemplate(nEntityTypeCode);
+            return objTemplate == null ? null : objTemplate.GetPropertyValue(strProperty);
+        }
 
-        public string GetAttributeValue(int nEntityTypeCode, string strProperty, string strAttribute) { return null; }
+        /// <summary>An attribute of a property of an entity type, as its definition gives it.</summary>
+        public string GetAttributeValue(int nEntityTypeCode, string strProperty, string strAttribute)
+        {
+            Entity objTemplate = GetTemplate(nEntityTypeCode);
+            return objTemplate == null ? null : objTemplate.GetAttributeValue(strProperty, strAttribute);
+        }
 
         public System.Collections.ArrayList GetEditorRules() { return m_arrEditorRules; }
 
@@ -65,23 +76,39 @@ namespace ToolFramework
 
         public System.Collections.ArrayList GetEditContextMenu(Entity objSelectedEntity, string strWindowName, EditorRules objEditorRule, bool bPasteOnParent) { return default(System.Collections.ArrayList); }
 
-        public MaxChild CanAddTypeCode(Entity objParentEntity, int ChildEntityTypeCode) { return default(MaxChild); }
+        public MaxChild CanAddTypeCode(Entity objParentEntity, int ChildEntityTypeCode)
+        {
+            MaxChild objMaxChild = new MaxChild();
+            objMaxChild.CanAdd = objParentEntity != null && IsParentType(ChildEntityTypeCode, objParentEntity.EntityTypeCode);
+            return objMaxChild;
+        }
 
         public bool IsEntityNameValid(Entity objEntity, string strName) { return false; }
 
         public string HandleReferenceAndCustomEditor(Entity objEntity, string strPropertyName,ref string strReferenceID) { return null; }
 
-        public bool IsValidChild(Entity objChildEntity, Entity objParentEntity) { return false; }
+        /// <summary>A child type may sit under the types its definition names in ParentTypeCode (a comma list).</summary>
+        public bool IsValidChild(Entity objChildEntity, Entity objParentEntity)
+        {
+            return objChildEntity != null && objParentEntity != null && IsParentType(objChildEntity.EntityTypeCode, objParentEntity.EntityTypeCode);
+        }
 
         public bool GetPropertiesWithAttribute(Entity objEntity, TFAttribute objAttribute, ref PropertyCollection objPropCol) { return false; }
 
         public EditorRules GetEditorRuleForEntity(Entity objEntity, string strViewName, enmWindowType enmWindowType) { return default(EditorRules); }
 
-        public bool IsAlphaNumeric(string strToCheck) { return false; }
+        public bool IsAlphaNumeric(string strToCheck)
+        {
+            return !string.IsNullOrEmpty(strToCheck) && System.Text.RegularExpressions.Regex.IsMatch(strToCheck, "^[A-Za-z0-9]+$");
+        }
 
         public string GetEntityNameCode(string strName) { return null; }
 
-        public bool SetAttributeValue(int nEntityTypeCode, string strPropertyName, string strAttributeName, string strAttributeValue) { return false; }
+        public bool SetAttributeValue(int nEntityTypeCode, string strPropertyName, string strAttributeName, string strAttributeValue)
+        {
+            Entity objTemplate = GetTemplate(nEntityTypeCode);
+            return objTemplate != null && objTemplate.SetAttributeValue(strPropertyName, strAttributeName, strAttributeValue);
+        }
 
         public string GetEntityInfoInTextForPrint(Entity objEntity) { return null; }
 
@@ -134,5 +161,31 @@ namespace ToolFramework
 
         public void EventHandler(object sender, EntityEventArgs args) {  }
 
+        private Entity GetTemplate(int nEntityTypeCode)
+        {
+            if (m_objIToolInfrastructure == null)
+            {
+                return null;
+            }
+            IEntityMgr objIEntityMgr = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIEntityMgr();
+            return objIEntityMgr == null ? null : objIEntityMgr.GetEntityFromTypeCode(nEntityTypeCode);
+        }
+
+        private bool IsParentType(int nChildTypeCode, int nParentTypeCode)
+        {
+            string strParentTypeCodes = GetPropertyValue(nChildTypeCode, "ParentTypeCode");
+            if (strParentTypeCodes == null)
+            {
+                return false;
+            }
+            foreach (string strCode in strParentTypeCodes.Split(','))
+            {
+                if (strCode.Trim() == nParentTypeCode.ToString())
+                {
+                    return true;
+                }
+            }
+            return false;
+        }
     }
 }
