@@ -162,7 +162,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
         public enum RegionCode
         {
-            NotAssigned = -1, None = 0 , NA = 1, AUS = 2 
+            NotAssigned = -1, None = 0 , NA = 1, AUS = 2 ,
+            // The regions the statistics views also test for (GatewayData, NetworkStatsManager).
+            BRAZIL = 3, ChinaDFS = 4
         }
         #endregion Pre comm function classifications
         #region Lists For Devices

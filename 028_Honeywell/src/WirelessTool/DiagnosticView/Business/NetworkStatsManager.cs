@@ -705,7 +705,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 // For the ChinaDFS region the two power-fail bytes are always present, whatever
                 // the firmware version. Elsewhere they are read only from version 3.0 on, and only
                 // then are the version strings copied into the stats.
-                if (WirelessPlugin.WirelessPlugin.GetActiveRegionCode() == (int)Enums.RegionCode.ChinaDFS)
+                if (WirelessPlugin.WirelessPlugin.GetActiveRegionCode() == (int)WirelessPlugin.ToolGlobals.RegionCode.ChinaDFS)
                 {
                     nStatsData.powerFailRecoveryCount = Convert.ToString(wPacket.Payload[iCounter++]);
                     nStatsData.powerFailDetectionCount = Convert.ToString(wPacket.Payload[iCounter++]);

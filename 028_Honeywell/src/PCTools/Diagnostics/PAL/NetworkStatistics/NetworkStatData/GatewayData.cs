@@ -288,7 +288,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
                 // The Brazil region always gets the two power-fail counters, whatever the firmware
                 // version. Other regions get them only on firmware 3.0 or later, which also adds
                 // the RF, SLC and hardware version rows.
-                if (WirelessPlugin.WirelessPlugin.GetActiveRegionCode() == (int)RegionCode.BRAZIL)
+                if (WirelessPlugin.WirelessPlugin.GetActiveRegionCode() == (int)ToolGlobals.RegionCode.BRAZIL)
                 {
                     lstStatsCount.Add(new FunctionalStatisticsCount() { FunctionalStatisticsCount_PropertyName = "Power Fail Recovery", FunctionalStatisticsCount_PropertyValue = WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.powerFailRecoveryCount, FunctionalStatisticsCount_PropertyValidationError = NetworkStatsValidationError.NONE, FunctionalStatisticsCount_PropertyTooltip = "" });
                     lstStatsCount.Add(new FunctionalStatisticsCount() { FunctionalStatisticsCount_PropertyName = "Power Fail Detection", FunctionalStatisticsCount_PropertyValue = WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.powerFailDetectionCount, FunctionalStatisticsCount_PropertyValidationError = NetworkStatsValidationError.NONE, FunctionalStatisticsCount_PropertyTooltip = "" });
