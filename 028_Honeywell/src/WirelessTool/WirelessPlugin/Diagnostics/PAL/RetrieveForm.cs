@@ -65,9 +65,27 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             }
         }
 
+        /// <summary>
+        /// Lets the user cancel, or not (the diagnostic view's topology retrieval).
+        /// </summary>
+        public void EnableCancel(bool bEnable)
+        {
+            buttonCancel.Enabled = bEnable;
+        }
+
+        /// <summary>
+        /// Cancel acts at once, without asking for confirmation first.
+        /// </summary>
+        public void DisableConfirmationScreen()
+        {
+            bConfirmCancel = false;
+        }
+
+        private bool bConfirmCancel = true;
+
         private void buttonCancel_Click(object sender, EventArgs e)
         {
-            if (MessageBox.Show(this, strCancelConfirmation, "SWIFT Tools", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+            if (!bConfirmCancel || MessageBox.Show(this, strCancelConfirmation, "SWIFT Tools", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
             {
                 buttonCancel.Enabled = false;
                 if (actCancel != null)
