@@ -221,7 +221,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bFlagIsTopologyFetched;
         private bool bISScanStoppedIn;
         private bool bIfOfflineDevicesInMesh;
-        private bool bIfUSBRemoved;
+        internal bool bIfUSBRemoved;
         private bool bIsBatteryStatusChanged;
         private bool bIsCalledFromSort;
         private bool bIsFlagColorGlobal;
