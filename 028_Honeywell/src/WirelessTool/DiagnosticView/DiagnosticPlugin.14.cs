@@ -202,7 +202,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
         //Variable to set the Level for all second level entities
         private int nY_SecondLevelOffset = 5;
 
-        private System.Windows.Media.Typeface typeFace_Device = new System.Windows.Media.Typeface("Calibri");
+        // A property, not a field: a WPF-typed field would keep the plug-in from loading where WPF does not run.
+        private System.Windows.Media.Typeface typeFace_Device { get { return new System.Windows.Media.Typeface("Calibri"); } }
         private double nFontSizeOfDecorators_Middle = 5.0;
         private double nFontSizeOfDecorators_Bottom = 10.0;
 
@@ -210,7 +211,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// This variable is used to store the Decorators used to display connection lines info
         /// </summary>
-        private List<TextDecorator> lstTextDecorator_ConnectionLines = new List<TextDecorator>();
+        private List<Decorator> lstTextDecorator_ConnectionLines = new List<Decorator>();
 
         private int nGroupingEntityTypeCode = 43;
         public int nPacketsRecieved_ForMessageDisplay = -1;
