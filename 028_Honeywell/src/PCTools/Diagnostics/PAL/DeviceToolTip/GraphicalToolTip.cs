@@ -13,7 +13,10 @@ namespace Honeywell.PCTools.Diagnostics.PAL.DeviceToolTip
 {
     internal class GraphicalToolTip : System.Windows.Forms.ToolTip
     {
-        private System.Windows.Controls.Control tooltipContent;
+        // Kept as object with a typed property: a WPF-typed field would keep this WinForms tooltip
+        // (and the scan screen that creates it) from loading where WPF does not run.
+        private object objTooltipContent;
+        private System.Windows.Controls.Control tooltipContent { get { return (System.Windows.Controls.Control)objTooltipContent; } set { objTooltipContent = value; } }
 
         private IContainer components;
 
