@@ -294,7 +294,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     }
                 }
             }
-            pAfterExcelProcess[iindex].Kill();
+            // Only an Excel process this export started is killed; there is none when no Excel runs.
+            if( iindex < pAfterExcelProcess.Length ) pAfterExcelProcess[iindex].Kill();
         }
 
         public int exportToExcel( string strFileName, List<EventEntities> m_lstEventEntities )
