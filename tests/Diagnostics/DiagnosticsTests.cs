@@ -66,5 +66,26 @@ namespace Tests.Diagnostics
             payload[15] = 0;
             Assert.Null(new SiteSurveyManager().parseSurveyData(new List<WirelessPacket> { packet }, ref bIsFirstDevice));
         }
+
+        /// <summary>
+        /// Job 3: a history record of an interference-mode entry is decoded by the event manager
+        /// into its status, the number of devices and one SLC field per device.
+        /// </summary>
+        [Fact]
+        public void ParseEvents_DecodesAnInterferenceModeEntry()
+        {
+            // 84, entry, 2 devices, the two-byte device-kind mask, the two SLC addresses, then
+            // seconds, minutes, hours, day, month and the year (low byte, high byte).
+            byte[] record = { 84, 1, 2, 0x80, 0x00, 21, 22, 5, 4, 3, 13, 12, 0xEA, 0x07 };
+
+            List<EventEntities> lstEvents = new EventManager().ParseEvents(new List<byte[]> { record }, true);
+
+            Assert.Single(lstEvents);
+            Assert.Equal("Interference Mode", lstEvents[0].EventName);
+            Assert.Equal("Entry", lstEvents[0].Fields["Status"]);
+            Assert.Equal("2", lstEvents[0].Fields["Number of devices"]);
+            Assert.EndsWith(":21", lstEvents[0].Fields["Device 1 SLC "]);
+            Assert.EndsWith(":22", lstEvents[0].Fields["Device 2 SLC "]);
+        }
     }
 }
