@@ -26,7 +26,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         }
 
         private bool DeviceJoinsRefreshRequired;
-        public System.Windows.Forms.Panel NetworkStats;
+        public System.Windows.Forms.TabControl NetworkStats;
         public System.Windows.Forms.TabControl TabCTRLTopology;
         public System.Windows.Forms.TabPage TabHistory;
         private bool bAddedLiveEventsStatusWindowsHeightToPanelMainHolder;
@@ -180,7 +180,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         public PALEventHandlers mHandler = new PALEventHandlers();
         private Honeywell.WirelessTool.DiagnosticView.Presentation.EventManagementDisplayForm m_frmEventManagementDisplay;
         private ICommManager m_objCommMgrLocal;
-        private List<Honeywell.WirelessTool.DiagnosticView.EventEntities> m_objEventEntitiesListHistory;
+        private List<byte[]> m_objEventEntitiesListHistory;
         private IToolInfrastructure m_objIToolInfrastructure;
         private Entity m_objRootEntity;
         private Honeywell.WirelessTool.DiagnosticView.Business.EventManager mgr;
@@ -197,7 +197,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         public System.Windows.Forms.Panel panelLegend;
         public System.Windows.Forms.Panel panelMainHolder;
         public System.Windows.Forms.Panel panelPlanningEditor;
-        private Honeywell.WirelessTool.DiagnosticView.Presentation.RetrieveHistoryEvent retrieveHistoryEvent;
+        public Honeywell.WirelessTool.DiagnosticView.Presentation.RetrieveHistoryEvent retrieveHistoryEvent;
         private const string str127 = "127";
         private const string str255 = "255";
         private const string strAVBase = "AV Base";
@@ -241,6 +241,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         private System.Windows.Forms.TabPage tabPageNeighbors;
         private System.ComponentModel.IContainer components = null;
         private ToolOptionsHolder objToolOptions;
+
+        /// <summary>Whether the RSSI values are shown on the links.</summary>
+        public bool RSSIVisibilityStatus { get { return checkBoxRSSI.Checked; } }
+
+        /// <summary>Whether the repeater suggestions are shown on the links.</summary>
+        public bool RepeaterVisibilityStatus { get { return checkBoxRepeater.Checked; } }
+
+        /// <summary>Marshals a live-event line onto the screen's thread.</summary>
+        private delegate void deltypeAddLiveEventsDetails(string strDetails, string gtwSerialNo);
 
         private void InitializeComponent()
         {
@@ -372,7 +381,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.tabPageBasic = new System.Windows.Forms.TabPage();
             this.tabPageChildren = new System.Windows.Forms.TabPage();
             this.tabPageParents = new System.Windows.Forms.TabPage();
-            this.NetworkStats = new System.Windows.Forms.Panel();
+            this.NetworkStats = new System.Windows.Forms.TabControl();
             this.TabCTRLTopology = new System.Windows.Forms.TabControl();
             this.TabHistory = new System.Windows.Forms.TabPage();
             this.tabControlProp = new System.Windows.Forms.TabControl();
@@ -967,12 +976,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.tabPageNeighbors.Controls.Add(this.gridNeighbors);
             this.tabPageNeighbors.Controls.Add(this.lblRSSITime);
             this.TabCTRLTopology.Controls.Add(this.tabPageProperties);
-            this.TabCTRLTopology.Controls.Add(this.TabHistory);
-            this.TabCTRLTopology.Controls.Add(this.tabPageStatistics);
-            this.TabCTRLTopology.Controls.Add(this.tabPageNeighbors);
-            this.NetworkStats.Controls.Add(this.networkStatHolder);
-            this.NetworkStats.Controls.Add(this.lblNWStatRetrievalInfo);
-            this.NetworkStats.Controls.Add(this.nwStatHeaderPanel);
+            this.tabPageStatistics.Controls.Add(this.networkStatHolder);
+            this.tabPageStatistics.Controls.Add(this.lblNWStatRetrievalInfo);
+            this.tabPageStatistics.Controls.Add(this.nwStatHeaderPanel);
+            this.NetworkStats.Controls.Add(this.TabHistory);
+            this.NetworkStats.Controls.Add(this.tabPageStatistics);
+            this.NetworkStats.Controls.Add(this.tabPageNeighbors);
             this.panelMainHolder.Controls.Add(this.panelPlanningEditor);
             this.panelMainHolder.Controls.Add(this.TabCTRLTopology);
             this.panTopBannerFullScreen.Controls.Add(this.btnShowHelp);
@@ -1062,7 +1071,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         /// <summary>Exports the gateway history shown in the History tab to an Excel file the user names.</summary>
         private void ExportEvents()
         {
-            if (m_objEventEntitiesListHistory == null || m_objEventEntitiesListHistory.Count == 0)
+            if (m_frmEventManagementDisplay == null || m_frmEventManagementDisplay.EventEntities == null || m_frmEventManagementDisplay.EventEntities.Count == 0)
             {
                 MessageBox.Show(strNoData, strError, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
@@ -1073,7 +1082,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 {
                     return;
                 }
-                if (new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcel(sfd.FileName, m_objEventEntitiesListHistory) == 0)
+                if (new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcel(sfd.FileName, m_frmEventManagementDisplay.EventEntities) == 0)
                 {
                     MessageBox.Show(strMessage1, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
@@ -1167,7 +1176,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         }
 
         /// <summary>Fills the search list with the topology's devices: label to serial number.</summary>
-        private void FillSearchCombobox(string strMeshID)
+        public void FillSearchCombobox(string strMeshID)
         {
             dctSearch.Clear();
             if (WirelessPlugin.objDiagnosticPlugin == null || WirelessPlugin.objDiagnosticPlugin.dtNetworkTopology == null)
@@ -1185,7 +1194,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         }
 
         /// <summary>The trouble-reporting states last set on the selected gateway, shown in the advanced options.</summary>
-        private void RetrieveDiagnosticUIState()
+        public void RetrieveDiagnosticUIState()
         {
             if (WirelessPlugin.objAdvancedFunctions == null || wirelessNodeSelectedOnCommunicator == null)
             {
