@@ -21,6 +21,10 @@ namespace ToolFramework
         public const string ATTRIBUTE_VALUE = "Value";
         public const string ATTR_DATATYPE = "DataType";
         public const string ATTR_DEFAULTVALUE = "DefaultValue";
+        public const string ATTR_REFERENCEID = "ReferenceId";
+        public const string ReferenceEntity = "ReferenceEntity";
+        public const string ReferenceProperty = "ReferenceProperty";
+        public const string NULL = "NULL";
         public const string ATTR_DISPLAYNAME = "DisplayName";
         public const string ATTR_DISPLAYORDER = "DisplayOrder";
         public const string ATTR_IOTYPE = "IOType";
