@@ -211,6 +211,8 @@ namespace Honeywell.WirelessTool.PreCommView
             // ToolGlobals.nSerialNumberDisplayDigits at its previous value.
             try
             {
+                // The brand, panel type and mesh network type lookups of ToolGlobals read it.
+                ToolGlobals.objRegionConfiguration = m_objConfigManager.ConfigurationDetails;
                 //Set the serial number display length
                 ToolGlobals.nSerialNumberDisplayDigits = m_objConfigManager.ConfigurationDetails.iSerialNumberLength;
             }

@@ -322,12 +322,12 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             }
 
             imglstDevices = new ImageList();           
-            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images\\NAImages\\LRT.gif"));
-            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images\\NAImages\\Detector.gif"));
-            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images\\NAImages\\MCP.gif"));
-            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images\\NAImages\\Sounder.gif"));
-            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images\\LoopDevice.bmp"));
-            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images\\NAImages\\LCD_UI.JPG"));
+            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images/NAImages/LRT.gif"));
+            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images/NAImages/Detector.gif"));
+            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images/NAImages/MCP.gif"));
+            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images/NAImages/Sounder.gif"));
+            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images/LoopDevice.bmp"));
+            imglstDevices.Images.Add(System.Drawing.Image.FromFile("Images/NAImages/LCD_UI.jpg"));
             this.lstNodes.View = View.Details;
            
 

@@ -85,12 +85,12 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             // sniffer, 2 link test, 3 NAC, meter or sounder, 4 any other type, 5 display unit.
             // Paths are relative to the working directory, and Image.FromFile throws if a file is
             // missing.
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\LRT.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\Detector.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\MCP.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\Sounder.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\LoopDevice.bmp")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\LCD_UI.jpg")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/LRT.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/Detector.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/MCP.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/Sounder.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/LoopDevice.bmp")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/LCD_UI.jpg")));
             lstviewFactoryDefaultDevices.View = View.Details;
             lstviewFactoryDefaultDevices.SmallImageList = imglstDevices;
         }
