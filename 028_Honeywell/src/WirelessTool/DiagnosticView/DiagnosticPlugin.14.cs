@@ -211,7 +211,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// This variable is used to store the Decorators used to display connection lines info
         /// </summary>
-        private List<Decorator> lstTextDecorator_ConnectionLines = new List<Decorator>();
+        private List<PlanningEditor.DrawLib.Globals.Decorator> lstTextDecorator_ConnectionLines = new List<PlanningEditor.DrawLib.Globals.Decorator>();
 
         private int nGroupingEntityTypeCode = 43;
         public int nPacketsRecieved_ForMessageDisplay = -1;
