@@ -943,7 +943,14 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         REMOTE_DEVICE_V2 = 0x153,
         Orion_Plus_Gateway = 0x154,
         Unison_Plus_Gateway = 0x155,
-        Versatile_Plus_Gateway = 0x156
+        Versatile_Plus_Gateway = 0x156,
+        // Named by the diagnostic view's node list (002 ConnectNode); numbers chosen to be unique here.
+        VisualDevice = 400,
+        SmokeDevice = 401,
+        SiteServicePoint = 402,
+        IntelligentSounder = 403,
+        IP = 404,
+        HandHeld = 405
     }
 
     public enum NodeTypeBroaderRange
@@ -968,14 +975,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         DEV_RESERVE_4 = 13,
         DEV_GATEWAY = 14,
         DEV_O2T_DETECTOR = 15,
-        DEV_INVALID = 16,
-        // Named by the diagnostic view's node list (002 ConnectNode); numbers chosen to be unique here.
-        VisualDevice = 400,
-        SmokeDevice = 401,
-        SiteServicePoint = 402,
-        IntelligentSounder = 403,
-        IP = 404,
-        HandHeld = 405
+        DEV_INVALID = 16
 
     }
 

@@ -94,7 +94,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     WirelessPlugin.WirelessPlugin.objScanForm.bIsUpdateCommandsInProgress = false;
                                     WirelessPlugin.WirelessPlugin.objScanForm.bIsMUSessionValid = false;
                                     WirelessPlugin.WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.cmbBoxFirmwareVersion.IsEnabled = true;
-                                    WirelessPlugin.WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(blnIsFailureCase: false, blnIsMU_Cancellation_InProgress: true);
+                                    WirelessPlugin.WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(bIsGatewayRebootAfterFirmwareUpdateFailure: false);
                                     WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.bShowGatewayRebootMessage = false;
                                     Application.DoEvents();
                                 }
@@ -107,7 +107,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     //Tell the over the mesh update control that the Gateway or Mesh got rebooted.
                                     if(WirelessPlugin.WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.MeshesInRange.Any(mesh => mesh.GatewaySerialNo == gtwSerialNo && mesh.Status == MeshOverallStatus.Reset))
                                     {
-                                        WirelessPlugin.WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(blnIsFailureCase: true, blnIsMU_Cancellation_InProgress: false);
+                                        WirelessPlugin.WirelessPlugin.objScanForm.OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.RefreshOverTheMeshUpdateUserControlUI(bIsGatewayRebootAfterFirmwareUpdateFailure: true);
                                         WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.bShowGatewayRebootMessage = false;
                                         Application.DoEvents();
                                     }

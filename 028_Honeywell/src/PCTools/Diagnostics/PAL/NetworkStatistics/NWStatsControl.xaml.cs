@@ -10,6 +10,7 @@ using ToolFramework;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData;
 using System.Globalization;
 using Honeywell.WirelessTool.WirelessPlugin;
+using WirelessPlugin = Honeywell.WirelessTool.WirelessPlugin;
 using System.Drawing;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 
