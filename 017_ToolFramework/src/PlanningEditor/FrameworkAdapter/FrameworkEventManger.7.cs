@@ -83,7 +83,9 @@ namespace PlanningEditor.FrameworkAdapter
                 shapeArgs.SupportsSubLevel = registered.SupportsSubLevel;
             }
             shapeArgs.Caption = CreateCaption(registered != null ? registered.Caption : null, graphicalEntity, isPrimaryImage);
-            Point location = Helper.PointParse(strCoordinates, frameworkCulture);
+            // An entity with no place yet (a new one dropped from the tree gets its place right
+            // after it is added) starts at the canvas origin.
+            Point location = string.IsNullOrWhiteSpace(strCoordinates) ? new Point() : Helper.PointParse(strCoordinates, frameworkCulture);
             shapeArgs.Left = location.X;
             shapeArgs.Top = location.Y;
             if (!string.IsNullOrWhiteSpace(strSize))
@@ -380,11 +382,14 @@ namespace PlanningEditor.FrameworkAdapter
         }
 
         /// <summary>
-        /// Draws the entities pasted into this plan (the entity-added event skips pastes); each
-        /// further paste of one copy moves another step, so copies do not cover each other.
+        /// Draws the entities pasted into this plan (the entity-added event skips pastes). Pasted
+        /// where the context menu was opened, the first item goes to that point and the others
+        /// keep their distance from it; otherwise each further paste of one copy moves another
+        /// step, so the copies do not cover each other.
         /// </summary>
         private void Framework_PasteCompleted(object sender, EntityEventArgs e)
         {
+            Point contextPoint = Canvas.ContextPoint;
             try
             {
                 if (e.EntitiesOnEvent == null && e.EntityOnEvent != null)
@@ -396,10 +401,14 @@ namespace PlanningEditor.FrameworkAdapter
                 {
                     return;
                 }
-                if (isOffsetRequired)
+                bool atContextPoint = contextPoint.X != 0 || contextPoint.Y != 0;
+                if (isOffsetRequired && !atContextPoint)
                 {
                     OffSet += offsetValue;
                 }
+                isFirstEntity = true;
+                // The places are worked out here, so the shapes are built at the stored places.
+                Canvas.ContextPoint = new Point();
                 for (int index = 0; index < e.EntitiesOnEvent.Count; index++)
                 {
                     Entity pastedEntity = e.EntitiesOnEvent[index];
@@ -412,15 +421,28 @@ namespace PlanningEditor.FrameworkAdapter
                     {
                         continue;
                     }
-                    if (graphicalEntityCode != GraphicalEntityCode.Connection && OffSet > 0)
+                    previousCoordinates = pastedEntity.GetPropertyValue(Constants.COORDINATES);
+                    if (graphicalEntityCode != GraphicalEntityCode.Connection && !string.IsNullOrWhiteSpace(previousCoordinates))
                     {
-                        string coordinates = pastedEntity.GetPropertyValue(Constants.COORDINATES);
-                        Point location;
                         try
                         {
-                            location = Helper.PointParse(coordinates, frameworkCulture);
+                            Point location = Helper.PointParse(previousCoordinates, frameworkCulture);
+                            if (atContextPoint)
+                            {
+                                if (isFirstEntity)
+                                {
+                                    firstEntityCoordinates = previousCoordinates;
+                                    isFirstEntity = false;
+                                }
+                                offsetBetweenEntities = location - Helper.PointParse(firstEntityCoordinates, frameworkCulture);
+                                location = contextPoint + offsetBetweenEntities;
+                            }
+                            else
+                            {
+                                location.Offset(OffSet, OffSet);
+                            }
                             entityChangedFromEditor = true;
-                            pastedEntity.SetPropertyValue(Constants.COORDINATES, Helper.FormStringFromCoordinates(location.X + OffSet, location.Y + OffSet, frameworkCulture));
+                            pastedEntity.SetPropertyValue(Constants.COORDINATES, Helper.FormStringfromPoint(location, frameworkCulture));
                         }
                         catch (FormatException)
                         {
@@ -437,11 +459,16 @@ namespace PlanningEditor.FrameworkAdapter
             {
                 ExceptionMgr.HandleInfo("FrameworkEventManager.cs", "Framework_PasteCompleted", "Err: " + exception.Message, enmExceptionType.Error, exception.StackTrace);
             }
+            finally
+            {
+                Canvas.ContextPoint = contextPoint;
+            }
         }
 
         /// <summary>
-        /// Shapes about to be deleted take their connections with them: the connections attached
-        /// to them are added to the entities the delete removes.
+        /// Before the framework deletes entities drawn on this plan, the plan's selection is
+        /// cleared, so the selection and its context menu keep no shape that is about to go (the
+        /// shapes and their connections are removed as each entity-removed event arrives).
         /// </summary>
         private void Framework_DeleteBegin(object sender, EntityEventArgs e)
         {
@@ -449,23 +476,15 @@ namespace PlanningEditor.FrameworkAdapter
             {
                 return;
             }
-            List<Entity> connectionsToDelete = new List<Entity>();
             for (int index = 0; index < e.EntitiesOnEvent.Count; index++)
             {
                 Entity entity = e.EntitiesOnEvent[index];
-                if (entity == null || entity.ParentEntity != EditorEntity)
+                if (entity != null && GetShapeEntity(entity.GetPropertyValue(Constants.Id)) != null)
                 {
-                    continue;
-                }
-                foreach (ConnectionEntity connection in GetMatchingConnectionsForShapeEntity(entity.GetPropertyValue(Constants.Id)))
-                {
-                    if (!e.EntitiesOnEvent.Contains(connection.FrameworkEntity) && !connectionsToDelete.Contains(connection.FrameworkEntity))
-                    {
-                        connectionsToDelete.Add(connection.FrameworkEntity);
-                    }
+                    ShapeFactory.Instance.DeselectAll();
+                    return;
                 }
             }
-            connectionsToDelete.ForEach(connection => e.EntitiesOnEvent.Add(connection));
         }
 
         #endregion
