@@ -1014,6 +1014,24 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.Controls.Add(this.panQuickHelp);
             this.Controls.Add(this.panSiteMain);
             this.Controls.Add(this.textBoxHidingText);
+            this.btnNetworkStats.Click += new System.EventHandler(this.btnNetworkStats_Click);
+            this.btnSaveStatsData.Click += new System.EventHandler(this.btnSaveStatsData_Click);
+            this.btnSaveStatistics.Click += new System.EventHandler(this.btnSaveStatistics_Click);
+            this.btnNeigborsUpload.Click += new System.EventHandler(this.btnNeigborsUpload_Click);
+            this.btnExport.Click += new System.EventHandler(this.btnExport_Click);
+            this.buttonViewSavedTopology.Click += new System.EventHandler(this.buttonViewSavedTopology_Click);
+            this.checkBoxExcellent.CheckedChanged += new System.EventHandler(this.checkBoxExcellent_CheckedChanged_1);
+            this.checkBoxGood.CheckedChanged += new System.EventHandler(this.checkBoxGood_CheckedChanged_1);
+            this.checkBoxRSSI.CheckedChanged += new System.EventHandler(this.checkBoxRSSI_CheckedChanged_1);
+            this.checkBoxDeviceType.CheckedChanged += new System.EventHandler(this.checkBoxDeviceType_CheckedChanged);
+            this.checkBoxSlotNumbers.CheckedChanged += new System.EventHandler(this.checkBoxSlotNumbers_CheckedChanged);
+            this.checkBoxSLCAddresses.CheckedChanged += new System.EventHandler(this.checkBoxSLCAddresses_CheckedChanged);
+            this.checkBoxBattery.CheckedChanged += new System.EventHandler(this.checkBoxBattery_CheckedChanged);
+            this.checkBoxChildToParent.CheckedChanged += new System.EventHandler(this.checkBoxChildToParent_CheckedChanged);
+            this.linkLabelDetailedView.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.linkLabelDetailedView_LinkClicked);
+            this.nwStatfullScreenLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.nwStatfullScreenLink_LinkClicked);
+            this.lnklblShowWindow.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnklblShowWindow_LinkClicked);
+            this.NetworkStats.SelectedIndexChanged += new System.EventHandler(this.NetworkStats_SelectedIndexChanged);
             this.ClientSize = new System.Drawing.Size(1000, 700);
             this.Name = "NetworkTopologyDetailed";
             this.Text = "Network Topology";
@@ -1104,6 +1122,68 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             if (objWirelessNodeSelectedOnCommunicator != null)
             {
                 HandleViewMeshClick(false);
+            }
+        }
+
+
+        /// <summary>The statistics control follows the enabled state of the retrieve button.</summary>
+        public void SubscribeRetrieveStatEnableChangeEvent(Action<object, EventArgs> actHandler)
+        {
+            btnNetworkStats.EnabledChanged += new EventHandler(actHandler);
+        }
+
+        /// <summary>The statistics control follows the enabled state of the save button.</summary>
+        public void SubscribeSaveStatEnableChangeEvent(Action<object, EventArgs> actHandler)
+        {
+            btnSaveStatsData.EnabledChanged += new EventHandler(actHandler);
+        }
+
+        /// <summary>Reset is possible while retrieving is.</summary>
+        public void SubscribeResetStatEnableChangeEvent(Action<object, EventArgs> actHandler)
+        {
+            btnNetworkStats.EnabledChanged += new EventHandler(actHandler);
+        }
+
+        /// <summary>Export is possible while saving is (there is data).</summary>
+        public void SubscribeExportStatEnableChangeEvent(Action<object, EventArgs> actHandler)
+        {
+            btnSaveStatsData.EnabledChanged += new EventHandler(actHandler);
+        }
+
+        public void RetrieveStatPerformClick()
+        {
+            btnNetworkStats.PerformClick();
+        }
+
+        public void SaveStatPerformClick()
+        {
+            btnSaveStatsData.PerformClick();
+        }
+
+        /// <summary>Clears the statistics shown, until they are retrieved again.</summary>
+        public void ResetStatPerformClick()
+        {
+            nStatData = null;
+            gridMeshAttributes.Rows.Clear();
+            gridDeviceAttributes.Rows.Clear();
+            btnSaveStatsData.Enabled = false;
+        }
+
+        /// <summary>Exports the statistics shown to an Excel file the user names.</summary>
+        public void ExportStatPerformClick()
+        {
+            if (nStatData == null)
+            {
+                MessageBox.Show(strNoStatsData, strError, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            using (SaveFileDialog sfd = new SaveFileDialog { Filter = "Excel files (*.xls)|*.xls", DefaultExt = "xls", Title = "Export Network Statistics" })
+            {
+                if (sfd.ShowDialog(this) == DialogResult.OK &&
+                    new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcelNetworkStats(sfd.FileName, nStatData) != 0)
+                {
+                    MessageBox.Show(strExportToExcelNetworkStatsFailed, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                }
             }
         }
 
