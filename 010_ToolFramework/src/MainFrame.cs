@@ -1050,14 +1050,17 @@ namespace ToolFramework
                     m_objIExceptionMgr.HandleInfo(m_strFileName, _strMethodName, _obj2Ex.Message, enmExceptionType.Error, _obj2Ex.StackTrace);
                 }
             }
-            else if (sender is System.Windows.Controls.MenuItem)
+            else if (sender != null && sender.GetType().FullName == "System.Windows.Controls.MenuItem")
             {
                 try
                 {
-                    strMenuName = ((MenuDetails)((System.Windows.Controls.MenuItem)sender).Tag).MenuName;
-                    nMenuCode = ((MenuDetails)((System.Windows.Controls.MenuItem)sender).Tag).MenuCode;
-                    strMenuEvent = ((MenuDetails)((System.Windows.Controls.MenuItem)sender).Tag).MenuEventMap;
-                    objImage = ((MenuDetails)((System.Windows.Controls.MenuItem)sender).Tag).MenuImage;
+                    // The WPF item is read in a method of its own: under Mono a method that names a
+                    // WPF type cannot be compiled, and the WinForms menus would fail with it.
+                    MenuDetails objWpfMenuDetails = GetWpfMenuItemDetails(sender);
+                    strMenuName = objWpfMenuDetails.MenuName;
+                    nMenuCode = objWpfMenuDetails.MenuCode;
+                    strMenuEvent = objWpfMenuDetails.MenuEventMap;
+                    objImage = objWpfMenuDetails.MenuImage;
                     _bSuccess = true;
                 }
                 catch (Exception _obj2Ex)
@@ -1108,6 +1111,14 @@ namespace ToolFramework
             }
         }
         
+        /// <summary>
+        /// MenuDetails carried in the Tag of a WPF menu item.
+        /// </summary>
+        private static MenuDetails GetWpfMenuItemDetails(object sender)
+        {
+            return (MenuDetails)((System.Windows.Controls.MenuItem)sender).Tag;
+        }
+
         /// <summary>
         /// Delegates the Handler to Default Handler with toolbar item as a parameter
         /// </summary>

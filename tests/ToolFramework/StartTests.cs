@@ -33,6 +33,8 @@ namespace ToolFramework.Tests
                 Assert.NotEmpty(arrResult[1]);
                 Assert.Equal(arrResult[1], arrResult[3]);
                 Assert.Equal(arrResult[2], arrResult[4]);
+                // A click on a built item goes to MainFrame.DefaultMenuHandler, which raises its event.
+                Assert.Equal("Cascade", arrResult[5][0]);
             }
             finally
             {
@@ -44,7 +46,8 @@ namespace ToolFramework.Tests
     /// <summary>
     /// Runs the start as Program.Main does, with StartTest.config, and returns: whether the start
     /// succeeded; the texts of the menus and of their items that the framework TDL defines (from the
-    /// framework's resources); the texts of the menus and items MainFrame holds.
+    /// framework's resources); the texts of the menus and items MainFrame holds; the event raised
+    /// by a click on Window > Cascade.
     /// </summary>
     public class StartRunner : MarshalByRefObject
     {
@@ -63,14 +66,24 @@ namespace ToolFramework.Tests
 
             string[] arrMenus = new string[0];
             string[] arrItems = new string[0];
+            string strRaised = null;
             if (objMainFrame.MainMenuStrip != null)
             {
                 arrMenus = objMainFrame.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.Text.Replace("&", "")).ToArray();
                 arrItems = objMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<CustomMenuItem>()).Select(i => i.Text.Replace("&", "")).ToArray();
+
+                objToolInfrastructure.GetIToolEventMgr().SubscribeEvent("Cascade", delegate(object sender, EntityEventArgs args) { strRaised = args.EventName; });
+                CustomMenuItem objCascade = objMainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.OfType<CustomMenuItem>())
+                    .FirstOrDefault(i => i.Text.Replace("&", "") == objRM.GetString("CASCADE"));
+                if (objCascade != null)
+                {
+                    objCascade.PerformClick();
+                }
             }
             objMainFrame.Dispose();
-            return new string[][] { new string[] { bStarted.ToString() }, arrTDLMenus, arrTDLItems, arrMenus, arrItems };
+            return new string[][] { new string[] { bStarted.ToString() }, arrTDLMenus, arrTDLItems, arrMenus, arrItems, new string[] { strRaised } };
         }
+
     }
 
     /// <summary>A plug-in that does nothing; the start test's configuration names it.</summary>
