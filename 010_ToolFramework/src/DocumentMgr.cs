@@ -18,6 +18,7 @@ namespace ToolFramework
         private CultureInfo m_objCultureInfo;
         private ResourceManager m_objRM;
         private readonly Hashtable m_objWindows = new Hashtable();
+        private IView m_objActiveDockView;
 
         public void Connect(IToolInfrastructure objIToolInfrastructure)
         {
@@ -27,6 +28,10 @@ namespace ToolFramework
 
         public IView GetActiveWindow()
         {
+            if (m_objActiveDockView != null)
+            {
+                return m_objActiveDockView;
+            }
             Form objActive = ((Form)m_objIMainFrame).ActiveMdiChild;
             if (objActive != null && objActive.Controls.Count > 0)
             {
@@ -35,20 +40,14 @@ namespace ToolFramework
             return null;
         }
 
+        /// <summary>Adds a form (a plug-in screen) as a document window of the main frame.</summary>
         public void AddChildToMainFrame(Form objForm, enmFormStyle enmStyle)
         {
             if (objForm == null)
             {
                 return;
             }
-            if (enmStyle == enmFormStyle.Floating)
-            {
-                objForm.Owner = (Form)m_objIMainFrame;
-            }
-            else
-            {
-                objForm.MdiParent = (Form)m_objIMainFrame;
-            }
+            objForm.MdiParent = (Form)m_objIMainFrame;
             if (objForm is CustomWindow)
             {
                 m_objWindows[objForm.Text] = objForm;
@@ -57,9 +56,16 @@ namespace ToolFramework
             objForm.Show();
         }
 
-        public void CustomDockWindow_Activated(object sender, EventArgs e) {  }
+        /// <summary>A view in a window the main frame does not list became the active one.</summary>
+        public void CustomDockWindow_Activated(object sender, EventArgs e)
+        {
+            m_objActiveDockView = sender as IView;
+        }
 
-        public void CustomDockWindow_Deactivated() {  }
+        public void CustomDockWindow_Deactivated()
+        {
+            m_objActiveDockView = null;
+        }
 
         public bool InvokePropertyEditor(Entity objEntity) { return false; }
 
