@@ -59,16 +59,50 @@ namespace Tests.UserManagement
         }
 
         [Fact]
-        public void LogOnAppliesTheUsersRoleAndIdleTimeLogsOff()
+        public void LogOnChangePasswordAndIdleTimeLogsOff()
         {
             string strLogin = User();
+            IUserMgr objUserMgr = LogOn(strLogin, true);
+
+            Assert.Equal(strLogin, objUserMgr.GetLoginUserName());
+            Assert.Equal("Operator" + m_strTag, objUserMgr.GetLoginUserRole());
+            Assert.Equal("Views" + m_strTag, ((global::UserManagement.Privilege)objUserMgr.GetPrivilegeList()[0]).Name);
+            Assert.Equal(1, objUserMgr.GetAutoLogoffTimer());
+            Assert.Contains("LogOnCompleted", m_arrEvents);
+            Assert.True(HostFake.Called("ShowMainFrame"));
+
+            // The user changes the password.
+            HostFake.WhileModal(() =>
+            {
+                ChangePasswordForm objForm = HostFake.OpenForm<ChangePasswordForm>();
+                if (objForm == null) return false;
+                objForm.m_txtOldPassword.Text = "pw";
+                objForm.m_txtNewPassword.Text = objForm.m_txtConfirmPassword.Text = "pw2";
+                objForm.m_btnOK.PerformClick();
+                return true;
+            });
+            objUserMgr.ChangePassword();
+            Assert.True(new global::UserManagement.UserManagerMssqlDao().Authenticate((int)objUserMgr.GetLoginUserID(), "pw2"));
+
+            // A minute and more without input: the idle timer logs the user off.
+            typeof(ApplicationIdleTimer).GetField("s_dtLastInput", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, DateTime.Now.AddMinutes(-2));
+            PumpUntil(() => HostFake.Called("HideAllMenuItems"));
+            Assert.True(HostFake.Called("ShowAutoLogOffForm"));
+            Assert.True(HostFake.Called("HideAllMenuItems"));
+            Assert.Contains("CloseFile", m_arrEvents);
+        }
+
+        /// <summary>
+        /// A UserMgr on the host stand-ins, logged on through its LoginForm.
+        /// </summary>
+        private static IUserMgr LogOn(string strLogin, bool bAutoLogOff)
+        {
             HostFake.Answers["IsUserManagementSupported"] = a => true;
-            HostFake.Answers["IsAutoLogOffNeeded"] = a => true;
+            HostFake.Answers["IsAutoLogOffNeeded"] = a => bAutoLogOff;
             IUserMgr objUserMgr = (IUserMgr)Activator.CreateInstance(typeof(IUserMgr).Assembly.GetType("ToolFramework.UserMgr"));
             objUserMgr.Connect(HostFake.Of<IToolInfrastructure>());
             objUserMgr.Localize(CultureInfo.CurrentCulture, new NameResources());
             Assert.True(objUserMgr.Initialize());
-
             HostFake.WhileModal(() =>
             {
                 LoginForm objForm = HostFake.OpenForm<LoginForm>();
@@ -79,20 +113,26 @@ namespace Tests.UserManagement
                 return true;
             });
             Assert.True(objUserMgr.LogOn(true));
+            return objUserMgr;
+        }
 
-            Assert.Equal(strLogin, objUserMgr.GetLoginUserName());
-            Assert.Equal("Operator" + m_strTag, objUserMgr.GetLoginUserRole());
-            Assert.Equal("Views" + m_strTag, ((global::UserManagement.Privilege)objUserMgr.GetPrivilegeList()[0]).Name);
-            Assert.Equal(1, objUserMgr.GetAutoLogoffTimer());
-            Assert.Contains("LogOnCompleted", m_arrEvents);
-            Assert.True(HostFake.Called("ShowMainFrame"));
-
-            // A minute and more without input: the idle timer logs the user off.
-            typeof(ApplicationIdleTimer).GetField("s_dtLastInput", BindingFlags.NonPublic | BindingFlags.Static).SetValue(null, DateTime.Now.AddMinutes(-2));
-            PumpUntil(() => HostFake.Called("HideAllMenuItems"));
-            Assert.True(HostFake.Called("ShowAutoLogOffForm"));
-            Assert.True(HostFake.Called("HideAllMenuItems"));
-            Assert.Contains("CloseFile", m_arrEvents);
+        [Fact]
+        public void TheUsersAndRolesScreensOpenOverTheLogOnsServerHandler()
+        {
+            string strLogin = User();
+            IUserMgr objUserMgr = LogOn(strLogin, false);
+            bool bListed = false;
+            HostFake.WhileModal(() =>
+            {
+                UMMainForm objForm = HostFake.OpenForm<UMMainForm>();
+                if (objForm == null) return false;
+                foreach (CUserInfo stUser in objForm.m_UsersHash.Values) bListed |= stUser.m_stUserInfo.bstrLoginName == strLogin;
+                objForm.Hide();
+                return true;
+            });
+            objUserMgr.ConfigureUsersAndRoles();
+            Assert.True(bListed);
+            Assert.Contains("ConfigureUsersAndRolesCompleted", m_arrEvents);
         }
 
         [Fact]
