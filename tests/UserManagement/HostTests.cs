@@ -207,6 +207,20 @@ namespace Tests.UserManagement
             Assert.True(File.Exists(strHostIdFile));
             Assert.True(HostFake.Called("HandleInfo(LicenseMgr.cs,Install_Click,CERTIFICATE_INVALID"));
             Assert.Equal("", objLicenseMgr.GetFeatures());
+
+            // Nothing was installed, so a termination is refused too.
+            HostFake.WhileModal(() =>
+            {
+                LicenseForm objForm = HostFake.OpenForm<LicenseForm>();
+                if (objForm == null) return false;
+                objForm.m_txtLicensePath.Text = strCertificate;
+                objForm.m_txtTerminationPath.Text = Path.Combine(Path.GetTempPath(), "terminate" + m_strTag + ".xml");
+                objForm.m_btnTerminate.PerformClick();
+                objForm.Close();
+                return true;
+            });
+            objLicenseMgr.TerminateLicense();
+            Assert.True(HostFake.Called("HandleInfo(LicenseMgr.cs,Terminate_Click,LICENSE_ALREADY_TERMINATED"));
         }
     }
 }

@@ -176,6 +176,9 @@ namespace Tests.UserManagement
             Assert.Equal(12, ((CViewInfo)arrRecords[1]).iViewTypeCode);
             Assert.Equal(40, ((BRISARIAInfo)arrRecords[2]).iTFTypeCode);
 
+            stPrvlgNameIdInfo stNameless = new stPrvlgNameIdInfo();
+            Assert.Throws<UserManagementException>(() => m_objHandler.CreatePrivilege(ref stNameless, null));
+
             // A role holding it keeps it from deletion in the screens.
             uint uiRole = Role("Commissioner", stInfo.iPrvlgId);
             stNameIdInfo[] arrRoles = null;
