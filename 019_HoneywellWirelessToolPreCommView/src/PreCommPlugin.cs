@@ -44,7 +44,7 @@ namespace Honeywell.WirelessTool.PreCommView
         public static List<bool> bChannelList = new List<bool>(36); // Site Survey channel 0-35
 
         /// <summary>
-        /// Keyed by MenuRootDataItems value. The same item instances are added to the Tools menu
+        /// Keyed by PreCommMenuItems value. The same item instances are added to the Tools menu
         /// and later removed from it, so entries must not be replaced between Initialize and
         /// Uninitialize.
         /// </summary>
@@ -211,6 +211,8 @@ namespace Honeywell.WirelessTool.PreCommView
             // ToolGlobals.nSerialNumberDisplayDigits at its previous value.
             try
             {
+                // The brand, panel type and mesh network type lookups of ToolGlobals read it.
+                ToolGlobals.objRegionConfiguration = m_objConfigManager.ConfigurationDetails;
                 //Set the serial number display length
                 ToolGlobals.nSerialNumberDisplayDigits = m_objConfigManager.ConfigurationDetails.iSerialNumberLength;
             }

@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>
     /// Implements the Connect Node GUI.

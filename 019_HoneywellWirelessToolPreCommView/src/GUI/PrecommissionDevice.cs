@@ -85,12 +85,12 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             // sniffer, 2 link test, 3 NAC, meter or sounder, 4 any other type, 5 display unit.
             // Paths are relative to the working directory, and Image.FromFile throws if a file is
             // missing.
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\LRT.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\Detector.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\MCP.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\Sounder.gif")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\LoopDevice.bmp")));
-            imglstDevices.Images.Add(Image.FromFile(("Images\\NAImages\\LCD_UI.jpg")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/LRT.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/Detector.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/MCP.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/Sounder.gif")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/LoopDevice.bmp")));
+            imglstDevices.Images.Add(Image.FromFile(("Images/NAImages/LCD_UI.jpg")));
             lstviewFactoryDefaultDevices.View = View.Details;
             lstviewFactoryDefaultDevices.SmallImageList = imglstDevices;
         }
@@ -447,6 +447,39 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 // Only user closes are blocked. Closes for other reasons, such as application
                 // exit, proceed even while a send is running.
                 e.Cancel = !btnClose.Enabled;
+            }
+        }
+
+        /// <summary>
+        /// Sends the selected profile to the checked rows, in list order. The form stays locked,
+        /// with Close disabled, until UpdateProgress_Invoke reports the last device; a cancelled
+        /// password prompt unlocks it again without sending.
+        /// </summary>
+        private void btnSendProfile_Click(object sender, EventArgs e)
+        {
+            m_lstNodeChecked = new List<Entity>();
+            foreach (ListViewItem myLvi in this.lstviewFactoryDefaultDevices.CheckedItems)
+            {
+                m_lstNodeChecked.Add(myLvi.Tag as Entity);
+            }
+            if (m_lstNodeChecked.Count == 0)
+                return;
+
+            bformLocked = true;
+            btnSendProfile.Enabled = false;
+            chkbxSelectAll.Enabled = false;
+            btnClose.Enabled = false;
+            progressBar1.Value = 0;
+            bIsPasswordCancelled = false;
+
+            Send();
+
+            if (bIsPasswordCancelled)
+            {
+                bformLocked = false;
+                btnSendProfile.Enabled = true;
+                chkbxSelectAll.Enabled = true;
+                btnClose.Enabled = true;
             }
         }
 

@@ -174,7 +174,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                 if (prjtMgr != null && commMgr != null)
                 {                    
                     m_objCommManager = commMgr;
-                    m_objCommManager.DataReceived += new DataReceivedEventHandler(m_objCommManager_DataReceived);
+                    m_objCommManager.DataReceived += new Honeywell.WirelessTool.WirelessInterfaces.DataReceivedEventHandler(m_objCommManager_DataReceived);
                     m_objCommManager.CommErrorOccured += new CommErrorEventHandler(m_objCommManager_CommErrorOccured);
                     m_objIProjectMgr = prjtMgr; 
                     m_objPrjRootEntity = m_objIProjectMgr.GetActiveProject();
@@ -742,7 +742,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                 WirelessPacket packet = new WirelessPacket(node);
                 packet.MessageType = MessageType.RETRIEVE_PROFILE;
                 //Send Packet
-                EResult eResult = m_objCommManager.RetrieveProfile(packet, 300, 150, 0, ref m_objPacket);
+                EResult eResult = m_objCommManager.RetrieveProfile(packet, 300, 150, 0, out m_objPacket);
 
                 // A close requested while the retrieve was pending discards the reply without
                 // touching the entity.

@@ -10,19 +10,20 @@ using System.Drawing;
 using Honeywell.WirelessTool.WirelessComm;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using System.Windows.Documents;
-using PlanningEditor.Connections;
+//using PlanningEditor.Connections;
 using System.Windows.Media;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin;
 
-using Honeywell.WirelessTool.DiagnosticView.Presentation.DrawnObjects;
-using Honeywell.WirelessTool.WirelessPlugin.Repeater;
+//using Honeywell.WirelessTool.DiagnosticView.Presentation.DrawnObjects;
+//using Honeywell.WirelessTool.WirelessPlugin.Repeater;
 using System.Data;
-using Honeywell.WirelessTool.WirelessPlugin.MeshNetwork_Functions;
-using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses.DiagnosticClasses;
-using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses;
+//using Honeywell.WirelessTool.WirelessPlugin.MeshNetwork_Functions;
+//using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses.DiagnosticClasses;
+//using Honeywell.WirelessTool.WirelessPlugin.WirelessSharedClasses;
 using Honeywell.Aegis.Docking;
 
+using PlanningEditor.DrawLib.Globals;
 namespace Honeywell.WirelessTool.DiagnosticView
 {
     public partial class DiagnosticPlugin : IWirelessViewPlugin
@@ -110,7 +111,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     }
 
                     // FOR ISA100 ONLY    A100v5.7 Bug fix - Re-Draw Connect lines from Switch Mgr / Reso Mgr to Network devices are wrong after save downloaded network
-                    if (DiagnosticsGlobal.enumMeshNetworkType == DiagnosticsGlobal.Mesh_Network_Type.ISA100)
+                    if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.ISA100)
                     {
                         if (dtNetworkTopology.Rows[iRowCounter][13] != null
                         && dtNetworkTopology.Rows[iRowCounter][13].ToString() != "127"
@@ -882,12 +883,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// One candidate parent for an unconnected device, with the number of child slots that
         /// parent still has free.
         /// </summary>
+#if REPEATED_DECLARATION // ParentChildEntities is declared in DiagnosticPlugin.20.cs
         public class ParentChildEntities
         {
             public ToolFramework.Entity entChild { get; set; }
             public ToolFramework.Entity entParent { get; set; }
             public int nAvailableNumberOfSlots { get; set; }
         }//END ParentChildEntities
+#endif
         #endregion [ADDITIONAL CLASS INVOLVED]
     }//END CLASS DiagnosticPlugin
 }//END NameSpace Honeywell.WirelessTool.DiagnosticView

@@ -13,9 +13,9 @@ using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer;
 
-using NotificationStateType = Honeywell.WirelessTool.WirelessPlugin.NotificationStateType;
-using NotificationInfoType = Honeywell.WirelessTool.WirelessPlugin.NotificationInfoType;
-using NetworkTopologyStatus = Honeywell.WirelessTool.WirelessPlugin.NetworkTopologyStatus;
+//using NotificationStateType = Honeywell.WirelessTool.WirelessPlugin.NotificationStateType;
+//using NotificationInfoType = Honeywell.WirelessTool.WirelessPlugin.NotificationInfoType;
+//using NetworkTopologyStatus = Honeywell.WirelessTool.WirelessPlugin.NetworkTopologyStatus;
 
 namespace Honeywell.WirelessTool.DiagnosticView
 {
@@ -157,7 +157,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                         // The third parent is only handled for S_SERIES networks; for other types
                         // its fields are left as they were.
-                        if (DiagnosticsGlobal.enumMeshNetworkType == WirelessConstants.NetworkType.S_SERIES)
+                        if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.S_SERIES)
                         {
                             if (objEntity.GetPropertyValue("ParentSlot3") != string.Empty)
                             {

@@ -462,17 +462,24 @@ namespace Honeywell.WirelessTool.DiagnosticView
         public static int NUMBER_OF_PARENTS_CLASSB = 2;
         public static int MAX_NUMBER_OF_CHILDREN = 4;
         /// <summary>
+        /// The slot number given to devices that have no slot of their own (RefreshDataTable drops
+        /// their entities).
+        /// </summary>
+        public static int MAX_NUMBER_OF_SLOT = 50;
+        /// <summary>
         /// RSSI threshold for a weak link, on the same byte scale as ChildDetails.nRSSI.
         /// </summary>
         public static int WEAK_LINK_THRESHOLD_RSSI = 120;
 
         public static byte NETWORK_CAPACITY = 0;
+#if REPEATED_DECLARATION // the code uses the namespace-level MeshNetworkType (002 Structures.cs)
         public enum MeshNetworkType
         {
             NONE = 0,
             CLASS_A = 1,
             CLASS_B = 2
         }
+#endif
 
         public static MeshNetworkType enumMeshNetworkType = MeshNetworkType.NONE;
 
@@ -510,14 +517,18 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         public static WirelessNode objGatewayConnected = null;
 
-        public enum FeatureUnderExecution
-        {
+    }
+
+    public enum FeatureUnderExecution
+    {
             NONE = 0,
             MESH_TABLE = 1,
             HISTORY = 2,
             DATALOG = 3,
-            MESH_FORMATION = 4
-        }
-
+            MESH_FORMATION = 4,
+            TOPOLOGY,
+            HISTORY_VIEWER,
+            LIVE_EVENTS,
+            SCAN
     }
 }

@@ -8,11 +8,11 @@ using System.Windows.Forms.DataVisualization.Charting;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 
 using ToolFramework;
-using WirelessComm;
+//using WirelessComm;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.Globalization;
 using System.Windows;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.CustomControls;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.CustomControls;
 
 
 namespace Honeywell.WirelessTool.DiagnosticView.Business
@@ -705,7 +705,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 // For the ChinaDFS region the two power-fail bytes are always present, whatever
                 // the firmware version. Elsewhere they are read only from version 3.0 on, and only
                 // then are the version strings copied into the stats.
-                if (WirelessPlugin.WirelessPlugin.GetActiveRegionCode() == (int)Enums.RegionCode.ChinaDFS)
+                if (WirelessPlugin.WirelessPlugin.GetActiveRegionCode() == (int)WirelessPlugin.ToolGlobals.RegionCode.ChinaDFS)
                 {
                     nStatsData.powerFailRecoveryCount = Convert.ToString(wPacket.Payload[iCounter++]);
                     nStatsData.powerFailDetectionCount = Convert.ToString(wPacket.Payload[iCounter++]);
@@ -2783,7 +2783,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 Entity objCreateNewEntity = WirelessPlugin.WirelessPlugin.m_objIProjectMgr.CreateEntity(
                     strProjectEntityID,
                     strDiagnosticViewID,
-                    Convert.ToUInt32(56),
+                    Convert.ToInt32(56),
                     true);                       
 
                WirelessPlugin.WirelessPlugin.m_objIProjectMgr.AddToParent(objCreateNewEntity, objDiagnosticView);
