@@ -302,6 +302,7 @@ namespace RadioAdapter
             { MessageType.WIRELESS_AUTHENTICATION_COMMAND, (byte)MessageType.VarifyPasswordReply },
             { MessageType.PROFILE_INFORMATION_DOWNLOAD, (byte)MessageType.SendConfigDataAck },
             { MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, (byte)MessageType.LockGatewayResponse },
+            { MessageType.LockUnlock, (byte)MessageType.LockGatewayResponse },
             { MessageType.MAINTENANCE, (byte)MessageType.WeakLinkCommandReply },
             { MessageType.MAINTENANCE_MODE, (byte)MessageType.SilenceCollapsingResponse },
             { MessageType.NETWORK_OPERATION_REQUEST, (byte)MessageType.SilenceCollapsingResponse },
@@ -350,6 +351,7 @@ namespace RadioAdapter
                     node.State = NodeState.PreCommissioned;
                     break;
                 case MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND:
+                case MessageType.LockUnlock:
                     // 2 locks, 1 unlocks; 255 when the gateway already is so.
                     bool lockNow = payload.Length > 0 && payload[0] == 2;
                     if (node.Locked == lockNow) return new byte[] { 255 };
