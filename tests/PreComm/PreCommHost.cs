@@ -31,6 +31,12 @@ namespace Tests.PreComm
             "NodesList", "DeviceLabel", "DeviceType"
         };
 
+        /// <summary>Entity type names of the codes the view creates (PreComEntityTypeCode, device labels).</summary>
+        private static readonly Dictionary<int, string> TypeNames = new Dictionary<int, string>
+        {
+            { 6, "PreCommProfile" }, { 8, "PreCommNode" }, { 39, "DownloadedNodesList" }, { 40, "DownloadedNodes" }, { 41, "DeviceLabels" }, { 42, "DeviceLabel" }
+        };
+
         internal readonly Form MainFrame = new Form { IsMdiContainer = true, Width = 1024, Height = 700, Text = "Wireless Tools" };
         internal readonly CustomMenuItem ToolsMenu = new CustomMenuItem { Text = "Tools", Name = "Tools" };
         internal readonly List<string> Errors = new List<string>();
@@ -42,7 +48,15 @@ namespace Tests.PreComm
         internal readonly ICommManager Comm;
         private int m_nId;
 
-        internal PreCommHost(ICommManager comm)
+        internal PreCommHost(ICommManager comm) : this(comm, 8)
+        {
+        }
+
+        /// <summary>
+        /// With 36 channels the project also holds a site survey (SiteSurveyView, RFEnergyDetails,
+        /// RFEnergyDetail) with one record in which channels 1 and 3 have a non-zero quality.
+        /// </summary>
+        internal PreCommHost(ICommManager comm, int nChannels)
         {
             Comm = comm;
             // The view loads its images from the working directory, the program's folder.
@@ -59,7 +73,25 @@ namespace Tests.PreComm
             Region.sDefaultCountry = "1";
             Region.lstCountries.Add(new RegionConfiguration.CountryType { CountryName = "Germany", CountryCode = 1 });
             Region.lstCountries.Add(new RegionConfiguration.CountryType { CountryName = "France", CountryCode = 2 });
-            for (int i = 1; i <= 8; i++)
+            if (nChannels == 36)
+            {
+                Entity survey = NewEntity("SiteSurveyView", 3, "SiteSurveyView");
+                Entity details = NewEntity("RFEnergyDetails", 4, "RFEnergyDetails");
+                Entity detail = NewEntity("RFEnergyDetail", 9, "RFEnergyDetail");
+                Entity record = NewEntity("RFEnergyRecord", 10, "Record");
+                Project.EntityCollection.Add(survey);
+                survey.EntityCollection.Add(details);
+                details.EntityCollection.Add(detail);
+                detail.EntityCollection.Add(record);
+                for (int i = 1; i <= 36; i++)
+                {
+                    Entity reading = NewEntity("RFEnergyValue", 11, "Channel " + i);
+                    reading.AddProperty(new Property { Name = "Value", Value = "-90" }, enmType.Framework);
+                    reading.AddProperty(new Property { Name = "Quality", Value = (i == 1 || i == 3) ? "5" : "0" }, enmType.Framework);
+                    record.EntityCollection.Add(reading);
+                }
+            }
+            for (int i = 1; i <= nChannels; i++)
                 Region.lstFrequencies.Add(new RegionConfiguration.Frequency { ChannelName = "Channel_" + i, FreqValue = (868 + i) + ".0", FreqHexValue = i });
             Region.lstFirePanelBrandConfig.Add(new FirePanelBrandConfig
             {
@@ -86,7 +118,7 @@ namespace Tests.PreComm
             var projectMgr = new Mock<IProjectMgr>();
             projectMgr.Setup(m => m.GetActiveProject()).Returns(Project);
             projectMgr.Setup(m => m.CreateEntity(It.IsAny<string>(), It.IsAny<string>(), It.IsAny<int>(), It.IsAny<bool>()))
-                .Returns<string, string, int, bool>((prj, parent, code, t) => NewEntity("Type" + code, code, "Entity " + code));
+                .Returns<string, string, int, bool>((prj, parent, code, t) => NewEntity(TypeNames.ContainsKey(code) ? TypeNames[code] : "Type" + code, code, "Entity " + code));
             projectMgr.Setup(m => m.AddToParent(It.IsAny<Entity>(), It.IsAny<Entity>()))
                 .Returns<Entity, Entity>((child, parent) => { if (!parent.EntityCollection.Contains(child)) parent.EntityCollection.Add(child); return true; });
             Entity any = null;

@@ -33,6 +33,57 @@ namespace Tests.PreComm
             return host.MainFrame.MdiChildren.OfType<MainContainer>().Single();
         }
 
+
+        private static ListView NodeRows(MainContainer main)
+        {
+            return PreCommHost.Field<ListView>(PreCommHost.Field<NodeListViewer>(main, "nodeListViewer"), "lstNodes");
+        }
+
+        private static ListView ProfileRows(MainContainer main)
+        {
+            return PreCommHost.Field<ListView>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "lstProfiles");
+        }
+
+        private static ListViewItem Row(ListView list, string text)
+        {
+            return list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(si => si.Text.Trim().TrimStart('0') == text));
+        }
+
+        private static ListViewItem NodeRow(ListView list, string serial)
+        {
+            ListViewItem row = Row(list, serial);
+            Assert.True(row != null, serial + " not in " + string.Join("|", list.Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text)))));
+            return row;
+        }
+
+        /// <summary>Selects a row as a click does: the row alone becomes the selection.</summary>
+        private static T Select<T>(MainContainer main, ListView list, ListViewItem row) where T : Control
+        {
+            foreach (ListViewItem item in list.Items) item.Selected = false;
+            row.Selected = true;
+            Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
+            Assert.True(PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is T));
+            return (T)panel.Controls[0];
+        }
+
+        private static void Click(Control parent, string button)
+        {
+            Button b = PreCommHost.Find<Button>(parent, button);
+            Assert.True(b.Enabled, button + " is disabled");
+            // As a mouse click does; PerformClick skips a button that cannot take the focus.
+            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
+        }
+
+        private static Action<Form> TypeText(string text)
+        {
+            return form => { ((TextInputForm)form).TextValue = text; Click(form, "btnOK"); };
+        }
+
+        private static WirelessNode Node(string serial, NodeType type, NodeState state)
+        {
+            return new WirelessNode { SerialNo = serial, Type = type, State = state };
+        }
+
         [Fact]
         public void OpenPreCommissioning_ShowsProfilesNodesAndProperties()
         {
@@ -62,6 +113,160 @@ namespace Tests.PreComm
                 Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
                 Assert.True(PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is NodeProperty), string.Join("|", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)) + " errors: " + string.Join("|", host.Errors) + " msgs: " + string.Join("|", user.Messages));
                 Assert.Empty(host.Errors);
+            }
+        }
+
+        [Fact]
+        public void FindWirelessDevices_ButtonMenuAndTimer_ColourRowsAgainstLastScan()
+        {
+            using (PreCommHost host = new PreCommHost(m_radio.Comm))
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
+                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
+                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
+                ListView rows = NodeRows(main);
+                Assert.Equal(2, rows.Items.Count);
+
+                // The button: the Sounder has gone, an MCP has come; the user agrees to clear.
+                host.ScanAnswer.RemoveAt(1);
+                host.ScanAnswer.Add(Node("197245", NodeType.MCP, NodeState.FactoryFresh));
+                ToolStrip strip = PreCommHost.Field<ToolStrip>(PreCommHost.Field<NodeListViewer>(main, "nodeListViewer"), "toolStripNode");
+                strip.Items["btnFindNode"].PerformClick();
+                Assert.Contains(user.Messages, m => m.Contains("clear the scanned devices"));
+                Assert.True(3 == rows.Items.Count, string.Join("|", rows.Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text)) + ":" + i.BackColor.Name)));
+                Assert.Equal(System.Drawing.Color.LightGreen, NodeRow(rows, "200002").BackColor);
+                Assert.Equal(System.Drawing.Color.LightGreen, NodeRow(rows, "197245").BackColor);
+                Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200004").BackColor);
+
+                // The Tools menu item scans again.
+                host.ScanAnswer.Clear();
+                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
+                host.ToolsMenu.DropDownItems[ControlStringsText("FINDWIRELESSDEVICES")].PerformClick();
+                Assert.True(PreCommHost.WaitFor(() => NodeRow(rows, "200004").BackColor == System.Drawing.Color.LightGreen));
+                Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200002").BackColor);
+
+                // The timer scans by itself (three minutes in the program, shortened here).
+                host.ScanAnswer.Clear();
+                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
+                try
+                {
+                    NodeListViewer.timerSCan.Interval = 500;
+                    Assert.True(PreCommHost.WaitFor(() => NodeRow(rows, "200002").BackColor == System.Drawing.Color.LightGreen, 15000));
+                    Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200004").BackColor);
+                }
+                finally
+                {
+                    NodeListViewer.timerSCan.Stop();
+                    NodeListViewer.timerSCan.Interval = 180000;
+                }
+            }
+        }
+
+        private static string ControlStringsText(string key)
+        {
+            return (string)typeof(PreCommPlugin).Assembly.GetType("Honeywell.WirelessTool.PreCommView.ControlStrings")
+                .GetProperty(key, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
+        }
+
+        [Fact]
+        public void Profiles_AddRenameDeleteSortEditApplySaveAsDiscardAutoKey()
+        {
+            using (PreCommHost host = new PreCommHost(m_radio.Comm))
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
+                ProfileListViewer viewer = PreCommHost.Field<ProfileListViewer>(main, "profileListViewer");
+                ListView rows = ProfileRows(main);
+                ToolStrip strip = PreCommHost.Field<ToolStrip>(viewer, "toolStripProfile");
+
+                user.Answer("TextInputForm", TypeText("Alpha"));
+                strip.Items["btnAddProfile"].PerformClick();
+                user.Answer("TextInputForm", TypeText("Beta"));
+                strip.Items["btnAddProfile"].PerformClick();
+                Assert.Equal(new[] { "Alpha", "Beta" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray());
+                Assert.Equal(2, host.Profiles.EntityCollection.Count);
+
+                // Sort by name: the first click on the column sorts through ProfileListSorter, which
+                // the first time compares descending.
+                typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(rows, new object[] { new ColumnClickEventArgs(0) });
+                Assert.Equal(new[] { "Beta", "Alpha" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray());
+
+                // Rename Beta to Gamma.
+                Select<ProfileProperty>(main, rows, Row(rows, "Beta"));
+                user.Answer("TextInputForm", TypeText("Gamma"));
+                ((ToolStripMenuItem)PreCommHost.Field<ContextMenuStrip>(viewer, "contextProfile").Items["mnuRenameProfile"]).PerformClick();
+                Assert.NotNull(Row(rows, "Gamma"));
+                Assert.Equal("Gamma", ((Entity)Row(rows, "Gamma").Tag).Name);
+
+                // Edit and apply: a network ID; first the mistake of an empty one.
+                ProfileProperty property = Select<ProfileProperty>(main, rows, Row(rows, "Gamma"));
+                Click(property, "btnEdit");
+                TextBox networkId = PreCommHost.Find<TextBox>(property, "txtNetworkID");
+                // A new profile in advanced mode starts blank: the user picks power, mesh type,
+                // daylight saving and a key.
+                PreCommHost.Find<ComboBox>(property, "cbxTxPower").SelectedIndex = 0;
+                PreCommHost.Find<ComboBox>(property, "comboBoxMeshNetworkType").SelectedIndex = 0;
+                PreCommHost.Find<RadioButton>(property, "radioButtonDLDisable").Checked = true;
+                Click(property, "btnAutoGenerate");
+                networkId.Text = string.Empty;
+                Click(property, "btnSave");
+                Assert.Contains(user.Messages, m => m.Contains("enter the network ID"));
+                networkId.Text = "77";
+                Click(property, "btnSave");
+                Assert.Contains(user.Messages, m => m.Contains("Changes applied"));
+                Assert.Equal("77", ((Entity)Row(rows, "Gamma").Tag).GetPropertyValue("NetworkID"));
+
+                // Discard brings back the applied values; auto key makes a new 16-digit key.
+                Click(property, "btnEdit");
+                networkId.Text = "99";
+                Click(property, "btnDiscard");
+                Assert.Equal("77", networkId.Text);
+                Click(property, "btnEdit");
+                MaskedTextBox key = PreCommHost.Find<MaskedTextBox>(property, "txtSecurityKey");
+                string oldKey = key.Text;
+                Click(property, "btnAutoGenerate");
+                Assert.NotEqual(oldKey, key.Text);
+                Assert.Matches("^[0-9A-F]{16}$", key.Text.Replace(" ", "").Replace("-", ""));
+
+                // Save as a new profile.
+                user.Answer("TextInputForm", TypeText("Delta"));
+                Click(property, "btnSaveAs");
+                Assert.True(PreCommHost.WaitFor(() => Row(rows, "Delta") != null));
+                Assert.Equal("77", ((Entity)Row(rows, "Delta").Tag).GetPropertyValue("NetworkID"));
+
+                // Delete Alpha.
+                Select<ProfileProperty>(main, rows, Row(rows, "Alpha"));
+                strip.Items["btnRemove"].PerformClick();
+                Assert.Null(Row(rows, "Alpha"));
+                Assert.DoesNotContain(host.Profiles.EntityCollection.Cast<Entity>(), p => p.Name == "Alpha");
+            }
+        }
+
+        [Fact]
+        public void FrequencySettings_AdvancedProfileTicksTheSurveyedChannels()
+        {
+            using (PreCommHost host = new PreCommHost(m_radio.Comm, 36))
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
+                ListView rows = ProfileRows(main);
+                user.Answer("TextInputForm", TypeText("Freq"));
+                PreCommHost.Field<ToolStrip>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "toolStripProfile").Items["btnAddProfile"].PerformClick();
+                ProfileProperty property = Select<ProfileProperty>(main, rows, Row(rows, "Freq"));
+                Click(property, "btnEdit");
+
+                // The site survey found channels 1 and 3 usable: the dialog ticks them, and OK keeps them.
+                string[] ticked = null;
+                user.Answer("AdvancedProfile", form =>
+                {
+                    ticked = PreCommHost.Find<ListView>(form, "listFrequency").CheckedItems.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
+                    Click(form, "btnOK");
+                });
+                Click(property, "btnConfigure");
+                Assert.Equal(new[] { "Channel Channel_1", "Channel Channel_3" }, ticked);
+                List<RegionConfiguration.Frequency> chosen = PreCommHost.Field<List<RegionConfiguration.Frequency>>(property, "m_objCurrentFreqSettings");
+                Assert.Equal(new[] { "Channel_1", "Channel_3" }, chosen.Select(f => f.ChannelName).ToArray());
             }
         }
     }

@@ -37,6 +37,8 @@ namespace Tests.PreComm
 
         private void Timer_Tick(object sender, EventArgs e)
         {
+            if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null)
+                System.IO.File.AppendAllText("/tmp/forms.log", string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))) + "\n");
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (m_handled.Contains(form) || !form.Visible) continue;
@@ -59,7 +61,15 @@ namespace Tests.PreComm
                 if (action != null)
                 {
                     m_handled.Add(form);
-                    form.BeginInvoke(new MethodInvoker(() => action(form)));
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        try { action(form); }
+                        catch (Exception ex)
+                        {
+                            lock (Messages) Messages.Add("answer to " + type + " failed: " + ex.Message);
+                            form.Close();
+                        }
+                    }));
                 }
             }
         }
