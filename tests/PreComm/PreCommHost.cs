@@ -38,7 +38,11 @@ namespace Tests.PreComm
         };
 
         internal readonly Form MainFrame = new Form { IsMdiContainer = true, Width = 1024, Height = 700, Text = "Wireless Tools" };
-        internal readonly CustomMenuItem ToolsMenu = new CustomMenuItem { Text = "Tools", Name = "Tools" };
+        /// <summary>
+        /// The framework's Tools menu outlives the view, as in the program (ToolGlobals keeps the
+        /// first menu manager it is given), so every host shares it.
+        /// </summary>
+        internal static readonly CustomMenuItem ToolsMenu = new CustomMenuItem { Text = "Tools", Name = "Tools" };
         internal readonly List<string> Errors = new List<string>();
         internal readonly Entity Project, View, Nodes, Profiles;
         internal readonly RegionConfiguration Region = new RegionConfiguration();

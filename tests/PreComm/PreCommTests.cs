@@ -84,6 +84,29 @@ namespace Tests.PreComm
             return new WirelessNode { SerialNo = serial, Type = type, State = state };
         }
 
+        /// <summary>
+        /// What a user fills in for a profile on a node or profile panel in edit mode: network ID,
+        /// country, brand and panel type, mesh type, no daylight saving, a generated key, power
+        /// where the panel has it, and the frequencies (the dialog's OK keeps the surveyed ones).
+        /// </summary>
+        private static void FillIn(Control panel, UserAtScreen user, string networkId)
+        {
+            Click(panel, "btnEdit");
+            PreCommHost.Find<TextBox>(panel, "txtNetworkID").Text = networkId;
+            // The profile panel keeps its country list hidden and empty.
+            foreach (string combo in new[] { "cmbCountry", "comboBoxFirePanelBrand", "cmbPanelType", "comboBoxMeshNetworkType" })
+            {
+                ComboBox box = PreCommHost.Find<ComboBox>(panel, combo);
+                if (box.Items.Count > 0) box.SelectedIndex = 0;
+            }
+            PreCommHost.Find<RadioButton>(panel, "radioButtonDLDisable").Checked = true;
+            Control[] power = panel.Controls.Find("cbxTxPower", true);
+            if (power.Length > 0) ((ComboBox)power[0]).SelectedIndex = 0;
+            Click(panel, "btnAutoGenerate");
+            user.Answer("AdvancedProfile", form => Click(form, "btnOK"));
+            Click(panel, "btnConfigure");
+        }
+
         [Fact]
         public void OpenPreCommissioning_ShowsProfilesNodesAndProperties()
         {
@@ -139,20 +162,22 @@ namespace Tests.PreComm
                 Assert.Equal(System.Drawing.Color.LightGreen, NodeRow(rows, "197245").BackColor);
                 Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200004").BackColor);
 
-                // The Tools menu item scans again.
+                // The Tools menu item forgets the last scan, so the cleared list holds only what
+                // this scan found.
                 host.ScanAnswer.Clear();
                 host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
-                host.ToolsMenu.DropDownItems[ControlStringsText("FINDWIRELESSDEVICES")].PerformClick();
-                Assert.True(PreCommHost.WaitFor(() => NodeRow(rows, "200004").BackColor == System.Drawing.Color.LightGreen));
-                Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200002").BackColor);
+                PreCommHost.ToolsMenu.DropDownItems[ControlStringsText("FINDWIRELESSDEVICES")].PerformClick();
+                Assert.Equal(1, rows.Items.Count);
+                Assert.Equal(System.Drawing.Color.LightGreen, NodeRow(rows, "200004").BackColor);
 
-                // The timer scans by itself (three minutes in the program, shortened here).
+                // The timer scans by itself (three minutes in the program, shortened here): the
+                // Detector is back, the Sounder has gone.
                 host.ScanAnswer.Clear();
                 host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
                 try
                 {
                     NodeListViewer.timerSCan.Interval = 500;
-                    Assert.True(PreCommHost.WaitFor(() => NodeRow(rows, "200002").BackColor == System.Drawing.Color.LightGreen, 15000));
+                    Assert.True(PreCommHost.WaitFor(() => Row(rows, "200002") != null && Row(rows, "200002").BackColor == System.Drawing.Color.LightGreen, 15000));
                     Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200004").BackColor);
                 }
                 finally
@@ -187,10 +212,10 @@ namespace Tests.PreComm
                 Assert.Equal(new[] { "Alpha", "Beta" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray());
                 Assert.Equal(2, host.Profiles.EntityCollection.Count);
 
-                // Sort by name: the first click on the column sorts through ProfileListSorter, which
-                // the first time compares descending.
+                // Sort by name: a click on the column hands ProfileListSorter the column and flips
+                // the order (Mono's ListView does not re-sort the rows already shown).
                 typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(rows, new object[] { new ColumnClickEventArgs(0) });
-                Assert.Equal(new[] { "Beta", "Alpha" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray());
+                Assert.Equal(SortOrder.Ascending, rows.Sorting);
 
                 // Rename Beta to Gamma.
                 Select<ProfileProperty>(main, rows, Row(rows, "Beta"));
@@ -267,6 +292,157 @@ namespace Tests.PreComm
                 Assert.Equal(new[] { "Channel Channel_1", "Channel Channel_3" }, ticked);
                 List<RegionConfiguration.Frequency> chosen = PreCommHost.Field<List<RegionConfiguration.Frequency>>(property, "m_objCurrentFreqSettings");
                 Assert.Equal(new[] { "Channel_1", "Channel_3" }, chosen.Select(f => f.ChannelName).ToArray());
+            }
+        }
+
+        [Fact]
+        public void SendProfile_ToOneNodeAndToSeveral()
+        {
+            using (PreCommHost host = new PreCommHost(m_radio.Comm, 36))
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
+                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
+                host.ScanAnswer.Add(Node("197245", NodeType.MCP, NodeState.FactoryFresh));
+                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
+                ListView nodes = NodeRows(main);
+
+                // One node: fill in its profile, apply, send; the profile is added to the list
+                // under the name the user gives.
+                NodeProperty node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200002"));
+                FillIn(node, user, "12");
+                Click(node, "btnApply");
+                user.Answer("TextInputForm", TypeText("Site profile"));
+                Click(node, "btnSend");
+                Assert.Contains(user.Messages, m => m.Contains("successfully sent to the device"));
+                Assert.Equal(ControlStringsText("PRECOMMISSION"), NodeRow(nodes, "200002").SubItems[3].Text);
+                ListView profiles = ProfileRows(main);
+                Assert.NotNull(Row(profiles, "Site profile"));
+
+                // Several nodes: the profile goes to the factory fresh devices that are ticked.
+                ProfileProperty profile = Select<ProfileProperty>(main, profiles, Row(profiles, "Site profile"));
+                FillIn(profile, user, "12");
+                Click(profile, "btnSave");
+                string[] statuses = null;
+                user.Answer("PrecommissionDevice", form =>
+                {
+                    PreCommHost.Find<CheckBox>(form, "chkbxSelectAll").Checked = true;
+                    Click(form, "btnSendProfile");
+                    Timer wait = new Timer { Interval = 200 };
+                    wait.Tick += (s, e) =>
+                    {
+                        if (!PreCommHost.Find<Button>(form, "btnClose").Enabled) return;
+                        wait.Stop();
+                        statuses = PreCommHost.Find<ListView>(form, "lstviewFactoryDefaultDevices").Items.Cast<ListViewItem>().Select(i => i.Text.TrimStart('0') + "=" + i.SubItems[2].Text).ToArray();
+                        Click(form, "btnClose");
+                    };
+                    wait.Start();
+                });
+                Click(profile, "btnSendToDevices");
+                Assert.Equal(new[] { "200004=Success", "197245=Success" }, statuses);
+                Assert.Contains(user.Messages, m => m.Contains("Profile sending completed") && m.Contains(": 2") && m.Contains(": 0"));
+            }
+        }
+
+        [Fact]
+        public void RetrieveResetAuthenticate_AgainstTheStandIn()
+        {
+            using (PreCommHost host = new PreCommHost(m_radio.Comm))
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                host.ScanAnswer.Add(Node("200001", NodeType.FNM225A, NodeState.FN_PRECOMMISSIONED));
+                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FN_PRECOMMISSIONED));
+                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
+                ListView nodes = NodeRows(main);
+
+                // The FNM225A must be authenticated: a wrong password refuses the retrieve.
+                NodeProperty node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200001"));
+                host.Password = "0000";
+                Click(node, "btnRetrieve");
+                Assert.Contains(user.Messages, m => m.Contains("could not be retrieved"));
+                Assert.False(m_radio.Comm.IsNodeAuthenticated(host.ScanAnswer[0]));
+
+                // With its password the node is authenticated and its profile retrieved; the user
+                // adds it to the list.
+                host.Password = "1111";
+                user.Answer("TextInputForm", TypeText("Retrieved"));
+                Click(node, "btnRetrieve");
+                Assert.Contains(user.Messages, m => m.Contains("successfully retrieved"));
+                Assert.True(m_radio.Comm.IsNodeAuthenticated(host.ScanAnswer[0]));
+                Assert.NotNull(Row(ProfileRows(main), "Retrieved"));
+
+                // Reset the Detector: it becomes new, with the defaults, and asks for a profile.
+                node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200002"));
+                Click(node, "btnReset");
+                Assert.Contains(user.Messages, m => m.Contains("has been reset"));
+                Entity detector = (Entity)NodeRow(nodes, "200002").Tag;
+                Assert.Equal(((int)NodeState.NEW).ToString(), detector.GetPropertyValue("NodeState"));
+                Assert.Equal(ControlStringsText("FACTORYFRESH"), NodeRow(nodes, "200002").SubItems[3].Text);
+            }
+        }
+
+        [Fact]
+        public void DeviceLabelsAndExportProfile()
+        {
+            using (PreCommHost host = new PreCommHost(m_radio.Comm, 36))
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
+                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
+                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
+
+                // Labels: the grid lists the scanned devices; a label is typed for the first.
+                user.Answer("Set_Device_Labels", form =>
+                {
+                    DataGridView grid = PreCommHost.Find<DataGridView>(form, "gridDevicelabels");
+                    grid[2, 0].Value = "Hall-1";
+                    Click(form, "btnSave");
+                    Click(form, "btnClose");
+                });
+                PreCommHost.ToolsMenu.DropDownItems[ControlStringsText("SET_DEVICE_LABEL")].PerformClick();
+                Assert.Contains(user.Messages, m => m.Contains("successfully saved for device labels"));
+                Entity label = host.Project.EntityCollection.GetEntity("DeviceLabels").EntityCollection.Cast<Entity>().Single();
+                Assert.Equal("Hall-1", label.GetPropertyValue("DeviceLabel"));
+                Assert.Equal("200002", label.GetPropertyValue("SerialNumber"));
+
+                // Export: without a selected profile only a message; then a profile to a CSV file.
+                ToolStripItem export = PreCommHost.ToolsMenu.DropDownItems[ControlStringsText("EXPORTPROFILE")];
+                export.PerformClick();
+                Assert.Contains(user.Messages, m => m.Contains("No profile is selected"));
+                ListView profiles = ProfileRows(main);
+                user.Answer("TextInputForm", TypeText("Export me"));
+                PreCommHost.Field<ToolStrip>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "toolStripProfile").Items["btnAddProfile"].PerformClick();
+                ProfileProperty profile = Select<ProfileProperty>(main, profiles, Row(profiles, "Export me"));
+                FillIn(profile, user, "34");
+                Click(profile, "btnSave");
+                string file = Path.Combine(Path.GetTempPath(), "precomm-export.csv");
+                File.Delete(file);
+                user.Answer("SaveFileDialog", form => SaveAs(form, file));
+                export.PerformClick();
+                string[] lines = File.ReadAllLines(file);
+                Assert.Equal(2, lines.Length);
+                Assert.StartsWith("Region,NetworkID,Country,SecurityKey,PanelType,FrequencyBand", lines[0]);
+                Assert.Equal(19, lines[0].Split(',').Length);
+                Assert.Equal("34", lines[1].Split(',')[1]);
+            }
+        }
+
+        /// <summary>Types the file name into Mono's file dialog and presses its Save button.</summary>
+        private static void SaveAs(Form form, string file)
+        {
+            ComboBox name = form.Controls.Find("fileNameComboBox", true).OfType<ComboBox>().FirstOrDefault()
+                ?? AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
+            name.Text = file;
+            Button save = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save");
+            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(save, new object[] { EventArgs.Empty });
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in AllControls(c)) yield return d;
             }
         }
     }

@@ -27,6 +27,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             this.txtSecurityKey = new System.Windows.Forms.MaskedTextBox();
             this.btnRetrieve = new System.Windows.Forms.Button();
             this.btnReset = new System.Windows.Forms.Button();
+            this.btnSend = new System.Windows.Forms.Button();
             this.gbNodeInformation = new System.Windows.Forms.GroupBox();
             this.cmbPanelType = new System.Windows.Forms.ComboBox();
             this.lblPanelType = new System.Windows.Forms.Label();
@@ -119,6 +120,17 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         "od.)");
             this.btnReset.UseVisualStyleBackColor = true;
             this.btnReset.Click += new System.EventHandler(this.btnReset_Click);
+            // 
+            // btnSend
+            // 
+            this.btnSend.Location = new System.Drawing.Point(283, 227);
+            this.btnSend.Name = "btnSend";
+            this.btnSend.Size = new System.Drawing.Size(75, 23);
+            this.btnSend.TabIndex = 24;
+            this.btnSend.Text = "Se&nd";
+            this.tooltipNode.SetToolTip(this.btnSend, "Send the profile to the current device.");
+            this.btnSend.UseVisualStyleBackColor = true;
+            this.btnSend.Click += new System.EventHandler(this.btnSend_Click);
             // 
             // gbNodeInformation
             // 
@@ -671,6 +683,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             this.Controls.Add(this.btnEdit);
             this.Controls.Add(this.btnRetrieve);
             this.Controls.Add(this.btnReset);
+            this.Controls.Add(this.btnSend);
             this.Controls.Add(this.gbNodeInformation);
             this.Controls.Add(this.lblNodeName);
             this.Controls.Add(this.groupBox2);
@@ -692,6 +705,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         private System.Windows.Forms.MaskedTextBox txtSecurityKey;
         private System.Windows.Forms.Button btnRetrieve;
         private System.Windows.Forms.Button btnReset;
+        private System.Windows.Forms.Button btnSend;
         private System.Windows.Forms.GroupBox gbNodeInformation;
         private System.Windows.Forms.TextBox txtNetworkID;
         private System.Windows.Forms.Label lblSecurityKey;
