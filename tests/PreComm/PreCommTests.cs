@@ -307,12 +307,12 @@ namespace Tests.PreComm
                 MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
                 ListView nodes = NodeRows(main);
 
-                // One node: fill in its profile, apply, send; the profile is added to the list
-                // under the name the user gives.
+                // One node: fill in its profile and apply it, which adds it to the profile list
+                // under the name the user gives; then send it.
                 NodeProperty node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200002"));
                 FillIn(node, user, "12");
-                Click(node, "btnApply");
                 user.Answer("TextInputForm", TypeText("Site profile"));
+                Click(node, "btnApply");
                 Click(node, "btnSend");
                 Assert.Contains(user.Messages, m => m.Contains("successfully sent to the device"));
                 Assert.Equal(ControlStringsText("PRECOMMISSION"), NodeRow(nodes, "200002").SubItems[3].Text);

@@ -50,6 +50,7 @@ namespace Tests.PreComm
                     m_handled.Add(form);
                     string text = (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                     lock (Messages) Messages.Add(text);
+                    if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null) System.IO.File.AppendAllText("/tmp/forms.log", "message: " + text + "\n");
                     Button[] buttons = form.Controls.OfType<Button>().ToArray();
                     Button button = buttons.FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") ?? buttons.FirstOrDefault(b => b.Text.Replace("&", "") == "OK") ?? buttons.First();
                     form.BeginInvoke(new MethodInvoker(button.PerformClick));
