@@ -114,7 +114,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bIsGatewayRowsDisplayed = true;
         private bool bIsOnlineDeviceDisplayed = true;
         private bool bIsOutOfRangeDisplayed = true;
-        private System.Windows.Controls.Primitives.Popup popUpGridMouseHover = new System.Windows.Controls.Primitives.Popup();
+        private System.Windows.Controls.Primitives.Popup popUpGridMouseHover { get { return (System.Windows.Controls.Primitives.Popup)(objPopUpGridMouseHover ?? (objPopUpGridMouseHover = new System.Windows.Controls.Primitives.Popup())); } }
         private int iStatsReturnVal = -1;
         private int nNumberOfMinutes = -1;
         private string strFirmwareFileName = string.Empty;

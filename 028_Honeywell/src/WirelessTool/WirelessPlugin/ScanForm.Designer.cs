@@ -204,7 +204,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         public RetrieveForm retrieveTopologyProgressForm;
         public OverTheMeshUpdateWinformHost OvertheMeshWinhost;
         private DevicesAttributes device;
-        private List<DevicesAttributes> lstDevices = new List<DevicesAttributes>();
+        private List<DevicesAttributes> lstDevices;
         private int iRetValue;
         private DateTime dTimeForScanOff;
         private bool isClosedCalled;
@@ -254,6 +254,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool isUSBMajorMinorVersionsSameAsTools;
         private bool retrieveCancelled;
         #endregion
+
+        /// <summary>
+        /// The grid's hover pop-up (WPF), made on first use and kept as an object so that the
+        /// form loads where WPF does not run.
+        /// </summary>
+        private object objPopUpGridMouseHover;
 
         #region Controls
         private IContainer components = null;
