@@ -243,7 +243,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bSelectAllGateways;
         private bool bStateRequestForScan;
         private bool bUSBArrived;
-        private bool bUSBNotConnected = true;
+        // Starts false: the scan loop sets it when the adapter is not found. Starting true makes
+        // the first scan switch-off loop (stopLiveEvents -> setScanState(false) -> switchScanCommand(false)).
+        private bool bUSBNotConnected;
         private bool bUSBRmovedInDiagnostics;
         private bool communicatorSorted;
         private bool importCancelled;

@@ -1353,16 +1353,36 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     }
 
     /// <summary>
-    /// WinForms host of the WPF network statistics control on the topology screen.
+    /// WinForms panel holding the WPF network statistics control on the topology screen. The
+    /// ElementHost and the WPF control are made on first use, so the screen's class loads where
+    /// WPF is absent (Mono): no field of a WinForms class has a WPF type.
     /// </summary>
-    public class NetworkStatisticsHolder : ElementHost
+    public class NetworkStatisticsHolder : Panel
     {
-        public Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl nwStatsControl1;
+        // Holds the NWStatsControl once made; typed object so that loading this class does not load WPF.
+        private object m_objStatsControl;
 
-        public NetworkStatisticsHolder()
+        public Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl nwStatsControl1
         {
-            nwStatsControl1 = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl();
-            Child = nwStatsControl1;
+            get
+            {
+                if (m_objStatsControl == null)
+                {
+                    m_objStatsControl = CreateStatisticsHost();
+                }
+                return (Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl)m_objStatsControl;
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private object CreateStatisticsHost()
+        {
+            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl objControl = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl();
+            ElementHost objHost = new ElementHost();
+            objHost.Dock = DockStyle.Fill;
+            objHost.Child = objControl;
+            Controls.Add(objHost);
+            return objControl;
         }
     }
 }

@@ -1,0 +1,212 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using Honeywell.WirelessTool.WirelessInterfaces;
+using Honeywell.WirelessTool.WirelessPlugin;
+using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL;
+using Moq;
+using ToolFramework;
+using Xunit;
+
+namespace Tests.WirelessPlugin
+{
+    /// <summary>
+    /// The wireless plug-in's jobs through its own classes: the plug-in's jobsite and view code
+    /// over the host's managers, and the communicator (ScanForm) over a communication manager
+    /// whose replies the test sets (the radio link is replaced by the mock's answers).
+    /// </summary>
+    [Collection("WirelessPlugin")]
+    public class WirelessPluginTests
+    {
+        // One communicator per test run, as the plug-in makes one (a second form in the same
+        // process makes libgdiplus fail on the icon the form makes from its image list).
+        private static ScanForm s_objScanForm;
+
+        private static Entity MakeEntity(string strType, string strId, params string[] arrPropertyNames)
+        {
+            Entity objEntity = new Entity();
+            objEntity.FrameworkPropertyCollection.Add(new Property { Name = "EntityType", Value = strType });
+            objEntity.FrameworkPropertyCollection.Add(new Property { Name = "Id", Value = strId });
+            foreach (string strName in arrPropertyNames)
+            {
+                objEntity.FrameworkPropertyCollection.Add(new Property { Name = strName });
+            }
+            return objEntity;
+        }
+
+        /// <summary>The communicator over a communication manager that answers every request with the given replies.</summary>
+        private static ScanForm MakeScanForm(EResult enumSendResult, List<WirelessPacket> lstReplies, out Mock<ICommManager> mockComm)
+        {
+            mockComm = new Mock<ICommManager>();
+            mockComm.Setup(m => m.OpenPort()).Returns(EResult.SUCCESS);
+            mockComm.Setup(m => m.SendPacket(It.IsAny<WirelessPacket>(), It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstReplies, It.IsAny<DiagnosticParsing>()))
+                .Returns(enumSendResult);
+            if (s_objScanForm == null)
+            {
+                s_objScanForm = new ScanForm(mockComm.Object);
+                // The scan loop (backgroundWorker1) is not run here: it polls the radio link in a
+                // loop on a pool thread, and the tests give the replies themselves.
+                FieldInfo objWorkerField = typeof(ScanForm).GetField("backgroundWorker1", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
+                System.ComponentModel.BackgroundWorker objWorker = (System.ComponentModel.BackgroundWorker)objWorkerField.GetValue(s_objScanForm);
+                objWorker.DoWork -= (System.ComponentModel.DoWorkEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.DoWorkEventHandler), s_objScanForm, "backgroundWorker1_DoWork");
+            }
+            s_objScanForm.SetCommManagerProperties(mockComm.Object);
+            s_objScanForm.lstGUINodesGateways.Clear();
+            s_objScanForm.lstGUINodesInRange.Clear();
+            s_objScanForm.lstGUINodesOutOfRange.Clear();
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm = s_objScanForm;
+            return s_objScanForm;
+        }
+
+        private static WirelessPacket Reply(params byte[] arrPayload)
+        {
+            return new WirelessPacket { Payload = arrPayload };
+        }
+
+        // Job 1: jobsite open reads the region code (project GroupId) and sets the channel count;
+        // closing a jobsite that is not open is refused.
+        [Fact]
+        public void Jobsite_open_region_sets_channels_and_close_needs_an_open_jobsite()
+        {
+            Entity objProject = MakeEntity("Project", "1");
+            objProject.FrameworkPropertyCollection.Add(new Property { Name = "GroupId", Value = "2" });
+            Mock<IProjectMgr> mockProjects = new Mock<IProjectMgr>();
+            mockProjects.Setup(m => m.GetActiveProject()).Returns(objProject);
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIProjectMgr = mockProjects.Object;
+
+            int iRegion = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.GetJobsiteRegionCode();
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.SetRegionMaxChannel(iRegion);
+
+            Assert.Equal(2, iRegion);
+            Assert.Equal(29, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.IMAXChannels);
+
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus = ProjectStatus.Closed;
+            Assert.False(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.CloseProject());
+            mockProjects.Verify(m => m.CloseProject(), Times.Never());
+        }
+
+        // Job 2: a menu code the plug-in does not switch on itself goes to the current view.
+        [Fact]
+        public void View_menu_code_the_plugin_does_not_handle_goes_to_the_current_view()
+        {
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin objPlugin = new Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin();
+            Mock<IWirelessViewPlugin> mockView = new Mock<IWirelessViewPlugin>();
+            objPlugin.m_objICurrentViewPlugin = mockView.Object;
+            CustomMenuItem objItem = new CustomMenuItem("Other") { MenuCode = 4242 };
+
+            objPlugin.MenuEventHandler(objItem, EventArgs.Empty);
+
+            mockView.Verify(m => m.MenuEventHandler(objItem, EventArgs.Empty), Times.Once());
+        }
+
+        // Job 3: the communicator groups the devices in range by the mesh they belong to.
+        [Fact]
+        public void Scan_groups_the_devices_in_range_by_mesh()
+        {
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket>(), out mockComm);
+            objScanForm.lstGUINodesInRange.Add(new WirelessNode { SerialNo = "200001", strMeshID = "11" });
+            objScanForm.lstGUINodesInRange.Add(new WirelessNode { SerialNo = "200002", strMeshID = "12" });
+            objScanForm.lstGUINodesInRange.Add(new WirelessNode { SerialNo = "200003", strMeshID = "11" });
+
+            List<WirelessNode> lstMesh = objScanForm.GroupInRangeNodesByMeshID("11");
+
+            Assert.Equal(new[] { "200001", "200003" }, lstMesh.Select(n => n.SerialNo).ToArray());
+        }
+
+        // Job 4: the scan results saved in the jobsite (HFCommunicator/CommunicatorData) read back.
+        [Fact]
+        public void Scan_results_saved_in_the_jobsite_read_back()
+        {
+            Entity objProject = MakeEntity("Project", "1");
+            Entity objCommunicator = MakeEntity("HFCommunicator", "2");
+            Entity objOldData = MakeEntity("CommunicatorData", "3");
+            objCommunicator.EntityCollection.Add(objOldData);
+            objProject.EntityCollection.Add(objCommunicator);
+            Mock<IProjectMgr> mockProjects = new Mock<IProjectMgr>();
+            mockProjects.Setup(m => m.GetActiveProject()).Returns(objProject);
+            mockProjects.Setup(m => m.CreateEntity(It.IsAny<string>(), It.IsAny<string>(), 53, true))
+                .Returns(() => MakeEntity("CommunicatorData", "4", "CommunicatorBlob"));
+            mockProjects.Setup(m => m.AddToParent(It.IsAny<Entity>(), It.IsAny<Entity>()))
+                .Callback<Entity, Entity>((child, parent) => parent.EntityCollection.Add(child));
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIProjectMgr = mockProjects.Object;
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket>(), out mockComm);
+            objScanForm.lstGUINodesGateways.Add(new WirelessNode { SerialNo = "100001" });
+            objScanForm.lstGUINodesInRange.Add(new WirelessNode { SerialNo = "200001" });
+
+            Assert.Equal(0, objScanForm.insertScanDataData());
+            ScanDataBlob objBlob = objScanForm.fetchScanData();
+
+            Assert.NotNull(objBlob);
+            Assert.Equal(3, objBlob.sScannedData.Count);
+            Assert.Equal("100001", objBlob.sScannedData[0].Single().SerialNo);
+            Assert.Equal("200001", objBlob.sScannedData[1].Single().SerialNo);
+            mockProjects.Verify(m => m.SaveAllProject(), Times.Once());
+        }
+
+        // Job 5: the site survey reads the device's survey memory with the scan-time request.
+        [Fact]
+        public void Site_survey_reads_the_survey_memory_of_the_device()
+        {
+            List<WirelessPacket> lstReplies = new List<WirelessPacket> { Reply(1, 2, 3) };
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, lstReplies, out mockComm);
+            MethodInfo objFetch = typeof(ScanForm).GetMethod("fetchSite_SurveyData", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            object objResult = objFetch.Invoke(objScanForm, new object[] { new WirelessNode { SerialNo = "200001" } });
+
+            Assert.Same(lstReplies, objResult);
+            List<WirelessPacket> lstIgnored;
+            mockComm.Verify(m => m.SendPacket(It.Is<WirelessPacket>(p => p.MessageType == MessageType.ScanTimeConfiguration && p.SerialNo == "200001"),
+                It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstIgnored, DiagnosticParsing.NV_MEMORY_READ), Times.Once());
+        }
+
+        // Job 6: a profile sent to an erased device that answers 1 is recorded with the network ID;
+        // a device that is not erased or commissioned is not sent the profile.
+        [Fact]
+        public void Profile_assignment_records_the_device_that_accepted_it()
+        {
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket> { Reply(1) }, out mockComm);
+            uctrlPreCommn.objSystemConfig.networkID = "77";
+            uctrlPreCommn.objSystemConfig.profileID = 3;
+            uctrlPreCommn.objSystemConfig.devicesProfileAssigned.Clear();
+            WirelessNode objErased = new WirelessNode { SerialNo = "200001", State = NodeState.ERASED };
+            WirelessNode objActive = new WirelessNode { SerialNo = "200002", State = NodeState.Active };
+            MethodInfo objAssign = typeof(ScanForm).GetMethod("assignProfile_InformationToDevices", BindingFlags.Instance | BindingFlags.NonPublic);
+
+            List<int> lstResults = (List<int>)objAssign.Invoke(objScanForm, new object[] { new List<WirelessNode> { objErased, objActive } });
+
+            Assert.Equal(new[] { (int)EResult.SUCCESS, 0 }, lstResults.ToArray());
+            Assert.Equal("77", uctrlPreCommn.objSystemConfig.devicesProfileAssigned.Single().strMeshID);
+        }
+
+        // Job 6: a password the gateway accepts verifies; a wrong one (reply 0) fails and no reply at all is kept apart.
+        [Theory]
+        [InlineData(1, EResult.SUCCESS)]
+        [InlineData(0, EResult.FAILED)]
+        public void Password_verification_follows_the_gateway_answer(byte bAnswer, EResult enumExpected)
+        {
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket> { Reply(bAnswer) }, out mockComm);
+
+            EResult enumResult = objScanForm.passwordVerification(new WirelessNode { SerialNo = "100001", strSoftwareVersion = "4.1" }, "4321");
+
+            Assert.Equal(enumExpected, enumResult);
+        }
+
+        // Job 6: locking a gateway succeeds on its success code and fails when the request is not sent.
+        [Fact]
+        public void Lock_gateway_reads_the_success_code_of_the_second_reply()
+        {
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket> { Reply(0), Reply(0, 0, 0, 0, 0, 0, 0, 2) }, out mockComm);
+            Assert.Equal(0, objScanForm.lockUnlockGatewayCode(new WirelessPacket { MessageType = MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND }, true));
+
+            ScanForm objFailing = MakeScanForm(EResult.FAILED, new List<WirelessPacket>(), out mockComm);
+            Assert.Equal(-1, objFailing.lockUnlockGatewayCode(new WirelessPacket { MessageType = MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND }, true));
+        }
+    }
+}
