@@ -37,10 +37,14 @@ namespace Tests.PreComm
 
         private void Timer_Tick(object sender, EventArgs e)
         {
+            if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null)
+                System.IO.File.AppendAllText("/tmp/forms.log", string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))) + "\n");
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (m_handled.Contains(form) || !form.Visible) continue;
                 string type = form.GetType().Name;
+                // Mono shows a file dialog in a form of its own; it is answered as the dialog.
+                if (type == "FileDialogForm" || form.Text == "Save As") type = "SaveFileDialog";
                 if (type == "MessageBoxForm")
                 {
                     m_handled.Add(form);
@@ -59,7 +63,15 @@ namespace Tests.PreComm
                 if (action != null)
                 {
                     m_handled.Add(form);
-                    form.BeginInvoke(new MethodInvoker(() => action(form)));
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        try { action(form); }
+                        catch (Exception ex)
+                        {
+                            lock (Messages) Messages.Add("answer to " + type + " failed: " + ex.Message);
+                            form.Close();
+                        }
+                    }));
                 }
             }
         }
