@@ -36,6 +36,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics
 
         public NWStatsControl()
         {
+            Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/WirelessPlugin;component/Themes/Generic.xaml", UriKind.Relative) });
             InitializeComponent();
             // The header, tabs and device details stay hidden until gateway data is assigned.
             deviceInfo.Visibility = System.Windows.Visibility.Collapsed;

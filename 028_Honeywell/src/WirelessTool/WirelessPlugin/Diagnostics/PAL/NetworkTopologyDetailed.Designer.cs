@@ -1275,14 +1275,27 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     /// <summary>
     /// WinForms host of the WPF network statistics control on the topology screen.
     /// </summary>
-    public class NetworkStatisticsHolder : ElementHost
+    public class NetworkStatisticsHolder : System.Windows.Forms.UserControl
     {
-        public Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl nwStatsControl1;
+        // The WPF control and its ElementHost are made when the control is first used: a field of a
+        // WPF or ElementHost type would keep this screen from loading where WPF does not run.
+        private object m_objStatsControl;
 
-        public NetworkStatisticsHolder()
+        public Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl nwStatsControl1
         {
-            nwStatsControl1 = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl();
-            Child = nwStatsControl1;
+            get
+            {
+                if (m_objStatsControl == null)
+                {
+                    ElementHost host = new ElementHost();
+                    host.Dock = System.Windows.Forms.DockStyle.Fill;
+                    Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl ctrl = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl();
+                    host.Child = ctrl;
+                    Controls.Add(host);
+                    m_objStatsControl = ctrl;
+                }
+                return (Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl)m_objStatsControl;
+            }
         }
     }
 }
