@@ -87,5 +87,20 @@ namespace Tests.Diagnostics
             Assert.EndsWith(":21", lstEvents[0].Fields["Device 1 SLC "]);
             Assert.EndsWith(":22", lstEvents[0].Fields["Device 2 SLC "]);
         }
+
+        /// <summary>
+        /// Plug-in life cycle: the wireless plug-in creates the diagnostic plug-in (its fields and
+        /// forms load where WPF does not run) and hands it its view-request handler.
+        /// </summary>
+        [Fact]
+        public void InitializeDiagnosticsPlugin_CreatesTheDiagnosticPlugin()
+        {
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin objWirelessPlugin = new Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin();
+
+            objWirelessPlugin.InitializeDiagnosticsPlugin();
+
+            Assert.NotNull(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin);
+            Assert.NotNull(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.dlgICurrentViewPlugin_ViewRequest);
+        }
     }
 }
