@@ -38,9 +38,17 @@ namespace Tests.DXF
             rules.Setup(r => r.GetPropertyValue(ZONE, "Category")).Returns("4");
             rules.Setup(r => r.GetPropertyValue(LINK, "Category")).Returns("5");
             rules.Setup(r => r.GetPropertyValue(DEVICE, "Symbol")).Returns("30,30|RECTANGLE:30,30|LINE:0,0!30,30");
+            rules.Setup(r => r.GetEntityNameCode("Partition")).Returns(ZONE.ToString());
+            // the project creates a new zone entity and puts it under its parent
+            Mock<IProjectMgr> project = new Mock<IProjectMgr>();
+            project.Setup(p => p.CreateEntity(It.IsAny<string>(), It.IsAny<string>(), It.IsAny<int>(), It.IsAny<bool>()))
+                .Returns<string, string, int, bool>((projectId, parentId, code, template) =>
+                    Ent("New" + code, code, "Coordinates", "0,0", "Size", "0,0", "ShapeCategory", "Rectangle", "BodyColor", "#808080"));
+            project.Setup(p => p.AddToParent(It.IsAny<Entity>(), It.IsAny<Entity>()))
+                .Returns<Entity, Entity>((child, parent) => parent.EntityCollection.Add(child) >= 0);
             Mock<IPluginContainer> container = new Mock<IPluginContainer>();
             container.Setup(c => c.GetIRulesMgr()).Returns(rules.Object);
-            container.Setup(c => c.GetIProjectMgr()).Returns(new Mock<IProjectMgr>().Object);
+            container.Setup(c => c.GetIProjectMgr()).Returns(project.Object);
             container.Setup(c => c.GetIEntityMgr()).Returns(new Mock<IEntityMgr>().Object);
             Mock<IPluginMgr> plugins = new Mock<IPluginMgr>();
             plugins.Setup(p => p.GetIPluginContainer()).Returns(container.Object);
@@ -67,10 +75,12 @@ namespace Tests.DXF
 
         private static RulerControl OpenEditor(IToolInfrastructure infrastructure, Entity floor, string background)
         {
+            // as the framework opens an editor: Connect with the rule, then Initialize
             RulerControl ruler = new RulerControl();
-            ruler.m_objEditorCtrl.Connect(infrastructure, floor, "PlanView");
+            IPlanMonEditor view = ruler;
+            view.Connect(floor, infrastructure, new EditorRules { m_strSourceView = "PlanView" });
             Assert.True(ruler.LoadBackground(background));
-            ruler.Initialize();
+            Assert.True(view.Initialize());
             return ruler;
         }
 
@@ -95,7 +105,8 @@ namespace Tests.DXF
         [Fact]
         public void EditorOpensPlanWithZonesDevicesConnectionOnDxfBackgroundAndZooms()
         {
-            RulerControl ruler = OpenEditor(Infrastructure(), Floor(), DXFImportTests.DataFile("plan.dxf"));
+            using (RulerControl ruler = OpenEditor(Infrastructure(), Floor(), DXFImportTests.DataFile("plan.dxf")))
+            {
             EditorControl editor = ruler.m_objEditorCtrl;
 
             Assert.Equal(2, List(editor, "m_arlstPartition").Count);
@@ -113,13 +124,15 @@ namespace Tests.DXF
                 Assert.NotEqual(background.ToArgb(), half.GetPixel(225, 150).ToArgb());
                 Assert.NotEqual(full.GetPixel(450, 300).ToArgb(), half.GetPixel(450, 300).ToArgb());
             }
+            }
         }
 
         [Fact]
         public void DeletingADeviceRemovesItsConnectionAndEntities()
         {
             Entity floor = Floor();
-            EditorControl editor = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf")).m_objEditorCtrl;
+            RulerControl ruler = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf"));
+            EditorControl editor = ruler.m_objEditorCtrl;
 
             editor.DeselectAll();
             editor.SelectEntity(floor.EntityCollection.GetEntity("Dev1", false), enmSelectInfoType.Selected);
@@ -131,6 +144,33 @@ namespace Tests.DXF
             Assert.Null(floor.EntityCollection.GetEntity("Dev1", false));
             Assert.Null(floor.EntityCollection.GetEntity("Link1", false));
             Assert.DoesNotContain(List(editor, "m_arlstZIndexLayers").Cast<object>(), o => o is Shape && ((Shape)o).m_objEntity.Name == "Dev1");
+            ruler.Dispose();
+        }
+
+        [Fact]
+        public void DrawingAZoneInZoneModeAddsItsEntityToTheFloor()
+        {
+            Entity floor = Floor();
+            RulerControl ruler = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf"));
+            EditorControl editor = ruler.m_objEditorCtrl;
+
+            editor.CurrentMode = EditorControl.enmMode.SectionMode;
+            Mouse(editor, "EditorControl_MouseDown", 560, 120);
+            Mouse(editor, "EditorControl_MouseMove", 620, 160);
+            Mouse(editor, "EditorControl_MouseUp", 620, 160);
+
+            Assert.Equal(3, List(editor, "m_arlstPartition").Count);
+            Entity zone = floor.EntityCollection.GetEntity("New" + ZONE, false);
+            Assert.NotNull(zone);
+            Assert.Equal("560,120", zone.GetPropertyValue("Coordinates"));
+            Assert.Equal("60,40", zone.GetPropertyValue("Size"));
+            ruler.Dispose();
+        }
+
+        private static void Mouse(EditorControl editor, string handler, int x, int y)
+        {
+            typeof(EditorControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(editor, new object[] { editor, new MouseEventArgs(MouseButtons.Left, 1, x, y, 0) });
         }
 
         [Fact]
@@ -141,7 +181,8 @@ namespace Tests.DXF
             File.Copy(DXFImportTests.DataFile("plan.dxf"), background);
             IToolInfrastructure infrastructure = Infrastructure();
             Entity floor = Floor();
-            EditorControl editor = OpenEditor(infrastructure, floor, background).m_objEditorCtrl;
+            RulerControl ruler = OpenEditor(infrastructure, floor, background);
+            EditorControl editor = ruler.m_objEditorCtrl;
 
             Type exportType = typeof(EditorControl).Assembly.GetType("ToolFramework.DXFExport");
             object export = Activator.CreateInstance(exportType, true);
@@ -149,6 +190,7 @@ namespace Tests.DXF
             Assert.True((bool)exportType.GetMethod("Initialize").Invoke(export, new object[] { background,
                 List(editor, "m_arlstShape"), List(editor, "m_arlstPartition"), List(editor, "m_arlstConnection"), editor }));
             Assert.True((bool)exportType.GetMethod("ReadAndExportDXF").Invoke(export, null));
+            ruler.Dispose();
 
             DXFParser parser = new DXFParser();
             int rc;
