@@ -102,5 +102,48 @@ namespace Tests.Diagnostics
             Assert.NotNull(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin);
             Assert.NotNull(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.dlgICurrentViewPlugin_ViewRequest);
         }
+
+        /// <summary>
+        /// Job 3 (1422): the history window lists one grid row per event, with the event's name
+        /// and its device serial number in their columns.
+        /// </summary>
+        [Fact]
+        public void EventManagementDisplayForm_ListsOneRowPerEvent()
+        {
+            List<EventEntities> lstEvents = new List<EventEntities>();
+            foreach (string strName in new[] { "Device Found", "Device Lost" })
+            {
+                EventEntities objEvent = new EventEntities();
+                objEvent.EventName = strName;
+                objEvent.TimeStamp = new DateTime(2026, 12, 13, 10, 0, 0);
+                objEvent.Fields = new Dictionary<string, string>();
+                objEvent.Fields.Add("Device Serial Number", "200002");
+                lstEvents.Add(objEvent);
+            }
+            Honeywell.WirelessTool.DiagnosticView.Presentation.EventManagementDisplayForm frmHistory = new Honeywell.WirelessTool.DiagnosticView.Presentation.EventManagementDisplayForm();
+            frmHistory.EventEntities = lstEvents;
+
+            frmHistory.ReInitialize();
+            frmHistory.Show();
+            System.Windows.Forms.Application.DoEvents();
+
+            System.Windows.Forms.DataGridView grid = FindGrid(frmHistory);
+            Assert.Equal(2, grid.Rows.Count);
+            Assert.Equal("Device Lost", grid.Rows[1].Cells[1].Value.ToString());
+            frmHistory.Close();
+        }
+
+        private static System.Windows.Forms.DataGridView FindGrid(System.Windows.Forms.Control parent)
+        {
+            foreach (System.Windows.Forms.Control child in parent.Controls)
+            {
+                System.Windows.Forms.DataGridView grid = child as System.Windows.Forms.DataGridView ?? FindGrid(child);
+                if (grid != null)
+                {
+                    return grid;
+                }
+            }
+            return null;
+        }
     }
 }
