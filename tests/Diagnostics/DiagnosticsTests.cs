@@ -127,20 +127,53 @@ namespace Tests.Diagnostics
             frmHistory.Show();
             System.Windows.Forms.Application.DoEvents();
 
-            System.Windows.Forms.DataGridView grid = FindGrid(frmHistory);
+            System.Windows.Forms.DataGridView grid = Find<System.Windows.Forms.DataGridView>(frmHistory);
             Assert.Equal(2, grid.Rows.Count);
             Assert.Equal("Device Lost", grid.Rows[1].Cells[1].Value.ToString());
             frmHistory.Close();
         }
 
-        private static System.Windows.Forms.DataGridView FindGrid(System.Windows.Forms.Control parent)
+        /// <summary>
+        /// Job 1 (1421): the connect dialog lists the gateway in the gateways group (and again among
+        /// the devices) and the device; connecting the chosen gateway in normal mode ends it with OK.
+        /// </summary>
+        [Fact]
+        public void ConnectNode_ListsTheNodes_AndConnectsTheChosenGateway()
+        {
+            // The dialog opens its images by paths relative to the program's folder.
+            string strCurrentDirectory = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(DiagnosticPlugin).Assembly.Location);
+            try
+            {
+                WirelessNode gateway = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal };
+                WirelessNode device = new WirelessNode { SerialNo = "200002", Type = NodeType.Detector, State = NodeState.Normal };
+                Honeywell.WirelessTool.DiagnosticView.Presentation.ConnectNode frmConnect = new Honeywell.WirelessTool.DiagnosticView.Presentation.ConnectNode();
+                frmConnect.m_objPlugin = new DiagnosticPlugin();
+                frmConnect.Populate(new List<WirelessNode> { gateway, device });
+                frmConnect.Show();
+                System.Windows.Forms.ListView lstNodes = Find<System.Windows.Forms.ListView>(frmConnect);
+                Assert.Equal(3, lstNodes.Items.Count);
+
+                lstNodes.Items[0].Selected = true;
+                DiagnosticsGlobal.objGatewayConnected = gateway;
+                frmConnect.ConnectToANode();
+
+                Assert.Equal(System.Windows.Forms.DialogResult.OK, frmConnect.DialogResult);
+            }
+            finally
+            {
+                Environment.CurrentDirectory = strCurrentDirectory;
+            }
+        }
+
+        private static T Find<T>(System.Windows.Forms.Control parent) where T : System.Windows.Forms.Control
         {
             foreach (System.Windows.Forms.Control child in parent.Controls)
             {
-                System.Windows.Forms.DataGridView grid = child as System.Windows.Forms.DataGridView ?? FindGrid(child);
-                if (grid != null)
+                T found = child as T ?? Find<T>(child);
+                if (found != null)
                 {
-                    return grid;
+                    return found;
                 }
             }
             return null;

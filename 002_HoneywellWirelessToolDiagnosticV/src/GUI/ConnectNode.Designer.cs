@@ -40,12 +40,12 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
             {
                 InitializeComponent(); 
                  imglstDevices = new System.Windows.Forms.ImageList();
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\LRT.gif"));//gateway
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\Detector.gif"));//base node
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\MCP.gif"));//mcp
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\Sounder.gif"));//sounder
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\LoopDevice.bmp"));//default
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\LCD_UI.jpg"));//UI
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/LRT.gif"));//gateway
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/Detector.gif"));//base node
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/MCP.gif"));//mcp
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/Sounder.gif"));//sounder
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/LoopDevice.bmp"));//default
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/LCD_UI.jpg"));//UI
 
                  ListNodes.View = View.Details;
                  ListNodes.SmallImageList = imglstDevices; 

@@ -46,7 +46,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     m_xmlDocument.XmlResolver = null;
 
                     //Load EventManament file
-                    m_xmlDocument.Load(Application.StartupPath + "\\EventManagment.xml");
+                    m_xmlDocument.Load(Application.StartupPath + "/EventManagment.xml");
 
                 }
                 return m_xmlDocument;

@@ -15,7 +15,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
         public EventMapManager()
         {
-            string filename = System.Windows.Forms.Application.StartupPath + "\\Config\\EventMap.xml";
+            string filename = System.Windows.Forms.Application.StartupPath + "/Config/EventMap.xml";
             ReadEventMapFile(filename);
         }
 
