@@ -3,7 +3,8 @@ using System.Collections.Generic;
 using System.Windows.Forms;
 using System.Drawing;
 
-namespace Honeywell.WirelessTool.DiagnosticView.GUI
+using PopupMessages = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
+namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>
     /// Implements the Connect Node GUI.
@@ -39,12 +40,12 @@ namespace Honeywell.WirelessTool.DiagnosticView.GUI
             {
                 InitializeComponent(); 
                  imglstDevices = new System.Windows.Forms.ImageList();
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\LRT.gif"));//gateway
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\Detector.gif"));//base node
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\MCP.gif"));//mcp
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\Sounder.gif"));//sounder
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\LoopDevice.bmp"));//default
-                 imglstDevices.Images.Add(Image.FromFile(@"Images\NAImages\LCD_UI.jpg"));//UI
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/LRT.gif"));//gateway
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/Detector.gif"));//base node
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/MCP.gif"));//mcp
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/Sounder.gif"));//sounder
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/LoopDevice.bmp"));//default
+                 imglstDevices.Images.Add(Image.FromFile(@"Images/NAImages/LCD_UI.jpg"));//UI
 
                  ListNodes.View = View.Details;
                  ListNodes.SmallImageList = imglstDevices; 

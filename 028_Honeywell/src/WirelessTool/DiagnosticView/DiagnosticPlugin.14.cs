@@ -11,24 +11,24 @@ using ToolFramework;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Behaviors;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Entities;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Presentation;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Repository;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Behaviors;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Entities;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.Presentation;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.Repository;
 using System.Collections.Generic;
 using Honeywell.Aegis.Docking;
-using Honeywell.Device.Base.DLLAccess;
-using Honeywell.Device.Comm.Common.DLLAccess;
-using Honeywell.Integration.NetworkWizard;
+//using Honeywell.Device.Base.DLLAccess;
+//using Honeywell.Device.Comm.Common.DLLAccess;
+//using Honeywell.Integration.NetworkWizard;
 using PlanningEditor.DrawLib.Globals;
-using Honeywell.Device.Base.Objects;
-using Honeywell.Device.Comm.Common.Objects;
-using Honeywell.Device.SmartRadio.DLLAccess;
+//using Honeywell.Device.Base.Objects;
+//using Honeywell.Device.Comm.Common.Objects;
+//using Honeywell.Device.SmartRadio.DLLAccess;
 using System.Windows.Forms;
 using System.Drawing.Drawing2D;
 using System.Windows.Media;
-using Honeywell.Device.SmartMux.DLLAccess;
-using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.values;
+//using Honeywell.Device.SmartMux.DLLAccess;
+//using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL.Domain.values;
 
 
 namespace Honeywell.WirelessTool.DiagnosticView
@@ -107,6 +107,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private string strHealthyRSSI = "60";
         public List<string> m_lstDevicesOnFire = new List<string>();
         #region Enumerated Features Declared For Selecting the Current Feature
+#if REPEATED_DECLARATION // CurrentFeature is declared in DiagnosticPlugin.20.cs with the members the code uses
         private enum CurrentFeature
         {
             NONE,
@@ -116,6 +117,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             CONNECTION_LINES_TO_PARENT_ADDED,
             GRAPHICAL_VIEW_SELECTED
         }
+#endif
         #endregion
 
         /// <summary>
@@ -200,7 +202,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
         //Variable to set the Level for all second level entities
         private int nY_SecondLevelOffset = 5;
 
-        private System.Windows.Media.Typeface typeFace_Device = new System.Windows.Media.Typeface("Calibri");
+        // A property, not a field: a WPF-typed field would keep the plug-in from loading where WPF does not run.
+        private System.Windows.Media.Typeface typeFace_Device { get { return new System.Windows.Media.Typeface("Calibri"); } }
         private double nFontSizeOfDecorators_Middle = 5.0;
         private double nFontSizeOfDecorators_Bottom = 10.0;
 
@@ -208,7 +211,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// This variable is used to store the Decorators used to display connection lines info
         /// </summary>
-        private List<TextDecorator> lstTextDecorator_ConnectionLines = new List<TextDecorator>();
+        private List<PlanningEditor.DrawLib.Globals.Decorator> lstTextDecorator_ConnectionLines = new List<PlanningEditor.DrawLib.Globals.Decorator>();
 
         private int nGroupingEntityTypeCode = 43;
         public int nPacketsRecieved_ForMessageDisplay = -1;

@@ -154,6 +154,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         /// below.
         /// </summary>
         public static string strFFHex = "65535";
+        public const int COMM_ERROR = -99;
         public static GatewayState enumGatewayStateDuringMeshFormation_Previous = GatewayState.DEFAULT;
         public static GatewayState enumGatewayStateDuringMeshFormation_Current = GatewayState.DEFAULT;
         #endregion
@@ -161,7 +162,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
         public enum RegionCode
         {
-            NotAssigned = -1, None = 0 , NA = 1, AUS = 2 
+            NotAssigned = -1, None = 0 , NA = 1, AUS = 2 ,
+            // The regions the statistics views also test for (GatewayData, NetworkStatsManager).
+            BRAZIL = 3, ChinaDFS = 4
         }
         #endregion Pre comm function classifications
         #region Lists For Devices

@@ -22,7 +22,7 @@ using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using System.Net.NetworkInformation;
 using Honeywell.WirelessTool.WirelessPlugin.PAL;
 
-using PlanningEditor.DrawLib.DataStatusArgs;
+//using PlanningEditor.DrawLib.DataStatusArgs;
 using Honeywell.WirelessTool.DiagnosticView.Common;
 using CommonPAL = Honeywell.PCTools.Diagnostics.PAL.CommonPAL;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
@@ -35,7 +35,7 @@ using System.Security.Principal;
 using System.Windows.Media.Imaging;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.AdvancedToolOptionsMenu;
 using Honeywell.PCTools.Diagnostics.PAL.DeviceToolTip;
-using Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
+using static Honeywell.WirelessTool.WirelessInterfaces.AVBaseAttributes;
 using System.Data;
 
 
@@ -2231,8 +2231,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 			m_objIMainFrame = objIToolInfrastructure.GetIMainFrame();
 
 			migrationMgr = m_objIToolInfrastructure.GetIMigrationMgr();
-			migrationMgr.ProjectMigrationStart += new Action<object, ProjectMigrationStartEventArgs>(migrationMgr_ProjectMigrationStart);
-			migrationMgr.ProjectMigrationEnd += new Action<object, ProjectMigrationEndEventArgs>(migrationMgr_ProjectMigrationEnd);
+			// A host without a migration manager (GetIMigrationMgr returns null) still loads the plug-in.
+			if (migrationMgr != null)
+			{
+				migrationMgr.ProjectMigrationStart += new Action<object, ProjectMigrationStartEventArgs>(migrationMgr_ProjectMigrationStart);
+				migrationMgr.ProjectMigrationEnd += new Action<object, ProjectMigrationEndEventArgs>(migrationMgr_ProjectMigrationEnd);
+			}
             
 			m_objIToolbarMgr.Hide();
 			m_objIMenuMgr.Hide();

@@ -8,7 +8,7 @@ using Honeywell.WirelessTool.DiagnosticView.Common;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
-using Honeywell.WirelessTool.DiagnosticView.Business.HistoryUploadManager;
+//using Honeywell.WirelessTool.DiagnosticView.Business.HistoryUploadManager;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere;
 
@@ -46,7 +46,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     m_xmlDocument.XmlResolver = null;
 
                     //Load EventManament file
-                    m_xmlDocument.Load(Application.StartupPath + "\\EventManagment.xml");
+                    m_xmlDocument.Load(Application.StartupPath + "/EventManagment.xml");
 
                 }
                 return m_xmlDocument;

@@ -9,7 +9,7 @@ using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics;
 using Microsoft.Office.Interop.Excel;
 using System.Diagnostics;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL;
-using Honeywell.PCTools.Diagnostics.ALTAS;
+//using Honeywell.PCTools.Diagnostics.ALTAS;
 using ControlStrings = Honeywell.WirelessTool.DiagnosticView.Presentation.ControlStrings;
 
 
@@ -217,6 +217,25 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
             return 0;
         }
 
+        // Sheet iSheet_count of the workbook (Excel collections are 1-based); a sheet is added
+        // after the last one while the workbook has fewer.
+        private int getWorkSheet( ref Worksheet worksheet )
+        {
+            try
+            {
+                while( excelSheets.Count < iSheet_count )
+                {
+                    excelSheets.Add( Type.Missing, excelSheets[excelSheets.Count], Type.Missing, Type.Missing );
+                }
+                worksheet = (Worksheet)excelSheets[iSheet_count];
+            }
+            catch( Exception )
+            {
+                return -1;
+            }
+            return 0;
+        }
+
         int SaveAndClose( string strExcelPath )
         {
             try
@@ -275,7 +294,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     }
                 }
             }
-            pAfterExcelProcess[iindex].Kill();
+            // Only an Excel process this export started is killed; there is none when no Excel runs.
+            if( iindex < pAfterExcelProcess.Length ) pAfterExcelProcess[iindex].Kill();
         }
 
         public int exportToExcel( string strFileName, List<EventEntities> m_lstEventEntities )
@@ -1143,14 +1163,14 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                 } 
                             }
 
-                            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus objDevicesBatteryStatus = new NetworkStatData.DevicesBatteryStatus()
+                            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus objDevicesBatteryStatus = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData.DevicesBatteryStatus()
                                 {
                                     DevicesBatteryStatus_PropertyName = "Device - " +
                                      GetTypePrefix( WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.lstDeviceStatistics[localCount].deviceType ) +
                                      WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.lstDeviceStatistics[localCount].deviceSLCAddress,
                                     DevicesBatteryStatus_PropertyValue = validVCC.Equals( "0" ) ? "NA" : validVCC + " V",
                                     DevicesBatteryStatus_MissingBatteriesNumbers = lstBatteryMissing,
-                                    DevicesBatteryStatus_PropertyValidationError = NetworkStatData.NetworkStatsValidationError.NONE,
+                                    DevicesBatteryStatus_PropertyValidationError = Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatsValidationError.NONE,
                                     DevicesBatteryStatus_PropertyTooltip = ""
                                 };
 

@@ -10,6 +10,7 @@ using ToolFramework;
 using Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData;
 using System.Globalization;
 using Honeywell.WirelessTool.WirelessPlugin;
+using WirelessPlugin = Honeywell.WirelessTool.WirelessPlugin;
 using System.Drawing;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 
@@ -35,6 +36,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics
 
         public NWStatsControl()
         {
+            Resources.MergedDictionaries.Add(new ResourceDictionary { Source = new Uri("/WirelessPlugin;component/Themes/Generic.xaml", UriKind.Relative) });
             InitializeComponent();
             // The header, tabs and device details stay hidden until gateway data is assigned.
             deviceInfo.Visibility = System.Windows.Visibility.Collapsed;
