@@ -3110,6 +3110,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 					case ViewType.PRECOMMISSION:
 					case ViewType.SITESURVEY_ALPHA3:
 						m_objIMenuMgr.FindMenuItemByName("Tools").Visible = true;
+						if (type == ViewType.PRECOMMISSION)
+							m_objICurrentViewPlugin = new Honeywell.WirelessTool.PreCommView.PreCommPlugin();
 						break;
 					case ViewType.NONE:
 						UninitializeCurrentView(false);
@@ -3233,6 +3235,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 				ViewRequestType request = e.ViewRequest;
 				switch (request)
 				{
+					case ViewRequestType.ShowViewRequest:
 					case ViewRequestType.AUTHENTICATION:
 						if (e.Parameter is WirelessNode)
 						{
@@ -3294,6 +3297,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 							}
 						}
 						break;
+					case ViewRequestType.ScanNode:
 					case ViewRequestType.SCAN:
 						{
 							NodeScan objNodeScan = new NodeScan(m_objICommManager);
@@ -3316,6 +3320,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 							break;
 						}
 				}
+				// The pre-commissioning view asks for a scan and for authentication in its own terms
+				// and reads EResult.OK.
+				if ((request == ViewRequestType.ScanNode || request == ViewRequestType.ShowViewRequest) && e.Result == EResult.RESULT_OK)
+					e.Result = EResult.OK;
 			}
 			catch (Exception exc)
 			{
