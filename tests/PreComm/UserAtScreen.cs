@@ -37,15 +37,20 @@ namespace Tests.PreComm
 
         private void Timer_Tick(object sender, EventArgs e)
         {
+            if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null)
+                System.IO.File.AppendAllText("/tmp/forms.log", string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))) + "\n");
             foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
             {
                 if (m_handled.Contains(form) || !form.Visible) continue;
                 string type = form.GetType().Name;
+                // Mono shows a file dialog in a form of its own; it is answered as the dialog.
+                if (type == "FileDialogForm" || form.Text == "Save As") type = "SaveFileDialog";
                 if (type == "MessageBoxForm")
                 {
                     m_handled.Add(form);
                     string text = (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                     lock (Messages) Messages.Add(text);
+                    if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null) System.IO.File.AppendAllText("/tmp/forms.log", "message: " + text + "\n");
                     Button[] buttons = form.Controls.OfType<Button>().ToArray();
                     Button button = buttons.FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") ?? buttons.FirstOrDefault(b => b.Text.Replace("&", "") == "OK") ?? buttons.First();
                     form.BeginInvoke(new MethodInvoker(button.PerformClick));
@@ -59,7 +64,15 @@ namespace Tests.PreComm
                 if (action != null)
                 {
                     m_handled.Add(form);
-                    form.BeginInvoke(new MethodInvoker(() => action(form)));
+                    form.BeginInvoke(new MethodInvoker(() =>
+                    {
+                        try { action(form); }
+                        catch (Exception ex)
+                        {
+                            lock (Messages) Messages.Add("answer to " + type + " failed: " + ex.Message);
+                            form.Close();
+                        }
+                    }));
                 }
             }
         }
