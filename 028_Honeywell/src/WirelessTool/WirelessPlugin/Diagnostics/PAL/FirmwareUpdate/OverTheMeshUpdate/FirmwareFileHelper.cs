@@ -59,15 +59,24 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         }
 
         /// <summary>
-        /// The packs in the service pack folder whose servicepack.config reads; a pack's name is its
-        /// folder name and its version the config's /ServicePack/Version.
+        /// The packs in the service pack folder whose servicepack.config reads (in the pack's
+        /// folder, or one level deeper in a folder of the same name, as the import accepts). A
+        /// pack's name is the full path of the folder holding its config, which the update control
+        /// compares with the import's result and prefixes to the file names; its version is the
+        /// config's /ServicePack/Version.
         /// </summary>
         public static IList<ServicePack> GetAvailableServicePacks()
         {
             List<ServicePack> lstPacks = new List<ServicePack>();
-            foreach (string strFolder in Directory.GetDirectories(GetServicePackBasePath()))
+            foreach (string strPackFolder in Directory.GetDirectories(GetServicePackBasePath()))
             {
+                string strFolder = strPackFolder;
                 string strConfig = Path.Combine(strFolder, "servicepack.config");
+                if (!File.Exists(strConfig))
+                {
+                    strFolder = Path.Combine(strPackFolder, Path.GetFileName(strPackFolder));
+                    strConfig = Path.Combine(strFolder, "servicepack.config");
+                }
                 if (!File.Exists(strConfig))
                 {
                     continue;
@@ -80,7 +89,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
                     XmlNode nodeVersion = doc.SelectSingleNode("/ServicePack/Version");
                     ServicePack objPack = new ServicePack
                     {
-                        Name = Path.GetFileName(strFolder),
+                        Name = strFolder,
                         Version = nodeVersion == null ? "0.0" : nodeVersion.InnerText,
                         FirmwareFiles = new List<FirmwareFile>()
                     };
@@ -91,7 +100,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
                             DeviceType = (FirmwareBinDeviceType)Enum.Parse(typeof(FirmwareBinDeviceType), nodeFirmware.SelectSingleNode("DeviceType").InnerText, true),
                             Type = (FirmwareBinType)Enum.Parse(typeof(FirmwareBinType), nodeFirmware.SelectSingleNode("Type").InnerText, true),
                             FileName = nodeFirmware.SelectSingleNode("FileName").InnerText,
-                            Version = nodeFirmware.SelectSingleNode("Version").InnerText
+                            Version = nodeFirmware.SelectSingleNode("Version").InnerText,
+                            IsBootloader = ReadFlag(nodeFirmware, "IsBootloader"),
+                            IsBootloaderFor3To4 = ReadFlag(nodeFirmware, "IsBootloaderFor3To4"),
+                            IsBootloaderFor4To3 = ReadFlag(nodeFirmware, "IsBootloaderFor4To3")
                         });
                     }
                     lstPacks.Add(objPack);
@@ -104,6 +116,17 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
             return lstPacks;
         }
 
+        private static bool ReadFlag(XmlNode nodeFirmware, string strName)
+        {
+            bool bFlag = false;
+            XmlNode nodeFlag = nodeFirmware.SelectSingleNode(strName);
+            if (nodeFlag != null)
+            {
+                bool.TryParse(nodeFlag.InnerText, out bFlag);
+            }
+            return bFlag;
+        }
+
         /// <summary>
         /// Keeps the packs whose every image has a signature that verifies.
         /// </summary>
@@ -112,7 +135,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
             List<ServicePack> lstVerified = new List<ServicePack>();
             foreach (ServicePack objPack in lstPacks)
             {
-                string strFolder = Path.Combine(GetServicePackBasePath(), objPack.Name);
+                string strFolder = objPack.Name;
                 bool bAllVerified = objPack.FirmwareFiles != null && objPack.FirmwareFiles.All(f =>
                 {
                     string strBin = Path.Combine(strFolder, f.FileName);
