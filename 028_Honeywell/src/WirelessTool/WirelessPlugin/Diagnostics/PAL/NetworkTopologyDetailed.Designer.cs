@@ -1126,67 +1126,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         }
 
 
-        /// <summary>The statistics control follows the enabled state of the retrieve button.</summary>
-        public void SubscribeRetrieveStatEnableChangeEvent(Action<object, EventArgs> actHandler)
-        {
-            btnNetworkStats.EnabledChanged += new EventHandler(actHandler);
-        }
-
-        /// <summary>The statistics control follows the enabled state of the save button.</summary>
-        public void SubscribeSaveStatEnableChangeEvent(Action<object, EventArgs> actHandler)
-        {
-            btnSaveStatsData.EnabledChanged += new EventHandler(actHandler);
-        }
-
-        /// <summary>Reset is possible while retrieving is.</summary>
-        public void SubscribeResetStatEnableChangeEvent(Action<object, EventArgs> actHandler)
-        {
-            btnNetworkStats.EnabledChanged += new EventHandler(actHandler);
-        }
-
-        /// <summary>Export is possible while saving is (there is data).</summary>
-        public void SubscribeExportStatEnableChangeEvent(Action<object, EventArgs> actHandler)
-        {
-            btnSaveStatsData.EnabledChanged += new EventHandler(actHandler);
-        }
-
-        public void RetrieveStatPerformClick()
-        {
-            btnNetworkStats.PerformClick();
-        }
-
-        public void SaveStatPerformClick()
-        {
-            btnSaveStatsData.PerformClick();
-        }
-
-        /// <summary>Clears the statistics shown, until they are retrieved again.</summary>
-        public void ResetStatPerformClick()
-        {
-            nStatData = null;
-            gridMeshAttributes.Rows.Clear();
-            gridDeviceAttributes.Rows.Clear();
-            btnSaveStatsData.Enabled = false;
-        }
-
-        /// <summary>Exports the statistics shown to an Excel file the user names.</summary>
-        public void ExportStatPerformClick()
-        {
-            if (nStatData == null)
-            {
-                MessageBox.Show(strNoStatsData, strError, MessageBoxButtons.OK, MessageBoxIcon.Information);
-                return;
-            }
-            using (SaveFileDialog sfd = new SaveFileDialog { Filter = "Excel files (*.xls)|*.xls", DefaultExt = "xls", Title = "Export Network Statistics" })
-            {
-                if (sfd.ShowDialog(this) == DialogResult.OK &&
-                    new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcelNetworkStats(sfd.FileName, nStatData) != 0)
-                {
-                    MessageBox.Show(strExportToExcelNetworkStatsFailed, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Stop);
-                }
-            }
-        }
-
         public void fillExtraMenu(ToolOptionsHolder objHolder)
         {
             objToolOptions = objHolder;
