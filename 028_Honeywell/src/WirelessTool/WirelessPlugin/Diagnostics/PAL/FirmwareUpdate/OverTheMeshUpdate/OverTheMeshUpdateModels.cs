@@ -41,7 +41,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string RFBootloaderFor4To3FirmwareUpdateFilePath { get; set; }
         public bool isSameRFBootloaderVersion { get; set; }
         public DeviceStatus RFStatus { get; set; }
-        public ImageSource RFImageIconPath { get; set; }
+        // The icons are kept as object, so that this class (and the scan form's lists of it) load
+        // where WPF does not run; only reading or writing an icon touches WPF.
+        private object objRFImageIconPath;
+        public ImageSource RFImageIconPath { get { return (ImageSource)objRFImageIconPath; } set { objRFImageIconPath = value; } }
         public string SLCFirmwareVersion { get; set; }
         public string SLCFirmwareAvailableVersion { get; set; }
         public string SLCFirmwareUpdateFilePath { get; set; }
@@ -51,7 +54,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string SLCBootloaderFirmwareUpdateFilePath { get; set; }
         public bool isSameSLCBootloaderVersion { get; set; }
         public DeviceStatus SLCStatus { get; set; }
-        public ImageSource SLCImageIconPath { get; set; }
+        private object objSLCImageIconPath;
+        public ImageSource SLCImageIconPath { get { return (ImageSource)objSLCImageIconPath; } set { objSLCImageIconPath = value; } }
     }
 
     /// <summary>One firmware image of a service pack (servicepack.config).</summary>
@@ -86,7 +90,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public bool SelectedGateway { get; set; }
         public bool IsRadioButtonEnabled { get; set; }
         public string PercentComplete { get; set; }
-        public System.Windows.Visibility ProgressUpdateGoingOn { get; set; }
+        private object objProgressUpdateGoingOn;
+        public System.Windows.Visibility ProgressUpdateGoingOn { get { return objProgressUpdateGoingOn == null ? default(System.Windows.Visibility) : (System.Windows.Visibility)objProgressUpdateGoingOn; } set { objProgressUpdateGoingOn = value; } }
         public MeshOverallStatus Status { get; set; }
         public ObservableCollection<DevicesAttributes> DevicesInRange { get; set; }
         public List<FirmwareBinaryAnalysisModelClass> FirmwareBinaryAnalysisCollection { get; set; }
