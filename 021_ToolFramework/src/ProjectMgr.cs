@@ -1,137 +1,470 @@
 using System;
 using System.Collections;
+using System.Data;
+using System.IO;
 using System.Globalization;
 using System.Resources;
 
 namespace ToolFramework
 {
     /// <summary>
-    /// The open projects and their entity trees (issue 3 writes it: project files and the
-    /// data layer). Until then no project is open.
+    /// The open project (jobsite) and its entity tree, kept in a project database file through
+    /// the data access manager: a new project is a copy of the template database with its root
+    /// entity; open reads the root and its descendants back (after a migration when the file's
+    /// version is not the tool's); save writes the tree.
     /// </summary>
     public class ProjectMgr : IProjectMgr
     {
         private IToolInfrastructure m_objIToolInfrastructure;
         private CultureInfo m_objCultureInfo;
         private ResourceManager m_objRM;
+        private readonly EntityCollection m_objProjects = new EntityCollection();
+        private Entity m_objActiveProject;
+        private Entity m_objSelectedEntity;
+        private string m_strActiveView;
+        private string m_strProjectFilePath;
+        private string m_strActiveDatabaseServerName;
+        private readonly Hashtable m_htDeletedEntities = new Hashtable();
+        private bool m_bDeleteConfirmation = true;
+        private bool m_bTemplateLoaded;
 
         public void Connect(IToolInfrastructure objIToolInfrastructure) { m_objIToolInfrastructure = objIToolInfrastructure; }
 
-        public bool SetRoot(Entity objRootEntity) { return false; }
+        private IPluginContainer Container { get { return m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer(); } }
 
-        public int AddChildren(int nNumberOfChildren, string strEntityType, Entity objParent) { return 0; }
+        private IDataAccessManager DAM { get { return m_objIToolInfrastructure.GetIDAM(); } }
 
-        public bool AddToParent(Entity objChild, Entity objParent) { return false; }
+        /// <summary>
+        /// The root entity becomes the active project; its ProjectId is its own Id.
+        /// </summary>
+        public bool SetRoot(Entity objRootEntity)
+        {
+            if (objRootEntity == null) return false;
+            objRootEntity.Root = true;
+            if (!m_objProjects.Contains(objRootEntity))
+            {
+                m_objProjects.Clear();
+                m_objProjects.Add(objRootEntity);
+            }
+            m_objActiveProject = objRootEntity;
+            return true;
+        }
 
-        public bool AddToParentAt(Entity objChild, Entity objParent, int nPosition) { return false; }
+        public int AddChildren(int nNumberOfChildren, string strEntityType, Entity objParent)
+        {
+            int nAdded = 0;
+            Entity objType = Container.GetIEntityMgr().GetEntity(strEntityType);
+            for (int i = 0; objType != null && i < nNumberOfChildren; i++)
+            {
+                Entity objChild = CreateEntity(objParent, objParent.GetPropertyValue("ProjectId"), objParent.GetPropertyValue("Id"), objType.EntityTypeCode, true);
+                if (objChild != null && AddToParent(objChild, objParent)) nAdded++;
+            }
+            return nAdded;
+        }
 
-        public Entity CreateEntityInstance(string PrjId, string ParentId, string EntityInstanceName) { return default(Entity); }
+        public bool AddToParent(Entity objChild, Entity objParent)
+        {
+            return AddToParentAt(objChild, objParent, -1);
+        }
 
-        public void SubscribePlugInEvents(Entity objEntity) {  }
+        /// <summary>
+        /// Adds the child under the parent (at the position, or last when it is out of range).
+        /// </summary>
+        public bool AddToParentAt(Entity objChild, Entity objParent, int nPosition)
+        {
+            if (objChild == null || objParent == null) return false;
+            objChild.ParentEntity = objParent;
+            objChild.SetPropertyValue("ParentId", objParent.GetPropertyValue("Id"));
+            SetEventHandler(objChild);
+            bool bAdded = (nPosition >= 0 && nPosition < objParent.EntityCollection.Count) ? objParent.EntityCollection.Insert(nPosition, objChild) : objParent.EntityCollection.Add(objChild) >= 0;
+            if (bAdded && m_objActiveProject != null) m_objActiveProject.DeltaChanges = true;
+            return bAdded;
+        }
 
-        public void SetSelectedEntity(Entity objEntity) {  }
+        public Entity CreateEntityInstance(string PrjId, string ParentId, string EntityInstanceName)
+        {
+            Entity objEntity = Container.GetIEntityMgr().CloneEntityInstance(EntityInstanceName);
+            if (objEntity != null) SetGUIDForEntity(objEntity, PrjId, ParentId, true);
+            return objEntity;
+        }
 
-        public void SetActiveView(string strViewName) {  }
+        public void SubscribePlugInEvents(Entity objEntity)
+        {
+            SetEventHandler(objEntity);
+        }
 
-        public bool UpdateProjectMgr(long lnId, string strPropName, string strValue) { return false; }
+        public void SetSelectedEntity(Entity objEntity) { m_objSelectedEntity = objEntity; }
 
-        public bool UpdateProjectMgr(string strPath, string strPropName, string strValue) { return false; }
+        public void SetActiveView(string strViewName) { m_strActiveView = strViewName; }
 
-        public void EntityPropertyChangeHandler(string ProjectId, enmType Type) {  }
+        public bool UpdateProjectMgr(long lnId, string strPropName, string strValue)
+        {
+            return UpdateProjectMgr(lnId.ToString(), strPropName, strValue);
+        }
 
-        public void EntityCollectionChanged(string strPrjId, string strEntityID, string strEntityType, enmOperation enmOper) {  }
+        /// <summary>
+        /// Sets the property of the entity of the active project with the Id.
+        /// </summary>
+        public bool UpdateProjectMgr(string strPath, string strPropName, string strValue)
+        {
+            Entity objEntity = null;
+            return GetEntityByGUID(strPath, ref objEntity) && objEntity.SetPropertyValue(strPropName, strValue);
+        }
 
-        public Entity GetSelectedEntity() { return default(Entity); }
+        public void EntityPropertyChangeHandler(string ProjectId, enmType Type)
+        {
+            if (m_objActiveProject != null) m_objActiveProject.DeltaChanges = true;
+        }
 
-        public bool SetGUIDForEntity(Entity objEntity, string PrjId, string ParentId, bool bRetainCopiedName) { return false; }
+        public void EntityCollectionChanged(string strPrjId, string strEntityID, string strEntityType, enmOperation enmOper)
+        {
+            OnCollectionChanged(strPrjId, strEntityID, strEntityType, enmOper);
+        }
 
-        public bool SetEventHandler(Entity objEntity) { return false; }
+        public Entity GetSelectedEntity() { return m_objSelectedEntity; }
 
-        public Entity GetActiveProject() { return default(Entity); }
+        /// <summary>
+        /// Gives the entity and its descendants new Ids (children take the new Id as ParentId),
+        /// the project and parent Ids, and unless the copied name is kept, the name of its type
+        /// with the next free number.
+        /// </summary>
+        public bool SetGUIDForEntity(Entity objEntity, string PrjId, string ParentId, bool bRetainCopiedName)
+        {
+            if (objEntity == null) return false;
+            string strId = Guid.NewGuid().ToString();
+            objEntity.SetPropertyValue("Id", strId);
+            objEntity.SetPropertyValue("ProjectId", string.IsNullOrEmpty(PrjId) ? strId : PrjId);
+            if (ParentId != null) objEntity.SetPropertyValue("ParentId", ParentId);
+            if (!bRetainCopiedName)
+            {
+                int nIndex = m_objIToolInfrastructure.GetIConfigMgr().GetEntityNamingStartIndex();
+                Entity objFound = null;
+                while (GetEntity(objEntity.EntityType + nIndex, ref objFound)) nIndex++;
+                objEntity.Name = objEntity.EntityType + nIndex;
+            }
+            for (int i = 0; i < objEntity.EntityCollection.Count; i++)
+            {
+                objEntity.EntityCollection[i].ParentEntity = objEntity;
+                SetGUIDForEntity(objEntity.EntityCollection[i], objEntity.GetPropertyValue("ProjectId"), strId, true);
+            }
+            return true;
+        }
 
-        public bool GetEntityByGUID(string strGUID, ref Entity objEntity) { return false; }
+        public bool SetEventHandler(Entity objEntity)
+        {
+            if (objEntity == null) return false;
+            objEntity.PropertyValueChanged -= EntityPropertyChangeHandler;
+            objEntity.PropertyValueChanged += EntityPropertyChangeHandler;
+            objEntity.CollectionChanged -= EntityCollectionChanged;
+            objEntity.CollectionChanged += EntityCollectionChanged;
+            return true;
+        }
 
-        public void ClearAllEntities() {  }
+        public Entity GetActiveProject() { return m_objActiveProject; }
 
-        public Entity CreateEntity(string PrjId, string ParentId, int EntityTypeCode, bool bWithTemplate) { return default(Entity); }
+        public bool GetEntityByGUID(string strGUID, ref Entity objEntity)
+        {
+            if (m_objActiveProject == null || string.IsNullOrEmpty(strGUID)) return false;
+            objEntity = m_objActiveProject.GetPropertyValue("Id") == strGUID ? m_objActiveProject : m_objActiveProject.GetEntity(strGUID, true);
+            return objEntity != null;
+        }
 
-        public Entity CreateEntity(Entity objParent, string PrjId, string ParentId, int EntityTypeCode, bool bWithTemplate) { return default(Entity); }
+        public void ClearAllEntities()
+        {
+            m_objProjects.Clear();
+            m_objActiveProject = null;
+            m_objSelectedEntity = null;
+            m_htDeletedEntities.Clear();
+        }
 
-        public string GetActiveView() { return null; }
+        public Entity CreateEntity(string PrjId, string ParentId, int EntityTypeCode, bool bWithTemplate)
+        {
+            return CreateEntity(null, PrjId, ParentId, EntityTypeCode, bWithTemplate);
+        }
 
-        public bool GetEntity(string strEntityName, ref Entity objEntity) { return false; }
+        /// <summary>
+        /// A new entity of the type: from the project template (with the children the template
+        /// gives it) when asked and the template is loaded, else from its definition.
+        /// </summary>
+        public Entity CreateEntity(Entity objParent, string PrjId, string ParentId, int EntityTypeCode, bool bWithTemplate)
+        {
+            if (bWithTemplate && m_bTemplateLoaded)
+            {
+                return objParent == null ? Container.GetITemplateMgr().CloneEntity(EntityTypeCode, PrjId, ParentId) : Container.GetITemplateMgr().CloneEntity(objParent, EntityTypeCode, PrjId, ParentId);
+            }
+            Entity objEntity = Container.GetIEntityMgr().CloneEntity(EntityTypeCode);
+            if (objEntity != null)
+            {
+                objEntity.ParentEntity = objParent;
+                SetGUIDForEntity(objEntity, PrjId, ParentId, false);
+            }
+            return objEntity;
+        }
 
-        public Entity GetParentEntity(long ParentEntityId, long ProjectId) { return default(Entity); }
+        public string GetActiveView() { return m_strActiveView; }
 
-        public Entity GetParentEntity(string ParentEntityId, string ProjectId) { return default(Entity); }
+        /// <summary>
+        /// The entity of the active project with the name.
+        /// </summary>
+        public bool GetEntity(string strEntityName, ref Entity objEntity)
+        {
+            objEntity = m_objActiveProject == null ? null : FindByName(m_objActiveProject, strEntityName);
+            return objEntity != null;
+        }
 
-        public EntityCollection GetProjects() { return default(EntityCollection); }
+        private static Entity FindByName(Entity objEntity, string strName)
+        {
+            if (objEntity.Name == strName) return objEntity;
+            foreach (Entity objChild in objEntity.EntityCollection)
+            {
+                Entity objFound = FindByName(objChild, strName);
+                if (objFound != null) return objFound;
+            }
+            return null;
+        }
 
-        public void OnCollectionChanged(string strPrjId, string strEntityID, string strEntityType, enmOperation enmOper) {  }
+        public Entity GetParentEntity(long ParentEntityId, long ProjectId)
+        {
+            return GetParentEntity(ParentEntityId.ToString(), ProjectId.ToString());
+        }
 
-        public void RemoveProject(Entity objEntity) {  }
+        public Entity GetParentEntity(string ParentEntityId, string ProjectId)
+        {
+            Entity objEntity = null;
+            GetEntityByGUID(ParentEntityId, ref objEntity);
+            return objEntity;
+        }
 
-        public bool RemoveRoot() { return false; }
+        public EntityCollection GetProjects() { return m_objProjects; }
 
-        public void UnsubscribePlugInEvents(Entity objEntity) {  }
+        /// <summary>
+        /// A removed entity is kept among the deleted Ids and the project marked changed.
+        /// </summary>
+        public void OnCollectionChanged(string strPrjId, string strEntityID, string strEntityType, enmOperation enmOper)
+        {
+            if (enmOper == enmOperation.Delete && strEntityID != null) m_htDeletedEntities[strEntityID] = strEntityType;
+            if (m_objActiveProject != null) m_objActiveProject.DeltaChanges = true;
+        }
 
-        public bool OpenProject(string strProjectName) { return false; }
+        public void RemoveProject(Entity objEntity)
+        {
+            m_objProjects.Remove(objEntity);
+            if (m_objActiveProject == objEntity) m_objActiveProject = null;
+        }
 
-        public bool CloseProject() { return false; }
+        public bool RemoveRoot()
+        {
+            if (m_objActiveProject == null) return false;
+            RemoveProject(m_objActiveProject);
+            return true;
+        }
 
-        public bool SaveAllProject() { return false; }
+        public void UnsubscribePlugInEvents(Entity objEntity)
+        {
+            if (objEntity == null) return;
+            objEntity.PropertyValueChanged -= EntityPropertyChangeHandler;
+            objEntity.CollectionChanged -= EntityCollectionChanged;
+        }
 
-        public bool SaveAsProject(string filePath, bool ignoreEvents) { return false; }
+        /// <summary>
+        /// Opens the project file: when its version is not the tool's, the migration manager is
+        /// asked first; then the root entity and its descendants are read into the active project.
+        /// </summary>
+        public bool OpenProject(string strProjectName)
+        {
+            if (string.IsNullOrEmpty(strProjectName) || !File.Exists(strProjectName)) return false;
+            if (m_objActiveProject != null) CloseProject();
+            if (!DAM.OpenDBConnection(strProjectName)) return false;
+            BRISARIAVersionInfo objFileVersion = DAM.GetBRISARIAVersionInfo();
+            BRISARIAVersionInfo objToolVersion = m_objIToolInfrastructure.GetIConfigMgr().GetCurrentBRISARIAVersion();
+            if (objFileVersion != null && objToolVersion != null && objToolVersion.BRISARIAReleaseVersion != null && objFileVersion.CompareTo(objToolVersion) != 0)
+            {
+                DAM.CloseDBConnection();
+                if (!m_objIToolInfrastructure.GetIMigrationMgr().CheckAndMigrate(strProjectName, m_objIToolInfrastructure.GetIVersionMgr()) || !DAM.OpenDBConnection(strProjectName))
+                {
+                    return false;
+                }
+            }
+            Entity objRoot = DAM.GetRootEntity();
+            if (objRoot == null)
+            {
+                DAM.CloseDBConnection();
+                return false;
+            }
+            m_strProjectFilePath = strProjectName;
+            SetEventHandler(objRoot);
+            LoadChildren(objRoot);
+            SetRoot(objRoot);
+            objRoot.DeltaChanges = false;
+            m_htDeletedEntities.Clear();
+            return true;
+        }
 
-        public bool CreateNewProject(string strName) { return false; }
+        /// <summary>
+        /// Reads the stored children of the entity, for each child type its rules allow, and theirs.
+        /// </summary>
+        private void LoadChildren(Entity objEntity)
+        {
+            DataTable objChildTables = DAM.SelectChildEntityDetailsTable(objEntity.EntityTypeCode);
+            foreach (DataRow objRow in objChildTables.Rows)
+            {
+                foreach (Entity objChild in DAM.LoadAsDummyEntityCollection(objRow["Child_Table_Name"].ToString(), objEntity.GetPropertyValue("Id")))
+                {
+                    objChild.ParentEntity = objEntity;
+                    SetEventHandler(objChild);
+                    objEntity.EntityCollection.Add(objChild);
+                    LoadChildren(objChild);
+                }
+            }
+            objEntity.SetPropertyValue("IsLoaded", "True");
+        }
 
-        public bool RemoveProject(string strID) { return false; }
+        public bool CloseProject()
+        {
+            if (m_objActiveProject == null) return false;
+            DAM.CloseDBConnection();
+            ClearAllEntities();
+            m_strProjectFilePath = null;
+            return true;
+        }
 
-        public void LockProject() {  }
+        /// <summary>
+        /// Writes the active project's tree into its file and raises SaveFileCompleted.
+        /// </summary>
+        public bool SaveAllProject()
+        {
+            if (m_objActiveProject == null || !DAM.GetDBConnectionState()) return false;
+            EntityCollection objRoots = new EntityCollection();
+            objRoots.Add(m_objActiveProject);
+            if (!DAM.UpdateEntityCollection(objRoots)) return false;
+            m_objActiveProject.DeltaChanges = false;
+            m_htDeletedEntities.Clear();
+            RaiseEvent(217, "SaveFileCompleted");
+            return true;
+        }
 
-        public int GetRootEntityTypecode() { return 0; }
+        /// <summary>
+        /// Copies the project file to the path, makes it the project's file and saves into it.
+        /// </summary>
+        public bool SaveAsProject(string filePath, bool ignoreEvents)
+        {
+            if (m_objActiveProject == null || string.IsNullOrEmpty(filePath)) return false;
+            DAM.CloseDBConnection();
+            if (!string.Equals(Path.GetFullPath(filePath), Path.GetFullPath(m_strProjectFilePath)))
+            {
+                File.Copy(m_strProjectFilePath, filePath, true);
+            }
+            if (!DAM.OpenDBConnection(filePath)) return false;
+            m_strProjectFilePath = filePath;
+            m_objActiveProject.Name = Path.GetFileNameWithoutExtension(filePath);
+            bool bSaved = SaveAllProject();
+            if (bSaved && !ignoreEvents) RaiseEvent(198, "SaveAsFileCompleted");
+            return bSaved;
+        }
 
-        public string GetDefaultExtension() { return null; }
+        /// <summary>
+        /// Makes the project file from the template database, with a root entity named after the
+        /// file, opens and saves it and raises CreateNewFileCompleted.
+        /// </summary>
+        public bool CreateNewProject(string strName)
+        {
+            if (string.IsNullOrEmpty(strName)) return false;
+            if (m_objActiveProject != null) CloseProject();
+            if (!DAM.CreateDB(Constants.STRING_TOOLMASTERDB_MDB, strName, string.Empty) || !DAM.OpenDBConnection(strName)) return false;
+            Entity objRoot = CreateEntity(null, null, GetRootEntityTypecode(), true);
+            if (objRoot == null)
+            {
+                DAM.CloseDBConnection();
+                return false;
+            }
+            objRoot.Name = Path.GetFileNameWithoutExtension(strName);
+            SetEventHandler(objRoot);
+            SetRoot(objRoot);
+            m_strProjectFilePath = strName;
+            if (!SaveAllProject()) return false;
+            RaiseEvent(165, "CreateNewFileCompleted");
+            return true;
+        }
 
-        public bool LoadEntity(ref Entity objEntity) { return false; }
+        private void RaiseEvent(int iEventCode, string strEventName)
+        {
+            EntityEventArgs objArgs = new EntityEventArgs();
+            objArgs.EventCode = iEventCode;
+            objArgs.EventName = strEventName;
+            objArgs.EntityOnEvent = m_objActiveProject;
+            m_objIToolInfrastructure.GetIToolEventMgr().RaiseEvent(this, objArgs);
+        }
 
-        public bool LoadEntityUptoLeaf(ref Entity objEntity) { return false; }
+        public bool RemoveProject(string strID)
+        {
+            Entity objProject = m_objProjects.GetEntity(strID, false);
+            if (objProject == null) return false;
+            RemoveProject(objProject);
+            return true;
+        }
+
+        public void LockProject() { if (m_objActiveProject != null) m_objActiveProject.ReadOnly = true; }
+
+        public int GetRootEntityTypecode() { return m_objIToolInfrastructure.GetIConfigMgr().GetRootEntityTypecode(); }
+
+        public string GetDefaultExtension() { return m_objIToolInfrastructure.GetIConfigMgr().GetProjectExtension(); }
+
+        /// <summary>
+        /// The whole tree is read when the project opens, so an entity is always loaded.
+        /// </summary>
+        public bool LoadEntity(ref Entity objEntity) { return objEntity != null; }
+
+        public bool LoadEntityUptoLeaf(ref Entity objEntity) { return objEntity != null; }
 
         public string ExportProjectasXML() { return null; }
 
-        public string GetActiveDatabaseServerName() { return null; }
+        public string GetActiveDatabaseServerName() { return m_strActiveDatabaseServerName; }
 
-        public string GetActiveDatabaseName() { return null; }
+        public string GetActiveDatabaseName() { return m_strProjectFilePath; }
 
-        public bool SetActiveDatabaseServerName(string strActiveDatabaseServerName) { return false; }
+        public bool SetActiveDatabaseServerName(string strActiveDatabaseServerName) { m_strActiveDatabaseServerName = strActiveDatabaseServerName; return true; }
 
-        public bool SetActiveDatabaseName(string strActiveDatabaseName) { return false; }
+        public bool SetActiveDatabaseName(string strActiveDatabaseName) { m_strProjectFilePath = strActiveDatabaseName; return true; }
 
-        public System.Collections.Hashtable GetDeletedEntitiesId() { return default(System.Collections.Hashtable); }
+        public System.Collections.Hashtable GetDeletedEntitiesId() { return m_htDeletedEntities; }
 
-        public bool SetDeleteConfirmation(bool blnDelete) { return false; }
+        public bool SetDeleteConfirmation(bool blnDelete) { m_bDeleteConfirmation = blnDelete; return true; }
 
-        public bool GetDeleteConfirmation() { return false; }
+        public bool GetDeleteConfirmation() { return m_bDeleteConfirmation; }
 
-        public string ProjectFilePath { get { return null; } }
+        public string ProjectFilePath { get { return m_strProjectFilePath; } }
 
-        public string ChangeFileExtension(string path) { return null; }
+        public string ChangeFileExtension(string path) { return Path.ChangeExtension(path, GetDefaultExtension()); }
 
-        public string ChangeOriginalFileExtension(string Path) { return null; }
+        public string ChangeOriginalFileExtension(string Path) { return System.IO.Path.ChangeExtension(Path, ".mdb"); }
 
-        public string GetActiveProjectTempDBPath(string tempPath) { return null; }
+        public string GetActiveProjectTempDBPath(string tempPath) { return System.IO.Path.Combine(tempPath, System.IO.Path.GetFileName(m_strProjectFilePath)); }
 
-        public string GetActiveProjectTargetPath(string targetPath) { return null; }
+        public string GetActiveProjectTargetPath(string targetPath) { return System.IO.Path.Combine(targetPath, System.IO.Path.GetFileName(m_strProjectFilePath)); }
 
-        public bool DeleteTempDBFile(string tempPath) { return false; }
+        public bool DeleteTempDBFile(string tempPath)
+        {
+            if (!File.Exists(tempPath)) return false;
+            File.Delete(tempPath);
+            return true;
+        }
 
-        public bool LoadEntityImage(Entity graphicalEntity) { return false; }
+        public bool LoadEntityImage(Entity graphicalEntity) { return graphicalEntity != null; }
 
-        public bool UnloadEntityImage(Entity graphicalEntity) { return false; }
+        public bool UnloadEntityImage(Entity graphicalEntity) { return graphicalEntity != null; }
 
-        public bool Initialize() { return m_objIToolInfrastructure != null; }
+        /// <summary>
+        /// The project template is read when the configuration names one the program holds.
+        /// </summary>
+        public bool Initialize()
+        {
+            if (m_objIToolInfrastructure == null) return false;
+            string strTemplate = m_objIToolInfrastructure.GetIConfigMgr().GetTemplateFilePath();
+            m_bTemplateLoaded = !string.IsNullOrEmpty(strTemplate) && m_objRM != null && m_objRM.GetObject(strTemplate) != null && Container.GetITemplateMgr().Initialize();
+            return true;
+        }
 
-        public bool Uninitialize() { return true; }
+        public bool Uninitialize() { return CloseProject() || true; }
 
         public void Localize(CultureInfo objCultureInfo, ResourceManager objRM)
         {

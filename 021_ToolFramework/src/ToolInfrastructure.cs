@@ -36,6 +36,8 @@ namespace ToolFramework
         private readonly IAuditTrailMgr m_objIAuditTrailMgr;
         private readonly ILicenseMgr m_objILicenseMgr;
         private readonly IUserMgr m_objIUserMgr;
+        private readonly IDataAccessManager m_objIDataAccessManager;
+        private readonly IMigrationMgr m_objIMigrationMgr;
         private Splash m_objSplash;
         private readonly List<string> m_lstMissingResxKeys = new List<string>();
 
@@ -55,6 +57,8 @@ namespace ToolFramework
             m_objIAuditTrailMgr = new AuditTrailMgr();
             m_objILicenseMgr = new LicenseMgr();
             m_objIUserMgr = new UserMgr();
+            m_objIDataAccessManager = new DataAccessManager();
+            m_objIMigrationMgr = new MigrationMgr();
         }
 
         public void Connect(string[] strCommandLineArgs, IMainFrame objIMainFrame)
@@ -117,12 +121,21 @@ namespace ToolFramework
             m_objIVersionMgr.Connect(this);
             m_objIVersionMgr.Localize(m_objCultureInfo, m_objRM);
 
+            // The project database (read by the project manager the plug-in container starts).
+            m_objIDataAccessManager.Connect(this, m_objIConfigMgr.GetProjectStorageType());
+            m_objIDataAccessManager.Localize(m_objCultureInfo, m_objRM);
+            m_objIDataAccessManager.Initialize();
+
             m_objIPluginMgr.Connect(this);
             m_objIPluginMgr.Localize(m_objCultureInfo, m_objRM);
             bool bRet = m_objIPluginMgr.Initialize();
 
             if (bRet)
             {
+                m_objIMigrationMgr.Connect(this);
+                m_objIMigrationMgr.Localize(m_objCultureInfo, m_objRM);
+                m_objIMigrationMgr.Initialize();
+
                 // The user manager asks the loaded plug-in whether it supports user management.
                 m_objIUserMgr.Connect(this);
                 m_objIUserMgr.Localize(m_objCultureInfo, m_objRM);
@@ -169,7 +182,7 @@ namespace ToolFramework
         public IToolEventMgr GetIToolEventMgr() { return m_objIToolEventMgr; }
 
         /// <summary>The migration manager is not in the build yet (issue 3).</summary>
-        public IMigrationMgr GetIMigrationMgr() { return null; }
+        public IMigrationMgr GetIMigrationMgr() { return m_objIMigrationMgr; }
 
         /// <summary>The print manager is not written yet (issue 3).</summary>
         public IPrintMgr GetIPrintMgr() { return null; }
@@ -177,7 +190,7 @@ namespace ToolFramework
         public IPluginMgr GetIPluginMgr() { return m_objIPluginMgr; }
 
         /// <summary>The data access manager is not written yet (issue 3).</summary>
-        public IDataAccessManager GetIDAM() { return null; }
+        public IDataAccessManager GetIDAM() { return m_objIDataAccessManager; }
 
         /// <summary>The report manager is not written yet (issue 3).</summary>
         public IReportMgr GetIReportMgr() { return null; }

@@ -802,7 +802,10 @@ namespace ToolFramework
         InProgress,
         Failed,
         NotSupported,
-        Cancelled
+        Cancelled,
+        // The names MigrationMgr gives these states.
+        NOT_STARTED,
+        MIGRATION_COMPLETE_WITH_ERRORS = CompletedWithErrors, MIGRATION_ERROR = Failed, MIGRATION_NOT_SUPPPORTED = NotSupported, USER_CANCEL = Cancelled
     }
 
     /// <summary>
