@@ -10,7 +10,7 @@ namespace ToolFramework
     /// be children of which, come from the entity definitions (EDL). The rule files (RDL: editor,
     /// search, enumeration, connection, naming rules) are not read yet: those lists stay empty.
     /// </summary>
-    public class RuleMgr : IRuleMgr
+    public partial class RuleMgr : IRuleMgr
     {
         private IToolInfrastructure m_objIToolInfrastructure;
         private CultureInfo m_objCultureInfo;
@@ -41,7 +41,7 @@ namespace ToolFramework
         public string GetAttributeValue(int nEntityTypeCode, string strProperty, string strAttribute)
         {
             Entity objTemplate = GetTemplate(nEntityTypeCode);
-            return objTemplate == null ? null : objTemplate.GetAttributeValue(strProperty, strAttribute);
+            return objTemplate == null ? GetDefinitionAttribute(nEntityTypeCode, strProperty, strAttribute) : objTemplate.GetAttributeValue(strProperty, strAttribute);
         }
 
         public System.Collections.ArrayList GetEditorRules() { return m_arrEditorRules; }

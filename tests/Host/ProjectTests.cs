@@ -1,0 +1,29 @@
+using System.IO;
+using Xunit;
+
+namespace ToolFramework.Tests
+{
+    /// <summary>Job 1: a project made, saved, closed and opened again through the project manager.</summary>
+    public class ProjectTests
+    {
+        [Fact]
+        public void SavedProjectReopensWithItsEntities()
+        {
+            string[] arrResult = Host.Run(SaveCloseOpen);
+            Assert.Equal(arrResult[0], arrResult[1]);
+            Assert.Equal("Plant(Area1(Device1),Area2(Device2))", arrResult[0]);
+            Assert.Equal("Area2 value", arrResult[2]);
+        }
+
+        private static string[] SaveCloseOpen(HostRunner objHost)
+        {
+            Entity objProject = objHost.NewProject("Plant");
+            string strSaved = HostRunner.Tree(objProject);
+            string strPath = objHost.ProjectMgr.GetActiveDatabaseName();
+            objHost.ProjectMgr.CloseProject();
+            bool bOpened = objHost.ProjectMgr.OpenProject(strPath);
+            Entity objOpened = objHost.ProjectMgr.GetActiveProject();
+            return new[] { strSaved, bOpened ? HostRunner.Tree(objOpened) : "not opened", bOpened ? objOpened.EntityCollection[1].EntityCollection[0].GetPropertyValue("Value") : null };
+        }
+    }
+}
