@@ -115,7 +115,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bIsOnlineDeviceDisplayed = true;
         private bool bIsOutOfRangeDisplayed = true;
         private System.Windows.Controls.Primitives.Popup popUpGridMouseHover { get { return (System.Windows.Controls.Primitives.Popup)(objPopUpGridMouseHover ?? (objPopUpGridMouseHover = new System.Windows.Controls.Primitives.Popup())); } }
-        private object objPopUpGridMouseHover; private System.Windows.Controls.Primitives.Popup popUpGridMouseHover { get { return (System.Windows.Controls.Primitives.Popup)(objPopUpGridMouseHover ?? (objPopUpGridMouseHover = new System.Windows.Controls.Primitives.Popup())); } } // WPF popup made on first use: a WPF-typed field keeps the form from loading under Mono
         private int iStatsReturnVal = -1;
         private int nNumberOfMinutes = -1;
         private string strFirmwareFileName = string.Empty;

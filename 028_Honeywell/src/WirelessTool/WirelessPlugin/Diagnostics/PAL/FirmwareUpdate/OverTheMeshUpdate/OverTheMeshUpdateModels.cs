@@ -41,7 +41,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
         public string RFBootloaderFor4To3FirmwareUpdateFilePath { get; set; }
         public bool isSameRFBootloaderVersion { get; set; }
         public DeviceStatus RFStatus { get; set; }
-        // The icons are WPF images; kept as objects so the class loads where WPF does not run.
         // The icons are kept as object, so that this class (and the scan form's lists of it) load
         // where WPF does not run; only reading or writing an icon touches WPF.
         private object objRFImageIconPath;
