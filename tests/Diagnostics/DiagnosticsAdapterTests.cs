@@ -1,4 +1,6 @@
+using System.Linq;
 using System.Windows.Forms;
+using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Tests.Comm;
@@ -19,20 +21,39 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// Job 3 (1420): the history dialog reads the gateway's event log and hands it back with OK;
-        /// the log ends with this very request.
+        /// Job 3 (1420): the history dialog reads the gateway's event log and hands it back with OK,
+        /// one record per event: the gateway's mode change first, then a device-found record for
+        /// each of its three devices.
         /// </summary>
         [Fact]
-        public void RetrieveHistoryEvent_ReadsTheGatewaysEventLog()
+        public void RetrieveHistoryEvent_ReadsTheGatewaysEventRecords()
         {
             RetrieveHistoryEvent frmRetrieve = new RetrieveHistoryEvent(m_fixture.Comm);
             frmRetrieve.nodeGlobal = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway };
 
             Assert.Equal(DialogResult.OK, frmRetrieve.ShowDialog());
 
-            Assert.Single(frmRetrieve.m_objEventEntitiesList);
-            byte[] record = frmRetrieve.m_objEventEntitiesList[0];
-            Assert.Equal((byte)MessageType.HistoryEventRequest, record[record.Length - 2]);
+            Assert.Equal(4, frmRetrieve.m_objEventEntitiesList.Count);
+            Assert.Equal(5, frmRetrieve.m_objEventEntitiesList[0][0]);
+            Assert.All(frmRetrieve.m_objEventEntitiesList.GetRange(1, 3), record => Assert.Equal(3, record[0]));
+        }
+
+        /// <summary>
+        /// Job 7: the statistics manager retrieves the gateway's statistics (firmware before 3.0)
+        /// and decodes one record per device of the mesh.
+        /// </summary>
+        [Fact]
+        public void RetrieveNetworkStats_DecodesOneRecordPerDevice()
+        {
+            WirelessNode gateway = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, strSoftwareVersion = "2.0" };
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed = new Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed();
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator = gateway;
+            NetworkStatisticsData objStats = new NetworkStatisticsData();
+
+            int nResult = new NetworkStatsManager().RetrieveNetworkStats(m_fixture.Comm, gateway, ref objStats);
+
+            Assert.Equal(0, nResult);
+            Assert.Equal(new[] { "200001", "200002", "197245" }, objStats.lstDeviceStatistics.Select(d => d.DeviceSerialNumber).ToArray());
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using PopupMessages____MOVED = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
@@ -10,7 +11,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
     /// <summary>
     /// Dialog that uploads the history events (or, for snapshots, the same event log) from the
     /// connected gateway. When it is shown it sends the history request to nodeGlobal and keeps
-    /// each event record it gets back (one byte array per event, first byte the event code) in
+    /// each event record it gets back (one byte array per event, first byte the event code, last
+    /// seven bytes its time) in
     /// m_objEventEntitiesList; it closes with OK when at least one event came back, and with Cancel
     /// on failure or when the user cancels.
     /// </summary>
@@ -111,12 +113,19 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                     return null;
                 }
 
+                // As the history backup reads the upload: the first reply carries the gateway's time
+                // (7 bytes) and a spare byte before its event record; every later reply is one record.
                 List<byte[]> lstEvents = new List<byte[]>();
                 for (int i = 1; i < lstResponse.Count; i++)
                 {
-                    if (lstResponse[i] != null && lstResponse[i].Payload != null && lstResponse[i].Payload.Length > 0)
+                    byte[] bytearrPayload = (lstResponse[i] == null) ? null : lstResponse[i].Payload;
+                    if (i == 1 && bytearrPayload != null)
                     {
-                        lstEvents.Add(lstResponse[i].Payload);
+                        bytearrPayload = (bytearrPayload.Length > 8) ? bytearrPayload.Skip(8).ToArray() : null;
+                    }
+                    if (bytearrPayload != null && bytearrPayload.Length > 0)
+                    {
+                        lstEvents.Add(bytearrPayload);
                     }
                 }
                 m_objWirelessPacket = lstResponse[lstResponse.Count - 1];
