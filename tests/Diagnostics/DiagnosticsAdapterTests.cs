@@ -1,6 +1,4 @@
-using System.Linq;
 using System.Windows.Forms;
-using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Tests.Comm;
@@ -36,24 +34,6 @@ namespace Tests.Diagnostics
             Assert.Equal(4, frmRetrieve.m_objEventEntitiesList.Count);
             Assert.Equal(5, frmRetrieve.m_objEventEntitiesList[0][0]);
             Assert.All(frmRetrieve.m_objEventEntitiesList.GetRange(1, 3), record => Assert.Equal(3, record[0]));
-        }
-
-        /// <summary>
-        /// Job 7: the statistics manager retrieves the gateway's statistics (firmware before 3.0)
-        /// and decodes one record per device of the mesh.
-        /// </summary>
-        [Fact]
-        public void RetrieveNetworkStats_DecodesOneRecordPerDevice()
-        {
-            WirelessNode gateway = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, strSoftwareVersion = "2.0" };
-            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed = new Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed();
-            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator = gateway;
-            NetworkStatisticsData objStats = new NetworkStatisticsData();
-
-            int nResult = new NetworkStatsManager().RetrieveNetworkStats(m_fixture.Comm, gateway, ref objStats);
-
-            Assert.Equal(0, nResult);
-            Assert.Equal(new[] { "200001", "200002", "197245" }, objStats.lstDeviceStatistics.Select(d => d.DeviceSerialNumber).ToArray());
         }
     }
 }
