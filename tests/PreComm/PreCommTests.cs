@@ -121,6 +121,7 @@ namespace Tests.PreComm
 
                 // The first screen: Next without a mode only asks for one.
                 PrecommOptionsSelection options = host.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
+                Screenshot("first-screen");
                 PreCommHost.Find<Button>(options, "btnNext").PerformClick();
                 Assert.Contains(user.Messages, m => m.Contains("select an installation mode"));
                 Assert.Empty(host.MainFrame.MdiChildren.OfType<MainContainer>());
@@ -135,8 +136,20 @@ namespace Tests.PreComm
                 nodes.Items[0].Selected = true;
                 Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
                 Assert.True(PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is NodeProperty), string.Join("|", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)) + " errors: " + string.Join("|", host.Errors) + " msgs: " + string.Join("|", user.Messages));
+                Screenshot("main-container");
                 Assert.Empty(host.Errors);
             }
+        }
+
+        /// <summary>With PRECOMM_SHOTS set to a folder, saves the screen there (import, under Xvfb).</summary>
+        private static void Screenshot(string name)
+        {
+            string folder = Environment.GetEnvironmentVariable("PRECOMM_SHOTS");
+            if (folder == null) return;
+            PreCommHost.WaitFor(() => false, 1000);
+            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("import", "-window root " + Path.Combine(folder, name + ".png"));
+            psi.UseShellExecute = false;
+            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi)) p.WaitForExit(20000);
         }
 
         [Fact]
