@@ -21,7 +21,7 @@ namespace Tests.WirelessPlugin
     {
         // One communicator per test run, as the plug-in makes one (a second form in the same
         // process makes libgdiplus fail on the icon the form makes from its image list).
-        private static ScanForm s_objScanForm;
+        internal static ScanForm s_objScanForm;
 
         private static Entity MakeEntity(string strType, string strId, params string[] arrPropertyNames)
         {
