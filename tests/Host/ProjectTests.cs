@@ -11,8 +11,8 @@ namespace ToolFramework.Tests
         {
             string[] arrResult = Host.Run(SaveCloseOpen);
             Assert.Equal(arrResult[0], arrResult[1]);
-            Assert.Equal("Plant(Area1(Device1),Area2(Device2))", arrResult[0]);
-            Assert.Equal("Area2 value", arrResult[2]);
+            Assert.Equal("Plant(Area(Device1),Area1(Device2))", arrResult[0]);
+            Assert.Equal("Area1 value", arrResult[2]);
         }
 
         private static string[] SaveCloseOpen(HostRunner objHost)
