@@ -15,6 +15,26 @@ namespace ToolFramework.Tests
             Assert.Equal("Area1 value", arrResult[2]);
         }
 
+        [Fact]
+        public void NewDialogRefusesAFileNameWithOtherCharacters()
+        {
+            string[] arrResult = Host.Run(NewWithInvalidName);
+            Assert.Equal("True", arrResult[0]);
+            Assert.NotNull(arrResult[1]);
+        }
+
+        private static string[] NewWithInvalidName(HostRunner objHost)
+        {
+            // The New dialog's check as the dialog runs it when the user presses Save.
+            System.Windows.Forms.SaveFileDialog objDialog = new System.Windows.Forms.SaveFileDialog();
+            objDialog.FileName = "Plant&Co.wtp";
+            System.ComponentModel.CancelEventArgs objArgs = new System.ComponentModel.CancelEventArgs();
+            // Its warning box is closed when it shows.
+            System.Func<string> fnMessage = HostRunner.CloseNextMessageBox();
+            typeof(MainFrame).GetMethod("objNewFileDialogFileOk", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objHost.MainFrame, new object[] { objDialog, objArgs });
+            return new[] { objArgs.Cancel.ToString(), fnMessage() };
+        }
+
         private static string[] SaveCloseOpen(HostRunner objHost)
         {
             Entity objProject = objHost.NewProject("Plant");
