@@ -621,12 +621,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 {
                     // ".0" is appended so that a one-part version parses: "3" becomes "3.0", which
                     // Version accepts, and "3.1" becomes "3.1.0".
-                    currBootVersion = new Version(wnode.strSLCBootLoaderVersion + ".0");
+                    currBootVersion = new Version(wNode.strSLCBootLoaderVersion + ".0");
                     bMuFirmware = false;
                 }
                 else if (bIsBootloader)
                 {
-                    currBootVersion = new Version(wnode.strRFBootLoaderVersion + ".0");
+                    currBootVersion = new Version(wNode.strRFBootLoaderVersion + ".0");
                     if (currBootVersion.CompareTo(new Version("3.0")) >= 0)
                     {
                         bMuFirmware = true;
@@ -636,11 +636,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         bMuFirmware = false;
                     }
                 }
-                else if ((!string.IsNullOrEmpty(wnode.strSoftwareVersion)) && wnode.strSoftwareVersion != "NA")
+                else if ((!string.IsNullOrEmpty(wNode.strSoftwareVersion)) && wNode.strSoftwareVersion != "NA")
                 {
                     // A version string that fails to parse throws here, which leads to the message
                     // box and -1. An empty string or "NA" falls to the fixed layout instead.
-                    Version currSoftwareVersion = new Version(wnode.strSoftwareVersion);
+                    Version currSoftwareVersion = new Version(wNode.strSoftwareVersion);
                     if (currSoftwareVersion.CompareTo(new Version("3.0")) >= 0 && newSoftwareVersion.CompareTo(new Version("3.0")) >= 0)
                     {
                         bMuFirmware = true;
@@ -656,14 +656,14 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 }
                 if (bMuFirmware)
                 {
-                    WirelessPlugin.Log("BackgroundScan", "downloadAppCode", new Exception(), enmExceptionType.CatchException, " - currBootVersion:" + Convert.ToString(currBootVersion) + " - currSoftwareVersion:" + Convert.ToString(wnode.strSoftwareVersion) + " - newSoftwareVersion:" + Convert.ToString(newSoftwareVersion) + " - LoadAddressesAsPerFileFooter");
+                    WirelessPlugin.Log("BackgroundScan", "downloadAppCode", new Exception(), enmExceptionType.CatchException, " - currBootVersion:" + Convert.ToString(currBootVersion) + " - currSoftwareVersion:" + Convert.ToString(wNode.strSoftwareVersion) + " - newSoftwareVersion:" + Convert.ToString(newSoftwareVersion) + " - LoadAddressesAsPerFileFooter");
                     // This overwrites the radio block addresses and counts used below. The USB
                     // counts are left as they were.
                     LoadAddressesAsPerFileFooter(strFileNameForFirmware);
                 }
                 else
                 {
-                    WirelessPlugin.Log("BackgroundScan", "downloadAppCode", new Exception(), enmExceptionType.CatchException, " - currBootVersion:" + Convert.ToString(currBootVersion) + " - currSoftwareVersion:" + Convert.ToString(wnode.strSoftwareVersion) + " - newSoftwareVersion:" + Convert.ToString(newSoftwareVersion) + " - LoadAddressesBeforeVersion3");
+                    WirelessPlugin.Log("BackgroundScan", "downloadAppCode", new Exception(), enmExceptionType.CatchException, " - currBootVersion:" + Convert.ToString(currBootVersion) + " - currSoftwareVersion:" + Convert.ToString(wNode.strSoftwareVersion) + " - newSoftwareVersion:" + Convert.ToString(newSoftwareVersion) + " - LoadAddressesBeforeVersion3");
                     LoadAddressesBeforeVersion3();
                 }
 

@@ -166,7 +166,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private Honeywell.WirelessTool.DiagnosticView.Business.NetworkStatisticsData nStasLocal;
         private Entity m_objRootEntity;
         private IProjectMgr m_objIProjectMgr;
-        private WirelessNode wnode;
         private WirelessNode wNodeFirmwareUpdate;
         private Version newFirmwareVersionForUpdate;
         private bool bIsSLCFileForFirmwareUpdate;

@@ -1,0 +1,125 @@
+using System;
+using System.Collections.Generic;
+using System.IO;
+using System.Linq;
+using Honeywell.WirelessTool.WirelessInterfaces;
+using Honeywell.WirelessTool.WirelessPlugin;
+using Tests.Comm;
+using Honeywell.WirelessTool.DiagnosticView;
+using Honeywell.WirelessTool.DiagnosticView.Business;
+using Xunit;
+using Xunit.Abstractions;
+
+namespace Tests.Network
+{
+    public class NetworkTests : IClassFixture<RadioAdapterFixture>
+    {
+        private readonly RadioAdapterFixture m_fixture;
+        private readonly ITestOutputHelper m_out;
+
+        public NetworkTests(RadioAdapterFixture fixture, ITestOutputHelper output)
+        {
+            m_fixture = fixture;
+            m_out = output;
+            WirelessPlugin.m_objICommManager = fixture.Comm;
+            if (WirelessPlugin.objScanForm == null)
+                WirelessPlugin.objScanForm = new ScanForm(fixture.Comm);
+            // The first open after the stand-in starts may fail while it settles.
+            for (int i = 0; i < 3 && fixture.Comm.OpenPort() != EResult.SUCCESS; i++) { }
+        }
+
+        /// <summary>A firmware image in the footer layout: block 1 from offset 0 (start address
+        /// 0x1000, 1024 bytes), block 2 from offset 2048 to the end; the footer holds the block count and
+        /// addresses little-endian at -22, -26, -30, -34.</summary>
+        internal static string MakeFirmwareImage(string name)
+        {
+            byte[] image = new byte[4096];
+            for (int i = 0; i < image.Length; i++) image[i] = (byte)(i % 251);
+            for (int i = 1024; i < 2048; i++) image[i] = 0xFF;
+            Action<int, uint, int> put = (offset, value, size) => { for (int k = 0; k < size; k++) image[image.Length + offset + k] = (byte)(value >> (8 * k)); };
+            put(-22, 2, 2);
+            put(-26, 0x1000, 4);
+            put(-30, 0x1000 + 1024, 4);
+            put(-34, 2048, 4);
+            string path = Path.Combine(Path.GetTempPath(), name);
+            File.WriteAllBytes(path, image);
+            return path;
+        }
+
+        private static WirelessNode Gateway()
+        {
+            return new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, gateOnlyAttributes = new GatewayMeshAttribute(0) };
+        }
+
+        /// <summary>Job 1: commissioning started on a gateway of the stand-in; a serial it does not know is refused.</summary>
+        [Fact]
+        public void Commissioning_StartsOnAGateway_AndNotOnAnUnknownSerial()
+        {
+            DiagnosticsGlobal.bSendStartOrStopCommand = true;
+            Assert.True(WirelessPlugin.objScanForm.FetchCommissioningThroughBackgroundScanThread(Gateway()));
+            Assert.False(WirelessPlugin.objScanForm.FetchCommissioningThroughBackgroundScanThread(new WirelessNode { SerialNo = "999999", Type = NodeType.Gateway }));
+        }
+
+        /// <summary>Job 2: statistics and neighbours of a gateway, retrieved as the topology screen does, and exported.</summary>
+        [Fact]
+        public void NetworkStatistics_RetrievedAndNeighbours_AndExported()
+        {
+            NetworkStatisticsData nStatData = new NetworkStatisticsData();
+            WirelessPacket pkt = new WirelessPacket { NodeType = NodeType.Gateway, Payload = new byte[0], MessageType = MessageType.NeighbourDiscoveryStatsRequest, SerialNo = "100001" };
+            int iMinutes = 0;
+            int iStats = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 1, ref iMinutes);
+            int iNeighbours = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 2, ref iMinutes);
+            string strFile = Path.Combine(Path.GetTempPath(), "net-stats.xls");
+            File.Delete(strFile);
+            int iExport = new Export().exportToExcelNetworkStats(strFile, nStatData);
+            Assert.True(false, iStats + " " + iNeighbours + " " + iExport + " " + nStatData.lstDeviceStatistics.Count + " " + nStatData.lstGatewayChilds.Count + " " + File.Exists(strFile));
+        }
+
+        /// <summary>Job 3: the history backup before a mesh update reads the gateway's event log.</summary>
+        [Fact]
+        public void HistoryBackup_ReadsTheGatewaysEvents()
+        {
+            List<byte[]> lstEvents = new List<byte[]>();
+            bool b = WirelessPlugin.objScanForm.MUHistoryBackup(Gateway(), ref lstEvents);
+            string strDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "HistoryBackup");
+            Assert.True(false, b + " " + lstEvents.Count + " " + strDir + " " + (Directory.Exists(strDir) ? string.Join(",", Directory.GetFiles(strDir)) : "-"));
+        }
+
+        /// <summary>Job 4: traffic and weak-link trouble reporting through the topology screen.</summary>
+        [Fact]
+        public void TrafficAndWeakLinks_ThroughTheTopologyScreen()
+        {
+            Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed ntd = new Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed();
+            WirelessPlugin.objNetworkTopologyDetailed = ntd;
+            ntd.objWirelessNodeSelectedOnCommunicator = Gateway();
+            using (Tests.PreComm.UserAtScreen user = new Tests.PreComm.UserAtScreen())
+            {
+                ntd.TrafficNetwork(true);
+                user.Answer("ReportWeakLinksEnable_Confirmation", f => f.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == "Enable Now").PerformClick());
+                ntd.SetWeakLinkTroubles(false);
+                Assert.True(false, ntd.objWirelessNodeSelectedOnCommunicator.gateOnlyAttributes.bIsTrafficOn + " " + string.Join("|", user.Messages));
+            }
+        }
+
+        /// <summary>Job 5: firmware update of one device through the adapter.</summary>
+        [Fact]
+        public void FirmwareUpdate_OfOneDevice_FromAFooterLayoutImage()
+        {
+            WirelessNode device = new WirelessNode { SerialNo = "200001", Type = NodeType.FNM225A, strSoftwareVersion = "3.0", strRFBootLoaderVersion = "3" };
+            string strImage = MakeFirmwareImage("net-test.bin");
+            WirelessPlugin.objScanForm.bIsFirmwareUpdateProgress = true;
+            Assert.Equal(0, WirelessPlugin.objScanForm.firmwareUpdate(device, strImage, false, new Version("3.1"), false));
+            Assert.Equal(-1, WirelessPlugin.objScanForm.firmwareUpdate(new WirelessNode { SerialNo = "" }, strImage, false, new Version("3.1"), false));
+        }
+
+        /// <summary>Job 6: the mesh-update analysis of a gateway's mesh and the init of the image transfer.</summary>
+        [Fact]
+        public void MeshUpdate_AnalysisAndInit()
+        {
+            List<Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.FirmwareBinaryAnalysisModelClass> lstAnalysis;
+            int iAnalysis = WirelessPlugin.objScanForm.MUAnalysisCommand(Gateway(), out lstAnalysis, "Version 3.1 (SP 0)");
+            int iInit = WirelessPlugin.objScanForm.MUDownloadBinaryInitRequest(MakeFirmwareImage("net-mu.bin"), Gateway());
+            Assert.True(false, iAnalysis + " " + (lstAnalysis == null ? -1 : lstAnalysis.Count) + " " + iInit);
+        }
+    }
+}
