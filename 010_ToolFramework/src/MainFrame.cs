@@ -3662,7 +3662,7 @@ namespace ToolFramework
             // checks "Plant 1" and passes; "a&b.xml" fails. The name must contain a dot: with
             // none, LastIndexOf returns -1 and Substring throws ArgumentOutOfRangeException.
             string strTemp = "";
-            int dLastIndex = str.LastIndexOf('\\');
+            int dLastIndex = str.LastIndexOf(Path.DirectorySeparatorChar);
             string strFileName = str.Substring((dLastIndex + 1), (str.Length - (dLastIndex + 1)));
 
             strTemp = strFileName.Substring(0, strFileName.LastIndexOf(".")).Trim();
@@ -3704,7 +3704,7 @@ namespace ToolFramework
                 int nLastIndex = strProjName.LastIndexOf('.');
 
                 //Prepare a file name
-                int dLastIndex = strProjName.LastIndexOf('\\');
+                int dLastIndex = strProjName.LastIndexOf(Path.DirectorySeparatorChar);
                 strFileName = strNewFileDlg.FileName.Substring((dLastIndex + 1), (strNewFileDlg.FileName.Length - (dLastIndex + 1)));
                 strProjName = strFileName.Substring(0, strFileName.LastIndexOf(".")).Trim();
 

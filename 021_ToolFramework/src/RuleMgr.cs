@@ -112,7 +112,7 @@ namespace ToolFramework
 
         public string GetEntityInfoInTextForPrint(Entity objEntity) { return null; }
 
-        public EntityNameValidationRules GetEntityNameValidationRules() { return default(EntityNameValidationRules); }
+        public EntityNameValidationRules GetEntityNameValidationRules() { return new EntityNameValidationRules(); }
 
         public string GetEditorsOfEntity(int nEntityTypeCode) { return null; }
 

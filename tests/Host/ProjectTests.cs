@@ -21,6 +21,7 @@ namespace ToolFramework.Tests
             string[] arrResult = Host.Run(NewWithInvalidName);
             Assert.Equal("True", arrResult[0]);
             Assert.NotNull(arrResult[1]);
+            Assert.Equal("False", arrResult[2]);
         }
 
         private static string[] NewWithInvalidName(HostRunner objHost)
@@ -31,8 +32,13 @@ namespace ToolFramework.Tests
             System.ComponentModel.CancelEventArgs objArgs = new System.ComponentModel.CancelEventArgs();
             // Its warning box is closed when it shows.
             System.Func<string> fnMessage = HostRunner.CloseNextMessageBox();
-            typeof(MainFrame).GetMethod("objNewFileDialogFileOk", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objHost.MainFrame, new object[] { objDialog, objArgs });
-            return new[] { objArgs.Cancel.ToString(), fnMessage() };
+            System.Reflection.MethodInfo objFileOk = typeof(MainFrame).GetMethod("objNewFileDialogFileOk", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            objFileOk.Invoke(objHost.MainFrame, new object[] { objDialog, objArgs });
+            // A name of letters and digits in the project folder passes.
+            objDialog.FileName = Path.Combine(objHost.Folder, "Plant2.wtp");
+            System.ComponentModel.CancelEventArgs objValidArgs = new System.ComponentModel.CancelEventArgs();
+            objFileOk.Invoke(objHost.MainFrame, new object[] { objDialog, objValidArgs });
+            return new[] { objArgs.Cancel.ToString(), fnMessage(), objValidArgs.Cancel.ToString() };
         }
 
         private static string[] SaveCloseOpen(HostRunner objHost)
