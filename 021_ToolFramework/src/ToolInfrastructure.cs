@@ -38,6 +38,8 @@ namespace ToolFramework
         private readonly IUserMgr m_objIUserMgr;
         private readonly IDataAccessManager m_objIDataAccessManager;
         private readonly IMigrationMgr m_objIMigrationMgr;
+        private readonly IPrintMgr m_objIPrintMgr;
+        private readonly IReportMgr m_objIReportMgr;
         private Splash m_objSplash;
         private readonly List<string> m_lstMissingResxKeys = new List<string>();
 
@@ -59,6 +61,8 @@ namespace ToolFramework
             m_objIUserMgr = new UserMgr();
             m_objIDataAccessManager = new DataAccessManager();
             m_objIMigrationMgr = new MigrationMgr();
+            m_objIPrintMgr = new PrintMgr();
+            m_objIReportMgr = new ReportMgr();
         }
 
         public void Connect(string[] strCommandLineArgs, IMainFrame objIMainFrame)
@@ -136,6 +140,15 @@ namespace ToolFramework
                 m_objIMigrationMgr.Localize(m_objCultureInfo, m_objRM);
                 m_objIMigrationMgr.Initialize();
 
+                // File Print, Print Preview and Page Setup (events the main frame raises).
+                m_objIPrintMgr.Connect(this);
+                m_objIPrintMgr.Localize(m_objCultureInfo, m_objRM);
+                m_objIPrintMgr.Initialize();
+
+                m_objIReportMgr.Connect(this);
+                m_objIReportMgr.Localize(m_objCultureInfo, m_objRM);
+                m_objIReportMgr.Initialize();
+
                 // The user manager asks the loaded plug-in whether it supports user management.
                 m_objIUserMgr.Connect(this);
                 m_objIUserMgr.Localize(m_objCultureInfo, m_objRM);
@@ -185,7 +198,7 @@ namespace ToolFramework
         public IMigrationMgr GetIMigrationMgr() { return m_objIMigrationMgr; }
 
         /// <summary>The print manager is not written yet (issue 3).</summary>
-        public IPrintMgr GetIPrintMgr() { return null; }
+        public IPrintMgr GetIPrintMgr() { return m_objIPrintMgr; }
 
         public IPluginMgr GetIPluginMgr() { return m_objIPluginMgr; }
 
@@ -193,7 +206,7 @@ namespace ToolFramework
         public IDataAccessManager GetIDAM() { return m_objIDataAccessManager; }
 
         /// <summary>The report manager is not written yet (issue 3).</summary>
-        public IReportMgr GetIReportMgr() { return null; }
+        public IReportMgr GetIReportMgr() { return m_objIReportMgr; }
 
         public IAuditTrailMgr GetIAuditTrailMgr() { return m_objIAuditTrailMgr; }
 
