@@ -383,8 +383,8 @@ namespace RadioAdapter
         /// record count, the node's time (7), one spare byte and the first record; then one frame
         /// per further record, the last with 4 trailing bytes (its last the check byte). A record
         /// is its event code, its fields and its time (7): Mode Change (5: state), Trouble Messages
-        /// (80: refused requests) and Device Found (3: slot, serial, type) for each device of a
-        /// gateway.
+        /// (80: refused requests) and Device Found (3: serial, slot, SLC address, type, parent
+        /// serial, parent slot and RSSI) for each device of a gateway.
         /// </summary>
         static byte[][] History(Node node)
         {
@@ -394,7 +394,8 @@ namespace RadioAdapter
             if (node.Naks > 0)
                 records.Add(new byte[] { 80, (byte)Math.Min(node.Naks, 255) }.Concat(Time(now.AddMinutes(-1))).ToArray());
             foreach (Node c in Nodes.Where(n => n.Parent == node.Serial && node.Parent == 0))
-                records.Add(new byte[] { 3, Slot(c) }.Concat(BitConverter.GetBytes(c.Serial)).Concat(new[] { (byte)c.Type }).Concat(Time(now.AddMinutes(-30))).ToArray());
+                records.Add(new byte[] { 3 }.Concat(BitConverter.GetBytes(c.Serial)).Concat(new[] { Slot(c), Slot(c), (byte)c.Type })
+                    .Concat(BitConverter.GetBytes(node.Serial)).Concat(new byte[] { Slot(node), 60 }).Concat(Time(now.AddMinutes(-30))).ToArray());
             List<byte[]> frames = new List<byte[]>();
             frames.Add(NodeFrame((byte)MessageType.HistoryEventReply, node,
                 new[] { (byte)records.Count }.Concat(Time(now)).Concat(new byte[] { 0 }).Concat(records[0]).ToArray()));
