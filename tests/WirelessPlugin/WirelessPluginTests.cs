@@ -9,7 +9,7 @@ using Moq;
 using ToolFramework;
 using Xunit;
 
-namespace Tests.WirelessPlugin
+namespace Tests.Plugin
 {
     /// <summary>
     /// The wireless plug-in's jobs through its own classes: the plug-in's jobsite and view code
