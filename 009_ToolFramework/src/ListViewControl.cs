@@ -50,6 +50,7 @@ namespace ToolFramework
         /// Entity last right-clicked; target of the Properties command.
         /// </summary>
         private Entity m_objSelectedEntity;
+        private bool m_bUndoRedoInProgress;
         /// <summary>
         /// Required designer variable.
         /// </summary>
@@ -111,6 +112,8 @@ namespace ToolFramework
             m_strEntityTypeCode = strEntityTypeCode;
             m_objIProjectMgr = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr();
             m_strViewName = strViewName;
+            // Undo steps of this view are kept under its name (window and view).
+            m_objEntityEventArgs.SourceViewName = m_objEntityEventArgs.SourceWindowName = strViewName;
             IPluginMgr objIPluginMgr = m_objIToolInfrastructure.GetIPluginMgr();
             m_objIPluginContainer = objIPluginMgr.GetIPluginContainer();
             m_objIRulesMgr = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr();
@@ -852,6 +855,20 @@ namespace ToolFramework
                     if (objProperty != null)
                     {
                         RefreshItem(objEntity, objProperty);
+                        if (!m_bUndoRedoInProgress && e.AttributeOnEvent != null)
+                        {
+                            // The value before the change is this view's undo step.
+                            EntityEventArgs objStep = new EntityEventArgs();
+                            objStep.EntityOnEvent = objEntity;
+                            objStep.PropertiesOnEvent = new PropertyCollection();
+                            Property objOld = (Property)objProperty.Clone();
+                            objOld.Value = e.AttributeOnEvent.OldValue;
+                            objStep.PropertiesOnEvent.Add(objOld);
+                            objStep.EventCode = e.EventCode;
+                            objStep.EventName = e.EventName;
+                            objStep.SourceViewName = objStep.SourceWindowName = m_strViewName;
+                            m_objIToolInfrastructure.GetIMemoryMgr().PushToUndoStack(objStep, true);
+                        }
                     }
                 }
                 else
@@ -1043,6 +1060,7 @@ namespace ToolFramework
 
         public void SelectAll()
         {
+            foreach (ListViewItem objItem in m_objCurrentList.Items) objItem.Selected = true;
         }
 
         public void Rename(Entity objEntity)
@@ -1111,6 +1129,36 @@ namespace ToolFramework
 
         public void HandleContextMenuItem(object Sender, MenuDetails objMenuDetails)
         {
+            // Undo / Redo (the main frame hands them to the active view): the values of the
+            // view's last step are put back, and the values they replace become the other
+            // stack's step.
+            bool bUndo = objMenuDetails.MenuCode == Constants.MENU_CODE_UNDO;
+            if (!bUndo && objMenuDetails.MenuCode != Constants.MENU_CODE_REDO) return;
+            IMemoryMgr objIMemoryMgr = m_objIToolInfrastructure.GetIMemoryMgr();
+            EntityEventArgs objStep = bUndo ? objIMemoryMgr.PopUndoFromStack(m_strViewName, m_strViewName) : objIMemoryMgr.PopRedoFromStack(m_strViewName, m_strViewName);
+            if (objStep == null || objStep.EntitiesOnEvent == null || objStep.PropertiesOnEvent == null) return;
+            m_bUndoRedoInProgress = true;
+            try
+            {
+                foreach (Entity objStored in objStep.EntitiesOnEvent)
+                {
+                    Entity objEntity = null;
+                    if (!m_objIProjectMgr.GetEntityByGUID(objStored.GetPropertyValue("Id"), ref objEntity)) continue;
+                    for (int i = 0; i < objStep.PropertiesOnEvent.Count; i++)
+                    {
+                        string strCurrent = objEntity.GetPropertyValue(objStep.PropertiesOnEvent[i].Name);
+                        objEntity.SetPropertyValue(objStep.PropertiesOnEvent[i].Name, objStep.PropertiesOnEvent[i].Value);
+                        objStep.PropertiesOnEvent[i].Value = strCurrent;
+                    }
+                }
+            }
+            finally
+            {
+                m_bUndoRedoInProgress = false;
+            }
+            objStep.MultipleSelection = true;
+            objStep.SourceViewName = objStep.SourceWindowName = m_strViewName;
+            if (bUndo) objIMemoryMgr.PushToRedoStack(objStep); else objIMemoryMgr.PushToUndoStack(objStep);
         }
 
         #endregion

@@ -2,6 +2,7 @@ using System;
 using System.Collections;
 using System.Data;
 using System.IO;
+using System.Linq;
 using System.Globalization;
 using System.Resources;
 
@@ -184,13 +185,14 @@ namespace ToolFramework
 
         /// <summary>
         /// A new entity of the type: from the project template (with the children the template
-        /// gives it) when asked and the template is loaded, else from its definition.
+        /// gives it) when asked and the template holds the type, else from its definition.
         /// </summary>
         public Entity CreateEntity(Entity objParent, string PrjId, string ParentId, int EntityTypeCode, bool bWithTemplate)
         {
             if (bWithTemplate && m_bTemplateLoaded)
             {
-                return objParent == null ? Container.GetITemplateMgr().CloneEntity(EntityTypeCode, PrjId, ParentId) : Container.GetITemplateMgr().CloneEntity(objParent, EntityTypeCode, PrjId, ParentId);
+                Entity objClone = objParent == null ? Container.GetITemplateMgr().CloneEntity(EntityTypeCode, PrjId, ParentId) : Container.GetITemplateMgr().CloneEntity(objParent, EntityTypeCode, PrjId, ParentId);
+                if (objClone != null) return objClone;
             }
             Entity objEntity = Container.GetIEntityMgr().CloneEntity(EntityTypeCode);
             if (objEntity != null)
@@ -460,6 +462,7 @@ namespace ToolFramework
         {
             if (m_objIToolInfrastructure == null) return false;
             string strTemplate = m_objIToolInfrastructure.GetIConfigMgr().GetTemplateFilePath();
+            foreach (string strEvent in new[] { "Cut", "Copy", "Paste", "Delete", "AddChild" }) m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent(strEvent, new TFEvent(EventHandler));
             m_bTemplateLoaded = !string.IsNullOrEmpty(strTemplate) && m_objRM != null && m_objRM.GetObject(strTemplate) != null && Container.GetITemplateMgr().Initialize();
             return true;
         }
@@ -475,7 +478,48 @@ namespace ToolFramework
             }
         }
 
-        public void EventHandler(object sender, EntityEventArgs args) {  }
+        /// <summary>
+        /// The edit events the main frame raises on the selection (its select context): cut and
+        /// copy put the selected entity on the memory manager's clipboard (a cut also takes it out
+        /// of its parent), paste adds the clipboard's entity under the selected one when its type
+        /// may stand there (a copy under new Ids and name), delete removes the selection, add child
+        /// adds one entity of the menu's type; each then raises its "...Completed" event.
+        /// </summary>
+        public void EventHandler(object sender, EntityEventArgs args)
+        {
+            IMemoryMgr objIMemoryMgr = m_objIToolInfrastructure.GetIMemoryMgr();
+            EntityCollection objSelection = args.MultipleSelection ? args.EntitiesOnEvent : new EntityCollection();
+            if (!args.MultipleSelection && args.EntityOnEvent != null) objSelection.Add(args.EntityOnEvent);
+            if (objSelection == null || objSelection.Count == 0 || m_objActiveProject == null) return;
+            bool bDone = false;
+            foreach (Entity objEntity in objSelection.Cast<Entity>().ToArray())
+            {
+                switch (args.EventName)
+                {
+                    case "Cut":
+                    case "Copy":
+                        ClipBoardData objData = new ClipBoardData();
+                        bDone = objData.SetData(objEntity, objEntity.GetPropertyValue("ParentTypeCode"), m_objIToolInfrastructure.GetToolName(), args.EventName == "Cut" ? enmOperation.CUT : enmOperation.Copy, false) && objIMemoryMgr.SetClipBoardData(objData);
+                        if (bDone && args.EventName == "Cut") objEntity.ParentEntity.EntityCollection.Remove(objEntity);
+                        break;
+                    case "Paste":
+                        ClipBoardData objClip = objIMemoryMgr.GetClipBoardData();
+                        Entity objPasted = objClip == null ? null : objClip.GetClipBoardEntity(objEntity.EntityTypeCode.ToString());
+                        if (objPasted == null) break;
+                        if (objClip.GetOperation() == enmOperation.Copy) SetGUIDForEntity(objPasted, objEntity.GetPropertyValue("ProjectId"), objEntity.GetPropertyValue("Id"), false);
+                        else objIMemoryMgr.ClearClipBoard();
+                        bDone = AddToParent(objPasted, objEntity);
+                        break;
+                    case "Delete":
+                        bDone = objEntity.ParentEntity != null && objEntity.ParentEntity.EntityCollection.Remove(objEntity);
+                        break;
+                    case "AddChild":
+                        bDone = AddChildren(1, args.EntityType, objEntity) == 1;
+                        break;
+                }
+            }
+            if (bDone) RaiseEvent(args.EventCode + 1, args.EventName + "Completed");
+        }
 
     }
 }

@@ -1,0 +1,74 @@
+using System;
+using Xunit;
+
+namespace ToolFramework.Tests
+{
+    /// <summary>Job 2: the Edit menu's commands as the main frame raises them on the selection.</summary>
+    public class EditTests
+    {
+        [Fact]
+        public void UndoPutsBackAChangedValueAndRedoTheChange()
+        {
+            Assert.Equal(new[] { "Area value", "changed" }, Host.Run(UndoRedo));
+        }
+
+        [Fact]
+        public void CutPasteMovesAnEntityAndAddChildAddsOne()
+        {
+            string[] arrResult = Host.Run(CutPasteAddChild);
+            Assert.Equal("Plant(Area,Area1(Device2,Device1))", arrResult[0]);
+            Assert.Equal("Plant(Area(Device3),Area1(Device2,Device1))", arrResult[1]);
+        }
+
+        [Fact]
+        public void PasteOnAnEntityOfAnotherTypeIsRefused()
+        {
+            Assert.Equal(new[] { "Plant(Area(Device1),Area1(Device2))", "True" }, Host.Run(PasteOnDevice));
+        }
+
+        private static void Menu(HostRunner objHost, int nCode, string strName, Entity objSelected)
+        {
+            EntityEventArgs objSelection = new EntityEventArgs();
+            objSelection.EntityOnEvent = objSelected;
+            objHost.Infrastructure.GetIMemoryMgr().SetSelectContext(objSelection);
+            MenuDetails objMenu = new MenuDetails();
+            objMenu.MenuCode = nCode;
+            objMenu.MenuName = strName;
+            objHost.MainFrame.DefaultHandler(null, objMenu);
+        }
+
+        private static string[] UndoRedo(HostRunner objHost)
+        {
+            Entity objProject = objHost.NewProject("Plant");
+            ListViewControl objList = new ListViewControl();
+            objList.Connect(objHost.Infrastructure, string.Empty, "List", "Name,Value", "3");
+            objList.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+            objList.Initialize();
+            ((DocumentMgr)objHost.MainFrame.GetIDocumentMgr()).CustomDockWindow_Activated(objList, EventArgs.Empty);
+            Entity objDevice = objProject.EntityCollection[0].EntityCollection[0];
+            objDevice.SetPropertyValue("Value", "changed");
+            Menu(objHost, Constants.MENU_CODE_UNDO, "Undo", null);
+            string strUndone = objDevice.GetPropertyValue("Value");
+            Menu(objHost, Constants.MENU_CODE_REDO, "Redo", null);
+            return new[] { strUndone, objDevice.GetPropertyValue("Value") };
+        }
+
+        private static string[] CutPasteAddChild(HostRunner objHost)
+        {
+            Entity objProject = objHost.NewProject("Plant");
+            Menu(objHost, Constants.MENU_CODE_CUT, "Cut", objProject.EntityCollection[0].EntityCollection[0]);
+            Menu(objHost, Constants.MENU_CODE_PASTE, "Paste", objProject.EntityCollection[1]);
+            string strMoved = HostRunner.Tree(objProject);
+            Menu(objHost, Constants.MENU_CODE_ADDCHILD, "Add Device", objProject.EntityCollection[0]);
+            return new[] { strMoved, HostRunner.Tree(objProject) };
+        }
+
+        private static string[] PasteOnDevice(HostRunner objHost)
+        {
+            Entity objProject = objHost.NewProject("Plant");
+            Menu(objHost, Constants.MENU_CODE_COPY, "Copy", objProject.EntityCollection[0].EntityCollection[0]);
+            Menu(objHost, Constants.MENU_CODE_PASTE, "Paste", objProject.EntityCollection[1].EntityCollection[0]);
+            return new[] { HostRunner.Tree(objProject), objHost.Infrastructure.GetIMemoryMgr().IsAnyClipDataPresent().ToString() };
+        }
+    }
+}
