@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using System.Drawing;
 using System.Xml;
 using System.ComponentModel;
@@ -1168,6 +1169,12 @@ namespace ToolFramework
 
         public void Locate(EntityCollection objEntityCollection, Entity objParentEntity)
         {
+            // The rows of the located entities (Tag holds the Id) become the selection.
+            foreach (ListViewItem objItem in m_objCurrentList.Items)
+            {
+                objItem.Selected = objEntityCollection != null && objEntityCollection.Cast<Entity>().Any(e => e != null && e.GetPropertyValue("Id") == objItem.Tag as string);
+                if (objItem.Selected) objItem.EnsureVisible();
+            }
         }
 
         #endregion
