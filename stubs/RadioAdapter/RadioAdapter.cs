@@ -380,8 +380,9 @@ namespace RadioAdapter
 
         /// <summary>
         /// A node's history as the history backup reads it: a node frame whose payload is the
-        /// record count, the node's time (7), one spare byte and the first record; then one frame
-        /// per further record, the last with 4 trailing bytes (its last the check byte). A record
+        /// record count, the node's time (7), one spare byte and the first record (no check byte
+        /// of its own); then one frame per further record, the last frame with 4 trailing bytes
+        /// (its last the check byte). A record
         /// is its event code, its fields and its time (7): Mode Change (5: state), Trouble Messages
         /// (80: refused requests) and Device Found (3: serial, slot, SLC address, type, parent
         /// serial, parent slot and RSSI) for each device of a gateway.
@@ -397,8 +398,11 @@ namespace RadioAdapter
                 records.Add(new byte[] { 3 }.Concat(BitConverter.GetBytes(c.Serial)).Concat(new[] { Slot(c), Slot(c), (byte)c.Type })
                     .Concat(BitConverter.GetBytes(node.Serial)).Concat(new byte[] { Slot(node), 60 }).Concat(Time(now.AddMinutes(-30))).ToArray());
             List<byte[]> frames = new List<byte[]>();
-            frames.Add(NodeFrame((byte)MessageType.HistoryEventReply, node,
-                new[] { (byte)records.Count }.Concat(Time(now)).Concat(new byte[] { 0 }).Concat(records[0]).ToArray()));
+            // The reader takes the first frame from its time on to its end as the first record, so
+            // it has no check byte of its own (the message's check covers it).
+            byte[] first = NodeFrame((byte)MessageType.HistoryEventReply, node,
+                new[] { (byte)records.Count }.Concat(Time(now)).Concat(new byte[] { 0 }).Concat(records[0]).ToArray());
+            frames.Add(first.Take(first.Length - 1).Concat(new byte[records.Count == 1 ? 4 : 0]).ToArray());
             for (int i = 1; i < records.Count; i++)
                 frames.Add(i == records.Count - 1 ? records[i].Concat(new byte[4]).ToArray() : records[i]);
             return frames.ToArray();

@@ -168,13 +168,13 @@ namespace Tests.Comm
             {
                 WirelessNode gateway = Node("100001", NodeType.Gateway);
                 // BACKUP, the history backup's mode: the gateway's time (7), a spare byte, then its
-                // first record (Mode Change), then one record a device (Device Found: 3, slot, serial).
+                // first record (Mode Change), then one record a device (Device Found: 3, serial, slot).
                 Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.HistoryEventRequest), 300, 100, 0, out packets, DiagnosticParsing.BACKUP));
                 Assert.Equal(MessageType.BLACK_BOX_EVENTS_REPLY, packets[1].MessageType);
                 Assert.Equal("100001", packets[1].SerialNo);
                 Assert.Equal(5, packets[1].Payload[8]);
                 Assert.Equal(2 + 3, packets.Count);
-                Assert.Equal(new byte[] { 3, 2, 0x42, 0x0D, 0x03, 0x00 }, packets[3].Payload.Take(6).ToArray());
+                Assert.Equal(new byte[] { 3, 0x42, 0x0D, 0x03, 0x00, 2 }, packets[3].Payload.Take(6).ToArray());
 
                 // LOGMESSAGE, the name the statistics reader sends request 66 with.
                 Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkStatsRequest), 300, 100, 0, out packets, DiagnosticParsing.LOGMESSAGE));

@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.DiagnosticView;
+using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Tests.Comm;
@@ -21,21 +24,38 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// Job 3 (1420): the history dialog reads the gateway's event log and hands it back with OK,
-        /// one record per event: the gateway's mode change first, then a device-found record for
-        /// each of its three devices.
+        /// Job 3 (1420): the history dialog reads the gateway's event log; as the history backup
+        /// and the topology screen take it (gateway time from the first record's lead, lead and
+        /// trailing bytes dropped), the event manager decodes it into the gateway's mode change and
+        /// one Device Found event for each of its three devices, with serial and slot number.
         /// </summary>
         [Fact]
-        public void RetrieveHistoryEvent_ReadsTheGatewaysEventRecords()
+        public void RetrieveHistoryEvent_ReadsTheGatewaysEvents_AndParseEventsDecodesThem()
         {
             RetrieveHistoryEvent frmRetrieve = new RetrieveHistoryEvent(m_fixture.Comm);
             frmRetrieve.nodeGlobal = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway };
 
             Assert.Equal(DialogResult.OK, frmRetrieve.ShowDialog());
 
-            Assert.Equal(4, frmRetrieve.m_objEventEntitiesList.Count);
-            Assert.Equal(5, frmRetrieve.m_objEventEntitiesList[0][0]);
-            Assert.All(frmRetrieve.m_objEventEntitiesList.GetRange(1, 3), record => Assert.Equal(3, record[0]));
+            List<byte[]> lstRecords = frmRetrieve.m_objEventEntitiesList;
+            Assert.Equal(4, lstRecords.Count);
+            EventManager objEventManager = new EventManager();
+            // The manager loads the event layouts from beside the program (Application.StartupPath,
+            // here the test runner's folder): the layout file the program ships, from bin/.
+            System.Xml.XmlDocument objLayouts = new System.Xml.XmlDocument();
+            objLayouts.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(EventManager).Assembly.Location), "EventManagment.xml"));
+            typeof(EventManager).GetField("m_xmlDocument", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(objEventManager, objLayouts);
+            objEventManager.gatewayDateTime = objEventManager.getGatewayTime(lstRecords[0].Take(7).ToArray());
+            lstRecords[0] = lstRecords[0].Skip(8).ToArray();
+            lstRecords[3] = lstRecords[3].Take(lstRecords[3].Length - 4).ToArray();
+
+            List<EventEntities> lstEvents = objEventManager.ParseEvents(lstRecords, false);
+
+            Assert.Equal(new[] { "Mode Change", "Device Found", "Device Found", "Device Found" }, lstEvents.Select(e => e.EventName));
+            Assert.Equal(new[] { "200001", "200002", "197245" }, lstEvents.Skip(1).Select(e => e.Fields["Device Serial Number"].TrimStart('0')));
+            Assert.Equal(new[] { "1", "2", "3" }, lstEvents.Skip(1).Select(e => e.Fields["Slot Number"]));
+            Assert.InRange(lstEvents[0].TimeStamp, DateTime.Now.AddMinutes(-65), DateTime.Now.AddMinutes(-55));
+            Assert.InRange(lstEvents[1].TimeStamp, DateTime.Now.AddMinutes(-35), DateTime.Now.AddMinutes(-25));
         }
 
         /// <summary>

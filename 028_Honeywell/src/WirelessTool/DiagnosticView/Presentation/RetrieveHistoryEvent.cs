@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
-using System.Linq;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using PopupMessages____MOVED = Honeywell.WirelessTool.WirelessPlugin.Diagnostics.zMoveFromHere.PresentationAccessLayer.PopupMessages____MOVED;
@@ -11,9 +10,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
     /// <summary>
     /// Dialog that uploads the history events (or, for snapshots, the same event log) from the
     /// connected gateway. When it is shown it sends the history request to nodeGlobal and keeps
-    /// each event record it gets back (one byte array per event, first byte the event code, last
-    /// seven bytes its time) in
-    /// m_objEventEntitiesList; it closes with OK when at least one event came back, and with Cancel
+    /// each reply's payload (one event record each, first byte the event code, last seven bytes
+    /// its time; the first led by the gateway's time and a spare byte, the last followed by 4
+    /// bytes) in m_objEventEntitiesList; it closes with OK when at least one event came back, and with Cancel
     /// on failure or when the user cancels.
     /// </summary>
     public class RetrieveHistoryEvent : Form
@@ -113,16 +112,13 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                     return null;
                 }
 
-                // As the history backup reads the upload: the first reply carries the gateway's time
-                // (7 bytes) and a spare byte before its event record; every later reply is one record.
+                // As the history backup hands back the upload: one payload a reply; the first keeps
+                // the gateway's time (7 bytes) and a spare byte before its record, the last its 4
+                // trailing bytes (the caller reads the time and drops both).
                 List<byte[]> lstEvents = new List<byte[]>();
                 for (int i = 1; i < lstResponse.Count; i++)
                 {
                     byte[] bytearrPayload = (lstResponse[i] == null) ? null : lstResponse[i].Payload;
-                    if (i == 1 && bytearrPayload != null)
-                    {
-                        bytearrPayload = (bytearrPayload.Length > 8) ? bytearrPayload.Skip(8).ToArray() : null;
-                    }
                     if (bytearrPayload != null && bytearrPayload.Length > 0)
                     {
                         lstEvents.Add(bytearrPayload);
