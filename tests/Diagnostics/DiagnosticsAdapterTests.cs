@@ -87,8 +87,8 @@ namespace Tests.Diagnostics
 
         /// <summary>
         /// Job 7: the statistics retrieval asks the gateway for its network statistics and decodes
-        /// them (firmware before 3.0) into the gateway's counters, its child slots and one record
-        /// a device with serial, slot and first parent.
+        /// them (firmware before 3.0) into the gateway's next free slot, its child slots and one
+        /// record a device with serial, slot and first parent.
         /// </summary>
         [Fact]
         public void RetrieveNetworkStats_DecodesTheGatewaysStatistics()
@@ -113,6 +113,7 @@ namespace Tests.Diagnostics
 
             Assert.Equal(0, nResult);
 
+            Assert.Equal("4", objStats.nextAvailableSlot);
             Assert.Equal(3, objStats.noOfChildforGateway);
             Assert.Equal(new[] { "1", "2", "3" }, objStats.lstGatewayChilds);
             Assert.Equal(new[] { "200001", "200002", "197245" }, objStats.lstDeviceStatistics.Select(d => d.DeviceSerialNumber.TrimStart('0')));
