@@ -1,6 +1,9 @@
+using System;
+using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.DiagnosticView;
+using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Tests.Comm;
@@ -21,21 +24,38 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// Job 3 (1420): the history dialog reads the gateway's event log and hands it back with OK,
-        /// one record per event: the gateway's mode change first, then a device-found record for
-        /// each of its three devices.
+        /// Job 3 (1420): the history dialog reads the gateway's event log; as the history backup
+        /// and the topology screen take it (gateway time from the first record's lead, lead and
+        /// trailing bytes dropped), the event manager decodes it into the gateway's mode change and
+        /// one Device Found event for each of its three devices, with serial and slot number.
         /// </summary>
         [Fact]
-        public void RetrieveHistoryEvent_ReadsTheGatewaysEventRecords()
+        public void RetrieveHistoryEvent_ReadsTheGatewaysEvents_AndParseEventsDecodesThem()
         {
             RetrieveHistoryEvent frmRetrieve = new RetrieveHistoryEvent(m_fixture.Comm);
             frmRetrieve.nodeGlobal = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway };
 
             Assert.Equal(DialogResult.OK, frmRetrieve.ShowDialog());
 
-            Assert.Equal(4, frmRetrieve.m_objEventEntitiesList.Count);
-            Assert.Equal(5, frmRetrieve.m_objEventEntitiesList[0][0]);
-            Assert.All(frmRetrieve.m_objEventEntitiesList.GetRange(1, 3), record => Assert.Equal(3, record[0]));
+            List<byte[]> lstRecords = frmRetrieve.m_objEventEntitiesList;
+            Assert.Equal(4, lstRecords.Count);
+            EventManager objEventManager = new EventManager();
+            // The manager loads the event layouts from beside the program (Application.StartupPath,
+            // here the test runner's folder): the layout file the program ships, from bin/.
+            System.Xml.XmlDocument objLayouts = new System.Xml.XmlDocument();
+            objLayouts.Load(System.IO.Path.Combine(System.IO.Path.GetDirectoryName(typeof(EventManager).Assembly.Location), "EventManagment.xml"));
+            typeof(EventManager).GetField("m_xmlDocument", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(objEventManager, objLayouts);
+            objEventManager.gatewayDateTime = objEventManager.getGatewayTime(lstRecords[0].Take(7).ToArray());
+            lstRecords[0] = lstRecords[0].Skip(8).ToArray();
+            lstRecords[3] = lstRecords[3].Take(lstRecords[3].Length - 4).ToArray();
+
+            List<EventEntities> lstEvents = objEventManager.ParseEvents(lstRecords, false);
+
+            Assert.Equal(new[] { "Mode Change", "Device Found", "Device Found", "Device Found" }, lstEvents.Select(e => e.EventName));
+            Assert.Equal(new[] { "200001", "200002", "197245" }, lstEvents.Skip(1).Select(e => e.Fields["Device Serial Number"].TrimStart('0')));
+            Assert.Equal(new[] { "1", "2", "3" }, lstEvents.Skip(1).Select(e => e.Fields["Slot Number"]));
+            Assert.InRange(lstEvents[0].TimeStamp, DateTime.Now.AddMinutes(-65), DateTime.Now.AddMinutes(-55));
+            Assert.InRange(lstEvents[1].TimeStamp, DateTime.Now.AddMinutes(-35), DateTime.Now.AddMinutes(-25));
         }
 
         /// <summary>
@@ -63,6 +83,42 @@ namespace Tests.Diagnostics
             Assert.Equal(((int)NodeType.Sounder).ToString(), row[3].ToString());
             Assert.Equal("50", row[5].ToString());
             Assert.Equal("60", row[6].ToString());
+        }
+
+        /// <summary>
+        /// Job 7: the statistics retrieval asks the gateway for its network statistics and decodes
+        /// them (firmware before 3.0) into the gateway's next free slot, its child slots and one
+        /// record a device with serial, slot and first parent.
+        /// </summary>
+        [Fact]
+        public void RetrieveNetworkStats_DecodesTheGatewaysStatistics()
+        {
+            // The decoder takes the firmware version from the node selected on the topology screen,
+            // which the wireless plug-in makes after its scan form.
+            ICommManager objCommManager = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager;
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager = m_fixture.Comm;
+            new Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin();
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm = new Honeywell.WirelessTool.WirelessPlugin.ScanForm(m_fixture.Comm);
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed = new Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed();
+            WirelessNode gateway = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" };
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator = gateway;
+            NetworkStatisticsData objStats = new NetworkStatisticsData();
+
+            int nResult = new NetworkStatsManager().RetrieveNetworkStats(m_fixture.Comm, gateway, ref objStats);
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.Dispose();
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed = null;
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm.Dispose();
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm = null;
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager = objCommManager;
+
+            Assert.Equal(0, nResult);
+
+            Assert.Equal("4", objStats.nextAvailableSlot);
+            Assert.Equal(3, objStats.noOfChildforGateway);
+            Assert.Equal(new[] { "1", "2", "3" }, objStats.lstGatewayChilds);
+            Assert.Equal(new[] { "200001", "200002", "197245" }, objStats.lstDeviceStatistics.Select(d => d.DeviceSerialNumber.TrimStart('0')));
+            Assert.Equal(new[] { "1", "2", "3" }, objStats.lstDeviceStatistics.Select(d => d.deviceSlotNumber));
+            Assert.All(objStats.lstDeviceStatistics, d => Assert.Equal("50", d.parent1SlotNumber));
         }
 
         /// <summary>The value of an internal field of the program's object (the tests see only its public members).</summary>
