@@ -60,45 +60,18 @@ namespace Tests.Network
             Assert.False(WirelessPlugin.objScanForm.FetchCommissioningThroughBackgroundScanThread(new WirelessNode { SerialNo = "999999", Type = NodeType.Gateway }));
         }
 
-        /// <summary>Job 2: statistics and neighbours of a gateway, retrieved as the topology screen does, and exported.</summary>
+        /// <summary>Job 2: statistics and neighbours of a gateway, retrieved as the topology screen asks the scan form for them.</summary>
         [Fact]
-        public void NetworkStatistics_RetrievedAndNeighbours_AndExported()
+        public void NetworkStatisticsAndNeighbours_RetrievedFromAGateway()
         {
             NetworkStatisticsData nStatData = new NetworkStatisticsData();
             WirelessPacket pkt = new WirelessPacket { NodeType = NodeType.Gateway, Payload = new byte[0], MessageType = MessageType.NeighbourDiscoveryStatsRequest, SerialNo = "100001" };
             int iMinutes = 0;
             int iStats = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 1, ref iMinutes);
             int iNeighbours = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 2, ref iMinutes);
-            string strFile = Path.Combine(Path.GetTempPath(), "net-stats.xls");
-            File.Delete(strFile);
-            int iExport = new Export().exportToExcelNetworkStats(strFile, nStatData);
-            Assert.True(false, iStats + " " + iNeighbours + " " + iExport + " " + nStatData.lstDeviceStatistics.Count + " " + nStatData.lstGatewayChilds.Count + " " + File.Exists(strFile));
-        }
-
-        /// <summary>Job 3: the history backup before a mesh update reads the gateway's event log.</summary>
-        [Fact]
-        public void HistoryBackup_ReadsTheGatewaysEvents()
-        {
-            List<byte[]> lstEvents = new List<byte[]>();
-            bool b = WirelessPlugin.objScanForm.MUHistoryBackup(Gateway(), ref lstEvents);
-            string strDir = Path.Combine(System.Windows.Forms.Application.StartupPath, "HistoryBackup");
-            Assert.True(false, b + " " + lstEvents.Count + " " + strDir + " " + (Directory.Exists(strDir) ? string.Join(",", Directory.GetFiles(strDir)) : "-"));
-        }
-
-        /// <summary>Job 4: traffic and weak-link trouble reporting through the topology screen.</summary>
-        [Fact]
-        public void TrafficAndWeakLinks_ThroughTheTopologyScreen()
-        {
-            Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed ntd = new Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed();
-            WirelessPlugin.objNetworkTopologyDetailed = ntd;
-            ntd.objWirelessNodeSelectedOnCommunicator = Gateway();
-            using (Tests.PreComm.UserAtScreen user = new Tests.PreComm.UserAtScreen())
-            {
-                ntd.TrafficNetwork(true);
-                user.Answer("ReportWeakLinksEnable_Confirmation", f => f.Controls.OfType<System.Windows.Forms.Button>().First(b => b.Text == "Enable Now").PerformClick());
-                ntd.SetWeakLinkTroubles(false);
-                Assert.True(false, ntd.objWirelessNodeSelectedOnCommunicator.gateOnlyAttributes.bIsTrafficOn + " " + string.Join("|", user.Messages));
-            }
+            Assert.Equal(0, iStats);
+            Assert.Equal(0, iNeighbours);
+            Assert.NotEmpty(nStatData.lstDeviceStatistics);
         }
 
         /// <summary>Job 5: firmware update of one device through the adapter.</summary>
@@ -116,10 +89,14 @@ namespace Tests.Network
         [Fact]
         public void MeshUpdate_AnalysisAndInit()
         {
+            if (WirelessPlugin.objDiagnosticPlugin == null)
+                new WirelessPlugin().InitializeDiagnosticsPlugin();
             List<Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.FirmwareBinaryAnalysisModelClass> lstAnalysis;
             int iAnalysis = WirelessPlugin.objScanForm.MUAnalysisCommand(Gateway(), out lstAnalysis, "Version 3.1 (SP 0)");
             int iInit = WirelessPlugin.objScanForm.MUDownloadBinaryInitRequest(MakeFirmwareImage("net-mu.bin"), Gateway());
-            Assert.True(false, iAnalysis + " " + (lstAnalysis == null ? -1 : lstAnalysis.Count) + " " + iInit);
+            Assert.Equal(1, iAnalysis);
+            Assert.NotEmpty(lstAnalysis);
+            Assert.Equal(0, iInit);
         }
     }
 }

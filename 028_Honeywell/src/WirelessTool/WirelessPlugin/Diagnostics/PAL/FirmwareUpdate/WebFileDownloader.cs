@@ -118,8 +118,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
         /// <param name="args">The event data.</param>
         private void WebClientDownloadCompleted(object sender, AsyncCompletedEventArgs args)
         {
-            // result is true whenever the download was not cancelled.
-            result = !args.Cancelled;
+            // result is true when the download was neither cancelled nor ended in an error.
+            result = !args.Cancelled && args.Error == null;
 
             if (!result)
             {

@@ -1,0 +1,185 @@
+using System;
+using System.IO;
+using System.IO.Compression;
+using System.Linq;
+using System.Net;
+using System.Net.Sockets;
+using System.Reflection;
+using System.Threading;
+using Honeywell.WirelessTool.WirelessInterfaces;
+using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate;
+using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.SignatureVerification;
+using Xunit;
+
+namespace Tests.Network
+{
+    /// <summary>
+    /// Service packs, signatures and the web download of the firmware jobs (no adapter needed).
+    /// </summary>
+    public class FirmwareFileTests
+    {
+        private static string TempDir(string name)
+        {
+            string dir = Path.Combine(Path.GetTempPath(), "net-" + name + "-" + Guid.NewGuid().ToString("N"));
+            Directory.CreateDirectory(dir);
+            return dir;
+        }
+
+        private static byte[] Der(byte[] r, byte[] s)
+        {
+            byte[] body = new byte[] { 0x02, (byte)r.Length }.Concat(r).Concat(new byte[] { 0x02, (byte)s.Length }).Concat(s).ToArray();
+            return new byte[] { 0x30, (byte)body.Length }.Concat(body).ToArray();
+        }
+
+        private static byte[] Bytes(int count, byte first, byte rest)
+        {
+            byte[] b = Enumerable.Repeat(rest, count).ToArray();
+            b[0] = first;
+            return b;
+        }
+
+        /// <summary>
+        /// Job 7: an image's raw (64-byte R||S) and DER signatures both reach the key check (no key
+        /// here signs for the tool's public key, so neither verifies); a DER signature whose R is
+        /// negative, and a missing image, are read errors.
+        /// </summary>
+        [Fact]
+        public void VerifySignature_RawAndDerFormsReachTheKeyCheck_BadFormsAreReadErrors()
+        {
+            string dir = TempDir("sig");
+            string bin = Path.Combine(dir, "image.bin");
+            File.WriteAllBytes(bin, Enumerable.Range(0, 300).Select(i => (byte)i).ToArray());
+            string raw = Path.Combine(dir, "raw.sig");
+            File.WriteAllBytes(raw, Bytes(64, 0x11, 0x22));
+            string der = Path.Combine(dir, "der.sig");
+            File.WriteAllBytes(der, Der(new byte[] { 0 }.Concat(Bytes(32, 0x90, 0x33)).ToArray(), Bytes(32, 0x44, 0x55)));
+            string negative = Path.Combine(dir, "negative.sig");
+            File.WriteAllBytes(negative, Der(Bytes(32, 0x90, 0x33), Bytes(32, 0x44, 0x55)));
+
+            foreach (string sig in new[] { raw, der })
+            {
+                ExitCode code = new VerifySignature(bin, sig).Verify();
+                Assert.NotEqual(ExitCode.FailedToOpenOrReadFile, code);
+                Assert.NotEqual(ExitCode.VerificationSuccess, code);
+            }
+            Assert.Equal(ExitCode.FailedToOpenOrReadFile, new VerifySignature(bin, negative).Verify());
+            Assert.Equal(ExitCode.FailedToOpenOrReadFile, new VerifySignature(Path.Combine(dir, "none.bin"), raw).Verify());
+            Directory.Delete(dir, true);
+        }
+
+        /// <summary>A DER R of 33 bytes loses its leading zero; an S of 31 bytes gains one.</summary>
+        [Fact]
+        public void Asn1DerSignature_AlignsRAndSTo32Bytes()
+        {
+            byte[] r = new byte[] { 0 }.Concat(Bytes(32, 0x90, 0x33)).ToArray();
+            byte[] s = Bytes(31, 0x44, 0x55);
+            ASN1DerSignature signature = new ASN1DerSignature(Der(r, s));
+
+            Assert.True(signature.parse());
+            Assert.Equal(r.Skip(1).ToArray(), signature.R);
+            Assert.Equal(new byte[] { 0 }.Concat(s).ToArray(), signature.S);
+        }
+
+        /// <summary>
+        /// Job 6 (import): a service-pack zip unpacked into the packs' folder is offered with its
+        /// version and images (the pack named by its folder, as the update control joins the file
+        /// names to it); without a signature that verifies, the signature check drops it.
+        /// </summary>
+        [Fact]
+        public void ServicePack_ImportedZipIsRead_AndUnsignedPackIsDropped()
+        {
+            string dir = TempDir("sp");
+            string zip = Path.Combine(dir, "SPTest" + Guid.NewGuid().ToString("N") + ".zip");
+            using (ZipArchive archive = ZipFile.Open(zip, ZipArchiveMode.Create))
+            {
+                using (StreamWriter w = new StreamWriter(archive.CreateEntry("servicepack.config").Open()))
+                {
+                    w.Write("<ServicePack><Version>3.1.5</Version><FirmwareDetails>" +
+                            "<Firmware><DeviceType>Device</DeviceType><FileName>dev.bin</FileName><Type>DeviceSP3T</Type><Version>3.1</Version></Firmware>" +
+                            "<Firmware><DeviceType>Gateway</DeviceType><FileName>gwboot.bin</FileName><Type>GatewayRF</Type><Version>4.0</Version><IsBootloader>true</IsBootloader></Firmware>" +
+                            "</FirmwareDetails></ServicePack>");
+                }
+                archive.CreateEntry("dev.bin").Open().Dispose();
+                archive.CreateEntry("gwboot.bin").Open().Dispose();
+            }
+            string packFolder = Path.Combine(FirmwareFileHelper.GetServicePackBasePath(), Path.GetFileNameWithoutExtension(zip));
+            try
+            {
+                FirmwareFileHelper.UnZip(zip, packFolder);
+                System.Collections.Generic.IList<ServicePack> packs = FirmwareFileHelper.GetAvailableServicePacks();
+
+                ServicePack pack = packs.Single(p => p.Name == packFolder);
+                Assert.Equal("3.1.5", pack.Version);
+                Assert.Equal(2, pack.FirmwareFiles.Count);
+                Assert.Equal(FirmwareBinType.DeviceSP3T, pack.FirmwareFiles[0].Type);
+                Assert.True(pack.FirmwareFiles[1].IsBootloader);
+                Assert.True(File.Exists(pack.Name + @"\" + pack.FirmwareFiles[0].FileName) || File.Exists(Path.Combine(pack.Name, pack.FirmwareFiles[0].FileName)));
+
+                Assert.DoesNotContain(FirmwareFileHelper.VerifySignature(ref packs), p => p.Name == packFolder);
+            }
+            finally
+            {
+                Directory.Delete(packFolder, true);
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// Job 7 (download): a service pack fetched from a web server on this machine lands as
+        /// tempSP.zip in the target folder; an address the server does not have is a failed download.
+        /// </summary>
+        [Fact]
+        public void WebFileDownloader_FetchesFromALocalServer_AndFailsOnAMissingFile()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            byte[] content = Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            Thread serving = new Thread(() =>
+            {
+                try
+                {
+                    while (server.IsListening)
+                    {
+                        HttpListenerContext context = server.GetContext();
+                        if (context.Request.Url.AbsolutePath == "/sp.zip")
+                        {
+                            context.Response.ContentLength64 = content.Length;
+                            context.Response.OutputStream.Write(content, 0, content.Length);
+                        }
+                        else
+                        {
+                            context.Response.StatusCode = 404;
+                        }
+                        context.Response.Close();
+                    }
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true };
+            serving.Start();
+            MethodInfo download = typeof(FirmwareFileHelper).Assembly
+                .GetType("Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.WebFileDownloader")
+                .GetMethod("Download", BindingFlags.Public | BindingFlags.Static);
+            string dir = TempDir("web");
+            try
+            {
+                string target = Path.Combine(dir, "ok");
+                Assert.True((bool)download.Invoke(null, new object[] { "http://127.0.0.1:" + port + "/sp.zip", target, 10000 }));
+                Assert.Equal(content, File.ReadAllBytes(target + "\\tempSP.zip"));
+
+                Assert.False((bool)download.Invoke(null, new object[] { "http://127.0.0.1:" + port + "/none.zip", Path.Combine(dir, "missing"), 10000 }));
+            }
+            finally
+            {
+                server.Close();
+                Directory.Delete(dir, true);
+            }
+        }
+    }
+}
