@@ -2343,6 +2343,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 					EntityEventArgs eentityEventArgs = new EntityEventArgs();
 					eentityEventArgs.EventCode = 184;
 					eentityEventArgs.EventName = "OpenFileCompleted";
+					eentityEventArgs.EntityOnEvent = m_objIProjectMgr.GetActiveProject();
 					eentityEventArgs.UserId = "";
 					eentityEventArgs.SourceWindowType = enmWindowType.BOTTOM;
 					m_objIToolInfrastructure.GetIMemoryMgr().SetEventContext(eentityEventArgs);
@@ -2527,6 +2528,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 						EntityEventArgs entityEventArgs = new EntityEventArgs();
 						entityEventArgs.EventCode = 184;
 						entityEventArgs.EventName = "OpenFileCompleted";
+						entityEventArgs.EntityOnEvent = m_objIProjectMgr.GetActiveProject();
 						entityEventArgs.UserId = "";
 						entityEventArgs.SourceWindowType = enmWindowType.BOTTOM;
 						m_objIToolInfrastructure.GetIMemoryMgr().SetEventContext(entityEventArgs);

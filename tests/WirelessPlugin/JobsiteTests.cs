@@ -1,0 +1,144 @@
+using System;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Honeywell.WirelessTool.WirelessPlugin;
+using ToolFramework;
+using Xunit;
+
+namespace Tests.Plugin
+{
+    /// <summary>
+    /// Job 1 from the program's start (Config.config, the wireless plug-in and the host's project
+    /// manager): a jobsite created on the start screens, its location edited, closed and opened again.
+    /// </summary>
+    public class JobsiteTests
+    {
+        [Fact]
+        public void JobsiteCreatedOnTheStartScreensReopensWithItsLocation()
+        {
+            string[] arrResult = Run(CreateEditCloseOpen);
+            Assert.Equal(new[] { "Opened", "Plant A", "Closed", "Opened", "Hall B" }, arrResult);
+        }
+
+        private static string[] CreateEditCloseOpen(string strFolder)
+        {
+            BaseFormTillDatabaseOp objStart = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objBaseFormTillDatabaseOp;
+            string strPath = Path.Combine(strFolder, "Site1.mdb");
+            Click(objStart, "buttonStart");
+            Click(objStart, "buttonCreate");
+            Find<TextBox>(objStart, c => c.Name == "textBoxJobsiteName").Text = "Site1";
+            Find<TextBox>(objStart, c => c.Name == "textBoxJobsiteLocation").Text = "Plant A";
+            AnswerNextFileDialog(strPath);
+            Click(objStart, "buttonCreateNow");
+            string strCreated = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString();
+            string strLocation = Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text;
+            // The jobsite screen: location edited, saved, the jobsite closed.
+            Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text = "Hall B";
+            Click(objStart, "buttonSave");
+            Click(objStart, "buttonClose");
+            string strClosed = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString();
+            AnswerNextFileDialog(strPath);
+            Click(objStart, "buttonOpen");
+            return new[] { strCreated, strLocation, strClosed, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text };
+        }
+
+        private static void Click(Control objForm, string strName)
+        {
+            Find<Button>(objForm, c => c.Name == strName).PerformClick();
+        }
+
+        private static T Find<T>(Control objParent, Func<T, bool> fnMatch) where T : Control
+        {
+            foreach (Control objControl in objParent.Controls)
+            {
+                T objFound = objControl as T;
+                if (objFound != null && fnMatch(objFound))
+                {
+                    return objFound;
+                }
+                objFound = Find(objControl, fnMatch);
+                if (objFound != null)
+                {
+                    return objFound;
+                }
+            }
+            return null;
+        }
+
+        /// <summary>
+        /// Types the path into the next file dialog that opens and presses its Save/Open button.
+        /// </summary>
+        private static void AnswerNextFileDialog(string strPath)
+        {
+            Timer objTimer = new Timer { Interval = 100 };
+            objTimer.Tick += delegate
+            {
+                foreach (Form objForm in Application.OpenForms.Cast<Form>().ToArray())
+                {
+                    ComboBox objName = Find<ComboBox>(objForm, c => c.GetType() == typeof(ComboBox) && c.DropDownStyle == ComboBoxStyle.DropDown);
+                    Button objOk = Find<Button>(objForm, c => c.Text == "Save" || c.Text == "Open" || c.Text == "&Save" || c.Text == "&Open");
+                    if (objName != null && objOk != null)
+                    {
+                        objTimer.Stop();
+                        objName.Text = strPath;
+                        objOk.PerformClick();
+                        return;
+                    }
+                }
+            };
+            objTimer.Start();
+        }
+
+        private static string[] Run(Func<string, string[]> fnJob)
+        {
+            AppDomainSetup objSetup = new AppDomainSetup();
+            objSetup.ApplicationBase = Path.GetDirectoryName(typeof(JobsiteTests).Assembly.Location);
+            AppDomain objDomain = AppDomain.CreateDomain("Wireless", null, objSetup);
+            try
+            {
+                ProgramRunner objRunner = (ProgramRunner)objDomain.CreateInstanceAndUnwrap(typeof(ProgramRunner).Assembly.FullName, typeof(ProgramRunner).FullName);
+                return objRunner.Run(fnJob.Method.Name);
+            }
+            finally
+            {
+                AppDomain.Unload(objDomain);
+            }
+        }
+
+        /// <summary>Starts the program as Program.Main does, with Config.config, and runs the job.</summary>
+        public class ProgramRunner : MarshalByRefObject
+        {
+            public string[] Run(string strMethod)
+            {
+                string strFolder = Path.Combine(Path.GetTempPath(), "Jobsite_" + Guid.NewGuid().ToString("N"));
+                Directory.CreateDirectory(strFolder);
+                // The plug-in reads its settings from Application.StartupPath\Config, which in a test is the runner's folder.
+                string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
+                if (!File.Exists(strIni))
+                {
+                    Directory.CreateDirectory(Path.GetDirectoryName(strIni));
+                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni);
+                }
+                MainFrame objMainFrame = new MainFrame();
+                ToolInfrastructure objInfrastructure = new ToolInfrastructure("Config.config");
+                objInfrastructure.Connect(new string[0], objMainFrame);
+                if (!objInfrastructure.Initialize())
+                {
+                    return new[] { "start failed" };
+                }
+                objMainFrame.Show();
+                try
+                {
+                    Func<string, string[]> fnJob = (Func<string, string[]>)Delegate.CreateDelegate(typeof(Func<string, string[]>), typeof(JobsiteTests).GetMethod(strMethod, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
+                    return fnJob(strFolder);
+                }
+                finally
+                {
+                    objMainFrame.Dispose();
+                    Directory.Delete(strFolder, true);
+                }
+            }
+        }
+    }
+}
