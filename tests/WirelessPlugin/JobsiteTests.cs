@@ -120,6 +120,9 @@ namespace Tests.Plugin
                     Directory.CreateDirectory(Path.GetDirectoryName(strIni));
                     File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni);
                 }
+                // The project template beside the program is made from the definitions of the plug-in that first needs it; others' tests make theirs.
+                string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
+                File.Delete(strTemplate);
                 MainFrame objMainFrame = new MainFrame();
                 ToolInfrastructure objInfrastructure = new ToolInfrastructure("Config.config");
                 objInfrastructure.Connect(new string[0], objMainFrame);
@@ -137,6 +140,7 @@ namespace Tests.Plugin
                 {
                     objMainFrame.Dispose();
                     Directory.Delete(strFolder, true);
+                    File.Delete(strTemplate);
                 }
             }
         }
