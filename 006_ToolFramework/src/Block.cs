@@ -199,7 +199,7 @@ namespace ToolFramework
 					if (!objConnector.Visible)
 						continue;
 					objFormat.Alignment = objConnector.Side == enmSide.Left ? StringAlignment.Near : StringAlignment.Far;
-					g.DrawString(objConnector.ConnectorDisplayText, objFont, Brushes.Black,
+					g.DrawString(objConnector.ConnectorDisplayText ?? objConnector.ConnectorName, objFont, Brushes.Black,
 						new RectangleF(objRect.X + 2, objConnector.ConnectionPoint.Y - objFont.Height / 2, objRect.Width - 4, objFont.Height), objFormat);
 				}
 				if (objCnv != null && objCnv.m_bSimulationPropStarted && objCnv.GetExecOrder(this) > 0)

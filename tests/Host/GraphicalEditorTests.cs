@@ -1,0 +1,98 @@
+using System.Drawing;
+using System.Windows.Forms;
+using Xunit;
+
+namespace ToolFramework.Tests
+{
+    /// <summary>Job 4: the graphical editor's block diagram, zoomed.</summary>
+    public class GraphicalEditorTests
+    {
+        [Fact]
+        public void ZoomScalesTheDiagramWithinItsLimits()
+        {
+            string[] arrResult = Host.Run(ZoomDiagram);
+            // 100% (diagram 3 blocks wide), 200%, ZoomIn stops at 200%, a factor outside 40-200 is ignored.
+            Assert.Equal(new[] { "True", "380", "760", "760", "760" }, arrResult);
+        }
+
+        private static string[] ZoomDiagram(HostRunner objHost)
+        {
+            GraphicalEditor objEditor = OpenDiagram(objHost);
+            string strWidth100 = objEditor.GetBitMap().Width.ToString();
+            objEditor.Zoom(200);
+            string strWidth200 = objEditor.GetBitMap().Width.ToString();
+            objEditor.ZoomIn();
+            string strWidthIn = objEditor.GetBitMap().Width.ToString();
+            objEditor.Zoom(300);
+            return new[] { (objEditor.GetCanvas().m_objSECollection.Count == 3 && objEditor.GetCanvas().m_objConnectionCollection.Count == 2).ToString(), strWidth100, strWidth200, strWidthIn, objEditor.GetBitMap().Width.ToString() };
+        }
+
+        /// <summary>
+        /// A program of three blocks (the plug-in's Device type, given an input and an output
+        /// port), wired A -> B -> C, in a graphical editor on a form.
+        /// </summary>
+        public static GraphicalEditor OpenDiagram(HostRunner objHost)
+        {
+            Entity objTemplate = objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIEntityMgr().GetEntityFromTypeCode(3);
+            objTemplate.AddProperty(NewProperty("In", "", "IOType", "1", "Visible", "True", "DisplayOrder", "1"), enmType.Custom);
+            objTemplate.AddProperty(NewProperty("Out", "", "IOType", "2", "Visible", "True", "DisplayOrder", "2"), enmType.Custom);
+            Entity objProgram = NewEntity("P", "Program", "0,0");
+            string[] arrNames = { "A", "B", "C" };
+            for (int i = 0; i < 3; i++)
+            {
+                objProgram.EntityCollection.Add(NewEntity(arrNames[i], "Device", (20 + 130 * i) + "," + (20 + 40 * i)));
+            }
+            objProgram.EntityCollection.Add(NewConnection("W1", "B.In", "A.Out"));
+            objProgram.EntityCollection.Add(NewConnection("W2", "C.In", "B.Out"));
+            GraphicalEditor objEditor = new GraphicalEditor();
+            EditorRules objRule = new EditorRules();
+            objRule.m_strSourceView = "Diagram";
+            objEditor.Connect(objProgram, objHost.Infrastructure, objRule);
+            objEditor.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+            objEditor.Initialize();
+            Form objForm = new Form { Width = 700, Height = 400, Text = "Diagram" };
+            objEditor.Dock = DockStyle.Fill;
+            objForm.Controls.Add(objEditor);
+            objForm.Show();
+            return objEditor;
+        }
+
+        private static Entity NewEntity(string strName, string strType, string strCoordinates)
+        {
+            Entity objEntity = new Entity();
+            objEntity.AddProperty(NewProperty("Id", strName), enmType.Framework);
+            objEntity.AddProperty(NewProperty("Name", strName), enmType.Framework);
+            objEntity.AddProperty(NewProperty("EntityTypeCode", strType == "Device" ? "3" : "0"), enmType.Framework);
+            objEntity.AddProperty(NewProperty("Coordinates", strCoordinates), enmType.Framework);
+            objEntity.AddProperty(NewProperty("Size", "80,60"), enmType.Framework);
+            if (strType == "Device")
+            {
+                objEntity.AddProperty(NewProperty("In", ""), enmType.Custom);
+                objEntity.AddProperty(NewProperty("Out", ""), enmType.Custom);
+            }
+            return objEntity;
+        }
+
+        private static Entity NewConnection(string strName, string strSource, string strDestination)
+        {
+            Entity objEntity = new Entity();
+            objEntity.AddProperty(NewProperty("Id", strName), enmType.Framework);
+            objEntity.AddProperty(NewProperty("Name", strName), enmType.Framework);
+            objEntity.AddProperty(NewProperty("Source", strSource), enmType.Framework);
+            objEntity.AddProperty(NewProperty("Destination", strDestination), enmType.Framework);
+            return objEntity;
+        }
+
+        private static Property NewProperty(string strName, string strValue, params string[] arrAttributes)
+        {
+            Property objProperty = new Property();
+            objProperty.Name = strName;
+            objProperty.Value = strValue;
+            for (int i = 0; i + 1 < arrAttributes.Length; i += 2)
+            {
+                objProperty.TFAttrCollection.Add(new TFAttribute(arrAttributes[i], arrAttributes[i + 1]));
+            }
+            return objProperty;
+        }
+    }
+}
