@@ -1,5 +1,3 @@
-using System.Drawing;
-using System.Windows.Forms;
 using Xunit;
 
 namespace ToolFramework.Tests
@@ -24,12 +22,14 @@ namespace ToolFramework.Tests
             objEditor.ZoomIn();
             string strWidthIn = objEditor.GetBitMap().Width.ToString();
             objEditor.Zoom(300);
-            return new[] { (objEditor.GetCanvas().m_objSECollection.Count == 3 && objEditor.GetCanvas().m_objConnectionCollection.Count == 2).ToString(), strWidth100, strWidth200, strWidthIn, objEditor.GetBitMap().Width.ToString() };
+            string strWidthOut = objEditor.GetBitMap().Width.ToString();
+            objEditor.Dispose();
+            return new[] { (objEditor.GetCanvas().m_objSECollection.Count == 3 && objEditor.GetCanvas().m_objConnectionCollection.Count == 2).ToString(), strWidth100, strWidth200, strWidthIn, strWidthOut };
         }
 
         /// <summary>
         /// A program of three blocks (the plug-in's Device type, given an input and an output
-        /// port), wired A -> B -> C, in a graphical editor on a form.
+        /// port), wired A -> B -> C, in a graphical editor.
         /// </summary>
         public static GraphicalEditor OpenDiagram(HostRunner objHost)
         {
@@ -50,10 +50,6 @@ namespace ToolFramework.Tests
             objEditor.Connect(objProgram, objHost.Infrastructure, objRule);
             objEditor.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
             objEditor.Initialize();
-            Form objForm = new Form { Width = 700, Height = 400, Text = "Diagram" };
-            objEditor.Dock = DockStyle.Fill;
-            objForm.Controls.Add(objEditor);
-            objForm.Show();
             return objEditor;
         }
 
