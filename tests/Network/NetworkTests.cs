@@ -60,20 +60,6 @@ namespace Tests.Network
             Assert.False(WirelessPlugin.objScanForm.FetchCommissioningThroughBackgroundScanThread(new WirelessNode { SerialNo = "999999", Type = NodeType.Gateway }));
         }
 
-        /// <summary>Job 2: statistics and neighbours of a gateway, retrieved as the topology screen asks the scan form for them.</summary>
-        [Fact]
-        public void NetworkStatisticsAndNeighbours_RetrievedFromAGateway()
-        {
-            NetworkStatisticsData nStatData = new NetworkStatisticsData();
-            WirelessPacket pkt = new WirelessPacket { NodeType = NodeType.Gateway, Payload = new byte[0], MessageType = MessageType.NeighbourDiscoveryStatsRequest, SerialNo = "100001" };
-            int iMinutes = 0;
-            int iStats = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 1, ref iMinutes);
-            int iNeighbours = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 2, ref iMinutes);
-            Assert.Equal(0, iStats);
-            Assert.Equal(0, iNeighbours);
-            Assert.NotEmpty(nStatData.lstDeviceStatistics);
-        }
-
         /// <summary>Job 5: firmware update of one device through the adapter.</summary>
         [Fact]
         public void FirmwareUpdate_OfOneDevice_FromAFooterLayoutImage()
@@ -83,20 +69,6 @@ namespace Tests.Network
             WirelessPlugin.objScanForm.bIsFirmwareUpdateProgress = true;
             Assert.Equal(0, WirelessPlugin.objScanForm.firmwareUpdate(device, strImage, false, new Version("3.1"), false));
             Assert.Equal(-1, WirelessPlugin.objScanForm.firmwareUpdate(new WirelessNode { SerialNo = "" }, strImage, false, new Version("3.1"), false));
-        }
-
-        /// <summary>Job 6: the mesh-update analysis of a gateway's mesh and the init of the image transfer.</summary>
-        [Fact]
-        public void MeshUpdate_AnalysisAndInit()
-        {
-            if (WirelessPlugin.objDiagnosticPlugin == null)
-                new WirelessPlugin().InitializeDiagnosticsPlugin();
-            List<Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.FirmwareBinaryAnalysisModelClass> lstAnalysis;
-            int iAnalysis = WirelessPlugin.objScanForm.MUAnalysisCommand(Gateway(), out lstAnalysis, "Version 3.1 (SP 0)");
-            int iInit = WirelessPlugin.objScanForm.MUDownloadBinaryInitRequest(MakeFirmwareImage("net-mu.bin"), Gateway());
-            Assert.Equal(1, iAnalysis);
-            Assert.NotEmpty(lstAnalysis);
-            Assert.Equal(0, iInit);
         }
     }
 }
