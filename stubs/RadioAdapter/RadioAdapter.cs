@@ -252,9 +252,7 @@ namespace RadioAdapter
             }
             else if (type == MessageType.HistoryEventRequest)
             {
-                // The node's event log after its state byte: one byte per request it received.
-                byte[] record = new byte[] { (byte)node.State }.Concat(node.Events).ToArray();
-                Write(true, NodeFrame((byte)MessageType.HistoryEventReply, node, record));
+                Write(true, History(node));
             }
             else if (type == MessageType.NetworkTopologyRequest)
             {
@@ -304,6 +302,7 @@ namespace RadioAdapter
             { MessageType.WIRELESS_AUTHENTICATION_COMMAND, (byte)MessageType.VarifyPasswordReply },
             { MessageType.PROFILE_INFORMATION_DOWNLOAD, (byte)MessageType.SendConfigDataAck },
             { MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, (byte)MessageType.LockGatewayResponse },
+            { MessageType.LockUnlock, (byte)MessageType.LockGatewayResponse },
             { MessageType.MAINTENANCE, (byte)MessageType.WeakLinkCommandReply },
             { MessageType.MAINTENANCE_MODE, (byte)MessageType.SilenceCollapsingResponse },
             { MessageType.NETWORK_OPERATION_REQUEST, (byte)MessageType.SilenceCollapsingResponse },
@@ -352,6 +351,7 @@ namespace RadioAdapter
                     node.State = NodeState.PreCommissioned;
                     break;
                 case MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND:
+                case MessageType.LockUnlock:
                     // 2 locks, 1 unlocks; 255 when the gateway already is so.
                     bool lockNow = payload.Length > 0 && payload[0] == 2;
                     if (node.Locked == lockNow) return new byte[] { 255 };
@@ -376,6 +376,32 @@ namespace RadioAdapter
                     return new byte[] { 1, (byte)Nodes.Count(n => n.Parent == GatewayOf(node).Serial) };
             }
             return new byte[] { 1 };
+        }
+
+        /// <summary>
+        /// A node's history as the history backup reads it: a node frame whose payload is the
+        /// record count, the node's time (7), one spare byte and the first record; then one frame
+        /// per further record, the last with 4 trailing bytes (its last the check byte). A record
+        /// is its event code, its fields and its time (7): Mode Change (5: state), Trouble Messages
+        /// (80: refused requests) and Device Found (3: serial, slot, SLC address, type, parent
+        /// serial, parent slot and RSSI) for each device of a gateway.
+        /// </summary>
+        static byte[][] History(Node node)
+        {
+            DateTime now = DateTime.Now;
+            List<byte[]> records = new List<byte[]>();
+            records.Add(new byte[] { 5, (byte)node.State }.Concat(Time(now.AddMinutes(-60))).ToArray());
+            if (node.Naks > 0)
+                records.Add(new byte[] { 80, (byte)Math.Min(node.Naks, 255) }.Concat(Time(now.AddMinutes(-1))).ToArray());
+            foreach (Node c in Nodes.Where(n => n.Parent == node.Serial && node.Parent == 0))
+                records.Add(new byte[] { 3 }.Concat(BitConverter.GetBytes(c.Serial)).Concat(new[] { Slot(c), Slot(c), (byte)c.Type })
+                    .Concat(BitConverter.GetBytes(node.Serial)).Concat(new byte[] { Slot(node), 60 }).Concat(Time(now.AddMinutes(-30))).ToArray());
+            List<byte[]> frames = new List<byte[]>();
+            frames.Add(NodeFrame((byte)MessageType.HistoryEventReply, node,
+                new[] { (byte)records.Count }.Concat(Time(now)).Concat(new byte[] { 0 }).Concat(records[0]).ToArray()));
+            for (int i = 1; i < records.Count; i++)
+                frames.Add(i == records.Count - 1 ? records[i].Concat(new byte[4]).ToArray() : records[i]);
+            return frames.ToArray();
         }
 
         static Node GatewayOf(Node node)

@@ -203,7 +203,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         public RetrieveForm retrieveTopologyProgressForm;
         public OverTheMeshUpdateWinformHost OvertheMeshWinhost;
         private DevicesAttributes device;
-        private List<DevicesAttributes> lstDevices = new List<DevicesAttributes>();
+        private List<DevicesAttributes> lstDevices;
         private int iRetValue;
         private DateTime dTimeForScanOff;
         private bool isClosedCalled;
@@ -242,7 +242,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool bSelectAllGateways;
         private bool bStateRequestForScan;
         private bool bUSBArrived;
-        private bool bUSBNotConnected = true;
+        // Starts false: the scan loop sets it when the adapter is not found. Starting true makes
+        // the first scan switch-off loop (stopLiveEvents -> setScanState(false) -> switchScanCommand(false)).
+        private bool bUSBNotConnected;
         private bool bUSBRmovedInDiagnostics;
         private bool communicatorSorted;
         private bool importCancelled;
@@ -253,6 +255,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private bool isUSBMajorMinorVersionsSameAsTools;
         private bool retrieveCancelled;
         #endregion
+
+        /// <summary>
+        /// The grid's hover pop-up (WPF), made on first use and kept as an object so that the
+        /// form loads where WPF does not run.
+        /// </summary>
+        private object objPopUpGridMouseHover;
 
         #region Controls
         private IContainer components = null;

@@ -1292,12 +1292,13 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     }
 
     /// <summary>
-    /// WinForms host of the WPF network statistics control on the topology screen.
+    /// WinForms panel holding the WPF network statistics control on the topology screen. The
+    /// ElementHost and the WPF control are made on first use, so the screen's class loads where
+    /// WPF is absent (Mono): no field of a WinForms class has a WPF type.
     /// </summary>
-    public class NetworkStatisticsHolder : System.Windows.Forms.UserControl
+    public class NetworkStatisticsHolder : Panel
     {
-        // The WPF control and its ElementHost are made when the control is first used: a field of a
-        // WPF or ElementHost type would keep this screen from loading where WPF does not run.
+        // Holds the NWStatsControl once made; typed object so that loading this class does not load WPF.
         private object m_objStatsControl;
 
         public Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl nwStatsControl1
@@ -1306,15 +1307,21 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             {
                 if (m_objStatsControl == null)
                 {
-                    ElementHost host = new ElementHost();
-                    host.Dock = System.Windows.Forms.DockStyle.Fill;
-                    Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl ctrl = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl();
-                    host.Child = ctrl;
-                    Controls.Add(host);
-                    m_objStatsControl = ctrl;
+                    m_objStatsControl = CreateStatisticsHost();
                 }
                 return (Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl)m_objStatsControl;
             }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private object CreateStatisticsHost()
+        {
+            Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl objControl = new Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NWStatsControl();
+            ElementHost objHost = new ElementHost();
+            objHost.Dock = DockStyle.Fill;
+            objHost.Child = objControl;
+            Controls.Add(objHost);
+            return objControl;
         }
     }
 }
