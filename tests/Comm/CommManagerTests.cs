@@ -58,9 +58,9 @@ namespace Tests.Comm
             Assert.Equal(6, reply.Payload[0]);
 
             // The MCP's serial puts a '}' inside both frames.
-            Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(Node("197245", NodeType.MCP), MessageType.HistoryEventRequest)));
+            Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(Node("197245", NodeType.MCP), MessageType.MsgStartDeviceCommissioning)));
             Assert.Equal(EResult.OK, m_comm.ReceiveData(out reply));
-            Assert.Equal(MessageType.HistoryEventReply, reply.MessageType);
+            Assert.Equal(MessageType.StartCommisioningProcessAck, reply.MessageType);
             Assert.Equal(NodeType.MCP, reply.NodeType);
             Assert.Equal("197245", reply.SerialNo);
             m_comm.ClosePort();

@@ -16,14 +16,16 @@ namespace Tests.Network
     {
         private readonly RadioAdapterFixture m_fixture;
         private readonly ITestOutputHelper m_out;
+        private static ScanForm s_objScanForm;
 
         public NetworkTests(RadioAdapterFixture fixture, ITestOutputHelper output)
         {
             m_fixture = fixture;
             m_out = output;
             WirelessPlugin.m_objICommManager = fixture.Comm;
-            if (WirelessPlugin.objScanForm == null)
-                WirelessPlugin.objScanForm = new ScanForm(fixture.Comm);
+            // A scan form of its own on the stand-in's comm manager (other test classes leave theirs in the static).
+            if (WirelessPlugin.objScanForm == null || s_objScanForm != WirelessPlugin.objScanForm)
+                WirelessPlugin.objScanForm = s_objScanForm = new ScanForm(fixture.Comm);
             // The first open after the stand-in starts may fail while it settles.
             for (int i = 0; i < 3 && fixture.Comm.OpenPort() != EResult.SUCCESS; i++) { }
         }
