@@ -1990,8 +1990,16 @@ namespace ToolFramework
 		}
 
 
+		/// <summary>
+		/// Edit Find / Replace (from the main frame) open the find/replace panel when the editor
+		/// rule allows search.
+		/// </summary>
 		public void EventHandler(object sender, EntityEventArgs args)
 		{
+			if (args != null && m_bAllowSearch && (args.EventCode == Constants.MENU_CODE_FIND || args.EventCode == Constants.MENU_CODE_REPLACE))
+			{
+				ReplaceActiveButton_Click(this, EventArgs.Empty);
+			}
 		}
 
 		public void HandleContextMenuItem(object Sender, MenuDetails objMenuDetails)

@@ -2854,6 +2854,31 @@ namespace ToolFramework
 		}
 
 		/// <summary>
+		/// Edit Find / Replace: an active graphical editor takes the event (its own find/replace
+		/// panel); otherwise Find opens the search filter over the active project.
+		/// </summary>
+		private void FindReplace(object sender, EntityEventArgs args)
+		{
+			IView objView = m_objIDocumentMgr.GetActiveWindow();
+			if (objView is IGraphicalEditor)
+			{
+				objView.EventHandler(sender, args);
+			}
+			else if (args.EventCode == Constants.MENU_CODE_FIND && m_objIProjectMgr.GetActiveProject() != null)
+			{
+				using (SearchFilter objSearchFilter = new SearchFilter())
+				{
+					objSearchFilter.Connect(m_objIToolInfrastructure);
+					objSearchFilter.Localize(m_objCultureInfo, m_objRM);
+					if (objSearchFilter.Initialize())
+					{
+						objSearchFilter.ShowDialog(this);
+					}
+				}
+			}
+		}
+
+		/// <summary>
 		/// Locates the Entity in the Tree.
 		/// Locate Operation is performed from the Navigational Control.
 		/// </summary>
@@ -4822,6 +4847,10 @@ namespace ToolFramework
                         break;
                     case Constants.MENU_CODE_LOCATE:
                         Locate(sender, args);
+                        break;
+                    case Constants.MENU_CODE_FIND:
+                    case Constants.MENU_CODE_REPLACE:
+                        FindReplace(sender, args);
                         break;
                     case Constants.MENU_CODE_ZOOMIN:
                         Zoomin();

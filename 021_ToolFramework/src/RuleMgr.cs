@@ -7,8 +7,9 @@ namespace ToolFramework
 {
     /// <summary>
     /// The plug-in's rules. Property values and attributes of entity types, and which types may
-    /// be children of which, come from the entity definitions (EDL). The rule files (RDL: editor,
-    /// search, enumeration, connection, naming rules) are not read yet: those lists stay empty.
+    /// be children of which, come from the entity definitions (EDL). Editor, search and search
+    /// filter rules come from the rule files (RDL, RuleMgr.3.cs); enumeration, connection and
+    /// naming rules are not read: those lists stay empty.
     /// </summary>
     public partial class RuleMgr : IRuleMgr
     {
@@ -48,11 +49,34 @@ namespace ToolFramework
 
         public System.Collections.Generic.IList<SearchRule> GetSearchRules() { return default(System.Collections.Generic.IList<SearchRule>); }
 
-        public bool GetEditorRuleForEntity(int nEntityTypeCode, string strAction, string strViewName, ref EditorRules objEditorRules) { return false; }
+        /// <summary>The editor rule of an entity type for an action in a view.</summary>
+        public bool GetEditorRuleForEntity(int nEntityTypeCode, string strAction, string strViewName, ref EditorRules objEditorRules)
+        {
+            foreach (EditorRules objRule in m_arrEditorRules)
+            {
+                if (objRule.m_intEntityTypeCode == nEntityTypeCode && objRule.m_strAction == strAction && objRule.m_strSourceView == strViewName)
+                {
+                    objEditorRules = objRule;
+                    return true;
+                }
+            }
+            return false;
+        }
 
         public System.Collections.Generic.IList<SearchRule> GetSearchRule(string strViewName, enmWindowType enmWindowType) { return default(System.Collections.Generic.IList<SearchRule>); }
 
-        public SearchRule GetSearchRule(int iEntityTypeCode, string strViewName, enmWindowType enmWindowType) { return default(SearchRule); }
+        /// <summary>The search rule of an entity type in a view (a rule names no window type).</summary>
+        public SearchRule GetSearchRule(int iEntityTypeCode, string strViewName, enmWindowType enmWindowType)
+        {
+            foreach (SearchRule objRule in m_arrSearchRules)
+            {
+                if (objRule.m_intEntityTypeCode == iEntityTypeCode && objRule.m_strSourceView == strViewName)
+                {
+                    return objRule;
+                }
+            }
+            return null;
+        }
 
         public bool GetEnumerationRules(int nEntityTypeCode, string strSourcePropertyName, string strSourcePropertyValue, ref string[] strDependentPropertyName, ref string[] strDependentPropertyValue) { return false; }
 
@@ -95,7 +119,18 @@ namespace ToolFramework
 
         public bool GetPropertiesWithAttribute(Entity objEntity, TFAttribute objAttribute, ref PropertyCollection objPropCol) { return false; }
 
-        public EditorRules GetEditorRuleForEntity(Entity objEntity, string strViewName, enmWindowType enmWindowType) { return default(EditorRules); }
+        /// <summary>The first editor rule of the entity's type in a view (a rule names no window type).</summary>
+        public EditorRules GetEditorRuleForEntity(Entity objEntity, string strViewName, enmWindowType enmWindowType)
+        {
+            foreach (EditorRules objRule in m_arrEditorRules)
+            {
+                if (objEntity != null && objRule.m_intEntityTypeCode == objEntity.EntityTypeCode && objRule.m_strSourceView == strViewName)
+                {
+                    return objRule;
+                }
+            }
+            return null;
+        }
 
         public bool IsAlphaNumeric(string strToCheck)
         {
@@ -146,7 +181,15 @@ namespace ToolFramework
 
         public System.Collections.Hashtable GetTrendRules() { return default(System.Collections.Hashtable); }
 
-        public bool Initialize() { return m_objIToolInfrastructure != null; }
+        public bool Initialize()
+        {
+            if (m_objIToolInfrastructure == null)
+            {
+                return false;
+            }
+            ReadRuleFiles();
+            return true;
+        }
 
         public bool Uninitialize() { return true; }
 

@@ -220,7 +220,7 @@ namespace ToolFramework
         public const string STRING_COLON = ":";
         public const string STRING_COLORTHEME = "ColorTheme";
         public const string STRING_DEFAULTCULTURE = "en-US";
-        public const string STRING_DOUBLE_CLICK = "DoubleClick";
+        public const string STRING_DOUBLE_CLICK = "Double Click";
         public const string STRING_FRAMEWORK = "Framework";
         public const string STRING_LVCOLUMN1 = "Name";
         public const string STRING_LVCOLUMN2 = "Description";

@@ -1,3 +1,6 @@
+using System;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace ToolFramework.Tests
@@ -25,6 +28,39 @@ namespace ToolFramework.Tests
             string strWidthOut = objEditor.GetBitMap().Width.ToString();
             objEditor.Dispose();
             return new[] { (objEditor.GetCanvas().m_objSECollection.Count == 3 && objEditor.GetCanvas().m_objConnectionCollection.Count == 2).ToString(), strWidth100, strWidth200, strWidthIn, strWidthOut };
+        }
+
+        [Fact]
+        public void EditReplaceOpensTheFindPanelAndRenamesTheFoundBlock()
+        {
+            // The panel opens (its rule allows search); "b" renames B to X; X to A is refused (A is a block of the same type).
+            Assert.Equal(new[] { "True", "A,X,C", "A,X,C" }, Host.Run(FindReplace));
+        }
+
+        private static string[] FindReplace(HostRunner objHost)
+        {
+            GraphicalEditor objEditor = OpenDiagram(objHost);
+            objHost.MainFrame.GetIDocumentMgr().CustomDockWindow_Activated(objEditor, EventArgs.Empty);
+            MenuDetails objMenu = new MenuDetails();
+            objMenu.MenuCode = Constants.MENU_CODE_REPLACE;
+            objHost.MainFrame.DefaultHandler(null, objMenu);
+            Control objPanel = objEditor.Controls.Find("m_objFindReplacePanel", true)[0];
+            string strOpened = (objEditor.GetCanvas().Left == objPanel.Right).ToString();
+            string strRenamed = Replace(objEditor, "b", "X");
+            string strRefused = Replace(objEditor, "X", "A");
+            objEditor.Dispose();
+            return new[] { strOpened, strRenamed, strRefused };
+        }
+
+        /// <summary>Find and replace texts typed, Replace pressed twice (search, then rename); the block names.</summary>
+        private static string Replace(GraphicalEditor objEditor, string strFind, string strReplace)
+        {
+            objEditor.Controls.Find("m_objFindCombo", true)[0].Text = strFind;
+            objEditor.Controls.Find("m_objReplaceCombo", true)[0].Text = strReplace;
+            Button objReplace = (Button)objEditor.Controls.Find("m_objReplaceButton", true)[0];
+            objReplace.PerformClick();
+            objReplace.PerformClick();
+            return string.Join(",", objEditor.GetCanvas().m_objSECollection.Cast<ShapeEntity>().Select(s => s.Entity.Name).ToArray());
         }
 
         /// <summary>

@@ -1,3 +1,4 @@
+using System;
 using System.Linq;
 using System.Windows.Forms;
 using Xunit;
@@ -14,10 +15,17 @@ namespace ToolFramework.Tests
         }
 
         [Fact]
-        public void SearchFilterListsTheMatchingPropertiesOfTheChosenEntity()
+        public void EditFindOpensTheSearchFilterOnTheMatchingPropertiesOfTheChosenEntity()
         {
-            // Wildcards are the dialog's; a bracket is taken as a plain character.
-            Assert.Equal(new[] { "Device1", "Value", "" }, Host.Run(SearchFilterDialog));
+            // The search filter rule (HostTest.rdl) starts at the areas; wildcards are the dialog's, a bracket is a plain character.
+            Assert.Equal(new[] { "Device1", "Value", "", "closed" }, Host.Run(EditFind));
+        }
+
+        [Fact]
+        public void RuleFilesGiveTheEditorRulesAndThePlanningEditorRuleNamesItsAdaptor()
+        {
+            // HostTest.rdl's rule with a type code "two" is left out; the planning editor's rule (WirelessPlugin.rdl) names a type in a DLL beside the program.
+            Assert.Equal(new[] { "2", "GraphicalEditor", "AllowSearch,AllowZoom", "False", "ToolFramework.PlanningEditorAdaptor" }, Host.Run(Rules));
         }
 
         private static string[] Locate(HostRunner objHost)
@@ -40,29 +48,58 @@ namespace ToolFramework.Tests
             return objView.Items.Cast<ListViewItem>().Where(i => i.Selected).Select(i => i.Text).ToArray();
         }
 
-        private static string[] SearchFilterDialog(HostRunner objHost)
+        private static string[] EditFind(HostRunner objHost)
         {
             objHost.NewProject("Plant");
-            // One search filter rule: the search starts at the project's areas (type 2).
-            SearchFilterRules objRule = new SearchFilterRules();
-            objRule.m_intSearchStartEntityTypeCode = 2;
-            objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr().GetSearchFilterRules().Add(objRule);
-            SearchFilter objDialog = new SearchFilter();
-            objDialog.Connect(objHost.Infrastructure);
-            objDialog.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            objDialog.Initialize();
-            TextBox objText = (TextBox)objDialog.Controls.Find("txtPropertySearchString", true)[0];
-            ListBox objProperties = (ListBox)objDialog.Controls.Find("lsbProperties", true)[0];
-                        objText.Text = "V*e";
-            objDialog.Show();
-            string strChild = ((ComboBox)objDialog.Controls.Find("cmbChildEntityType", true)[0]).Text;
-            string strFound = string.Join(",", objProperties.Items.Cast<string>().ToArray());
-            // Choosing the other area lists the properties again with the new text.
-            objText.Text = "Val(";
-            ((ComboBox)objDialog.Controls.Find("cmbEntitytype", true)[0]).SelectedIndex = 1;
-            string strBracket = string.Join(",", objProperties.Items.Cast<string>().ToArray());
-            objDialog.Close();
-            return new[] { strChild, strFound, strBracket };
+            string[] arrResult = new string[4];
+            Timer objTimer = new Timer { Interval = 100 };
+            objTimer.Tick += delegate
+            {
+                Form objDialog = Application.OpenForms.OfType<SearchFilter>().FirstOrDefault();
+                if (objDialog == null) return;
+                objTimer.Stop();
+                TextBox objText = (TextBox)objDialog.Controls.Find("txtPropertySearchString", true)[0];
+                ListBox objProperties = (ListBox)objDialog.Controls.Find("lsbProperties", true)[0];
+                arrResult[0] = ((ComboBox)objDialog.Controls.Find("cmbChildEntityType", true)[0]).Text;
+                // Choosing an area lists its device's properties again with the text typed.
+                ComboBox objAreas = (ComboBox)objDialog.Controls.Find("cmbEntitytype", true)[0];
+                objText.Text = "V*e";
+                objAreas.SelectedIndex = 1;
+                arrResult[1] = string.Join(",", objProperties.Items.Cast<string>().ToArray());
+                objText.Text = "Val(";
+                objAreas.SelectedIndex = 0;
+                arrResult[2] = string.Join(",", objProperties.Items.Cast<string>().ToArray());
+                ((Button)objDialog.Controls.Find("btnCancel", true)[0]).PerformClick();
+            };
+            objTimer.Start();
+            MenuDetails objMenu = new MenuDetails();
+            objMenu.MenuCode = Constants.MENU_CODE_FIND;
+            objHost.MainFrame.DefaultHandler(null, objMenu);
+            arrResult[3] = Application.OpenForms.OfType<SearchFilter>().Any() ? "open" : "closed";
+            return arrResult;
+        }
+
+        private static string[] Rules(HostRunner objHost)
+        {
+            IRuleMgr objRules = objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr();
+            EditorRules objDiagram = new EditorRules();
+            objRules.GetEditorRuleForEntity(0, Constants.STRING_DOUBLE_CLICK, "Diagram", ref objDiagram);
+            EditorRules objOther = new EditorRules();
+            bool bOther = objRules.GetEditorRuleForEntity(0, Constants.STRING_DOUBLE_CLICK, "List", ref objOther);
+            // The planning editor's rule, as MainFrame.GetBitMap loads it (from the program's folder, where the program starts).
+            EditorRules objPlan = new EditorRules();
+            objRules.GetEditorRuleForEntity(0, Constants.STRING_DOUBLE_CLICK, "WirelessView", ref objPlan);
+            string strFolder = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                Type objAdaptor = System.Reflection.Assembly.LoadFrom(objPlan.m_strDllPath).GetType(objPlan.m_strDllNameSpace, false);
+                return new[] { objRules.GetEditorRules().Count.ToString(), objDiagram.m_strEditor, objDiagram.m_strFeatures, bOther.ToString(), objAdaptor == null ? "none" : objAdaptor.FullName };
+            }
+            finally
+            {
+                Environment.CurrentDirectory = strFolder;
+            }
         }
     }
 }
