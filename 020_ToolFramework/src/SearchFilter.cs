@@ -129,14 +129,15 @@ namespace ToolFramework
             {
                 ArrayList objSearchFilterRules = m_objIRulesMgr.GetSearchFilterRules();
                 // A rules object is taken only when exactly one search filter rule set is
-                // configured. Otherwise m_objSearchFilter is left as it was.
+                // configured. Otherwise m_objSearchFilter is left as it was, and without one the
+                // dialog cannot load (SetParentEntity reads its start type): no success then.
                 if (objSearchFilterRules.Count == 1)
                 {
                     m_objSearchFilter = (SearchFilterRules)objSearchFilterRules[0];
                 }
                 Entity objTreeEntity = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr().GetActiveProject();
                 m_objProjectEntity = objTreeEntity;
-                blnSuccess = true;
+                blnSuccess = m_objSearchFilter != null;
             }
             
             // InitializeComponent runs here rather than in the constructor because the designer

@@ -22,6 +22,13 @@ namespace ToolFramework.Tests
         }
 
         [Fact]
+        public void WithoutOneSearchFilterRuleTheSearchFilterIsNotInitialized()
+        {
+            // Its load would read the rule's start type.
+            Assert.Equal(new[] { "False" }, Host.Run(NoSearchFilterRule));
+        }
+
+        [Fact]
         public void RuleFilesGiveTheEditorRulesAndThePlanningEditorRuleNamesItsAdaptor()
         {
             // HostTest.rdl's rule with a type code "two" is left out; the planning editor's rule (WirelessPlugin.rdl) names a type in a DLL beside the program.
@@ -77,6 +84,18 @@ namespace ToolFramework.Tests
             objHost.MainFrame.DefaultHandler(null, objMenu);
             arrResult[3] = Application.OpenForms.OfType<SearchFilter>().Any() ? "open" : "closed";
             return arrResult;
+        }
+
+        private static string[] NoSearchFilterRule(HostRunner objHost)
+        {
+            objHost.NewProject("Plant");
+            objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr().GetSearchFilterRules().Add(new SearchFilterRules());
+            using (SearchFilter objDialog = new SearchFilter())
+            {
+                objDialog.Connect(objHost.Infrastructure);
+                objDialog.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+                return new[] { objDialog.Initialize().ToString() };
+            }
         }
 
         private static string[] Rules(HostRunner objHost)
