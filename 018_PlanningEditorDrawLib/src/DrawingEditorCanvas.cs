@@ -664,6 +664,14 @@ namespace PlanningEditor.DrawLib
         /// </summary>
         public void ExportToJpeg(Uri path)
         {
+            this.ExportImage(path, new JpegBitmapEncoder());
+        }
+
+        /// <summary>
+        /// Saves the whole canvas, at scale 1, in the encoder's format (JPEG, PNG).
+        /// </summary>
+        public void ExportImage(Uri path, BitmapEncoder encoder)
+        {
             Rect bounds = this.GetBounds();
             if (bounds.Width <= 0 || bounds.Height <= 0)
             {
@@ -684,7 +692,6 @@ namespace PlanningEditor.DrawLib
             }
             RenderTargetBitmap bitmap = new RenderTargetBitmap((int)Math.Ceiling(bounds.Width), (int)Math.Ceiling(bounds.Height), 96, 96, PixelFormats.Pbgra32);
             bitmap.Render(page);
-            JpegBitmapEncoder encoder = new JpegBitmapEncoder();
             encoder.Frames.Add(BitmapFrame.Create(bitmap));
             using (FileStream stream = new FileStream(path.LocalPath, FileMode.Create))
             {
@@ -921,6 +928,50 @@ namespace PlanningEditor.DrawLib
         public bool SendToBack(string shapeId)
         {
             return CanvasUtils.SendToBack(this, shapeId);
+        }
+
+        #endregion
+
+        #region Grouping and connection labels
+
+        public string GroupShapes(Rect canvasArea)
+        {
+            return CanvasUtils.GroupShapes(this, canvasArea);
+        }
+
+        public string GroupSelectedShapes()
+        {
+            return CanvasUtils.GroupSelectedShapes(this);
+        }
+
+        public void UngroupShapes(string groupId)
+        {
+            CanvasUtils.UngroupShapes(this, groupId);
+        }
+
+        public void UngroupShapes(Rect canvasArea)
+        {
+            CanvasUtils.UngroupShapes(this, canvasArea);
+        }
+
+        public IList<IShape> GetShapesInRect(Rect canvasArea, bool ignoreGroup)
+        {
+            return CanvasUtils.GetShapesInRect(this, canvasArea, ignoreGroup);
+        }
+
+        /// <summary>
+        /// Places the outer labels of all connections, or of the one given, where nothing covers them.
+        /// </summary>
+        public void ArrangeConnectionAutoDecorator(ConnectionShape connection)
+        {
+            if (connection == null)
+            {
+                CanvasUtils.ArrangeConnectionAutoDecorator(this);
+            }
+            else
+            {
+                CanvasUtils.ArrangeConnectionAutoDecorator(this, connection);
+            }
         }
 
         #endregion

@@ -10,6 +10,7 @@ using System.Windows.Media.Imaging;
 using PlanningEditor;
 using PlanningEditor.DrawLib;
 using PlanningEditor.DrawLib.Globals;
+using PlanningEditor.DrawLib.Shapes;
 using PlanningEditor.FrameworkAdapter;
 
 namespace ToolFramework
@@ -139,34 +140,8 @@ namespace ToolFramework
         {
             try
             {
-                EditorCanvas canvas = this.EditorCanvas;
-                Rect bounds = canvas.GetBounds();
-                if (bounds.Width <= 0 || bounds.Height <= 0)
-                {
-                    return false;
-                }
-                DrawingVisual page = new DrawingVisual();
-                using (DrawingContext context = page.RenderOpen())
-                {
-                    context.DrawRectangle(canvas.Background ?? Brushes.White, null, bounds);
-                    context.DrawRectangle(new VisualBrush(canvas)
-                        {
-                            Stretch = Stretch.None,
-                            ViewboxUnits = BrushMappingMode.Absolute,
-                            Viewbox = bounds,
-                            ViewportUnits = BrushMappingMode.Absolute,
-                            Viewport = bounds
-                        }, null, bounds);
-                }
-                RenderTargetBitmap bitmap = new RenderTargetBitmap((int)Math.Ceiling(bounds.Width), (int)Math.Ceiling(bounds.Height), 96, 96, PixelFormats.Pbgra32);
-                bitmap.Render(page);
-                PngBitmapEncoder encoder = new PngBitmapEncoder();
-                encoder.Frames.Add(BitmapFrame.Create(bitmap));
-                using (FileStream stream = new FileStream(imagePath.LocalPath, FileMode.Create))
-                {
-                    encoder.Save(stream);
-                }
-                return true;
+                this.EditorCanvas.ExportImage(imagePath, new PngBitmapEncoder());
+                return File.Exists(imagePath.LocalPath);
             }
             catch (Exception)
             {
@@ -239,32 +214,28 @@ namespace ToolFramework
         }
 
         /// <summary>
-        /// Groups the shapes inside the area; returns the group id, or null when fewer than two
-        /// shapes are there.
+        /// Groups the shapes in the area (the canvas's GroupShapes: they are selected as the rubber
+        /// band selects, then grouped); returns the group id, or null.
         /// </summary>
         public string GroupEntities(Rect canvasArea)
         {
-            return this.GroupEntities(this.GetEntitiesInRect(canvasArea, false));
+            ShapeFactory.Instance.DeselectAll();
+            return this.EditorCanvas.GroupShapes(canvasArea);
         }
 
         /// <summary>
-        /// Groups the entities' shapes under a new id, which is stored on each entity as its
-        /// GroupId; returns null when fewer than two of them are on the plan or grouping is off.
+        /// Selects the entities' shapes and groups them under a new id, which the selection
+        /// reports and the framework stores on each entity as its GroupId; returns null when
+        /// fewer than two of them are on the plan or grouping is off.
         /// </summary>
         public string GroupEntities(IList<Entity> entitiesList)
         {
-            if (!this.EditorCanvas.AllowGroup || entitiesList == null)
+            if (entitiesList == null)
             {
                 return null;
             }
-            List<string> shapeIds = this.GetShapeIds(entitiesList);
-            if (shapeIds.Count < 2)
-            {
-                return null;
-            }
-            string groupId = Guid.NewGuid().ToString();
-            this.SetGroup(shapeIds, true, groupId);
-            return groupId;
+            this.SelectShapes(this.GetShapeIds(entitiesList));
+            return this.EditorCanvas.GroupSelectedShapes();
         }
 
         public void UngroupEntities(string groupId)
@@ -273,33 +244,26 @@ namespace ToolFramework
             {
                 return;
             }
-            List<string> shapeIds = this.EditorCanvas.ShapeList.Where(shape => shape.IsGrouped && shape.GroupId == groupId).Select(shape => shape.ID).ToList();
-            this.SetGroup(shapeIds, false, null);
+            this.SelectShapes(this.EditorCanvas.ShapeList.Where(shape => shape.IsGrouped && shape.GroupId == groupId).Select(shape => shape.ID).ToList());
+            this.EditorCanvas.UngroupShapes(groupId);
         }
 
         public void UngroupEntities(Rect canvasArea)
         {
-            List<string> shapeIds = this.GetShapeIds(this.GetEntitiesInRect(canvasArea, false));
-            this.SetGroup(shapeIds, false, null);
+            ShapeFactory.Instance.DeselectAll();
+            this.EditorCanvas.UngroupShapes(canvasArea);
         }
 
         /// <summary>
-        /// Selects the shapes, sets their group, and reports the new group id (empty when
-        /// ungrouped) for the selection, which writes it to the entities.
+        /// Makes these shapes the selection, so that the group change is reported for them.
         /// </summary>
-        private void SetGroup(List<string> shapeIds, bool isGrouped, string groupId)
+        private void SelectShapes(List<string> shapeIds)
         {
-            if (shapeIds.Count == 0)
-            {
-                return;
-            }
             ShapeFactory.Instance.DeselectAll();
             foreach (string shapeId in shapeIds)
             {
-                ShapeFactory.Instance.SetGroupingInfo(shapeId, isGrouped, groupId);
                 ShapeFactory.Instance.SelectShape(shapeId);
             }
-            this.EditorCanvas.NotifyGroupAction(groupId ?? string.Empty);
         }
 
         private List<string> GetShapeIds(IList<Entity> entities)
@@ -406,22 +370,19 @@ namespace ToolFramework
 
         public void ArrangeAutoDecorator()
         {
-            ShapeFactory.Instance.ArrangeConnections();
+            this.EditorCanvas.ArrangeConnectionAutoDecorator(null);
         }
 
         /// <summary>
-        /// Re-arranges the connections over the area between the connection's two shapes.
+        /// Places the outer label of this connection where no other shape or label covers it.
         /// </summary>
         public void ArrangeAutoDecorator(Entity connectionEntity)
         {
-            List<IShape> ends = this.GetConnectionEnds(connectionEntity).OfType<IShape>().ToList();
-            if (ends.Count == 0)
+            ConnectionShape connection = this.EditorCanvas.ShapeVisualList[this.frameworkEventManager.GetEntityPropertyID(connectionEntity)] as ConnectionShape;
+            if (connection != null)
             {
-                return;
+                this.EditorCanvas.ArrangeConnectionAutoDecorator(connection);
             }
-            Rect area = ends[0].Bounds;
-            ends.ForEach(end => area.Union(end.Bounds));
-            ShapeFactory.Instance.ArrangeConnections(area.TopLeft, area.BottomRight);
         }
 
         private IEnumerable<IConnectable> GetConnectionEnds(Entity connectionEntity)
@@ -438,22 +399,16 @@ namespace ToolFramework
         }
 
         /// <summary>
-        /// The entities whose shapes lie wholly inside the area; unless ignoreGroup, a shape in the
-        /// area brings the rest of its group.
+        /// The entities whose shapes lie in the area (the canvas's GetShapesInRect); unless
+        /// ignoreGroup, a shape in the area brings the rest of its group.
         /// </summary>
         public IList<Entity> GetEntitiesInRect(Rect canvasArea, bool ignoreGroup = true)
         {
-            List<IShape> shapes = this.EditorCanvas.ShapeList.Where(shape => canvasArea.Contains(shape.Bounds)).ToList();
-            if (!ignoreGroup)
-            {
-                List<string> groupIds = shapes.Where(shape => shape.IsGrouped).Select(shape => shape.GroupId).Distinct().ToList();
-                shapes = shapes.Union(this.EditorCanvas.ShapeList.Where(shape => shape.IsGrouped && groupIds.Contains(shape.GroupId))).ToList();
-            }
             List<Entity> entities = new List<Entity>();
-            foreach (IShape shape in shapes)
+            foreach (IShape shape in this.EditorCanvas.GetShapesInRect(canvasArea, ignoreGroup))
             {
                 ShapeEntity shapeEntity = this.frameworkEventManager.GetShapeEntity(shape.ID);
-                if (shapeEntity != null)
+                if (shapeEntity != null && !entities.Contains(shapeEntity.FrameworkEntity))
                 {
                     entities.Add(shapeEntity.FrameworkEntity);
                 }
