@@ -117,8 +117,9 @@ namespace ToolFramework
 
         /// <summary>
         /// Same as the other overload, but the caller's SearchOption replaces the AllowWholeWord
-        /// setting and the entities themselves are returned. Case sensitivity still comes from
-        /// AllowCaseSentive.
+        /// setting and the entities themselves are returned: WildCard and CaseInsensitive match
+        /// the text as a pattern, Exact and CaseSensetiveWholeWord the whole value (the latter
+        /// with case). Otherwise case sensitivity comes from AllowCaseSentive.
         /// </summary>
         public IList<Entity> Search(String searchText, String searchByEntityType, Entity parentEntity, SearchOption searchOption)
         {
@@ -129,7 +130,7 @@ namespace ToolFramework
                 {
                     searchText = searchText.Trim();
                     StringBuilder editedText = new StringBuilder(searchText);
-                    if (searchOption == SearchOption.WildCard)
+                    if (searchOption == SearchOption.WildCard || searchOption == SearchOption.CaseInsensitive)
                     {
                         if (Regex.IsMatch(searchText, @"^[A-Za-z0-9]"))
                         {
@@ -267,7 +268,7 @@ namespace ToolFramework
             bool found = false;
             try
             {
-                if (searchOption == SearchOption.WildCard)
+                if (searchOption == SearchOption.WildCard || searchOption == SearchOption.CaseInsensitive)
                 {
                     Match match = null;
                     if (!allowCaseSenseSearch)
@@ -280,9 +281,9 @@ namespace ToolFramework
                     }
                     found = match.Success;
                 }
-                else if (searchOption == SearchOption.Exact)
+                else if (searchOption == SearchOption.Exact || searchOption == SearchOption.CaseSensetiveWholeWord)
                 {
-                    if (!allowCaseSenseSearch)
+                    if (!allowCaseSenseSearch && searchOption == SearchOption.Exact)
                     {
                         found = originalValue.Equals(searchValue, StringComparison.CurrentCultureIgnoreCase);
                     }

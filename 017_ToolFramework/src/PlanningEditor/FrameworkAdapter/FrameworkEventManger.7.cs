@@ -341,7 +341,8 @@ namespace PlanningEditor.FrameworkAdapter
 
         /// <summary>
         /// Keeps the framework's menu list (for the context) and its WPF items; each item carries
-        /// its MenuDetails and runs through the main frame's menu handler.
+        /// its MenuDetails and runs through the main frame's menu handler. Paste on selected
+        /// shapes pastes into their parent, the plan (PasteOfParentHandler).
         /// </summary>
         private void SetContextMenuItems(ArrayList menuList)
         {
@@ -353,7 +354,18 @@ namespace PlanningEditor.FrameworkAdapter
                 {
                     MenuDetails menuDetails = (MenuDetails)menu;
                     MenuItem menuItem = new MenuItem { Header = menuDetails.MenuName, Tag = menuDetails };
-                    menuItem.Click += (sender, e) => ToolInfrastructure.GetIMainFrame().DefaultMenuHandler(sender, e);
+                    menuItem.Click += (sender, e) =>
+                    {
+                        if (menuDetails.MenuCode == Constants.MENU_CODE_PASTE && currentContextEventArgs != null &&
+                            currentContextEventArgs.EntitiesOnEvent != null && currentContextEventArgs.EntitiesOnEvent.Count > 0)
+                        {
+                            PasteOfParentHandler(sender, e);
+                        }
+                        else
+                        {
+                            ToolInfrastructure.GetIMainFrame().DefaultMenuHandler(sender, e);
+                        }
+                    };
                     menuItems.Add(menuItem);
                 }
             }
