@@ -3799,7 +3799,7 @@ namespace ToolFramework
         /// true - if the entity has valid name.
         /// false - if entity name is not valid.
         /// </returns>
-        private bool IsEntityNameValid(int nEntityTypeCode, string strName)
+        internal bool IsEntityNameValid(int nEntityTypeCode, string strName)
         {
             // Null or empty names pass here, so callers test for empty first. With the max-length
             // rule on, a missing or non-numeric MaxLength leaves the limit at -1 and every name

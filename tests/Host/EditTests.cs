@@ -1,4 +1,6 @@
 using System;
+using System.Linq;
+using System.Windows.Forms;
 using Xunit;
 
 namespace ToolFramework.Tests
@@ -24,6 +26,15 @@ namespace ToolFramework.Tests
         public void PasteOnAnEntityOfAnotherTypeIsRefused()
         {
             Assert.Equal(new[] { "Plant(Area(Device1),Area1(Device2))", "True" }, Host.Run(PasteOnDevice));
+        }
+
+        [Fact]
+        public void RenameInTheNavigationTreeRenamesTheEntityAndRefusesAnEmptyName()
+        {
+            string[] arrResult = Host.Run(RenameInTree);
+            Assert.Equal(new[] { "Plant(Area(Boiler),Area1(Device2))", "Boiler" }, arrResult.Take(2).ToArray());
+            Assert.Equal(new[] { "Plant(Area(Boiler),Area1(Device2))", "Boiler" }, arrResult.Skip(2).Take(2).ToArray());
+            Assert.NotNull(arrResult[4]);
         }
 
         private static void Menu(HostRunner objHost, int nCode, string strName, Entity objSelected)
@@ -61,6 +72,45 @@ namespace ToolFramework.Tests
             string strMoved = HostRunner.Tree(objProject);
             Menu(objHost, Constants.MENU_CODE_ADDCHILD, "Add Device", objProject.EntityCollection[0]);
             return new[] { strMoved, HostRunner.Tree(objProject) };
+        }
+
+        private static string[] RenameInTree(HostRunner objHost)
+        {
+            Entity objProject = objHost.NewProject("Plant");
+            objHost.MainFrame.ShowMainFrame();
+            objHost.MainFrame.Show();
+            // The navigation tree in its window of the main frame, the device selected in it.
+            NavigationControl objTree = new NavigationControl();
+            Honeywell.Aegis.Docking.Content objContent = null;
+            objTree.Connect(objHost.Infrastructure, string.Empty, string.Empty, string.Empty, "Navigation", "Name", ref objContent, false);
+            objTree.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+            objTree.Initialize();
+            CustomWindow objWindow = new CustomWindow { Text = "Navigation" };
+            objTree.Dock = DockStyle.Fill;
+            objWindow.Controls.Add(objTree);
+            objHost.MainFrame.GetIDocumentMgr().AddChildToMainFrame(objWindow, enmFormStyle.Floating);
+            Entity objDevice = objProject.EntityCollection[0].EntityCollection[0];
+            objTree.SelectEntity(objDevice, enmSelectInfoType.Selected);
+            TreeView objView = objTree.Controls.OfType<TreeView>().First();
+            string[] arrRenamed = RenameSelected(objHost, objView, "Boiler");
+            // A blank name is refused (its message box closed), the name stays.
+            Func<string> fnMessage = HostRunner.CloseNextMessageBox();
+            string[] arrRefused = RenameSelected(objHost, objView, "  ");
+            return arrRenamed.Concat(arrRefused).Concat(new[] { fnMessage() }).ToArray();
+        }
+
+        /// <summary>Edit, Rename (F2) on the tree's selection, the label typed and the edit ended.</summary>
+        private static string[] RenameSelected(HostRunner objHost, TreeView objView, string strName)
+        {
+            MenuDetails objMenu = new MenuDetails();
+            objMenu.MenuCode = Constants.MENU_CODE_RENAME;
+            objMenu.MenuName = "Rename";
+            objHost.MainFrame.DefaultHandler(null, objMenu);
+            TextBox objEdit = objView.Controls.OfType<TextBox>().First(t => t.Visible);
+            objEdit.Text = strName;
+            objView.SelectedNode.EndEdit(false);
+            Application.DoEvents();
+            return new[] { HostRunner.Tree(objHost.ProjectMgr.GetActiveProject()), objView.SelectedNode.Text };
         }
 
         private static string[] PasteOnDevice(HostRunner objHost)
