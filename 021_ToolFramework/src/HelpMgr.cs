@@ -270,7 +270,9 @@ namespace ToolFramework
                 {
                     if (System.IO.File.Exists(m_strHelpFilePath))
                     {
-                        Help.ShowHelp((Control)m_objIMainFrame, m_strHelpFilePath, HelpNavigator.TableOfContents);
+                        // Opens the contents as HelpNavigator.TableOfContents does; Mono's Help runs its
+                        // viewer (MONO_HELP_VIEWER) for this form only.
+                        Help.ShowHelp((Control)m_objIMainFrame, m_strHelpFilePath);
                     }
                     else
                     {
