@@ -22,6 +22,45 @@ namespace ToolFramework.Tests
             Assert.Equal(new[] { "True", "Scan started\nScan done" }, arrResult);
         }
 
+        [Fact]
+        public void TrendDisplayDrawsATrendItemInItsColour()
+        {
+            string[] arrResult = Host.Run(DrawTrend);
+            Assert.Equal("True", arrResult[0]);
+            Assert.Equal("0", arrResult[1]);
+            Assert.NotEqual("0", arrResult[2]);
+        }
+
+        private static string[] DrawTrend(HostRunner objHost)
+        {
+            Form objForm = new Form { ClientSize = new System.Drawing.Size(600, 400) };
+            TrendDisplay objTrend = new TrendDisplay(objForm);
+            objTrend.Connect(objHost.Infrastructure, "AllowShowLabels,AllowShowCanvasGrid");
+            objTrend.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+            objTrend.Initialize();
+            objForm.Show();
+            System.DateTime dtStart = new System.DateTime(2026, 1, 1, 8, 0, 0);
+            string[] arrTimes = Enumerable.Range(0, 5).Select(i => dtStart.AddHours(i).ToString()).ToArray();
+            int nBefore = ColourPixels(objTrend, System.Drawing.Color.Red);
+            bool bAdded = objTrend.AddTrendItem("RSSI", "Signal", arrTimes, new[] { "10", "40", "20", "80", "60" }, System.Drawing.Color.Red);
+            return new[] { bAdded.ToString(), nBefore.ToString(), ColourPixels(objTrend, System.Drawing.Color.Red).ToString() };
+        }
+
+        /// <summary>The control's pixels of the colour, as it paints itself.</summary>
+        private static int ColourPixels(Control objControl, System.Drawing.Color objColour)
+        {
+            Application.DoEvents();
+            using (System.Drawing.Bitmap objBitmap = new System.Drawing.Bitmap(objControl.Width, objControl.Height))
+            {
+                objControl.DrawToBitmap(objBitmap, new System.Drawing.Rectangle(0, 0, objBitmap.Width, objBitmap.Height));
+                int nCount = 0;
+                for (int x = 0; x < objBitmap.Width; x++)
+                    for (int y = 0; y < objBitmap.Height; y++)
+                        if (objBitmap.GetPixel(x, y).ToArgb() == objColour.ToArgb()) nCount++;
+                return nCount;
+            }
+        }
+
         private static string[] SaveOutput(HostRunner objHost)
         {
             OutputControl objOutput = new OutputControl();
