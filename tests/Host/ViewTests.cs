@@ -61,6 +61,44 @@ namespace ToolFramework.Tests
             }
         }
 
+        [Fact]
+        public void LibraryShowsItsEntityTypesAndFindsOne()
+        {
+            string[] arrResult = Host.Run(SearchLibrary);
+            Assert.Equal(new[] { "Plant: Area, Device", "Device" }, arrResult);
+        }
+
+        private static string[] SearchLibrary(HostRunner objHost)
+        {
+            // From the program's folder, as the README's start (the search button's Find.ico).
+            string strCurrent = System.Environment.CurrentDirectory;
+            System.Environment.CurrentDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
+            try
+            {
+                Form objForm = new Form();
+                LibraryControl objLibrary = new LibraryControl();
+                objLibrary.Connect(objHost.Infrastructure, "HostTestLibrary.xml", "AllowSearch");
+                objLibrary.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+                objLibrary.Initialize();
+                objForm.Controls.Add(objLibrary);
+                objForm.Show();
+                ControlPanel objGroup = objLibrary.Controls[0].Controls.OfType<ControlPanel>().Single();
+                ListView objItems = objGroup.Controls.OfType<ListView>().Single();
+                string strShown = objGroup.CaptionText + ": " + string.Join(", ", objItems.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+                // "Dev" typed in the search box and Return pressed: the item found is marked.
+                ComboBox objSearch = objLibrary.Controls[1].Controls.OfType<ComboBox>().Single();
+                objSearch.Text = "Dev";
+                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objSearch, new object[] { new KeyEventArgs(Keys.Return) });
+                string strFound = string.Join(",", objItems.Items.Cast<ListViewItem>().Where(i => i.BackColor.ToArgb() == System.Drawing.Color.FromArgb(10, 100, 200).ToArgb()).Select(i => i.Text).ToArray());
+                objForm.Close();
+                return new[] { strShown, strFound };
+            }
+            finally
+            {
+                System.Environment.CurrentDirectory = strCurrent;
+            }
+        }
+
         private static string[] SaveOutput(HostRunner objHost)
         {
             OutputControl objOutput = new OutputControl();
