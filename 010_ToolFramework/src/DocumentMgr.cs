@@ -9,7 +9,8 @@ namespace ToolFramework
     /// <summary>
     /// The main frame's windows: editor and view windows (CustomWindow, the view as its first
     /// control) by name, the active one, and the views of each kind. Opening views from the view
-    /// rules (InvokeView and the editors) is not written yet.
+    /// rules (InvokeView and the editors) is not written yet; the multiple editor's tabs open
+    /// theirs (InvokeMultipleEditorView).
     /// </summary>
     public class DocumentMgr : IDocumentMgr
     {
@@ -136,7 +137,41 @@ namespace ToolFramework
             return m_objWindows;
         }
 
-        public bool InvokeMultipleEditorView(object tabsheet, Entity objEntity, EditorRules objEditorRule) { return false; }
+        /// <summary>
+        /// Opens the editor the rule names (its DLL and type, an IView) on the entity in a tab of
+        /// the multiple editor, as the editors' bitmaps are made (MainFrame.GetBitMap).
+        /// </summary>
+        public bool InvokeMultipleEditorView(object tabsheet, Entity objEntity, EditorRules objEditorRule)
+        {
+            TabPage objTab = tabsheet as TabPage;
+            if (objTab == null || objEntity == null || objEditorRule == null || string.IsNullOrEmpty(objEditorRule.m_strDllPath))
+            {
+                return false;
+            }
+            try
+            {
+                IView objEditor = System.Reflection.Assembly.LoadFrom(objEditorRule.m_strDllPath).CreateInstance(objEditorRule.m_strDllNameSpace) as IView;
+                if (objEditor == null)
+                {
+                    return false;
+                }
+                objEditor.Connect(objEntity, m_objIToolInfrastructure, objEditorRule);
+                objEditor.Localize(m_objCultureInfo, m_objRM);
+                if (!objEditor.Initialize())
+                {
+                    return false;
+                }
+                Control objView = (Control)objEditor;
+                objView.Dock = DockStyle.Fill;
+                objTab.Controls.Add(objView);
+                return true;
+            }
+            catch (Exception objException)
+            {
+                m_objIToolInfrastructure.GetIExceptionMgr().HandleInfo("DocumentMgr.cs", "InvokeMultipleEditorView", objException.Message, enmExceptionType.Error, objException.StackTrace);
+                return false;
+            }
+        }
 
         public void RefreshWindowsafterSave(string strOldName, string strNewName) {  }
 

@@ -99,6 +99,48 @@ namespace ToolFramework.Tests
             }
         }
 
+        /// <summary>
+        /// The multiple editor on the project: a tab for each device (a Grid editor rule names the
+        /// device type), each tab's grid editor opened from the rule's DLL on its first visit.
+        /// Needs the rule lookup of RuleMgr (GetEditorRuleForEntity, rules branch).
+        /// </summary>
+        [Fact]
+        public void MultipleEditorOpensAGridTabForEachDevice()
+        {
+            string[] arrResult = Host.Run(EditDevices);
+            Assert.Equal(new[] { "2", "Device1", "", "Device1", "Device2", "Device2 selected" }, arrResult);
+        }
+
+        private static string[] EditDevices(HostRunner objHost)
+        {
+            Entity objProject = objHost.NewProject("Plant");
+            IRuleMgr objRules = objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr();
+            EditorRules objGridRule = new EditorRules();
+            objGridRule.m_intEntityTypeCode = 3;
+            objGridRule.m_strAction = Constants.STRING_DOUBLE_CLICK;
+            objGridRule.m_strSourceView = "Plant View";
+            objGridRule.m_strEditor = "Grid";
+            objGridRule.m_strDllPath = typeof(TestGridEditor).Assembly.Location;
+            objGridRule.m_strDllNameSpace = typeof(TestGridEditor).FullName;
+            objRules.GetEditorRules().Add(objGridRule);
+            Form objForm = new Form();
+            MultipleEditor objEditor = new MultipleEditor();
+            objEditor.Connect(objProject, objHost.Infrastructure, objGridRule);
+            objEditor.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+            objEditor.Initialize();
+            objForm.Controls.Add(objEditor);
+            objForm.Show();
+            TabControl objTabs = objEditor.Controls.OfType<TabControl>().Single();
+            System.Func<int, string> fnShown = i => objTabs.TabPages[i].Controls.OfType<TestGridEditor>().Select(g => g.Rows).FirstOrDefault() ?? "";
+            string[] arrFirst = { objTabs.TabPages.Count.ToString(), fnShown(0), fnShown(1) };
+            objTabs.SelectedIndex = 1;
+            objEditor.SelectAll();
+            TestGridEditor objSecond = objTabs.TabPages[1].Controls.OfType<TestGridEditor>().Single();
+            string[] arrResult = arrFirst.Concat(new[] { fnShown(0), fnShown(1), objSecond.Rows + (objSecond.AllSelected ? " selected" : "") }).ToArray();
+            objForm.Close();
+            return arrResult;
+        }
+
         private static string[] SaveOutput(HostRunner objHost)
         {
             OutputControl objOutput = new OutputControl();
@@ -142,5 +184,46 @@ namespace ToolFramework.Tests
             ListView objView = objList.Controls.OfType<ListView>().First();
             return new[] { bLoaded.ToString() }.Concat(objView.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()))).ToArray();
         }
+    }
+
+    /// <summary>A plug-in's grid editor (an editor DLL's IView) for the multiple editor's tabs: the entity's name in a grid.</summary>
+    public class TestGridEditor : UserControl, IView, IGridEditor
+    {
+        private Entity m_objEntity;
+        private readonly DataGridView m_objGrid = new DataGridView { Dock = DockStyle.Fill };
+
+        public string Rows { get { return string.Join(",", m_objGrid.Rows.Cast<DataGridViewRow>().Where(r => !r.IsNewRow).Select(r => (string)r.Cells[0].Value).ToArray()); } }
+
+        public bool AllSelected { get; private set; }
+
+        public void Connect(Entity objEntity, IToolInfrastructure objIToolInfrastructure, EditorRules objRule) { m_objEntity = objEntity; }
+
+        public bool Initialize()
+        {
+            m_objGrid.Columns.Add("Name", "Name");
+            m_objGrid.Rows.Add(m_objEntity.Name);
+            Controls.Add(m_objGrid);
+            return true;
+        }
+
+        public void SelectAll() { AllSelected = true; }
+
+        public bool Uninitialize() { return true; }
+        public void Localize(System.Globalization.CultureInfo objCultureInfo, System.Resources.ResourceManager objRM) { }
+        public void EventHandler(object sender, EntityEventArgs args) { }
+        public EntityEventArgs GetContext() { return null; }
+        public string GetCurrentEvent() { return null; }
+        public void SelectEntity(Entity objEntity, enmSelectInfoType enmInfoType) { }
+        public void Rename(Entity objEntity) { }
+        public void Find(string strValue) { }
+        public void Replace(string strOldValue, string strNewValue) { }
+        public void RefreshView() { }
+        void IView.Show() { }
+        public bool SetEntityBackColor(string strEntityGUID, string strBackColor) { return false; }
+        public bool SetEntityForeColor(string strEntityGUID, string strForeColor) { return false; }
+        public Entity GetParentEntity() { return null; }
+        public void HandleContextMenuItem(object Sender, MenuDetails objMenuDetails) { }
+        public void Locate(EntityCollection objEntityCollection, Entity objParentEntity) { }
+        public System.Drawing.Bitmap GetBitMap() { return null; }
     }
 }
