@@ -43,7 +43,6 @@ namespace ToolFramework
             m_objTreeView.HideSelection = false;
             m_objTreeView.LabelEdit = true;
             m_objTreeView.AfterSelect += new TreeViewEventHandler(TreeView_AfterSelect);
-            m_objTreeView.BeforeLabelEdit += new NodeLabelEditEventHandler(TreeView_BeforeLabelEdit);
             m_objTreeView.AfterLabelEdit += new NodeLabelEditEventHandler(TreeView_AfterLabelEdit);
             this.Controls.Add(m_objTreeView);
             m_objEntityEventArgs = new EntityEventArgs();
@@ -171,14 +170,6 @@ namespace ToolFramework
             m_objIMemoryMgr.SetSelectContext(m_objEntityEventArgs);
         }
 
-        /// <summary>Only the node Rename opened is edited (not one clicked twice).</summary>
-        private TreeNode m_objRenameNode;
-
-        private void TreeView_BeforeLabelEdit(object sender, NodeLabelEditEventArgs e)
-        {
-            e.CancelEdit = e.Node != m_objRenameNode;
-        }
-
         /// <summary>
         /// An empty name, or one the main frame's name rules refuse, is refused with INVALID_NAME
         /// and the label stays; otherwise the entity takes the new name.
@@ -186,7 +177,6 @@ namespace ToolFramework
         private void TreeView_AfterLabelEdit(object sender, NodeLabelEditEventArgs e)
         {
             string strFunctionName = "TreeView_AfterLabelEdit";
-            m_objRenameNode = null;
             Entity objEntity = e.Node.Tag as Entity;
             // A null label is an edit left without a change.
             if (e.Label == null || objEntity == null)
@@ -222,7 +212,6 @@ namespace ToolFramework
             if (objNode != null)
             {
                 m_objTreeView.SelectedNode = objNode;
-                m_objRenameNode = objNode;
                 objNode.BeginEdit();
             }
         }
