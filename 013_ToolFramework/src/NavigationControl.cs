@@ -9,7 +9,7 @@ using Honeywell.Aegis.Docking;
 namespace ToolFramework
 {
     /// <summary>
-    /// The navigation view: the active project's entities as a tree (CustomTreeView), one node a
+    /// The navigation view: the active project's entities as a tree (CustomTreeView), one node an
     /// entity, the entity in the node's Tag. A selected node becomes the main frame's select
     /// context; Rename (Edit menu) edits the entity's node label and gives the entity the new name
     /// once the main frame's name check passes.
