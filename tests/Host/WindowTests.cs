@@ -66,6 +66,8 @@ namespace ToolFramework.Tests
             try
             {
                 int[] arrBefore = Viewers().Select(v => v.Key).ToArray();
+                // Without the viewer on the PATH, Mono's Help says so in a message box, closed here.
+                HostRunner.CloseNextMessageBox();
                 Menu(objHost, Constants.MENU_CODE_HELP);
                 for (int i = 0; i < 100; i++)
                 {
