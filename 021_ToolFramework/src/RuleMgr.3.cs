@@ -14,7 +14,7 @@ namespace ToolFramework
     /// A rule file is &lt;RDL&gt; holding one element per rule, named by its class (EditorRules,
     /// SearchRule, SearchFilterRules); each attribute sets the field of that name less its
     /// m_str/m_int/m_b prefix, e.g. &lt;EditorRules EntityTypeCode="3" Action="Double Click"
-    /// SourceView="Diagram" Editor="GraphicalEditor" Features="AllowSearch,AllowZoom" /&gt;.
+    /// SourceView="Diagram" Editor="Graphical" Features="AllowSearch,AllowZoom" /&gt;.
     /// </summary>
     public partial class RuleMgr
     {

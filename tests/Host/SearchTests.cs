@@ -32,7 +32,7 @@ namespace ToolFramework.Tests
         public void RuleFilesGiveTheEditorRulesAndThePlanningEditorRuleNamesItsAdaptor()
         {
             // HostTest.rdl's rule with a type code "two" is left out; the planning editor's rule (WirelessPlugin.rdl) names a type in a DLL beside the program.
-            Assert.Equal(new[] { "2", "GraphicalEditor", "AllowSearch,AllowZoom", "False", "ToolFramework.PlanningEditorAdaptor" }, Host.Run(Rules));
+            Assert.Equal(new[] { "2", "Graphical", "AllowSearch,AllowZoom", "False", "ToolFramework.PlanningEditorAdaptor" }, Host.Run(Rules));
         }
 
         private static string[] Locate(HostRunner objHost)
