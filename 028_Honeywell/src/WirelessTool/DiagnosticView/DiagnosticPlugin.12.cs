@@ -552,6 +552,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         public bool Initialize()
         {
+            CreateDiagnosticMenuItems();
+            AddDiagnosticMenuItems();
             //Define the Scan table and NetworkTopology tables in Diagnostics View.
             DefineTopologyTable(out dtNetworkTopology);
             // Tables are defined before the handler is created, and the window title is set only

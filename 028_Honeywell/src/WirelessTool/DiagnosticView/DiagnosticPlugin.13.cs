@@ -764,6 +764,21 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         private void RemoveDiagnosticMenuItems()
         {
+            try
+            {
+                CustomMenuItem toolsMenuItem = m_objIMenuMgr.FindMenuItemByName("Tools");
+
+                if (toolsMenuItem != null)
+                {
+                    foreach (int iMenuCode in m_dctDiagMenuItems.Keys)
+                    {
+                        toolsMenuItem.DropDownItems.Remove(m_dctDiagMenuItems[iMenuCode]);
+                    }
+                }
+            }
+            catch
+            {
+            }
         }
 
         public bool CustomFrameworkMenuEditor(ref object objEntity, EditorRules objEditorRule)

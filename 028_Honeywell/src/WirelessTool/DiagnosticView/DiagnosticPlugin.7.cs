@@ -381,6 +381,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 if(entToRemove != null)
                                 {
                                     orphanedDevices.Remove(entToRemove);
+                                    if(lstRemovedEntities != null)
+                                        lstRemovedEntities.Remove(entToRemove);
                                 }
 
 
@@ -905,6 +907,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , eVIVA , enmExceptionType.Info , "Something went wrong while processing DeviceLost - Cleanup All Connection & Connection related Properties:" + eVIVA.StackTrace);
                                 }
+
+                                // Remembered for Remove Lost Devices (1427).
+                                if(lstRemovedEntities == null)
+                                    lstRemovedEntities = new List<Entity>();
+                                lstRemovedEntities.Add(aentity);
+                                m_bIsDeviceLost = true;
 
 
                                 #region Update battery status details if device lost

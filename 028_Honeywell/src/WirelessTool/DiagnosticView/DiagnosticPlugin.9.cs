@@ -584,6 +584,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
             {
                 mainWindowHandle = currentProcess.MainWindowHandle;
             }
+            // Where the process reports no main window (Mono), the program's first open form owns the message.
+            if (mainWindowHandle == IntPtr.Zero && System.Windows.Forms.Application.OpenForms.Count > 0)
+                mainWindowHandle = System.Windows.Forms.Application.OpenForms[0].Handle;
             return mainWindowHandle;
         }
 

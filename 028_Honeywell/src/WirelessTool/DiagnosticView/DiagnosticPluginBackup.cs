@@ -1029,7 +1029,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         {
                             // Outside commissioning, only a gateway has its topology read; other
                             // device types go to device diagnostics.
-                            if (nodeSelected.Type == NodeType.eGateway)
+                            if (nodeSelected.Type == NodeType.eGateway || nodeSelected.Type == NodeType.Gateway)
                             {
                                 RetrieveNetworkTopology(nodeSelected);
                             }

@@ -1,0 +1,303 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using Honeywell.WirelessTool.DiagnosticView;
+using Honeywell.WirelessTool.WirelessInterfaces;
+using Moq;
+using Tests.Comm;
+using Tests.PreComm;
+using ToolFramework;
+using Xunit;
+using WirelessPluginClass = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin;
+
+namespace Tests.Diagnostics
+{
+    /// <summary>
+    /// The diagnostic view's Tools-menu jobs, from DiagnosticPlugin as the wireless plug-in creates
+    /// it (InitializeDiagnosticsPlugin: constructor and Connect) and starts it as a view
+    /// (Initialize, InitializeViewManagers), against the radio adapter stand-in. The host is an
+    /// MDI main frame with a Tools menu and a project with the DiagnosticView entities.
+    /// </summary>
+    public class DiagnosticsViewTests : IClassFixture<RadioAdapterFixture>
+    {
+        private readonly RadioAdapterFixture m_fixture;
+        private static readonly CustomMenuItem ToolsMenu = new CustomMenuItem { Text = "Tools", Name = "Tools" };
+        private Form m_mainFrame;
+        private Entity m_project, m_topology;
+        private int m_nId;
+
+        public DiagnosticsViewTests(RadioAdapterFixture fixture)
+        {
+            m_fixture = fixture;
+        }
+
+        /// <summary>
+        /// Creates the plug-in as the wireless plug-in does and starts it as the view switch does;
+        /// the planning editor (WPF) does not open under Mono, the rest of the start runs.
+        /// </summary>
+        private DiagnosticPlugin Start()
+        {
+            Environment.CurrentDirectory = System.IO.Path.GetDirectoryName(typeof(DiagnosticPlugin).Assembly.Location);
+            m_project = NewEntity("Project", 1, "Site1");
+            Entity view = NewEntity("DiagnosticView", 2, "DiagnosticView");
+            m_topology = NewEntity("NetworkTopology", 3, "NetworkTopology");
+            m_project.EntityCollection.Add(view);
+            view.EntityCollection.Add(m_topology);
+            view.EntityCollection.Add(NewEntity("GatewayEvents", 4, "GatewayEvents"));
+
+            var frame = new Mock<Form> { CallBase = true };
+            var mainFrame = frame.As<IMainFrame>();
+            var menuMgr = new Mock<IMenuMgr>();
+            menuMgr.Setup(m => m.FindMenuItemByName("Tools")).Returns(ToolsMenu);
+            mainFrame.Setup(m => m.GetIMenuMgr()).Returns(menuMgr.Object);
+            mainFrame.Setup(m => m.GetIStatusbarMgr()).Returns(new Mock<IStatusbarMgr>().Object);
+            mainFrame.Setup(m => m.GetIToolbarMgr()).Returns(new Mock<IToolbarMgr>().Object);
+            mainFrame.Setup(m => m.SetMainFrameMDIChild(It.IsAny<CustomWindow>())).Callback<CustomWindow>(w => w.MdiParent = m_mainFrame);
+            var projectMgr = new Mock<IProjectMgr>();
+            projectMgr.Setup(m => m.GetActiveProject()).Returns(m_project);
+            var container = new Mock<IPluginContainer>();
+            container.Setup(m => m.GetIProjectMgr()).Returns(projectMgr.Object);
+            var pluginMgr = new Mock<IPluginMgr>();
+            pluginMgr.Setup(m => m.GetIPluginContainer()).Returns(container.Object);
+            var infrastructure = new Mock<IToolInfrastructure>();
+            infrastructure.Setup(m => m.GetIPluginMgr()).Returns(pluginMgr.Object);
+            infrastructure.Setup(m => m.GetIMainFrame()).Returns(mainFrame.Object);
+            infrastructure.Setup(m => m.GetIExceptionMgr()).Returns(new Mock<IExceptionMgr>().Object);
+            m_mainFrame = frame.Object;
+            m_mainFrame.IsMdiContainer = true;
+            m_mainFrame.Show();
+
+            WirelessPluginClass.m_objIToolInfrastructure = infrastructure.Object;
+            WirelessPluginClass.m_objICommManager = m_fixture.Comm;
+            WirelessPluginClass.objDiagnosticPlugin = null;
+            new WirelessPluginClass().InitializeDiagnosticsPlugin();
+            DiagnosticPlugin plugin = WirelessPluginClass.objDiagnosticPlugin;
+            Assert.True(plugin.Initialize());
+            try
+            {
+                plugin.InitializeViewManagers(m_fixture.Comm, new Mock<IConfigManager>().Object);
+            }
+            catch (Exception)
+            {
+                // InvokePlanningEditor: the canvas is WPF.
+            }
+            return plugin;
+        }
+
+        /// <summary>Runs a job on the started view, then closes the view as the view switch does.</summary>
+        private void Run(Action<DiagnosticPlugin> job)
+        {
+            DiagnosticPlugin plugin = Start();
+            try
+            {
+                job(plugin);
+            }
+            finally
+            {
+                plugin.Uninitialize();
+                WirelessPluginClass.objDiagnosticPlugin = null;
+                m_mainFrame.Close();
+            }
+        }
+
+        private static ToolStripItem MenuItem(int nMenuCode)
+        {
+            return ToolsMenu.DropDownItems.OfType<CustomMenuItem>().Single(i => i.MenuCode == nMenuCode);
+        }
+
+        /// <summary>
+        /// Tools menu: the view adds its items (find nodes, topology, lost devices, properties,
+        /// history, snapshots, statistics) when it starts, and takes them away when it closes.
+        /// </summary>
+        [Fact]
+        public void Initialize_AddsTheDiagnosticItemsToTheToolsMenu_AndUninitializeRemovesThem()
+        {
+            Run(plugin =>
+            {
+                int[] codes = ToolsMenu.DropDownItems.OfType<CustomMenuItem>().Select(i => i.MenuCode).ToArray();
+                Assert.Equal(new[] { 1421, 1430, 1427, 1423, 1420, 1422, 1424, 1425, 1426, 1428, 1429 }, codes);
+                Assert.Equal(3, ToolsMenu.DropDownItems.OfType<ToolStripSeparator>().Count());
+            });
+
+            Assert.Equal(0, ToolsMenu.DropDownItems.Count);
+        }
+
+        /// <summary>
+        /// 1425 before any snapshots were downloaded: the user is told to retrieve them first,
+        /// and no folder is asked for.
+        /// </summary>
+        [Fact]
+        public void SaveSnapshots_BeforeDownloading_AsksToRetrieveFirst()
+        {
+            Run(plugin =>
+            {
+                using (UserAtScreen user = new UserAtScreen())
+                {
+                    MenuItem(1425).PerformClick();
+                    Application.DoEvents();
+                    Assert.Contains(user.Messages, m => m.Contains("retrieve") || m.Contains("Retrieve"));
+                }
+            });
+        }
+
+        /// <summary>
+        /// 1430 then 1424: the topology of the connected gateway is read from the stand-in (the
+        /// node it is read from becomes the view's node); snapshots are asked for while another
+        /// view is the active window, and the user is told to switch to the Mesh Wireless view;
+        /// from that view, the gateway's history is read for the snapshots (its four records)
+        /// and the current topology is kept to be drawn after them.
+        /// </summary>
+        [Fact]
+        public void DownloadSnapshots_OutsideTheView_AsksToSwitch_AndInTheView_ReadsTheHistory()
+        {
+            Run(plugin =>
+            {
+                using (UserAtScreen user = new UserAtScreen())
+                {
+                    DiagnosticsGlobal.objGatewayConnected = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" };
+                    MenuItem(1430).PerformClick();
+                    Console.WriteLine("MSG: " + string.Join(" | ", user.Messages));
+                    Assert.Equal("100001", Internal<WirelessNode>(plugin, "nodeGlobal").SerialNo);
+                    Assert.Equal(3, Internal<System.Data.DataTable>(plugin, "dtNetworkTopology").Rows.Count);
+
+                    Form other = new Form { Text = "Pre-Commissioning", MdiParent = m_mainFrame };
+                    other.Show();
+                    MenuItem(1424).Enabled = true;
+                    MenuItem(1424).PerformClick();
+                    Application.DoEvents();
+                    Assert.Contains(user.Messages, m => m.Contains("Mesh Wireless"));
+                    Assert.Null(Internal<List<byte[]>>(plugin, "m_objEventEntitiesList"));
+
+                    other.Text = Internal<string>(plugin, "MESH_WIRELESS");
+                    MenuItem(1424).PerformClick();
+                    Application.DoEvents();
+                    Assert.Equal(4, Internal<List<byte[]>>(plugin, "m_objEventEntitiesList").Count);
+                    Assert.Equal(3, Internal<System.Data.DataTable>(plugin, "dtCurrentNetworkTopologyBackup").Rows.Count);
+                }
+            });
+        }
+
+        /// <summary>
+        /// 1427: with no device lost since the topology was read, the user's Yes removes nothing
+        /// and says so; after a device was lost, it is taken off the topology.
+        /// </summary>
+        [Fact]
+        public void RemoveLostDevices_RemovesTheLostDevice_OrSaysNoneWasLost()
+        {
+            Run(plugin =>
+            {
+                WirelessPluginClass.objScanForm = new Honeywell.WirelessTool.WirelessPlugin.ScanForm(m_fixture.Comm);
+                using (UserAtScreen user = new UserAtScreen())
+                {
+                    MenuItem(1427).PerformClick();
+                    Application.DoEvents();
+                    Assert.Equal(2, user.Messages.Count);
+
+                    Entity lost = NewEntity("Device", DiagnosticsGlobal.nDeviceEntityTypeCode, "Device 200002");
+                    m_topology.EntityCollection.Add(lost);
+                    Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities").Add(lost);
+                    // As a Device Lost live event leaves it.
+                    typeof(DiagnosticPlugin).GetField("lstRemovedEntities", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(plugin, new List<Entity> { lost });
+                    MenuItem(1427).PerformClick();
+                    Application.DoEvents();
+
+                    Assert.Equal(4, user.Messages.Count);
+                    Assert.NotEqual(user.Messages[1], user.Messages[3]);
+                    Assert.DoesNotContain(lost, Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities"));
+                }
+                WirelessPluginClass.objScanForm.Dispose();
+                WirelessPluginClass.objScanForm = null;
+            });
+        }
+
+        /// <summary>
+        /// Live events: starting them from the view marks them as running; stopping them sends
+        /// the gateway the stop request, which the stand-in accepts.
+        /// </summary>
+        [Fact]
+        public void LiveEvents_StartAndStop()
+        {
+            Run(plugin =>
+            {
+
+                plugin.StartLiveEvents();
+                Assert.Equal(FeatureUnderExecution.LIVE_EVENTS, DiagnosticsGlobal.enumFeatureUnderExecution);
+
+                Assert.Equal(EResult.SUCCESS, plugin.StopLiveEvents());
+                Assert.Equal(FeatureUnderExecution.NONE, DiagnosticsGlobal.enumFeatureUnderExecution);
+            });
+        }
+
+        /// <summary>
+        /// Device click after 1430: the properties of the clicked device are its slot, serial,
+        /// its parent (the gateway, slot 50) with the RSSI; a click outside any device clears the
+        /// selection.
+        /// </summary>
+        [Fact]
+        public void ClickingADevice_ShowsItsParentAndProperties_ClickingOutsideClearsTheSelection()
+        {
+            Run(plugin =>
+            {
+                DiagnosticsGlobal.objGatewayConnected = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" };
+                using (UserAtScreen user = new UserAtScreen())
+                    MenuItem(1430).PerformClick();
+                // The device as the topology drawing makes it.
+                Entity device = NewEntity("Device", DiagnosticsGlobal.nDeviceEntityTypeCode, "Device 200002");
+                foreach (string name in new[] { "UniqueID", "SerialNumber", "SlotNumber", "SLCAddress", "DeviceType" })
+                    device.AddProperty(new Property { Name = name, Value = string.Empty }, enmType.Framework);
+                device.SetPropertyValue("UniqueID", "2");
+                device.SetPropertyValue("SerialNumber", "200002");
+                device.SetPropertyValue("SlotNumber", "2");
+                device.SetPropertyValue("SLCAddress", "2");
+                device.SetPropertyValue("DeviceType", "Detector");
+                Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities").Add(device);
+                EntityCollection clicked = new EntityCollection();
+                clicked.Add(device);
+
+                plugin.SelectedContextChanged(new EntityEventArgs { EntitiesOnEvent = clicked });
+
+                object values = Internal<object>(plugin, "dsplyPropertiesValues");
+                Assert.Equal("2", Field(values, "strSlotNumber"));
+                Assert.Equal("200002", Field(values, "strSerialNumber").TrimStart('0'));
+                Assert.Equal("50", Field(values, "strParent1Slot"));
+                Assert.Equal("60", Field(values, "strParent1RSSI"));
+                Assert.Same(device, Internal<Entity>(plugin, "m_objSelectedEntity"));
+
+                plugin.SelectedContextChanged(new EntityEventArgs { EntitiesOnEvent = new EntityCollection() });
+                Assert.Null(Internal<Entity>(plugin, "m_objSelectedEntity"));
+            });
+        }
+
+        private static string Field(object obj, string strField)
+        {
+            return (string)obj.GetType().GetField(strField).GetValue(obj);
+        }
+
+        /// <summary>The value of an internal field of the program's object.</summary>
+        private static T Internal<T>(object obj, string strField)
+        {
+            return (T)obj.GetType().GetField(strField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(obj);
+        }
+
+        private Entity NewEntity(string strType, int nCode, string strName)
+        {
+            Entity e = new Entity();
+            foreach (string name in new[] { "Id", "Name", "EntityType", "EntityTypeCode", "ProjectId", "IsLoaded" })
+            {
+                Property p = new Property();
+                p.Name = name;
+                p.Value = string.Empty;
+                e.AddProperty(p, enmType.Framework);
+            }
+            e.SetPropertyValue("Id", (++m_nId).ToString());
+            e.SetPropertyValue("Name", strName);
+            e.SetPropertyValue("EntityType", strType);
+            e.SetPropertyValue("EntityTypeCode", nCode.ToString());
+            e.SetPropertyValue("ProjectId", "1");
+            e.SetPropertyValue("IsLoaded", "true");
+            return e;
+        }
+    }
+}
