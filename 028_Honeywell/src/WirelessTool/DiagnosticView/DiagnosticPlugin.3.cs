@@ -429,7 +429,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // Files are named by list position, for example the third image
                                 // becomes Snapshot2.Jpeg; existing files of the same name are
                                 // written over.
-                                string strFilePath = dlg.SelectedPath + "\\Snapshot" + i.ToString() + ".Jpeg";
+                                string strFilePath = System.IO.Path.Combine(dlg.SelectedPath, "Snapshot" + i.ToString() + ".Jpeg");
                                 lstbmpsSnapshots[i].Save(strFilePath, ImageFormat.Jpeg);
                             }
                             catch
@@ -459,8 +459,47 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         public List<Bitmap> DisplayAndCaptureScreenshots(List<DataTable> lstdtSnapshots)
         {
+            lstbmpsSnapshots = new List<Bitmap>();
+            try
+            {
+                if (null != lstdtSnapshots)
+                {
+                    for (int indexSnapshot = 0; indexSnapshot < lstdtSnapshots.Count; indexSnapshot++)
+                    {
+                        if (null != lstdtSnapshots[indexSnapshot])
+                        {
+                            // Every table but the last (the current topology) is drawn as a snapshot.
+                            DisplaySnapshot(lstdtSnapshots[indexSnapshot], (indexSnapshot != (lstdtSnapshots.Count - 1) ? SnapshotSequence.OTHER : SnapshotSequence.LAST));
 
-            return null;
+                            Image imgScreenshot = CaptureCanvasImage(indexSnapshot);
+                            if (null != imgScreenshot)
+                                lstbmpsSnapshots.Add(new Bitmap(imgScreenshot));
+                            else
+                                return null;
+                        }
+                    }
+                }
+                else
+                    lstbmpsSnapshots = null;
+            }
+            catch (Exception)
+            {
+                lstbmpsSnapshots = null;
+            }
+
+            return lstbmpsSnapshots;
+        }
+
+        /// <summary>
+        /// The canvas as the screenshot command saves it (a JPEG file), read back as an image; null
+        /// when the canvas cannot be exported.
+        /// </summary>
+        private Image CaptureCanvasImage(int nIndex)
+        {
+            string strFilePath = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "Snapshot" + nIndex.ToString() + ".Jpeg");
+            if (!WirelessPlugin.WirelessPlugin.planMonEditor_WirelessPlugin.Canvas.ExportAsJpeg(new Uri(strFilePath)))
+                return null;
+            return Image.FromStream(new System.IO.MemoryStream(System.IO.File.ReadAllBytes(strFilePath)));
         }
 
         /// <summary>
