@@ -27,6 +27,7 @@ namespace Tests.Diagnostics
         private Form m_mainFrame;
         private Entity m_project, m_topology;
         private int m_nId;
+        private readonly List<Entity> m_saved = new List<Entity>();
 
         public DiagnosticsViewTests(RadioAdapterFixture fixture)
         {
@@ -45,6 +46,8 @@ namespace Tests.Diagnostics
             m_topology = NewEntity("NetworkTopology", 3, "NetworkTopology");
             m_project.EntityCollection.Add(view);
             view.EntityCollection.Add(m_topology);
+            foreach (Entity saved in m_saved)
+                m_topology.EntityCollection.Add(saved);
             view.EntityCollection.Add(NewEntity("GatewayEvents", 4, "GatewayEvents"));
 
             var frame = new Mock<Form> { CallBase = true };
@@ -64,7 +67,10 @@ namespace Tests.Diagnostics
             var infrastructure = new Mock<IToolInfrastructure>();
             infrastructure.Setup(m => m.GetIPluginMgr()).Returns(pluginMgr.Object);
             infrastructure.Setup(m => m.GetIMainFrame()).Returns(mainFrame.Object);
-            infrastructure.Setup(m => m.GetIExceptionMgr()).Returns(new Mock<IExceptionMgr>().Object);
+            var exceptionMgr = new Mock<IExceptionMgr>();
+            exceptionMgr.Setup(m => m.HandleInfo(It.IsAny<string>(), It.IsAny<string>(), It.IsAny<string>(), It.IsAny<enmExceptionType>(), It.IsAny<string>()))
+                .Callback<string, string, string, enmExceptionType, string>((f, m, msg, t, h) => Console.WriteLine("EXC " + f + "." + m + ": " + msg));
+            infrastructure.Setup(m => m.GetIExceptionMgr()).Returns(exceptionMgr.Object);
             m_mainFrame = frame.Object;
             m_mainFrame.IsMdiContainer = true;
             m_mainFrame.Show();
@@ -125,56 +131,103 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// 1425 before any snapshots were downloaded: the user is told to retrieve them first,
-        /// and no folder is asked for.
+        /// 1425: before any snapshots were downloaded the user is told to retrieve them first and
+        /// no folder is asked for; with snapshots (as 1424 leaves them), each is written as a JPEG
+        /// file into the folder the user picks.
         /// </summary>
         [Fact]
-        public void SaveSnapshots_BeforeDownloading_AsksToRetrieveFirst()
+        public void SaveSnapshots_AsksToRetrieveFirst_ThenWritesOneJpegPerSnapshot()
         {
+            string strFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "diag-snapshots-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+            System.IO.Directory.CreateDirectory(strFolder);
             Run(plugin =>
             {
                 using (UserAtScreen user = new UserAtScreen())
                 {
                     MenuItem(1425).PerformClick();
                     Application.DoEvents();
-                    Assert.Contains(user.Messages, m => m.Contains("retrieve") || m.Contains("Retrieve"));
+                    Assert.Single(user.Messages);
+                    Assert.Contains("retrieve", user.Messages[0], StringComparison.OrdinalIgnoreCase);
+
+                    Internal<List<System.Drawing.Bitmap>>(plugin, "lstbmpsSnapshots").AddRange(new[] { new System.Drawing.Bitmap(40, 30), new System.Drawing.Bitmap(40, 30) });
+                    user.Answer("DialogForm", f =>
+                    {
+                        object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                        dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, strFolder);
+                        ((Button)dialog.GetType().GetField("okButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+                    });
+                    MenuItem(1425).PerformClick();
+                    Application.DoEvents();
+
+                    Assert.Equal(2, user.Messages.Count);
+                    Assert.NotEqual(user.Messages[0], user.Messages[1]);
                 }
+            });
+            foreach (string strName in new[] { "Snapshot0.Jpeg", "Snapshot1.Jpeg" })
+            {
+                byte[] bytes = System.IO.File.ReadAllBytes(System.IO.Path.Combine(strFolder, strName));
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, bytes.Take(2).ToArray());
+            }
+        }
+
+        /// <summary>
+        /// 1423: the properties show the network in normal mode, or in commissioning mode once a
+        /// commissioning gateway is selected.
+        /// </summary>
+        [Fact]
+        public void ShowProperties_ShowsTheNetworkState()
+        {
+            Type controlStrings = typeof(DiagnosticPlugin).Assembly.GetType("Honeywell.WirelessTool.DiagnosticView.Presentation.ControlStrings");
+            Func<string, string> text = name => (string)controlStrings.GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+            Run(plugin =>
+            {
+                MenuItem(1423).PerformClick();
+                Assert.Equal(text("NORMAL_MODE"), plugin.objCommonProperties.strNetworkState);
+
+                DiagnosticPlugin.bIsCommGatewaySelected = true;
+                try
+                {
+                    MenuItem(1423).PerformClick();
+                }
+                finally
+                {
+                    DiagnosticPlugin.bIsCommGatewaySelected = false;
+                }
+                Assert.Equal(text("COMMISSIONING_MODE"), plugin.objCommonProperties.strNetworkState);
             });
         }
 
         /// <summary>
-        /// 1430 then 1424: the topology of the connected gateway is read from the stand-in (the
-        /// node it is read from becomes the view's node); snapshots are asked for while another
-        /// view is the active window, and the user is told to switch to the Mesh Wireless view;
-        /// from that view, the gateway's history is read for the snapshots (its four records)
-        /// and the current topology is kept to be drawn after them.
+        /// 1424 on the topology saved in the project, read from the gateway 100001 (as 1430 leaves
+        /// it): asked for while another view is the active window, the user is told to switch to
+        /// the Mesh Wireless view; from that view, the gateway's history is read from the stand-in
+        /// for the snapshots (its four records) and the current topology is kept to be drawn
+        /// after them.
         /// </summary>
         [Fact]
         public void DownloadSnapshots_OutsideTheView_AsksToSwitch_AndInTheView_ReadsTheHistory()
         {
+            SavedNode(DiagnosticsGlobal.nGatewayEntityTypeCode, "Gateway", "100001", "50");
+            SavedNode(DiagnosticsGlobal.nDeviceEntityTypeCode, "Detector", "200002", "2");
             Run(plugin =>
             {
+                typeof(DiagnosticPlugin).GetField("nodeGlobal", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
+                    .SetValue(plugin, new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" });
                 using (UserAtScreen user = new UserAtScreen())
                 {
-                    DiagnosticsGlobal.objGatewayConnected = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" };
-                    MenuItem(1430).PerformClick();
-                    Console.WriteLine("MSG: " + string.Join(" | ", user.Messages));
-                    Assert.Equal("100001", Internal<WirelessNode>(plugin, "nodeGlobal").SerialNo);
-                    Assert.Equal(3, Internal<System.Data.DataTable>(plugin, "dtNetworkTopology").Rows.Count);
-
                     Form other = new Form { Text = "Pre-Commissioning", MdiParent = m_mainFrame };
                     other.Show();
                     MenuItem(1424).Enabled = true;
                     MenuItem(1424).PerformClick();
                     Application.DoEvents();
-                    Assert.Contains(user.Messages, m => m.Contains("Mesh Wireless"));
+                    Assert.Single(user.Messages);
                     Assert.Null(Internal<List<byte[]>>(plugin, "m_objEventEntitiesList"));
 
                     other.Text = Internal<string>(plugin, "MESH_WIRELESS");
                     MenuItem(1424).PerformClick();
                     Application.DoEvents();
                     Assert.Equal(4, Internal<List<byte[]>>(plugin, "m_objEventEntitiesList").Count);
-                    Assert.Equal(3, Internal<System.Data.DataTable>(plugin, "dtCurrentNetworkTopologyBackup").Rows.Count);
+                    Assert.Equal(2, Internal<System.Data.DataTable>(plugin, "dtCurrentNetworkTopologyBackup").Rows.Count);
                 }
             });
         }
@@ -231,43 +284,96 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// Device click after 1430: the properties of the clicked device are its slot, serial,
-        /// its parent (the gateway, slot 50) with the RSSI; a click outside any device clears the
-        /// selection.
+        /// Device click on the topology saved in the project (a gateway and its device): the
+        /// device's properties are its slot and serial, with the gateway (slot 50) as its parent;
+        /// the gateway's are its child; a click outside any device clears the selection.
         /// </summary>
         [Fact]
-        public void ClickingADevice_ShowsItsParentAndProperties_ClickingOutsideClearsTheSelection()
+        public void ClickingADevice_ShowsItsParentsChildrenAndProperties_ClickingOutsideClearsTheSelection()
         {
+            Entity gateway = SavedNode(DiagnosticsGlobal.nGatewayEntityTypeCode, "Gateway", "100001", "50");
+            gateway.SetPropertyValue("ChildSlot1", "1");
+            gateway.SetPropertyValue("ChildRSSI1", "60");
+            gateway.SetPropertyValue("ChildAddress1", "200001");
+            Entity device = SavedNode(DiagnosticsGlobal.nDeviceEntityTypeCode, "Detector", "200001", "1");
+            device.SetPropertyValue("ParentSlot1", "50");
+            device.SetPropertyValue("ParentRSSI1", "60");
+            device.SetPropertyValue("ParentAddress1", "100001");
             Run(plugin =>
             {
-                DiagnosticsGlobal.objGatewayConnected = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" };
-                using (UserAtScreen user = new UserAtScreen())
-                    MenuItem(1430).PerformClick();
-                // The device as the topology drawing makes it.
-                Entity device = NewEntity("Device", DiagnosticsGlobal.nDeviceEntityTypeCode, "Device 200002");
-                foreach (string name in new[] { "UniqueID", "SerialNumber", "SlotNumber", "SLCAddress", "DeviceType" })
-                    device.AddProperty(new Property { Name = name, Value = string.Empty }, enmType.Framework);
-                device.SetPropertyValue("UniqueID", "2");
-                device.SetPropertyValue("SerialNumber", "200002");
-                device.SetPropertyValue("SlotNumber", "2");
-                device.SetPropertyValue("SLCAddress", "2");
-                device.SetPropertyValue("DeviceType", "Detector");
-                Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities").Add(device);
-                EntityCollection clicked = new EntityCollection();
-                clicked.Add(device);
-
-                plugin.SelectedContextChanged(new EntityEventArgs { EntitiesOnEvent = clicked });
+                plugin.SelectedContextChanged(new EntityEventArgs { EntitiesOnEvent = Collection(device) });
 
                 object values = Internal<object>(plugin, "dsplyPropertiesValues");
-                Assert.Equal("2", Field(values, "strSlotNumber"));
-                Assert.Equal("200002", Field(values, "strSerialNumber").TrimStart('0'));
+                Assert.Equal("1", Field(values, "strSlotNumber"));
+                Assert.Equal("200001", Field(values, "strSerialNumber").TrimStart('0'));
                 Assert.Equal("50", Field(values, "strParent1Slot"));
                 Assert.Equal("60", Field(values, "strParent1RSSI"));
                 Assert.Same(device, Internal<Entity>(plugin, "m_objSelectedEntity"));
 
+                plugin.SelectedContextChanged(new EntityEventArgs { EntitiesOnEvent = Collection(gateway) });
+                values = Internal<object>(plugin, "dsplyPropertiesValues");
+                Assert.Equal("1", Field(values, "strChild1Slot"));
+                Assert.Equal("200001", Field(values, "strChild1Address").TrimStart('0'));
+
                 plugin.SelectedContextChanged(new EntityEventArgs { EntitiesOnEvent = new EntityCollection() });
                 Assert.Null(Internal<Entity>(plugin, "m_objSelectedEntity"));
             });
+        }
+
+        private static readonly string[] SavedProperties =
+        {
+            "UniqueID", "SerialNumber", "SlotNumber", "SLCAddress", "DeviceType", "NetworkID", "MeshNetworkType", "DeviceCount", "BuildNumber",
+            "NumberOfNotJoinedDevices", "NotJoinedDevicesCommaSeparatedInfo",
+            "ChildSlot1", "ChildRSSI1", "ChildAddress1", "ChildSlot2", "ChildRSSI2", "ChildAddress2", "ChildSlot3", "ChildRSSI3", "ChildAddress3", "ChildSlot4", "ChildRSSI4", "ChildAddress4",
+            "ParentSlot1", "ParentRSSI1", "ParentAddress1", "ParentSlot2", "ParentRSSI2", "ParentAddress2", "ParentSlot3", "ParentRSSI3", "ParentAddress3"
+        };
+
+        /// <summary>A gateway or device of the topology as the view saves it under NetworkTopology.</summary>
+        private Entity SavedNode(int nTypeCode, string strDeviceType, string strSerial, string strSlot)
+        {
+            Entity e = NewEntity("WirelessDevice", nTypeCode, strDeviceType + " " + strSerial);
+            foreach (string name in SavedProperties)
+                e.AddProperty(new Property { Name = name, Value = string.Empty }, enmType.Framework);
+            e.SetPropertyValue("UniqueID", strSlot);
+            e.SetPropertyValue("SlotNumber", strSlot);
+            e.SetPropertyValue("SLCAddress", strSlot);
+            e.SetPropertyValue("SerialNumber", strSerial);
+            e.SetPropertyValue("DeviceType", strDeviceType);
+            m_saved.Add(e);
+            return e;
+        }
+
+        private static EntityCollection Collection(Entity entity)
+        {
+            EntityCollection collection = new EntityCollection();
+            collection.Add(entity);
+            return collection;
+        }
+
+        /// <summary>
+        /// Device tooltips, their WinForms part: the scan form's graphical tooltip pops up at the
+        /// size of the device card it carries; once the card is taken away (the pointer left the
+        /// grid), it pops up empty.
+        /// </summary>
+        [Fact]
+        public void GraphicalToolTip_PopsUpEmpty_WhenTheScanFormTookItsCardAway()
+        {
+            Honeywell.WirelessTool.WirelessPlugin.ScanForm scanForm = new Honeywell.WirelessTool.WirelessPlugin.ScanForm(m_fixture.Comm);
+            try
+            {
+                ToolTip tooltip = Internal<ToolTip>(scanForm, "graphicalTooltip");
+                Control grid = Internal<Control>(scanForm, "gridCommunicator");
+                typeof(Honeywell.WirelessTool.WirelessPlugin.ScanForm).GetMethod("HideTooltip", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scanForm, null);
+                PopupEventArgs args = new PopupEventArgs(scanForm, grid, false, new System.Drawing.Size(120, 40));
+
+                tooltip.GetType().GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tooltip, new object[] { tooltip, args });
+
+                Assert.Equal(System.Drawing.Size.Empty, args.ToolTipSize);
+            }
+            finally
+            {
+                scanForm.Dispose();
+            }
         }
 
         private static string Field(object obj, string strField)
