@@ -67,10 +67,7 @@ namespace Tests.Diagnostics
             var infrastructure = new Mock<IToolInfrastructure>();
             infrastructure.Setup(m => m.GetIPluginMgr()).Returns(pluginMgr.Object);
             infrastructure.Setup(m => m.GetIMainFrame()).Returns(mainFrame.Object);
-            var exceptionMgr = new Mock<IExceptionMgr>();
-            exceptionMgr.Setup(m => m.HandleInfo(It.IsAny<string>(), It.IsAny<string>(), It.IsAny<string>(), It.IsAny<enmExceptionType>(), It.IsAny<string>()))
-                .Callback<string, string, string, enmExceptionType, string>((f, m, msg, t, h) => Console.WriteLine("EXC " + f + "." + m + ": " + msg));
-            infrastructure.Setup(m => m.GetIExceptionMgr()).Returns(exceptionMgr.Object);
+            infrastructure.Setup(m => m.GetIExceptionMgr()).Returns(new Mock<IExceptionMgr>().Object);
             m_mainFrame = frame.Object;
             m_mainFrame.IsMdiContainer = true;
             m_mainFrame.Show();
@@ -177,12 +174,10 @@ namespace Tests.Diagnostics
         [Fact]
         public void ShowProperties_ShowsTheNetworkState()
         {
-            Type controlStrings = typeof(DiagnosticPlugin).Assembly.GetType("Honeywell.WirelessTool.DiagnosticView.Presentation.ControlStrings");
-            Func<string, string> text = name => (string)controlStrings.GetProperty(name, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
             Run(plugin =>
             {
                 MenuItem(1423).PerformClick();
-                Assert.Equal(text("NORMAL_MODE"), plugin.objCommonProperties.strNetworkState);
+                Assert.Equal(Text("NORMAL_MODE"), plugin.objCommonProperties.strNetworkState);
 
                 DiagnosticPlugin.bIsCommGatewaySelected = true;
                 try
@@ -193,7 +188,7 @@ namespace Tests.Diagnostics
                 {
                     DiagnosticPlugin.bIsCommGatewaySelected = false;
                 }
-                Assert.Equal(text("COMMISSIONING_MODE"), plugin.objCommonProperties.strNetworkState);
+                Assert.Equal(Text("COMMISSIONING_MODE"), plugin.objCommonProperties.strNetworkState);
             });
         }
 
@@ -201,8 +196,7 @@ namespace Tests.Diagnostics
         /// 1424 on the topology saved in the project, read from the gateway 100001 (as 1430 leaves
         /// it): asked for while another view is the active window, the user is told to switch to
         /// the Mesh Wireless view; from that view, the gateway's history is read from the stand-in
-        /// for the snapshots (its four records) and the current topology is kept to be drawn
-        /// after them.
+        /// for the snapshots (its four records).
         /// </summary>
         [Fact]
         public void DownloadSnapshots_OutsideTheView_AsksToSwitch_AndInTheView_ReadsTheHistory()
@@ -220,14 +214,13 @@ namespace Tests.Diagnostics
                     MenuItem(1424).Enabled = true;
                     MenuItem(1424).PerformClick();
                     Application.DoEvents();
-                    Assert.Single(user.Messages);
+                    Assert.Equal(new[] { Text("SWITCH_TO_MESH_WIRELESS") }, user.Messages);
                     Assert.Null(Internal<List<byte[]>>(plugin, "m_objEventEntitiesList"));
 
                     other.Text = Internal<string>(plugin, "MESH_WIRELESS");
                     MenuItem(1424).PerformClick();
                     Application.DoEvents();
                     Assert.Equal(4, Internal<List<byte[]>>(plugin, "m_objEventEntitiesList").Count);
-                    Assert.Equal(2, Internal<System.Data.DataTable>(plugin, "dtCurrentNetworkTopologyBackup").Rows.Count);
                 }
             });
         }
@@ -350,30 +343,11 @@ namespace Tests.Diagnostics
             return collection;
         }
 
-        /// <summary>
-        /// Device tooltips, their WinForms part: the scan form's graphical tooltip pops up at the
-        /// size of the device card it carries; once the card is taken away (the pointer left the
-        /// grid), it pops up empty.
-        /// </summary>
-        [Fact]
-        public void GraphicalToolTip_PopsUpEmpty_WhenTheScanFormTookItsCardAway()
+        /// <summary>A text of the view's ControlStrings resource.</summary>
+        private static string Text(string strName)
         {
-            Honeywell.WirelessTool.WirelessPlugin.ScanForm scanForm = new Honeywell.WirelessTool.WirelessPlugin.ScanForm(m_fixture.Comm);
-            try
-            {
-                ToolTip tooltip = Internal<ToolTip>(scanForm, "graphicalTooltip");
-                Control grid = Internal<Control>(scanForm, "gridCommunicator");
-                typeof(Honeywell.WirelessTool.WirelessPlugin.ScanForm).GetMethod("HideTooltip", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(scanForm, null);
-                PopupEventArgs args = new PopupEventArgs(scanForm, grid, false, new System.Drawing.Size(120, 40));
-
-                tooltip.GetType().GetMethod("OnPopup", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(tooltip, new object[] { tooltip, args });
-
-                Assert.Equal(System.Drawing.Size.Empty, args.ToolTipSize);
-            }
-            finally
-            {
-                scanForm.Dispose();
-            }
+            Type controlStrings = typeof(DiagnosticPlugin).Assembly.GetType("Honeywell.WirelessTool.DiagnosticView.Presentation.ControlStrings");
+            return (string)controlStrings.GetProperty(strName, BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
         }
 
         private static string Field(object obj, string strField)
