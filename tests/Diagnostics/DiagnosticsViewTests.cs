@@ -165,6 +165,7 @@ namespace Tests.Diagnostics
                 byte[] bytes = System.IO.File.ReadAllBytes(System.IO.Path.Combine(strFolder, strName));
                 Assert.Equal(new byte[] { 0xFF, 0xD8 }, bytes.Take(2).ToArray());
             }
+            System.IO.Directory.Delete(strFolder, true);
         }
 
         /// <summary>
