@@ -2496,7 +2496,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 			{
 				string[] strSplitFileName = strLocation.Split('\\');
 				string[] strFileNameWithExtension = new System.String[strSplitFileName.Length];
-				strFileNameWithExtension = strLocation.Split('\\');
+				strFileNameWithExtension = strLocation.Split(Path.DirectorySeparatorChar);
 				return strFileNameWithExtension[strFileNameWithExtension.Length - 1];
 			}
 			catch { }
