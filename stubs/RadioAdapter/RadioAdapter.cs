@@ -344,7 +344,8 @@ namespace RadioAdapter
                     node.Password = text;
                     break;
                 case MessageType.WIRELESS_AUTHENTICATION_COMMAND:
-                    if (text != node.Password) { node.Naks++; return null; }
+                    // The tool puts a space before a password shorter than the minimum length.
+                    if (text.TrimStart(' ') != node.Password) { node.Naks++; return null; }
                     break;
                 case MessageType.PROFILE_INFORMATION_DOWNLOAD:
                     node.Profile = payload;

@@ -21,16 +21,55 @@ namespace Tests.Plugin
             Assert.Equal(new[] { "Opened", "Plant A", "Closed", "Opened", "Hall B" }, arrResult);
         }
 
-        private static string[] CreateEditCloseOpen(string strFolder)
+        // Job 2: once a jobsite is open, the plug-in's views are on the menus and the toolbar its
+        // Initialize leaves shown (the View menu rebuilt from its first three items, the Screen
+        // menu shown), and the Screen menu's Pre-Commissioning item switches to that view.
+        [Fact]
+        public void Views_are_on_the_menus_and_toolbar_and_the_screen_menu_switches_the_view()
+        {
+            string[] arrResult = Run(SwitchViewFromTheScreenMenu);
+            Assert.Equal(new[] { "Site1.mdb", "shown 1001 1301 1302 1303 1304 1309 1311", "hidden 1305 1306", "toolbar 2101 2102 2103", "PreCommPlugin" }, arrResult);
+        }
+
+        private static string[] SwitchViewFromTheScreenMenu(string strFolder)
+        {
+            BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
+            MainFrame objMainFrame = (MainFrame)Application.OpenForms.Cast<Form>().First(f => f is MainFrame);
+            // The plug-in's menu items by whether they and their menu are shown (Connect hides the
+            // bar that holds the menus and toolbars; the items keep their own state).
+            var arrItems = objMainFrame.MainMenuStrip.Items.OfType<CustomMenuItem>()
+                .SelectMany(m => m.DropDownItems.OfType<CustomMenuItem>().Select(i => new { Item = i, Shown = m.Available && i.Available }))
+                .Where(i => i.Item.MenuCode > 1000 && i.Item.MenuCode < 2000).OrderBy(i => i.Item.MenuCode).ToArray();
+            string[] arrTools = objMainFrame.GetIToolbarMgr().GetMainFrameToolStipList().Cast<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>())
+                .Where(i => i.Available && i.Enabled && i.Tag != null && i.Tag.ToString().StartsWith("210")).Select(i => i.Tag.ToString()).Distinct().OrderBy(t => t).ToArray();
+            // The item goes to the plug-in as the host's DefaultHandler hands a menu item over.
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin objPlugin = (Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin)Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIPlugin();
+            objPlugin.MenuEventHandler(arrItems.First(i => i.Shown && i.Item.MenuCode == 1301).Item, EventArgs.Empty);
+            object objView = objPlugin.m_objICurrentViewPlugin;
+            return new[] { Find<TextBox>(objStart, c => c.Name == "textBoxName").Text,
+                "shown " + string.Join(" ", arrItems.Where(i => i.Shown).Select(i => i.Item.MenuCode.ToString()).ToArray()),
+                "hidden " + string.Join(" ", arrItems.Where(i => !i.Shown).Select(i => i.Item.MenuCode.ToString()).ToArray()),
+                "toolbar " + string.Join(" ", arrTools),
+                objView == null ? "no view" : objView.GetType().Name };
+        }
+
+        /// <summary>Start Using, Create Jobsite: Site1 at Plant A, saved as Site1.mdb in the folder.</summary>
+        private static BaseFormTillDatabaseOp CreateJobsite(string strFolder)
         {
             BaseFormTillDatabaseOp objStart = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objBaseFormTillDatabaseOp;
-            string strPath = Path.Combine(strFolder, "Site1.mdb");
             Click(objStart, "buttonStart");
             Click(objStart, "buttonCreate");
             Find<TextBox>(objStart, c => c.Name == "textBoxJobsiteName").Text = "Site1";
             Find<TextBox>(objStart, c => c.Name == "textBoxJobsiteLocation").Text = "Plant A";
-            AnswerNextFileDialog(strPath);
+            AnswerNextFileDialog(Path.Combine(strFolder, "Site1.mdb"));
             Click(objStart, "buttonCreateNow");
+            return objStart;
+        }
+
+        private static string[] CreateEditCloseOpen(string strFolder)
+        {
+            string strPath = Path.Combine(strFolder, "Site1.mdb");
+            BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
             string strCreated = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString();
             string strLocation = Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text;
             // The jobsite screen: location edited, saved, the jobsite closed.

@@ -42,16 +42,22 @@ namespace Tests.Plugin
             mockComm.Setup(m => m.OpenPort()).Returns(EResult.SUCCESS);
             mockComm.Setup(m => m.SendPacket(It.IsAny<WirelessPacket>(), It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstReplies, It.IsAny<DiagnosticParsing>()))
                 .Returns(enumSendResult);
+            return ScanFormOn(mockComm.Object);
+        }
+
+        /// <summary>The test run's communicator over the given communication manager, its node lists emptied.</summary>
+        internal static ScanForm ScanFormOn(ICommManager objComm)
+        {
             if (s_objScanForm == null)
             {
-                s_objScanForm = new ScanForm(mockComm.Object);
+                s_objScanForm = new ScanForm(objComm);
                 // The scan loop (backgroundWorker1) is not run here: it polls the radio link in a
-                // loop on a pool thread, and the tests give the replies themselves.
+                // loop on a pool thread, and the tests send their requests themselves.
                 FieldInfo objWorkerField = typeof(ScanForm).GetField("backgroundWorker1", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
                 System.ComponentModel.BackgroundWorker objWorker = (System.ComponentModel.BackgroundWorker)objWorkerField.GetValue(s_objScanForm);
                 objWorker.DoWork -= (System.ComponentModel.DoWorkEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.DoWorkEventHandler), s_objScanForm, "backgroundWorker1_DoWork");
             }
-            s_objScanForm.SetCommManagerProperties(mockComm.Object);
+            s_objScanForm.SetCommManagerProperties(objComm);
             s_objScanForm.lstGUINodesGateways.Clear();
             s_objScanForm.lstGUINodesInRange.Clear();
             s_objScanForm.lstGUINodesOutOfRange.Clear();
@@ -181,32 +187,6 @@ namespace Tests.Plugin
 
             Assert.Equal(new[] { (int)EResult.SUCCESS, 0 }, lstResults.ToArray());
             Assert.Equal("77", uctrlPreCommn.objSystemConfig.devicesProfileAssigned.Single().strMeshID);
-        }
-
-        // Job 6: a password the gateway accepts verifies; a wrong one (reply 0) fails and no reply at all is kept apart.
-        [Theory]
-        [InlineData(1, EResult.SUCCESS)]
-        [InlineData(0, EResult.FAILED)]
-        public void Password_verification_follows_the_gateway_answer(byte bAnswer, EResult enumExpected)
-        {
-            Mock<ICommManager> mockComm;
-            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket> { Reply(bAnswer) }, out mockComm);
-
-            EResult enumResult = objScanForm.passwordVerification(new WirelessNode { SerialNo = "100001", strSoftwareVersion = "4.1" }, "4321");
-
-            Assert.Equal(enumExpected, enumResult);
-        }
-
-        // Job 6: locking a gateway succeeds on its success code and fails when the request is not sent.
-        [Fact]
-        public void Lock_gateway_reads_the_success_code_of_the_second_reply()
-        {
-            Mock<ICommManager> mockComm;
-            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket> { Reply(0), Reply(0, 0, 0, 0, 0, 0, 0, 2) }, out mockComm);
-            Assert.Equal(0, objScanForm.lockUnlockGatewayCode(new WirelessPacket { MessageType = MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND }, true));
-
-            ScanForm objFailing = MakeScanForm(EResult.FAILED, new List<WirelessPacket>(), out mockComm);
-            Assert.Equal(-1, objFailing.lockUnlockGatewayCode(new WirelessPacket { MessageType = MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND }, true));
         }
     }
 }
