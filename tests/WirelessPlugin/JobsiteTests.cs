@@ -152,6 +152,9 @@ namespace Tests.Plugin
             {
                 string strFolder = Path.Combine(Path.GetTempPath(), "Jobsite_" + Guid.NewGuid().ToString("N"));
                 Directory.CreateDirectory(strFolder);
+                // Mono's file dialogs start in the desktop folder and refuse to save while it is missing.
+                string strDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
+                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", strFolder);
                 // The plug-in reads its settings from Application.StartupPath\Config, which in a test is the runner's folder.
                 string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
                 if (!File.Exists(strIni))
@@ -179,6 +182,7 @@ namespace Tests.Plugin
                 {
                     objMainFrame.Dispose();
                     Directory.Delete(strFolder, true);
+                    Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", strDesktop);
                     File.Delete(strTemplate);
                 }
             }
