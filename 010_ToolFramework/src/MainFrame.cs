@@ -1180,7 +1180,7 @@ namespace ToolFramework
             }
 
             string strToolName = Constants.EMPTY_STRING;
-            strToolName = sender.ToString();
+            strToolName = sender.ToString() ?? Constants.EMPTY_STRING;
             strToolName = strToolName.Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
             objMenuDetails.MenuName = strToolName;
             objMenuDetails.MenuCode = nToolCode;

@@ -63,8 +63,8 @@ namespace ToolFramework
         public const string DEFAULT_TOOL_ITEM_TYPE = "Button";
         public const string DESCRIPTION = "Description";
         public const string DOCK_ATTRIBUTE = "Dock";
-        public const int DYNAMIC_MENU_MAX_VALUE = 1999;
-        public const int DYNAMIC_MENU_MIN_VALUE = 1000;
+        public const int DYNAMIC_MENU_MAX_VALUE = 5999;
+        public const int DYNAMIC_MENU_MIN_VALUE = 5000;
         public const string EC_ELEMENT = "EC";
         public const string EDITOR_IMAGE = "EntityImage";
         public const string EDLFILE = "EDLFile";
