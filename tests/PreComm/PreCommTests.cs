@@ -108,37 +108,69 @@ namespace Tests.PreComm
         }
 
         [Fact]
-        public void OpenPreCommissioning_ShowsProfilesNodesAndProperties()
+        public void OpenPreCommissioning_FromTheStart_ShowsProfilesNodesAndProperties()
         {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm))
+            string[] result = PreCommProgram.Run(OpenFromTheStart);
+            Assert.True(false, string.Join("\n", result));
+        }
+
+        private static string[] OpenFromTheStart(PreCommProgram program)
+        {
             using (UserAtScreen user = new UserAtScreen())
             {
-                Entity stored = host.NewEntity("PreCommProfile", 6, "Stored");
-                stored.SetPropertyValue("NetworkID", "12");
-                host.Profiles.EntityCollection.Add(stored);
-                host.ScanAnswer.Add(new WirelessNode { SerialNo = "200004", Type = NodeType.Sounder, State = NodeState.FactoryFresh });
-                host.ScanAnswer.Add(new WirelessNode { SerialNo = "200002", Type = NodeType.Detector, State = NodeState.FactoryFresh });
-
-                // The first screen: Next without a mode only asks for one.
-                PrecommOptionsSelection options = host.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
-                Screenshot("first-screen");
-                PreCommHost.Find<Button>(options, "btnNext").PerformClick();
-                Assert.Contains(user.Messages, m => m.Contains("select an installation mode"));
-                Assert.Empty(host.MainFrame.MdiChildren.OfType<MainContainer>());
-
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-                ListView profiles = PreCommHost.Field<ListView>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "lstProfiles");
-                ListView nodes = PreCommHost.Field<ListView>(PreCommHost.Field<NodeListViewer>(main, "nodeListViewer"), "lstNodes");
-                Assert.Equal(new[] { "Stored" }, profiles.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray());
-                Assert.Equal(2, nodes.Items.Count);
-
-                foreach (ListViewItem item in nodes.Items) item.Selected = false;
-                nodes.Items[0].Selected = true;
-                Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
-                Assert.True(PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is NodeProperty), string.Join("|", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)) + " errors: " + string.Join("|", host.Errors) + " msgs: " + string.Join("|", user.Messages));
-                Screenshot("main-container");
-                Assert.Empty(host.Errors);
+                List<string> seen = new List<string>();
+                program.CreateJobsite(user, "Site1");
+                seen.Add("status " + Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus);
+                Entity project = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIProjectMgr.GetActiveProject();
+                seen.Add("tree " + Tree(project));
+                // The communicator finds the devices the view's scan offers.
+                Control start = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objBaseFormTillDatabaseOp;
+                PreCommHost.Find<Button>(start, "buttonContinue").PerformClick();
+                Func<int> found = () => Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm == null ? -1
+                    : Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm.lstGUINodesGateways.Count + Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm.lstGUINodesInRange.Count;
+                PreCommHost.WaitFor(() => found() >= 3, 60000);
+                seen.Add("found " + found());
+                ToolStripItem item = program.ToolbarItem(2101);
+                seen.Add("item " + (item == null ? "none" : item.Name + " enabled=" + item.Enabled));
+                program.Click(item);
+                seen.Add("mdi " + string.Join(",", program.MainFrame.MdiChildren.Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))));
+                PrecommOptionsSelection options = program.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().FirstOrDefault();
+                if (options != null)
+                {
+                    PreCommHost.Find<RadioButton>(options, "rbAdvanceInstallation").Checked = true;
+                    string[] offered = null;
+                    user.Answer("NodeScan", form =>
+                    {
+                        CheckedListBox list = AllControls(form).OfType<CheckedListBox>().First();
+                        offered = list.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+                        for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
+                        AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    });
+                    PreCommHost.Find<Button>(options, "btnNext").PerformClick();
+                    seen.Add("offered " + (offered == null ? "none" : string.Join(",", offered)));
+                    seen.Add("mdi " + string.Join(",", program.MainFrame.MdiChildren.Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))));
+                    MainContainer main = program.MainFrame.MdiChildren.OfType<MainContainer>().FirstOrDefault();
+                    if (main != null)
+                    {
+                        seen.Add("profiles " + ProfileRows(main).Items.Count + " nodes " + string.Join("|", NodeRows(main).Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text)))));
+                        if (NodeRows(main).Items.Count > 0)
+                        {
+                            NodeRows(main).Items[0].Selected = true;
+                            Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
+                            PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is NodeProperty, 5000);
+                            seen.Add("panel " + string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)));
+                        }
+                    }
+                }
+                seen.Add("forms " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))));
+                seen.AddRange(user.Messages);
+                return seen.ToArray();
             }
+        }
+
+        private static string Tree(Entity e)
+        {
+            return e.EntityType + (e.EntityCollection.Count == 0 ? "" : "(" + string.Join(",", e.EntityCollection.Cast<Entity>().Select(Tree).ToArray()) + ")");
         }
 
         /// <summary>With PRECOMM_SHOTS set to a folder, saves the screen there (import, under Xvfb).</summary>
@@ -441,7 +473,7 @@ namespace Tests.PreComm
         }
 
         /// <summary>Types the file name into Mono's file dialog and presses its Save button.</summary>
-        private static void SaveAs(Form form, string file)
+        internal static void SaveAs(Form form, string file)
         {
             ComboBox name = form.Controls.Find("fileNameComboBox", true).OfType<ComboBox>().FirstOrDefault()
                 ?? AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
@@ -450,7 +482,7 @@ namespace Tests.PreComm
             typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(save, new object[] { EventArgs.Empty });
         }
 
-        private static IEnumerable<Control> AllControls(Control parent)
+        internal static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
