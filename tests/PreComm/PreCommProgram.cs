@@ -36,6 +36,8 @@ namespace Tests.PreComm
         public string[] Run(string strType, string strMethod)
         {
             Folder = Path.Combine(Path.GetTempPath(), "PreComm_" + Guid.NewGuid().ToString("N"));
+            // Mono's file dialog opens in the desktop folder and refuses every name while that folder is missing.
+            Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             Directory.CreateDirectory(Folder);
             // The plug-in reads its settings from Application.StartupPath\Config, in a test the runner's folder.
             string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");

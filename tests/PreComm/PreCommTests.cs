@@ -114,6 +114,7 @@ namespace Tests.PreComm
             Assert.True(false, string.Join("\n", result));
         }
 
+        internal static string[] OpenFromTheStartDbg(PreCommProgram program) { return OpenFromTheStart(program); }
         private static string[] OpenFromTheStart(PreCommProgram program)
         {
             using (UserAtScreen user = new UserAtScreen())
@@ -125,10 +126,10 @@ namespace Tests.PreComm
                 seen.Add("tree " + Tree(project));
                 // The communicator finds the devices the view's scan offers.
                 Control start = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objBaseFormTillDatabaseOp;
-                PreCommHost.Find<Button>(start, "buttonContinue").PerformClick();
+                if (Environment.GetEnvironmentVariable("PRECOMM_NOWAIT") == null) PreCommHost.Find<Button>(start, "buttonContinue").PerformClick();
                 Func<int> found = () => Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm == null ? -1
                     : Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm.lstGUINodesGateways.Count + Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm.lstGUINodesInRange.Count;
-                PreCommHost.WaitFor(() => found() >= 3, 60000);
+                PreCommHost.WaitFor(() => found() >= 3, Environment.GetEnvironmentVariable("PRECOMM_NOWAIT") != null ? 3000 : 60000);
                 seen.Add("found " + found());
                 ToolStripItem item = program.ToolbarItem(2101);
                 seen.Add("item " + (item == null ? "none" : item.Name + " enabled=" + item.Enabled));
@@ -138,6 +139,8 @@ namespace Tests.PreComm
                 if (options != null)
                 {
                     PreCommHost.Find<RadioButton>(options, "rbAdvanceInstallation").Checked = true;
+                    seen.Add("menu " + string.Join(",", program.MainFrame.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.GetType().Name + ":" + (i.Text ?? "null"))));
+                    options.WindowState = FormWindowState.Normal;
                     string[] offered = null;
                     user.Answer("NodeScan", form =>
                     {
