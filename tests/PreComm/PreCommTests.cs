@@ -107,73 +107,62 @@ namespace Tests.PreComm
             Click(panel, "btnConfigure");
         }
 
+        /// <summary>
+        /// Job 1 from the program's start: a jobsite created on the plug-in's start screens holds
+        /// a stored profile; the toolbar's pre-commissioning item (2101) switches the plug-in to
+        /// the view, whose first screen first asks for a mode (the mistake of none), then opens
+        /// the profile list, the node list of the devices the user picks in the plug-in's scan
+        /// dialog (the communicator's devices: none here, it finds no adapter without a USB
+        /// arrival), and a profile's panel.
+        /// </summary>
         [Fact]
         public void OpenPreCommissioning_FromTheStart_ShowsProfilesNodesAndProperties()
         {
             string[] result = PreCommProgram.Run(OpenFromTheStart);
-            Assert.True(false, string.Join("\n", result));
+            Assert.Equal(new[] { "asked for a mode", "profiles: Stored", "scan dialog: 0 devices", "nodes: 0", "panel: ProfileProperty" }, result);
         }
 
-        internal static string[] OpenFromTheStartDbg(PreCommProgram program) { return OpenFromTheStart(program); }
         private static string[] OpenFromTheStart(PreCommProgram program)
         {
             using (UserAtScreen user = new UserAtScreen())
             {
                 List<string> seen = new List<string>();
                 program.CreateJobsite(user, "Site1");
-                seen.Add("status " + Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus);
-                Entity project = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIProjectMgr.GetActiveProject();
-                seen.Add("tree " + Tree(project));
-                // The communicator finds the devices the view's scan offers.
-                Control start = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objBaseFormTillDatabaseOp;
-                if (Environment.GetEnvironmentVariable("PRECOMM_NOWAIT") == null) PreCommHost.Find<Button>(start, "buttonContinue").PerformClick();
-                Func<int> found = () => Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm == null ? -1
-                    : Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm.lstGUINodesGateways.Count + Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm.lstGUINodesInRange.Count;
-                PreCommHost.WaitFor(() => found() >= 3, Environment.GetEnvironmentVariable("PRECOMM_NOWAIT") != null ? 3000 : 60000);
-                seen.Add("found " + found());
-                ToolStripItem item = program.ToolbarItem(2101);
-                seen.Add("item " + (item == null ? "none" : item.Name + " enabled=" + item.Enabled));
-                program.Click(item);
-                seen.Add("mdi " + string.Join(",", program.MainFrame.MdiChildren.Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))));
-                PrecommOptionsSelection options = program.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().FirstOrDefault();
-                if (options != null)
+                IProjectMgr projects = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIProjectMgr;
+                Entity profiles = projects.GetActiveProject().EntityCollection.GetEntity("PreCommView").EntityCollection.GetEntity("PreCommProfiles");
+                Entity stored = projects.CreateEntity(profiles, profiles.GetPropertyValue("ProjectId"), profiles.GetPropertyValue("Id"), 6, false);
+                stored.SetPropertyValue("Name", "Stored");
+                projects.AddToParent(stored, profiles);
+
+                program.Click(program.ToolbarItem(2101));
+                PrecommOptionsSelection options = program.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
+                PreCommHost.Find<Button>(options, "btnNext").PerformClick();
+                seen.Add(user.Messages.Any(m => m.Contains("select an installation mode")) && !program.MainFrame.MdiChildren.OfType<MainContainer>().Any() ? "asked for a mode" : "did not ask: " + string.Join("|", user.Messages));
+                PreCommHost.Find<RadioButton>(options, "rbAdvanceInstallation").Checked = true;
+                // Under Mono a maximized MDI child puts menu items without text on the main menu,
+                // where the main frame's window-menu lookup stops; the user restores the screen first.
+                options.WindowState = FormWindowState.Normal;
+                string[] offered = null;
+                user.Answer("NodeScan", form =>
                 {
-                    PreCommHost.Find<RadioButton>(options, "rbAdvanceInstallation").Checked = true;
-                    seen.Add("menu " + string.Join(",", program.MainFrame.MainMenuStrip.Items.Cast<ToolStripItem>().Select(i => i.GetType().Name + ":" + (i.Text ?? "null"))));
-                    options.WindowState = FormWindowState.Normal;
-                    string[] offered = null;
-                    user.Answer("NodeScan", form =>
-                    {
-                        CheckedListBox list = AllControls(form).OfType<CheckedListBox>().First();
-                        offered = list.Items.Cast<object>().Select(o => o.ToString()).ToArray();
-                        for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
-                        AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
-                    });
-                    PreCommHost.Find<Button>(options, "btnNext").PerformClick();
-                    seen.Add("offered " + (offered == null ? "none" : string.Join(",", offered)));
-                    seen.Add("mdi " + string.Join(",", program.MainFrame.MdiChildren.Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))));
-                    MainContainer main = program.MainFrame.MdiChildren.OfType<MainContainer>().FirstOrDefault();
-                    if (main != null)
-                    {
-                        seen.Add("profiles " + ProfileRows(main).Items.Count + " nodes " + string.Join("|", NodeRows(main).Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text)))));
-                        if (NodeRows(main).Items.Count > 0)
-                        {
-                            NodeRows(main).Items[0].Selected = true;
-                            Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
-                            PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is NodeProperty, 5000);
-                            seen.Add("panel " + string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)));
-                        }
-                    }
-                }
-                seen.Add("forms " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))));
-                seen.AddRange(user.Messages);
+                    CheckedListBox list = AllControls(form).OfType<CheckedListBox>().First();
+                    offered = list.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+                    for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
+                    AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                });
+                PreCommHost.Find<Button>(options, "btnNext").PerformClick();
+                MainContainer main = program.MainFrame.MdiChildren.OfType<MainContainer>().Single();
+                ListView profileRows = ProfileRows(main);
+                seen.Add("profiles: " + string.Join(",", profileRows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray()));
+                seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + offered.Length + " devices");
+                seen.Add("nodes: " + NodeRows(main).Items.Count);
+                profileRows.Items[0].Selected = true;
+                Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
+                PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is ProfileProperty, 5000);
+                seen.Add("panel: " + string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)));
+                Screenshot("main-container");
                 return seen.ToArray();
             }
-        }
-
-        private static string Tree(Entity e)
-        {
-            return e.EntityType + (e.EntityCollection.Count == 0 ? "" : "(" + string.Join(",", e.EntityCollection.Cast<Entity>().Select(Tree).ToArray()) + ")");
         }
 
         /// <summary>With PRECOMM_SHOTS set to a folder, saves the screen there (import, under Xvfb).</summary>
