@@ -10,6 +10,6 @@ namespace ToolFramework
     {
         DOWNLOADEDNODESLIST = 39,
         SENDNODESLIST = 40,
-        MODIFICATIONRECORDS = 41
+        MODIFICATIONRECORDS = 58
     }
 }
