@@ -53,6 +53,44 @@ namespace Tests.Plugin
                 objView == null ? "no view" : objView.GetType().Name };
         }
 
+        // The new jobsite holds the branches the views look up by name (the jobsite template, kept
+        // in its file and read again when it is opened), and toolbar 2102 starts the diagnostic
+        // view on its DiagnosticView/NetworkTopology, for which the rules give the planning editor.
+        [Fact]
+        public void New_jobsite_holds_the_views_branches_and_the_diagnostic_view_starts_on_its_topology()
+        {
+            string[] arrResult = Run(ReopenAndStartTheDiagnosticView);
+            Assert.Equal(new[] { "Opened", "DeviceLabels DiagnosticView DownloadedNodesList HFCommunicator HFSiteSurveyView NetworkStatisticsView PreCommView ProjectProperties1 SiteSurveyView",
+                "DiagnosticView: GatewayEvents NetworkTopology", "PreCommView: PreCommProfiles PreCommWirelessNodes",
+                "DiagnosticPlugin", "NetworkTopology 57", "Custom PlanningEditor.dll ToolFramework.PlanningEditorAdaptor" }, arrResult);
+        }
+
+        private static string[] ReopenAndStartTheDiagnosticView(string strFolder)
+        {
+            BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
+            Click(objStart, "buttonClose");
+            AnswerNextFileDialog(Path.Combine(strFolder, "Site1.mdb"));
+            Click(objStart, "buttonOpen");
+            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin objPlugin = (Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin)Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIPlugin();
+            IPluginContainer objContainer = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer();
+            Entity objProject = objContainer.GetIProjectMgr().GetActiveProject();
+            Func<Entity, string> fnChildren = e => string.Join(" ", e.EntityCollection.Cast<Entity>().Select(c => c.Name).OrderBy(n => n).ToArray());
+            string[] arrBranches = { Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), fnChildren(objProject),
+                "DiagnosticView: " + fnChildren(objProject.EntityCollection.GetEntity("DiagnosticView")), "PreCommView: " + fnChildren(objProject.EntityCollection.GetEntity("PreCommView")) };
+            // Toolbar 2102 as its Click handler hands it to MainFrame.DefaultHandler.
+            MainFrame objMainFrame = (MainFrame)Application.OpenForms.Cast<Form>().First(f => f is MainFrame);
+            ToolStripItem objItem = objMainFrame.GetIToolbarMgr().GetMainFrameToolStipList().Cast<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>())
+                .First(i => i is CustomToolbarItem && Convert.ToString(i.Tag) == "2102");
+            objMainFrame.DefaultHandler(objItem, new MenuDetails { MenuCode = 2102, MenuName = objItem.Name, MenuEventMap = ((CustomToolbarItem)objItem).EventMap, MenuImage = objItem.Image });
+            object objView = objPlugin.m_objICurrentViewPlugin;
+            Entity objTopology = objView == null ? null : (Entity)objView.GetType().GetField("entCurrentNetworkTopology", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(objView);
+            EditorRules objRule = null;
+            bool bRule = objTopology != null && objContainer.GetIRulesMgr().GetEditorRuleForEntity(objTopology.EntityTypeCode, "Double Click", "WirelessView", ref objRule);
+            return arrBranches.Concat(new[] { objView == null ? "no view" : objView.GetType().Name,
+                objTopology == null ? "no topology" : objTopology.Name + " " + objTopology.EntityTypeCode,
+                bRule ? objRule.m_strEditor + " " + objRule.m_strDllPath + " " + objRule.m_strDllNameSpace : "no rule" }).ToArray();
+        }
+
         /// <summary>Start Using, Create Jobsite: Site1 at Plant A, saved as Site1.mdb in the folder.</summary>
         private static BaseFormTillDatabaseOp CreateJobsite(string strFolder)
         {
