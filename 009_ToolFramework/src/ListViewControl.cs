@@ -311,6 +311,8 @@ namespace ToolFramework
             bool bReturn = true;
             ImageList objImageListSmall = new ImageList();
             this.Dock = DockStyle.Fill;
+            // A refresh replaces the list it showed.
+            if (m_objCurrentList != null) this.Controls.Remove(m_objCurrentList);
             m_objCurrentList = new ListView();
             objImageListSmall.ImageSize = new System.Drawing.Size(32, 32);
             objImageListSmall.ColorDepth = ColorDepth.Depth16Bit;

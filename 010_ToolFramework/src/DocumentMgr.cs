@@ -3,14 +3,15 @@ using System.Collections;
 using System.Globalization;
 using System.Resources;
 using System.Windows.Forms;
+using System.Xml;
 
 namespace ToolFramework
 {
     /// <summary>
     /// The main frame's windows: editor and view windows (CustomWindow, the view as its first
-    /// control) by name, the active one, and the views of each kind. Opening views from the view
-    /// rules (InvokeView and the editors) is not written yet; the multiple editor's tabs open
-    /// theirs (InvokeMultipleEditorView).
+    /// control) by name, the active one, and the views of each kind: the docked views the TDL
+    /// names (Initialize) and the editors the editor rules open (InvokeView, and the multiple
+    /// editor's tabs through InvokeMultipleEditorView).
     /// </summary>
     public class DocumentMgr : IDocumentMgr
     {
@@ -128,7 +129,32 @@ namespace ToolFramework
             }
         }
 
-        public bool InvokeView(Entity objEntity, EditorRules objEditorRule, string strTreeNodeFullPath) { return false; }
+        /// <summary>
+        /// Opens the editor the rule names on the entity in a document window of the main frame,
+        /// titled with the entity's tree path; a window of that title already open is brought to
+        /// the front instead.
+        /// </summary>
+        public bool InvokeView(Entity objEntity, EditorRules objEditorRule, string strTreeNodeFullPath)
+        {
+            CustomWindow objWindow = FindWindowByName(strTreeNodeFullPath);
+            if (objWindow != null)
+            {
+                objWindow.Activate();
+                return true;
+            }
+            Control objView = (Control)CreateEditor(objEntity, objEditorRule, "InvokeView");
+            if (objView == null)
+            {
+                return false;
+            }
+            objWindow = new CustomWindow();
+            objWindow.Text = strTreeNodeFullPath;
+            objWindow.Tag = objEntity;
+            objView.Dock = DockStyle.Fill;
+            objWindow.Controls.Add(objView);
+            AddChildToMainFrame(objWindow, enmFormStyle.Floating);
+            return true;
+        }
 
         public bool InvokeFormEditor(Entity objEntity, EditorRules objEditorRule, string strTreeNodeFullPath) { return false; }
 
@@ -139,37 +165,47 @@ namespace ToolFramework
 
         /// <summary>
         /// Opens the editor the rule names (its DLL and type, an IView) on the entity in a tab of
-        /// the multiple editor, as the editors' bitmaps are made (MainFrame.GetBitMap).
+        /// the multiple editor.
         /// </summary>
         public bool InvokeMultipleEditorView(object tabsheet, Entity objEntity, EditorRules objEditorRule)
         {
             TabPage objTab = tabsheet as TabPage;
-            if (objTab == null || objEntity == null || objEditorRule == null || string.IsNullOrEmpty(objEditorRule.m_strDllPath))
+            Control objView = objTab == null ? null : (Control)CreateEditor(objEntity, objEditorRule, "InvokeMultipleEditorView");
+            if (objView == null)
             {
                 return false;
+            }
+            objView.Dock = DockStyle.Fill;
+            objTab.Controls.Add(objView);
+            return true;
+        }
+
+        /// <summary>
+        /// The editor the rule names (its DLL and type, an IView), connected to the entity,
+        /// localized and initialized, as the editors' bitmaps are made (MainFrame.GetBitMap); null
+        /// when it can't be loaded or does not initialize (logged).
+        /// </summary>
+        private IView CreateEditor(Entity objEntity, EditorRules objEditorRule, string strMethodName)
+        {
+            if (objEntity == null || objEditorRule == null || string.IsNullOrEmpty(objEditorRule.m_strDllPath))
+            {
+                return null;
             }
             try
             {
                 IView objEditor = System.Reflection.Assembly.LoadFrom(objEditorRule.m_strDllPath).CreateInstance(objEditorRule.m_strDllNameSpace) as IView;
                 if (objEditor == null)
                 {
-                    return false;
+                    return null;
                 }
                 objEditor.Connect(objEntity, m_objIToolInfrastructure, objEditorRule);
                 objEditor.Localize(m_objCultureInfo, m_objRM);
-                if (!objEditor.Initialize())
-                {
-                    return false;
-                }
-                Control objView = (Control)objEditor;
-                objView.Dock = DockStyle.Fill;
-                objTab.Controls.Add(objView);
-                return true;
+                return objEditor.Initialize() ? objEditor : null;
             }
             catch (Exception objException)
             {
-                m_objIToolInfrastructure.GetIExceptionMgr().HandleInfo("DocumentMgr.cs", "InvokeMultipleEditorView", objException.Message, enmExceptionType.Error, objException.StackTrace);
-                return false;
+                m_objIToolInfrastructure.GetIExceptionMgr().HandleInfo("DocumentMgr.cs", strMethodName, objException.Message, enmExceptionType.Error, objException.StackTrace);
+                return null;
             }
         }
 
@@ -179,9 +215,118 @@ namespace ToolFramework
 
         public bool CheckEditorForSave(Control objCustomWindow) { return false; }
 
+        /// <summary>
+        /// Docks the windows the framework's and the plug-in's TDL name in their &lt;Windows&gt;
+        /// node, one view each in a CustomWindow, the window's Title its name and the docking
+        /// content's title:
+        ///   &lt;Windows&gt;
+        ///     &lt;Window Type="NavigationControl" Title="Plant View" Dock="DockLeft" DisplayProperty="Name" /&gt;
+        ///     &lt;Window Type="ListViewControl" Title="Devices" Dock="DockBottom" Features="Name,Value" EntityTypeCode="3" /&gt;
+        ///   &lt;/Windows&gt;
+        /// Type is the view: NavigationControl, ListViewControl, OutputControl, TrendDisplay,
+        /// LibraryControl or OutlookControl. Dock is the docking State (DockLeft, DockRight,
+        /// DockTop, DockBottom; DockLeft when absent). The other attributes, each optional, are
+        /// what the view's Connect takes: ViewXML (the view file, the window's InfoXML), Events,
+        /// Features, DisplayProperty, Library (a library file) and EntityTypeCode. The views are
+        /// filled again when a project is created, opened or closed.
+        /// </summary>
         public bool Initialize()
         {
-            return m_objIToolInfrastructure != null && m_objIMainFrame != null;
+            if (m_objIToolInfrastructure == null || m_objIMainFrame == null)
+            {
+                return false;
+            }
+            foreach (XmlNode objWindowsNode in new XmlNode[] { m_objIMainFrame.GetWindowsNode(enmType.Framework), m_objIMainFrame.GetWindowsNode(enmType.Plugin) })
+            {
+                if (objWindowsNode != null)
+                {
+                    foreach (XmlNode objWindowNode in objWindowsNode.SelectNodes("Window"))
+                    {
+                        AddDockedWindow(objWindowNode);
+                    }
+                }
+            }
+            foreach (string strEvent in new[] { "CreateNewFileCompleted", "OpenFileCompleted", "CloseFileCompleted" })
+            {
+                m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent(strEvent, new TFEvent(EventHandler));
+            }
+            // A document window made active leaves the docked view that was.
+            ((Form)m_objIMainFrame).MdiChildActivate += delegate { CustomDockWindow_Deactivated(); };
+            return true;
+        }
+
+        /// <summary>A window of the TDL (see Initialize): its view connected and docked.</summary>
+        private void AddDockedWindow(XmlNode objWindowNode)
+        {
+            string strType = Attribute(objWindowNode, "Type");
+            string strTitle = Attribute(objWindowNode, "Title");
+            try
+            {
+                CustomWindow objWindow = new CustomWindow();
+                objWindow.Text = strTitle;
+                objWindow.InfoXML = Attribute(objWindowNode, "ViewXML");
+                objWindow.TopLevel = false;
+                objWindow.FormBorderStyle = FormBorderStyle.None;
+                Honeywell.Aegis.Docking.Content objContent = new Honeywell.Aegis.Docking.Content(m_objIMainFrame.GetDockingMgr());
+                objContent.Control = objWindow;
+                objContent.Title = strTitle;
+                Control objView;
+                switch (strType)
+                {
+                    case "NavigationControl":
+                        NavigationControl objTree = new NavigationControl();
+                        objTree.Connect(m_objIToolInfrastructure, objWindow.InfoXML, Attribute(objWindowNode, "Events"), Attribute(objWindowNode, "Features"), strTitle, Attribute(objWindowNode, "DisplayProperty"), ref objContent, false);
+                        objView = objTree;
+                        break;
+                    case "ListViewControl":
+                        ListViewControl objList = new ListViewControl();
+                        objList.Connect(m_objIToolInfrastructure, Attribute(objWindowNode, "Library"), strTitle, Attribute(objWindowNode, "Features"), Attribute(objWindowNode, "EntityTypeCode"));
+                        objView = objList;
+                        break;
+                    case "OutputControl":
+                        OutputControl objOutput = new OutputControl();
+                        objOutput.Connect(m_objIToolInfrastructure);
+                        objView = objOutput;
+                        break;
+                    case "TrendDisplay":
+                        TrendDisplay objTrend = new TrendDisplay(objWindow);
+                        objTrend.Connect(m_objIToolInfrastructure, Attribute(objWindowNode, "Features"));
+                        objView = objTrend;
+                        break;
+                    case "LibraryControl":
+                        LibraryControl objLibrary = new LibraryControl();
+                        objLibrary.Connect(m_objIToolInfrastructure, Attribute(objWindowNode, "Library"), Attribute(objWindowNode, "Features"));
+                        objView = objLibrary;
+                        break;
+                    case "OutlookControl":
+                        OutlookControl objOutlook = new OutlookControl();
+                        objOutlook.Connect(m_objIToolInfrastructure, Attribute(objWindowNode, "Library"));
+                        objView = objOutlook;
+                        break;
+                    default:
+                        m_objIToolInfrastructure.GetIExceptionMgr().HandleInfo("DocumentMgr.cs", "Initialize", "Unknown window type " + strType, enmExceptionType.Error, "Check the Windows node of the TDL");
+                        return;
+                }
+                ((ILocalizable)objView).Localize(m_objCultureInfo, m_objRM);
+                objView.Dock = DockStyle.Fill;
+                objWindow.Controls.Add(objView);
+                // Without a project the views stay empty until one is opened.
+                ((IMgr)objView).Initialize();
+                objView.Enter += CustomDockWindow_Activated;
+                m_objWindows[strTitle] = objWindow;
+                m_objIMainFrame.GetDockingMgr().Contents.Add(objContent);
+                m_objIMainFrame.GetDockingMgr().AddContentWithState(objContent, string.IsNullOrEmpty(Attribute(objWindowNode, "Dock")) ? Honeywell.Aegis.Docking.State.DockLeft : (Honeywell.Aegis.Docking.State)Enum.Parse(typeof(Honeywell.Aegis.Docking.State), Attribute(objWindowNode, "Dock")));
+                objWindow.Show();
+            }
+            catch (Exception objException)
+            {
+                m_objIToolInfrastructure.GetIExceptionMgr().HandleInfo("DocumentMgr.cs", "Initialize", strTitle + ": " + objException.Message, enmExceptionType.Error, objException.StackTrace);
+            }
+        }
+
+        private static string Attribute(XmlNode objNode, string strName)
+        {
+            return objNode.Attributes[strName] == null ? string.Empty : objNode.Attributes[strName].Value;
         }
 
         public bool Uninitialize() { CloseEditorWindows(); return true; }
@@ -195,7 +340,21 @@ namespace ToolFramework
             }
         }
 
-        public void EventHandler(object sender, EntityEventArgs args) {  }
+        /// <summary>A project was created, opened or closed: the docked views show the active one.</summary>
+        public void EventHandler(object sender, EntityEventArgs args)
+        {
+            foreach (Form objWindow in m_objWindows.Values)
+            {
+                if (objWindow.MdiParent == null && ViewOf(objWindow) is IListControl)
+                {
+                    ((IListControl)ViewOf(objWindow)).RefreshListView();
+                }
+                else if (objWindow.MdiParent == null && ViewOf(objWindow) is IView)
+                {
+                    ((IView)ViewOf(objWindow)).RefreshView();
+                }
+            }
+        }
 
         public bool Show() { return SetDocked(true); }
 
@@ -248,7 +407,19 @@ namespace ToolFramework
             {
                 return false;
             }
-            objWindow.Visible = bVisible;
+            Honeywell.Aegis.Docking.Content objContent = m_objIMainFrame.GetDockingMgr().Contents[strName];
+            if (objContent != null && bVisible)
+            {
+                m_objIMainFrame.GetDockingMgr().ShowContent(objContent);
+            }
+            else if (objContent != null)
+            {
+                m_objIMainFrame.GetDockingMgr().HideContent(objContent);
+            }
+            else
+            {
+                objWindow.Visible = bVisible;
+            }
             return true;
         }
 

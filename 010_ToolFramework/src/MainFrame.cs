@@ -4289,7 +4289,7 @@ namespace ToolFramework
 
             if (objMenuItem != null)
             {
-                foreach (ToolStripDropDownItem objItem in objMenuItem.DropDownItems)
+                foreach (ToolStripItem objItem in objMenuItem.DropDownItems)
                 {
                     if (objItem != null)
                     {

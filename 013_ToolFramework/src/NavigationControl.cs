@@ -44,6 +44,7 @@ namespace ToolFramework
             m_objTreeView.LabelEdit = true;
             m_objTreeView.AfterSelect += new TreeViewEventHandler(TreeView_AfterSelect);
             m_objTreeView.AfterLabelEdit += new NodeLabelEditEventHandler(TreeView_AfterLabelEdit);
+            m_objTreeView.NodeMouseDoubleClick += new TreeNodeMouseClickEventHandler(TreeView_NodeMouseDoubleClick);
             this.Controls.Add(m_objTreeView);
             m_objEntityEventArgs = new EntityEventArgs();
         }
@@ -165,9 +166,24 @@ namespace ToolFramework
             }
             m_objEntityEventArgs.SourceWindowName = m_strViewName;
             m_objEntityEventArgs.SourceViewName = m_strViewName;
+            // Navigate opens the entity's editor in a window titled with the node's path.
+            m_objEntityEventArgs.Parameter = e.Node == null ? null : e.Node.FullPath;
             // The main frame hands Rename only to selections of a document window.
             m_objEntityEventArgs.SourceWindowType = enmWindowType.Document;
             m_objIMemoryMgr.SetSelectContext(m_objEntityEventArgs);
+        }
+
+        /// <summary>
+        /// A double-click opens the editor the entity's double-click rule of this view names, in a
+        /// window titled with the node's path.
+        /// </summary>
+        private void TreeView_NodeMouseDoubleClick(object sender, TreeNodeMouseClickEventArgs e)
+        {
+            Entity objEntity = e.Node.Tag as Entity;
+            if (objEntity != null)
+            {
+                m_objIMainFrame.InvokeEditor(objEntity, null, Constants.STRING_DOUBLE_CLICK, m_strViewName, enmUIDisplayLevel.Entity, e.Node.FullPath);
+            }
         }
 
         /// <summary>

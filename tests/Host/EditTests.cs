@@ -50,12 +50,12 @@ namespace ToolFramework.Tests
 
         private static string[] UndoRedo(HostRunner objHost)
         {
-            Entity objProject = objHost.NewProject("Plant");
-            ListViewControl objList = new ListViewControl();
-            objList.Connect(objHost.Infrastructure, string.Empty, "List", "Name,Value", "3");
-            objList.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            objList.Initialize();
-            ((DocumentMgr)objHost.MainFrame.GetIDocumentMgr()).CustomDockWindow_Activated(objList, EventArgs.Empty);
+            Entity objProject = ViewTests.OpenNewProject(objHost, "Plant");
+            // The docked device list, clicked into, is the active view.
+            objHost.MainFrame.ShowMainFrame();
+            objHost.MainFrame.Show();
+            ((Control)objHost.MainFrame.GetIDocumentMgr().GetListViewControl("Devices")).Controls.OfType<ListView>().Single().Focus();
+            Application.DoEvents();
             Entity objDevice = objProject.EntityCollection[0].EntityCollection[0];
             objDevice.SetPropertyValue("Value", "changed");
             Menu(objHost, Constants.MENU_CODE_UNDO, "Undo", null);
@@ -76,22 +76,14 @@ namespace ToolFramework.Tests
 
         private static string[] RenameInTree(HostRunner objHost)
         {
-            Entity objProject = objHost.NewProject("Plant");
+            Entity objProject = ViewTests.OpenNewProject(objHost, "Plant");
             objHost.MainFrame.ShowMainFrame();
             objHost.MainFrame.Show();
-            // The navigation tree in its window of the main frame, the device selected in it.
-            NavigationControl objTree = new NavigationControl();
-            Honeywell.Aegis.Docking.Content objContent = null;
-            objTree.Connect(objHost.Infrastructure, string.Empty, string.Empty, string.Empty, "Navigation", "Name", ref objContent, false);
-            objTree.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            objTree.Initialize();
-            CustomWindow objWindow = new CustomWindow { Text = "Navigation" };
-            objTree.Dock = DockStyle.Fill;
-            objWindow.Controls.Add(objTree);
-            objHost.MainFrame.GetIDocumentMgr().AddChildToMainFrame(objWindow, enmFormStyle.Floating);
+            // The docked navigation tree, the device selected in it.
+            INavigationControl objTree = objHost.MainFrame.GetIDocumentMgr().GetNavigationControl("Plant View");
             Entity objDevice = objProject.EntityCollection[0].EntityCollection[0];
             objTree.SelectEntity(objDevice, enmSelectInfoType.Selected);
-            TreeView objView = objTree.Controls.OfType<TreeView>().First();
+            TreeView objView = ((Control)objTree).Controls.OfType<TreeView>().First();
             string[] arrRenamed = RenameSelected(objHost, objView, "Boiler");
             // A blank name is refused (its message box closed), the name stays.
             Func<string> fnMessage = HostRunner.CloseNextMessageBox();

@@ -5,14 +5,99 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 4: the list view shows the entities of a type of the open project.</summary>
+    /// <summary>
+    /// Job 4: the views the host test plug-in's TDL docks in the main frame at the start
+    /// (HostTestPluginTDL.xml), filled when a project is made; an editor rule's editor opened
+    /// from the navigation tree.
+    /// </summary>
     public class ViewTests
     {
+        [Fact]
+        public void TheTdlsWindowsAreDockedAndTheTreeShowsTheOpenedProject()
+        {
+            string[] arrResult = Host.Run(DockedWindows);
+            Assert.Equal(new[] { "Plant View,Devices,Output,Trend", "", "Plant(Area(Device1),Area1(Device2))" }, arrResult);
+        }
+
+        private static string[] DockedWindows(HostRunner objHost)
+        {
+            objHost.MainFrame.ShowMainFrame();
+            objHost.MainFrame.Show();
+            string strDocked = string.Join(",", objHost.MainFrame.GetDockingMgr().Contents.Cast<Honeywell.Aegis.Docking.Content>().Where(c => c.Visible).Select(c => c.Title).ToArray());
+            TreeView objTree = ((Control)objHost.MainFrame.GetIDocumentMgr().GetNavigationControl("Plant View")).Controls.OfType<TreeView>().Single();
+            string strBefore = string.Join(",", objTree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            OpenNewProject(objHost, "Plant");
+            return new[] { strDocked, strBefore, NodeTree(objTree.Nodes[0]) };
+        }
+
+        /// <summary>
+        /// The project made by HostRunner.NewProject, opened as the wireless plug-in opens a
+        /// jobsite: ProjectMgr.OpenProject, then OpenFileCompleted raised.
+        /// </summary>
+        internal static Entity OpenNewProject(HostRunner objHost, string strName)
+        {
+            objHost.NewProject(strName);
+            objHost.ProjectMgr.OpenProject(objHost.ProjectMgr.GetActiveDatabaseName());
+            EntityEventArgs objArgs = new EntityEventArgs();
+            objArgs.EventCode = 184;
+            objArgs.EventName = "OpenFileCompleted";
+            objArgs.EntityOnEvent = objHost.ProjectMgr.GetActiveProject();
+            objHost.Infrastructure.GetIToolEventMgr().RaiseEvent(null, objArgs);
+            return objArgs.EntityOnEvent;
+        }
+
+        private static string NodeTree(TreeNode objNode)
+        {
+            return objNode.Text + (objNode.Nodes.Count == 0 ? "" : "(" + string.Join(",", objNode.Nodes.Cast<TreeNode>().Select(NodeTree).ToArray()) + ")");
+        }
+
+        /// <summary>
+        /// A double-click on a device in the navigation tree opens the editor of the device type's
+        /// double-click rule for the tree's view in a window titled with the node's path; a second
+        /// double-click brings that window back instead of opening another.
+        /// </summary>
+        [Fact]
+        public void DoubleClickInTheTreeOpensTheRulesEditorInAWindow()
+        {
+            string[] arrResult = Host.Run(OpenEditor);
+            Assert.Equal(new[] { @"Plant\Area\Device1", "Device1", "1" }, arrResult);
+        }
+
+        private static string[] OpenEditor(HostRunner objHost)
+        {
+            objHost.MainFrame.ShowMainFrame();
+            objHost.MainFrame.Show();
+            OpenNewProject(objHost, "Plant");
+            AddGridRule(objHost, "Plant View");
+            TreeView objTree = ((Control)objHost.MainFrame.GetIDocumentMgr().GetNavigationControl("Plant View")).Controls.OfType<TreeView>().Single();
+            TreeNode objDevice = objTree.Nodes[0].Nodes[0].Nodes[0];
+            System.Reflection.MethodInfo objDoubleClick = typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            objDoubleClick.Invoke(objTree, new object[] { new TreeNodeMouseClickEventArgs(objDevice, MouseButtons.Left, 2, 0, 0) });
+            Form[] arrWindows = objHost.MainFrame.MdiChildren;
+            string[] arrOpened = arrWindows.Select(w => w.Text).Concat(arrWindows.SelectMany(w => w.Controls.OfType<TestGridEditor>()).Select(g => g.Rows)).ToArray();
+            objDoubleClick.Invoke(objTree, new object[] { new TreeNodeMouseClickEventArgs(objDevice, MouseButtons.Left, 2, 0, 0) });
+            return arrOpened.Concat(new[] { objHost.MainFrame.MdiChildren.Length.ToString() }).ToArray();
+        }
+
+        /// <summary>A Grid editor rule (the device type's double-click in the view) naming TestGridEditor of Tests.dll.</summary>
+        private static EditorRules AddGridRule(HostRunner objHost, string strView)
+        {
+            EditorRules objGridRule = new EditorRules();
+            objGridRule.m_intEntityTypeCode = 3;
+            objGridRule.m_strAction = Constants.STRING_DOUBLE_CLICK;
+            objGridRule.m_strSourceView = strView;
+            objGridRule.m_strEditor = "Grid";
+            objGridRule.m_strDllPath = typeof(TestGridEditor).Assembly.Location;
+            objGridRule.m_strDllNameSpace = typeof(TestGridEditor).FullName;
+            objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr().GetEditorRules().Add(objGridRule);
+            return objGridRule;
+        }
+
         [Fact]
         public void ListViewShowsTheProjectsDevices()
         {
             string[] arrResult = Host.Run(ListDevices);
-            Assert.Equal(new[] { "True", "Device1|Device1|Area value", "Device2|Device2|Area1 value" }, arrResult);
+            Assert.Equal(new[] { "Device1|Device1|Area value", "Device2|Device2|Area1 value" }, arrResult);
         }
 
         [Fact]
@@ -33,12 +118,9 @@ namespace ToolFramework.Tests
 
         private static string[] DrawTrend(HostRunner objHost)
         {
-            Form objForm = new Form { ClientSize = new System.Drawing.Size(600, 400) };
-            TrendDisplay objTrend = new TrendDisplay(objForm);
-            objTrend.Connect(objHost.Infrastructure, "AllowShowLabels,AllowShowCanvasGrid");
-            objTrend.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            objTrend.Initialize();
-            objForm.Show();
+            objHost.MainFrame.ShowMainFrame();
+            objHost.MainFrame.Show();
+            TrendDisplay objTrend = (TrendDisplay)objHost.MainFrame.GetIDocumentMgr().GetTrendDisplay("Trend");
             System.DateTime dtStart = new System.DateTime(2026, 1, 1, 8, 0, 0);
             string[] arrTimes = Enumerable.Range(0, 5).Select(i => dtStart.AddHours(i).ToString()).ToArray();
             int nBefore = ColourPixels(objTrend, System.Drawing.Color.Red);
@@ -114,15 +196,7 @@ namespace ToolFramework.Tests
         private static string[] EditDevices(HostRunner objHost)
         {
             Entity objProject = objHost.NewProject("Plant");
-            IRuleMgr objRules = objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr();
-            EditorRules objGridRule = new EditorRules();
-            objGridRule.m_intEntityTypeCode = 3;
-            objGridRule.m_strAction = Constants.STRING_DOUBLE_CLICK;
-            objGridRule.m_strSourceView = "Plant View";
-            objGridRule.m_strEditor = "Grid";
-            objGridRule.m_strDllPath = typeof(TestGridEditor).Assembly.Location;
-            objGridRule.m_strDllNameSpace = typeof(TestGridEditor).FullName;
-            objRules.GetEditorRules().Add(objGridRule);
+            EditorRules objGridRule = AddGridRule(objHost, "Plant View");
             Form objForm = new Form();
             MultipleEditor objEditor = new MultipleEditor();
             objEditor.Connect(objProject, objHost.Infrastructure, objGridRule);
@@ -143,10 +217,7 @@ namespace ToolFramework.Tests
 
         private static string[] SaveOutput(HostRunner objHost)
         {
-            OutputControl objOutput = new OutputControl();
-            objOutput.Connect(objHost.Infrastructure);
-            objOutput.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            objOutput.Initialize();
+            OutputControl objOutput = (OutputControl)objHost.MainFrame.GetIDocumentMgr().GetOutputControl("Output");
             objOutput.EditOutputWindow(enmOutputText.Append, "Scan started\n");
             objOutput.EditOutputWindow(enmOutputText.Append, "Scan done");
             // Its context menu's Save As File, the file named in the save dialog.
@@ -176,13 +247,9 @@ namespace ToolFramework.Tests
 
         private static string[] ListDevices(HostRunner objHost)
         {
-            objHost.NewProject("Plant");
-            ListViewControl objList = new ListViewControl();
-            objList.Connect(objHost.Infrastructure, string.Empty, "List", "Name,Value", "3");
-            objList.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            bool bLoaded = objList.Initialize();
-            ListView objView = objList.Controls.OfType<ListView>().First();
-            return new[] { bLoaded.ToString() }.Concat(objView.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray()))).ToArray();
+            OpenNewProject(objHost, "Plant");
+            ListView objView = ((Control)objHost.MainFrame.GetIDocumentMgr().GetListViewControl("Devices")).Controls.OfType<ListView>().Single();
+            return objView.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray())).ToArray();
         }
     }
 
