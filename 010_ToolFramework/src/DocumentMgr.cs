@@ -150,6 +150,7 @@ namespace ToolFramework
             objWindow = new CustomWindow();
             objWindow.Text = strTreeNodeFullPath;
             objWindow.Tag = objEntity;
+            objWindow.HelpId = objEditorRule.m_strHelpId;
             objView.Dock = DockStyle.Fill;
             objWindow.Controls.Add(objView);
             AddChildToMainFrame(objWindow, enmFormStyle.Floating);

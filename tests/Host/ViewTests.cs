@@ -182,8 +182,9 @@ namespace ToolFramework.Tests
         }
 
         /// <summary>
-        /// The multiple editor on the project: a tab for each device (a Grid editor rule names the
-        /// device type), each tab's grid editor opened from the rule's DLL on its first visit.
+        /// The multiple editor on the project, in the window DocumentMgr.InvokeView opens: a tab for
+        /// each device (a Grid editor rule names the device type), each tab's grid editor opened
+        /// from the rule's DLL on its first visit.
         /// Needs the rule lookup of RuleMgr (GetEditorRuleForEntity, rules branch).
         /// </summary>
         [Fact]
@@ -195,24 +196,24 @@ namespace ToolFramework.Tests
 
         private static string[] EditDevices(HostRunner objHost)
         {
+            objHost.MainFrame.ShowMainFrame();
+            objHost.MainFrame.Show();
             Entity objProject = objHost.NewProject("Plant");
-            EditorRules objGridRule = AddGridRule(objHost, "Plant View");
-            Form objForm = new Form();
-            MultipleEditor objEditor = new MultipleEditor();
-            objEditor.Connect(objProject, objHost.Infrastructure, objGridRule);
-            objEditor.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            objEditor.Initialize();
-            objForm.Controls.Add(objEditor);
-            objForm.Show();
+            AddGridRule(objHost, "Plant View");
+            // The project's editor rule names the multiple editor; its window is opened as a double-click opens one.
+            EditorRules objMultipleRule = new EditorRules();
+            objMultipleRule.m_strSourceView = "Plant View";
+            objMultipleRule.m_strDllPath = typeof(MultipleEditor).Assembly.Location;
+            objMultipleRule.m_strDllNameSpace = typeof(MultipleEditor).FullName;
+            objHost.MainFrame.GetIDocumentMgr().InvokeView(objProject, objMultipleRule, "Plant");
+            MultipleEditor objEditor = (MultipleEditor)objHost.MainFrame.GetIDocumentMgr().GetEditor("Plant");
             TabControl objTabs = objEditor.Controls.OfType<TabControl>().Single();
             System.Func<int, string> fnShown = i => objTabs.TabPages[i].Controls.OfType<TestGridEditor>().Select(g => g.Rows).FirstOrDefault() ?? "";
             string[] arrFirst = { objTabs.TabPages.Count.ToString(), fnShown(0), fnShown(1) };
             objTabs.SelectedIndex = 1;
             objEditor.SelectAll();
             TestGridEditor objSecond = objTabs.TabPages[1].Controls.OfType<TestGridEditor>().Single();
-            string[] arrResult = arrFirst.Concat(new[] { fnShown(0), fnShown(1), objSecond.Rows + (objSecond.AllSelected ? " selected" : "") }).ToArray();
-            objForm.Close();
-            return arrResult;
+            return arrFirst.Concat(new[] { fnShown(0), fnShown(1), objSecond.Rows + (objSecond.AllSelected ? " selected" : "") }).ToArray();
         }
 
         private static string[] SaveOutput(HostRunner objHost)
