@@ -1180,7 +1180,7 @@ namespace ToolFramework
             }
 
             string strToolName = Constants.EMPTY_STRING;
-            strToolName = sender.ToString();
+            strToolName = sender.ToString() ?? Constants.EMPTY_STRING;
             strToolName = strToolName.Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
             objMenuDetails.MenuName = strToolName;
             objMenuDetails.MenuCode = nToolCode;
@@ -2851,6 +2851,31 @@ namespace ToolFramework
 		public bool Replace(string strOldValue, string strNewValue)
 		{
 		    return true;
+		}
+
+		/// <summary>
+		/// Edit Find / Replace: an active graphical editor takes the event (its own find/replace
+		/// panel); otherwise Find opens the search filter over the active project.
+		/// </summary>
+		private void FindReplace(object sender, EntityEventArgs args)
+		{
+			IView objView = m_objIDocumentMgr.GetActiveWindow();
+			if (objView is IGraphicalEditor)
+			{
+				objView.EventHandler(sender, args);
+			}
+			else if (args.EventCode == Constants.MENU_CODE_FIND && m_objIProjectMgr.GetActiveProject() != null)
+			{
+				using (SearchFilter objSearchFilter = new SearchFilter())
+				{
+					objSearchFilter.Connect(m_objIToolInfrastructure);
+					objSearchFilter.Localize(m_objCultureInfo, m_objRM);
+					if (objSearchFilter.Initialize())
+					{
+						objSearchFilter.ShowDialog(this);
+					}
+				}
+			}
 		}
 
 		/// <summary>
@@ -4822,6 +4847,10 @@ namespace ToolFramework
                         break;
                     case Constants.MENU_CODE_LOCATE:
                         Locate(sender, args);
+                        break;
+                    case Constants.MENU_CODE_FIND:
+                    case Constants.MENU_CODE_REPLACE:
+                        FindReplace(sender, args);
                         break;
                     case Constants.MENU_CODE_ZOOMIN:
                         Zoomin();
