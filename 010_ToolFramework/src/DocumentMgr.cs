@@ -131,8 +131,9 @@ namespace ToolFramework
 
         /// <summary>
         /// Opens the editor the rule names on the entity in a document window of the main frame,
-        /// titled with the entity's tree path; a window of that title already open is brought to
-        /// the front instead.
+        /// titled with the entity's tree path, with the rule's help id, window state and
+        /// maximize/minimize buttons; a window of that title already open is brought to the front
+        /// instead.
         /// </summary>
         public bool InvokeView(Entity objEntity, EditorRules objEditorRule, string strTreeNodeFullPath)
         {
@@ -151,6 +152,12 @@ namespace ToolFramework
             objWindow.Text = strTreeNodeFullPath;
             objWindow.Tag = objEntity;
             objWindow.HelpId = objEditorRule.m_strHelpId;
+            objWindow.MaximizeBox = objEditorRule.m_bMaximizeButton;
+            objWindow.MinimizeBox = objEditorRule.m_bMinimizeButton;
+            if (!string.IsNullOrEmpty(objEditorRule.m_strEditorWindowState))
+            {
+                objWindow.WindowState = (FormWindowState)Enum.Parse(typeof(FormWindowState), objEditorRule.m_strEditorWindowState);
+            }
             objView.Dock = DockStyle.Fill;
             objWindow.Controls.Add(objView);
             AddChildToMainFrame(objWindow, enmFormStyle.Floating);
