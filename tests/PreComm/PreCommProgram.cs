@@ -74,6 +74,7 @@ namespace Tests.PreComm
                 MainFrame.Dispose();
                 try { Directory.Delete(Folder, true); } catch { }
                 File.Delete(strTemplate);
+                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PreCommTest.config"));
             }
         }
 
