@@ -53,7 +53,7 @@ namespace Tests.PreComm
             // template with the view's branch, which the view ships (PlugIn\PreComm*).
             string strConfig = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.config"));
             strConfig = strConfig.Replace("PlugIn\\WirelessTemplate.xml", "PlugIn\\PreCommTemplate.xml").Replace("</EDLFiles>",
-                string.Concat(new[] { "PreCommView", "PreCommProfiles", "PreCommProfile", "PreCommWirelessNodes", "PreCommNode" }.Select(n => "<EDLFile Path=\"" + n + ".edl\" />").ToArray()) + "</EDLFiles>");
+                string.Concat(new[] { "PreCommView", "PreCommProfiles", "PreCommProfile", "PreCommWirelessNodes", "PreCommNode", "DownloadedNodesList", "DownloadedNodes", "DeviceLabels", "DeviceLabel" }.Select(n => "<EDLFile Path=\"" + n + ".edl\" />").ToArray()) + "</EDLFiles>");
             File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PreCommTest.config"), strConfig);
             MainFrame = new MainFrame();
             ToolInfrastructure objInfrastructure = new ToolInfrastructure("PreCommTest.config");
