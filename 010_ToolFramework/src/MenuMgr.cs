@@ -998,7 +998,7 @@ namespace ToolFramework
             CustomMenuItem objCustomMenuItem = null;
             for (int i = 0; i < m_menuStrip.Items.Count; i++)
             {
-                string menu = m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
+                string menu = (m_menuStrip.Items[i].Text ?? Constants.EMPTY_STRING).Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
                 // Only the search text is trimmed here, so a menu text with surrounding spaces
                 // will not match.
                 if (strMenuText.Trim() == menu)
@@ -1157,7 +1157,7 @@ namespace ToolFramework
             CustomMenuItem objCustomMenuItem = null;
             for (int i = 0; i < m_menuStrip.Items.Count; i++)
             {
-                string menu = m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
+                string menu = (m_menuStrip.Items[i].Text ?? Constants.EMPTY_STRING).Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
                 // Unlike FindParentMenuByName, nothing is trimmed, so the match is exact after
                 // access-key markers are removed.
                 if (strMenuText == menu)
