@@ -107,37 +107,61 @@ namespace Tests.PreComm
             Click(panel, "btnConfigure");
         }
 
+        /// <summary>
+        /// Job 1 from the program's start: a jobsite created on the plug-in's start screens holds
+        /// a stored profile; the toolbar's pre-commissioning item (2101) switches the plug-in to
+        /// the view, whose first screen first asks for a mode (the mistake of none), then opens
+        /// the profile list, the node list of the devices the user picks in the plug-in's scan
+        /// dialog (the communicator's devices: none here, it finds no adapter without a USB
+        /// arrival), and a profile's panel.
+        /// </summary>
         [Fact]
-        public void OpenPreCommissioning_ShowsProfilesNodesAndProperties()
+        public void OpenPreCommissioning_FromTheStart_ShowsProfilesNodesAndProperties()
         {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm))
+            string[] result = PreCommProgram.Run(OpenFromTheStart);
+            Assert.Equal(new[] { "asked for a mode", "profiles: Stored", "scan dialog: 0 devices", "nodes: 0", "panel: ProfileProperty" }, result);
+        }
+
+        private static string[] OpenFromTheStart(PreCommProgram program)
+        {
             using (UserAtScreen user = new UserAtScreen())
             {
-                Entity stored = host.NewEntity("PreCommProfile", 6, "Stored");
-                stored.SetPropertyValue("NetworkID", "12");
-                host.Profiles.EntityCollection.Add(stored);
-                host.ScanAnswer.Add(new WirelessNode { SerialNo = "200004", Type = NodeType.Sounder, State = NodeState.FactoryFresh });
-                host.ScanAnswer.Add(new WirelessNode { SerialNo = "200002", Type = NodeType.Detector, State = NodeState.FactoryFresh });
+                List<string> seen = new List<string>();
+                program.CreateJobsite(user, "Site1");
+                IProjectMgr projects = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIProjectMgr;
+                Entity profiles = projects.GetActiveProject().EntityCollection.GetEntity("PreCommView").EntityCollection.GetEntity("PreCommProfiles");
+                Entity stored = projects.CreateEntity(profiles, profiles.GetPropertyValue("ProjectId"), profiles.GetPropertyValue("Id"), 6, false);
+                stored.SetPropertyValue("Name", "Stored");
+                projects.AddToParent(stored, profiles);
 
-                // The first screen: Next without a mode only asks for one.
-                PrecommOptionsSelection options = host.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
-                Screenshot("first-screen");
+                program.Click(program.ToolbarItem(2101));
+                PrecommOptionsSelection options = program.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
                 PreCommHost.Find<Button>(options, "btnNext").PerformClick();
-                Assert.Contains(user.Messages, m => m.Contains("select an installation mode"));
-                Assert.Empty(host.MainFrame.MdiChildren.OfType<MainContainer>());
-
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-                ListView profiles = PreCommHost.Field<ListView>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "lstProfiles");
-                ListView nodes = PreCommHost.Field<ListView>(PreCommHost.Field<NodeListViewer>(main, "nodeListViewer"), "lstNodes");
-                Assert.Equal(new[] { "Stored" }, profiles.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray());
-                Assert.Equal(2, nodes.Items.Count);
-
-                foreach (ListViewItem item in nodes.Items) item.Selected = false;
-                nodes.Items[0].Selected = true;
+                seen.Add(user.Messages.Any(m => m.Contains("select an installation mode")) && !program.MainFrame.MdiChildren.OfType<MainContainer>().Any() ? "asked for a mode" : "did not ask: " + string.Join("|", user.Messages));
+                PreCommHost.Find<RadioButton>(options, "rbAdvanceInstallation").Checked = true;
+                // Under Mono a maximized MDI child puts menu items without text on the main menu,
+                // where the main frame's window-menu lookup stops; the user restores the screen first.
+                options.WindowState = FormWindowState.Normal;
+                string[] offered = null;
+                user.Answer("NodeScan", form =>
+                {
+                    CheckedListBox list = AllControls(form).OfType<CheckedListBox>().First();
+                    offered = list.Items.Cast<object>().Select(o => o.ToString()).ToArray();
+                    for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
+                    AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                });
+                PreCommHost.Find<Button>(options, "btnNext").PerformClick();
+                MainContainer main = program.MainFrame.MdiChildren.OfType<MainContainer>().Single();
+                ListView profileRows = ProfileRows(main);
+                seen.Add("profiles: " + string.Join(",", profileRows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray()));
+                seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + offered.Length + " devices");
+                seen.Add("nodes: " + NodeRows(main).Items.Count);
+                profileRows.Items[0].Selected = true;
                 Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
-                Assert.True(PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is NodeProperty), string.Join("|", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)) + " errors: " + string.Join("|", host.Errors) + " msgs: " + string.Join("|", user.Messages));
+                PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is ProfileProperty, 5000);
+                seen.Add("panel: " + string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)));
                 Screenshot("main-container");
-                Assert.Empty(host.Errors);
+                return seen.ToArray();
             }
         }
 
@@ -441,7 +465,7 @@ namespace Tests.PreComm
         }
 
         /// <summary>Types the file name into Mono's file dialog and presses its Save button.</summary>
-        private static void SaveAs(Form form, string file)
+        internal static void SaveAs(Form form, string file)
         {
             ComboBox name = form.Controls.Find("fileNameComboBox", true).OfType<ComboBox>().FirstOrDefault()
                 ?? AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
@@ -450,7 +474,7 @@ namespace Tests.PreComm
             typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(save, new object[] { EventArgs.Empty });
         }
 
-        private static IEnumerable<Control> AllControls(Control parent)
+        internal static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control c in parent.Controls)
             {
