@@ -49,14 +49,8 @@ namespace Tests.PreComm
             // The project template beside the program is made from the definitions of the plug-in that first needs it.
             string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
             File.Delete(strTemplate);
-            // The program's Config.config, naming also the view's entity definitions and the jobsite
-            // template with the view's branch, which the view ships (PlugIn\PreComm*).
-            string strConfig = File.ReadAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config.config"));
-            strConfig = strConfig.Replace("PlugIn\\WirelessTemplate.xml", "PlugIn\\PreCommTemplate.xml").Replace("</EDLFiles>",
-                string.Concat(new[] { "PreCommView", "PreCommProfiles", "PreCommProfile", "PreCommWirelessNodes", "PreCommNode", "DownloadedNodesList", "DownloadedNodes", "DeviceLabels", "DeviceLabel" }.Select(n => "<EDLFile Path=\"" + n + ".edl\" />").ToArray()) + "</EDLFiles>");
-            File.WriteAllText(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PreCommTest.config"), strConfig);
             MainFrame = new MainFrame();
-            ToolInfrastructure objInfrastructure = new ToolInfrastructure("PreCommTest.config");
+            ToolInfrastructure objInfrastructure = new ToolInfrastructure("Config.config");
             objInfrastructure.Connect(new string[0], MainFrame);
             if (!objInfrastructure.Initialize())
             {
@@ -74,7 +68,6 @@ namespace Tests.PreComm
                 MainFrame.Dispose();
                 try { Directory.Delete(Folder, true); } catch { }
                 File.Delete(strTemplate);
-                File.Delete(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "PreCommTest.config"));
             }
         }
 
