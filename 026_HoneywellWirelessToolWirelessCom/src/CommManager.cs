@@ -1065,6 +1065,41 @@ namespace Honeywell.WirelessTool.WirelessComm
         }
 
         /// <summary>
+        /// The parse modes the wireless plug-in asks for that this layer reads like one of its own:
+        /// each is framed, checked and decoded as the mode beside it (parseOnePacketData and
+        /// checkCRC both switch on that mode).
+        /// </summary>
+        private static readonly Dictionary<DiagnosticParsing, DiagnosticParsing> s_dictParsedAs = new Dictionary<DiagnosticParsing, DiagnosticParsing>
+        {
+            { DiagnosticParsing.e_DiagNodeRelation, DiagnosticParsing.DIAGNOSTICS },
+            { DiagnosticParsing.MUNetworkTopology, DiagnosticParsing.DIAGNOSTICS },
+            { DiagnosticParsing.BACKUP, DiagnosticParsing.HISTORY_DETAILS },
+            { DiagnosticParsing.ALL_STATISTICS, DiagnosticParsing.NETWORK_DIAGNOSTICS },
+            { DiagnosticParsing.ALL_STATISTICS_DEVICE, DiagnosticParsing.NETWORK_DIAGNOSTICS },
+            { DiagnosticParsing.WRITE_DEVICE_CONFIG, DiagnosticParsing.PRINTDIAGNOSTICS },
+            { DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST, DiagnosticParsing.PRINTDIAGNOSTICS },
+            // ACK, then frames of message type, node type, serial (4), length and payload.
+            { DiagnosticParsing.None, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.STOP_LISTENING, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.WIRELESS_NG_IO, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MsgDeviceCommissioning, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MsgStartParseDeviceCommissioning, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MsgLiveEventParse, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MsgGetAttachedDevices, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.NV_MEMORY_READ, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.FIRMWAREUPDATEINFO, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.ParseNetworkTopologyMetadata, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.PARSING_ERASE_CODE, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.PARSING_SELECTION_MESSAGE, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.PARSING_FIRMWARE_DOWNLOAD, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.BinaryCommand, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MU_InitICommand, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MU_StartRequest, DiagnosticParsing.PRINT_SERIAL_NO },
+            { DiagnosticParsing.MUFirmwareTransfer, DiagnosticParsing.PRINT_SERIAL_NO },
+        };
+
+        /// <summary>
         /// Parse one packet data in case of multiple pquestions
         /// </summary>
         /// <param name="byteResponse">Byte[] response</param>
@@ -1073,6 +1108,8 @@ namespace Honeywell.WirelessTool.WirelessComm
         private List<WirelessPacket> parseOnePacketData(byte[] byteResponse, DiagnosticParsing dRequest)
         {
             List<WirelessPacket> lstwirelesspackets = new List<WirelessPacket>();
+            if (s_dictParsedAs.ContainsKey(dRequest))
+                dRequest = s_dictParsedAs[dRequest];
 
             try
             {
@@ -1083,8 +1120,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                     && dRequest != DiagnosticParsing.LIVE_EVENTS_LOG_PARSING
                     && dRequest != DiagnosticParsing.NODE_STATUS
                     && dRequest != DiagnosticParsing.PRINT_NETWORK_DIAGNOSTICS
-                    && dRequest != DiagnosticParsing.e_DiagNodeRelation && dRequest != DiagnosticParsing.MUNetworkTopology
-                    && dRequest != DiagnosticParsing.WRITE_DEVICE_CONFIG && dRequest != DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST
                     )
                 {
                     // Except for the listed request types, the whole response must pass the XOR
@@ -1213,15 +1248,12 @@ namespace Honeywell.WirelessTool.WirelessComm
                                     switch (dRequest)
                                     {
                                         case DiagnosticParsing.DIAGNOSTICS:
-                                        case DiagnosticParsing.e_DiagNodeRelation:
-                                        case DiagnosticParsing.MUNetworkTopology:
 
                                             bCheckForCrc = true;
 
                                             m_objPacket = m_objIProtocol.Decode(bTempForparsing);
                                             break;
                                         case DiagnosticParsing.HISTORY_DETAILS:
-                                        case DiagnosticParsing.BACKUP:
 
                                             // The first frame (empty list) is decoded as FORMAT;
                                             // every later frame is treated as black-box data.
@@ -1280,8 +1312,6 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                                             break;
                                         case DiagnosticParsing.NETWORK_DIAGNOSTICS:
-                                        case DiagnosticParsing.ALL_STATISTICS:
-                                        case DiagnosticParsing.ALL_STATISTICS_DEVICE:
 
                                             HistoryData m_enumNetworkStats = HistoryData.FORMAT;
                                             m_objPacket = new WirelessPacket();
@@ -1560,24 +1590,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                                         // Same layout as print history, except the loop is bounded
                                         // by the payload length rather than by an end offset.
                                         case DiagnosticParsing.PRINT_SERIAL_NO://77
-                                        case DiagnosticParsing.None:
-                                        case DiagnosticParsing.STOP_LISTENING:
-                                        case DiagnosticParsing.WIRELESS_NG_IO:
-                                        case DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE:
-                                        case DiagnosticParsing.MsgDeviceCommissioning:
-                                        case DiagnosticParsing.MsgStartParseDeviceCommissioning:
-                                        case DiagnosticParsing.MsgLiveEventParse:
-                                        case DiagnosticParsing.MsgGetAttachedDevices:
-                                        case DiagnosticParsing.NV_MEMORY_READ:
-                                        case DiagnosticParsing.FIRMWAREUPDATEINFO:
-                                        case DiagnosticParsing.ParseNetworkTopologyMetadata:
-                                        case DiagnosticParsing.PARSING_ERASE_CODE:
-                                        case DiagnosticParsing.PARSING_SELECTION_MESSAGE:
-                                        case DiagnosticParsing.PARSING_FIRMWARE_DOWNLOAD:
-                                        case DiagnosticParsing.BinaryCommand:
-                                        case DiagnosticParsing.MU_InitICommand:
-                                        case DiagnosticParsing.MU_StartRequest:
-                                        case DiagnosticParsing.MUFirmwareTransfer:
                                             m_objPacket = new WirelessPacket();
                                             if (lstwirelesspackets.Count == 0)
                                             {
@@ -1618,8 +1630,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                                             break;
                                         case DiagnosticParsing.PRINTDIAGNOSTICS:
                                         case DiagnosticParsing.PRINT_NETWORK_DIAGNOSTICS:
-                                        case DiagnosticParsing.WRITE_DEVICE_CONFIG:
-                                        case DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST:
                                             m_objPacket = new WirelessPacket();
 
                                             m_objPacket.Payload = new byte[bTempForparsing.Length];
@@ -1769,14 +1779,11 @@ namespace Honeywell.WirelessTool.WirelessComm
                         // For DIAGNOSTICS the checksum byte is the last byte and covers everything
                         // before it: bytes 0x01 0x02 0x03 must be followed by 0x00.
                         case DiagnosticParsing.DIAGNOSTICS:
-                        case DiagnosticParsing.e_DiagNodeRelation:
-                        case DiagnosticParsing.MUNetworkTopology:
 
                             iStart = 0;
                             iEnd = data.Length - 1;
                             break;
                         case DiagnosticParsing.HISTORY_DETAILS:
-                        case DiagnosticParsing.BACKUP:
 
                             // Here a 6-byte header is left out and the checksum sits 4 bytes from
                             // the end; the 3 bytes after it are not covered. The 4-second sleep
@@ -1820,8 +1827,6 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                             break;
                         case DiagnosticParsing.NETWORK_DIAGNOSTICS:
-                        case DiagnosticParsing.ALL_STATISTICS:
-                        case DiagnosticParsing.ALL_STATISTICS_DEVICE:
 
                             iStart = 6;
                             iEnd = data.Length - 4;
@@ -1829,24 +1834,6 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                             break;
                         case DiagnosticParsing.PRINT_SERIAL_NO:
-                        case DiagnosticParsing.None:
-                        case DiagnosticParsing.STOP_LISTENING:
-                        case DiagnosticParsing.WIRELESS_NG_IO:
-                        case DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE:
-                        case DiagnosticParsing.MsgDeviceCommissioning:
-                        case DiagnosticParsing.MsgStartParseDeviceCommissioning:
-                        case DiagnosticParsing.MsgLiveEventParse:
-                        case DiagnosticParsing.MsgGetAttachedDevices:
-                        case DiagnosticParsing.NV_MEMORY_READ:
-                        case DiagnosticParsing.FIRMWAREUPDATEINFO:
-                        case DiagnosticParsing.ParseNetworkTopologyMetadata:
-                        case DiagnosticParsing.PARSING_ERASE_CODE:
-                        case DiagnosticParsing.PARSING_SELECTION_MESSAGE:
-                        case DiagnosticParsing.PARSING_FIRMWARE_DOWNLOAD:
-                        case DiagnosticParsing.BinaryCommand:
-                        case DiagnosticParsing.MU_InitICommand:
-                        case DiagnosticParsing.MU_StartRequest:
-                        case DiagnosticParsing.MUFirmwareTransfer:
                             iStart = 6;
                             iEnd = data.Length - 4;
                             break;

@@ -39,32 +39,53 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 7: an image's raw (64-byte R||S) and DER signatures both reach the key check (no key
-        /// here signs for the tool's public key, so neither verifies); a DER signature whose R is
-        /// negative, and a missing image, are read errors.
+        /// Job 7: an image signed with the tool's key verifies in both signature forms, raw (R and S,
+        /// each stored least significant byte first) and DER, and fails once the image changes; a DER
+        /// signature whose R is negative, and a missing image, are read errors. (A key made here
+        /// stands in for the tool's public key, which no key here signs for.)
         /// </summary>
         [Fact]
-        public void VerifySignature_RawAndDerFormsReachTheKeyCheck_BadFormsAreReadErrors()
+        public void VerifySignature_RawAndDerFormsVerify_ChangedImageFails_BadFormsAreReadErrors()
         {
             string dir = TempDir("sig");
             string bin = Path.Combine(dir, "image.bin");
-            File.WriteAllBytes(bin, Enumerable.Range(0, 300).Select(i => (byte)i).ToArray());
+            byte[] image = Enumerable.Range(0, 300).Select(i => (byte)i).ToArray();
+            File.WriteAllBytes(bin, image);
+            Org.BouncyCastle.Crypto.IAsymmetricCipherKeyPairGenerator generator = Org.BouncyCastle.Security.GeneratorUtilities.GetKeyPairGenerator("ECDSA");
+            generator.Init(new Org.BouncyCastle.Crypto.Parameters.ECKeyGenerationParameters(Org.BouncyCastle.Asn1.Sec.SecObjectIdentifiers.SecP256r1, new Org.BouncyCastle.Security.SecureRandom()));
+            Org.BouncyCastle.Crypto.AsymmetricCipherKeyPair key = generator.GenerateKeyPair();
+            Func<string, byte[]> sign = algorithm =>
+            {
+                Org.BouncyCastle.Crypto.ISigner signer = Org.BouncyCastle.Security.SignerUtilities.GetSigner(algorithm);
+                signer.Init(true, key.Private);
+                signer.BlockUpdate(image, 0, image.Length);
+                return signer.GenerateSignature();
+            };
+            byte[] plain = sign("SHA-256withPLAIN-ECDSA");
             string raw = Path.Combine(dir, "raw.sig");
-            File.WriteAllBytes(raw, Bytes(64, 0x11, 0x22));
+            File.WriteAllBytes(raw, plain.Take(32).Reverse().Concat(plain.Skip(32).Reverse()).ToArray());
             string der = Path.Combine(dir, "der.sig");
-            File.WriteAllBytes(der, Der(new byte[] { 0 }.Concat(Bytes(32, 0x90, 0x33)).ToArray(), Bytes(32, 0x44, 0x55)));
+            File.WriteAllBytes(der, sign("SHA-256withECDSA"));
             string negative = Path.Combine(dir, "negative.sig");
             File.WriteAllBytes(negative, Der(Bytes(32, 0x90, 0x33), Bytes(32, 0x44, 0x55)));
-
-            foreach (string sig in new[] { raw, der })
+            FieldInfo toolKeyField = typeof(VerifySignature).Assembly.GetType("Honeywell.WirelessTool.WirelessPlugin.ToolGlobals").GetField("publicKeyForSignedFirmwareSignatureVerification");
+            object toolKey = toolKeyField.GetValue(null);
+            toolKeyField.SetValue(null, Org.BouncyCastle.X509.SubjectPublicKeyInfoFactory.CreateSubjectPublicKeyInfo(key.Public).GetDerEncoded());
+            try
             {
-                ExitCode code = new VerifySignature(bin, sig).Verify();
-                Assert.NotEqual(ExitCode.FailedToOpenOrReadFile, code);
-                Assert.NotEqual(ExitCode.VerificationSuccess, code);
+                Assert.Equal(ExitCode.VerificationSuccess, new VerifySignature(bin, raw).Verify());
+                Assert.Equal(ExitCode.VerificationSuccess, new VerifySignature(bin, der).Verify());
+                image[0] ^= 1;
+                File.WriteAllBytes(bin, image);
+                Assert.Equal(ExitCode.VerificationFailed, new VerifySignature(bin, raw).Verify());
+                Assert.Equal(ExitCode.FailedToOpenOrReadFile, new VerifySignature(bin, negative).Verify());
+                Assert.Equal(ExitCode.FailedToOpenOrReadFile, new VerifySignature(Path.Combine(dir, "none.bin"), raw).Verify());
             }
-            Assert.Equal(ExitCode.FailedToOpenOrReadFile, new VerifySignature(bin, negative).Verify());
-            Assert.Equal(ExitCode.FailedToOpenOrReadFile, new VerifySignature(Path.Combine(dir, "none.bin"), raw).Verify());
-            Directory.Delete(dir, true);
+            finally
+            {
+                toolKeyField.SetValue(null, toolKey);
+                Directory.Delete(dir, true);
+            }
         }
 
         /// <summary>A DER R of 33 bytes loses its leading zero; an S of 31 bytes gains one.</summary>

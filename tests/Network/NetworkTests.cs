@@ -5,6 +5,9 @@ using System.Linq;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Tests.Comm;
+using Tests.PreComm;
+using System.Windows.Forms;
+using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
 using Honeywell.WirelessTool.DiagnosticView;
 using Honeywell.WirelessTool.DiagnosticView.Business;
 using Xunit;
@@ -71,6 +74,128 @@ namespace Tests.Network
             WirelessPlugin.objScanForm.bIsFirmwareUpdateProgress = true;
             Assert.Equal(0, WirelessPlugin.objScanForm.firmwareUpdate(device, strImage, false, new Version("3.1"), false));
             Assert.Equal(-1, WirelessPlugin.objScanForm.firmwareUpdate(new WirelessNode { SerialNo = "" }, strImage, false, new Version("3.1"), false));
+        }
+
+        private static WirelessPacket Request(MessageType type)
+        {
+            return new WirelessPacket { NodeType = NodeType.Gateway, Payload = new byte[0], MessageType = type, SerialNo = "100001" };
+        }
+
+        /// <summary>Calls a handler or filler of the screen that the tests see only through reflection.</summary>
+        private static object Call(object obj, string strMethod, params object[] arrArguments)
+        {
+            return obj.GetType().GetMethod(strMethod, System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(obj, arrArguments);
+        }
+
+        private static void Press(Form form, string strButton)
+        {
+            AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == strButton).PerformClick();
+        }
+
+        /// <summary>Types the file name into Mono's file dialog and presses its Save button.</summary>
+        private static void SaveAs(Form form, string file)
+        {
+            AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
+            Button save = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save");
+            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(save, new object[] { EventArgs.Empty });
+        }
+
+        private static IEnumerable<Control> AllControls(Control parent)
+        {
+            foreach (Control c in parent.Controls)
+            {
+                yield return c;
+                foreach (Control d in AllControls(c)) yield return d;
+            }
+        }
+
+        /// <summary>
+        /// Job 2: a gateway's network statistics and its neighbours' signal table are retrieved
+        /// behind the loading dialog, shown in the statistics and neighbour grids, and the
+        /// statistics exported (the statistics tab's Export) to an .xls through the Excel stand-in.
+        /// </summary>
+        [Fact]
+        public void NetworkStatistics_RetrievedBehindTheLoadingDialog_ShownAndExported()
+        {
+            new WirelessPlugin();
+            NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed = new NetworkTopologyDetailed();
+            WirelessNode gateway = Gateway();
+            gateway.strSoftwareVersion = "2.0";
+            objScreen.objWirelessNodeSelectedOnCommunicator = gateway;
+            NetworkStatisticsData objStats = new NetworkStatisticsData();
+            int iMinutes = 0;
+            string strFile = Path.Combine(Path.GetTempPath(), "net-stats-" + Guid.NewGuid().ToString("N") + ".xls");
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.NeighbourDiscoveryStatsRequest), 1, ref iMinutes));
+                Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.TakeStats), 2, ref iMinutes));
+                Assert.Equal(0, Call(objScreen, "fillNetworkStatisticsDataGridAttributes", objStats));
+                Assert.Equal(0, Call(objScreen, "fillDevcieNeigbors", objStats));
+                objScreen.nStatData = objStats;
+                user.Answer("SaveFileDialog", f => SaveAs(f, strFile));
+                Call(objScreen, "btnExport_Click", null, EventArgs.Empty);
+            }
+
+            Assert.Contains(objScreen.gridDeviceAttributes.Rows.Cast<DataGridViewRow>(), r => Convert.ToString(r.Cells[1].Value).TrimStart('0') == "200002");
+            Assert.Equal(3, objScreen.gridNeighbors.Rows.Cast<DataGridViewRow>().Count(r => r.Cells[0].Value != null));
+            Assert.Contains("200002", File.ReadAllText(strFile));
+            File.Delete(strFile);
+        }
+
+        /// <summary>
+        /// Job 3: the history backup before a mesh update reads the gateway's event log, one record
+        /// a reply: the first keeps the gateway's time before its record (the mode change), then a
+        /// Device Found for each of the three devices; a serial the stand-in does not know gives none.
+        /// </summary>
+        [Fact]
+        public void HistoryBackup_ReadsTheGatewaysEventRecords_AndNoneFromAnUnknownSerial()
+        {
+            List<byte[]> lstEvents = new List<byte[]>();
+
+            Assert.True(WirelessPlugin.objScanForm.MUHistoryBackup(Gateway(), ref lstEvents));
+            Assert.Equal(new byte[] { 5, 3, 3, 3 }, lstEvents.Select((e, i) => e[i == 0 ? 8 : 0]));
+            Assert.Equal(DateTime.Now.Year, lstEvents[0][5] | lstEvents[0][6] << 8);
+            Assert.False(WirelessPlugin.objScanForm.MUHistoryBackup(new WirelessNode { SerialNo = "999999", Type = NodeType.Gateway }, ref lstEvents));
+        }
+
+        /// <summary>
+        /// Job 4: weak-link and max-gateway trouble reporting enabled, mesh-to-mesh disabled,
+        /// traffic on, the network collapsed and silenced on the selected gateway, each confirmed
+        /// as a user would (the gateway's password once); silencing is refused until the gateway
+        /// is in a state the code takes as normal. With no retrieved topology on the screen, the
+        /// redraw after collapse and silence reports a display problem.
+        /// </summary>
+        [Fact]
+        public void TroubleReportingAndNetworkCommands_ReachTheGateway()
+        {
+            new WirelessPlugin().InitializeDiagnosticsPlugin();
+            NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed = new NetworkTopologyDetailed();
+            WirelessNode gateway = Gateway();
+            objScreen.objWirelessNodeSelectedOnCommunicator = gateway;
+            List<string> lstMessages;
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                user.Answer("ReportWeakLinksEnable_Confirmation", f => Press(f, "Enable Now"));
+                user.Answer("ReportMaxGatewayTroublesEnable_Confirmation", f => Press(f, "Enable Now"));
+                user.Answer("MeshToMeshSyncEnable_Confirmation", f => Press(f, "Disable Now"));
+                user.Answer("Collapsing_Confirmation_New", f => Press(f, "Yes"));
+                user.Answer("PasswordForm", f => { AllControls(f).OfType<TextBox>().First().Text = "4321"; Press(f, "OK"); });
+                user.Answer("Silencing_Confirmation_New", f => Press(f, "OK"));
+                objScreen.SetWeakLinkTroubles(false);
+                objScreen.SetMaxGatewayTroubles(false);
+                objScreen.SetMeshToMeshTroubles(true);
+                objScreen.TrafficNetwork(true);
+                objScreen.CollapseNetwork();
+                objScreen.SilenceNetwork();
+                gateway.State = NodeState.SYNC_SEARCH;
+                objScreen.SilenceNetwork();
+                lstMessages = user.Messages;
+            }
+
+            Assert.Equal(new[] { "Reporting weak link troubles has been successfully enabled.", "Reporting Max Gateway Trouble has been successfully enabled.",
+                "Mesh to Mesh Sync troubles has been successfully disabled.", "Traffic enabled.", "Collapsing successful.", "Some display problem.",
+                "Select normal gateway first.", "Silenced successfully.", "There was some display problem." }, lstMessages);
+            Assert.True(gateway.gateOnlyAttributes.bIsTrafficOn);
         }
     }
 }

@@ -170,6 +170,13 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
         private void CloseLoadingScreen()
         {
+            // A worker's end comes on another thread where the caller's thread has no WinForms
+            // context: the dialog is then closed on its own thread, from its modal loop.
+            if (this.loadingForm != null && this.loadingForm.InvokeRequired)
+            {
+                this.loadingForm.BeginInvoke(new System.Windows.Forms.MethodInvoker(CloseLoadingScreen));
+                return;
+            }
             if (this.loadingForm != null && this.loadingForm.Visible)
             {
                 this.loadingForm.Close();

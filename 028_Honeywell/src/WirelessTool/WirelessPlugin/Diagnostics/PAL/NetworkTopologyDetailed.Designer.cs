@@ -963,7 +963,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.tabControlProp.Controls.Add(this.tabPageChildren);
             this.tabControlProp.Controls.Add(this.tabPageParents);
             this.tabPageProperties.Controls.Add(this.tabControlProp);
-            this.TabHistory.Controls.Add(this.btnExport);
+            this.tabPageStatistics.Controls.Add(this.btnExport);
             this.TabHistory.Controls.Add(this.lstLiveEvents);
             this.tabPageStatistics.Controls.Add(this.btnNetworkStats);
             this.tabPageStatistics.Controls.Add(this.btnSaveStatistics);
@@ -1086,27 +1086,27 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             }
         }
 
-        /// <summary>Exports the gateway history shown in the History tab to an Excel file the user names.</summary>
+        /// <summary>Exports the network statistics last retrieved or loaded (the Statistics tab's Export) to an Excel file the user names.</summary>
         private void ExportEvents()
         {
-            if (m_frmEventManagementDisplay == null || m_frmEventManagementDisplay.EventEntities == null || m_frmEventManagementDisplay.EventEntities.Count == 0)
+            if (nStatData == null || nStatData.lstDeviceStatistics == null || nStatData.lstDeviceStatistics.Count == 0)
             {
                 MessageBox.Show(strNoData, strError, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            using (SaveFileDialog sfd = new SaveFileDialog { Filter = "Excel files (*.xls)|*.xls", DefaultExt = "xls", Title = "Export History" })
+            using (SaveFileDialog sfd = new SaveFileDialog { Filter = "Excel files (*.xls)|*.xls", DefaultExt = "xls", Title = "Export Network Statistics" })
             {
                 if (sfd.ShowDialog(this) != DialogResult.OK)
                 {
                     return;
                 }
-                if (new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcel(sfd.FileName, m_frmEventManagementDisplay.EventEntities) == 0)
+                if (new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcelNetworkStats(sfd.FileName, nStatData) == 0)
                 {
                     MessageBox.Show(strMessage1, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
                 {
-                    MessageBox.Show(strExportToExcelFailed, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    MessageBox.Show(strExportToExcelNetworkStatsFailed, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 }
             }
         }

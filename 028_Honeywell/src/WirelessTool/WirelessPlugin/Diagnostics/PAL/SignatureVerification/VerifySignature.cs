@@ -76,12 +76,14 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.SignatureVerific
                 System.Buffer.BlockCopy(ToolGlobals.publicKeyForSignedFirmwareSignatureVerification, nistP256Prefix.Length, eccPublicBlob, eccPublicBlobMagicBytes.Length, 64);
 
 
-                using (ECDsaCng ecdSa = new ECDsaCng(
-                    CngKey.Import(eccPublicBlob,
-                    CngKeyBlobFormat.EccPublicBlob)))
+                // The key (a P-256 SubjectPublicKeyInfo) is imported and the SHA-256 ECDSA check made
+                // through BouncyCastle, which runs where CngKey.Import does not (Mono).
+                Org.BouncyCastle.Crypto.ISigner ecdSa = Org.BouncyCastle.Security.SignerUtilities.GetSigner("SHA-256withPLAIN-ECDSA");
+                ecdSa.Init(false, Org.BouncyCastle.Security.PublicKeyFactory.CreateKey(ToolGlobals.publicKeyForSignedFirmwareSignatureVerification));
+                ecdSa.BlockUpdate(message, 0, message.Length);
                 {
                     // signature converts implicitly to its 64-byte R || S array.
-                    if (ecdSa.VerifyData(message, signature))
+                    if (ecdSa.VerifySignature(signature))
                     {
                         return ExitCode.VerificationSuccess;
                     }
