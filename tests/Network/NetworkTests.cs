@@ -161,7 +161,7 @@ namespace Tests.Network
         /// <summary>
         /// Job 4: weak-link and max-gateway trouble reporting enabled, mesh-to-mesh disabled,
         /// traffic on, the network collapsed and silenced on the selected gateway, each confirmed
-        /// as a user would (the gateway's password once); silencing is refused until the gateway
+        /// as a user would, on a gateway the tool has just locked; silencing is refused until the gateway
         /// is in a state the code takes as normal. With no retrieved topology on the screen, the
         /// redraw after collapse and silence reports a display problem.
         /// </summary>
@@ -172,6 +172,8 @@ namespace Tests.Network
             NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed = new NetworkTopologyDetailed();
             WirelessNode gateway = Gateway();
             objScreen.objWirelessNodeSelectedOnCommunicator = gateway;
+            // The gateway locked by the tool a moment ago: its commands go without a password.
+            Honeywell.WirelessTool.WirelessPlugin.Common.LockUnLockCommonTracker.Instance.AddToLockingTracker(gateway.SerialNo, true);
             List<string> lstMessages;
             using (UserAtScreen user = new UserAtScreen())
             {
@@ -179,7 +181,6 @@ namespace Tests.Network
                 user.Answer("ReportMaxGatewayTroublesEnable_Confirmation", f => Press(f, "Enable Now"));
                 user.Answer("MeshToMeshSyncEnable_Confirmation", f => Press(f, "Disable Now"));
                 user.Answer("Collapsing_Confirmation_New", f => Press(f, "Yes"));
-                user.Answer("PasswordForm", f => { AllControls(f).OfType<TextBox>().First().Text = "4321"; Press(f, "OK"); });
                 user.Answer("Silencing_Confirmation_New", f => Press(f, "OK"));
                 objScreen.SetWeakLinkTroubles(false);
                 objScreen.SetMaxGatewayTroubles(false);

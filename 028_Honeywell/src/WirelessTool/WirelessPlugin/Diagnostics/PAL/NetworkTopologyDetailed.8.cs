@@ -87,7 +87,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                 // Rows are allocated up front for the fixed counters, the gateway children and
                 // five extra rows for the region or version rows. For example, with iDATA_MESH at
-                // 20 and 3 gateway children, 28 rows are added. Rows left empty are skipped by the
+                // 23 and 3 gateway children, 31 rows are added. Rows left empty are skipped by the
                 // export loop because their label is null.
                 gridMeshAttributes.Rows.Add(iDATA_MESH + nStatData.lstGatewayChilds.Count + 2 + 3);
                 // This is the next free row of the mesh grid. Every label write post-increments

@@ -68,7 +68,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         public System.Windows.Forms.DataGridView gridDeviceAttributes;
         public System.Windows.Forms.DataGridView gridMeshAttributes;
         public System.Windows.Forms.DataGridView gridNeighbors;
-        private const int iDATA_MESH = 20;
+        private const int iDATA_MESH = 23;
         public System.Windows.Forms.Label labelBatteryStatusValue;
         public System.Windows.Forms.Label labelChild10Address;
         public System.Windows.Forms.Label labelChild10RSSI;
