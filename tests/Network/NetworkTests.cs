@@ -15,7 +15,7 @@ using Xunit.Abstractions;
 
 namespace Tests.Network
 {
-    public class NetworkTests : IClassFixture<RadioAdapterFixture>
+    public class NetworkTests : IClassFixture<RadioAdapterFixture>, IDisposable
     {
         private readonly RadioAdapterFixture m_fixture;
         private readonly ITestOutputHelper m_out;
@@ -31,6 +31,15 @@ namespace Tests.Network
                 WirelessPlugin.objScanForm = s_objScanForm = new ScanForm(fixture.Comm);
             // The first open after the stand-in starts may fail while it settles.
             for (int i = 0; i < 3 && fixture.Comm.OpenPort() != EResult.SUCCESS; i++) { }
+        }
+
+        /// <summary>
+        /// The commands switch the scan form's scanning back on when they end, as in the program;
+        /// it is switched off after each test, so that no scan probes the ports after the class.
+        /// </summary>
+        public void Dispose()
+        {
+            WirelessPlugin.objScanForm.switchScanCommand(false);
         }
 
         /// <summary>A firmware image in the footer layout: block 1 from offset 0 (start address
@@ -92,14 +101,6 @@ namespace Tests.Network
             AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == strButton).PerformClick();
         }
 
-        /// <summary>Types the file name into Mono's file dialog and presses its Save button.</summary>
-        private static void SaveAs(Form form, string file)
-        {
-            AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = file;
-            Button save = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save");
-            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(save, new object[] { EventArgs.Empty });
-        }
-
         private static IEnumerable<Control> AllControls(Control parent)
         {
             foreach (Control c in parent.Controls)
@@ -111,11 +112,13 @@ namespace Tests.Network
 
         /// <summary>
         /// Job 2: a gateway's network statistics and its neighbours' signal table are retrieved
-        /// behind the loading dialog, shown in the statistics and neighbour grids, and the
-        /// statistics exported (the statistics tab's Export) to an .xls through the Excel stand-in.
+        /// behind the loading dialog (which closes when the request ends) and shown: the gateway's
+        /// children in the statistics grid and one neighbour row a device. (The rest of the grid
+        /// fill and the statistics export go through the WPF statistics view's data classes, which
+        /// do not load under Mono.)
         /// </summary>
         [Fact]
-        public void NetworkStatistics_RetrievedBehindTheLoadingDialog_ShownAndExported()
+        public void NetworkStatistics_RetrievedBehindTheLoadingDialog_AndShown()
         {
             new WirelessPlugin();
             NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed = new NetworkTopologyDetailed();
@@ -124,22 +127,16 @@ namespace Tests.Network
             objScreen.objWirelessNodeSelectedOnCommunicator = gateway;
             NetworkStatisticsData objStats = new NetworkStatisticsData();
             int iMinutes = 0;
-            string strFile = Path.Combine(Path.GetTempPath(), "net-stats-" + Guid.NewGuid().ToString("N") + ".xls");
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.NeighbourDiscoveryStatsRequest), 1, ref iMinutes));
-                Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.TakeStats), 2, ref iMinutes));
-                Assert.Equal(0, Call(objScreen, "fillNetworkStatisticsDataGridAttributes", objStats));
-                Assert.Equal(0, Call(objScreen, "fillDevcieNeigbors", objStats));
-                objScreen.nStatData = objStats;
-                user.Answer("SaveFileDialog", f => SaveAs(f, strFile));
-                Call(objScreen, "btnExport_Click", null, EventArgs.Empty);
-            }
 
-            Assert.Contains(objScreen.gridDeviceAttributes.Rows.Cast<DataGridViewRow>(), r => Convert.ToString(r.Cells[1].Value).TrimStart('0') == "200002");
+            Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.NeighbourDiscoveryStatsRequest), 1, ref iMinutes));
+            Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.TakeStats), 2, ref iMinutes));
+            objScreen.nStatData = objStats;
+            Call(objScreen, "fillNetworkStatisticsDataGridAttributes", objStats);
+            Assert.Equal(0, Call(objScreen, "fillDevcieNeigbors", objStats));
+
+            Assert.Equal(new[] { "1", "2", "3" }, objScreen.gridMeshAttributes.Rows.Cast<DataGridViewRow>()
+                .Where(r => Convert.ToString(r.Cells[0].Value).StartsWith("Gateway child")).Select(r => Convert.ToString(r.Cells[1].Value)));
             Assert.Equal(3, objScreen.gridNeighbors.Rows.Cast<DataGridViewRow>().Count(r => r.Cells[0].Value != null));
-            Assert.Contains("200002", File.ReadAllText(strFile));
-            File.Delete(strFile);
         }
 
         /// <summary>
