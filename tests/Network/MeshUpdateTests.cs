@@ -44,13 +44,26 @@ namespace Tests.Network
         }
     }
 
-    public class MeshUpdateTests : IClassFixture<MeshAdapterFixture>
+    public class MeshUpdateTests : IClassFixture<MeshAdapterFixture>, IDisposable
     {
         private readonly MeshAdapterFixture m_fixture;
+        private ScanForm m_objScanForm;
 
         public MeshUpdateTests(MeshAdapterFixture fixture)
         {
             m_fixture = fixture;
+        }
+
+        /// <summary>The scan form of this mesh stops scanning and goes, before the stand-in does.</summary>
+        public void Dispose()
+        {
+            if (m_objScanForm != null)
+            {
+                m_objScanForm.switchScanCommand(false);
+                m_objScanForm.Dispose();
+                if (WirelessPlugin.objScanForm == m_objScanForm)
+                    WirelessPlugin.objScanForm = null;
+            }
         }
 
         /// <summary>
@@ -63,9 +76,11 @@ namespace Tests.Network
         {
             WirelessPlugin.m_objICommManager = m_fixture.Comm;
             new WirelessPlugin().InitializeDiagnosticsPlugin();
-            ScanForm objScanForm = WirelessPlugin.objScanForm = new ScanForm(m_fixture.Comm);
+            ScanForm objScanForm = m_objScanForm = WirelessPlugin.objScanForm = new ScanForm(m_fixture.Comm);
             for (int i = 0; i < 3 && m_fixture.Comm.OpenPort() != EResult.SUCCESS; i++) { }
             List<FirmwareBinaryAnalysisModelClass> lstAnalysis;
+            // As the update control does before the analysis: the scan form's scanning is switched off.
+            objScanForm.scanOffON(false);
 
             int iResult = objScanForm.MUAnalysisCommand(new WirelessNode { SerialNo = "300001", Type = NodeType.SAGE_1, strSoftwareVersion = "4.0" }, out lstAnalysis, "4.1");
 

@@ -29,6 +29,8 @@ namespace Tests.Network
             // A scan form of its own on the stand-in's comm manager (other test classes leave theirs in the static).
             if (WirelessPlugin.objScanForm == null || s_objScanForm != WirelessPlugin.objScanForm)
                 WirelessPlugin.objScanForm = s_objScanForm = new ScanForm(fixture.Comm);
+            // Scanning off, as the screens switch it off before their commands.
+            WirelessPlugin.objScanForm.switchScanCommand(false);
             // The first open after the stand-in starts may fail while it settles.
             for (int i = 0; i < 3 && fixture.Comm.OpenPort() != EResult.SUCCESS; i++) { }
         }
