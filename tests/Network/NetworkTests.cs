@@ -15,7 +15,21 @@ using Xunit.Abstractions;
 
 namespace Tests.Network
 {
-    public class NetworkTests : IClassFixture<RadioAdapterFixture>, IDisposable
+    /// <summary>
+    /// The scan form scans while the tests run, as in the program (firmwareUpdate waits while a
+    /// scan is being cancelled); its scanning is switched off when the class ends, so that no
+    /// scan probes the ports after it.
+    /// </summary>
+    public sealed class ScanOffAtTheEnd : IDisposable
+    {
+        public void Dispose()
+        {
+            if (WirelessPlugin.objScanForm != null)
+                WirelessPlugin.objScanForm.switchScanCommand(false);
+        }
+    }
+
+    public class NetworkTests : IClassFixture<ScanOffAtTheEnd>, IClassFixture<RadioAdapterFixture>
     {
         private readonly RadioAdapterFixture m_fixture;
         private readonly ITestOutputHelper m_out;
@@ -29,19 +43,8 @@ namespace Tests.Network
             // A scan form of its own on the stand-in's comm manager (other test classes leave theirs in the static).
             if (WirelessPlugin.objScanForm == null || s_objScanForm != WirelessPlugin.objScanForm)
                 WirelessPlugin.objScanForm = s_objScanForm = new ScanForm(fixture.Comm);
-            // Scanning off, as the screens switch it off before their commands.
-            WirelessPlugin.objScanForm.switchScanCommand(false);
             // The first open after the stand-in starts may fail while it settles.
             for (int i = 0; i < 3 && fixture.Comm.OpenPort() != EResult.SUCCESS; i++) { }
-        }
-
-        /// <summary>
-        /// The commands switch the scan form's scanning back on when they end, as in the program;
-        /// it is switched off after each test, so that no scan probes the ports after the class.
-        /// </summary>
-        public void Dispose()
-        {
-            WirelessPlugin.objScanForm.switchScanCommand(false);
         }
 
         /// <summary>A firmware image in the footer layout: block 1 from offset 0 (start address
@@ -129,16 +132,25 @@ namespace Tests.Network
             objScreen.objWirelessNodeSelectedOnCommunicator = gateway;
             NetworkStatisticsData objStats = new NetworkStatisticsData();
             int iMinutes = 0;
+            try
+            {
+                Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.NeighbourDiscoveryStatsRequest), 1, ref iMinutes));
+                Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.TakeStats), 2, ref iMinutes));
+                objScreen.nStatData = objStats;
+                Call(objScreen, "fillNetworkStatisticsDataGridAttributes", objStats);
+                Assert.Equal(0, Call(objScreen, "fillDevcieNeigbors", objStats));
 
-            Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.NeighbourDiscoveryStatsRequest), 1, ref iMinutes));
-            Assert.Equal(0, WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref objStats, Request(MessageType.TakeStats), 2, ref iMinutes));
-            objScreen.nStatData = objStats;
-            Call(objScreen, "fillNetworkStatisticsDataGridAttributes", objStats);
-            Assert.Equal(0, Call(objScreen, "fillDevcieNeigbors", objStats));
-
-            Assert.Equal(new[] { "1", "2", "3" }, objScreen.gridMeshAttributes.Rows.Cast<DataGridViewRow>()
-                .Where(r => Convert.ToString(r.Cells[0].Value).StartsWith("Gateway child")).Select(r => Convert.ToString(r.Cells[1].Value)));
-            Assert.Equal(3, objScreen.gridNeighbors.Rows.Cast<DataGridViewRow>().Count(r => r.Cells[0].Value != null));
+                Assert.Equal(new[] { "1", "2", "3" }, objScreen.gridMeshAttributes.Rows.Cast<DataGridViewRow>()
+                    .Where(r => Convert.ToString(r.Cells[0].Value).StartsWith("Gateway child")).Select(r => Convert.ToString(r.Cells[1].Value)));
+                Assert.Equal(3, objScreen.gridNeighbors.Rows.Cast<DataGridViewRow>().Count(r => r.Cells[0].Value != null));
+            }
+            finally
+            {
+                // The screen goes, as the diagnostic tests leave it: with a selected gateway the
+                // scan form would scan that gateway during the next commands.
+                objScreen.Dispose();
+                WirelessPlugin.objNetworkTopologyDetailed = null;
+            }
         }
 
         /// <summary>
@@ -191,6 +203,8 @@ namespace Tests.Network
                 objScreen.SilenceNetwork();
                 lstMessages = user.Messages;
             }
+            objScreen.Dispose();
+            WirelessPlugin.objNetworkTopologyDetailed = null;
 
             Assert.Equal(new[] { "Reporting weak link troubles has been successfully enabled.", "Reporting Max Gateway Trouble has been successfully enabled.",
                 "Mesh to Mesh Sync troubles has been successfully disabled.", "Traffic enabled.", "Collapsing successful.", "Some display problem.",
