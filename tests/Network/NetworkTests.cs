@@ -180,6 +180,9 @@ namespace Tests.Network
         public void TroubleReportingAndNetworkCommands_ReachTheGateway()
         {
             new WirelessPlugin().InitializeDiagnosticsPlugin();
+            // A scan form of its own: the commands switch its scanning off and on again, and a
+            // scan switched on again crosses the firmware update of the class's scan form.
+            ScanForm objScanForm = WirelessPlugin.objScanForm = new ScanForm(m_fixture.Comm);
             NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed = new NetworkTopologyDetailed();
             WirelessNode gateway = Gateway();
             objScreen.objWirelessNodeSelectedOnCommunicator = gateway;
@@ -205,6 +208,9 @@ namespace Tests.Network
             }
             objScreen.Dispose();
             WirelessPlugin.objNetworkTopologyDetailed = null;
+            Honeywell.WirelessTool.WirelessPlugin.Common.LockUnLockCommonTracker.Instance.AddToLockingTracker(gateway.SerialNo, false);
+            objScanForm.switchScanCommand(false);
+            WirelessPlugin.objScanForm = s_objScanForm;
 
             Assert.Equal(new[] { "Reporting weak link troubles has been successfully enabled.", "Reporting Max Gateway Trouble has been successfully enabled.",
                 "Mesh to Mesh Sync troubles has been successfully disabled.", "Traffic enabled.", "Collapsing successful.", "Some display problem.",
