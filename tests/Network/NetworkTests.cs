@@ -15,21 +15,7 @@ using Xunit.Abstractions;
 
 namespace Tests.Network
 {
-    /// <summary>
-    /// The scan form scans while the tests run, as in the program (firmwareUpdate waits while a
-    /// scan is being cancelled); its scanning is switched off when the class ends, so that no
-    /// scan probes the ports after it.
-    /// </summary>
-    public sealed class ScanOffAtTheEnd : IDisposable
-    {
-        public void Dispose()
-        {
-            if (WirelessPlugin.objScanForm != null)
-                WirelessPlugin.objScanForm.switchScanCommand(false);
-        }
-    }
-
-    public class NetworkTests : IClassFixture<ScanOffAtTheEnd>, IClassFixture<RadioAdapterFixture>
+    public class NetworkTests : IClassFixture<RadioAdapterFixture>
     {
         private readonly RadioAdapterFixture m_fixture;
         private readonly ITestOutputHelper m_out;
@@ -209,7 +195,6 @@ namespace Tests.Network
             objScreen.Dispose();
             WirelessPlugin.objNetworkTopologyDetailed = null;
             Honeywell.WirelessTool.WirelessPlugin.Common.LockUnLockCommonTracker.Instance.AddToLockingTracker(gateway.SerialNo, false);
-            objScanForm.switchScanCommand(false);
             WirelessPlugin.objScanForm = s_objScanForm;
 
             Assert.Equal(new[] { "Reporting weak link troubles has been successfully enabled.", "Reporting Max Gateway Trouble has been successfully enabled.",
