@@ -44,7 +44,7 @@ namespace Tests.PreComm
                 if (m_handled.Contains(form) || !form.Visible) continue;
                 string type = form.GetType().Name;
                 // Mono shows a file dialog in a form of its own; it is answered as the dialog.
-                if (type == "FileDialogForm" || type == "DialogForm" || form.Text == "Save As") type = "SaveFileDialog";
+                if (type == "FileDialogForm" || (type == "DialogForm" && !m_answers.ContainsKey(type)) || form.Text == "Save As") type = "SaveFileDialog";
                 if (type == "MessageBoxForm")
                 {
                     m_handled.Add(form);
