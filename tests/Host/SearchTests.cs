@@ -107,7 +107,7 @@ namespace ToolFramework.Tests
             bool bOther = objRules.GetEditorRuleForEntity(0, Constants.STRING_DOUBLE_CLICK, "List", ref objOther);
             // The planning editor's rule, as MainFrame.GetBitMap loads it (from the program's folder, where the program starts).
             EditorRules objPlan = new EditorRules();
-            objRules.GetEditorRuleForEntity(0, Constants.STRING_DOUBLE_CLICK, "WirelessView", ref objPlan);
+            objRules.GetEditorRuleForEntity(57, Constants.STRING_DOUBLE_CLICK, "WirelessView", ref objPlan);
             string strFolder = Environment.CurrentDirectory;
             Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             try

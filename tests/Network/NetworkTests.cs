@@ -195,6 +195,9 @@ namespace Tests.Network
             objScreen.Dispose();
             WirelessPlugin.objNetworkTopologyDetailed = null;
             Honeywell.WirelessTool.WirelessPlugin.Common.LockUnLockCommonTracker.Instance.AddToLockingTracker(gateway.SerialNo, false);
+            // Its scanning ends here (switchScanCommand(false) waits on a cancellation the test thread never completes).
+            typeof(ScanForm).GetField("readFlag", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(objScanForm, false);
+            ((System.ComponentModel.BackgroundWorker)typeof(ScanForm).GetField("backgroundWorker1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(objScanForm)).CancelAsync();
             WirelessPlugin.objScanForm = s_objScanForm;
 
             Assert.Equal(new[] { "Reporting weak link troubles has been successfully enabled.", "Reporting Max Gateway Trouble has been successfully enabled.",
