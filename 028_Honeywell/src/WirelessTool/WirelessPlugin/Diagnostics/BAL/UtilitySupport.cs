@@ -89,24 +89,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.BAL
         }
 
         /// <summary>
-        /// Two uppercase hex digits per byte, in array order.
+        /// Two uppercase hex digits per byte, in array order (the statistics manager's conversion).
         /// </summary>
         public static string GetHexStringFromBytes(byte[] bytes)
         {
-            if (bytes == null)
-            {
-                throw new ArgumentNullException("bytes");
-            }
-            if (bytes.Length == 0)
-            {
-                throw new ArgumentOutOfRangeException("bytes", "The value must be greater than 0 bytes.");
-            }
-            StringBuilder builder = new StringBuilder(bytes.Length * 2);
-            for (int i = 0; i < bytes.Length; i++)
-            {
-                builder.Append(bytes[i].ToString("X2", CultureInfo.CurrentCulture));
-            }
-            return builder.ToString();
+            return Honeywell.WirelessTool.DiagnosticView.Business.NetworkStatsManager.GetHexStringFromBytes(bytes);
         }
 
         /// <summary>
