@@ -5,35 +5,65 @@ using System.Windows.Forms;
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 {
     /// <summary>
-    /// Base of the enable/disable confirmations of the gateway trouble reportings: the message
-    /// says what is on now and offers the opposite, or cancel.
+    /// Skeleton of the plug-in's small dialogs: fixed border, centred on the parent, without
+    /// minimize and maximize box, not in the taskbar.
     /// </summary>
-    public class EnableDisableConfirmationForm : Form
+    public class ToolDialogForm : Form
     {
-        protected readonly bool bCurrentlyEnabled;
-        protected bool bChangeConfirmed;
-
-        protected EnableDisableConfirmationForm(string strFeature, bool bCurrentlyEnabled)
+        protected ToolDialogForm(string strTitle, int iWidth, int iHeight)
         {
-            this.bCurrentlyEnabled = bCurrentlyEnabled;
-            Label labelMessage = new Label
-            {
-                Location = new Point(12, 12),
-                Size = new Size(340, 40),
-                Text = strFeature + " is currently " + (bCurrentlyEnabled ? "enabled" : "disabled") + " on this gateway."
-            };
-            Button buttonChange = new Button { Text = bCurrentlyEnabled ? "Disable Now" : "Enable Now", Location = new Point(196, 60), Size = new Size(80, 24) };
-            Button buttonCancel = new Button { Text = "Cancel", Location = new Point(282, 60), Size = new Size(70, 24), DialogResult = DialogResult.Cancel };
-            buttonChange.Click += delegate { bChangeConfirmed = true; DialogResult = DialogResult.OK; Close(); };
-            Controls.AddRange(new Control[] { labelMessage, buttonChange, buttonCancel });
-            CancelButton = buttonCancel;
             FormBorderStyle = FormBorderStyle.FixedDialog;
             StartPosition = FormStartPosition.CenterParent;
             MaximizeBox = false;
             MinimizeBox = false;
             ShowInTaskbar = false;
-            Text = "SWIFT Tools";
-            ClientSize = new Size(364, 96);
+            Text = strTitle;
+            ClientSize = new Size(iWidth, iHeight);
+        }
+
+        /// <summary>
+        /// Adds the confirm and the cancel button at the bottom right (Esc cancels); a click on
+        /// the confirm button runs confirmClick.
+        /// </summary>
+        protected Button AddButtons(string strConfirm, string strCancel, EventHandler confirmClick)
+        {
+            Button buttonConfirm = new Button { Text = strConfirm, Location = new Point(ClientSize.Width - 178, ClientSize.Height - 36), Size = new Size(80, 24) };
+            Button buttonCancel = new Button { Text = strCancel, Location = new Point(ClientSize.Width - 92, ClientSize.Height - 36), Size = new Size(80, 24), DialogResult = DialogResult.Cancel };
+            buttonConfirm.Click += confirmClick;
+            Controls.AddRange(new Control[] { buttonConfirm, buttonCancel });
+            CancelButton = buttonCancel;
+            return buttonConfirm;
+        }
+
+        /// <summary>
+        /// Closes the dialog as confirmed (DialogResult.OK).
+        /// </summary>
+        protected void CloseConfirmed()
+        {
+            DialogResult = DialogResult.OK;
+            Close();
+        }
+    }
+
+    /// <summary>
+    /// Base of the enable/disable confirmations of the gateway trouble reportings: the message
+    /// says what is on now and offers the opposite, or cancel.
+    /// </summary>
+    public class EnableDisableConfirmationForm : ToolDialogForm
+    {
+        protected readonly bool bCurrentlyEnabled;
+        protected bool bChangeConfirmed;
+
+        protected EnableDisableConfirmationForm(string strFeature, bool bCurrentlyEnabled) : base("SWIFT Tools", 364, 96)
+        {
+            this.bCurrentlyEnabled = bCurrentlyEnabled;
+            Controls.Add(new Label
+            {
+                Location = new Point(12, 12),
+                Size = new Size(340, 40),
+                Text = strFeature + " is currently " + (bCurrentlyEnabled ? "enabled" : "disabled") + " on this gateway."
+            });
+            AddButtons(bCurrentlyEnabled ? "Disable Now" : "Enable Now", "Cancel", delegate { bChangeConfirmed = true; CloseConfirmed(); });
         }
     }
 
@@ -88,25 +118,14 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     /// <summary>
     /// Confirms collapsing the mesh; bConfirmed is true only after Yes.
     /// </summary>
-    public class Collapsing_Confirmation_New : Form
+    public class Collapsing_Confirmation_New : ToolDialogForm
     {
         public bool bConfirmed = false;
 
-        public Collapsing_Confirmation_New()
+        public Collapsing_Confirmation_New() : base("SWIFT Tools", 364, 96)
         {
-            Label labelMessage = new Label { Location = new Point(12, 12), Size = new Size(340, 40), Text = "Collapsing the mesh returns every device of this gateway's mesh to its start state. Continue?" };
-            Button buttonYes = new Button { Text = "Yes", Location = new Point(196, 60), Size = new Size(75, 24) };
-            Button buttonNo = new Button { Text = "No", Location = new Point(277, 60), Size = new Size(75, 24), DialogResult = DialogResult.Cancel };
-            buttonYes.Click += delegate { bConfirmed = true; DialogResult = DialogResult.OK; Close(); };
-            Controls.AddRange(new Control[] { labelMessage, buttonYes, buttonNo });
-            CancelButton = buttonNo;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            Text = "SWIFT Tools";
-            ClientSize = new Size(364, 96);
+            Controls.Add(new Label { Location = new Point(12, 12), Size = new Size(340, 40), Text = "Collapsing the mesh returns every device of this gateway's mesh to its start state. Continue?" });
+            AddButtons("Yes", "No", delegate { bConfirmed = true; CloseConfirmed(); });
         }
     }
 
@@ -114,28 +133,18 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     /// Asks how long to silence the mesh; strTimeEntered holds the chosen period, or is empty
     /// when the user cancels.
     /// </summary>
-    public class Silencing_Confirmation_New : Form
+    public class Silencing_Confirmation_New : ToolDialogForm
     {
         public ComboBox comboBoxSilenceTimeout;
         public string strTimeEntered = string.Empty;
 
-        public Silencing_Confirmation_New()
+        public Silencing_Confirmation_New() : base("SWIFT Tools", 364, 102)
         {
             Label labelMessage = new Label { Location = new Point(12, 12), Size = new Size(200, 20), Text = "Silence the mesh for:" };
             comboBoxSilenceTimeout = new ComboBox { Location = new Point(12, 36), Size = new Size(120, 20), DropDownStyle = ComboBoxStyle.DropDownList };
             comboBoxSilenceTimeout.Items.AddRange(new object[] { "30 Mins", "1 Hr", "2 Hrs", "4 Hrs", "8 Hrs", "16 Hrs", "24 Hrs" });
-            Button buttonOK = new Button { Text = "OK", Location = new Point(196, 66), Size = new Size(75, 24) };
-            Button buttonCancel = new Button { Text = "Cancel", Location = new Point(277, 66), Size = new Size(75, 24), DialogResult = DialogResult.Cancel };
-            buttonOK.Click += delegate { strTimeEntered = comboBoxSilenceTimeout.Text; DialogResult = DialogResult.OK; Close(); };
-            Controls.AddRange(new Control[] { labelMessage, comboBoxSilenceTimeout, buttonOK, buttonCancel });
-            CancelButton = buttonCancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            Text = "SWIFT Tools";
-            ClientSize = new Size(364, 102);
+            Controls.AddRange(new Control[] { labelMessage, comboBoxSilenceTimeout });
+            AddButtons("OK", "Cancel", delegate { strTimeEntered = comboBoxSilenceTimeout.Text; CloseConfirmed(); });
         }
     }
 

@@ -10,7 +10,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     /// locked with (entered twice). After SetNodeAndDisplayForm, bConfirmedToLock tells whether
     /// the user confirmed, and strPasswordEntered holds the password.
     /// </summary>
-    public class GatewayLock : Form
+    public class GatewayLock : ToolDialogForm
     {
         public WirelessNode objWirelessNode;
         public bool bConfirmedToLock;
@@ -21,7 +21,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         private TextBox textBoxConfirm;
         private Label labelError;
 
-        public GatewayLock()
+        public GatewayLock() : base("Lock Gateway", 344, 164)
         {
             labelMessage = new Label { Location = new Point(12, 12), Size = new Size(320, 36) };
             Label labelPassword = new Label { Text = "New password:", Location = new Point(12, 54), Size = new Size(110, 20) };
@@ -29,19 +29,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             Label labelConfirm = new Label { Text = "Confirm password:", Location = new Point(12, 80), Size = new Size(110, 20) };
             textBoxConfirm = new TextBox { Location = new Point(126, 78), Size = new Size(206, 20), UseSystemPasswordChar = true, MaxLength = 16 };
             labelError = new Label { Location = new Point(12, 104), Size = new Size(320, 20), ForeColor = Color.DarkRed };
-            Button buttonLock = new Button { Text = "Lock", Location = new Point(176, 128), Size = new Size(75, 24) };
-            Button buttonCancel = new Button { Text = "Cancel", Location = new Point(257, 128), Size = new Size(75, 24), DialogResult = DialogResult.Cancel };
-            buttonLock.Click += new EventHandler(buttonLock_Click);
-            Controls.AddRange(new Control[] { labelMessage, labelPassword, textBoxPassword, labelConfirm, textBoxConfirm, labelError, buttonLock, buttonCancel });
-            AcceptButton = buttonLock;
-            CancelButton = buttonCancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            Text = "Lock Gateway";
-            ClientSize = new Size(344, 164);
+            Controls.AddRange(new Control[] { labelMessage, labelPassword, textBoxPassword, labelConfirm, textBoxConfirm, labelError });
+            AcceptButton = AddButtons("Lock", "Cancel", new EventHandler(buttonLock_Click));
         }
 
         /// <summary>
@@ -72,8 +61,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             }
             strPasswordEntered = textBoxPassword.Text;
             bConfirmedToLock = true;
-            DialogResult = DialogResult.OK;
-            Close();
+            CloseConfirmed();
         }
     }
 }

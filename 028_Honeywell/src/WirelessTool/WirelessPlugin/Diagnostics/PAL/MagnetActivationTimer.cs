@@ -11,7 +11,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
     /// seconds waited; the wait ends when the scanned gateway reports the awaited magnet state
     /// (bMagnetPassed true, result OK) or when the time runs out (bMagnetPassed false).
     /// </summary>
-    public class MagnetActivationTimer : Form
+    public class MagnetActivationTimer : ToolDialogForm
     {
         public const int I_WAIT_SECONDS = 60;
 
@@ -22,7 +22,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         private readonly MagnetLockStatus enumAwaitedStatus;
         private Label labelMessage;
 
-        public MagnetActivationTimer(WirelessNode wNode, MagnetLockStatus enumStatus)
+        public MagnetActivationTimer(WirelessNode wNode, MagnetLockStatus enumStatus) : base("Magnet Activation", 340, 100)
         {
             objNode = wNode;
             enumAwaitedStatus = enumStatus;
@@ -31,13 +31,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             Controls.Add(labelMessage);
             Controls.Add(buttonCancel);
             CancelButton = buttonCancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            Text = "Magnet Activation";
-            ClientSize = new Size(340, 100);
             Shown += new EventHandler(MagnetActivationTimer_Shown);
             FormClosed += new FormClosedEventHandler(MagnetActivationTimer_FormClosed);
         }
