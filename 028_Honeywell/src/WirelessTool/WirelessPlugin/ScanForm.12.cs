@@ -384,8 +384,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 if (!bIsUSBFirmwareUpdate)
                 {
                     WirelessPlugin.Log("firmwareupgrade", "firmwareupgrade", new Exception(), enmExceptionType.Information, "***************** !bIsUSBFirmwareUpdate **************");
-                    // Outside a firmware update, a fresh CommManager replaces the old one. During
-                    // an update the existing instance is kept and initialized again.
+                    // Outside a firmware update, a fresh CommManager replaces the old one, which
+                    // lets the port go first. During an update the existing instance is kept and
+                    // initialized again.
+                    ((ICommManager)sender).DisposePhyLayer();
                     WirelessPlugin.m_objICommManager = new CommManager();
                     
                 }

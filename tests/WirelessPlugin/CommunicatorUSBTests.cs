@@ -1,0 +1,80 @@
+using System;
+using System.ComponentModel;
+using System.Diagnostics;
+using System.Linq;
+using System.Reflection;
+using System.Threading;
+using System.Windows.Forms;
+using Honeywell.WirelessTool.WirelessComm;
+using Honeywell.WirelessTool.WirelessInterfaces;
+using Honeywell.WirelessTool.WirelessPlugin;
+using Tests.Comm;
+using Xunit;
+
+namespace Tests.Plugin
+{
+    /// <summary>
+    /// Job 3 against the radio-adapter stand-in: the communicator's scan loop over the plug-in's
+    /// own CommManager, as WirelessPlugin.Initialize makes it and ScanForm's load initializes it.
+    /// </summary>
+    [Collection("WirelessPlugin")]
+    public class CommunicatorUSBTests
+    {
+        // Scan switched on: the adapter is detected and the stand-in's gateways and devices are
+        // listed; the stand-in stopped: the communicator shows the adapter disconnected.
+        [Fact]
+        public void Scan_lists_the_adapters_nodes_and_shows_the_adapter_unplugged()
+        {
+            using (RadioAdapterFixture objAdapter = new RadioAdapterFixture())
+            {
+                CommManager objComm = new CommManager();
+                objComm.Initialize(new ComCustomParam());
+                Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager = objComm;
+                ScanForm objScanForm = WirelessPluginTests.ScanFormOn(objComm);
+                BackgroundWorker objWorker = (BackgroundWorker)typeof(ScanForm).GetField("backgroundWorker1", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(objScanForm);
+                DoWorkEventHandler fnScanLoop = (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), objScanForm, "backgroundWorker1_DoWork");
+                string strDialogs = "";
+                System.Windows.Forms.Timer objDialogs = new System.Windows.Forms.Timer { Interval = 200 };
+                objDialogs.Tick += delegate
+                {
+                    foreach (Form objForm in Application.OpenForms.Cast<Form>().Where(f => f is USBDetection || f is USBDisconnection).ToArray())
+                    {
+                        strDialogs += objForm.GetType().Name + " ";
+                        objForm.Close();
+                    }
+                };
+                objWorker.DoWork += fnScanLoop;
+                objDialogs.Start();
+                try
+                {
+                    objScanForm.switchEventScan(true);
+                    Pump(60, () => objScanForm.lstGUINodesGateways.Count == 2 && objScanForm.lstGUINodesInRange.Count == 4);
+                    int iListed = objScanForm.lstGUINodesGateways.Count + objScanForm.lstGUINodesInRange.Count;
+
+                    RadioAdapterFixture.Stop((Process)typeof(RadioAdapterFixture).GetField("m_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objAdapter));
+                    Pump(60, () => strDialogs.Contains("USBDisconnection") && !objWorker.IsBusy);
+
+                    Assert.Equal(6, iListed);
+                    Assert.Equal("USBDisconnection ", strDialogs);
+                }
+                finally
+                {
+                    objDialogs.Stop();
+                    objScanForm.switchEventScan(false);
+                    objWorker.DoWork -= fnScanLoop;
+                    Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager.DisposePhyLayer();
+                }
+            }
+        }
+
+        private static void Pump(int iSeconds, Func<bool> fnDone)
+        {
+            DateTime dtEnd = DateTime.Now.AddSeconds(iSeconds);
+            while (!fnDone() && DateTime.Now < dtEnd)
+            {
+                Application.DoEvents();
+                Thread.Sleep(50);
+            }
+        }
+    }
+}
