@@ -2867,6 +2867,12 @@ namespace Honeywell.WirelessTool.WirelessComm
         private bool m_bUSBAdapterConnected = false;
 
         /// <summary>
+        /// While the adapter is connected, looks every second whether its port is still listed,
+        /// and raises the disconnect when it is gone (the adapter was unplugged).
+        /// </summary>
+        private Timer m_tmrUSBAdapterWatch;
+
+        /// <summary>
         /// Event raised when the adapter is found after being absent, or is no longer found.
         /// </summary>
         public event USBAdapterConnectivityDataReceivedEventHandler EventUSBAdapterConnectivityDataReceivedEventHandler
@@ -2934,6 +2940,10 @@ namespace Honeywell.WirelessTool.WirelessComm
                     m_objIPhyLayer.Dispose();
                     m_objIPhyLayer = null;
                 }
+                m_bUSBAdapterConnected = false;
+                if (m_tmrUSBAdapterWatch != null)
+                    m_tmrUSBAdapterWatch.Dispose();
+                m_tmrUSBAdapterWatch = null;
                 m_enmCommState = CommState.Unintialized;
                 return 0;
             }
@@ -2949,6 +2959,14 @@ namespace Honeywell.WirelessTool.WirelessComm
             if (bConnected == m_bUSBAdapterConnected)
                 return;
             m_bUSBAdapterConnected = bConnected;
+            if (bConnected && m_tmrUSBAdapterWatch == null)
+            {
+                m_tmrUSBAdapterWatch = new Timer(delegate
+                {
+                    if (m_bUSBAdapterConnected && !isComPortExits(m_strPort))
+                        RaiseUSBAdapterConnectivityEvent(false, CommStrings.E_CANNOT_OPEN_PORT);
+                }, null, 1000, 1000);
+            }
             if (m_hdrUSBAdapterConnectivityEventHandler != null)
             {
                 USBAdapterConnectivityDataReceivedEventArgs args = new USBAdapterConnectivityDataReceivedEventArgs();
