@@ -2963,8 +2963,15 @@ namespace Honeywell.WirelessTool.WirelessComm
             {
                 m_tmrUSBAdapterWatch = new Timer(delegate
                 {
-                    if (m_bUSBAdapterConnected && !isComPortExits(m_strPort))
-                        RaiseUSBAdapterConnectivityEvent(false, CommStrings.E_CANNOT_OPEN_PORT);
+                    try
+                    {
+                        if (m_bUSBAdapterConnected && !isComPortExits(m_strPort))
+                            RaiseUSBAdapterConnectivityEvent(false, CommStrings.E_CANNOT_OPEN_PORT);
+                    }
+                    catch (Exception ex)
+                    {
+                        RaiseErrorOccuredEvent(ex);
+                    }
                 }, null, 1000, 1000);
             }
             if (m_hdrUSBAdapterConnectivityEventHandler != null)

@@ -30,6 +30,8 @@ namespace Tests.Plugin
                 CommManager objComm = new CommManager();
                 objComm.Initialize(new ComCustomParam());
                 Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager = objComm;
+                // The diagnostics plug-in the connect event hands the manager to (the host connects it).
+                Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin = new Honeywell.WirelessTool.DiagnosticView.DiagnosticPlugin();
                 ScanForm objScanForm = WirelessPluginTests.ScanFormOn(objComm);
                 BackgroundWorker objWorker = (BackgroundWorker)typeof(ScanForm).GetField("backgroundWorker1", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(objScanForm);
                 DoWorkEventHandler fnScanLoop = (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), objScanForm, "backgroundWorker1_DoWork");
