@@ -1164,7 +1164,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         AUTHENTICATE_NODE_REPLY = 0x23,
         OPTIMIZE_NODE = 0x24,
         NODE_LIVE_STATUS = 0x25,
-        NODE_LIVE_EVENTS = 0x26,
+        NODE_LIVE_EVENTS = StartLiveEventsWithBackgroundScan,
         BLACK_BOX_EVENTS_REPLY = 0x27,
         NETWORK_STATS_EVENTS_REPLY = 0x28,
         UNDEFINED = 0x33,
