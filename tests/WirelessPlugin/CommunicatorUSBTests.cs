@@ -52,13 +52,6 @@ namespace Tests.Plugin
                     objScanForm.switchEventScan(true);
                     Pump(60, () => objScanForm.lstGUINodesGateways.Count + objScanForm.lstGUINodesInRange.Count > 1);
                     int iListed = objScanForm.lstGUINodesGateways.Count + objScanForm.lstGUINodesInRange.Count;
-                    foreach (string strField in new[] { "readFlag", "iConnectCounter", "iNumberOfScans", "bUSBArrived", "bIsInProcess", "m_objCommMgrLocal", "udtLiveEvMaentnager", "m_QueueLiveEvents", "bIfUSBRemoved", "bisClosingTheProject" })
-                    {
-                        FieldInfo f = typeof(ScanForm).GetField(strField, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                        object v = f == null ? "?" : f.GetValue(objScanForm);
-                        Console.Error.WriteLine("DBG " + strField + "=" + v + (v is System.Collections.ICollection ? " n=" + ((System.Collections.ICollection)v).Count : ""));
-                    }
-                    Console.Error.WriteLine("DBG busy=" + objWorker.IsBusy + " live=" + SerialCommLayer.IsLiveEventsActive + " same=" + ReferenceEquals(objComm, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager) + " dialogs=" + strDialogs + " outofrange=" + objScanForm.lstGUINodesOutOfRange.Count);
 
                     RadioAdapterFixture.Stop((Process)typeof(RadioAdapterFixture).GetField("m_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objAdapter));
                     Pump(60, () => strDialogs.Contains("USBDisconnection") && !objWorker.IsBusy);
