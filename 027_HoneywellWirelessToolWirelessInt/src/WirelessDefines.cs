@@ -873,7 +873,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         NORMAL_MESH_DEVICE = 0x10D,
         WIRELESS_GATEWAY = 0x10E,
         None = 0x10F,
-        USBService = 0x110,
+        // A gateway as the adapter's background scan reports it: the scan record carries the type
+        // in one byte, so it takes a byte value that no other node type holds.
+        USBService = 0xEB,
         FHMM = 0x111,
         USB_Adapter = 0x112,
         SLGATEWAY = 0x113,

@@ -211,6 +211,16 @@ namespace RadioAdapter
             Node node = Nodes.FirstOrDefault(n => n.Serial == serial);
             if (node == null && (frame[1] == (byte)NodeType.USB_ADAPTER || type == MessageType.PING))
                 node = new Node { Type = (NodeType)frame[1], Serial = serial };   // the adapter itself
+            if (node == null && type == MessageType.NODE_LIVE_EVENTS)
+            {
+                // The communicator's live events with background scan go to the adapter itself.
+                Write(true);
+                int generation = LiveGeneration;
+                Thread t = new Thread(() => BackgroundScan(generation));
+                t.IsBackground = true;
+                t.Start();
+                return;
+            }
             if (node == null)
             {
                 Console.Error.WriteLine("RadioAdapter: no node {0}, NAK", serial);
@@ -557,6 +567,61 @@ namespace RadioAdapter
             }
             f.Add(0);
             return f.ToArray();
+        }
+
+        /// <summary>
+        /// The adapter's background scan: every two seconds, until the next request, one message
+        /// with a node frame for each node heard, laid out from the frame's byte 8 on as
+        /// ScanForm.fillDevcieScanData reads it: EP_NEW_DEVICE_DETAILS (1), a spare byte, RSSI,
+        /// serial (4), type (a gateway as USBService), RF boot loader (high nibble) and state, SLC
+        /// address, then for a device: scan flags, hardware and software version (3.0), site
+        /// survey address, mesh ID (its gateway's place in the list, 0 out of a mesh), sync word
+        /// (the gateway's serial), brand, battery, release 3's build numbers, link test, device
+        /// state, three type bytes and scan progress; for a gateway (fillScanDataforGateway): SLC
+        /// boot loader, hardware, software and SLC version, mesh ID, sync word, brand, the devices
+        /// of its mesh (count, 49 SLC addresses, 49 serials of 3 bytes: the low two and the top
+        /// byte), 14 spare bytes, status, profile and lock time bytes and four build numbers.
+        /// </summary>
+        static void BackgroundScan(int generation)
+        {
+            Thread.Sleep(3000);
+            while (generation == LiveGeneration)
+            {
+                List<byte[]> frames = new List<byte[]>();
+                foreach (Node n in Nodes)
+                {
+                    byte state = (byte)n.State < 16 ? (byte)n.State : (byte)NodeState.NORMAL;
+                    // Devices join their gateway's mesh once running (NORMAL); until then mesh ID 0.
+                    byte mesh = (byte)(n.Parent == 0 || n.State == NodeState.NORMAL ? Nodes.IndexOf(GatewayOf(n)) + 1 : 0);
+                    List<byte> r = new List<byte> { 0, 1, 0, (byte)(40 + Slot(n) % 10) };
+                    r.AddRange(BitConverter.GetBytes(n.Serial));
+                    if (n.Parent == 0)
+                    {
+                        List<Node> children = Nodes.Where(c => c.Parent == n.Serial && c.State == NodeState.NORMAL).ToList();
+                        r.AddRange(new byte[] { (byte)NodeType.USBService, (byte)(0x30 | state), Slot(n), 0x10, 0x08, 0x18, 0x08, mesh });
+                        r.AddRange(BitConverter.GetBytes(n.Serial));
+                        r.AddRange(new byte[] { 6, (byte)children.Count });
+                        r.AddRange(Enumerable.Range(0, 49).Select(i => i < children.Count ? Slot(children[i]) : (byte)0));
+                        for (int i = 0; i < 49; i++)
+                        {
+                            byte[] b = BitConverter.GetBytes(i < children.Count ? children[i].Serial : 0);
+                            r.AddRange(new byte[] { b[0], b[1], b[3] });
+                        }
+                        r.AddRange(new byte[14 + 3]);
+                        r.AddRange(new byte[] { 1, 1, 1, 1 });
+                    }
+                    else
+                    {
+                        r.AddRange(new byte[] { (byte)n.Type, (byte)(0x30 | state), Slot(n), 1, 0x08, 0x18, 255, mesh });
+                        r.AddRange(BitConverter.GetBytes(GatewayOf(n).Serial));
+                        r.AddRange(new byte[] { 6, 0x03, 1, 1, 0, state, 0, 0, 0, 100 });
+                    }
+                    frames.Add(NodeFrame((byte)MessageType.LiveEventsDataResonse, n, r.ToArray()));
+                }
+                if (generation == LiveGeneration)
+                    Send(null, false, frames.ToArray());
+                Thread.Sleep(2000);
+            }
         }
 
         /// <summary>

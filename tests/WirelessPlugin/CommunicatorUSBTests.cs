@@ -50,13 +50,16 @@ namespace Tests.Plugin
                 try
                 {
                     objScanForm.switchEventScan(true);
-                    Pump(60, () => objScanForm.lstGUINodesGateways.Count + objScanForm.lstGUINodesInRange.Count > 1);
-                    int iListed = objScanForm.lstGUINodesGateways.Count + objScanForm.lstGUINodesInRange.Count;
+                    DataGridView objGrid = (DataGridView)typeof(ScanForm).GetField("gridCommunicator", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objScanForm);
+                    Func<string> fnListed = () => string.Join(" ", objGrid.Rows.Cast<DataGridViewRow>()
+                        .Select(r => r.Cells["colSerialNumber"].Value as string).Where(v => v != null).OrderBy(v => v));
+                    Pump(60, () => fnListed() == "100001 100002 197245 200001 200002 200004");
+                    string strListed = fnListed();
 
                     RadioAdapterFixture.Stop((Process)typeof(RadioAdapterFixture).GetField("m_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objAdapter));
                     Pump(60, () => strDialogs.Contains("USBDisconnection") && !objWorker.IsBusy);
 
-                    Assert.True(iListed > 1, iListed + " nodes listed");
+                    Assert.Equal("100001 100002 197245 200001 200002 200004", strListed);
                     Assert.Equal("USBDisconnection ", strDialogs);
                 }
                 finally
