@@ -363,10 +363,6 @@ namespace Honeywell.WirelessTool.WirelessComm
 
             try
             {
-                // A manager not yet initialized, or whose layer was dropped when the adapter was
-                // removed, sets one up, so that the ports are tried for the adapter.
-                if (m_objIPhyLayer == null)
-                    Initialize(m_objComCustomParam ?? new ComCustomParam());
                 if (m_objIPhyLayer != null)
                 {
                     // m_enmConnectionType is always Serial here, so the probe runs no matter what
