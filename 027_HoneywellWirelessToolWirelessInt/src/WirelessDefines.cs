@@ -873,7 +873,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         NORMAL_MESH_DEVICE = 0x10D,
         WIRELESS_GATEWAY = 0x10E,
         None = 0x10F,
-        USBService = 0x110,
+        // A gateway as the adapter's background scan reports it: the scan record carries the type
+        // in one byte, so it takes a byte value that no other node type holds.
+        USBService = 0xEB,
         FHMM = 0x111,
         USB_Adapter = 0x112,
         SLGATEWAY = 0x113,
@@ -1164,7 +1166,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         AUTHENTICATE_NODE_REPLY = 0x23,
         OPTIMIZE_NODE = 0x24,
         NODE_LIVE_STATUS = 0x25,
-        NODE_LIVE_EVENTS = 0x26,
+        NODE_LIVE_EVENTS = StartLiveEventsWithBackgroundScan,
         BLACK_BOX_EVENTS_REPLY = 0x27,
         NETWORK_STATS_EVENTS_REPLY = 0x28,
         UNDEFINED = 0x33,
