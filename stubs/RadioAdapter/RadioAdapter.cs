@@ -250,6 +250,10 @@ namespace RadioAdapter
                 t.IsBackground = true;
                 t.Start();
             }
+            else if (type == MessageType.HistoryEventRequest && payload.Length == 1 && payload[0] == (byte)DiagnosticParsing.NetworkSnapshots)
+            {
+                Write(true, Snapshots(GatewayOf(node)));
+            }
             else if (type == MessageType.HistoryEventRequest)
             {
                 Write(true, History(node));
@@ -406,6 +410,42 @@ namespace RadioAdapter
             frames.Add(first.Take(first.Length - 1).Concat(new byte[records.Count == 1 ? 4 : 0]).ToArray());
             for (int i = 1; i < records.Count; i++)
                 frames.Add(i == records.Count - 1 ? records[i].Concat(new byte[4]).ToArray() : records[i]);
+            return frames.ToArray();
+        }
+
+        /// <summary>Snapshots a gateway keeps: the network as it stood at its last changes, oldest first.</summary>
+        const int SnapshotSlots = 5;
+
+        /// <summary>
+        /// A gateway's snapshot log, as the snapshot log reader takes it: the gateway's 'E' frame
+        /// with one topology packet count per snapshot; then per snapshot the event that made it
+        /// (Mode Change before any device joined, else Device Found of the device that joined, as in
+        /// the history) and
+        /// one 'B' frame per device of the network then, its device record (the topology record
+        /// without the third parent) before the check byte. The network grew by one device a
+        /// change, so snapshot k holds the first devices up to k (none in the older slots).
+        /// </summary>
+        static byte[][] Snapshots(Node gateway)
+        {
+            List<byte[]> records = Topology(gateway).Skip(1).Select(f => f.Skip(7).Take(f[6]).ToArray()).ToList();
+            List<Node> children = Nodes.Where(n => n.Parent == gateway.Serial).ToList();
+            DateTime now = DateTime.Now;
+            byte[] counts = new byte[SnapshotSlots];
+            List<byte[]> frames = new List<byte[]>();
+            for (int s = 0; s < SnapshotSlots; s++)
+            {
+                int devices = Math.Max(0, children.Count - (SnapshotSlots - 1 - s));
+                counts[s] = (byte)devices;
+                Node c = devices == 0 ? null : children[devices - 1];
+                byte[] evt = c == null
+                    ? new byte[] { 5, (byte)gateway.State }
+                    : new byte[] { 3 }.Concat(BitConverter.GetBytes(c.Serial)).Concat(new[] { Slot(c), Slot(c), (byte)c.Type })
+                        .Concat(BitConverter.GetBytes(gateway.Serial)).Concat(new byte[] { Slot(gateway), 60 }).ToArray();
+                frames.Add(NodeFrame((byte)MessageType.HistoryEventReply, gateway, evt.Concat(Time(now.AddMinutes(s - SnapshotSlots))).ToArray()));
+                for (int d = 0; d < devices; d++)
+                    frames.Add(NodeFrame((byte)'B', children[d], records[d].Take(14).Concat(records[d].Skip(16)).ToArray()));
+            }
+            frames.Insert(0, NodeFrame(SnapshotResponse, gateway, counts));
             return frames.ToArray();
         }
 

@@ -128,47 +128,6 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// 1425: before any snapshots were downloaded the user is told to retrieve them first and
-        /// no folder is asked for; with snapshots (as 1424 leaves them), each is written as a JPEG
-        /// file into the folder the user picks.
-        /// </summary>
-        [Fact]
-        public void SaveSnapshots_AsksToRetrieveFirst_ThenWritesOneJpegPerSnapshot()
-        {
-            string strFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "diag-snapshots-" + System.Diagnostics.Process.GetCurrentProcess().Id);
-            System.IO.Directory.CreateDirectory(strFolder);
-            Run(plugin =>
-            {
-                using (UserAtScreen user = new UserAtScreen())
-                {
-                    MenuItem(1425).PerformClick();
-                    Application.DoEvents();
-                    Assert.Single(user.Messages);
-                    Assert.Contains("retrieve", user.Messages[0], StringComparison.OrdinalIgnoreCase);
-
-                    Internal<List<System.Drawing.Bitmap>>(plugin, "lstbmpsSnapshots").AddRange(new[] { new System.Drawing.Bitmap(40, 30), new System.Drawing.Bitmap(40, 30) });
-                    user.Answer("DialogForm", f =>
-                    {
-                        object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                        dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, strFolder);
-                        ((Button)dialog.GetType().GetField("okButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
-                    });
-                    MenuItem(1425).PerformClick();
-                    Application.DoEvents();
-
-                    Assert.Equal(2, user.Messages.Count);
-                    Assert.NotEqual(user.Messages[0], user.Messages[1]);
-                }
-            });
-            foreach (string strName in new[] { "Snapshot0.Jpeg", "Snapshot1.Jpeg" })
-            {
-                byte[] bytes = System.IO.File.ReadAllBytes(System.IO.Path.Combine(strFolder, strName));
-                Assert.Equal(new byte[] { 0xFF, 0xD8 }, bytes.Take(2).ToArray());
-            }
-            System.IO.Directory.Delete(strFolder, true);
-        }
-
-        /// <summary>
         /// 1423: the properties show the network in normal mode, or in commissioning mode once a
         /// commissioning gateway is selected.
         /// </summary>
@@ -194,20 +153,23 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// 1424 on the topology saved in the project, read from the gateway 100001 (as 1430 leaves
-        /// it): asked for while another view is the active window, the user is told to switch to
-        /// the Mesh Wireless view; from that view, the gateway's history is read from the stand-in
-        /// for the snapshots (its four records).
+        /// 1424 and 1425 with the gateway 100001 connected (topology indices as 1430 leaves them):
+        /// outside the Mesh Wireless view the user is told to switch; from the view the gateway's
+        /// snapshot log is read from the stand-in and decoded without an error (a header of five
+        /// snapshots holding 0, 0, 1, 2 and 3 topology packets), each snapshot a table of its devices
+        /// under the gateway. The pictures are WPF: under Mono none is taken and 1425 asks to
+        /// retrieve first; with one picture a snapshot it writes each as a JPEG file.
         /// </summary>
         [Fact]
-        public void DownloadSnapshots_OutsideTheView_AsksToSwitch_AndInTheView_ReadsTheHistory()
+        public void DownloadSnapshots_DecodesTheGatewaysSnapshots_SaveSnapshotsWritesThemAsJpeg()
         {
-            SavedNode(DiagnosticsGlobal.nGatewayEntityTypeCode, "Gateway", "100001", "50");
-            SavedNode(DiagnosticsGlobal.nDeviceEntityTypeCode, "Detector", "200002", "2");
+            string strFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "diag-snapshots-" + System.Diagnostics.Process.GetCurrentProcess().Id);
+            System.IO.Directory.CreateDirectory(strFolder);
             Run(plugin =>
             {
                 typeof(DiagnosticPlugin).GetField("nodeGlobal", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
                     .SetValue(plugin, new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" });
+                plugin.GenerateNetworkTopologyResponsePayloadIndices(DiagnosticsGlobal.enumMeshNetworkType);
                 using (UserAtScreen user = new UserAtScreen())
                 {
                     Form other = new Form { Text = "Pre-Commissioning", MdiParent = m_mainFrame };
@@ -216,14 +178,45 @@ namespace Tests.Diagnostics
                     MenuItem(1424).PerformClick();
                     Application.DoEvents();
                     Assert.Equal(new[] { Text("SWITCH_TO_MESH_WIRELESS") }, user.Messages);
-                    Assert.Null(Internal<List<byte[]>>(plugin, "m_objEventEntitiesList"));
 
                     other.Text = Internal<string>(plugin, "MESH_WIRELESS");
                     MenuItem(1424).PerformClick();
                     Application.DoEvents();
-                    Assert.Equal(4, Internal<List<byte[]>>(plugin, "m_objEventEntitiesList").Count);
+                    Assert.Single(user.Messages);
+                    List<byte[]> log = Internal<List<byte[]>>(plugin, "m_objEventEntitiesList");
+                    Assert.Equal(new byte[] { 5, 0, 0, 1, 2, 3 }, log[0]);
+
+                    // The tables 1424 draws, the last one the network with its three devices.
+                    List<System.Data.DataTable> tables = (List<System.Data.DataTable>)typeof(DiagnosticPlugin)
+                        .GetMethod("GetSnapshotsData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(plugin, null);
+                    Assert.Equal(new[] { 0, 0, 1, 2, 3 }, tables.Select(t => t.Rows.Count).ToArray());
+                    Assert.Equal(new[] { "200001", "200002", "197245" }, tables[4].Rows.Cast<System.Data.DataRow>().Select(r => r[1].ToString().TrimStart('0')).ToArray());
+                    Assert.All(tables[4].Rows.Cast<System.Data.DataRow>(), r => Assert.Equal("50", r[5].ToString()));
+
+                    MenuItem(1425).PerformClick();
+                    Application.DoEvents();
+                    Assert.Contains("retrieve", user.Messages[1], StringComparison.OrdinalIgnoreCase);
+
+                    // One picture a snapshot, as DisplayAndCaptureScreenshots leaves them.
+                    typeof(DiagnosticPlugin).GetField("lstbmpsSnapshots", BindingFlags.Instance | BindingFlags.NonPublic)
+                        .SetValue(plugin, tables.Select(t => new System.Drawing.Bitmap(40, 30)).ToList());
+                    user.Answer("DialogForm", f =>
+                    {
+                        object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
+                        dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, strFolder);
+                        ((Button)dialog.GetType().GetField("okButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
+                    });
+                    MenuItem(1425).PerformClick();
+                    Application.DoEvents();
+                    Assert.Equal(3, user.Messages.Count);
                 }
             });
+            for (int i = 0; i < 5; i++)
+            {
+                byte[] bytes = System.IO.File.ReadAllBytes(System.IO.Path.Combine(strFolder, "Snapshot" + i + ".Jpeg"));
+                Assert.Equal(new byte[] { 0xFF, 0xD8 }, bytes.Take(2).ToArray());
+            }
+            System.IO.Directory.Delete(strFolder, true);
         }
 
         /// <summary>

@@ -425,11 +425,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
             {
                 if (lstbytearrTopology[k] != null)
                 {
-                    byte[] bytearrCommissionedDevice = new byte[NetworkTopologyResponsePayloadIndices.NJD4_RSSI + 1];
+                    byte[] bytearrCommissionedDevice = new byte[NetworkTopologyResponsePayloadIndices.MUCurrSLCVersion + 1];
 
                     for (int k1 = 0; k1 < bytearrCommissionedDevice.Length; k1++)
                     {
-                        // Copies the last NJD4_RSSI + 1 bytes before the final byte of each
+                        // Copies the last MUCurrSLCVersion + 1 bytes (a device record) before the final byte of each
                         // packet, so the final byte is never used. Example: with a 20-byte window
                         // and a 30-byte packet, source indices run 9 to 28. A packet shorter than
                         // the window plus one throws IndexOutOfRangeException.

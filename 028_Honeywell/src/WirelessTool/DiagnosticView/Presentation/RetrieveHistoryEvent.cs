@@ -8,7 +8,7 @@ using PopupMessages____MOVED = Honeywell.WirelessTool.WirelessPlugin.Diagnostics
 namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 {
     /// <summary>
-    /// Dialog that uploads the history events (or, for snapshots, the same event log) from the
+    /// Dialog that uploads the history events (or, for snapshots, the gateway's snapshot log) from the
     /// connected gateway. When it is shown it sends the history request to nodeGlobal and keeps
     /// each reply's payload (one event record each, first byte the event code, last seven bytes
     /// its time; the first led by the gateway's time and a spare byte, the last followed by 4
@@ -104,8 +104,19 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 objRequest.SerialNo = nodeGlobal.SerialNo;
                 objRequest.NodeType = nodeGlobal.Type;
 
+                // The snapshots are the same history request naming the network snapshots
+                // (DiagnosticParsing's request code), read as the comm layer's snapshot log: a header
+                // frame of one topology packet count per snapshot, then the events and the topology
+                // packets ('B') of the snapshots.
+                DiagnosticParsing enumParsing = DiagnosticParsing.HISTORY_DETAILS;
+                if (m_enumReuseRetrieveHistoryCode == ReuseRetrieveHistoryCode.SNAPSHOTS)
+                {
+                    objRequest.Payload = new byte[] { (byte)DiagnosticParsing.NetworkSnapshots };
+                    enumParsing = DiagnosticParsing.NETWORK_DIAGNOSTICS_LOG_PARSING;
+                }
+
                 List<WirelessPacket> lstResponse = new List<WirelessPacket>();
-                EResult enumResult = m_objCommMgr.SendPacket(objRequest, 600, 300, 3, out lstResponse, DiagnosticParsing.HISTORY_DETAILS);
+                EResult enumResult = m_objCommMgr.SendPacket(objRequest, 600, 300, 3, out lstResponse, enumParsing);
                 Application.DoEvents();
                 if (enumResult != EResult.SUCCESS || lstResponse == null || lstResponse.Count < 2)
                 {
@@ -114,7 +125,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 
                 // As the history backup hands back the upload: one payload a reply; the first keeps
                 // the gateway's time (7 bytes) and a spare byte before its record, the last its 4
-                // trailing bytes (the caller reads the time and drops both).
+                // trailing bytes (the caller reads the time and drops both). For the snapshots the
+                // first is the header (its length byte, the snapshot count, then the counts).
                 List<byte[]> lstEvents = new List<byte[]>();
                 for (int i = 1; i < lstResponse.Count; i++)
                 {
