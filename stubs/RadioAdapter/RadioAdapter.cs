@@ -420,10 +420,9 @@ namespace RadioAdapter
         /// A gateway's snapshot log, as the snapshot log reader takes it: the gateway's 'E' frame
         /// with one topology packet count per snapshot; then per snapshot the event that made it
         /// (Mode Change before any device joined, else Device Found of the device that joined, as in
-        /// the history) and
-        /// one 'B' frame per device of the network then, its device record (the topology record
-        /// without the third parent) before the check byte. The network grew by one device a
-        /// change, so snapshot k holds the first devices up to k (none in the older slots).
+        /// the history) and one 'B' frame per device of the network then, its device record (the
+        /// topology record without the third parent) before the check byte. The network grew by one
+        /// device a change, so snapshot k holds the first devices up to k (none in the older slots).
         /// </summary>
         static byte[][] Snapshots(Node gateway)
         {
