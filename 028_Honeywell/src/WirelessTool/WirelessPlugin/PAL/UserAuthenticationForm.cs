@@ -11,32 +11,21 @@ namespace Honeywell.WirelessTool.WirelessPlugin
     /// Asks a view's user for a node's password and verifies it on the node; closes with OK when
     /// the node accepts it.
     /// </summary>
-    public class UserAuthenticationForm : Form
+    public class UserAuthenticationForm : Diagnostics.PAL.ToolDialogForm
     {
         public ICommManager m_objICommManager;
         public WirelessNode m_objWirelessNode;
         private TextBox textBoxPassword;
         private Label labelStatus;
 
-        public UserAuthenticationForm(WirelessNode wNode)
+        public UserAuthenticationForm(WirelessNode wNode) : base("User Authentication", 324, 124)
         {
             m_objWirelessNode = wNode;
             Label labelPrompt = new Label { Text = "Password of device " + wNode.SerialNo + ":", Location = new Point(12, 12), Size = new Size(300, 20) };
             textBoxPassword = new TextBox { Location = new Point(12, 36), Size = new Size(300, 20), UseSystemPasswordChar = true };
             labelStatus = new Label { Location = new Point(12, 62), Size = new Size(300, 20), ForeColor = Color.DarkRed };
-            Button buttonOK = new Button { Text = "OK", Location = new Point(156, 88), Size = new Size(75, 24) };
-            Button buttonCancel = new Button { Text = "Cancel", Location = new Point(237, 88), Size = new Size(75, 24), DialogResult = DialogResult.Cancel };
-            buttonOK.Click += new EventHandler(buttonOK_Click);
-            Controls.AddRange(new Control[] { labelPrompt, textBoxPassword, labelStatus, buttonOK, buttonCancel });
-            AcceptButton = buttonOK;
-            CancelButton = buttonCancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            Text = "User Authentication";
-            ClientSize = new Size(324, 124);
+            Controls.AddRange(new Control[] { labelPrompt, textBoxPassword, labelStatus });
+            AcceptButton = AddButtons("OK", "Cancel", new EventHandler(buttonOK_Click));
         }
 
         private void buttonOK_Click(object sender, EventArgs e)
@@ -50,8 +39,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             EResult result = m_objICommManager.SendPacket(objPacket, 600, 100, 0, out lstReplies, DiagnosticParsing.WIRELESS_NG_IO);
             if (lstReplies != null && lstReplies.Count != 0 && lstReplies[0].Payload != null && lstReplies[0].Payload.Length != 0 && lstReplies[0].Payload[0] == 1)
             {
-                DialogResult = DialogResult.OK;
-                Close();
+                CloseConfirmed();
             }
             else
             {

@@ -10,12 +10,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.USBUpdate
     /// in its boot loader): the user picks the adapter firmware file and the scan form loads it
     /// into the adapter.
     /// </summary>
-    public class USBUpdateWinform : Form
+    public class USBUpdateWinform : ToolDialogForm
     {
         private readonly bool bIsInBootloader;
         private Label labelMessage;
 
-        public USBUpdateWinform(bool isInBootloader)
+        public USBUpdateWinform(bool isInBootloader) : base("USB Adapter Update", 384, 96)
         {
             bIsInBootloader = isInBootloader;
             labelMessage = new Label
@@ -25,18 +25,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.USBUpdate
                 Text = isInBootloader ? "The USB adapter is in boot loader mode. Load its firmware to continue."
                                       : "The USB adapter firmware is not compatible with this tool. Update the USB adapter firmware."
             };
-            Button buttonUpdate = new Button { Text = "Update...", Location = new Point(216, 60), Size = new Size(75, 24) };
-            Button buttonCancel = new Button { Text = "Cancel", Location = new Point(297, 60), Size = new Size(75, 24), DialogResult = DialogResult.Cancel };
-            buttonUpdate.Click += new EventHandler(buttonUpdate_Click);
-            Controls.AddRange(new Control[] { labelMessage, buttonUpdate, buttonCancel });
-            CancelButton = buttonCancel;
-            FormBorderStyle = FormBorderStyle.FixedDialog;
-            StartPosition = FormStartPosition.CenterParent;
-            MaximizeBox = false;
-            MinimizeBox = false;
-            ShowInTaskbar = false;
-            Text = "USB Adapter Update";
-            ClientSize = new Size(384, 96);
+            Controls.Add(labelMessage);
+            AddButtons("Update...", "Cancel", new EventHandler(buttonUpdate_Click));
         }
 
         private void buttonUpdate_Click(object sender, EventArgs e)
