@@ -24,6 +24,8 @@ namespace ToolFramework
         private SqliteConnection m_objConnection;
         private CultureInfo m_objCultureInfo;
         private ResourceManager m_objRM;
+        /// <summary>Leads the text of a value set as an object (SetPropertyValueAsObject): its bytes in Base64.</summary>
+        private const string OBJECT_VALUE_PREFIX = "base64:";
 
         public void Connect(IToolInfrastructure objIToolInfrastructure, enmProjectStorageType objenmDBType)
         {
@@ -297,7 +299,8 @@ namespace ToolFramework
             foreach (PropertiesMetaData objProperty in GetPropertiesMetaData(enmPropertyType.CUSTOM, objEntity.EntityTypeCode))
             {
                 lstColumns.Add(objProperty.PropertyName);
-                lstValues.Add(objEntity.GetPropertyValue(objProperty.PropertyName));
+                byte[] arrObjectValue = objEntity.GetPropertyValueAsObject<byte[]>(objProperty.PropertyName);
+                lstValues.Add(arrObjectValue != null ? OBJECT_VALUE_PREFIX + Convert.ToBase64String(arrObjectValue) : objEntity.GetPropertyValue(objProperty.PropertyName));
             }
             if (lstColumns.Count == 0) return false;
             return Execute("INSERT INTO [" + objEntity.EntityType + "] (" + string.Join(", ", lstColumns.ConvertAll(c => "[" + c + "]").ToArray()) + ") VALUES (" + string.Join(", ", lstColumns.ConvertAll(c => "?").ToArray()) + ")", lstValues.ToArray());
@@ -361,7 +364,11 @@ namespace ToolFramework
                 if (objEntity == null) continue;
                 foreach (DataColumn objColumn in objTable.Columns)
                 {
-                    if (objRow[objColumn] != DBNull.Value)
+                    if (objRow[objColumn] != DBNull.Value && objRow[objColumn].ToString().StartsWith(OBJECT_VALUE_PREFIX))
+                    {
+                        objEntity.SetPropertyValueAsObject(objColumn.ColumnName, Convert.FromBase64String(objRow[objColumn].ToString().Substring(OBJECT_VALUE_PREFIX.Length)));
+                    }
+                    else if (objRow[objColumn] != DBNull.Value)
                     {
                         objEntity.SetPropertyValue(objColumn.ColumnName, objRow[objColumn].ToString());
                     }
