@@ -195,7 +195,9 @@ namespace Tests.Network
             objScreen.Dispose();
             WirelessPlugin.objNetworkTopologyDetailed = null;
             Honeywell.WirelessTool.WirelessPlugin.Common.LockUnLockCommonTracker.Instance.AddToLockingTracker(gateway.SerialNo, false);
-            // Its scanning ends here (switchScanCommand(false) waits on a cancellation the test thread never completes).
+            // Its scanning ends here: switchScanCommand(false) would wait for the worker, which sits in the USB detection
+            // dialog (runUSBDetectionRoutine) once its port probe fails (the scan form's fresh comm manager and the
+            // fixture's old one both read the port), and never sees the cancellation.
             typeof(ScanForm).GetField("readFlag", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).SetValue(objScanForm, false);
             ((System.ComponentModel.BackgroundWorker)typeof(ScanForm).GetField("backgroundWorker1", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(objScanForm)).CancelAsync();
             WirelessPlugin.objScanForm = s_objScanForm;
