@@ -34,22 +34,22 @@ namespace Tests.PreComm
         }
 
 
-        private static ListView NodeRows(MainContainer main)
+        internal static ListView NodeRows(MainContainer main)
         {
             return PreCommHost.Field<ListView>(PreCommHost.Field<NodeListViewer>(main, "nodeListViewer"), "lstNodes");
         }
 
-        private static ListView ProfileRows(MainContainer main)
+        internal static ListView ProfileRows(MainContainer main)
         {
             return PreCommHost.Field<ListView>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "lstProfiles");
         }
 
-        private static ListViewItem Row(ListView list, string text)
+        internal static ListViewItem Row(ListView list, string text)
         {
             return list.Items.Cast<ListViewItem>().FirstOrDefault(i => i.SubItems.Cast<ListViewItem.ListViewSubItem>().Any(si => si.Text.Trim().TrimStart('0') == text));
         }
 
-        private static ListViewItem NodeRow(ListView list, string serial)
+        internal static ListViewItem NodeRow(ListView list, string serial)
         {
             ListViewItem row = Row(list, serial);
             Assert.True(row != null, serial + " not in " + string.Join("|", list.Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text)))));
@@ -57,7 +57,7 @@ namespace Tests.PreComm
         }
 
         /// <summary>Selects a row as a click does: the row alone becomes the selection.</summary>
-        private static T Select<T>(MainContainer main, ListView list, ListViewItem row) where T : Control
+        internal static T Select<T>(MainContainer main, ListView list, ListViewItem row) where T : Control
         {
             foreach (ListViewItem item in list.Items) item.Selected = false;
             row.Selected = true;
@@ -66,7 +66,7 @@ namespace Tests.PreComm
             return (T)panel.Controls[0];
         }
 
-        private static void Click(Control parent, string button)
+        internal static void Click(Control parent, string button)
         {
             Button b = PreCommHost.Find<Button>(parent, button);
             Assert.True(b.Enabled, button + " is disabled");
@@ -74,7 +74,7 @@ namespace Tests.PreComm
             typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
         }
 
-        private static Action<Form> TypeText(string text)
+        internal static Action<Form> TypeText(string text)
         {
             return form => { ((TextInputForm)form).TextValue = text; Click(form, "btnOK"); };
         }
@@ -107,66 +107,8 @@ namespace Tests.PreComm
             Click(panel, "btnConfigure");
         }
 
-        /// <summary>
-        /// Job 1 from the program's start: a jobsite created on the plug-in's start screens holds
-        /// a stored profile; the toolbar's pre-commissioning item (2101) switches the plug-in to
-        /// the view, whose first screen first asks for a mode (the mistake of none), then opens
-        /// the profile list, the node list of the devices the user picks in the plug-in's scan
-        /// dialog (the communicator's devices: none here, it finds no adapter without a USB
-        /// arrival), and a profile's panel.
-        /// </summary>
-        [Fact]
-        public void OpenPreCommissioning_FromTheStart_ShowsProfilesNodesAndProperties()
-        {
-            string[] result = PreCommProgram.Run(OpenFromTheStart);
-            Assert.Equal(new[] { "asked for a mode", "profiles: Stored", "scan dialog: 0 devices", "nodes: 0", "panel: ProfileProperty" }, result);
-        }
-
-        private static string[] OpenFromTheStart(PreCommProgram program)
-        {
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                List<string> seen = new List<string>();
-                program.CreateJobsite(user, "Site1");
-                IProjectMgr projects = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIProjectMgr;
-                Entity profiles = projects.GetActiveProject().EntityCollection.GetEntity("PreCommView").EntityCollection.GetEntity("PreCommProfiles");
-                Entity stored = projects.CreateEntity(profiles, profiles.GetPropertyValue("ProjectId"), profiles.GetPropertyValue("Id"), 6, false);
-                stored.SetPropertyValue("Name", "Stored");
-                projects.AddToParent(stored, profiles);
-
-                program.Click(program.ToolbarItem(2101));
-                PrecommOptionsSelection options = program.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
-                PreCommHost.Find<Button>(options, "btnNext").PerformClick();
-                seen.Add(user.Messages.Any(m => m.Contains("select an installation mode")) && !program.MainFrame.MdiChildren.OfType<MainContainer>().Any() ? "asked for a mode" : "did not ask: " + string.Join("|", user.Messages));
-                PreCommHost.Find<RadioButton>(options, "rbAdvanceInstallation").Checked = true;
-                // Under Mono a maximized MDI child puts menu items without text on the main menu,
-                // where the main frame's window-menu lookup stops; the user restores the screen first.
-                options.WindowState = FormWindowState.Normal;
-                string[] offered = null;
-                user.Answer("NodeScan", form =>
-                {
-                    CheckedListBox list = AllControls(form).OfType<CheckedListBox>().First();
-                    offered = list.Items.Cast<object>().Select(o => o.ToString()).ToArray();
-                    for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
-                    AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
-                });
-                PreCommHost.Find<Button>(options, "btnNext").PerformClick();
-                MainContainer main = program.MainFrame.MdiChildren.OfType<MainContainer>().Single();
-                ListView profileRows = ProfileRows(main);
-                seen.Add("profiles: " + string.Join(",", profileRows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray()));
-                seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + offered.Length + " devices");
-                seen.Add("nodes: " + NodeRows(main).Items.Count);
-                profileRows.Items[0].Selected = true;
-                Panel panel = PreCommHost.Field<Panel>(main, "propertyPanel");
-                PreCommHost.WaitFor(() => panel.Controls.Count == 1 && panel.Controls[0] is ProfileProperty, 5000);
-                seen.Add("panel: " + string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)));
-                Screenshot("main-container");
-                return seen.ToArray();
-            }
-        }
-
         /// <summary>With PRECOMM_SHOTS set to a folder, saves the screen there (import, under Xvfb).</summary>
-        private static void Screenshot(string name)
+        internal static void Screenshot(string name)
         {
             string folder = Environment.GetEnvironmentVariable("PRECOMM_SHOTS");
             if (folder == null) return;
