@@ -50,7 +50,17 @@ namespace Tests.PreComm
                 stored.SetPropertyValue("Name", "Stored");
                 projects.AddToParent(stored, profiles);
 
+                // A detection dialog still open after half a minute: the user gives up on it.
+                user.Answer("USBDetection", form =>
+                {
+                    Timer giveUp = new Timer { Interval = 30000 };
+                    giveUp.Tick += delegate { giveUp.Stop(); form.Close(); };
+                    giveUp.Start();
+                });
                 PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
+                // Under Mono the maximized communicator, an MDI child docked to fill, and the MDI
+                // client resize each other without end (DoEvents never returns); the user restores it.
+                WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
                 PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
                     && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
                 PreCommTests.Screenshot("communicator");
