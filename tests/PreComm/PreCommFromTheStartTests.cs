@@ -64,6 +64,8 @@ namespace Tests.PreComm
                 PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
                     && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
                 PreCommTests.Screenshot("communicator");
+                ScanForm sf = WirelessPlugin.objScanForm;
+                seen.Add("DEBUG lists " + sf.lstGUINodesGateways.Count + "/" + sf.lstGUINodesInRange.Count + "/" + sf.lstGUINodesOutOfRange.Count + "/" + sf.lstGUINodesNotSupported.Count + "/" + sf.lstGUIGatewaysNotSupported.Count);
 
                 program.Click(program.ToolbarItem(2101));
                 PrecommOptionsSelection options = program.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
@@ -77,6 +79,7 @@ namespace Tests.PreComm
                 user.Answer("NodeScan", form =>
                 {
                     CheckedListBox list = PreCommTests.AllControls(form).OfType<CheckedListBox>().First();
+                    seen.Add("DEBUG at scan " + sf.lstGUINodesGateways.Count + "/" + sf.lstGUINodesInRange.Count + "/" + sf.lstGUINodesOutOfRange.Count);
                     offered = list.Items.Cast<object>().Select(o => o.ToString().Split(' ')[0]).OrderBy(s => s).ToArray();
                     for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
                     PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
@@ -107,7 +110,10 @@ namespace Tests.PreComm
                     PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
                 });
                 user.Answer("TextInputForm", PreCommTests.TypeText("Retrieved"));
-                NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
+                ListViewItem fnm = PreCommTests.Row(nodes, "200001");
+                if (fnm == null)
+                    return seen.Concat(new[] { "messages: " + string.Join("|", user.Messages) }).ToArray();
+                NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, fnm);
                 PreCommTests.Click(node, "btnRetrieve");
                 seen.Add("password dialog: " + status);
                 seen.Add(user.Messages.Any(m => m.Contains("successfully retrieved")) && PreCommTests.Row(profileRows, "Retrieved") != null ? "retrieved" : "not retrieved: " + string.Join("|", user.Messages));
