@@ -50,6 +50,11 @@ namespace Tests.PreComm
                 stored.SetPropertyValue("Name", "Stored");
                 projects.AddToParent(stored, profiles);
 
+                // No line of the first commit sets the communicator's brand list (the brands it
+                // supports); while it is empty every node is listed as not supported and offered to
+                // no view. The test gives it the one brand the stand-in reports, as that setting would.
+                typeof(WirelessPlugin).Assembly.GetType("Honeywell.WirelessTool.WirelessPlugin.ToolGlobals").GetField("strBrandInformation")
+                    .SetValue(null, ((int)Honeywell.WirelessTool.WirelessInterfaces.FireBrand.HONEYWELL).ToString());
                 // A detection dialog still open after half a minute: the user gives up on it.
                 user.Answer("USBDetection", form =>
                 {
