@@ -52,9 +52,9 @@ namespace Tests.PreComm
 
                 // No line of the first commit sets the communicator's brand list (the brands it
                 // supports); while it is empty every node is listed as not supported and offered to
-                // no view. The test gives it the one brand the stand-in reports, as that setting would.
+                // no view. The test gives it the brand the stand-in reports (its brand byte 6), as that setting would.
                 typeof(WirelessPlugin).Assembly.GetType("Honeywell.WirelessTool.WirelessPlugin.ToolGlobals").GetField("strBrandInformation")
-                    .SetValue(null, ((int)Honeywell.WirelessTool.WirelessInterfaces.FireBrand.HONEYWELL).ToString());
+                    .SetValue(null, ((int)Honeywell.WirelessTool.WirelessInterfaces.FireBrand.FIREWARE).ToString());
                 // A detection dialog still open after half a minute: the user gives up on it.
                 user.Answer("USBDetection", form =>
                 {
@@ -69,8 +69,6 @@ namespace Tests.PreComm
                 PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
                     && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
                 PreCommTests.Screenshot("communicator");
-                ScanForm sf = WirelessPlugin.objScanForm;
-                seen.Add("DEBUG lists " + sf.lstGUINodesGateways.Count + "/" + sf.lstGUINodesInRange.Count + "/" + sf.lstGUINodesOutOfRange.Count + "/" + sf.lstGUINodesNotSupported.Count + "/" + sf.lstGUIGatewaysNotSupported.Count);
 
                 program.Click(program.ToolbarItem(2101));
                 PrecommOptionsSelection options = program.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
@@ -84,7 +82,6 @@ namespace Tests.PreComm
                 user.Answer("NodeScan", form =>
                 {
                     CheckedListBox list = PreCommTests.AllControls(form).OfType<CheckedListBox>().First();
-                    seen.Add("DEBUG at scan " + sf.lstGUINodesGateways.Count + "/" + sf.lstGUINodesInRange.Count + "/" + sf.lstGUINodesOutOfRange.Count);
                     offered = list.Items.Cast<object>().Select(o => o.ToString().Split(' ')[0]).OrderBy(s => s).ToArray();
                     for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, true);
                     PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
