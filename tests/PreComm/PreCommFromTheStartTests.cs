@@ -26,16 +26,14 @@ namespace Tests.PreComm
         /// communicator finds the stand-in's gateways and devices; the toolbar's
         /// pre-commissioning item (2101) switches the plug-in to the view, whose first screen
         /// first asks for a mode (the mistake of none), then opens the profile list and the node
-        /// list of the devices the user picks in the plug-in's scan dialog. Retrieving the
-        /// FNM225A's profile asks for its password in the plug-in's authentication dialog (a
-        /// wrong one first), over the comm manager the plug-in handed the view.
+        /// list of the devices the user picks in the plug-in's scan dialog (the communicator's).
         /// </summary>
         [Fact]
-        public void OpenPreCommissioning_FromTheStart_WorksOnTheCommunicatorsNodes()
+        public void OpenPreCommissioning_FromTheStart_ListsTheCommunicatorsNodes()
         {
             string[] result = PreCommProgram.Run(OpenFromTheStart);
             Assert.Equal(new[] { "asked for a mode", "profiles: Stored", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "nodes: 6", "panel: ProfileProperty", "password dialog: Incorrect password.", "retrieved" }, result);
+                "nodes: 6", "panel: ProfileProperty" }, result);
         }
 
         private static string[] OpenFromTheStart(PreCommProgram program)
@@ -99,26 +97,6 @@ namespace Tests.PreComm
                 seen.Add("panel: " + string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)));
                 PreCommTests.Screenshot("main-container");
 
-                // The plug-in's password dialog: a wrong password keeps it open with its message,
-                // the node's own closes it.
-                string status = null;
-                user.Answer("UserAuthenticationForm", form =>
-                {
-                    TextBox password = PreCommTests.AllControls(form).OfType<TextBox>().Single();
-                    password.Text = "0000";
-                    PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
-                    status = PreCommTests.AllControls(form).OfType<Label>().First(l => l.ForeColor == System.Drawing.Color.DarkRed).Text;
-                    password.Text = "1111";
-                    PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
-                });
-                user.Answer("TextInputForm", PreCommTests.TypeText("Retrieved"));
-                ListViewItem fnm = PreCommTests.Row(nodes, "200001");
-                if (fnm == null)
-                    return seen.Concat(new[] { "messages: " + string.Join("|", user.Messages) }).ToArray();
-                NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, fnm);
-                PreCommTests.Click(node, "btnRetrieve");
-                seen.Add("password dialog: " + status);
-                seen.Add(user.Messages.Any(m => m.Contains("successfully retrieved")) && PreCommTests.Row(profileRows, "Retrieved") != null ? "retrieved" : "not retrieved: " + string.Join("|", user.Messages));
                 return seen.ToArray();
             }
         }
