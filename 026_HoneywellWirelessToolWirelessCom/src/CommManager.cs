@@ -2850,8 +2850,9 @@ namespace Honeywell.WirelessTool.WirelessComm
         private bool m_bUSBAdapterConnected = false;
 
         /// <summary>
-        /// While the adapter is connected, looks every second whether its port is still listed,
-        /// and raises the disconnect when it is gone (the adapter was unplugged).
+        /// Looks every second whether the adapter's port is listed: while connected, raises the
+        /// disconnect when it is gone (the adapter was unplugged); after that, raises the connect
+        /// when it is listed again (the adapter plugged back in).
         /// </summary>
         private Timer m_tmrUSBAdapterWatch;
 
@@ -2942,27 +2943,36 @@ namespace Honeywell.WirelessTool.WirelessComm
             if (bConnected == m_bUSBAdapterConnected)
                 return;
             m_bUSBAdapterConnected = bConnected;
-            if (bConnected && m_tmrUSBAdapterWatch == null)
-            {
-                m_tmrUSBAdapterWatch = new Timer(delegate
-                {
-                    try
-                    {
-                        if (m_bUSBAdapterConnected && !isComPortExits(m_strPort))
-                            RaiseUSBAdapterConnectivityEvent(false, CommStrings.E_CANNOT_OPEN_PORT);
-                    }
-                    catch (Exception ex)
-                    {
-                        RaiseErrorOccuredEvent(ex);
-                    }
-                }, null, 1000, 1000);
-            }
+            if (bConnected)
+                WatchUSBAdapter();
             if (m_hdrUSBAdapterConnectivityEventHandler != null)
             {
                 USBAdapterConnectivityDataReceivedEventArgs args = new USBAdapterConnectivityDataReceivedEventArgs();
                 args.USBConnectionStatus = bConnected;
                 args.USBStatusMessage = strMessage;
                 m_hdrUSBAdapterConnectivityEventHandler(this, args);
+            }
+            // Unplugged: the handlers drop the layer and its watch; a new one waits for the port's return.
+            if (!bConnected)
+                WatchUSBAdapter();
+        }
+
+        private void WatchUSBAdapter()
+        {
+            if (m_tmrUSBAdapterWatch == null)
+            {
+                m_tmrUSBAdapterWatch = new Timer(delegate
+                {
+                    try
+                    {
+                        if (isComPortExits(m_strPort) != m_bUSBAdapterConnected)
+                            RaiseUSBAdapterConnectivityEvent(!m_bUSBAdapterConnected, m_bUSBAdapterConnected ? CommStrings.E_CANNOT_OPEN_PORT : m_strPort);
+                    }
+                    catch (Exception ex)
+                    {
+                        RaiseErrorOccuredEvent(ex);
+                    }
+                }, null, 1000, 1000);
             }
         }
 
