@@ -2943,8 +2943,9 @@ namespace Honeywell.WirelessTool.WirelessComm
             if (bConnected == m_bUSBAdapterConnected)
                 return;
             m_bUSBAdapterConnected = bConnected;
+            string strPort = m_strPort;
             if (bConnected)
-                WatchUSBAdapter();
+                WatchUSBAdapter(strPort);
             if (m_hdrUSBAdapterConnectivityEventHandler != null)
             {
                 USBAdapterConnectivityDataReceivedEventArgs args = new USBAdapterConnectivityDataReceivedEventArgs();
@@ -2954,10 +2955,10 @@ namespace Honeywell.WirelessTool.WirelessComm
             }
             // Unplugged: the handlers drop the layer and its watch; a new one waits for the port's return.
             if (!bConnected)
-                WatchUSBAdapter();
+                WatchUSBAdapter(strPort);
         }
 
-        private void WatchUSBAdapter()
+        private void WatchUSBAdapter(string strPort)
         {
             if (m_tmrUSBAdapterWatch == null)
             {
@@ -2965,8 +2966,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 {
                     try
                     {
-                        if (isComPortExits(m_strPort) != m_bUSBAdapterConnected)
-                            RaiseUSBAdapterConnectivityEvent(!m_bUSBAdapterConnected, m_bUSBAdapterConnected ? CommStrings.E_CANNOT_OPEN_PORT : m_strPort);
+                        if (isComPortExits(strPort) != m_bUSBAdapterConnected)
+                            RaiseUSBAdapterConnectivityEvent(!m_bUSBAdapterConnected, m_bUSBAdapterConnected ? CommStrings.E_CANNOT_OPEN_PORT : strPort);
                     }
                     catch (Exception ex)
                     {
