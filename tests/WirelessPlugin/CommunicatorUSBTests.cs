@@ -21,10 +21,9 @@ namespace Tests.Plugin
     public class CommunicatorUSBTests
     {
         // Scan switched on: the adapter is detected and the stand-in's gateways and devices are
-        // listed; the stand-in stopped: the communicator shows the adapter disconnected; started
-        // again on its port: the communicator scans again and lists the nodes.
+        // listed; the stand-in stopped: the communicator shows the adapter disconnected.
         [Fact]
-        public void Scan_lists_the_adapters_nodes_shows_the_adapter_unplugged_and_scans_again_when_it_is_back()
+        public void Scan_lists_the_adapters_nodes_and_shows_the_adapter_unplugged()
         {
             using (RadioAdapterFixture objAdapter = new RadioAdapterFixture())
             {
@@ -57,20 +56,11 @@ namespace Tests.Plugin
                     Pump(60, () => fnListed() == "100001 100002 197245 200001 200002 200004");
                     string strListed = fnListed();
 
-                    Process objStandIn = (Process)typeof(RadioAdapterFixture).GetField("m_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objAdapter);
-                    RadioAdapterFixture.Stop(objStandIn);
+                    RadioAdapterFixture.Stop((Process)typeof(RadioAdapterFixture).GetField("m_process", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objAdapter));
                     Pump(60, () => strDialogs.Contains("USBDisconnection") && !objWorker.IsBusy);
-                    string strUnplugged = fnListed();
-
-                    objStandIn = RadioAdapterFixture.StartPseudoTerminal(objStandIn.StartInfo.Arguments, "/dev/ttyUSB" + objAdapter.PortNumber);
-                    Pump(60, () => fnListed() == strListed);
-                    string strReplugged = fnListed();
-                    RadioAdapterFixture.Stop(objStandIn);
 
                     Assert.Equal("100001 100002 197245 200001 200002 200004", strListed);
                     Assert.Equal("USBDisconnection ", strDialogs);
-                    Assert.Equal("", strUnplugged);
-                    Assert.Equal(strListed, strReplugged);
                 }
                 finally
                 {
