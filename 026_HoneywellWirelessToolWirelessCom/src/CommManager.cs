@@ -343,6 +343,10 @@ namespace Honeywell.WirelessTool.WirelessComm
                 {
                     m_objIPhyLayer.Dispose();
                 }
+                // The adapter watch ends with the manager.
+                if (m_tmrUSBAdapterWatch != null)
+                    m_tmrUSBAdapterWatch.Dispose();
+                m_tmrUSBAdapterWatch = null;
                 enmResult = EResult.OK;
             }
             catch (Exception ex)
