@@ -131,7 +131,7 @@ namespace Tests.Network
             }
             finally
             {
-                WirelessPlugin.m_objICommManager.ClosePort();
+                WirelessPlugin.m_objICommManager.DisposePhyLayer();
                 objScanForm.Dispose();
                 WirelessPlugin.objScanForm = null;
                 if (Directory.Exists(packFolder)) Directory.Delete(packFolder, true);

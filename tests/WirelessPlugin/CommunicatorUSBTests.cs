@@ -32,9 +32,9 @@ namespace Tests.Plugin
                 Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager = objComm;
                 // The diagnostics plug-in the connect event hands the manager to (the host connects it).
                 Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin = new Honeywell.WirelessTool.DiagnosticView.DiagnosticPlugin();
-                ScanForm objScanForm = WirelessPluginTests.ScanFormOn(objComm);
+                // A scan form of its own (its window made on this thread), with its scan loop.
+                ScanForm objScanForm = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objScanForm = new ScanForm(objComm);
                 BackgroundWorker objWorker = (BackgroundWorker)typeof(ScanForm).GetField("backgroundWorker1", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(objScanForm);
-                DoWorkEventHandler fnScanLoop = (DoWorkEventHandler)Delegate.CreateDelegate(typeof(DoWorkEventHandler), objScanForm, "backgroundWorker1_DoWork");
                 string strDialogs = "";
                 System.Windows.Forms.Timer objDialogs = new System.Windows.Forms.Timer { Interval = 200 };
                 objDialogs.Tick += delegate
@@ -45,7 +45,6 @@ namespace Tests.Plugin
                         objForm.Close();
                     }
                 };
-                objWorker.DoWork += fnScanLoop;
                 objDialogs.Start();
                 try
                 {
@@ -66,8 +65,11 @@ namespace Tests.Plugin
                 {
                     objDialogs.Stop();
                     objScanForm.switchEventScan(false);
-                    objWorker.DoWork -= fnScanLoop;
                     Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objICommManager.DisposePhyLayer();
+                    // The first manager's watch for the adapter's return ends with it.
+                    objComm.Uninitialize();
+                    objScanForm.Dispose();
+                    Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin = null;
                 }
             }
         }
