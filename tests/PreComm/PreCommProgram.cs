@@ -1,7 +1,10 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
+using Honeywell.WirelessTool.PreCommView.GUI;
+using Honeywell.WirelessTool.WirelessPlugin;
 using ToolFramework;
 
 namespace Tests.PreComm
@@ -76,7 +79,7 @@ namespace Tests.PreComm
         /// </summary>
         internal void CreateJobsite(UserAtScreen objUser, string strName)
         {
-            Control objStart = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objBaseFormTillDatabaseOp;
+            Control objStart = WirelessPlugin.objBaseFormTillDatabaseOp;
             PreCommHost.Find<Button>(objStart, "buttonStart").PerformClick();
             PreCommHost.Find<Button>(objStart, "buttonCreate").PerformClick();
             PreCommHost.Find<TextBox>(objStart, "textBoxJobsiteName").Text = strName;
@@ -89,6 +92,69 @@ namespace Tests.PreComm
                 objLater.Start();
             });
             PreCommHost.Find<Button>(objStart, "buttonCreateNow").PerformClick();
+        }
+
+        /// <summary>
+        /// From the start screens to the pre-commissioning main screen: a jobsite (Site1) holding a
+        /// stored profile; the communicator finds the stand-in's gateways and devices; the
+        /// toolbar's pre-commissioning item (2101) switches the plug-in to the view, whose first
+        /// screen first asks for a mode (the mistake of none), then, in advanced mode, opens the
+        /// profile list and the node list of every device the user ticks in the plug-in's scan
+        /// dialog (the communicator's). Adds to seen whether the mode was asked for and the serials
+        /// the scan dialog offered.
+        /// </summary>
+        internal MainContainer OpenPreCommissioning(UserAtScreen objUser, List<string> seen)
+        {
+            CreateJobsite(objUser, "Site1");
+            IProjectMgr objProjects = WirelessPlugin.m_objIProjectMgr;
+            Entity objProfiles = objProjects.GetActiveProject().EntityCollection.GetEntity("PreCommView").EntityCollection.GetEntity("PreCommProfiles");
+            Entity objStored = objProjects.CreateEntity(objProfiles, objProfiles.GetPropertyValue("ProjectId"), objProfiles.GetPropertyValue("Id"), 6, false);
+            objStored.SetPropertyValue("Name", "Stored");
+            objProjects.AddToParent(objStored, objProfiles);
+
+            // No line of the first commit sets the communicator's brand list (the brands it
+            // supports); while it is empty every node is listed as not supported and offered to
+            // no view. The test gives it the brand the stand-in reports (its brand byte 6), as that setting would.
+            typeof(WirelessPlugin).Assembly.GetType("Honeywell.WirelessTool.WirelessPlugin.ToolGlobals").GetField("strBrandInformation")
+                .SetValue(null, ((int)Honeywell.WirelessTool.WirelessInterfaces.FireBrand.FIREWARE).ToString());
+            // A detection dialog still open after half a minute: the user gives up on it.
+            objUser.Answer("USBDetection", form =>
+            {
+                Timer giveUp = new Timer { Interval = 30000 };
+                giveUp.Tick += delegate { giveUp.Stop(); form.Close(); };
+                giveUp.Start();
+            });
+            PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
+            // Under Mono the maximized communicator, an MDI child docked to fill, and the MDI
+            // client resize each other without end (DoEvents never returns); the user restores it.
+            WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
+            PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
+                && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
+            PreCommTests.Screenshot("communicator");
+
+            Click(ToolbarItem(2101));
+            PrecommOptionsSelection objOptions = MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
+            PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
+            seen.Add(objUser.Messages.Any(m => m.Contains("select an installation mode")) && !MainFrame.MdiChildren.OfType<MainContainer>().Any() ? "asked for a mode" : "did not ask: " + string.Join("|", objUser.Messages));
+            PreCommHost.Find<RadioButton>(objOptions, "rbAdvanceInstallation").Checked = true;
+            // Under Mono a maximized MDI child puts menu items without text on the main menu,
+            // where the main frame's window-menu lookup stops; the user restores the screen first.
+            objOptions.WindowState = FormWindowState.Normal;
+            string[] offered = null;
+            objUser.Answer("NodeScan", form => offered = TickAll(form));
+            PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
+            seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + string.Join(",", offered));
+            return MainFrame.MdiChildren.OfType<MainContainer>().Single();
+        }
+
+        /// <summary>Ticks every device the plug-in's scan dialog offers and presses OK; returns their serials.</summary>
+        internal static string[] TickAll(Form objScanDialog)
+        {
+            CheckedListBox objList = PreCommTests.AllControls(objScanDialog).OfType<CheckedListBox>().First();
+            string[] offered = objList.Items.Cast<object>().Select(o => o.ToString().Split(' ')[0]).OrderBy(s => s).ToArray();
+            for (int i = 0; i < objList.Items.Count; i++) objList.SetItemChecked(i, true);
+            PreCommTests.AllControls(objScanDialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+            return offered;
         }
 
         /// <summary>

@@ -89,7 +89,7 @@ namespace Tests.PreComm
         /// country, brand and panel type, mesh type, no daylight saving, a generated key, power
         /// where the panel has it, and the frequencies (the dialog's OK keeps the surveyed ones).
         /// </summary>
-        private static void FillIn(Control panel, UserAtScreen user, string networkId)
+        internal static void FillIn(Control panel, UserAtScreen user, string networkId)
         {
             Click(panel, "btnEdit");
             PreCommHost.Find<TextBox>(panel, "txtNetworkID").Text = networkId;
@@ -167,7 +167,7 @@ namespace Tests.PreComm
             }
         }
 
-        private static string ControlStringsText(string key)
+        internal static string ControlStringsText(string key)
         {
             return (string)typeof(PreCommPlugin).Assembly.GetType("Honeywell.WirelessTool.PreCommView.ControlStrings")
                 .GetProperty(key, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
