@@ -333,13 +333,14 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             // Row positions in iArrayBucket1 are 1-based, so counting restarts at 1 here rather
             // than 0.
             index = 1;
-            // When all 36 flags were ticked, or no flags exist, the default set is applied instead
-            // by unticking the rows listed in iArrayBucket1. With all 36 ticked, 10 rows are
+            // When all 36 flags were ticked, or no flags exist, the default set is applied instead:
+            // every row ticked but the rows listed in iArrayBucket1. With 36 rows, 10 rows are
             // unticked and 26 stay ticked.
             if ((Checkedcount == 36) || (PreCommPlugin.bChannelList.Count == 0))
             {
                 foreach (ListViewItem objItem in listFrequency.Items)
                 {
+                    objItem.Checked = true;
                     for (int i = 0; i < iArrayBucket1.Length; i++)
                     {
                         if (iArrayBucket1[i] == index)
