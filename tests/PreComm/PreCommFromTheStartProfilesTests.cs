@@ -83,7 +83,7 @@ namespace Tests.PreComm
         {
             string[] result = PreCommProgram.Run(FrequencyJob);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "configuration: the plug-in's", "site survey flags: 0", "offered: the region's 3 channels", "ticked: 3 of 3",
+                "site survey flags: 0", "configuration: the plug-in's", "offered: the region's 3 channels", "ticked: 3 of 3",
                 "panel: the ticked", "applied", "jobsite: the ticked" }, result);
         }
 
