@@ -657,8 +657,12 @@ namespace RadioAdapter
                     }
                     frames.Add(NodeFrame((byte)MessageType.LiveEventsDataResonse, n, r.ToArray()));
                 }
-                if (generation == LiveGeneration)
-                    Send(null, false, frames.ToArray());
+                // Checked under the output lock: once a request has come in, no scan message follows its reply.
+                lock (OutLock)
+                {
+                    if (generation == LiveGeneration)
+                        Send(null, false, frames.ToArray());
+                }
                 Thread.Sleep(2000);
             }
         }
