@@ -1,0 +1,232 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Honeywell.WirelessTool.PreCommView.GUI;
+using Honeywell.WirelessTool.WirelessPlugin;
+using Tests.Comm;
+using Xunit;
+
+namespace Tests.PreComm
+{
+    /// <summary>
+    /// Retrieve, reset and authenticate (job 6), device labels and profile export (job 7), from
+    /// the program's start (PreCommProgram.OpenPreCommissioning) on the radio adapter stand-in's
+    /// nodes: the plug-in's own password dialog, the framework's Tools menu, the jobsite database.
+    /// </summary>
+    public class PreCommFromTheStartRetrieveTests : IClassFixture<RadioAdapterFixture>
+    {
+        public PreCommFromTheStartRetrieveTests(RadioAdapterFixture radio)
+        {
+        }
+
+        [Fact]
+        public void RetrieveResetAuthenticate_FromTheStart()
+        {
+            string[] result = PreCommProgram.Run(RetrieveResetAuthenticateJob);
+            Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
+                "sent", "wrong password: Incorrect password.", "retrieved", "profiles: Retrieved,Stored",
+                "reset", "row: " + PreCommTests.ControlStringsText("FACTORYFRESH"), "stored: Retrieved,Stored" }, result);
+        }
+
+        private static string[] RetrieveResetAuthenticateJob(PreCommProgram program)
+        {
+            UserAtScreen user = null;
+            try { return RetrieveResetAuthenticate(program, ref user); }
+            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+        }
+
+        private static string[] RetrieveResetAuthenticate(PreCommProgram program, ref UserAtScreen outer)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                outer = user;
+                Watch();
+                List<string> seen = new List<string>();
+                MainContainer main = program.OpenPreCommissioning(user, seen);
+                Step("MainContainer main = program.OpenPreComm");
+                ListView nodes = PreCommTests.NodeRows(main);
+
+                // The FNM225A is factory fresh: the user sends it a profile (its password asked by
+                // the plug-in's dialog), which precommissions it.
+                NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
+                user.Answer("AdvancedProfile", TickFirstFrequency);
+                // The view's timer scans every three minutes through the plug-in's scan dialog.
+                user.Answer("NodeScan", form => PreCommProgram.TickAll(form));
+                PreCommTests.FillIn(node, user, "12");
+                user.Answer("TextInputForm", PreCommTests.TypeText("Site profile"));
+                PreCommTests.Click(node, "btnApply");
+                Step("btnApply");
+                user.Answer("UserAuthenticationForm", Password("1111"));
+                PreCommTests.Click(node, "btnSend");
+                Step("btnSend");
+                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", user.Messages));
+                PreCommTests.Screenshot("sent");
+                // The user deletes the profile from the list; the device still holds it.
+                ListView profiles = PreCommTests.ProfileRows(main);
+                PreCommTests.Select<ProfileProperty>(main, profiles, PreCommTests.Row(profiles, "Site profile"));
+                PreCommHost.Field<ToolStrip>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "toolStripProfile").Items["btnRemove"].PerformClick();
+
+                // Retrieve: the plug-in's dialog refuses a wrong password, then takes the right one.
+                string refused = null;
+                user.Answer("UserAuthenticationForm", form =>
+                {
+                    PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = "0000";
+                    OK(form);
+                    refused = string.Join("", PreCommTests.AllControls(form).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.DarkRed).Select(l => l.Text));
+                    Password("1111")(form);
+                });
+                user.Answer("TextInputForm", PreCommTests.TypeText("Retrieved"));
+                node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
+                PreCommTests.Click(node, "btnRetrieve");
+                Step("btnRetrieve");
+                seen.Add("wrong password: " + refused);
+                seen.Add(user.Messages.Any(m => m.Contains("successfully retrieved")) ? "retrieved" : "not retrieved: " + string.Join("|", user.Messages));
+                seen.Add("profiles: " + string.Join(",", profiles.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).OrderBy(s => s)));
+
+                // Reset makes the device factory fresh.
+                node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
+                PreCommTests.Click(node, "btnReset");
+                Step("btnReset");
+                seen.Add(user.Messages.Any(m => m.Contains("has been reset")) ? "reset" : "not reset: " + string.Join("|", user.Messages));
+                seen.Add("row: " + PreCommTests.NodeRow(nodes, "200001").SubItems[3].Text);
+                PreCommTests.Screenshot("retrieve-reset");
+                seen.Add("stored: " + string.Join(",", CloseJobsiteAndRead("SELECT [Name] FROM [PreCommProfile]").OrderBy(s => s)));
+                return seen.ToArray();
+            }
+        }
+
+        [Fact]
+        public void DeviceLabelsAndExport_FromTheToolsMenu()
+        {
+            string[] result = PreCommProgram.Run(LabelsAndExportJob);
+            Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
+                "labels saved", "exported: 2 lines, Region,NetworkID, network 34", "stored: Hall-1" }, result);
+        }
+
+        private static string[] LabelsAndExportJob(PreCommProgram program)
+        {
+            UserAtScreen user = null;
+            try { return LabelsAndExport(program, ref user); }
+            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+        }
+
+        private static string[] LabelsAndExport(PreCommProgram program, ref UserAtScreen outer)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                outer = user;
+                Watch();
+                List<string> seen = new List<string>();
+                MainContainer main = program.OpenPreCommissioning(user, seen);
+                Step("open");
+                ToolStripMenuItem tools = PreCommTests.AllControls(program.MainFrame).OfType<MenuStrip>().SelectMany(s => s.Items.OfType<ToolStripMenuItem>()).First(i => i.Name == "Tools");
+
+                // Labels: the grid lists the scanned devices; the user labels the first.
+                user.Answer("Set_Device_Labels", form =>
+                {
+                    DataGridView grid = PreCommHost.Find<DataGridView>(form, "gridDevicelabels");
+                    grid[2, 0].Value = "Hall-1";
+                    PreCommTests.Click(form, "btnSave");
+                    PreCommTests.Click(form, "btnClose");
+                });
+                tools.DropDownItems[PreCommTests.ControlStringsText("SET_DEVICE_LABEL")].PerformClick();
+                Step("labels");
+                seen.Add(user.Messages.Any(m => m.Contains("successfully saved for device labels")) ? "labels saved" : "not saved: " + string.Join("|", user.Messages));
+
+                // Export: the user gives the jobsite's stored profile its settings, then exports it.
+                ListView profiles = PreCommTests.ProfileRows(main);
+                ProfileProperty profile = PreCommTests.Select<ProfileProperty>(main, profiles, PreCommTests.Row(profiles, "Stored"));
+                user.Answer("AdvancedProfile", TickFirstFrequency);
+                PreCommTests.FillIn(profile, user, "34");
+                PreCommTests.Click(profile, "btnSave");
+                Step("saved");
+                string file = Path.Combine(program.Folder, "export.csv");
+                user.Answer("SaveFileDialog", form =>
+                {
+                    Timer later = new Timer { Interval = 1500 };
+                    later.Tick += delegate { later.Stop(); PreCommTests.SaveAs(form, file); };
+                    later.Start();
+                });
+                tools.DropDownItems[PreCommTests.ControlStringsText("EXPORTPROFILE")].PerformClick();
+                Step("exported");
+                string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+                seen.Add(lines.Length == 2 ? "exported: 2 lines, " + lines[0].Substring(0, 17) + " network " + lines[1].Split(',')[1] : "not exported: " + string.Join("|", lines.Concat(user.Messages)));
+
+                // The user closes the jobsite, which saves it.
+                seen.Add("stored: " + string.Join(",", CloseJobsiteAndRead("SELECT [DeviceLabel] FROM [DeviceLabel]")));
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// No site survey in a new jobsite: the frequency dialog ticks none, and the user ticks
+        /// the first (PreCommTests.FillIn's own answer, OK alone, then stays queued unused).
+        /// </summary>
+        private static void TickFirstFrequency(Form form)
+        {
+            PreCommHost.Find<ListView>(form, "listFrequency").Items[0].Checked = true;
+            PreCommTests.Click(form, "btnOK");
+        }
+
+        /// <summary>
+        /// Closes the jobsite on the plug-in's jobsite screen (Close saves it first) and returns
+        /// the first column of a query on its database.
+        /// </summary>
+        private static string[] CloseJobsiteAndRead(string sql)
+        {
+            string path = WirelessPlugin.m_objIProjectMgr.GetActiveDatabaseName();
+            PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonClose");
+            Step("closed");
+            using (DbConnection connection = (DbConnection)Activator.CreateInstance(Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "Data Source=" + path))
+            {
+                connection.Open();
+                DbCommand command = connection.CreateCommand();
+                command.CommandText = sql;
+                List<string> values = new List<string>();
+                using (DbDataReader reader = command.ExecuteReader())
+                    while (reader.Read()) values.Add(Convert.ToString(reader[0]));
+                return values.ToArray();
+            }
+        }
+
+        private static void Watch()
+        {
+            if (Environment.GetEnvironmentVariable("RETRIEVE_STEPS") == null) return;
+            System.Threading.Thread watch = new System.Threading.Thread(() =>
+            {
+                while (true)
+                {
+                    System.Threading.Thread.Sleep(5000);
+                    try { Step("watch"); } catch { }
+                }
+            });
+            watch.IsBackground = true;
+            watch.Start();
+        }
+
+        private static void Step(string text)
+        {
+            if (Environment.GetEnvironmentVariable("RETRIEVE_STEPS") != null)
+                File.AppendAllText(Environment.GetEnvironmentVariable("RETRIEVE_STEPS"), DateTime.Now.ToString("HH:mm:ss ") + text + " | " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.GetType().Name == "UserAuthenticationForm" ? "[" + string.Join("/", f.Controls.OfType<Control>().Select(c => c.Text)) + "]" : ""))) + "\n");
+        }
+
+        /// <summary>Types the password into the plug-in's authentication dialog and presses OK.</summary>
+        private static Action<Form> Password(string password)
+        {
+            return form =>
+            {
+                PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = password;
+                OK(form);
+            };
+        }
+
+        private static void OK(Form form)
+        {
+            Button ok = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK");
+            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ok, new object[] { EventArgs.Empty });
+        }
+    }
+}
