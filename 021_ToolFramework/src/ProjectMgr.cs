@@ -69,11 +69,13 @@ namespace ToolFramework
         }
 
         /// <summary>
-        /// Adds the child under the parent (at the position, or last when it is out of range).
+        /// Adds the child under the parent (at the position, or last when it is out of range); a
+        /// child already there stays as it is.
         /// </summary>
         public bool AddToParentAt(Entity objChild, Entity objParent, int nPosition)
         {
             if (objChild == null || objParent == null) return false;
+            if (objParent.EntityCollection.Contains(objChild)) return true;
             objChild.ParentEntity = objParent;
             objChild.SetPropertyValue("ParentId", objParent.GetPropertyValue("Id"));
             SetEventHandler(objChild);

@@ -35,7 +35,7 @@ namespace Tests.PreComm
         {
             UserAtScreen user = null;
             try { return RetrieveResetAuthenticate(program, ref user); }
-            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+            catch (Exception ex) { Step(ex + "\n" + string.Join("|", user.Messages)); return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
         }
 
         private static string[] RetrieveResetAuthenticate(PreCommProgram program, ref UserAtScreen outer)
@@ -62,8 +62,9 @@ namespace Tests.PreComm
                 user.Answer("UserAuthenticationForm", Password("1111"));
                 PreCommTests.Click(node, "btnSend");
                 Step("btnSend");
-                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", user.Messages));
+                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", Refusals.Concat(user.Messages)));
                 PreCommTests.Screenshot("sent");
+                Step("sent: " + string.Join(";", seen) + " type " + ((ToolFramework.Entity)PreCommTests.NodeRow(nodes, "200001").Tag).GetPropertyValue("NodeType") + " state " + ((ToolFramework.Entity)PreCommTests.NodeRow(nodes, "200001").Tag).GetPropertyValue("NodeState") + " | " + string.Join("|", user.Messages));
                 // The user deletes the profile from the list; the device still holds it.
                 ListView profiles = PreCommTests.ProfileRows(main);
                 PreCommTests.Select<ProfileProperty>(main, profiles, PreCommTests.Row(profiles, "Site profile"));
@@ -75,7 +76,7 @@ namespace Tests.PreComm
                 {
                     PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = "0000";
                     OK(form);
-                    refused = string.Join("", PreCommTests.AllControls(form).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.DarkRed).Select(l => l.Text));
+                    refused = Status(form);
                     Password("1111")(form);
                 });
                 user.Answer("TextInputForm", PreCommTests.TypeText("Retrieved"));
@@ -110,7 +111,7 @@ namespace Tests.PreComm
         {
             UserAtScreen user = null;
             try { return LabelsAndExport(program, ref user); }
-            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+            catch (Exception ex) { Step(ex + "\n" + string.Join("|", user.Messages)); return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
         }
 
         private static string[] LabelsAndExport(PreCommProgram program, ref UserAtScreen outer)
@@ -213,14 +214,46 @@ namespace Tests.PreComm
                 File.AppendAllText(Environment.GetEnvironmentVariable("RETRIEVE_STEPS"), DateTime.Now.ToString("HH:mm:ss ") + text + " | " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.GetType().Name == "UserAuthenticationForm" ? "[" + string.Join("/", f.Controls.OfType<Control>().Select(c => c.Text)) + "]" : ""))) + "\n");
         }
 
-        /// <summary>Types the password into the plug-in's authentication dialog and presses OK.</summary>
+        /// <summary>
+        /// Types the password into the plug-in's authentication dialog and presses OK; a dialog
+        /// that stays open (the password refused) is cancelled, its message kept in Refusals.
+        /// </summary>
         private static Action<Form> Password(string password)
         {
             return form =>
             {
                 PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = password;
                 OK(form);
+                if (form.Visible)
+                {
+                    Refusals.Add(Status(form));
+                    DebugAuthentication(form, password);
+                    form.Close();
+                }
             };
+        }
+
+        private static readonly List<string> Refusals = new List<string>();
+
+        private static string Status(Form form)
+        {
+            return string.Join("", PreCommTests.AllControls(form).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.DarkRed).Select(l => l.Text));
+        }
+
+        private static void DebugAuthentication(Form form, string password)
+        {
+            if (Environment.GetEnvironmentVariable("RETRIEVE_STEPS") == null) return;
+            Honeywell.WirelessTool.WirelessInterfaces.WirelessNode node = (Honeywell.WirelessTool.WirelessInterfaces.WirelessNode)form.GetType().GetField("m_objWirelessNode").GetValue(form);
+            Honeywell.WirelessTool.WirelessInterfaces.ICommManager comm = (Honeywell.WirelessTool.WirelessInterfaces.ICommManager)form.GetType().GetField("m_objICommManager").GetValue(form);
+            Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket packet = new Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket();
+            packet.MessageType = Honeywell.WirelessTool.WirelessInterfaces.MessageType.WIRELESS_AUTHENTICATION_COMMAND;
+            packet.NodeType = node.Type;
+            packet.SerialNo = node.SerialNo;
+            packet.Payload = System.Text.Encoding.ASCII.GetBytes(password);
+            List<Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket> replies;
+            var result = comm.SendPacket(packet, 600, 100, 0, out replies, Honeywell.WirelessTool.WirelessInterfaces.DiagnosticParsing.WIRELESS_NG_IO);
+            Step("auth debug: node " + node.SerialNo + " " + node.Type + " same manager " + ReferenceEquals(comm, WirelessPlugin.m_objICommManager) + " result " + result + " replies "
+                + (replies == null ? "null" : string.Join(";", replies.Select(r => r.MessageType + ":" + (r.Payload == null ? "null" : BitConverter.ToString(r.Payload))))));
         }
 
         private static void OK(Form form)
