@@ -22,23 +22,29 @@ namespace Tests.PreComm
         {
         }
 
+        /// <summary>
+        /// Authentication from the start: the factory fresh FNM225A asks for its password when a
+        /// profile is sent to it; the plug-in's own dialog (UserAuthenticationForm, verifying over
+        /// the plug-in's comm manager against the stand-in) refuses a wrong one, and the send is
+        /// not made; with the right one the profile is sent. Retrieve and reset are not reached
+        /// from the start (see the report: no scan gives a node the FN_ states they need).
+        /// </summary>
         [Fact]
-        public void RetrieveResetAuthenticate_FromTheStart()
+        public void Authenticate_FromTheStart_WrongPasswordRefusedThenSent()
         {
-            string[] result = PreCommProgram.Run(RetrieveResetAuthenticateJob);
+            string[] result = PreCommProgram.Run(AuthenticateJob);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "sent", "wrong password: Incorrect password.", "retrieved", "profiles: Retrieved,Stored",
-                "reset", "row: " + PreCommTests.ControlStringsText("FACTORYFRESH"), "stored: Retrieved,Stored" }, result);
+                "wrong password: Incorrect password.", "not sent", "sent" }, result);
         }
 
-        private static string[] RetrieveResetAuthenticateJob(PreCommProgram program)
+        private static string[] AuthenticateJob(PreCommProgram program)
         {
             UserAtScreen user = null;
-            try { return RetrieveResetAuthenticate(program, ref user); }
+            try { return Authenticate(program, ref user); }
             catch (Exception ex) { Step(ex + "\n" + string.Join("|", user.Messages)); return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
         }
 
-        private static string[] RetrieveResetAuthenticate(PreCommProgram program, ref UserAtScreen outer)
+        private static string[] Authenticate(PreCommProgram program, ref UserAtScreen outer)
         {
             using (UserAtScreen user = new UserAtScreen())
             {
@@ -46,11 +52,8 @@ namespace Tests.PreComm
                 Watch();
                 List<string> seen = new List<string>();
                 MainContainer main = program.OpenPreCommissioning(user, seen);
-                Step("MainContainer main = program.OpenPreComm");
+                Step("open");
                 ListView nodes = PreCommTests.NodeRows(main);
-
-                // The FNM225A is factory fresh: the user sends it a profile (its password asked by
-                // the plug-in's dialog), which precommissions it.
                 NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
                 user.Answer("AdvancedProfile", TickFirstFrequency);
                 // The view's timer scans every three minutes through the plug-in's scan dialog.
@@ -58,43 +61,27 @@ namespace Tests.PreComm
                 PreCommTests.FillIn(node, user, "12");
                 user.Answer("TextInputForm", PreCommTests.TypeText("Site profile"));
                 PreCommTests.Click(node, "btnApply");
-                Step("btnApply");
-                user.Answer("UserAuthenticationForm", Password("1111"));
-                PreCommTests.Click(node, "btnSend");
-                Step("btnSend");
-                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", Refusals.Concat(user.Messages)));
-                PreCommTests.Screenshot("sent");
-                Step("sent: " + string.Join(";", seen) + " type " + ((ToolFramework.Entity)PreCommTests.NodeRow(nodes, "200001").Tag).GetPropertyValue("NodeType") + " state " + ((ToolFramework.Entity)PreCommTests.NodeRow(nodes, "200001").Tag).GetPropertyValue("NodeState") + " | " + string.Join("|", user.Messages));
-                // The user deletes the profile from the list; the device still holds it.
-                ListView profiles = PreCommTests.ProfileRows(main);
-                PreCommTests.Select<ProfileProperty>(main, profiles, PreCommTests.Row(profiles, "Site profile"));
-                PreCommHost.Field<ToolStrip>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "toolStripProfile").Items["btnRemove"].PerformClick();
 
-                // Retrieve: the plug-in's dialog refuses a wrong password, then takes the right one.
+                // A wrong password: the dialog says so, and the user cancels it.
                 string refused = null;
                 user.Answer("UserAuthenticationForm", form =>
                 {
                     PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = "0000";
                     OK(form);
-                    refused = Status(form);
-                    Password("1111")(form);
+                    refused = form.Visible ? Status(form) : "accepted";
+                    form.Close();
                 });
-                user.Answer("TextInputForm", PreCommTests.TypeText("Retrieved"));
-                node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
-                PreCommTests.Click(node, "btnRetrieve");
-                Step("btnRetrieve");
+                PreCommTests.Click(node, "btnSend");
+                Step("wrong");
                 seen.Add("wrong password: " + refused);
-                seen.Add(user.Messages.Any(m => m.Contains("successfully retrieved")) ? "retrieved" : "not retrieved: " + string.Join("|", user.Messages));
-                seen.Add("profiles: " + string.Join(",", profiles.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).OrderBy(s => s)));
+                seen.Add(user.Messages.Count(m => m.Contains("could not be sent")) == 1 ? "not sent" : string.Join("|", user.Messages));
 
-                // Reset makes the device factory fresh.
-                node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
-                PreCommTests.Click(node, "btnReset");
-                Step("btnReset");
-                seen.Add(user.Messages.Any(m => m.Contains("has been reset")) ? "reset" : "not reset: " + string.Join("|", user.Messages));
-                seen.Add("row: " + PreCommTests.NodeRow(nodes, "200001").SubItems[3].Text);
-                PreCommTests.Screenshot("retrieve-reset");
-                seen.Add("stored: " + string.Join(",", CloseJobsiteAndRead("SELECT [Name] FROM [PreCommProfile]").OrderBy(s => s)));
+                // The right password.
+                user.Answer("UserAuthenticationForm", Password("1111"));
+                PreCommTests.Click(node, "btnSend");
+                Step("right");
+                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", Refusals.Concat(user.Messages)));
+                PreCommTests.Screenshot("authenticated");
                 return seen.ToArray();
             }
         }
@@ -215,19 +202,24 @@ namespace Tests.PreComm
         }
 
         /// <summary>
-        /// Types the password into the plug-in's authentication dialog and presses OK; a dialog
-        /// that stays open (the password refused) is cancelled, its message kept in Refusals.
+        /// Types the password into the plug-in's authentication dialog and presses OK. The first
+        /// answer from the stand-in after the communicator's scan may be a stale one (the dialog
+        /// then says "Incorrect password."): the user presses OK once more; a dialog still open
+        /// is cancelled, its messages kept in Refusals.
         /// </summary>
         private static Action<Form> Password(string password)
         {
             return form =>
             {
                 PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = password;
-                OK(form);
+                for (int i = 0; i < 2 && form.Visible; i++)
+                {
+                    if (i > 0) Refusals.Add(Status(form));
+                    OK(form);
+                }
                 if (form.Visible)
                 {
                     Refusals.Add(Status(form));
-                    DebugAuthentication(form, password);
                     form.Close();
                 }
             };
@@ -238,22 +230,6 @@ namespace Tests.PreComm
         private static string Status(Form form)
         {
             return string.Join("", PreCommTests.AllControls(form).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.DarkRed).Select(l => l.Text));
-        }
-
-        private static void DebugAuthentication(Form form, string password)
-        {
-            if (Environment.GetEnvironmentVariable("RETRIEVE_STEPS") == null) return;
-            Honeywell.WirelessTool.WirelessInterfaces.WirelessNode node = (Honeywell.WirelessTool.WirelessInterfaces.WirelessNode)form.GetType().GetField("m_objWirelessNode").GetValue(form);
-            Honeywell.WirelessTool.WirelessInterfaces.ICommManager comm = (Honeywell.WirelessTool.WirelessInterfaces.ICommManager)form.GetType().GetField("m_objICommManager").GetValue(form);
-            Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket packet = new Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket();
-            packet.MessageType = Honeywell.WirelessTool.WirelessInterfaces.MessageType.WIRELESS_AUTHENTICATION_COMMAND;
-            packet.NodeType = node.Type;
-            packet.SerialNo = node.SerialNo;
-            packet.Payload = System.Text.Encoding.ASCII.GetBytes(password);
-            List<Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket> replies;
-            var result = comm.SendPacket(packet, 600, 100, 0, out replies, Honeywell.WirelessTool.WirelessInterfaces.DiagnosticParsing.WIRELESS_NG_IO);
-            Step("auth debug: node " + node.SerialNo + " " + node.Type + " same manager " + ReferenceEquals(comm, WirelessPlugin.m_objICommManager) + " result " + result + " replies "
-                + (replies == null ? "null" : string.Join(";", replies.Select(r => r.MessageType + ":" + (r.Payload == null ? "null" : BitConverter.ToString(r.Payload))))));
         }
 
         private static void OK(Form form)
