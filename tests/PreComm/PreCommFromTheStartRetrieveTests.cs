@@ -12,7 +12,7 @@ using Xunit;
 namespace Tests.PreComm
 {
     /// <summary>
-    /// Retrieve, reset and authenticate (job 6), device labels and profile export (job 7), from
+    /// Authenticate (job 6), device labels and profile export (job 7), from
     /// the program's start (PreCommProgram.OpenPreCommissioning) on the radio adapter stand-in's
     /// nodes: the plug-in's own password dialog, the framework's Tools menu, the jobsite database.
     /// </summary>
@@ -26,8 +26,9 @@ namespace Tests.PreComm
         /// Authentication from the start: the factory fresh FNM225A asks for its password when a
         /// profile is sent to it; the plug-in's own dialog (UserAuthenticationForm, verifying over
         /// the plug-in's comm manager against the stand-in) refuses a wrong one, and the send is
-        /// not made; with the right one the profile is sent. Retrieve and reset are not reached
-        /// from the start (see the report: no scan gives a node the FN_ states they need).
+        /// not made; with the right one the profile is sent. (Reset needs a node in an FN_ state,
+        /// which no scan from the start gives; retrieve, offered after the send, got no good
+        /// authentication reply in the runs tried.)
         /// </summary>
         [Fact]
         public void Authenticate_FromTheStart_WrongPasswordRefusedThenSent()
@@ -41,7 +42,7 @@ namespace Tests.PreComm
         {
             UserAtScreen user = null;
             try { return Authenticate(program, ref user); }
-            catch (Exception ex) { Step(ex + "\n" + string.Join("|", user.Messages)); return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
         }
 
         private static string[] Authenticate(PreCommProgram program, ref UserAtScreen outer)
@@ -49,10 +50,8 @@ namespace Tests.PreComm
             using (UserAtScreen user = new UserAtScreen())
             {
                 outer = user;
-                Watch();
                 List<string> seen = new List<string>();
                 MainContainer main = program.OpenPreCommissioning(user, seen);
-                Step("open");
                 ListView nodes = PreCommTests.NodeRows(main);
                 NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
                 user.Answer("AdvancedProfile", TickFirstFrequency);
@@ -72,14 +71,12 @@ namespace Tests.PreComm
                     form.Close();
                 });
                 PreCommTests.Click(node, "btnSend");
-                Step("wrong");
                 seen.Add("wrong password: " + refused);
                 seen.Add(user.Messages.Count(m => m.Contains("could not be sent")) == 1 ? "not sent" : string.Join("|", user.Messages));
 
                 // The right password.
                 user.Answer("UserAuthenticationForm", Password("1111"));
                 PreCommTests.Click(node, "btnSend");
-                Step("right");
                 seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", Refusals.Concat(user.Messages)));
                 PreCommTests.Screenshot("authenticated");
                 return seen.ToArray();
@@ -98,7 +95,7 @@ namespace Tests.PreComm
         {
             UserAtScreen user = null;
             try { return LabelsAndExport(program, ref user); }
-            catch (Exception ex) { Step(ex + "\n" + string.Join("|", user.Messages)); return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
         }
 
         private static string[] LabelsAndExport(PreCommProgram program, ref UserAtScreen outer)
@@ -106,10 +103,8 @@ namespace Tests.PreComm
             using (UserAtScreen user = new UserAtScreen())
             {
                 outer = user;
-                Watch();
                 List<string> seen = new List<string>();
                 MainContainer main = program.OpenPreCommissioning(user, seen);
-                Step("open");
                 ToolStripMenuItem tools = PreCommTests.AllControls(program.MainFrame).OfType<MenuStrip>().SelectMany(s => s.Items.OfType<ToolStripMenuItem>()).First(i => i.Name == "Tools");
 
                 // Labels: the grid lists the scanned devices; the user labels the first.
@@ -121,7 +116,6 @@ namespace Tests.PreComm
                     PreCommTests.Click(form, "btnClose");
                 });
                 tools.DropDownItems[PreCommTests.ControlStringsText("SET_DEVICE_LABEL")].PerformClick();
-                Step("labels");
                 seen.Add(user.Messages.Any(m => m.Contains("successfully saved for device labels")) ? "labels saved" : "not saved: " + string.Join("|", user.Messages));
 
                 // Export: the user gives the jobsite's stored profile its settings, then exports it.
@@ -130,7 +124,6 @@ namespace Tests.PreComm
                 user.Answer("AdvancedProfile", TickFirstFrequency);
                 PreCommTests.FillIn(profile, user, "34");
                 PreCommTests.Click(profile, "btnSave");
-                Step("saved");
                 string file = Path.Combine(program.Folder, "export.csv");
                 user.Answer("SaveFileDialog", form =>
                 {
@@ -139,7 +132,6 @@ namespace Tests.PreComm
                     later.Start();
                 });
                 tools.DropDownItems[PreCommTests.ControlStringsText("EXPORTPROFILE")].PerformClick();
-                Step("exported");
                 string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
                 seen.Add(lines.Length == 2 ? "exported: 2 lines, " + lines[0].Substring(0, 17) + " network " + lines[1].Split(',')[1] : "not exported: " + string.Join("|", lines.Concat(user.Messages)));
 
@@ -167,7 +159,6 @@ namespace Tests.PreComm
         {
             string path = WirelessPlugin.m_objIProjectMgr.GetActiveDatabaseName();
             PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonClose");
-            Step("closed");
             using (DbConnection connection = (DbConnection)Activator.CreateInstance(Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "Data Source=" + path))
             {
                 connection.Open();
@@ -178,27 +169,6 @@ namespace Tests.PreComm
                     while (reader.Read()) values.Add(Convert.ToString(reader[0]));
                 return values.ToArray();
             }
-        }
-
-        private static void Watch()
-        {
-            if (Environment.GetEnvironmentVariable("RETRIEVE_STEPS") == null) return;
-            System.Threading.Thread watch = new System.Threading.Thread(() =>
-            {
-                while (true)
-                {
-                    System.Threading.Thread.Sleep(5000);
-                    try { Step("watch"); } catch { }
-                }
-            });
-            watch.IsBackground = true;
-            watch.Start();
-        }
-
-        private static void Step(string text)
-        {
-            if (Environment.GetEnvironmentVariable("RETRIEVE_STEPS") != null)
-                File.AppendAllText(Environment.GetEnvironmentVariable("RETRIEVE_STEPS"), DateTime.Now.ToString("HH:mm:ss ") + text + " | " + string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.GetType().Name == "UserAuthenticationForm" ? "[" + string.Join("/", f.Controls.OfType<Control>().Select(c => c.Text)) + "]" : ""))) + "\n");
         }
 
         /// <summary>
