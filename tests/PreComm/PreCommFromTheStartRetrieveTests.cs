@@ -1,0 +1,211 @@
+using System;
+using System.Collections.Generic;
+using System.Data.Common;
+using System.IO;
+using System.Linq;
+using System.Windows.Forms;
+using Honeywell.WirelessTool.PreCommView.GUI;
+using Honeywell.WirelessTool.WirelessPlugin;
+using Tests.Comm;
+using Xunit;
+
+namespace Tests.PreComm
+{
+    /// <summary>
+    /// Authenticate (job 6), device labels and profile export (job 7), from
+    /// the program's start (PreCommProgram.OpenPreCommissioning) on the radio adapter stand-in's
+    /// nodes: the plug-in's own password dialog, the framework's Tools menu, the jobsite database.
+    /// </summary>
+    public class PreCommFromTheStartRetrieveTests : IClassFixture<RadioAdapterFixture>
+    {
+        public PreCommFromTheStartRetrieveTests(RadioAdapterFixture radio)
+        {
+        }
+
+        /// <summary>
+        /// Authentication from the start: the factory fresh FNM225A asks for its password when a
+        /// profile is sent to it; the plug-in's own dialog (UserAuthenticationForm, verifying over
+        /// the plug-in's comm manager against the stand-in) refuses a wrong one, and the send is
+        /// not made; with the right one the profile is sent. (Reset needs a node in an FN_ state,
+        /// which no scan from the start gives; retrieve, offered after the send, got no good
+        /// authentication reply in the runs tried.)
+        /// </summary>
+        [Fact]
+        public void Authenticate_FromTheStart_WrongPasswordRefusedThenSent()
+        {
+            string[] result = PreCommProgram.Run(AuthenticateJob);
+            Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
+                "wrong password: Incorrect password.", "not sent", "sent" }, result);
+        }
+
+        private static string[] AuthenticateJob(PreCommProgram program)
+        {
+            UserAtScreen user = null;
+            try { return Authenticate(program, ref user); }
+            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+        }
+
+        private static string[] Authenticate(PreCommProgram program, ref UserAtScreen outer)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                outer = user;
+                List<string> seen = new List<string>();
+                MainContainer main = program.OpenPreCommissioning(user, seen);
+                ListView nodes = PreCommTests.NodeRows(main);
+                NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
+                user.Answer("AdvancedProfile", TickFirstFrequency);
+                // The view's timer scans every three minutes through the plug-in's scan dialog.
+                user.Answer("NodeScan", form => PreCommProgram.TickAll(form));
+                PreCommTests.FillIn(node, user, "12");
+                user.Answer("TextInputForm", PreCommTests.TypeText("Site profile"));
+                PreCommTests.Click(node, "btnApply");
+
+                // A wrong password: the dialog says so, and the user cancels it.
+                string refused = null;
+                user.Answer("UserAuthenticationForm", form =>
+                {
+                    PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = "0000";
+                    OK(form);
+                    refused = form.Visible ? Status(form) : "accepted";
+                    form.Close();
+                });
+                PreCommTests.Click(node, "btnSend");
+                seen.Add("wrong password: " + refused);
+                seen.Add(user.Messages.Count(m => m.Contains("could not be sent")) == 1 ? "not sent" : string.Join("|", user.Messages));
+
+                // The right password.
+                user.Answer("UserAuthenticationForm", Password("1111"));
+                PreCommTests.Click(node, "btnSend");
+                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", Refusals.Concat(user.Messages)));
+                PreCommTests.Screenshot("authenticated");
+                return seen.ToArray();
+            }
+        }
+
+        [Fact]
+        public void DeviceLabelsAndExport_FromTheToolsMenu()
+        {
+            string[] result = PreCommProgram.Run(LabelsAndExportJob);
+            Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
+                "labels saved", "exported: 2 lines, Region,NetworkID, network 34", "stored: Hall-1" }, result);
+        }
+
+        private static string[] LabelsAndExportJob(PreCommProgram program)
+        {
+            UserAtScreen user = null;
+            try { return LabelsAndExport(program, ref user); }
+            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
+        }
+
+        private static string[] LabelsAndExport(PreCommProgram program, ref UserAtScreen outer)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                outer = user;
+                List<string> seen = new List<string>();
+                MainContainer main = program.OpenPreCommissioning(user, seen);
+                ToolStripMenuItem tools = PreCommTests.AllControls(program.MainFrame).OfType<MenuStrip>().SelectMany(s => s.Items.OfType<ToolStripMenuItem>()).First(i => i.Name == "Tools");
+
+                // Labels: the grid lists the scanned devices; the user labels the first.
+                user.Answer("Set_Device_Labels", form =>
+                {
+                    DataGridView grid = PreCommHost.Find<DataGridView>(form, "gridDevicelabels");
+                    grid[2, 0].Value = "Hall-1";
+                    PreCommTests.Click(form, "btnSave");
+                    PreCommTests.Click(form, "btnClose");
+                });
+                tools.DropDownItems[PreCommTests.ControlStringsText("SET_DEVICE_LABEL")].PerformClick();
+                seen.Add(user.Messages.Any(m => m.Contains("successfully saved for device labels")) ? "labels saved" : "not saved: " + string.Join("|", user.Messages));
+
+                // Export: the user gives the jobsite's stored profile its settings, then exports it.
+                ListView profiles = PreCommTests.ProfileRows(main);
+                ProfileProperty profile = PreCommTests.Select<ProfileProperty>(main, profiles, PreCommTests.Row(profiles, "Stored"));
+                user.Answer("AdvancedProfile", TickFirstFrequency);
+                PreCommTests.FillIn(profile, user, "34");
+                PreCommTests.Click(profile, "btnSave");
+                string file = Path.Combine(program.Folder, "export.csv");
+                user.Answer("SaveFileDialog", form =>
+                {
+                    Timer later = new Timer { Interval = 1500 };
+                    later.Tick += delegate { later.Stop(); PreCommTests.SaveAs(form, file); };
+                    later.Start();
+                });
+                tools.DropDownItems[PreCommTests.ControlStringsText("EXPORTPROFILE")].PerformClick();
+                string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
+                seen.Add(lines.Length == 2 ? "exported: 2 lines, " + lines[0].Substring(0, 17) + " network " + lines[1].Split(',')[1] : "not exported: " + string.Join("|", lines.Concat(user.Messages)));
+
+                // The user closes the jobsite, which saves it.
+                seen.Add("stored: " + string.Join(",", CloseJobsiteAndRead("SELECT [DeviceLabel] FROM [DeviceLabel]")));
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// No site survey in a new jobsite: the frequency dialog ticks none, and the user ticks
+        /// the first (PreCommTests.FillIn's own answer, OK alone, then stays queued unused).
+        /// </summary>
+        private static void TickFirstFrequency(Form form)
+        {
+            PreCommHost.Find<ListView>(form, "listFrequency").Items[0].Checked = true;
+            PreCommTests.Click(form, "btnOK");
+        }
+
+        /// <summary>
+        /// Closes the jobsite on the plug-in's jobsite screen (Close saves it first) and returns
+        /// the first column of a query on its database.
+        /// </summary>
+        private static string[] CloseJobsiteAndRead(string sql)
+        {
+            string path = WirelessPlugin.m_objIProjectMgr.GetActiveDatabaseName();
+            PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonClose");
+            using (DbConnection connection = (DbConnection)Activator.CreateInstance(Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "Data Source=" + path))
+            {
+                connection.Open();
+                DbCommand command = connection.CreateCommand();
+                command.CommandText = sql;
+                List<string> values = new List<string>();
+                using (DbDataReader reader = command.ExecuteReader())
+                    while (reader.Read()) values.Add(Convert.ToString(reader[0]));
+                return values.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Types the password into the plug-in's authentication dialog and presses OK. The first
+        /// answer from the stand-in after the communicator's scan may be a stale one (the dialog
+        /// then says "Incorrect password."): the user presses OK once more; a dialog still open
+        /// is cancelled, its messages kept in Refusals.
+        /// </summary>
+        private static Action<Form> Password(string password)
+        {
+            return form =>
+            {
+                PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = password;
+                for (int i = 0; i < 2 && form.Visible; i++)
+                {
+                    if (i > 0) Refusals.Add(Status(form));
+                    OK(form);
+                }
+                if (form.Visible)
+                {
+                    Refusals.Add(Status(form));
+                    form.Close();
+                }
+            };
+        }
+
+        private static readonly List<string> Refusals = new List<string>();
+
+        private static string Status(Form form)
+        {
+            return string.Join("", PreCommTests.AllControls(form).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.DarkRed).Select(l => l.Text));
+        }
+
+        private static void OK(Form form)
+        {
+            Button ok = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK");
+            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ok, new object[] { EventArgs.Empty });
+        }
+    }
+}
