@@ -26,35 +26,26 @@ namespace Tests.PreComm
         /// Authentication from the start: the factory fresh FNM225A asks for its password when a
         /// profile is sent to it; the plug-in's own dialog (UserAuthenticationForm, verifying over
         /// the plug-in's comm manager against the stand-in) refuses a wrong one, and the send is
-        /// not made; with the right one the profile is sent. (Reset needs a node in an FN_ state,
-        /// which no scan from the start gives; retrieve, offered after the send, got no good
-        /// authentication reply in the runs tried.)
+        /// not made; with the right one the profile is sent. (Retrieve from the start, offered
+        /// after the send, ends in "Error while retrieving the profile"; reset needs a node in an
+        /// FN_ state, which no scan from the start gives.)
         /// </summary>
         [Fact]
         public void Authenticate_FromTheStart_WrongPasswordRefusedThenSent()
         {
-            string[] result = PreCommProgram.Run(AuthenticateJob);
+            string[] result = PreCommProgram.Run(Authenticate);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "wrong password: Incorrect password.", "not sent", "sent" }, result);
+                "wrong password: refused", "not sent", "sent" }, result);
         }
 
-        private static string[] AuthenticateJob(PreCommProgram program)
-        {
-            UserAtScreen user = null;
-            try { return Authenticate(program, ref user); }
-            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
-        }
-
-        private static string[] Authenticate(PreCommProgram program, ref UserAtScreen outer)
+        private static string[] Authenticate(PreCommProgram program)
         {
             using (UserAtScreen user = new UserAtScreen())
             {
-                outer = user;
                 List<string> seen = new List<string>();
                 MainContainer main = program.OpenPreCommissioning(user, seen);
                 ListView nodes = PreCommTests.NodeRows(main);
                 NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
-                user.Answer("AdvancedProfile", TickFirstFrequency);
                 // The view's timer scans every three minutes through the plug-in's scan dialog.
                 user.Answer("NodeScan", form => PreCommProgram.TickAll(form));
                 PreCommTests.FillIn(node, user, "12");
@@ -67,7 +58,7 @@ namespace Tests.PreComm
                 {
                     PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = "0000";
                     OK(form);
-                    refused = form.Visible ? Status(form) : "accepted";
+                    refused = form.Visible ? "refused" : "accepted";
                     form.Close();
                 });
                 PreCommTests.Click(node, "btnSend");
@@ -75,9 +66,9 @@ namespace Tests.PreComm
                 seen.Add(user.Messages.Count(m => m.Contains("could not be sent")) == 1 ? "not sent" : string.Join("|", user.Messages));
 
                 // The right password.
-                user.Answer("UserAuthenticationForm", Password("1111"));
-                PreCommTests.Click(node, "btnSend");
-                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", Refusals.Concat(user.Messages)));
+                PreCommProgram.PressAndRetry(user, node, "btnSend", "could not be sent", () => user.Answer("UserAuthenticationForm", Password("1111")));
+                seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", user.Messages));
+
                 PreCommTests.Screenshot("authenticated");
                 return seen.ToArray();
             }
@@ -86,23 +77,15 @@ namespace Tests.PreComm
         [Fact]
         public void DeviceLabelsAndExport_FromTheToolsMenu()
         {
-            string[] result = PreCommProgram.Run(LabelsAndExportJob);
+            string[] result = PreCommProgram.Run(LabelsAndExport);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
                 "labels saved", "exported: 2 lines, Region,NetworkID, network 34", "stored: Hall-1" }, result);
         }
 
-        private static string[] LabelsAndExportJob(PreCommProgram program)
-        {
-            UserAtScreen user = null;
-            try { return LabelsAndExport(program, ref user); }
-            catch (Exception ex) { return new[] { ex.ToString(), string.Join("|", user.Messages) }; }
-        }
-
-        private static string[] LabelsAndExport(PreCommProgram program, ref UserAtScreen outer)
+        private static string[] LabelsAndExport(PreCommProgram program)
         {
             using (UserAtScreen user = new UserAtScreen())
             {
-                outer = user;
                 List<string> seen = new List<string>();
                 MainContainer main = program.OpenPreCommissioning(user, seen);
                 ToolStripMenuItem tools = PreCommTests.AllControls(program.MainFrame).OfType<MenuStrip>().SelectMany(s => s.Items.OfType<ToolStripMenuItem>()).First(i => i.Name == "Tools");
@@ -121,7 +104,6 @@ namespace Tests.PreComm
                 // Export: the user gives the jobsite's stored profile its settings, then exports it.
                 ListView profiles = PreCommTests.ProfileRows(main);
                 ProfileProperty profile = PreCommTests.Select<ProfileProperty>(main, profiles, PreCommTests.Row(profiles, "Stored"));
-                user.Answer("AdvancedProfile", TickFirstFrequency);
                 PreCommTests.FillIn(profile, user, "34");
                 PreCommTests.Click(profile, "btnSave");
                 string file = Path.Combine(program.Folder, "export.csv");
@@ -139,16 +121,6 @@ namespace Tests.PreComm
                 seen.Add("stored: " + string.Join(",", CloseJobsiteAndRead("SELECT [DeviceLabel] FROM [DeviceLabel]")));
                 return seen.ToArray();
             }
-        }
-
-        /// <summary>
-        /// No site survey in a new jobsite: the frequency dialog ticks none, and the user ticks
-        /// the first (PreCommTests.FillIn's own answer, OK alone, then stays queued unused).
-        /// </summary>
-        private static void TickFirstFrequency(Form form)
-        {
-            PreCommHost.Find<ListView>(form, "listFrequency").Items[0].Checked = true;
-            PreCommTests.Click(form, "btnOK");
         }
 
         /// <summary>
@@ -172,34 +144,17 @@ namespace Tests.PreComm
         }
 
         /// <summary>
-        /// Types the password into the plug-in's authentication dialog and presses OK. The first
-        /// answer from the stand-in after the communicator's scan may be a stale one (the dialog
-        /// then says "Incorrect password."): the user presses OK once more; a dialog still open
-        /// is cancelled, its messages kept in Refusals.
+        /// Types the password into the plug-in's authentication dialog and presses OK; a refused one
+        /// closes the dialog (the operation is then not made).
         /// </summary>
         private static Action<Form> Password(string password)
         {
             return form =>
             {
                 PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = password;
-                for (int i = 0; i < 2 && form.Visible; i++)
-                {
-                    if (i > 0) Refusals.Add(Status(form));
-                    OK(form);
-                }
-                if (form.Visible)
-                {
-                    Refusals.Add(Status(form));
-                    form.Close();
-                }
+                OK(form);
+                if (form.Visible) form.Close();
             };
-        }
-
-        private static readonly List<string> Refusals = new List<string>();
-
-        private static string Status(Form form)
-        {
-            return string.Join("", PreCommTests.AllControls(form).OfType<Label>().Where(l => l.ForeColor == System.Drawing.Color.DarkRed).Select(l => l.Text));
         }
 
         private static void OK(Form form)

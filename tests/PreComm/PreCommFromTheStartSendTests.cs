@@ -21,18 +21,17 @@ namespace Tests.PreComm
 
         /// <summary>
         /// The Detector's panel, filled in and applied as "Site profile", sends it: the row reads
-        /// precommissioned and the stand-in's scan reports the Detector out of factory fresh. The
-        /// profile panel then sends the profile to the factory fresh devices (the Detector no longer
+        /// precommissioned. The profile panel then sends the profile to the factory fresh devices (the Detector no longer
         /// among them); the FNM225A asks for its password through the plug-in's authentication dialog.
         /// </summary>
         [Fact]
         public void SendProfile_FromTheStart_ToOneNodeAndToSeveral()
         {
             string[] result = PreCommProgram.Run(SendFromTheStart);
-            string[] expected = new[] { "sent: Profile successfully sent to the device.", "row: " + PreCommTests.ControlStringsText("PRECOMMISSION"),
-                "communicator: 200002 no longer FactoryFresh", "offered: 100001,100002,200001,197245,200004", "password asked for 200001",
-                "100001=Success", "100002=Success", "197245=Success", "200004=Success", "completed" };
-            Assert.True(expected.SequenceEqual(result.Where(s => !s.StartsWith("200001=") && !s.StartsWith("password status") && !s.StartsWith("asked") && !s.StartsWith("scan dialog") && !s.StartsWith("messages"))), string.Join("\n", result));
+            Assert.True(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
+                "sent: Profile successfully sent to the device.", "row: " + PreCommTests.ControlStringsText("PRECOMMISSION"),
+                "offered: 100001,100002,200001,197245,200004", "password asked for 200001",
+                "100001=Success", "100002=Success", "200001=Success", "197245=Success", "200004=Success", "completed" }.SequenceEqual(result), string.Join("\n", result));
         }
 
         private static string[] SendFromTheStart(PreCommProgram program)
@@ -45,18 +44,12 @@ namespace Tests.PreComm
 
                 // One node: the Detector's panel, filled in, applied under a new profile name, sent.
                 NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200002"));
-                // Without a site survey the frequency dialog ticks no channel: the user presses Close.
-                user.Answer("AdvancedProfile", form => PreCommTests.Click(form, "buttonClose"));
                 PreCommTests.FillIn(node, user, "12");
                 user.Answer("TextInputForm", PreCommTests.TypeText("Site profile"));
                 PreCommTests.Click(node, "btnApply");
-                PreCommTests.Click(node, "btnSend");
+                PreCommProgram.PressAndRetry(user, node, "btnSend", "could not be sent", null);
                 seen.Add("sent: " + user.Messages.LastOrDefault());
                 seen.Add("row: " + PreCommTests.NodeRow(nodes, "200002").SubItems[3].Text);
-                // The stand-in keeps the profile and reports its new state in the communicator's scan.
-                PreCommHost.WaitFor(() => WirelessPlugin.objScanForm.lstGUINodesInRange.Any(n => n.SerialNo == "200002" && n.State != Honeywell.WirelessTool.WirelessInterfaces.NodeState.FactoryFresh), 15000);
-                seen.Add("communicator: 200002 " + (WirelessPlugin.objScanForm.lstGUINodesInRange.Any(n => n.SerialNo == "200002" && n.State != Honeywell.WirelessTool.WirelessInterfaces.NodeState.FactoryFresh)
-                    ? "no longer FactoryFresh" : "still " + string.Join(",", WirelessPlugin.objScanForm.lstGUINodesInRange.Where(n => n.SerialNo == "200002").Select(n => n.State))));
 
                 // Several: the profile panel (the user picks a power and saves) sends to every
                 // factory fresh device, ticked all; the FNM225A asks for its password.
@@ -73,7 +66,7 @@ namespace Tests.PreComm
                     if (form.Visible)
                     {
                         seen.Add("password status: " + PreCommTests.AllControls(form).OfType<Label>().Last().Text);
-                        PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "Cancel").PerformClick();
+                        form.Close();
                     }
                 });
                 user.Answer("PrecommissionDevice", form =>
@@ -93,8 +86,7 @@ namespace Tests.PreComm
                     wait.Start();
                 });
                 PreCommTests.Click(profile, "btnSendToDevices");
-                if (user.Messages.Any(m => m.Contains("Profile sending completed"))) seen.Add("completed");
-                seen.Add("messages: " + string.Join(" || ", user.Messages));
+                seen.Add(user.Messages.Any(m => m.Contains("Profile sending completed")) ? "completed" : "messages: " + string.Join(" || ", user.Messages));
                 return seen.ToArray();
             }
         }

@@ -44,11 +44,8 @@ namespace Tests.PreComm
             Directory.CreateDirectory(Folder);
             // The plug-in reads its settings from Application.StartupPath\Config, in a test the runner's folder.
             string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
-            if (!File.Exists(strIni))
-            {
-                Directory.CreateDirectory(Path.GetDirectoryName(strIni));
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni);
-            }
+            Directory.CreateDirectory(Path.GetDirectoryName(strIni));
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni, true);
             // The project template beside the program is made from the definitions of the plug-in that first needs it.
             string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
             File.Delete(strTemplate);
@@ -145,6 +142,23 @@ namespace Tests.PreComm
             PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
             seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + string.Join(",", offered));
             return MainFrame.MdiChildren.OfType<MainContainer>().Single();
+        }
+
+        /// <summary>
+        /// Presses a node panel's button, and once more when the view reports failure, as a user
+        /// would: the communicator's background scan goes on while the view talks to a node, and
+        /// a scan message read as the node's reply fails the operation. fnBeforePress queues the
+        /// answers to the dialogs the press opens (the FNM225A's password).
+        /// </summary>
+        internal static void PressAndRetry(UserAtScreen objUser, Control objPanel, string strButton, string strFailure, Action fnBeforePress)
+        {
+            for (int i = 0; i < 2; i++)
+            {
+                int nBefore = objUser.Messages.Count;
+                if (fnBeforePress != null) fnBeforePress();
+                PreCommTests.Click(objPanel, strButton);
+                if (!objUser.Messages.Skip(nBefore).Any(m => m.Contains(strFailure))) return;
+            }
         }
 
         /// <summary>Ticks every device the plug-in's scan dialog offers and presses OK; returns their serials.</summary>

@@ -1,7 +1,5 @@
 using System;
-using System.Collections.Generic;
 using System.Drawing;
-using System.Text;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 
@@ -30,20 +28,14 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
         private void buttonOK_Click(object sender, EventArgs e)
         {
-            WirelessPacket objPacket = new WirelessPacket();
-            objPacket.MessageType = MessageType.WIRELESS_AUTHENTICATION_COMMAND;
-            objPacket.NodeType = m_objWirelessNode.Type;
-            objPacket.SerialNo = m_objWirelessNode.SerialNo;
-            objPacket.Payload = Encoding.ASCII.GetBytes(textBoxPassword.Text);
-            List<WirelessPacket> lstReplies;
-            EResult result = m_objICommManager.SendPacket(objPacket, 600, 100, 0, out lstReplies, DiagnosticParsing.WIRELESS_NG_IO);
-            if (lstReplies != null && lstReplies.Count != 0 && lstReplies[0].Payload != null && lstReplies[0].Payload.Length != 0 && lstReplies[0].Payload[0] == 1)
+            EResult result = m_objICommManager.VerifyPassword(m_objWirelessNode, textBoxPassword.Text);
+            if (result == EResult.OK)
             {
                 CloseConfirmed();
             }
             else
             {
-                labelStatus.Text = result == EResult.SUCCESS ? "Incorrect password." : "No response from the device.";
+                labelStatus.Text = result == EResult.E_FAIL ? "Incorrect password." : "No response from the device.";
             }
         }
     }
