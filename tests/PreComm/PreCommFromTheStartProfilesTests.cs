@@ -73,9 +73,8 @@ namespace Tests.PreComm
         /// <summary>
         /// The frequency settings of a profile panel in edit mode (AdvancedProfile, from
         /// btnConfigure) offer the channels of the plug-in's own region configuration (its
-        /// ConfigManager, read from Config/WirelessConfig.ini: three channels); a new jobsite holds
-        /// no site survey, so the default set is ticked (every channel but rows 4, 7, 10, ... of
-        /// 36: here all three); OK keeps the ticked ones on the panel, and applied, they are the
+        /// ConfigManager, read from Config/WirelessConfig.ini: 36 channels); a new jobsite holds
+        /// no site survey, so the default set is ticked (every channel but rows 4, 7, 10, ...: 26); OK keeps the ticked ones on the panel, and applied, they are the
         /// profile's band in the jobsite.
         /// </summary>
         [Fact]
@@ -83,7 +82,7 @@ namespace Tests.PreComm
         {
             string[] result = PreCommProgram.Run(FrequencyJob);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "site survey flags: 0", "configuration: the plug-in's", "offered: the region's 3 channels", "ticked: 3 of 3",
+                "site survey flags: 0", "configuration: the plug-in's", "offered: the region's 36 channels", "ticked: 26 of 36",
                 "panel: the ticked", "applied", "jobsite: the ticked" }, result);
         }
 

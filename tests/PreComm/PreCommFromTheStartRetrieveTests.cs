@@ -7,12 +7,13 @@ using System.Windows.Forms;
 using Honeywell.WirelessTool.PreCommView.GUI;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Tests.Comm;
+using ToolFramework;
 using Xunit;
 
 namespace Tests.PreComm
 {
     /// <summary>
-    /// Authenticate (job 6), device labels and profile export (job 7), from
+    /// Authenticate and retrieve (job 6), device labels and profile export (job 7), from
     /// the program's start (PreCommProgram.OpenPreCommissioning) on the radio adapter stand-in's
     /// nodes: the plug-in's own password dialog, the framework's Tools menu, the jobsite database.
     /// </summary>
@@ -23,19 +24,19 @@ namespace Tests.PreComm
         }
 
         /// <summary>
-        /// Authentication from the start: the factory fresh FNM225A asks for its password when a
-        /// profile is sent to it; the plug-in's own dialog (UserAuthenticationForm, verifying over
-        /// the plug-in's comm manager against the stand-in) refuses a wrong one, and the send is
-        /// not made; with the right one the profile is sent. (Retrieve from the start, offered
-        /// after the send, ends in "Error while retrieving the profile"; reset needs a node in an
-        /// FN_ state, which no scan from the start gives.)
+        /// Authentication and retrieve from the start: the factory fresh FNM225A asks for its
+        /// password when a profile is sent to it; the plug-in's own dialog (UserAuthenticationForm,
+        /// verifying over the plug-in's comm manager against the stand-in) refuses a wrong one, and
+        /// the send is not made; with the right one the profile is sent. Retrieve, offered then,
+        /// reads the profile back and adds it to the list. (Reset needs a node in an FN_ state,
+        /// which no scan from the start gives.)
         /// </summary>
         [Fact]
-        public void Authenticate_FromTheStart_WrongPasswordRefusedThenSent()
+        public void AuthenticateAndRetrieve_FromTheStart()
         {
             string[] result = PreCommProgram.Run(Authenticate);
-            Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "wrong password: refused", "not sent", "sent" }, result);
+            Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004", "scan off",
+                "wrong password: refused", "not sent", "sent", "retrieved", "listed, network 12" }, result);
         }
 
         private static string[] Authenticate(PreCommProgram program)
@@ -44,6 +45,11 @@ namespace Tests.PreComm
             {
                 List<string> seen = new List<string>();
                 MainContainer main = program.OpenPreCommissioning(user, seen);
+                // Each command of the view ends the communicator's live events, and its scan then
+                // opens the port anew and probes the adapter while the view waits for the node's
+                // reply: the user switches the communicator's scan off first.
+                PreCommTests.Click(WirelessPlugin.objScanForm, "btnScanOn");
+                seen.Add("scan " + (PreCommHost.Field<bool>(WirelessPlugin.objScanForm, "bStateRequestForScan") ? "on" : "off"));
                 ListView nodes = PreCommTests.NodeRows(main);
                 NodeProperty node = PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200001"));
                 // The view's timer scans every three minutes through the plug-in's scan dialog.
@@ -66,8 +72,18 @@ namespace Tests.PreComm
                 seen.Add(user.Messages.Count(m => m.Contains("could not be sent")) == 1 ? "not sent" : string.Join("|", user.Messages));
 
                 // The right password.
-                PreCommProgram.PressAndRetry(user, node, "btnSend", "could not be sent", () => user.Answer("UserAuthenticationForm", Password("1111")));
+                user.Answer("UserAuthenticationForm", Password("1111"));
+                PreCommTests.Click(node, "btnSend");
                 seen.Add(user.Messages.Any(m => m.Contains("successfully sent to the device")) ? "sent" : "not sent: " + string.Join("|", user.Messages));
+
+                // Retrieve, offered once the profile is sent: the password is asked again, and the
+                // settings read back from the device are added to the list under a name the user gives.
+                user.Answer("TextInputForm", PreCommTests.TypeText("Retrieved"));
+                user.Answer("UserAuthenticationForm", Password("1111"));
+                PreCommTests.Click(node, "btnRetrieve");
+                seen.Add(user.Messages.Any(m => m.Contains("successfully retrieved")) ? "retrieved" : "not retrieved: " + string.Join("|", user.Messages));
+                ListViewItem retrieved = PreCommTests.Row(PreCommTests.ProfileRows(main), "Retrieved");
+                seen.Add(retrieved == null ? "not listed" : "listed, network " + ((Entity)retrieved.Tag).GetPropertyValue("NetworkID"));
 
                 PreCommTests.Screenshot("authenticated");
                 return seen.ToArray();
