@@ -123,12 +123,7 @@ namespace Tests.PreComm
                 PreCommTests.FillIn(profile, user, "34");
                 PreCommTests.Click(profile, "btnSave");
                 string file = Path.Combine(program.Folder, "export.csv");
-                user.Answer("SaveFileDialog", form =>
-                {
-                    Timer later = new Timer { Interval = 1500 };
-                    later.Tick += delegate { later.Stop(); PreCommTests.SaveAs(form, file); };
-                    later.Start();
-                });
+                user.Answer("SaveFileDialog", PreCommProgram.SaveAsOnceSettled(file));
                 tools.DropDownItems[PreCommTests.ControlStringsText("EXPORTPROFILE")].PerformClick();
                 string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
                 seen.Add(lines.Length == 2 ? "exported: 2 lines, " + lines[0].Substring(0, 17) + " network " + lines[1].Split(',')[1] : "not exported: " + string.Join("|", lines.Concat(user.Messages)));

@@ -81,14 +81,22 @@ namespace Tests.PreComm
             PreCommHost.Find<Button>(objStart, "buttonCreate").PerformClick();
             PreCommHost.Find<TextBox>(objStart, "textBoxJobsiteName").Text = strName;
             string strPath = Path.Combine(Folder, strName + ".mdb");
-            // Mono's file dialog misses a Save pressed while it is still being laid out: pressed once it has settled.
-            objUser.Answer("SaveFileDialog", form =>
+            objUser.Answer("SaveFileDialog", SaveAsOnceSettled(strPath));
+            PreCommHost.Find<Button>(objStart, "buttonCreateNow").PerformClick();
+        }
+
+        /// <summary>
+        /// Saves a file dialog as the given file. Mono's file dialog misses a Save pressed while it
+        /// is still being laid out: pressed once it has settled.
+        /// </summary>
+        internal static Action<Form> SaveAsOnceSettled(string strPath)
+        {
+            return form =>
             {
                 Timer objLater = new Timer { Interval = 1500 };
                 objLater.Tick += delegate { objLater.Stop(); PreCommTests.SaveAs(form, strPath); };
                 objLater.Start();
-            });
-            PreCommHost.Find<Button>(objStart, "buttonCreateNow").PerformClick();
+            };
         }
 
         /// <summary>
@@ -146,8 +154,9 @@ namespace Tests.PreComm
 
         /// <summary>
         /// Presses a node panel's button, and once more when the view reports failure, as a user
-        /// would: the communicator's background scan goes on while the view talks to a node, and
-        /// a scan message read as the node's reply fails the operation. fnBeforePress queues the
+        /// would: after each command of the view the communicator's scan opens the port anew and
+        /// probes the adapter while the view waits for the node's reply, which then now and then
+        /// is lost and fails the operation. fnBeforePress queues the
         /// answers to the dialogs the press opens (the FNM225A's password).
         /// </summary>
         internal static void PressAndRetry(UserAtScreen objUser, Control objPanel, string strButton, string strFailure, Action fnBeforePress)
