@@ -23,12 +23,14 @@ namespace Tests.Plugin
 
         // Job 2: once a jobsite is open, the plug-in's views are on the menus and the toolbar its
         // Initialize leaves shown (the View menu rebuilt from its first three items, the Screen
-        // menu shown), and the Screen menu's Pre-Commissioning item switches to that view.
+        // menu shown), the bar holding them shows (the toolbar's row within it), and the Screen
+        // menu's Pre-Commissioning item switches to that view; the bar hides with the jobsite closed.
         [Fact]
         public void Views_are_on_the_menus_and_toolbar_and_the_screen_menu_switches_the_view()
         {
             string[] arrResult = Run(SwitchViewFromTheScreenMenu);
-            Assert.Equal(new[] { "Site1.mdb", "shown 1001 1301 1302 1303 1304 1309 1311", "hidden 1305 1306", "toolbar 2101 2102 2103", "PreCommPlugin" }, arrResult);
+            Assert.Equal(new[] { "Site1.mdb", "shown 1001 1301 1302 1303 1304 1309 1311", "hidden 1305 1306", "toolbar 2101 2102 2103", "bar shown: menu True, toolbar True",
+                "PreCommPlugin", "bar shown: menu False, toolbar False" }, arrResult);
         }
 
         private static string[] SwitchViewFromTheScreenMenu(string strFolder)
@@ -42,15 +44,21 @@ namespace Tests.Plugin
                 .Where(i => i.Item.MenuCode > 1000 && i.Item.MenuCode < 2000).OrderBy(i => i.Item.MenuCode).ToArray();
             string[] arrTools = objMainFrame.GetIToolbarMgr().GetMainFrameToolStipList().Cast<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>())
                 .Where(i => i.Available && i.Enabled && i.Tag != null && i.Tag.ToString().StartsWith("210")).Select(i => i.Tag.ToString()).Distinct().OrderBy(t => t).ToArray();
+            // Whether the menu bar and the toolbar holding 2101 show on the window, the toolbar's row inside the bar.
+            ToolStrip objViews = objMainFrame.GetIToolbarMgr().GetMainFrameToolStipList().Cast<ToolStrip>().First(t => t.Items.Cast<ToolStripItem>().Any(i => Convert.ToString(i.Tag) == "2101"));
+            Func<string> fnBar = () => "bar shown: menu " + objMainFrame.MainMenuStrip.Visible + ", toolbar " + (objViews.Visible && objViews.Bottom <= objViews.Parent.Height);
+            string strOpen = fnBar();
             // The item goes to the plug-in as the host's DefaultHandler hands a menu item over.
             Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin objPlugin = (Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin)Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIPlugin();
             objPlugin.MenuEventHandler(arrItems.First(i => i.Shown && i.Item.MenuCode == 1301).Item, EventArgs.Empty);
             object objView = objPlugin.m_objICurrentViewPlugin;
-            return new[] { Find<TextBox>(objStart, c => c.Name == "textBoxName").Text,
+            string strName = Find<TextBox>(objStart, c => c.Name == "textBoxName").Text;
+            Click(objStart, "buttonClose");
+            return new[] { strName,
                 "shown " + string.Join(" ", arrItems.Where(i => i.Shown).Select(i => i.Item.MenuCode.ToString()).ToArray()),
                 "hidden " + string.Join(" ", arrItems.Where(i => !i.Shown).Select(i => i.Item.MenuCode.ToString()).ToArray()),
-                "toolbar " + string.Join(" ", arrTools),
-                objView == null ? "no view" : objView.GetType().Name };
+                "toolbar " + string.Join(" ", arrTools), strOpen,
+                objView == null ? "no view" : objView.GetType().Name, fnBar() };
         }
 
         // The new jobsite holds the branches the views look up by name (the jobsite template, kept

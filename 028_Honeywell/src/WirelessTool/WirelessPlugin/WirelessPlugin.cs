@@ -2981,16 +2981,32 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
 			try
 			{
+				// The menu bar and toolbars Connect hides show while a jobsite is open.
+				System.Windows.Forms.Control objBars = m_objIMenuMgr.FindMenuItemByName("File").GetCurrentParent().Parent;
+				objBars.Visible = bProject;
 				if (bProject)
 				{
 					m_objIMenuMgr.EnableMenuItems(nMenuCodes);
 					m_objIToolbarMgr.EnableToolbarItems(nToolCodes);
 					CommonMethods.EnableDisableScreenSelection(true, m_objIMenuMgr);
+					m_objIMenuMgr.Show();
+					m_objIToolbarMgr.Show();
+					// Mono sizes the tool-strip panel to its first row (the menu) alone: it takes
+					// the height of all its rows.
+					int nHeight = 0;
+					foreach (ToolStripPanelRow objRow in ((ToolStripPanel)objBars).Rows)
+					{
+						nHeight += objRow.Bounds.Height;
+					}
+					objBars.AutoSize = false;
+					objBars.Height = nHeight;
 				}
 				else
 				{
 					m_objIMenuMgr.DisableMenuItems(nMenuCodes);
 					m_objIToolbarMgr.DisableToolbarItems(nToolCodes);
+					m_objIMenuMgr.Hide();
+					m_objIToolbarMgr.Hide();
 				}
 			}
 			catch { }
