@@ -116,7 +116,30 @@ namespace Tests.PreComm
             Entity objStored = objProjects.CreateEntity(objProfiles, objProfiles.GetPropertyValue("ProjectId"), objProfiles.GetPropertyValue("Id"), 6, false);
             objStored.SetPropertyValue("Name", "Stored");
             objProjects.AddToParent(objStored, objProfiles);
+            OpenCommunicator(objUser);
+            PreCommTests.Screenshot("communicator");
 
+            Click(ToolbarItem(2101));
+            PrecommOptionsSelection objOptions = MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
+            PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
+            seen.Add(objUser.Messages.Any(m => m.Contains("select an installation mode")) && !MainFrame.MdiChildren.OfType<MainContainer>().Any() ? "asked for a mode" : "did not ask: " + string.Join("|", objUser.Messages));
+            PreCommHost.Find<RadioButton>(objOptions, "rbAdvanceInstallation").Checked = true;
+            // Under Mono a maximized MDI child puts menu items without text on the main menu,
+            // where the main frame's window-menu lookup stops; the user restores the screen first.
+            objOptions.WindowState = FormWindowState.Normal;
+            string[] offered = null;
+            objUser.Answer("NodeScan", form => offered = TickAll(form));
+            PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
+            seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + string.Join(",", offered));
+            return MainFrame.MdiChildren.OfType<MainContainer>().Single();
+        }
+
+        /// <summary>
+        /// From the open jobsite's screen to the communicator (its Communicator button), which finds
+        /// the adapter and lists the stand-in's six nodes.
+        /// </summary>
+        internal void OpenCommunicator(UserAtScreen objUser)
+        {
             // No line of the first commit sets the communicator's brand list (the brands it
             // supports); while it is empty every node is listed as not supported and offered to
             // no view. The test gives it the brand the stand-in reports (its brand byte 6), as that setting would.
@@ -135,21 +158,6 @@ namespace Tests.PreComm
             WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
             PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
                 && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
-            PreCommTests.Screenshot("communicator");
-
-            Click(ToolbarItem(2101));
-            PrecommOptionsSelection objOptions = MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
-            PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
-            seen.Add(objUser.Messages.Any(m => m.Contains("select an installation mode")) && !MainFrame.MdiChildren.OfType<MainContainer>().Any() ? "asked for a mode" : "did not ask: " + string.Join("|", objUser.Messages));
-            PreCommHost.Find<RadioButton>(objOptions, "rbAdvanceInstallation").Checked = true;
-            // Under Mono a maximized MDI child puts menu items without text on the main menu,
-            // where the main frame's window-menu lookup stops; the user restores the screen first.
-            objOptions.WindowState = FormWindowState.Normal;
-            string[] offered = null;
-            objUser.Answer("NodeScan", form => offered = TickAll(form));
-            PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
-            seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + string.Join(",", offered));
-            return MainFrame.MdiChildren.OfType<MainContainer>().Single();
         }
 
         /// <summary>

@@ -29,7 +29,7 @@ namespace Tests.Plugin
         public void Views_are_on_the_menus_and_toolbar_and_the_screen_menu_switches_the_view()
         {
             string[] arrResult = Run(SwitchViewFromTheScreenMenu);
-            Assert.Equal(new[] { "Site1.mdb", "shown 1001 1301 1302 1303 1304 1309 1311", "hidden 1305 1306", "toolbar 2101 2102 2103", "bar shown: menu True, toolbar True",
+            Assert.Equal(new[] { "Site1.mdb", "shown 1001 1301 1302 1303 1304 1307 1309 1311", "hidden 1305 1306", "toolbar 2101 2102 2103", "bar shown: menu True, toolbar True",
                 "PreCommPlugin", "bar shown: menu False, toolbar False" }, arrResult);
         }
 

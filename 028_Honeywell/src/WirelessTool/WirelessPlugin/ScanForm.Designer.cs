@@ -385,10 +385,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             this.panScan.SuspendLayout();
             this.SuspendLayout();
 
-            this.tableLayoutPanel1.ColumnCount = 1;
+            // Column 1 holds the communicator (ShowHideCommunicatorWindow); a screen the load adds
+            // (site survey, profile assignment) takes the free cell beside it.
+            this.tableLayoutPanel1.ColumnCount = 2;
             this.tableLayoutPanel1.RowCount = 1;
+            this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.AutoSize));
+            this.tableLayoutPanel1.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100f));
+            this.tableLayoutPanel1.RowStyles.Add(new RowStyle(SizeType.Percent, 100f));
             this.tableLayoutPanel1.Dock = DockStyle.Fill;
-            this.tableLayoutPanel1.Controls.Add(this.panScan, 0, 0);
+            this.tableLayoutPanel1.Controls.Add(this.panScan, 1, 0);
             this.tableLayoutPanel1.Name = "tableLayoutPanel1";
 
             this.panScan.Dock = DockStyle.Left;
@@ -446,7 +451,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             this.gridCommunicator.MouseDown += new MouseEventHandler(this.GridCommunicator_MouseDown);
             this.gridCommunicator.MouseMove += new MouseEventHandler(this.GridCommunicator_MouseMove);
 
-            this.panelChildForAnyCustomWindow.Dock = DockStyle.Fill;
+            // The topology screen's place, left of the communicator (shown for that screen only).
+            this.panelChildForAnyCustomWindow.Dock = DockStyle.Left;
+            this.panelChildForAnyCustomWindow.Width = 667;
             this.panelChildForAnyCustomWindow.Name = "panelChildForAnyCustomWindow";
 
             this.backgroundWorker1.WorkerReportsProgress = true;
@@ -467,8 +474,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
             this.AutoScaleMode = AutoScaleMode.Font;
             this.ClientSize = new Size(1000, 600);
-            this.Controls.Add(this.panelChildForAnyCustomWindow);
             this.Controls.Add(this.tableLayoutPanel1);
+            this.Controls.Add(this.panelChildForAnyCustomWindow);
             this.Name = "ScanForm";
             this.Text = "Communicator";
             this.Load += new EventHandler(this.ScanForm_Load);

@@ -413,14 +413,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             }
             else if (enumScreenNameAlpha3 == ScreenNameAlpha3.NETWORK_TOPOLOGY_ON_GATEWAY_SELECTION_NORMAL)
             {
-                objNetworkTopologyDetailed.ControlBox = false;
-                objNetworkTopologyDetailed.TopLevel = false;
-                objNetworkTopologyDetailed.FormBorderStyle = FormBorderStyle.None;
-                objNetworkTopologyDetailed.Show();
-
-                objScanForm.panelChildForAnyCustomWindow.Controls.Add(objNetworkTopologyDetailed);
-
-                objScanForm.WindowState = FormWindowState.Maximized;
+                ShowNetworkTopologyInCommunicator();
 
                 //if this is system diag, show tooltip in entity
                 EnablePlanningEditorTooltip(true);
@@ -433,6 +426,22 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             }
 
             boolPlanningEditorUserControlInitialized_Common = true;
+        }
+
+        /// <summary>
+        /// Shows the topology screen in the communicator's panel, the communicator maximized.
+        /// </summary>
+        private static void ShowNetworkTopologyInCommunicator()
+        {
+            objNetworkTopologyDetailed.ControlBox = false;
+            objNetworkTopologyDetailed.TopLevel = false;
+            objNetworkTopologyDetailed.FormBorderStyle = FormBorderStyle.None;
+            objNetworkTopologyDetailed.Dock = DockStyle.Fill;
+            objNetworkTopologyDetailed.Show();
+
+            objScanForm.panelChildForAnyCustomWindow.Controls.Add(objNetworkTopologyDetailed);
+
+            objScanForm.WindowState = FormWindowState.Maximized;
         }
 
         /// <summary>
@@ -1547,6 +1556,23 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 			return objEntity;
 		}
 
+		/// <summary>
+		/// Shows the communicator with the screen of the selected view: the one open closes (its
+		/// scan and site survey saved in the jobsite) and a new one loads that screen.
+		/// </summary>
+		private static void ReloadCommunicator(ToolGlobals.ViewSelected enumView)
+		{
+			ToolGlobals.enumViewSelected = enumView;
+			closeBackScanScreen();
+			InitializeScanFormAfterDatabaseOpForm();
+			// The communicator's load has the planning editor's custom editor place the topology
+			// screen with its editor; where the editor (WPF) cannot be made, it is placed here.
+			if (enumView == ToolGlobals.ViewSelected.DIAGNOSTICS)
+			{
+				ShowNetworkTopologyInCommunicator();
+			}
+		}
+
 		public static void closeBackScanScreen()
 		{
 			try
@@ -2135,6 +2161,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 						}
 						break;
 					}
+				case ScreenName.SITE_SURVEY:
+					ReloadCommunicator(ToolGlobals.ViewSelected.SITE_SURVEY);
+					break;
+				case ScreenName.PROFILE_ASSIGNMENT:
+					ReloadCommunicator(ToolGlobals.ViewSelected.CREATE_NETWORK);
+					break;
+				case ScreenName.MESH_CONFIGURATION:
+					ReloadCommunicator(ToolGlobals.ViewSelected.TEMPORARY_DIRECT_MESH_CONFIGURATION);
+					break;
 				case ScreenName.SYSTEM_DIAGNOSTICS:
 					InitializeDiagnosticsPlugin();
 					objDiagnosticPlugin.m_objCommMgr = m_objICommManager;
@@ -3123,6 +3158,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 						}
 					case ViewType.DIAGNOSTIC_ALPHA3:
 						m_objIMenuMgr.FindMenuItemByName("Tools").Visible = true;
+						// The topology screen in the communicator, whose planning editor the view draws on.
+						ReloadCommunicator(ToolGlobals.ViewSelected.DIAGNOSTICS);
 						m_objICurrentViewPlugin = new DiagnosticPlugin();
 						break;
 					case ViewType.PRECOMMISSION:
@@ -3165,6 +3202,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 				{
 					case ViewType.DEVICEUPDATE:
 						LoadAScreen(ScreenName.DEVICE_UPDATE);
+						break;
+					case ViewType.SITESURVEY:
+					case ViewType.SITESURVEY_ALPHA3:
+						LoadAScreen(ScreenName.SITE_SURVEY);
 						break;
 					case ViewType.MESHCONFIGURATION:
 						LoadAScreen(ScreenName.MESH_CONFIGURATION);
