@@ -1090,8 +1090,20 @@ namespace ToolFramework
         {
         }
 
+        /// <summary>
+        /// The rows follow the active project (a list of the project's entities has none once
+        /// it is closed).
+        /// </summary>
         public void RefreshView()
         {
+            if (m_objCurrentList != null && string.IsNullOrEmpty(m_strLibraryPath) && m_objIProjectMgr.GetActiveProject() == null)
+            {
+                m_objCurrentList.Items.Clear();
+            }
+            else
+            {
+                RefreshListView();
+            }
         }
 
         public bool SetEntityBackColor(string strEntityGUID, string strBackColor)

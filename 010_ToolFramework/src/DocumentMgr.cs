@@ -160,6 +160,8 @@ namespace ToolFramework
             }
             objView.Dock = DockStyle.Fill;
             objWindow.Controls.Add(objView);
+            // Listed in the main frame's windows (Window menu, tile and cascade).
+            m_objIMainFrame.SetMainFrameMDIChild(objWindow);
             AddChildToMainFrame(objWindow, enmFormStyle.Floating);
             return true;
         }
@@ -236,7 +238,8 @@ namespace ToolFramework
         /// DockTop, DockBottom; DockLeft when absent). The other attributes, each optional, are
         /// what the view's Connect takes: ViewXML (the view file, the window's InfoXML), Events,
         /// Features, DisplayProperty, Library (a library file) and EntityTypeCode. The views are
-        /// filled again when a project is created, opened or closed.
+        /// filled again when a project is created, opened or closed, and after each edit (cut,
+        /// paste, delete, add child).
         /// </summary>
         public bool Initialize()
         {
@@ -254,7 +257,7 @@ namespace ToolFramework
                     }
                 }
             }
-            foreach (string strEvent in new[] { "CreateNewFileCompleted", "OpenFileCompleted", "CloseFileCompleted" })
+            foreach (string strEvent in new[] { "CreateNewFileCompleted", "OpenFileCompleted", "CloseFileCompleted", "CutCompleted", "PasteCompleted", "DeleteCompleted", "AddChildCompleted" })
             {
                 m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent(strEvent, new TFEvent(EventHandler));
             }
@@ -348,16 +351,12 @@ namespace ToolFramework
             }
         }
 
-        /// <summary>A project was created, opened or closed: the docked views show the active one.</summary>
+        /// <summary>A project was created, opened, closed or edited: the docked views show the active one.</summary>
         public void EventHandler(object sender, EntityEventArgs args)
         {
             foreach (Form objWindow in m_objWindows.Values)
             {
-                if (objWindow.MdiParent == null && ViewOf(objWindow) is IListControl)
-                {
-                    ((IListControl)ViewOf(objWindow)).RefreshListView();
-                }
-                else if (objWindow.MdiParent == null && ViewOf(objWindow) is IView)
+                if (objWindow.MdiParent == null && ViewOf(objWindow) is IView)
                 {
                     ((IView)ViewOf(objWindow)).RefreshView();
                 }

@@ -9,7 +9,8 @@ namespace ToolFramework
 {
     /// <summary>
     /// Shows reports: the report types the plug-in names, or one report document, with the
-    /// connection they read from. (The report engine is a stand-in; the form lists the reports.)
+    /// connection they read from. (The report engine is a stand-in; the form lists the reports
+    /// and shows a loaded report document's text.)
     /// </summary>
     public class ReportViewerForm : Form
     {
@@ -33,9 +34,14 @@ namespace ToolFramework
         public ReportViewerForm(ReportDocument CustomReportDocument, ConnectionInfo objConnectionInfo, IExceptionMgr objIExceptionMgr, ResourceManager objRM)
             : this(objConnectionInfo, objIExceptionMgr, objRM)
         {
-            if (CustomReportDocument != null)
+            if (CustomReportDocument != null && CustomReportDocument.IsLoaded)
             {
-                m_objReports.Items.Add(CustomReportDocument.GetType().Name);
+                m_objReports.Items.Add(System.IO.Path.GetFileNameWithoutExtension(CustomReportDocument.FileName));
+                TextBox objText = new TextBox { Multiline = true, ReadOnly = true, Dock = DockStyle.Fill, Text = CustomReportDocument.Text };
+                Controls.Add(objText);
+                objText.BringToFront();
+                m_objReports.Dock = DockStyle.Top;
+                m_objReports.Height = 40;
             }
         }
 

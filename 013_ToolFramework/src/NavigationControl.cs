@@ -1,4 +1,5 @@
 using System;
+using System.Collections;
 using System.Drawing;
 using System.Globalization;
 using System.Resources;
@@ -22,7 +23,6 @@ namespace ToolFramework
         private IToolInfrastructure m_objIToolInfrastructure;
         private IExceptionMgr m_objIExceptionMgr;
         private IProjectMgr m_objIProjectMgr;
-        private IMemoryMgr m_objIMemoryMgr;
         private IMainFrame m_objIMainFrame;
 
         private CultureInfo m_objCultureInfo;
@@ -60,7 +60,6 @@ namespace ToolFramework
             m_objIToolInfrastructure = objIToolInfrastructure;
             m_objIExceptionMgr = m_objIToolInfrastructure.GetIExceptionMgr();
             m_objIProjectMgr = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr();
-            m_objIMemoryMgr = m_objIToolInfrastructure.GetIMemoryMgr();
             m_objIMainFrame = m_objIToolInfrastructure.GetIMainFrame();
             m_strViewName = strViewName;
             m_strDisplayProperty = string.IsNullOrEmpty(strDisplayPropertyForEntities) ? Constants.ENTITY_NAME : strDisplayPropertyForEntities;
@@ -151,7 +150,9 @@ namespace ToolFramework
         }
 
         /// <summary>
-        /// The selected entity becomes the select context of the Edit menu, from this window.
+        /// The selected entity becomes the main frame's select context, from this window, with the
+        /// Edit menu's items for it: Paste, Rename and Locate, Cut, Copy and Delete below the
+        /// project, and "Add &lt;type&gt;" for each entity type that may stand under it.
         /// </summary>
         private void TreeView_AfterSelect(object sender, TreeViewEventArgs e)
         {
@@ -170,7 +171,24 @@ namespace ToolFramework
             m_objEntityEventArgs.Parameter = e.Node == null ? null : e.Node.FullPath;
             // The main frame hands Rename only to selections of a document window.
             m_objEntityEventArgs.SourceWindowType = enmWindowType.Document;
-            m_objIMemoryMgr.SetSelectContext(m_objEntityEventArgs);
+            m_objEntityEventArgs.MenuItems = new ArrayList();
+            if (objEntity != null)
+            {
+                foreach (string strItem in objEntity.ParentEntity == null ? new[] { "PASTE", "RENAME", "LOCATE" } : new[] { "CUT", "COPY", "PASTE", "DELETE", "RENAME", "LOCATE" })
+                {
+                    MenuDetails objItem = new MenuDetails();
+                    objItem.MenuName = m_objRM.GetString(strItem);
+                    m_objEntityEventArgs.MenuItems.Add(objItem);
+                }
+                foreach (Entity objType in m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIEntityMgr().GetAllChildEntityTypes(objEntity))
+                {
+                    MenuDetails objAdd = new MenuDetails();
+                    objAdd.MenuName = m_objRM.GetString("ADD") + " " + objType.EntityType;
+                    objAdd.MenuCode = Constants.MENU_CODE_ADDCHILD;
+                    m_objEntityEventArgs.MenuItems.Add(objAdd);
+                }
+            }
+            m_objIMainFrame.SetContext(this, m_objEntityEventArgs);
         }
 
         /// <summary>

@@ -80,7 +80,7 @@ namespace ToolFramework
             objChild.SetPropertyValue("ParentId", objParent.GetPropertyValue("Id"));
             SetEventHandler(objChild);
             bool bAdded = (nPosition >= 0 && nPosition < objParent.EntityCollection.Count) ? objParent.EntityCollection.Insert(nPosition, objChild) : objParent.EntityCollection.Add(objChild) >= 0;
-            if (bAdded && m_objActiveProject != null) m_objActiveProject.DeltaChanges = true;
+            if (bAdded) SetDeltaChanges(true);
             return bAdded;
         }
 
@@ -116,7 +116,18 @@ namespace ToolFramework
 
         public void EntityPropertyChangeHandler(string ProjectId, enmType Type)
         {
-            if (m_objActiveProject != null) m_objActiveProject.DeltaChanges = true;
+            SetDeltaChanges(true);
+        }
+
+        /// <summary>
+        /// Marks the active project changed or saved; the main frame's Save follows it.
+        /// </summary>
+        private void SetDeltaChanges(bool bChanged)
+        {
+            if (m_objActiveProject == null) return;
+            m_objActiveProject.DeltaChanges = bChanged;
+            IMainFrame objIMainFrame = m_objIToolInfrastructure.GetIMainFrame();
+            if (objIMainFrame != null) objIMainFrame.DeltaValueChanged(m_objActiveProject);
         }
 
         public void EntityCollectionChanged(string strPrjId, string strEntityID, string strEntityType, enmOperation enmOper)
@@ -247,7 +258,7 @@ namespace ToolFramework
         public void OnCollectionChanged(string strPrjId, string strEntityID, string strEntityType, enmOperation enmOper)
         {
             if (enmOper == enmOperation.Delete && strEntityID != null) m_htDeletedEntities[strEntityID] = strEntityType;
-            if (m_objActiveProject != null) m_objActiveProject.DeltaChanges = true;
+            SetDeltaChanges(true);
         }
 
         public void RemoveProject(Entity objEntity)
@@ -299,7 +310,7 @@ namespace ToolFramework
             SetEventHandler(objRoot);
             LoadChildren(objRoot);
             SetRoot(objRoot);
-            objRoot.DeltaChanges = false;
+            SetDeltaChanges(false);
             m_htDeletedEntities.Clear();
             return true;
         }
@@ -341,7 +352,7 @@ namespace ToolFramework
             EntityCollection objRoots = new EntityCollection();
             objRoots.Add(m_objActiveProject);
             if (!DAM.UpdateEntityCollection(objRoots)) return false;
-            m_objActiveProject.DeltaChanges = false;
+            SetDeltaChanges(false);
             m_htDeletedEntities.Clear();
             RaiseEvent(217, "SaveFileCompleted");
             return true;
@@ -465,6 +476,7 @@ namespace ToolFramework
             if (m_objIToolInfrastructure == null) return false;
             string strTemplate = m_objIToolInfrastructure.GetIConfigMgr().GetTemplateFilePath();
             foreach (string strEvent in new[] { "Cut", "Copy", "Paste", "Delete", "AddChild" }) m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent(strEvent, new TFEvent(EventHandler));
+            foreach (string strEvent in new[] { "CreateNewFile", "OpenFile", "SaveFile", "SaveAsFile", "CloseFile" }) m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent(strEvent, new TFEvent(FileEventHandler));
             m_bTemplateLoaded = !string.IsNullOrEmpty(strTemplate) && m_objRM != null && m_objRM.GetObject(strTemplate) != null && Container.GetITemplateMgr().Initialize();
             return true;
         }
@@ -521,6 +533,54 @@ namespace ToolFramework
                 }
             }
             if (bDone) RaiseEvent(args.EventCode + 1, args.EventName + "Completed");
+        }
+
+        /// <summary>
+        /// The File menu's events the main frame raises: New asks for the file in the main frame's
+        /// New dialog (its name check), Open in its Open dialog, Save As in its Save dialog; New,
+        /// Open and Close first ask to save a changed project (the delta check, see
+        /// CheckForSave); each then raises its "...Completed" event (New and Save As through
+        /// CreateNewProject and SaveAsProject, Save through SaveAllProject).
+        /// </summary>
+        public void FileEventHandler(object sender, EntityEventArgs args)
+        {
+            IMainFrame objIMainFrame = m_objIToolInfrastructure.GetIMainFrame();
+            string strExtension = GetDefaultExtension();
+            string strFilter = m_objIToolInfrastructure.GetToolName() + " (*" + strExtension + ")|*" + strExtension;
+            string strPath;
+            switch (args.EventName)
+            {
+                case "CreateNewFile":
+                    strPath = objIMainFrame.InvokeNewDlg(strExtension, strFilter);
+                    if (strPath != null && CheckForSave(args)) CreateNewProject(strPath);
+                    break;
+                case "OpenFile":
+                    strPath = objIMainFrame.InvokeOpenDlg(strExtension, strFilter);
+                    if (strPath != null && CheckForSave(args) && OpenProject(strPath)) RaiseEvent(184, "OpenFileCompleted");
+                    break;
+                case "SaveFile":
+                    SaveAllProject();
+                    break;
+                case "SaveAsFile":
+                    strPath = m_objActiveProject == null ? null : objIMainFrame.InvokeSaveDlg(strExtension, strFilter);
+                    if (strPath != null) SaveAsProject(strPath, false);
+                    break;
+                case "CloseFile":
+                    if (CheckForSave(args) && CloseProject()) RaiseEvent(157, "CloseFileCompleted");
+                    break;
+            }
+        }
+
+        /// <summary>
+        /// The delta check before the active project closes: the event becomes the memory
+        /// manager's event context, and when the project has changes the user is asked to save
+        /// them (Yes saves, No leaves the context SaveChangesNo, Cancel returns false and the
+        /// project stays open). The user manager's log-off reads the context after its Close.
+        /// </summary>
+        private bool CheckForSave(EntityEventArgs args)
+        {
+            m_objIToolInfrastructure.GetIMemoryMgr().SetEventContext(args);
+            return m_objIToolInfrastructure.CheckProjectForSave(m_objIToolInfrastructure.GetToolName());
         }
 
     }

@@ -9,8 +9,9 @@ namespace ToolFramework
 {
     /// <summary>
     /// The tool's report templates: the report files (*.rpt) in the Reports folder beside the
-    /// program. The Reports menu is enabled when there are any; a report is shown in the main
-    /// frame's report viewer.
+    /// program. The Reports menu is enabled when there are any; a report is its template loaded
+    /// into a report document, shown in the main frame's report viewer (the Reports menu shows
+    /// each).
     /// </summary>
     public class ReportMgr : IReportMgr
     {
@@ -29,7 +30,14 @@ namespace ToolFramework
 
         public object GetReportDocument(string ReportName)
         {
-            return GetReportNames().Contains(ReportName) ? new ReportDocument() : null;
+            return GetReportNames().Contains(ReportName) ? LoadReport(Path.Combine(ReportFolder, ReportName + ".rpt")) : null;
+        }
+
+        private static ReportDocument LoadReport(string strPath)
+        {
+            ReportDocument objDocument = new ReportDocument();
+            objDocument.Load(strPath);
+            return objDocument;
         }
 
         public bool HasReportTemplates { get { return GetReportNames().Length > 0; } }
@@ -42,7 +50,7 @@ namespace ToolFramework
 
         public void ShowCustomReport(string ReportPath)
         {
-            if (File.Exists(ReportPath)) m_objIToolInfrastructure.GetIMainFrame().ShowReportDocumentInForm(new ReportDocument(), null);
+            if (File.Exists(ReportPath)) m_objIToolInfrastructure.GetIMainFrame().ShowReportDocumentInForm(LoadReport(ReportPath), null);
         }
 
         public void ShowAllReports()
@@ -50,7 +58,12 @@ namespace ToolFramework
             foreach (string strName in GetReportNames()) ShowReport(strName);
         }
 
-        public bool Initialize() { return m_objIToolInfrastructure != null; }
+        public bool Initialize()
+        {
+            if (m_objIToolInfrastructure == null) return false;
+            m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent("Reports", new TFEvent(EventHandler));
+            return true;
+        }
 
         public bool Uninitialize() { return true; }
 
@@ -63,6 +76,10 @@ namespace ToolFramework
             }
         }
 
-        public void EventHandler(object sender, EntityEventArgs args) { }
+        /// <summary>The Reports menu's event: each report is shown.</summary>
+        public void EventHandler(object sender, EntityEventArgs args)
+        {
+            if (args.EventName == "Reports") ShowAllReports();
+        }
     }
 }

@@ -194,18 +194,14 @@ namespace ToolFramework
 
         public IToolEventMgr GetIToolEventMgr() { return m_objIToolEventMgr; }
 
-        /// <summary>The migration manager is not in the build yet (issue 3).</summary>
         public IMigrationMgr GetIMigrationMgr() { return m_objIMigrationMgr; }
 
-        /// <summary>The print manager is not written yet (issue 3).</summary>
         public IPrintMgr GetIPrintMgr() { return m_objIPrintMgr; }
 
         public IPluginMgr GetIPluginMgr() { return m_objIPluginMgr; }
 
-        /// <summary>The data access manager is not written yet (issue 3).</summary>
         public IDataAccessManager GetIDAM() { return m_objIDataAccessManager; }
 
-        /// <summary>The report manager is not written yet (issue 3).</summary>
         public IReportMgr GetIReportMgr() { return m_objIReportMgr; }
 
         public IAuditTrailMgr GetIAuditTrailMgr() { return m_objIAuditTrailMgr; }
@@ -237,9 +233,10 @@ namespace ToolFramework
             return m_objIConfigMgr.GetToolName();
         }
 
+        /// <summary>A view's selection (with its Edit menu items) becomes the main frame's select context.</summary>
         public void SetContext(object sender, EntityEventArgs args)
         {
-            m_objIMemoryMgr.SetEventContext(args);
+            m_objIMainFrame.SetContext(sender, args);
         }
 
         public string[] GetCommandlineArgs()
@@ -262,8 +259,8 @@ namespace ToolFramework
 
         /// <summary>
         /// Before an operation (its caption given) that closes the projects: when a project has
-        /// unsaved changes the user chooses to save them (Yes), drop them (No) or stop (Cancel,
-        /// false).
+        /// unsaved changes the user chooses to save them (Yes), drop them (No: the memory
+        /// manager's event context becomes SaveChangesNo) or stop (Cancel, false).
         /// </summary>
         public bool CheckProjectForSave(string p)
         {
@@ -290,6 +287,10 @@ namespace ToolFramework
             {
                 return objIProjectMgr.SaveAllProject();
             }
+            EntityEventArgs objArgs = new EntityEventArgs();
+            objArgs.EventCode = Convert.ToInt32(enumToolFrameWork.SaveChangesNo);
+            objArgs.EventName = enumToolFrameWork.SaveChangesNo.ToString();
+            m_objIMemoryMgr.SetEventContext(objArgs);
             return true;
         }
 
@@ -314,13 +315,11 @@ namespace ToolFramework
             m_objIPluginMgr.GetIPluginContainer().GetIProjectMgr().CloseProject();
         }
 
-        /// <summary>Project-extension recovery is not written yet (issue 3).</summary>
+        /// <summary>No project-extension recovery file is kept (nothing calls these three).</summary>
         public bool IsExtensionRecoveryXMLAvailable(string file) { return false; }
 
-        /// <summary>Project-extension recovery is not written yet (issue 3).</summary>
         public List<XElement> GetUnrecoveredExtensionFileList(string filename) { return new List<XElement>(); }
 
-        /// <summary>Project-extension recovery is not written yet (issue 3).</summary>
         public string CreateTemp_XMLEntries(string filepath, string strId, string ProjectName) { return null; }
 
         /// <summary>

@@ -181,8 +181,8 @@ namespace ToolFramework
         public const string MENU_ITEM_RAISEEVENT = "RaiseEvent";
         public const string MENU_ITEM_SHORTCUT_KEY = "ShortcutKey";
         public const string MENU_POSITION = "Position";
-        public const string MENU_REMOVE_STATUS_DELETE = "D:";
-        public const string MENU_REMOVE_STATUS_ENABLE = "E:";
+        public const string MENU_REMOVE_STATUS_DELETE = "D";
+        public const string MENU_REMOVE_STATUS_ENABLE = "E";
         public const string MENU_SEPARATOR_KEY = "&";
         public const string MENU_SEPARATOR_TEXT = "-";
         public const string NAME = "Name";

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 2: the Edit menu's commands as the main frame raises them on the selection.</summary>
+    /// <summary>Job 2: the Edit menu's commands on the navigation tree's selection, the docked views following each edit.</summary>
     public class EditTests
     {
         [Fact]
@@ -15,11 +15,15 @@ namespace ToolFramework.Tests
         }
 
         [Fact]
-        public void CutPasteMovesAnEntityAndAddChildAddsOne()
+        public void CopyCutPasteAndDeleteShowInTheTreeAndTheList()
         {
-            string[] arrResult = Host.Run(CutPasteAddChild);
-            Assert.Equal("Plant(Area,Area1(Device2,Device1))", arrResult[0]);
-            Assert.Equal("Plant(Area(Device3),Area1(Device2,Device1))", arrResult[1]);
+            string[] arrResult = Host.Run(CopyCutPasteDelete);
+            // Device1 copied under Area1 (Device3), Device2 cut and pasted under Area, then Device1 deleted.
+            Assert.Equal("Plant(Area(Device1),Area1(Device2,Device3))", arrResult[0]);
+            Assert.Equal("Device1,Device2,Device3", arrResult[1]);
+            Assert.Equal("Plant(Area(Device1,Device2),Area1(Device3))", arrResult[2]);
+            Assert.Equal("Plant(Area(Device2),Area1(Device3))", arrResult[3]);
+            Assert.Equal("Device2,Device3", arrResult[4]);
         }
 
         [Fact]
@@ -34,70 +38,61 @@ namespace ToolFramework.Tests
             string[] arrResult = Host.Run(RenameInTree);
             Assert.Equal(new[] { "Plant(Area(Boiler),Area1(Device2))", "Boiler" }, arrResult.Take(2).ToArray());
             Assert.Equal(new[] { "Plant(Area(Boiler),Area1(Device2))", "Boiler" }, arrResult.Skip(2).Take(2).ToArray());
-            Assert.NotNull(arrResult[4]);
-        }
-
-        private static void Menu(HostRunner objHost, int nCode, string strName, Entity objSelected)
-        {
-            EntityEventArgs objSelection = new EntityEventArgs();
-            objSelection.EntityOnEvent = objSelected;
-            objHost.Infrastructure.GetIMemoryMgr().SetSelectContext(objSelection);
-            MenuDetails objMenu = new MenuDetails();
-            objMenu.MenuCode = nCode;
-            objMenu.MenuName = strName;
-            objHost.MainFrame.DefaultHandler(null, objMenu);
+            Assert.Equal("Invalid name", arrResult[4]);
         }
 
         private static string[] UndoRedo(HostRunner objHost)
         {
+            objHost.MainFrame.Show();
             Entity objProject = ViewTests.OpenNewProject(objHost, "Plant");
             // The docked device list, clicked into, is the active view.
-            objHost.MainFrame.ShowMainFrame();
-            objHost.MainFrame.Show();
             ((Control)objHost.MainFrame.GetIDocumentMgr().GetListViewControl("Devices")).Controls.OfType<ListView>().Single().Focus();
             Application.DoEvents();
             Entity objDevice = objProject.EntityCollection[0].EntityCollection[0];
             objDevice.SetPropertyValue("Value", "changed");
-            Menu(objHost, Constants.MENU_CODE_UNDO, "Undo", null);
+            objHost.Click(Constants.MENU_CODE_UNDO);
             string strUndone = objDevice.GetPropertyValue("Value");
-            Menu(objHost, Constants.MENU_CODE_REDO, "Redo", null);
+            objHost.Click(Constants.MENU_CODE_REDO);
             return new[] { strUndone, objDevice.GetPropertyValue("Value") };
         }
 
-        private static string[] CutPasteAddChild(HostRunner objHost)
+        private static string[] CopyCutPasteDelete(HostRunner objHost)
         {
-            Entity objProject = objHost.NewProject("Plant");
-            Menu(objHost, Constants.MENU_CODE_CUT, "Cut", objProject.EntityCollection[0].EntityCollection[0]);
-            Menu(objHost, Constants.MENU_CODE_PASTE, "Paste", objProject.EntityCollection[1]);
-            string strMoved = HostRunner.Tree(objProject);
-            Menu(objHost, Constants.MENU_CODE_ADDCHILD, "Add Device", objProject.EntityCollection[0]);
-            return new[] { strMoved, HostRunner.Tree(objProject) };
+            objHost.MainFrame.Show();
+            ViewTests.OpenNewProject(objHost, "Plant");
+            Func<string> fnRows = () => string.Join(",", objHost.ListRows().Select(r => r.Split('|')[0]).OrderBy(r => r).ToArray());
+            objHost.Select("Device1");
+            objHost.Click(Constants.MENU_CODE_COPY);
+            objHost.Select("Area1");
+            objHost.Click(Constants.MENU_CODE_PASTE);
+            string[] arrCopied = { objHost.ShownTree(), fnRows() };
+            objHost.Select("Device2");
+            objHost.Click(Constants.MENU_CODE_CUT);
+            objHost.Select("Area");
+            objHost.Click(Constants.MENU_CODE_PASTE);
+            string strMoved = objHost.ShownTree();
+            objHost.Select("Device1");
+            objHost.Click(Constants.MENU_CODE_DELETE);
+            return arrCopied.Concat(new[] { strMoved, objHost.ShownTree(), fnRows() }).ToArray();
         }
 
         private static string[] RenameInTree(HostRunner objHost)
         {
-            Entity objProject = ViewTests.OpenNewProject(objHost, "Plant");
-            objHost.MainFrame.ShowMainFrame();
             objHost.MainFrame.Show();
-            // The docked navigation tree, the device selected in it.
-            INavigationControl objTree = objHost.MainFrame.GetIDocumentMgr().GetNavigationControl("Plant View");
-            Entity objDevice = objProject.EntityCollection[0].EntityCollection[0];
-            objTree.SelectEntity(objDevice, enmSelectInfoType.Selected);
-            TreeView objView = ((Control)objTree).Controls.OfType<TreeView>().First();
-            string[] arrRenamed = RenameSelected(objHost, objView, "Boiler");
-            // A blank name is refused (its message box closed), the name stays.
-            Func<string> fnMessage = HostRunner.CloseNextMessageBox();
-            string[] arrRefused = RenameSelected(objHost, objView, "  ");
-            return arrRenamed.Concat(arrRefused).Concat(new[] { fnMessage() }).ToArray();
+            ViewTests.OpenNewProject(objHost, "Plant");
+            objHost.Select("Device1");
+            string[] arrRenamed = RenameSelected(objHost, "Boiler");
+            // A blank name is refused (its message box answered), the name stays.
+            Func<string[]> fnMessages = HostRunner.Answer("OK");
+            string[] arrRefused = RenameSelected(objHost, "  ");
+            return arrRenamed.Concat(arrRefused).Concat(fnMessages()).ToArray();
         }
 
         /// <summary>Edit, Rename (F2) on the tree's selection, the label typed and the edit ended.</summary>
-        private static string[] RenameSelected(HostRunner objHost, TreeView objView, string strName)
+        private static string[] RenameSelected(HostRunner objHost, string strName)
         {
-            MenuDetails objMenu = new MenuDetails();
-            objMenu.MenuCode = Constants.MENU_CODE_RENAME;
-            objMenu.MenuName = "Rename";
-            objHost.MainFrame.DefaultHandler(null, objMenu);
+            objHost.Click(Constants.MENU_CODE_RENAME);
+            TreeView objView = objHost.NavigationTree;
             TextBox objEdit = objView.Controls.OfType<TextBox>().First(t => t.Visible);
             objEdit.Text = strName;
             objView.SelectedNode.EndEdit(false);
@@ -107,10 +102,13 @@ namespace ToolFramework.Tests
 
         private static string[] PasteOnDevice(HostRunner objHost)
         {
-            Entity objProject = objHost.NewProject("Plant");
-            Menu(objHost, Constants.MENU_CODE_COPY, "Copy", objProject.EntityCollection[0].EntityCollection[0]);
-            Menu(objHost, Constants.MENU_CODE_PASTE, "Paste", objProject.EntityCollection[1].EntityCollection[0]);
-            return new[] { HostRunner.Tree(objProject), objHost.Infrastructure.GetIMemoryMgr().IsAnyClipDataPresent().ToString() };
+            objHost.MainFrame.Show();
+            ViewTests.OpenNewProject(objHost, "Plant");
+            objHost.Select("Device1");
+            objHost.Click(Constants.MENU_CODE_COPY);
+            objHost.Select("Device2");
+            objHost.Click(Constants.MENU_CODE_PASTE);
+            return new[] { objHost.ShownTree(), objHost.Infrastructure.GetIMemoryMgr().IsAnyClipDataPresent().ToString() };
         }
     }
 }

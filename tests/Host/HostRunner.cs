@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Globalization;
 using System.IO;
 using System.Linq;
@@ -40,29 +41,33 @@ namespace ToolFramework.Tests
         public IProjectMgr ProjectMgr { get { return Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr(); } }
 
         /// <summary>
-        /// Starts the program as Program.Main does (with HostTest.config) and runs the job, a
-        /// static method of the test class, in a fresh folder for its project files.
+        /// Starts the program as Program.Main does (with HostTest.config, from the program's
+        /// folder as the README's start) and runs the job, a static method of the test class, in a
+        /// fresh folder for its project files.
         /// </summary>
         public string[] Run(string strType, string strMethod)
         {
             Folder = Path.Combine(Path.GetTempPath(), "HostTest_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
-            MainFrame = new MainFrame();
-            Infrastructure = new ToolInfrastructure("HostTest.config");
-            Infrastructure.Connect(new string[0], MainFrame);
-            if (!Infrastructure.Initialize())
-            {
-                return new[] { "start failed" };
-            }
+            string strCurrent = Environment.CurrentDirectory;
+            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
             try
             {
+                MainFrame = new MainFrame();
+                Infrastructure = new ToolInfrastructure("HostTest.config");
+                Infrastructure.Connect(new string[0], MainFrame);
+                if (!Infrastructure.Initialize())
+                {
+                    return new[] { "start failed" };
+                }
                 Func<HostRunner, string[]> fnJob = (Func<HostRunner, string[]>)Delegate.CreateDelegate(typeof(Func<HostRunner, string[]>), Type.GetType(strType).GetMethod(strMethod, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic));
                 return fnJob(this);
             }
             finally
             {
-                ProjectMgr.CloseProject();
-                MainFrame.Dispose();
+                if (Infrastructure != null) ProjectMgr.CloseProject();
+                if (MainFrame != null) MainFrame.Dispose();
+                Environment.CurrentDirectory = strCurrent;
             }
         }
 
@@ -97,26 +102,102 @@ namespace ToolFramework.Tests
         }
 
         /// <summary>
-        /// Closes the next message box the job opens, keeping its text.
+        /// Answers the dialogs the job opens next, in turn, as a user would: a file dialog gets the
+        /// answer typed as its file name and its Open or Save button pressed, a message box the
+        /// button the answer names pressed. The message boxes' texts, in order.
         /// </summary>
-        public static Func<string> CloseNextMessageBox()
+        public static Func<string[]> Answer(params string[] arrAnswers)
         {
-            string strText = null;
-            Timer objTimer = new Timer { Interval = 100 };
+            Queue<string> queAnswers = new Queue<string>(arrAnswers);
+            List<string> lstMessages = new List<string>();
+            Form objSeen = null;
+            Timer objTimer = new Timer { Interval = 200 };
             objTimer.Tick += delegate
             {
-                foreach (Form objForm in Application.OpenForms.Cast<Form>().ToArray())
+                Form objDialog = Application.OpenForms.Cast<Form>().LastOrDefault(f => f.Visible && (f.GetType().Name == "MessageBoxForm" || f.GetType().Name == "DialogForm"));
+                // A dialog is answered on the tick after it is first seen (when its modal loop runs).
+                if (objDialog == null || objDialog != objSeen)
                 {
-                    if (objForm.GetType().Name.Contains("MessageBox"))
-                    {
-                        strText = string.Join(" ", objForm.Controls.Cast<Control>().Select(c => c.Text).ToArray()) + " " + objForm.Text;
-                        objForm.Close();
-                        objTimer.Stop();
-                    }
+                    objSeen = objDialog;
+                    return;
                 }
+                objSeen = null;
+                string strAnswer = queAnswers.Dequeue();
+                if (queAnswers.Count == 0) objTimer.Stop();
+                Button[] arrButtons = objDialog.Controls.OfType<Button>().ToArray();
+                Button objPressed;
+                if (objDialog.GetType().Name == "MessageBoxForm")
+                {
+                    lstMessages.Add((string)objDialog.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(objDialog));
+                    objPressed = arrButtons.First(b => b.Text.Replace("&", "") == strAnswer);
+                }
+                else
+                {
+                    objDialog.Controls.OfType<ComboBox>().First(c => c.Enabled && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strAnswer;
+                    objPressed = arrButtons.First(b => b.Text.Contains("Save") || b.Text.Contains("Open"));
+                }
+                // Pressed after the tick (a dialog the press opens is answered by later ticks).
+                objDialog.BeginInvoke(new MethodInvoker(objPressed.PerformClick));
             };
             objTimer.Start();
-            return () => strText;
+            return () => lstMessages.ToArray();
+        }
+
+        /// <summary>
+        /// The main frame's menu item of the code clicked; false when it is disabled (the click
+        /// does nothing).
+        /// </summary>
+        public bool Click(int nMenuCode)
+        {
+            ToolStripMenuItem objItem = MainFrame.GetIMenuMgr().FindMenuItemByCode(nMenuCode);
+            bool bEnabled = objItem != null && objItem.Enabled;
+            if (objItem != null) objItem.PerformClick();
+            Application.DoEvents();
+            return bEnabled;
+        }
+
+        /// <summary>The docked navigation tree ("Plant View").</summary>
+        public TreeView NavigationTree
+        {
+            get { return ((Control)MainFrame.GetIDocumentMgr().GetNavigationControl("Plant View")).Controls.OfType<TreeView>().Single(); }
+        }
+
+        /// <summary>The tree's node of the name, clicked (selected).</summary>
+        public TreeNode Select(string strName)
+        {
+            NavigationTree.SelectedNode = Nodes(NavigationTree.Nodes).First(n => n.Text == strName);
+            return NavigationTree.SelectedNode;
+        }
+
+        /// <summary>The tree's node of the name double-clicked.</summary>
+        public void DoubleClick(string strName)
+        {
+            System.Reflection.MethodInfo objDoubleClick = typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            objDoubleClick.Invoke(NavigationTree, new object[] { new TreeNodeMouseClickEventArgs(Select(strName), MouseButtons.Left, 2, 0, 0) });
+            Application.DoEvents();
+        }
+
+        private static IEnumerable<TreeNode> Nodes(TreeNodeCollection objNodes)
+        {
+            return objNodes.Cast<TreeNode>().SelectMany(n => new[] { n }.Concat(Nodes(n.Nodes)));
+        }
+
+        /// <summary>"name(child,child(...))" of the tree's nodes; empty when it shows none.</summary>
+        public string ShownTree()
+        {
+            return NavigationTree.Nodes.Count == 0 ? "" : NodeTree(NavigationTree.Nodes[0]);
+        }
+
+        private static string NodeTree(TreeNode objNode)
+        {
+            return objNode.Text + (objNode.Nodes.Count == 0 ? "" : "(" + string.Join(",", objNode.Nodes.Cast<TreeNode>().Select(NodeTree).ToArray()) + ")");
+        }
+
+        /// <summary>The docked device list's rows ("Devices"), each its cells joined by "|".</summary>
+        public string[] ListRows()
+        {
+            ListView objView = ((Control)MainFrame.GetIDocumentMgr().GetListViewControl("Devices")).Controls.OfType<ListView>().Single();
+            return objView.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(c => c.Text).ToArray())).ToArray();
         }
     }
 

@@ -1,55 +1,64 @@
+using System;
 using System.IO;
 using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 1: a project made, saved, closed and opened again through the project manager.</summary>
+    /// <summary>Job 1: the File menu: a project made, changed, saved, saved as, closed and opened again.</summary>
     public class ProjectTests
     {
         [Fact]
-        public void SavedProjectReopensWithItsEntities()
+        public void FileMenuMakesSavesClosesAndOpensAProject()
         {
-            string[] arrResult = Host.Run(SaveCloseOpen);
-            Assert.Equal(arrResult[0], arrResult[1]);
-            Assert.Equal("Plant(Area(Device1),Area1(Device2))", arrResult[0]);
-            Assert.Equal("Area1 value", arrResult[2]);
+            string[] arrResult = Host.Run(FileMenu);
+            // New refuses a name of other characters, then makes the project from the template (one area);
+            // a device added enables Save, which saves; Save As names the project after its file; Close; Open.
+            Assert.Equal(new[] { "Filename format notvalid", "Plant(Area)", "True", "Plant(Area(Device1))", "False", "Plant2", "", "Plant2(Area(Device1))" }, arrResult);
         }
 
         [Fact]
-        public void NewDialogRefusesAFileNameWithOtherCharacters()
+        public void CloseAsksToSaveChangesAndLeavesTheAnswerForTheLogOff()
         {
-            string[] arrResult = Host.Run(NewWithInvalidName);
-            Assert.Equal("True", arrResult[0]);
-            Assert.NotNull(arrResult[1]);
-            Assert.Equal("False", arrResult[2]);
+            // Cancel keeps the changed project open; No closes it unsaved and leaves SaveChangesNo (300) as the event context.
+            Assert.Equal(new[] { "Save changes,Save changes", "open", "300", "closed", "Plant(Area(Device1),Area1(Device2))" }, Host.Run(CloseWithChanges));
         }
 
-        private static string[] NewWithInvalidName(HostRunner objHost)
+        private static string[] FileMenu(HostRunner objHost)
         {
-            // The New dialog's check as the dialog runs it when the user presses Save.
-            System.Windows.Forms.SaveFileDialog objDialog = new System.Windows.Forms.SaveFileDialog();
-            objDialog.FileName = "Plant&Co.wtp";
-            System.ComponentModel.CancelEventArgs objArgs = new System.ComponentModel.CancelEventArgs();
-            // Its warning box is closed when it shows.
-            System.Func<string> fnMessage = HostRunner.CloseNextMessageBox();
-            System.Reflection.MethodInfo objFileOk = typeof(MainFrame).GetMethod("objNewFileDialogFileOk", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            objFileOk.Invoke(objHost.MainFrame, new object[] { objDialog, objArgs });
-            // A name of letters and digits in the project folder passes.
-            objDialog.FileName = Path.Combine(objHost.Folder, "Plant2.wtp");
-            System.ComponentModel.CancelEventArgs objValidArgs = new System.ComponentModel.CancelEventArgs();
-            objFileOk.Invoke(objHost.MainFrame, new object[] { objDialog, objValidArgs });
-            return new[] { objArgs.Cancel.ToString(), fnMessage(), objValidArgs.Cancel.ToString() };
+            objHost.MainFrame.Show();
+            Func<string[]> fnMessages = HostRunner.Answer(Path.Combine(objHost.Folder, "Plant&Co.wtp"), "OK", Path.Combine(objHost.Folder, "Plant.wtp"));
+            objHost.Click(Constants.MENU_CODE_NEW);
+            string strNew = objHost.ShownTree();
+            objHost.Select("Area");
+            objHost.Click(Constants.MENU_CODE_ADDCHILD);
+            bool bSaveEnabled = objHost.Click(Constants.MENU_CODE_SAVE);
+            string strAdded = objHost.ShownTree();
+            bool bSaveAgain = objHost.MainFrame.GetIMenuMgr().FindMenuItemByCode(Constants.MENU_CODE_SAVE).Enabled;
+            HostRunner.Answer(Path.Combine(objHost.Folder, "Plant2.wtp"));
+            objHost.Click(Constants.MENU_CODE_SAVEAS);
+            string strSavedAs = objHost.ProjectMgr.GetActiveProject().Name;
+            objHost.Click(Constants.MENU_CODE_CLOSE);
+            string strClosed = objHost.ShownTree() + (objHost.ProjectMgr.GetActiveProject() == null ? "" : "open");
+            HostRunner.Answer(Path.Combine(objHost.Folder, "Plant2.wtp"));
+            objHost.Click(Constants.MENU_CODE_OPEN);
+            return new[] { string.Join(",", fnMessages()), strNew, bSaveEnabled.ToString(), strAdded, bSaveAgain.ToString(), strSavedAs, strClosed, objHost.ShownTree() };
         }
 
-        private static string[] SaveCloseOpen(HostRunner objHost)
+        private static string[] CloseWithChanges(HostRunner objHost)
         {
-            Entity objProject = objHost.NewProject("Plant");
-            string strSaved = HostRunner.Tree(objProject);
+            objHost.MainFrame.Show();
+            ViewTests.OpenNewProject(objHost, "Plant");
             string strPath = objHost.ProjectMgr.GetActiveDatabaseName();
-            objHost.ProjectMgr.CloseProject();
-            bool bOpened = objHost.ProjectMgr.OpenProject(strPath);
-            Entity objOpened = objHost.ProjectMgr.GetActiveProject();
-            return new[] { strSaved, bOpened ? HostRunner.Tree(objOpened) : "not opened", bOpened ? objOpened.EntityCollection[1].EntityCollection[0].GetPropertyValue("Value") : null };
+            objHost.Select("Area");
+            objHost.Click(Constants.MENU_CODE_ADDCHILD);
+            Func<string[]> fnMessages = HostRunner.Answer("Cancel", "No");
+            objHost.Click(Constants.MENU_CODE_CLOSE);
+            string strCancelled = objHost.ProjectMgr.GetActiveProject() != null ? "open" : "closed";
+            objHost.Click(Constants.MENU_CODE_CLOSE);
+            string strContext = objHost.Infrastructure.GetIMemoryMgr().GetEventContext().EventCode.ToString();
+            string strClosed = objHost.ProjectMgr.GetActiveProject() != null ? "open" : "closed";
+            objHost.ProjectMgr.OpenProject(strPath);
+            return new[] { string.Join(",", fnMessages()), strCancelled, strContext, strClosed, HostRunner.Tree(objHost.ProjectMgr.GetActiveProject()) };
         }
     }
 }

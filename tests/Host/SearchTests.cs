@@ -32,26 +32,16 @@ namespace ToolFramework.Tests
         public void RuleFilesGiveTheEditorRulesAndThePlanningEditorRuleNamesItsAdaptor()
         {
             // HostTest.rdl's rule with a type code "two" is left out; the planning editor's rule (WirelessPlugin.rdl) names a type in a DLL beside the program.
-            Assert.Equal(new[] { "2", "Graphical", "AllowSearch,AllowZoom", "False", "ToolFramework.PlanningEditorAdaptor" }, Host.Run(Rules));
+            Assert.Equal(new[] { "5", "Graphical", "AllowSearch,AllowZoom", "False", "ToolFramework.PlanningEditorAdaptor" }, Host.Run(Rules));
         }
 
         private static string[] Locate(HostRunner objHost)
         {
-            Entity objProject = objHost.NewProject("Plant");
-            ListViewControl objList = new ListViewControl();
-            objList.Connect(objHost.Infrastructure, string.Empty, "List", "Name,Value", "3");
-            objList.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-            objList.Initialize();
-            CustomWindow objWindow = new CustomWindow { Text = "Devices" };
-            objWindow.Controls.Add(objList);
-            objHost.MainFrame.GetIDocumentMgr().AddChildToMainFrame(objWindow, enmFormStyle.Floating);
-            EntityEventArgs objSelection = new EntityEventArgs();
-            objSelection.EntityOnEvent = objProject.EntityCollection[1].EntityCollection[0];
-            objHost.Infrastructure.GetIMemoryMgr().SetSelectContext(objSelection);
-            MenuDetails objMenu = new MenuDetails();
-            objMenu.MenuCode = Constants.MENU_CODE_LOCATE;
-            objHost.MainFrame.DefaultHandler(null, objMenu);
-            ListView objView = objList.Controls.OfType<ListView>().First();
+            objHost.MainFrame.Show();
+            ViewTests.OpenNewProject(objHost, "Plant");
+            objHost.Select("Device2");
+            objHost.Click(Constants.MENU_CODE_LOCATE);
+            ListView objView = ((Control)objHost.MainFrame.GetIDocumentMgr().GetListViewControl("Devices")).Controls.OfType<ListView>().Single();
             return objView.Items.Cast<ListViewItem>().Where(i => i.Selected).Select(i => i.Text).ToArray();
         }
 
@@ -79,9 +69,7 @@ namespace ToolFramework.Tests
                 ((Button)objDialog.Controls.Find("btnCancel", true)[0]).PerformClick();
             };
             objTimer.Start();
-            MenuDetails objMenu = new MenuDetails();
-            objMenu.MenuCode = Constants.MENU_CODE_FIND;
-            objHost.MainFrame.DefaultHandler(null, objMenu);
+            objHost.Click(Constants.MENU_CODE_FIND);
             arrResult[3] = Application.OpenForms.OfType<SearchFilter>().Any() ? "open" : "closed";
             return arrResult;
         }
@@ -108,17 +96,8 @@ namespace ToolFramework.Tests
             // The planning editor's rule, as MainFrame.GetBitMap loads it (from the program's folder, where the program starts).
             EditorRules objPlan = new EditorRules();
             objRules.GetEditorRuleForEntity(57, Constants.STRING_DOUBLE_CLICK, "WirelessView", ref objPlan);
-            string strFolder = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            try
-            {
-                Type objAdaptor = System.Reflection.Assembly.LoadFrom(objPlan.m_strDllPath).GetType(objPlan.m_strDllNameSpace, false);
-                return new[] { objRules.GetEditorRules().Count.ToString(), objDiagram.m_strEditor, objDiagram.m_strFeatures, bOther.ToString(), objAdaptor == null ? "none" : objAdaptor.FullName };
-            }
-            finally
-            {
-                Environment.CurrentDirectory = strFolder;
-            }
+            Type objAdaptor = System.Reflection.Assembly.LoadFrom(objPlan.m_strDllPath).GetType(objPlan.m_strDllNameSpace, false);
+            return new[] { objRules.GetEditorRules().Count.ToString(), objDiagram.m_strEditor, objDiagram.m_strFeatures, bOther.ToString(), objAdaptor == null ? "none" : objAdaptor.FullName };
         }
     }
 }

@@ -16,7 +16,7 @@ namespace ToolFramework.Tests
         public void TheTdlsWindowsAreDockedAndTheTreeShowsTheOpenedProject()
         {
             string[] arrResult = Host.Run(DockedWindows);
-            Assert.Equal(new[] { "Plant View,Devices,Output,Trend", "", "Plant(Area(Device1),Area1(Device2))" }, arrResult);
+            Assert.Equal(new[] { "Plant View,Devices,Output,Trend,Library", "", "Plant(Area(Device1),Area1(Device2))" }, arrResult);
         }
 
         private static string[] DockedWindows(HostRunner objHost)
@@ -24,10 +24,9 @@ namespace ToolFramework.Tests
             objHost.MainFrame.ShowMainFrame();
             objHost.MainFrame.Show();
             string strDocked = string.Join(",", objHost.MainFrame.GetDockingMgr().Contents.Cast<Honeywell.Aegis.Docking.Content>().Where(c => c.Visible).Select(c => c.Title).ToArray());
-            TreeView objTree = ((Control)objHost.MainFrame.GetIDocumentMgr().GetNavigationControl("Plant View")).Controls.OfType<TreeView>().Single();
-            string strBefore = string.Join(",", objTree.Nodes.Cast<TreeNode>().Select(n => n.Text).ToArray());
+            string strBefore = objHost.ShownTree();
             OpenNewProject(objHost, "Plant");
-            return new[] { strDocked, strBefore, NodeTree(objTree.Nodes[0]) };
+            return new[] { strDocked, strBefore, objHost.ShownTree() };
         }
 
         /// <summary>
@@ -46,15 +45,10 @@ namespace ToolFramework.Tests
             return objArgs.EntityOnEvent;
         }
 
-        private static string NodeTree(TreeNode objNode)
-        {
-            return objNode.Text + (objNode.Nodes.Count == 0 ? "" : "(" + string.Join(",", objNode.Nodes.Cast<TreeNode>().Select(NodeTree).ToArray()) + ")");
-        }
-
         /// <summary>
         /// A double-click on a device in the navigation tree opens the editor of the device type's
-        /// double-click rule for the tree's view in a window titled with the node's path; a second
-        /// double-click brings that window back instead of opening another.
+        /// double-click rule for the tree's view (HostTest.rdl) in a window titled with the node's
+        /// path; a second double-click brings that window back instead of opening another.
         /// </summary>
         [Fact]
         public void DoubleClickInTheTreeOpensTheRulesEditorInAWindow()
@@ -65,32 +59,13 @@ namespace ToolFramework.Tests
 
         private static string[] OpenEditor(HostRunner objHost)
         {
-            objHost.MainFrame.ShowMainFrame();
             objHost.MainFrame.Show();
             OpenNewProject(objHost, "Plant");
-            AddGridRule(objHost, "Plant View");
-            TreeView objTree = ((Control)objHost.MainFrame.GetIDocumentMgr().GetNavigationControl("Plant View")).Controls.OfType<TreeView>().Single();
-            TreeNode objDevice = objTree.Nodes[0].Nodes[0].Nodes[0];
-            System.Reflection.MethodInfo objDoubleClick = typeof(TreeView).GetMethod("OnNodeMouseDoubleClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
-            objDoubleClick.Invoke(objTree, new object[] { new TreeNodeMouseClickEventArgs(objDevice, MouseButtons.Left, 2, 0, 0) });
+            objHost.DoubleClick("Device1");
             Form[] arrWindows = objHost.MainFrame.MdiChildren;
             string[] arrOpened = arrWindows.Select(w => w.Text).Concat(arrWindows.SelectMany(w => w.Controls.OfType<TestGridEditor>()).Select(g => g.Rows)).ToArray();
-            objDoubleClick.Invoke(objTree, new object[] { new TreeNodeMouseClickEventArgs(objDevice, MouseButtons.Left, 2, 0, 0) });
+            objHost.DoubleClick("Device1");
             return arrOpened.Concat(new[] { objHost.MainFrame.MdiChildren.Length.ToString() }).ToArray();
-        }
-
-        /// <summary>A Grid editor rule (the device type's double-click in the view) naming TestGridEditor of Tests.dll.</summary>
-        private static EditorRules AddGridRule(HostRunner objHost, string strView)
-        {
-            EditorRules objGridRule = new EditorRules();
-            objGridRule.m_intEntityTypeCode = 3;
-            objGridRule.m_strAction = Constants.STRING_DOUBLE_CLICK;
-            objGridRule.m_strSourceView = strView;
-            objGridRule.m_strEditor = "Grid";
-            objGridRule.m_strDllPath = typeof(TestGridEditor).Assembly.Location;
-            objGridRule.m_strDllNameSpace = typeof(TestGridEditor).FullName;
-            objHost.Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIRulesMgr().GetEditorRules().Add(objGridRule);
-            return objGridRule;
         }
 
         [Fact]
@@ -152,40 +127,23 @@ namespace ToolFramework.Tests
 
         private static string[] SearchLibrary(HostRunner objHost)
         {
-            // From the program's folder, as the README's start (the search button's Find.ico).
-            string strCurrent = System.Environment.CurrentDirectory;
-            System.Environment.CurrentDirectory = System.AppDomain.CurrentDomain.BaseDirectory;
-            try
-            {
-                Form objForm = new Form();
-                LibraryControl objLibrary = new LibraryControl();
-                objLibrary.Connect(objHost.Infrastructure, "HostTestLibrary.xml", "AllowSearch");
-                objLibrary.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
-                objLibrary.Initialize();
-                objForm.Controls.Add(objLibrary);
-                objForm.Show();
-                ControlPanel objGroup = objLibrary.Controls[0].Controls.OfType<ControlPanel>().Single();
-                ListView objItems = objGroup.Controls.OfType<ListView>().Single();
-                string strShown = objGroup.CaptionText + ": " + string.Join(", ", objItems.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
-                // "Dev" typed in the search box and Return pressed: the item found is marked.
-                ComboBox objSearch = objLibrary.Controls[1].Controls.OfType<ComboBox>().Single();
-                objSearch.Text = "Dev";
-                typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objSearch, new object[] { new KeyEventArgs(Keys.Return) });
-                string strFound = string.Join(",", objItems.Items.Cast<ListViewItem>().Where(i => i.BackColor.ToArgb() == System.Drawing.Color.FromArgb(10, 100, 200).ToArgb()).Select(i => i.Text).ToArray());
-                objForm.Close();
-                return new[] { strShown, strFound };
-            }
-            finally
-            {
-                System.Environment.CurrentDirectory = strCurrent;
-            }
+            objHost.MainFrame.Show();
+            Control objLibrary = (Control)objHost.MainFrame.GetIDocumentMgr().FindWindowByName("Library").Controls[0];
+            ControlPanel objGroup = objLibrary.Controls[0].Controls.OfType<ControlPanel>().Single();
+            ListView objItems = objGroup.Controls.OfType<ListView>().Single();
+            string strShown = objGroup.CaptionText + ": " + string.Join(", ", objItems.Items.Cast<ListViewItem>().Select(i => i.Text).ToArray());
+            // "Dev" typed in the search box and Return pressed: the item found is marked.
+            ComboBox objSearch = objLibrary.Controls[1].Controls.OfType<ComboBox>().Single();
+            objSearch.Text = "Dev";
+            typeof(Control).GetMethod("OnKeyDown", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objSearch, new object[] { new KeyEventArgs(Keys.Return) });
+            string strFound = string.Join(",", objItems.Items.Cast<ListViewItem>().Where(i => i.BackColor.ToArgb() == System.Drawing.Color.FromArgb(10, 100, 200).ToArgb()).Select(i => i.Text).ToArray());
+            return new[] { strShown, strFound };
         }
 
         /// <summary>
-        /// The multiple editor on the project, in the window DocumentMgr.InvokeView opens: a tab for
-        /// each device (a Grid editor rule names the device type), each tab's grid editor opened
-        /// from the rule's DLL on its first visit.
-        /// Needs the rule lookup of RuleMgr (GetEditorRuleForEntity, rules branch).
+        /// The project double-clicked in the navigation tree opens the multiple editor (its rule
+        /// in HostTest.rdl): a tab for each device (a Grid editor rule names the device type),
+        /// each tab's grid editor opened from the rule's DLL on its first visit.
         /// </summary>
         [Fact]
         public void MultipleEditorOpensAGridTabForEachDevice()
@@ -196,16 +154,9 @@ namespace ToolFramework.Tests
 
         private static string[] EditDevices(HostRunner objHost)
         {
-            objHost.MainFrame.ShowMainFrame();
             objHost.MainFrame.Show();
-            Entity objProject = objHost.NewProject("Plant");
-            AddGridRule(objHost, "Plant View");
-            // The project's editor rule names the multiple editor; its window is opened as a double-click opens one.
-            EditorRules objMultipleRule = new EditorRules();
-            objMultipleRule.m_strSourceView = "Plant View";
-            objMultipleRule.m_strDllPath = typeof(MultipleEditor).Assembly.Location;
-            objMultipleRule.m_strDllNameSpace = typeof(MultipleEditor).FullName;
-            objHost.MainFrame.GetIDocumentMgr().InvokeView(objProject, objMultipleRule, "Plant");
+            OpenNewProject(objHost, "Plant");
+            objHost.DoubleClick("Plant");
             MultipleEditor objEditor = (MultipleEditor)objHost.MainFrame.GetIDocumentMgr().GetEditor("Plant");
             TabControl objTabs = objEditor.Controls.OfType<TabControl>().Single();
             System.Func<int, string> fnShown = i => objTabs.TabPages[i].Controls.OfType<TestGridEditor>().Select(g => g.Rows).FirstOrDefault() ?? "";
@@ -223,24 +174,7 @@ namespace ToolFramework.Tests
             objOutput.EditOutputWindow(enmOutputText.Append, "Scan done");
             // Its context menu's Save As File, the file named in the save dialog.
             string strFile = Path.Combine(objHost.Folder, "Output.txt");
-            Timer objTimer = new Timer { Interval = 200 };
-            Form objSeen = null;
-            objTimer.Tick += delegate
-            {
-                // The dialog is filled in on the tick after it is first seen (when its modal loop runs).
-                Form objDialog = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && f.Controls.Cast<Control>().Any(c => c is Button && c.Text.Contains("Save")));
-                if (objDialog != null && objDialog != objSeen)
-                {
-                    objSeen = objDialog;
-                }
-                else if (objDialog != null)
-                {
-                    objTimer.Stop();
-                    objDialog.Controls.OfType<ComboBox>().First(c => c.Enabled && c.DropDownStyle == ComboBoxStyle.DropDown).Text = strFile;
-                    objDialog.Controls.OfType<Button>().First(b => b.Text.Contains("Save")).PerformClick();
-                }
-            };
-            objTimer.Start();
+            HostRunner.Answer(strFile);
             RichTextBox objText = objOutput.Controls.OfType<RichTextBox>().First();
             objText.ContextMenu.MenuItems.Cast<MenuItem>().First(m => m.Text == objHost.Infrastructure.GetResourceManager().GetString("SAVEASFILE")).PerformClick();
             return new[] { File.Exists(strFile).ToString(), File.Exists(strFile) ? File.ReadAllText(strFile) : null };
@@ -249,8 +183,7 @@ namespace ToolFramework.Tests
         private static string[] ListDevices(HostRunner objHost)
         {
             OpenNewProject(objHost, "Plant");
-            ListView objView = ((Control)objHost.MainFrame.GetIDocumentMgr().GetListViewControl("Devices")).Controls.OfType<ListView>().Single();
-            return objView.Items.Cast<ListViewItem>().Select(i => string.Join("|", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(s => s.Text).ToArray())).ToArray();
+            return objHost.ListRows();
         }
     }
 

@@ -7,17 +7,43 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 5: editor windows of the main frame tiled and cascaded.</summary>
+    /// <summary>Job 5: windows opened from the navigation tree, tiled and cascaded from the Window menu; the main frame's dialogs.</summary>
     public class WindowTests
     {
         [Fact]
-        public void WindowsAreTiledSideBySideAndCascaded()
+        public void WindowsOpenedFromTheTreeAreTiledSideBySideAndCascaded()
         {
-            string[] arrResult = Host.Run(TileAndCascade);
-            // A second window of the same name is numbered.
-            Assert.Equal(new[] { "Plant", "Plant[1]" }, arrResult.Take(2).ToArray());
-            Assert.Equal("side by side", arrResult[2]);
-            Assert.Equal("cascaded", arrResult[3]);
+            // Two areas double-clicked: the graphical editor of the rule (HostTest.rdl) in a window titled with each node's path.
+            Assert.Equal(new[] { @"Plant\Area,Plant\Area1", "GraphicalEditor,GraphicalEditor", "side by side", "cascaded" }, Host.Run(TileAndCascade));
+        }
+
+        [Fact]
+        public void ReportsMenuShowsTheReportTemplateInTheViewer()
+        {
+            // Disabled until a project is open; then the template shipped in Reports/ (Project.rpt) is shown.
+            Assert.Equal(new[] { "False", "Reports", "Project", "Project report" }, Host.Run(ShowReports));
+        }
+
+        private static string[] ShowReports(HostRunner objHost)
+        {
+            objHost.MainFrame.Show();
+            string strBefore = objHost.MainFrame.GetIMenuMgr().FindMenuItemByCode(Constants.MENU_CODE_REPORTS).Enabled.ToString();
+            ViewTests.OpenNewProject(objHost, "Plant");
+            string[] arrShown = null;
+            Timer objTimer = new Timer { Interval = 100 };
+            objTimer.Tick += delegate
+            {
+                Form objViewer = Application.OpenForms.OfType<ReportViewerForm>().FirstOrDefault(f => f.Visible);
+                if (objViewer != null)
+                {
+                    objTimer.Stop();
+                    arrShown = new[] { objViewer.Text, string.Join(",", objViewer.Controls.OfType<ListBox>().Single().Items.Cast<string>().ToArray()), objViewer.Controls.OfType<TextBox>().Single().Text.Trim() };
+                    objViewer.Close();
+                }
+            };
+            objTimer.Start();
+            objHost.Click(Constants.MENU_CODE_REPORTS);
+            return new[] { strBefore }.Concat(arrShown ?? new[] { "no viewer" }).ToArray();
         }
 
         [Fact]
@@ -55,37 +81,28 @@ namespace ToolFramework.Tests
                 }
             };
             objTimer.Start();
-            Menu(objHost, Constants.MENU_CODE_ABOUT);
+            objHost.Click(Constants.MENU_CODE_ABOUT);
             return arrAbout;
         }
 
         private static string[] ShowHelp(HostRunner objHost)
         {
-            string strCurrent = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = AppDomain.CurrentDomain.BaseDirectory;
-            try
+            int[] arrBefore = Viewers().Select(v => v.Key).ToArray();
+            // Without the viewer on the PATH, Mono's Help says so in a message box, answered here.
+            HostRunner.Answer("OK");
+            objHost.Click(Constants.MENU_CODE_HELP);
+            for (int i = 0; i < 100; i++)
             {
-                int[] arrBefore = Viewers().Select(v => v.Key).ToArray();
-                // Without the viewer on the PATH, Mono's Help says so in a message box, closed here.
-                HostRunner.CloseNextMessageBox();
-                Menu(objHost, Constants.MENU_CODE_HELP);
-                for (int i = 0; i < 100; i++)
+                var objViewer = Viewers().FirstOrDefault(v => !arrBefore.Contains(v.Key));
+                if (objViewer.Value != null)
                 {
-                    var objViewer = Viewers().FirstOrDefault(v => !arrBefore.Contains(v.Key));
-                    if (objViewer.Value != null)
-                    {
-                        // The viewer started here is ended by its id.
-                        Process.GetProcessById(objViewer.Key).Kill();
-                        return objViewer.Value.Skip(1).ToArray();
-                    }
-                    System.Threading.Thread.Sleep(100);
+                    // The viewer started here is ended by its id.
+                    Process.GetProcessById(objViewer.Key).Kill();
+                    return objViewer.Value.Skip(1).ToArray();
                 }
-                return new[] { "no viewer" };
+                System.Threading.Thread.Sleep(100);
             }
-            finally
-            {
-                Environment.CurrentDirectory = strCurrent;
-            }
+            return new[] { "no viewer" };
         }
 
         /// <summary>The processes running hh.exe, by id, with their command lines.</summary>
@@ -107,31 +124,22 @@ namespace ToolFramework.Tests
             return arrViewers.ToArray();
         }
 
-        private static void Menu(HostRunner objHost, int nCode)
-        {
-            MenuDetails objMenu = new MenuDetails();
-            objMenu.MenuCode = nCode;
-            objHost.MainFrame.DefaultHandler(null, objMenu);
-        }
-
         private static string[] TileAndCascade(HostRunner objHost)
         {
-            objHost.MainFrame.ShowMainFrame();
             objHost.MainFrame.Show();
-            CustomWindow objFirst = new CustomWindow { Text = "Plant" };
-            CustomWindow objSecond = new CustomWindow { Text = "Plant" };
-            objHost.MainFrame.SetMainFrameMDIChild(objFirst);
-            objHost.MainFrame.SetMainFrameMDIChild(objSecond);
-            objFirst.Show();
-            objSecond.Show();
-            Application.DoEvents();
-            objHost.MainFrame.TileVertically();
-            Application.DoEvents();
-            string strTiled = objFirst.Top == objSecond.Top && objFirst.Left != objSecond.Left ? "side by side" : objFirst.Bounds + " " + objSecond.Bounds;
-            objHost.MainFrame.Cascade();
-            Application.DoEvents();
-            string strCascaded = objFirst.Top != objSecond.Top && objFirst.Left != objSecond.Left ? "cascaded" : objFirst.Bounds + " " + objSecond.Bounds;
-            return new[] { objFirst.Text, objSecond.Text, strTiled, strCascaded };
+            // The main frame starts maximized; Xvfb has no window manager to do that, so it is done here
+            // (in its first size the docked views leave the windows no room to cascade).
+            objHost.MainFrame.Bounds = Screen.PrimaryScreen.WorkingArea;
+            ViewTests.OpenNewProject(objHost, "Plant");
+            objHost.DoubleClick("Area");
+            objHost.DoubleClick("Area1");
+            Form[] arrWindows = objHost.MainFrame.MdiChildren;
+            string[] arrOpened = { string.Join(",", arrWindows.Select(w => w.Text).ToArray()), string.Join(",", arrWindows.Select(w => w.Controls[0].GetType().Name).ToArray()) };
+            objHost.Click(Constants.MENU_CODE_TILEVERTICALLY);
+            string strTiled = arrWindows[0].Top == arrWindows[1].Top && arrWindows[0].Left != arrWindows[1].Left ? "side by side" : arrWindows[0].Bounds + " " + arrWindows[1].Bounds;
+            objHost.Click(Constants.MENU_CODE_CASCADE);
+            string strCascaded = arrWindows[0].Top != arrWindows[1].Top && arrWindows[0].Left != arrWindows[1].Left ? "cascaded" : arrWindows[0].Bounds + " " + arrWindows[1].Bounds;
+            return arrOpened.Concat(new[] { strTiled, strCascaded }).ToArray();
         }
     }
 }
