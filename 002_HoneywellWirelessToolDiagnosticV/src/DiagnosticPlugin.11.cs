@@ -1,3 +1,4 @@
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.IO;
 using System.Drawing;
@@ -16,6 +17,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         #region "Private functions"
 
+#if DIAGNOSTICVIEW_002
         /// <summary>
         /// Add rectangular strip to given image and returns new image file path
         /// </summary>
@@ -336,6 +338,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return DeviceExistence.NONE;
         }
 
+#endif
         /// <summary>
         /// Refreshes screen. Used specifically when screen is frozen due to commissioning state
         /// </summary>
@@ -352,6 +355,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
         }
 
+#if DIAGNOSTICVIEW_002
         /// <summary>
         /// Gets pre-commissioned devices info
         /// </summary>
@@ -818,6 +822,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
         }
 
+#endif
         /// <summary>
         /// Returns property name for an entity in the current canvas depending on whether node is network capacity device or not
         /// </summary>
@@ -838,6 +843,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
         }
 
+#if DIAGNOSTICVIEW_002
         /// <summary>
         /// Returns the row number in the datatable on the basis of slot number
         /// </summary>
@@ -1005,6 +1011,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
 	    }
 
+#endif
         #endregion "Private functions"
     }
 }

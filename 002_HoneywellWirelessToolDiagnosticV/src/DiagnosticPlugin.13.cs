@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Data;
 using System.Collections.Generic;
@@ -237,11 +237,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
 #if DIAGNOSTICVIEW_002
         char chPropertiesMergingDelimiter = ':';
 
+#endif
         /// <summary>
         /// Boolean variable holding the status of whether to hide the device at the last node or not
         /// As per the CQ63198CQ63694, the DEVICE-AT-LAST-SLOT row must be removed when the device is connected
         /// </summary>
         private bool m_bDeviceAtLastSlotRemoved = false;
+#if DIAGNOSTICVIEW_002
 
         /// <summary>
         /// Correct number of bytes required as payload for InfoRequest command when 12-byte (96-bit) SG3100 serial number is used.
@@ -295,8 +297,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// To hold the frequency channels which need to read from the properties xml file
         /// </summary>
-#if DIAGNOSTICVIEW_002
         private List<Byte> lstFrequencyChannels = null;
+#if DIAGNOSTICVIEW_002
 
         /// <summary>
         /// To hold the frequency channel mappings, viz. always AFH or Hopping Mode.
@@ -440,9 +442,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         #region Excel
 
         IDocumentMgr objIDocumMgr = null;
-#if DIAGNOSTICVIEW_002
         IPlanMonEditor objIPlanEditor = null; 
-#endif
 
         #endregion
 
@@ -469,11 +469,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
 #if DIAGNOSTICVIEW_002
         List<ConnectionEntityRelationship> lstConnectionEntityRelationship = new List<ConnectionEntityRelationship>();
 
+#endif
         /// <summary>
         /// Connection Lines Thickness
         /// </summary>
         int nConnectionLinesThickness = 3;
-#endif
         
         /// <summary>
         /// To hold the repeater entity to consider the selected Device is repeater and draw the lines until Device at Last Slot i.e. Slot 15
@@ -502,9 +502,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         
 
-#if DIAGNOSTICVIEW_002
         bool m_NetworkStatusTopologyChanged = false;        
-#endif
 
         /// <summary>
         /// Object for the form which display the snapshot
@@ -882,6 +880,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return -1;
         }
 
+#endif
         /// <summary>
         /// Method to validate the Network Stats Data
         /// </summary>
@@ -914,7 +913,6 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 }
             }
         }
-#endif
         #endregion
 
         #region Network Topology Data

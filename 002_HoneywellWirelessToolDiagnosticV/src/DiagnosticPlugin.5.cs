@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
@@ -15,6 +15,7 @@ using Excel = Microsoft.Office.Interop.Excel;
 //using PlanMonEditor;
 
 using Honeywell.WirelessTool.WirelessInterfaces;
+using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using System.Windows.Forms;
 
 
@@ -53,6 +54,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return "3.4 Seconds";
         }
 
+#endif
         /// <summary>
         /// Maps the network state byte to mode text. States outside 0x01 to 0x06 give an empty
         /// string.
@@ -92,6 +94,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return string.Empty;
 
         }
+#if DIAGNOSTICVIEW_002
 
         private string GetFrequencyChannelsDisplayString(byte[] bytearrStatusPacketPayload)
         {

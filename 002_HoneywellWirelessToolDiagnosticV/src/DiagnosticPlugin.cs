@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or are 002-only, and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -74,17 +74,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         public List<byte[]> m_objEventEntitiesList;
 
-#if DIAGNOSTICVIEW_002
         private const int I_SERIALNUMBER_LENGTH = 4;
-#endif
 
         internal WirelessNode nodeGlobal;
 
         ViewRequestEventHandler br;
 
-#if DIAGNOSTICVIEW_002
         EventHandler bs;
-#endif
 
         public static int nStatSerialNumberDisplayDigits;
 
@@ -98,8 +94,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         private List<Entity> lstRemovedEntities;
 
-#if DIAGNOSTICVIEW_002
         private ToolFramework.IPlanMonEditor m_objIPlanMonEditor;
+#if DIAGNOSTICVIEW_002
 
         private void DNPTestStaticMethods()
         {
@@ -668,6 +664,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
         }
 
+#endif
         /// <summary>
         /// Only slots 4 and 3 have test parents. Every other slot gets 127.
         /// </summary>
@@ -773,6 +770,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             packet.SerialNo = "";
             m_objCommMgr.SendPacket(packet);
         }
+#if DIAGNOSTICVIEW_002
 
         private void DNPTestImage()
         {

@@ -74,7 +74,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
                 List<WirelessPacket> response = new List<WirelessPacket>();
                 // The four numbers and the parse mode are passed to SendPacket unchanged and are
                 // the same for the start and end requests.
-                EResult eResult = m_objICommManager.SendPacket(packet, 200, 300, 3, ref response, parseInfo);
+                EResult eResult = m_objICommManager.SendPacket(packet, 200, 300, 3, out response, parseInfo);
 
                 // The acknowledgement is checked only when the send succeeded and at least one
                 // packet came back. Any other outcome still returns 0.
@@ -165,7 +165,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
                 packet.MessageType = MessageType.ECOMM_END;
 
                 List<WirelessPacket> response = new List<WirelessPacket>();
-                EResult eResult = m_objICommManager.SendPacket(packet, 200, 300, 3, ref response, parseInfo);
+                EResult eResult = m_objICommManager.SendPacket(packet, 200, 300, 3, out response, parseInfo);
 
                 if ((eResult == EResult.eSucceed) && (response != null) && (response.Count > 0))
                 {
