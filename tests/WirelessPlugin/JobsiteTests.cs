@@ -91,6 +91,44 @@ namespace Tests.Plugin
                 bRule ? objRule.m_strEditor + " " + objRule.m_strDllPath + " " + objRule.m_strDllNameSpace : "no rule" }).ToArray();
         }
 
+        // The planning editor on that topology (WPF, not run here) keeps an imported DXF background in the entity only
+        // where the rules give EntityImage the DataType ImageType (FrameworkEventManger.SaveDXFFileInFramework): the
+        // picture's bytes, LayoutSize and DXFFilePath, which Save Changes and a reopen give back to its load. It registers
+        // the topology's child types of each category whose IsOnVisibleRegion is true (PlanningEditorAdaptor).
+        [Fact]
+        public void Topology_keeps_the_editors_background_through_save_and_reopen_and_gives_its_shape_types()
+        {
+            string[] arrResult = Run(SaveTheEditorsBackgroundAndReopen);
+            Assert.Equal(new[] { "ImageType", "Opened", "FF-D8-FF-D9", "800,600", "plan.dxf", "3: WirelessDevice WirelessGateway", "4: Grouping", "5: Connection" }, arrResult);
+        }
+
+        private static string[] SaveTheEditorsBackgroundAndReopen(string strFolder)
+        {
+            BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
+            IPluginContainer objContainer = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer();
+            Func<Entity> fnTopology = () => objContainer.GetIProjectMgr().GetActiveProject().EntityCollection.GetEntity("DiagnosticView").EntityCollection.GetEntity("NetworkTopology");
+            string strDataType = objContainer.GetIRulesMgr().GetAttributeValue(fnTopology().EntityTypeCode, "EntityImage", Constants.ATTR_DATATYPE);
+            if (strDataType == "ImageType")
+            {
+                fnTopology().SetPropertyValueAsObject<byte[]>("EntityImage", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                fnTopology().SetPropertyValue("LayoutSize", "800,600");
+                fnTopology().SetPropertyValue("DXFFilePath", "plan.dxf");
+            }
+            Click(objStart, "buttonSave");
+            Click(objStart, "buttonClose");
+            AnswerNextFileDialog(Path.Combine(strFolder, "Site1.mdb"));
+            Click(objStart, "buttonOpen");
+            byte[] arrImage = fnTopology().GetPropertyValueAsObject<byte[]>("EntityImage");
+            IRuleMgr objRules = objContainer.GetIRulesMgr();
+            string[] arrShapeTypes = objContainer.GetIEntityMgr().GetChildCollection(fnTopology().EntityTypeCode.ToString()).Cast<Entity>()
+                .Where(e => e.GetPropertyValue("IsOnVisibleRegion") != null && Convert.ToBoolean(e.GetPropertyValue("IsOnVisibleRegion")))
+                .GroupBy(e => objRules.GetPropertyValue(e.EntityTypeCode, "Category")).OrderBy(g => g.Key)
+                .Select(g => g.Key + ": " + string.Join(" ", g.Select(e => e.EntityType).OrderBy(t => t).ToArray())).ToArray();
+            return new[] { strDataType, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(),
+                arrImage == null ? "no image" : BitConverter.ToString(arrImage), fnTopology().GetPropertyValue("LayoutSize"), fnTopology().GetPropertyValue("DXFFilePath") }
+                .Concat(arrShapeTypes).ToArray();
+        }
+
         /// <summary>Start Using, Create Jobsite: Site1 at Plant A, saved as Site1.mdb in the folder.</summary>
         private static BaseFormTillDatabaseOp CreateJobsite(string strFolder)
         {
