@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Resources;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin;
 using ToolFramework;
@@ -94,12 +95,13 @@ namespace Tests.Plugin
         // The planning editor on that topology (WPF, not run here) keeps an imported DXF background in the entity only
         // where the rules give EntityImage the DataType ImageType (FrameworkEventManger.SaveDXFFileInFramework): the
         // picture's bytes, LayoutSize and DXFFilePath, which Save Changes and a reopen give back to its load. It registers
-        // the topology's child types of each category whose IsOnVisibleRegion is true (PlanningEditorAdaptor).
+        // the topology's child types of each category whose IsOnVisibleRegion is true (PlanningEditorAdaptor), named by
+        // their ET resource key, with their Image32 icon.
         [Fact]
         public void Topology_keeps_the_editors_background_through_save_and_reopen_and_gives_its_shape_types()
         {
             string[] arrResult = Run(SaveTheEditorsBackgroundAndReopen);
-            Assert.Equal(new[] { "ImageType", "Opened", "FF-D8-FF-D9", "800,600", "plan.dxf", "3: WirelessDevice WirelessGateway", "4: Grouping", "5: Connection" }, arrResult);
+            Assert.Equal(new[] { "ImageType", "Opened", "FF-D8-FF-D9", "800,600", "plan.dxf", "3: WirelessDevice=Wireless Device+icon WirelessGateway=Wireless Gateway+icon", "4: Grouping=Grouping+icon", "5: Connection=Connection" }, arrResult);
         }
 
         private static string[] SaveTheEditorsBackgroundAndReopen(string strFolder)
@@ -120,10 +122,17 @@ namespace Tests.Plugin
             Click(objStart, "buttonOpen");
             byte[] arrImage = fnTopology().GetPropertyValueAsObject<byte[]>("EntityImage");
             IRuleMgr objRules = objContainer.GetIRulesMgr();
-            string[] arrShapeTypes = objContainer.GetIEntityMgr().GetChildCollection(fnTopology().EntityTypeCode.ToString()).Cast<Entity>()
+            IEntityMgr objEntityMgr = objContainer.GetIEntityMgr();
+            // Each type's display name from its ET resource key in the resources the plug-in hands the editor, and
+            // whether its Image32 (the caption icon of the image and partition types) names a file beside the program.
+            ResourceManager objRM = (ResourceManager)typeof(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin).GetField("m_objRM", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(objContainer.GetIPlugin());
+            Func<Entity, string> fnShapeType = e => e.EntityType + "=" + objRM.GetString(objEntityMgr.GetEntityResxKey(e.EntityTypeCode.ToString()))
+                + (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (e.GetPropertyValue("Image32") ?? "?").Replace('\\', Path.DirectorySeparatorChar))) ? "+icon" : "");
+            string[] arrShapeTypes = objEntityMgr.GetChildCollection(fnTopology().EntityTypeCode.ToString()).Cast<Entity>()
                 .Where(e => e.GetPropertyValue("IsOnVisibleRegion") != null && Convert.ToBoolean(e.GetPropertyValue("IsOnVisibleRegion")))
                 .GroupBy(e => objRules.GetPropertyValue(e.EntityTypeCode, "Category")).OrderBy(g => g.Key)
-                .Select(g => g.Key + ": " + string.Join(" ", g.Select(e => e.EntityType).OrderBy(t => t).ToArray())).ToArray();
+                .Select(g => g.Key + ": " + string.Join(" ", g.OrderBy(e => e.EntityType).Select(fnShapeType).ToArray())).ToArray();
             return new[] { strDataType, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(),
                 arrImage == null ? "no image" : BitConverter.ToString(arrImage), fnTopology().GetPropertyValue("LayoutSize"), fnTopology().GetPropertyValue("DXFFilePath") }
                 .Concat(arrShapeTypes).ToArray();
