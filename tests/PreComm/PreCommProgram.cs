@@ -117,11 +117,6 @@ namespace Tests.PreComm
             objStored.SetPropertyValue("Name", "Stored");
             objProjects.AddToParent(objStored, objProfiles);
 
-            // No line of the first commit sets the communicator's brand list (the brands it
-            // supports); while it is empty every node is listed as not supported and offered to
-            // no view. The test gives it the brand the stand-in reports (its brand byte 6), as that setting would.
-            typeof(WirelessPlugin).Assembly.GetType("Honeywell.WirelessTool.WirelessPlugin.ToolGlobals").GetField("strBrandInformation")
-                .SetValue(null, ((int)Honeywell.WirelessTool.WirelessInterfaces.FireBrand.FIREWARE).ToString());
             // A detection dialog still open after half a minute: the user gives up on it.
             objUser.Answer("USBDetection", form =>
             {

@@ -120,6 +120,39 @@ namespace Tests.Plugin
             return new[] { strCreated, strLocation, strClosed, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text };
         }
 
+        // An older jobsite (its release set back in the file) opened from the start screen is
+        // migrated: the old file opens with the plug-in's jobsite password, a backup and a log are
+        // written, and the jobsite opens with its location.
+        [Fact]
+        public void Older_jobsite_opens_after_migration_with_backup_and_log()
+        {
+            string[] arrResult = Run(OpenOlderJobsite);
+            Assert.Equal("Opened", arrResult[0]);
+            Assert.Equal("Plant A", arrResult[1]);
+            Assert.Matches(@"^Site1_\[\d\d-\d\d-\d{4}-\d\d-\d\d-\d\d\]\.mdb$", arrResult[2]);
+            Assert.Contains("Migration Process Completed", arrResult[3]);
+        }
+
+        private static string[] OpenOlderJobsite(string strFolder)
+        {
+            string strPath = Path.Combine(strFolder, "Site1.mdb");
+            BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
+            Click(objStart, "buttonClose");
+            using (System.Data.Common.DbConnection objConnection = (System.Data.Common.DbConnection)Activator.CreateInstance(Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "Data Source=" + strPath))
+            {
+                objConnection.Open();
+                System.Data.Common.DbCommand objCommand = objConnection.CreateCommand();
+                objCommand.CommandText = "UPDATE [BRISARIAVersionInfo] SET [BRISARIAReleaseVersion] = '0.9.0.0'";
+                objCommand.ExecuteNonQuery();
+            }
+            DateTime dtStart = DateTime.Now.AddSeconds(-1);
+            AnswerNextFileDialog(strPath);
+            Click(objStart, "buttonOpen");
+            string strLog = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "Migration_*.log").Where(f => File.GetLastWriteTime(f) >= dtStart).Select(File.ReadAllText).FirstOrDefault();
+            return new[] { Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text,
+                Directory.GetFiles(strFolder).Select(Path.GetFileName).FirstOrDefault(f => f != "Site1.mdb"), strLog };
+        }
+
         private static void Click(Control objForm, string strName)
         {
             Find<Button>(objForm, c => c.Name == strName).PerformClick();
@@ -195,11 +228,8 @@ namespace Tests.Plugin
                 Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", strFolder);
                 // The plug-in reads its settings from Application.StartupPath\Config, which in a test is the runner's folder.
                 string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
-                if (!File.Exists(strIni))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(strIni));
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni);
-                }
+                Directory.CreateDirectory(Path.GetDirectoryName(strIni));
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni, true);
                 // The project template beside the program is made from the definitions of the plug-in that first needs it; others' tests make theirs.
                 string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
                 File.Delete(strTemplate);

@@ -540,36 +540,17 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
         /// <summary>
         /// Loads the configuration file into xmldoc: the settings XML under WirelessConfiguration,
-        /// stored encrypted the way the plug-in's DecryptFile reads it (a plain XML file is read as
-        /// it is), then builds the region configuration from it. A file that is missing or does not
-        /// read gives false.
+        /// decrypted by the plug-in's DecryptFile, then builds the region configuration from it and
+        /// gives the communicator its brand list (BrandInformation). A file that is missing or does
+        /// not decrypt gives false.
         /// </summary>
         public bool Initialize(string path)
         {
             try
             {
-                byte[] btBuffer = System.IO.File.ReadAllBytes(path);
-                string strXml;
-                try
-                {
-                    using (System.Security.Cryptography.Aes aes = System.Security.Cryptography.Aes.Create())
-                    {
-                        aes.Padding = System.Security.Cryptography.PaddingMode.PKCS7;
-                        aes.KeySize = 128;
-                        aes.Key = new byte[16];
-                        aes.IV = new byte[16];
-                        using (System.Security.Cryptography.ICryptoTransform decryptor = aes.CreateDecryptor(aes.Key, aes.IV))
-                        {
-                            strXml = System.Text.Encoding.UTF8.GetString(decryptor.TransformFinalBlock(btBuffer, 0, btBuffer.Length));
-                        }
-                    }
-                }
-                catch (System.Security.Cryptography.CryptographicException)
-                {
-                    strXml = System.Text.Encoding.UTF8.GetString(btBuffer);
-                }
-                xmldoc.LoadXml(strXml.TrimStart('\uFEFF'));
+                xmldoc.LoadXml(WirelessPlugin.DecryptFile(path));
                 GetConfiguration();
+                ToolGlobals.strBrandInformation = GetInnerText("BrandInformation");
                 return true;
             }
             catch (Exception)

@@ -1589,7 +1589,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 		/// <summary>
 		/// Decrypt the file and retrieve contents
 		/// </summary>
-		public string DecryptFile(string sOutputFilename)
+		public static string DecryptFile(string sOutputFilename)
 		{
 			try
 			{
