@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Resources;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin;
 using ToolFramework;
@@ -99,6 +100,52 @@ namespace Tests.Plugin
                 bRule ? objRule.m_strEditor + " " + objRule.m_strDllPath + " " + objRule.m_strDllNameSpace : "no rule" }).ToArray();
         }
 
+        // The planning editor on that topology (WPF, not run here) keeps an imported DXF background in the entity only
+        // where the rules give EntityImage the DataType ImageType (FrameworkEventManger.SaveDXFFileInFramework): the
+        // picture's bytes, LayoutSize and DXFFilePath, which Save Changes and a reopen give back to its load. It registers
+        // the topology's child types of each category whose IsOnVisibleRegion is true (PlanningEditorAdaptor), named by
+        // their ET resource key, with their Image32 icon.
+        [Fact]
+        public void Topology_keeps_the_editors_background_through_save_and_reopen_and_gives_its_shape_types()
+        {
+            string[] arrResult = Run(SaveTheEditorsBackgroundAndReopen);
+            Assert.Equal(new[] { "ImageType", "Opened", "FF-D8-FF-D9", "800,600", "plan.dxf", "3: WirelessDevice=Wireless Device+icon WirelessGateway=Wireless Gateway+icon", "4: Grouping=Grouping+icon", "5: Connection=Connection" }, arrResult);
+        }
+
+        private static string[] SaveTheEditorsBackgroundAndReopen(string strFolder)
+        {
+            BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
+            IPluginContainer objContainer = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer();
+            Func<Entity> fnTopology = () => objContainer.GetIProjectMgr().GetActiveProject().EntityCollection.GetEntity("DiagnosticView").EntityCollection.GetEntity("NetworkTopology");
+            string strDataType = objContainer.GetIRulesMgr().GetAttributeValue(fnTopology().EntityTypeCode, "EntityImage", Constants.ATTR_DATATYPE);
+            if (strDataType == "ImageType")
+            {
+                fnTopology().SetPropertyValueAsObject<byte[]>("EntityImage", new byte[] { 0xFF, 0xD8, 0xFF, 0xD9 });
+                fnTopology().SetPropertyValue("LayoutSize", "800,600");
+                fnTopology().SetPropertyValue("DXFFilePath", "plan.dxf");
+            }
+            Click(objStart, "buttonSave");
+            Click(objStart, "buttonClose");
+            AnswerNextFileDialog(Path.Combine(strFolder, "Site1.mdb"));
+            Click(objStart, "buttonOpen");
+            byte[] arrImage = fnTopology().GetPropertyValueAsObject<byte[]>("EntityImage");
+            IRuleMgr objRules = objContainer.GetIRulesMgr();
+            IEntityMgr objEntityMgr = objContainer.GetIEntityMgr();
+            // Each type's display name from its ET resource key in the resources the plug-in hands the editor, and
+            // whether its Image32 (the caption icon of the image and partition types) names a file beside the program.
+            ResourceManager objRM = (ResourceManager)typeof(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin).GetField("m_objRM", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)
+                .GetValue(objContainer.GetIPlugin());
+            Func<Entity, string> fnShapeType = e => e.EntityType + "=" + objRM.GetString(objEntityMgr.GetEntityResxKey(e.EntityTypeCode.ToString()))
+                + (File.Exists(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, (e.GetPropertyValue("Image32") ?? "?").Replace('\\', Path.DirectorySeparatorChar))) ? "+icon" : "");
+            string[] arrShapeTypes = objEntityMgr.GetChildCollection(fnTopology().EntityTypeCode.ToString()).Cast<Entity>()
+                .Where(e => e.GetPropertyValue("IsOnVisibleRegion") != null && Convert.ToBoolean(e.GetPropertyValue("IsOnVisibleRegion")))
+                .GroupBy(e => objRules.GetPropertyValue(e.EntityTypeCode, "Category")).OrderBy(g => g.Key)
+                .Select(g => g.Key + ": " + string.Join(" ", g.OrderBy(e => e.EntityType).Select(fnShapeType).ToArray())).ToArray();
+            return new[] { strDataType, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(),
+                arrImage == null ? "no image" : BitConverter.ToString(arrImage), fnTopology().GetPropertyValue("LayoutSize"), fnTopology().GetPropertyValue("DXFFilePath") }
+                .Concat(arrShapeTypes).ToArray();
+        }
+
         /// <summary>Start Using, Create Jobsite: Site1 at Plant A, saved as Site1.mdb in the folder.</summary>
         private static BaseFormTillDatabaseOp CreateJobsite(string strFolder)
         {
@@ -126,6 +173,39 @@ namespace Tests.Plugin
             AnswerNextFileDialog(strPath);
             Click(objStart, "buttonOpen");
             return new[] { strCreated, strLocation, strClosed, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text };
+        }
+
+        // An older jobsite (its release set back in the file) opened from the start screen is
+        // migrated: the old file opens with the plug-in's jobsite password, a backup and a log are
+        // written, and the jobsite opens with its location.
+        [Fact]
+        public void Older_jobsite_opens_after_migration_with_backup_and_log()
+        {
+            string[] arrResult = Run(OpenOlderJobsite);
+            Assert.Equal("Opened", arrResult[0]);
+            Assert.Equal("Plant A", arrResult[1]);
+            Assert.Matches(@"^Site1_\[\d\d-\d\d-\d{4}-\d\d-\d\d-\d\d\]\.mdb$", arrResult[2]);
+            Assert.Contains("Migration Process Completed", arrResult[3]);
+        }
+
+        private static string[] OpenOlderJobsite(string strFolder)
+        {
+            string strPath = Path.Combine(strFolder, "Site1.mdb");
+            BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
+            Click(objStart, "buttonClose");
+            using (System.Data.Common.DbConnection objConnection = (System.Data.Common.DbConnection)Activator.CreateInstance(Type.GetType("Mono.Data.Sqlite.SqliteConnection, Mono.Data.Sqlite"), "Data Source=" + strPath))
+            {
+                objConnection.Open();
+                System.Data.Common.DbCommand objCommand = objConnection.CreateCommand();
+                objCommand.CommandText = "UPDATE [BRISARIAVersionInfo] SET [BRISARIAReleaseVersion] = '0.9.0.0'";
+                objCommand.ExecuteNonQuery();
+            }
+            DateTime dtStart = DateTime.Now.AddSeconds(-1);
+            AnswerNextFileDialog(strPath);
+            Click(objStart, "buttonOpen");
+            string strLog = Directory.GetFiles(AppDomain.CurrentDomain.BaseDirectory, "Migration_*.log").Where(f => File.GetLastWriteTime(f) >= dtStart).Select(File.ReadAllText).FirstOrDefault();
+            return new[] { Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text,
+                Directory.GetFiles(strFolder).Select(Path.GetFileName).FirstOrDefault(f => f != "Site1.mdb"), strLog };
         }
 
         private static void Click(Control objForm, string strName)
@@ -203,11 +283,8 @@ namespace Tests.Plugin
                 Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", strFolder);
                 // The plug-in reads its settings from Application.StartupPath\Config, which in a test is the runner's folder.
                 string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
-                if (!File.Exists(strIni))
-                {
-                    Directory.CreateDirectory(Path.GetDirectoryName(strIni));
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni);
-                }
+                Directory.CreateDirectory(Path.GetDirectoryName(strIni));
+                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni, true);
                 // The project template beside the program is made from the definitions of the plug-in that first needs it; others' tests make theirs.
                 string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
                 File.Delete(strTemplate);
