@@ -820,7 +820,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         RMU = 0xD6,
         SoundDevice = 0xD7,
         FireFlashFSDevice = 0xD8,
-        WiFiRangeExtender = 0xD9,
+        // The gateway as the communicator lists it (its single-select rows): the scan record's
+        // gateway type, USBService.
+        WiFiRangeExtender = 0xEB,
         Normal = 0xDA,
         GW_700 = 0xDB,
         GB_GATEWAY = 0xDC,
@@ -855,7 +857,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         SID_MESH_INPUT = 0xFB,
         SID_MESH_OUTPUT = 0xFC,
         SID_MESH_REPEATER = 0xFD,
-        GATEWAY_WITH_RANGE_EXTENDER = 0xFE,
+        // The gateway the communicator resets and assigns profiles to: the scan record's gateway
+        // type, USBService.
+        GATEWAY_WITH_RANGE_EXTENDER = 0xEB,
         GATEWAY_WITH_GUI = 0xFF,
         LongRange = 0x100,
         LongRangePA = 0x101,

@@ -38,6 +38,9 @@ namespace RadioAdapter
         const byte SnapshotResponse = (byte)'E';
 
         static readonly List<Node> Nodes = new List<Node>();
+        /// <summary>The adapter itself (its record in the background scan) and its region: 1 NA, 2 AUS.</summary>
+        static readonly Node Adapter = new Node { Type = NodeType.USB_Adapter, Serial = 1 };
+        static byte AdapterRegion = 1;
         static readonly object OutLock = new object();
         static Stream Output;
         static int LiveGeneration;
@@ -57,6 +60,13 @@ namespace RadioAdapter
                 Node n = new Node();
                 n.Type = (NodeType)Enum.Parse(typeof(NodeType), f[0]);
                 n.Serial = uint.Parse(f[1]);
+                // The adapter's own line: USB_Adapter, its serial and its region.
+                if (n.Type == NodeType.USB_Adapter)
+                {
+                    Adapter.Serial = n.Serial;
+                    AdapterRegion = byte.Parse(f[2]);
+                    continue;
+                }
                 n.Password = f.Length > 2 ? f[2] : string.Empty;
                 n.Parent = f.Length > 3 ? uint.Parse(f[3]) : 0;
                 Nodes.Add(n);
@@ -619,7 +629,8 @@ namespace RadioAdapter
         /// state, three type bytes and scan progress; for a gateway (fillScanDataforGateway): SLC
         /// boot loader, hardware, software and SLC version, mesh ID, sync word, brand, the devices
         /// of its mesh (count, 49 SLC addresses, 49 serials of 3 bytes: the low two and the top
-        /// byte), 14 spare bytes, status, profile and lock time bytes and four build numbers.
+        /// byte), 14 spare bytes, status, profile and lock time bytes and four build numbers. The
+        /// adapter's own record comes first.
         /// </summary>
         static void BackgroundScan(int generation)
         {
@@ -627,6 +638,13 @@ namespace RadioAdapter
             while (generation == LiveGeneration)
             {
                 List<byte[]> frames = new List<byte[]>();
+                // The adapter's own record (fillDevcieScanData's USB_Adapter branch): RF boot loader,
+                // flash version 4.1 (the tool's), a spare byte, hardware and firmware version, build
+                // numbers 1 and 1, region.
+                List<byte> a = new List<byte> { 0, 1, 0, 50 };
+                a.AddRange(BitConverter.GetBytes(Adapter.Serial));
+                a.AddRange(new byte[] { (byte)NodeType.USB_Adapter, 3, (4 << 3) | 1, 0, 1, (4 << 3) | 1, 1, 1, AdapterRegion });
+                frames.Add(NodeFrame((byte)MessageType.LiveEventsDataResonse, Adapter, a.ToArray()));
                 foreach (Node n in Nodes)
                 {
                     byte state = (byte)n.State < 16 ? (byte)n.State : (byte)NodeState.NORMAL;

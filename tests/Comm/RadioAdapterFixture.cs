@@ -12,7 +12,7 @@ namespace Tests.Comm
     /// node list of two gateways and four devices, and creates the CommManager the way the
     /// program does (new CommManager, Initialize with a default ComCustomParam).
     /// </summary>
-    public sealed class RadioAdapterFixture : IDisposable
+    public class RadioAdapterFixture : IDisposable
     {
         public readonly int PortNumber;
         public const string NodeList =
@@ -28,13 +28,18 @@ namespace Tests.Comm
         private readonly string m_nodeList;
         public readonly CommManager Comm;
 
-        public RadioAdapterFixture()
+        public RadioAdapterFixture() : this(NodeList)
+        {
+        }
+
+        /// <summary>The stand-in with the given node list.</summary>
+        protected RadioAdapterFixture(string strNodeList)
         {
             PortLock.Acquire();
             PortNumber = FreePortNumber();
             Comm = new CommManager();
             Comm.Initialize(new ComCustomParam());
-            m_nodeList = WriteNodeList();
+            m_nodeList = WriteNodeList(strNodeList);
             m_process = StartPseudoTerminal("\"" + Path.Combine(RepoRoot, "stubs/RadioAdapter/start.sh") + "\" " + PortNumber + " \"" + m_nodeList + "\"",
                 "/dev/ttyUSB" + PortNumber);
         }
@@ -44,10 +49,10 @@ namespace Tests.Comm
             get { return Path.GetFullPath(Path.Combine(Path.GetDirectoryName(typeof(RadioAdapterFixture).Assembly.Location), "..")); }
         }
 
-        private static string WriteNodeList()
+        private static string WriteNodeList(string strNodeList)
         {
             string path = Path.Combine(Path.GetTempPath(), "comm-tests-nodes-" + Process.GetCurrentProcess().Id + ".txt");
-            File.WriteAllText(path, NodeList);
+            File.WriteAllText(path, strNodeList);
             return path;
         }
 

@@ -39,7 +39,10 @@ namespace Tests.PreComm
         {
             if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null)
                 System.IO.File.AppendAllText("/tmp/forms.log", string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))) + "\n");
-            foreach (Form form in Application.OpenForms.Cast<Form>().ToList())
+            List<Form> open = Application.OpenForms.Cast<Form>().ToList();
+            // A dialog closed and shown again (the same form) is answered again.
+            m_handled.RemoveWhere(f => !open.Contains(f));
+            foreach (Form form in open)
             {
                 if (m_handled.Contains(form) || !form.Visible) continue;
                 string type = form.GetType().Name;

@@ -11,7 +11,7 @@ namespace Tests.Plugin
 {
     /// <summary>
     /// Job 1 from the program's start (Config.config, the wireless plug-in and the host's project
-    /// manager): a jobsite created on the start screens, its location edited, closed and opened again.
+    /// manager): a jobsite created on the start screens, its location edited and saved, closed and opened again.
     /// </summary>
     public class JobsiteTests
     {
@@ -165,12 +165,15 @@ namespace Tests.Plugin
             BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
             string strCreated = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString();
             string strLocation = Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text;
-            // The jobsite screen: location edited, saved, the jobsite closed.
+            // The jobsite screen: location edited and saved (the file as Save Changes leaves it is
+            // copied and opened after the jobsite is closed).
             Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text = "Hall B";
             Click(objStart, "buttonSave");
+            string strSaved = Path.Combine(strFolder, "Saved.mdb");
+            File.Copy(strPath, strSaved);
             Click(objStart, "buttonClose");
             string strClosed = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString();
-            AnswerNextFileDialog(strPath);
+            AnswerNextFileDialog(strSaved);
             Click(objStart, "buttonOpen");
             return new[] { strCreated, strLocation, strClosed, Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), Find<TextBox>(objStart, c => c.Name == "textBoxLocation").Text };
         }

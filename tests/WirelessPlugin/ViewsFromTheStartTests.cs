@@ -15,22 +15,31 @@ namespace Tests.Plugin
     /// jobsite made on the start screens, the communicator on the radio adapter stand-in's nodes),
     /// chosen on the menus and the toolbar as a user does.
     /// </summary>
-    public class ViewsFromTheStartTests : IClassFixture<RadioAdapterFixture>
+    public class ViewsFromTheStartTests : IClassFixture<ViewsFromTheStartTests.NodesFixture>
     {
-        public ViewsFromTheStartTests(RadioAdapterFixture radio)
+        public ViewsFromTheStartTests(NodesFixture radio)
         {
         }
 
+        /// <summary>The stand-in with the node list it ships with (stubs/RadioAdapter/nodes.txt), whose device types the communicator names.</summary>
+        public class NodesFixture : RadioAdapterFixture
+        {
+            public NodesFixture() : base(System.IO.File.ReadAllText(System.IO.Path.Combine(RepoRoot, "stubs/RadioAdapter/nodes.txt")))
+            {
+            }
+        }
+
         /// <summary>
-        /// Screen > Site Survey (Communicator), Screen > Profile Assignment (Communicator), Screen >
-        /// Diagnostics and the toolbar's site survey each load the communicator anew with that
-        /// screen beside its list.
+        /// The communicator takes the jobsite's region from the adapter's own scan record (the
+        /// stand-in's node list: NA, 36 channels); Screen > Site Survey (Communicator), Screen >
+        /// Profile Assignment (Communicator), Screen > Diagnostics and the toolbar's site survey
+        /// each load the communicator anew with that screen beside its list.
         /// </summary>
         [Fact]
         public void Screens_open_from_the_menus_and_toolbar()
         {
             string[] result = PreCommProgram.Run(OpenScreens);
-            Assert.Equal(new[] { "Site Survey (Communicator): uCtrlSiteSurvey", "Profile Assignment (Communicator): uctrlPreCommn",
+            Assert.Equal(new[] { "region 1, 36 channels", "Site Survey (Communicator): uCtrlSiteSurvey", "Profile Assignment (Communicator): uctrlPreCommn",
                 "Diagnostics: NetworkTopologyDetailed", "2103: uCtrlSiteSurvey" }, result);
         }
 
@@ -41,6 +50,7 @@ namespace Tests.Plugin
                 program.CreateJobsite(user, "Site1");
                 program.OpenCommunicator(user);
                 List<string> seen = new List<string>();
+                seen.Add("region " + WirelessPlugin.GetJobsiteRegionCode() + ", " + WirelessPlugin.IMAXChannels + " channels");
                 foreach (string strItem in new[] { "Site Survey (Communicator)", "Profile Assignment (Communicator)", "Diagnostics" })
                 {
                     MenuItem(program, strItem).PerformClick();
@@ -50,6 +60,140 @@ namespace Tests.Plugin
                 seen.Add("2103: " + ScreenShown());
                 return seen.ToArray();
             }
+        }
+
+        /// <summary>
+        /// The communicator's commands from the start, on the profile assignment screen: two
+        /// devices ticked in the list join the screen's selection and are reset from the list's
+        /// menu; a ticked gateway's lock asks its password (a wrong one refused), sets a new one and
+        /// locks it; it unlocks, locks again (its password known now) and, locked, is reset.
+        /// </summary>
+        [Fact]
+        public void Resets_passwords_and_gateway_locks_from_the_communicators_menu()
+        {
+            string[] result = PreCommProgram.Run(Commands);
+            Assert.Equal(new[] { "selected 200002,200004", "reset 200002 Successful, 200004 Successful",
+                "Incorrect password.", "Gateway locked successfully.", "Gateway unlocked successfully.", "Gateway locked successfully.", "reset 100002 Successful" }, result);
+        }
+
+        private static string[] Commands(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+                ScreenShown();
+                ScanForm objScanForm = WirelessPlugin.objScanForm;
+                List<string> lstResets = new List<string>();
+                objScanForm.mHandler.UpdateResetProgressEvent += (sender, e) => lstResets.Add(e.strSerialNo + " " + e.Result);
+                List<string> seen = new List<string>();
+
+                Tick("200002");
+                Tick("200004");
+                seen.Add("selected " + string.Join(",", PreCommTests.AllControls(objScanForm.uctrlPreComm).OfType<ListBox>().Single().Items.Cast<object>()));
+                Command("Reset");
+                PreCommHost.WaitFor(() => lstResets.Count == 2, 30000);
+                seen.Add("reset " + string.Join(", ", lstResets));
+                Tick("200002");
+                Tick("200004");
+
+                int nMessages = user.Messages.Count;
+                Tick("100002");
+                user.Answer("PasswordForm", Type("wrong-pass"));
+                Command("Lock Gateway");
+                user.Answer("PasswordForm", Type("8765"));
+                user.Answer("GatewayLock", Type("Site#2"));
+                Command("Lock Gateway");
+                Command("Unlock Gateway");
+                user.Answer("GatewayLock", Type("Site#3"));
+                Command("Lock Gateway");
+                lstResets.Clear();
+                Command("Reset");
+                PreCommHost.WaitFor(() => lstResets.Count == 1, 30000);
+                seen.AddRange(user.Messages.Skip(nMessages));
+                seen.Add("reset " + string.Join(", ", lstResets));
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// The communicator's scan is kept in the jobsite: the program closed with the communicator
+        /// open, the jobsite opened again in a new start lists the scanned nodes as soon as the
+        /// communicator opens, before any scan.
+        /// </summary>
+        [Fact]
+        public void Scan_is_found_again_after_reopening_the_jobsite()
+        {
+            try
+            {
+                PreCommProgram.Run(ScanAndQuit);
+                string[] result = PreCommProgram.Run(ReopenScan);
+                Assert.Equal(new[] { "100001 100002 200001 200002 200003 200004" }, result);
+            }
+            finally
+            {
+                System.IO.File.Delete(SavedJobsite);
+            }
+        }
+
+        private static readonly string SavedJobsite = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "ViewsScan.mdb");
+
+        private static string[] ScanAndQuit(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                program.MainFrame.Close();
+                System.IO.File.Copy(System.IO.Path.Combine(program.Folder, "Site1.mdb"), SavedJobsite, true);
+                return new string[0];
+            }
+        }
+
+        private static string[] ReopenScan(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                Control objStart = WirelessPlugin.objBaseFormTillDatabaseOp;
+                PreCommHost.Find<Button>(objStart, "buttonStart").PerformClick();
+                user.Answer("SaveFileDialog", form =>
+                {
+                    PreCommTests.AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = SavedJobsite;
+                    Button objOpen = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open");
+                    typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objOpen, new object[] { EventArgs.Empty });
+                });
+                PreCommHost.Find<Button>(objStart, "buttonOpen").PerformClick();
+                PreCommHost.Find<Button>(objStart, "buttonContinue").PerformClick();
+                WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
+                return new[] { string.Join(" ", WirelessPlugin.objScanForm.lstGUINodesOutOfRange.Select(n => n.SerialNo).Distinct().OrderBy(n => n)) };
+            }
+        }
+
+        /// <summary>A command of the communicator's menu (the one its list opens).</summary>
+        private static void Command(string strText)
+        {
+            PreCommHost.Field<DataGridView>(WirelessPlugin.objScanForm, "gridCommunicator").ContextMenuStrip.Items.Cast<ToolStripItem>().First(i => i.Text == strText).PerformClick();
+        }
+
+        /// <summary>Types the text into each box of a dialog and presses its first button.</summary>
+        private static Action<Form> Type(string strText)
+        {
+            return form =>
+            {
+                foreach (TextBox objBox in PreCommTests.AllControls(form).OfType<TextBox>()) objBox.Text = strText;
+                PreCommTests.AllControls(form).OfType<Button>().First().PerformClick();
+            };
+        }
+
+        /// <summary>Ticks a node in the communicator's list: a click on its row's first cell.</summary>
+        internal static void Tick(string strSerial)
+        {
+            DataGridView objGrid = PreCommHost.Field<DataGridView>(WirelessPlugin.objScanForm, "gridCommunicator");
+            Func<DataGridViewRow> fnRow = () => objGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells["colSerialNumber"].Value) == strSerial);
+            PreCommHost.WaitFor(() => fnRow() != null, 30000);
+            DataGridViewRow objRow = fnRow();
+            typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objGrid, new object[] { new DataGridViewCellEventArgs(0, objRow.Index) });
         }
 
         /// <summary>The item of the main menu with the given text.</summary>

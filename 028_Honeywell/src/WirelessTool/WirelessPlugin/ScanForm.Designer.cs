@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Drawing;
+using System.Linq;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin.Common;
@@ -300,6 +301,77 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         }
 
         /// <summary>
+        /// Resets the ticked nodes to factory default: a ticked gateway (first in the list) through
+        /// the gateway reset, which locks it with a new password first; devices together.
+        /// </summary>
+        private void menuReset_Click(object sender, EventArgs e)
+        {
+            Dictionary<WirelessNode, bool> dctNodes = new Dictionary<WirelessNode, bool>();
+            foreach (WirelessNode wNode in lstGUINodesGateways.FindAll(n => n.bIsSelected).Concat(lstGUINodesInRange.FindAll(n => n.bIsSelected)))
+            {
+                dctNodes.Add(wNode, true);
+            }
+            if (dctNodes.Count == 0)
+            {
+                MessageBox.Show("Tick the nodes to reset in the communicator first.", "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+            resetDevice(ref dctNodes);
+        }
+
+        /// <summary>
+        /// Locks the ticked gateway, once its password is verified, with the new password the user
+        /// sets (the password is changed first).
+        /// </summary>
+        private void menuLockGateway_Click(object sender, EventArgs e)
+        {
+            WirelessNode wNode = getTickedGatewayWithAccess();
+            if (wNode == null)
+            {
+                return;
+            }
+            if (objLockGateway == null)
+            {
+                objLockGateway = new GatewayLock();
+            }
+            objLockGateway.SetNodeAndDisplayForm(wNode, false);
+            if (!objLockGateway.bConfirmedToLock)
+            {
+                return;
+            }
+            if (!changePassword(wNode, objLockGateway.strPasswordEntered))
+            {
+                MessageBox.Show(strLockGatewayErrormessage, "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            else if (LockUnlockGateway(wNode, true) == 0)
+            {
+                LockUnLockCommonTracker.Instance.AddToLockingTracker(wNode.SerialNo, true);
+            }
+        }
+
+        /// <summary>Unlocks the ticked gateway once its password is verified.</summary>
+        private void menuUnlockGateway_Click(object sender, EventArgs e)
+        {
+            WirelessNode wNode = getTickedGatewayWithAccess();
+            if (wNode != null)
+            {
+                LockUnlockGateway(wNode, false);
+            }
+        }
+
+        /// <summary>The gateway ticked in the list, once the user is let in to it (its password); else null.</summary>
+        private WirelessNode getTickedGatewayWithAccess()
+        {
+            WirelessNode wNode = lstGUINodesGateways.Find(n => n.bIsSelected);
+            if (wNode == null)
+            {
+                MessageBox.Show("Tick a gateway in the communicator first.", "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return null;
+            }
+            return objPasswordManagement.AllowAccess(wNode) ? wNode : null;
+        }
+
+        /// <summary>
         /// Runs the over-the-mesh update of each device in turn: its RF image, then its SLC image
         /// when the RF step gave no error. Each device's status is written back into the list.
         /// The result is the last error, or 0.
@@ -450,6 +522,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             this.gridCommunicator.Scroll += new ScrollEventHandler(this.gridCommunicator_Scroll);
             this.gridCommunicator.MouseDown += new MouseEventHandler(this.GridCommunicator_MouseDown);
             this.gridCommunicator.MouseMove += new MouseEventHandler(this.GridCommunicator_MouseMove);
+            // The command menu opens on the list; its commands act on the nodes ticked there.
+            this.gridCommunicator.ContextMenuStrip = this.extraMenuGlobal;
+            this.extraMenuGlobal.Items.Add("Reset", null, new EventHandler(this.menuReset_Click));
+            this.extraMenuGlobal.Items.Add("Lock Gateway", null, new EventHandler(this.menuLockGateway_Click));
+            this.extraMenuGlobal.Items.Add("Unlock Gateway", null, new EventHandler(this.menuUnlockGateway_Click));
 
             // The topology screen's place, left of the communicator (shown for that screen only).
             this.panelChildForAnyCustomWindow.Dock = DockStyle.Left;

@@ -1480,6 +1480,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 		{
 			try
 			{
+				// The communicator's closing puts its scan into the jobsite saved here (its
+				// closing with the main frame's saves nothing).
+				if (ProjectStatus == ProjectStatus.Opened)
+				{
+					closeBackScanScreen();
+				}
 				if (ProjectStatus == ProjectStatus.Opened && m_objIProjectMgr.SaveAllProject())
 				{
 					m_objIToolInfrastructure.ResetAllDeltaChanges();
@@ -2415,6 +2421,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 				return false;
 			try
 			{
+				// The communicator's closing puts its scan into the jobsite saved here.
+				closeBackScanScreen();
 				m_objIProjectMgr.SaveAllProject();
 				m_objIProjectMgr.CloseProject();
 
@@ -2608,6 +2616,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
 			//save location
 			UpdateSiteLocation(jobsiteDesc);
+			m_objIProjectMgr.SaveAllProject();
 
 			return true;
 		}
