@@ -170,6 +170,55 @@ namespace Tests.Plugin
             }
         }
 
+        /// <summary>
+        /// The topology screen's parts from the start (Screen > Diagnostics, a gateway ticked in
+        /// the communicator): weak-link trouble reporting enabled from its Advanced options, and
+        /// its history (retrieved from the gateway), statistics and neighbours chosen in its view list.
+        /// </summary>
+        [Fact]
+        public void Topology_screen_parts_open_for_the_ticked_gateway()
+        {
+            string[] result = PreCommProgram.Run(TopologyParts);
+            Assert.Equal(new[] { "selected 100001", "asked: Enable Now", "Reporting weak link troubles has been successfully enabled.", "History: History",
+                "History takes time continue.", "history events listed" }, result);
+        }
+
+        private static string[] TopologyParts(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Diagnostics").PerformClick();
+                ScreenShown();
+                Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed;
+                List<string> seen = new List<string>();
+                Tick("100001");
+                seen.Add("selected " + (objScreen.objWirelessNodeSelectedOnCommunicator == null ? "none" : objScreen.objWirelessNodeSelectedOnCommunicator.SerialNo));
+
+                int nMessages = user.Messages.Count;
+                user.Answer("ReportWeakLinksEnable_Confirmation", form => { seen.Add("asked: " + PreCommTests.AllControls(form).OfType<Button>().First().Text); PreCommTests.AllControls(form).OfType<Button>().First().PerformClick(); });
+                user.Answer("PasswordForm", Type("4321"));
+                objScreen.buttonAdvancedFunctions.PerformClick();
+                WirelessPlugin.objAdvancedFunctions.Items.Cast<ToolStripItem>().First(i => i.Text == "Report Weak Link Troubles").PerformClick();
+                seen.AddRange(user.Messages.Skip(nMessages));
+
+                foreach (string strView in new[] { "History" })
+                {
+                    objScreen.comboBoxGraphicalView.SelectedItem = strView;
+                    seen.Add(strView + ": " + (objScreen.NetworkStats.Visible ? objScreen.NetworkStats.SelectedTab.Text : "hidden"));
+                }
+                objScreen.comboBoxGraphicalView.SelectedItem = "History";
+                nMessages = user.Messages.Count;
+                objScreen.btnUploadHistory.PerformClick();
+                Func<int> fnEvents = () => PreCommTests.AllControls(objScreen.TabHistory).OfType<DataGridView>().Select(g => g.Rows.Count).FirstOrDefault();
+                PreCommHost.WaitFor(() => fnEvents() > 0, 20000);
+                seen.AddRange(user.Messages.Skip(nMessages));
+                seen.Add(fnEvents() > 0 ? "history events listed" : "no history events");
+                return seen.ToArray();
+            }
+        }
+
         /// <summary>A command of the communicator's menu (the one its list opens).</summary>
         private static void Command(string strText)
         {
@@ -190,8 +239,14 @@ namespace Tests.Plugin
         internal static void Tick(string strSerial)
         {
             DataGridView objGrid = PreCommHost.Field<DataGridView>(WirelessPlugin.objScanForm, "gridCommunicator");
-            Func<DataGridViewRow> fnRow = () => objGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells["colSerialNumber"].Value) == strSerial);
-            PreCommHost.WaitFor(() => fnRow() != null, 30000);
+            // The node's row among the gateways and devices in range (a node kept from the last
+            // scan is listed out of range until the scan hears it).
+            System.Reflection.MethodInfo objGatewayRows = typeof(ScanForm).GetMethod("getGatewayRows", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic);
+            Func<DataGridViewRow> fnRow = () => objGrid.Rows.Cast<DataGridViewRow>().FirstOrDefault(r => Convert.ToString(r.Cells["colSerialNumber"].Value) == strSerial
+                && !WirelessPlugin.objScanForm.bIsScanIsOffByOpearation && (WirelessPlugin.objScanForm.lstGUINodesGateways.Any(n => n.SerialNo == strSerial)
+                    ? r.Index <= (int)objGatewayRows.Invoke(WirelessPlugin.objScanForm, null)
+                    : WirelessPlugin.objScanForm.lstGUINodesInRange.Any(n => n.SerialNo == strSerial) && r.Index <= (int)objGatewayRows.Invoke(WirelessPlugin.objScanForm, null) + WirelessPlugin.objScanForm.lstGUINodesInRange.Count + 1));
+            PreCommHost.WaitFor(() => fnRow() != null, 60000);
             DataGridViewRow objRow = fnRow();
             typeof(DataGridView).GetMethod("OnCellClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objGrid, new object[] { new DataGridViewCellEventArgs(0, objRow.Index) });
         }

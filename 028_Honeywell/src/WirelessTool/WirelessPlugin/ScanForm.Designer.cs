@@ -482,6 +482,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             this.btnScanOn.Text = "Scan";
             this.btnScanOn.TextImageRelation = TextImageRelation.ImageBeforeText;
             this.btnScanOn.Click += new EventHandler(this.btnScanOn_Click);
+            this.btnScanOn.Click += new EventHandler(this.chkScanOn_Click);
 
             this.labelUSBConnectionStatus.Dock = DockStyle.Top;
             this.labelUSBConnectionStatus.Height = 22;

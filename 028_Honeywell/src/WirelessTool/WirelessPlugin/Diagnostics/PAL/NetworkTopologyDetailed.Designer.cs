@@ -241,6 +241,20 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         private System.Windows.Forms.TabPage tabPageNeighbors;
         private System.ComponentModel.IContainer components = null;
         private ToolOptionsHolder objToolOptions;
+        /// <summary>The view choice and the topology commands, above the topology.</summary>
+        private System.Windows.Forms.FlowLayoutPanel panelTopologyCommands;
+        public System.Windows.Forms.Button buttonNormal;
+        public System.Windows.Forms.Button buttonPan;
+        public System.Windows.Forms.Button buttonResetView;
+        public System.Windows.Forms.Button buttonUndo;
+        public System.Windows.Forms.Button buttonSearch;
+        public System.Windows.Forms.Button buttonScreenshot;
+        public System.Windows.Forms.Button buttonSilence;
+        public System.Windows.Forms.Button buttonCollapse;
+        public System.Windows.Forms.Button buttonTraffic;
+        public System.Windows.Forms.Button buttonShowHideTabControl;
+        public System.Windows.Forms.ComboBox comboBoxAdvancedFunctions;
+        public System.Windows.Forms.Button btnUploadHistory;
 
         /// <summary>Whether the RSSI values are shown on the links.</summary>
         public bool RSSIVisibilityStatus { get { return checkBoxRSSI.Checked; } }
@@ -392,6 +406,19 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.tabPageStatistics = new System.Windows.Forms.TabPage();
             this.tabPageNeighbors = new System.Windows.Forms.TabPage();
             this.networkStatHolder = new NetworkStatisticsHolder();
+            this.panelTopologyCommands = new System.Windows.Forms.FlowLayoutPanel();
+            this.buttonNormal = new System.Windows.Forms.Button { Text = "Normal", AutoSize = true };
+            this.buttonPan = new System.Windows.Forms.Button { Text = "Pan", AutoSize = true };
+            this.buttonResetView = new System.Windows.Forms.Button { Text = "Reset View", AutoSize = true };
+            this.buttonUndo = new System.Windows.Forms.Button { Text = "Undo", AutoSize = true };
+            this.buttonSearch = new System.Windows.Forms.Button { Text = "Search", AutoSize = true };
+            this.buttonScreenshot = new System.Windows.Forms.Button { Text = "Screenshot", AutoSize = true };
+            this.buttonSilence = new System.Windows.Forms.Button { Text = "Silence", AutoSize = true };
+            this.buttonCollapse = new System.Windows.Forms.Button { Text = "Collapse", AutoSize = true };
+            this.buttonTraffic = new System.Windows.Forms.Button { Text = "Traffic", AutoSize = true };
+            this.buttonShowHideTabControl = new System.Windows.Forms.Button { Text = strHideTabControlText, AutoSize = true };
+            this.comboBoxAdvancedFunctions = new System.Windows.Forms.ComboBox { DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList };
+            this.btnUploadHistory = new System.Windows.Forms.Button { Text = "Retrieve History", Dock = System.Windows.Forms.DockStyle.Bottom };
             this.SuspendLayout();
             this.btnExport.Name = "btnExport";
             this.btnExportNeighbourData.Name = "btnExportNeighbourData";
@@ -671,6 +698,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.textBoxHidingText.Visible = false;
             this.lstLiveEvents.Dock = System.Windows.Forms.DockStyle.Fill;
             this.comboBoxGraphicalView.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
+            // The views comboBoxGraphicalView_SelectedIndexChanged shows: the topology, then the
+            // NetworkStats tabs (history, statistics, neighbours).
+            this.comboBoxGraphicalView.Items.AddRange(new object[] { "Topology", "History", "Statistics", "Neighbors" });
+            this.comboBoxGraphicalView.SelectedIndex = 0;
             this.btnExport.Text = "Export";
             this.btnExport.Dock = System.Windows.Forms.DockStyle.Bottom;
             this.btnSaveStatsData.Text = "Save";
@@ -995,7 +1026,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.panTopBannerFullScreen.Controls.Add(this.linkLabelDetailedView);
             this.panTopBannerFullScreen.Controls.Add(this.lnklblShowWindow);
             this.panTopBannerFullScreen.Controls.Add(this.nwStatfullScreenLink);
-            this.panTopBannerFullScreen.Controls.Add(this.comboBoxGraphicalView);
+            this.panelTopologyCommands.Dock = System.Windows.Forms.DockStyle.Top;
+            this.panelTopologyCommands.AutoSize = true;
+            this.panelTopologyCommands.Controls.AddRange(new System.Windows.Forms.Control[] { this.comboBoxGraphicalView, this.buttonNormal, this.buttonPan,
+                this.buttonResetView, this.buttonUndo, this.buttonSearch, this.buttonScreenshot, this.buttonSilence, this.buttonCollapse, this.buttonTraffic,
+                this.buttonShowHideTabControl, this.comboBoxAdvancedFunctions });
+            this.TabHistory.Controls.Add(this.btnUploadHistory);
             this.panelCheckboxes.Controls.Add(this.checkBoxBattery);
             this.panelCheckboxes.Controls.Add(this.checkBoxChildToParent);
             this.panelCheckboxes.Controls.Add(this.checkBoxDeviceType);
@@ -1009,6 +1045,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.Controls.Add(this.NetworkStats);
             this.Controls.Add(this.panelLegend);
             this.Controls.Add(this.panelCheckboxes);
+            this.Controls.Add(this.panelTopologyCommands);
             this.Controls.Add(this.panTopBannerFullScreen);
             this.Controls.Add(this.panHelp);
             this.Controls.Add(this.panQuickHelp);
@@ -1032,6 +1069,25 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             this.nwStatfullScreenLink.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.nwStatfullScreenLink_LinkClicked);
             this.lnklblShowWindow.LinkClicked += new System.Windows.Forms.LinkLabelLinkClickedEventHandler(this.lnklblShowWindow_LinkClicked);
             this.NetworkStats.SelectedIndexChanged += new System.EventHandler(this.NetworkStats_SelectedIndexChanged);
+            this.comboBoxGraphicalView.SelectedIndexChanged += new System.EventHandler(this.comboBoxGraphicalView_SelectedIndexChanged);
+            this.comboBoxAdvancedFunctions.SelectedIndexChanged += new System.EventHandler(this.comboBoxAdvancedFunctions_SelectedIndexChanged);
+            this.buttonNormal.Click += new System.EventHandler(this.buttonNormal_Click);
+            this.buttonPan.Click += new System.EventHandler(this.buttonPan_Click);
+            this.buttonResetView.Click += new System.EventHandler(this.buttonResetView_Click);
+            this.buttonUndo.Click += new System.EventHandler(this.buttonUndo_Click);
+            this.buttonSearch.Click += new System.EventHandler(this.buttonSearch_Click);
+            this.buttonScreenshot.Click += new System.EventHandler(this.buttonScreenshot_Click);
+            this.buttonSilence.Click += new System.EventHandler(this.buttonSilence_Click);
+            this.buttonCollapse.Click += new System.EventHandler(this.buttonCollapse_Click);
+            this.buttonTraffic.Click += new System.EventHandler(this.buttonTraffic_Click);
+            this.buttonShowHideTabControl.Click += new System.EventHandler(this.buttonShowHideTabControl_Click);
+            this.btnUploadHistory.Click += new System.EventHandler(this.btnUploadHistory_Click);
+            this.TabCTRLTopology.Click += new System.EventHandler(this.TabCTRLTopology_Click);
+            this.NetworkStats.Click += new System.EventHandler(this.tabControl1_Click);
+            this.tabControlProp.Click += new System.EventHandler(this.tabControl2_Click);
+            this.tabPageProperties.Click += new System.EventHandler(this.tabPage1_Click);
+            // The gateway's advanced options: traffic and the trouble reporting.
+            this.buttonAdvancedFunctions.Click += delegate { WirelessPlugin.objAdvancedFunctions.Show(this.buttonAdvancedFunctions, 0, this.buttonAdvancedFunctions.Height); };
             this.ClientSize = new System.Drawing.Size(1000, 700);
             this.Name = "NetworkTopologyDetailed";
             this.Text = "Network Topology";
