@@ -149,10 +149,14 @@ namespace ToolFramework
                 m_objIReportMgr.Localize(m_objCultureInfo, m_objRM);
                 m_objIReportMgr.Initialize();
 
-                // The user manager asks the loaded plug-in whether it supports user management.
+                // The user manager asks the loaded plug-in whether it supports user management;
+                // when it does, the user logs on first (a cancelled log-on ends the start).
                 m_objIUserMgr.Connect(this);
                 m_objIUserMgr.Localize(m_objCultureInfo, m_objRM);
-                m_objIUserMgr.Initialize();
+                if (m_objIUserMgr.Initialize())
+                {
+                    bRet = m_objIUserMgr.LogOn(true);
+                }
 
                 m_objIHelpMgr.Connect(this);
                 m_objIHelpMgr.Localize(m_objCultureInfo, m_objRM);

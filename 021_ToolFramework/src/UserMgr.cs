@@ -207,6 +207,11 @@ namespace ToolFramework
                 if (m_objIPlugin.IsUserManagementSupported())
                 {
                     m_bIsUserMgmtNeeded = true;
+                    // The main frame raises these from its user-management menu items.
+                    foreach (string strEvent in new string[] { "LogOn", "LogOff", "ConfigureUsersAndRoles", "ChangePassword" })
+                    {
+                        m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent(strEvent, new TFEvent(EventHandler));
+                    }
                 }
                 else
                 {
@@ -632,7 +637,7 @@ namespace ToolFramework
                 ArrayList arrlstChild = new ArrayList();
 
                 // Get Child Entities
-                arrlstChild = m_objIEntityMgr.GetChildCollection(objEntity.EntityTypeCode.ToString());
+                arrlstChild = m_objIEntityMgr.GetAllChildEntityTypes(objEntity);
                 User_Management_Screens.CEntityInfo objCEntityInfo;
 
                 // Only Entites with  Access Control
@@ -1805,6 +1810,7 @@ namespace ToolFramework
                 EntityEventArgs objEventArgs1 = new EntityEventArgs();
                 objEventArgs1.EventCode = Convert.ToInt32(enumToolFrameWork.CloseFile);
                 objEventArgs1.EventName = "CloseFile";
+                m_objIToolInfrastructure.GetIMemoryMgr().SetEventContext(objEventArgs1);
                 m_objIToolInfrastructure.GetIToolEventMgr().RaiseEvent(null, objEventArgs1);
 
                 //get the context set during delta check of closefile,                
@@ -1906,6 +1912,21 @@ namespace ToolFramework
         * *******************************************************************/
         public void EventHandler(object sender, EntityEventArgs args)
         {
+            switch (args.EventName)
+            {
+                case "LogOn":
+                    LogOn(false);
+                    break;
+                case "LogOff":
+                    LogOff();
+                    break;
+                case "ConfigureUsersAndRoles":
+                    ConfigureUsersAndRoles();
+                    break;
+                case "ChangePassword":
+                    ChangePassword();
+                    break;
+            }
         }
         /******************************************************************
         * Method Name	: IsInUse
