@@ -90,6 +90,11 @@ namespace  ToolFramework
                         {
                             m_objLicenseMgr = new LicenseManagerClass();
                             m_bIsLicenseNeeded = true;
+                            // The main frame raises these from the License Management menu.
+                            foreach (string strEvent in new string[] { "GenerateMachineInformation", "InstallLicense", "TerminateLicense" })
+                            {
+                                m_objIToolInfrastructure.GetIToolEventMgr().SubscribeEvent(strEvent, new TFEvent(EventHandler));
+                            }
                         }
                         else
                         {
@@ -1044,6 +1049,18 @@ namespace  ToolFramework
 
         public void EventHandler(object sender, EntityEventArgs args)
         {
+            switch (args.EventName)
+            {
+                case "GenerateMachineInformation":
+                    GenerateHostID();
+                    break;
+                case "InstallLicense":
+                    InstallLicense();
+                    break;
+                case "TerminateLicense":
+                    TerminateLicense();
+                    break;
+            }
         }
 
         #endregion
