@@ -267,7 +267,7 @@ namespace User_Management_Screens
                         strGroup = strGroup + objUser.m_stGroupID[i].bstrEntityName + strSeperator;
                     }
 
-                    for(int i=0; i < m_parentForm.GetCount(objUser.m_stGroupID);i++)
+                    for(int i=0; i < m_parentForm.GetCount(objUser.m_stRoleID);i++)
                     {
                         strRole = strRole + objUser.m_stRoleID[i].bstrEntityName + strSeperator;
                     }
