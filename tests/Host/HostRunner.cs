@@ -14,7 +14,12 @@ namespace ToolFramework.Tests
     /// </summary>
     public static class Host
     {
-        public static string[] Run(Func<HostRunner, string[]> fnJob)
+        /// <param name="strConfig">The configuration; with none the job starts the program itself
+        /// (HostRunner.Start), so that it can first answer the dialogs of the start.</param>
+        /// <param name="bUnload">False leaves the domain to the end of the process, for a job whose
+        /// forms Mono cannot finalize (the users-and-roles screens: their MDI child forms are owned
+        /// forms too, and Mono's Form finalizer then fails).</param>
+        public static string[] Run(Func<HostRunner, string[]> fnJob, string strConfig = "HostTest.config", bool bUnload = true)
         {
             AppDomainSetup objSetup = new AppDomainSetup();
             objSetup.ApplicationBase = Path.GetDirectoryName(typeof(Host).Assembly.Location);
@@ -22,11 +27,14 @@ namespace ToolFramework.Tests
             try
             {
                 HostRunner objRunner = (HostRunner)objDomain.CreateInstanceAndUnwrap(typeof(HostRunner).Assembly.FullName, typeof(HostRunner).FullName);
-                return objRunner.Run(fnJob.Method.DeclaringType.FullName, fnJob.Method.Name);
+                return objRunner.Run(fnJob.Method.DeclaringType.FullName, fnJob.Method.Name, strConfig);
             }
             finally
             {
-                AppDomain.Unload(objDomain);
+                if (bUnload)
+                {
+                    AppDomain.Unload(objDomain);
+                }
             }
         }
     }
@@ -40,17 +48,14 @@ namespace ToolFramework.Tests
         public IProjectMgr ProjectMgr { get { return Infrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr(); } }
 
         /// <summary>
-        /// Starts the program as Program.Main does (with HostTest.config) and runs the job, a
-        /// static method of the test class, in a fresh folder for its project files.
+        /// Starts the program as Program.Main does (with the configuration given) and runs the
+        /// job, a static method of the test class, in a fresh folder for its project files.
         /// </summary>
-        public string[] Run(string strType, string strMethod)
+        public string[] Run(string strType, string strMethod, string strConfig)
         {
             Folder = Path.Combine(Path.GetTempPath(), "HostTest_" + Guid.NewGuid().ToString("N"));
             Directory.CreateDirectory(Folder);
-            MainFrame = new MainFrame();
-            Infrastructure = new ToolInfrastructure("HostTest.config");
-            Infrastructure.Connect(new string[0], MainFrame);
-            if (!Infrastructure.Initialize())
+            if (strConfig != null && !Start(strConfig))
             {
                 return new[] { "start failed" };
             }
@@ -64,6 +69,15 @@ namespace ToolFramework.Tests
                 ProjectMgr.CloseProject();
                 MainFrame.Dispose();
             }
+        }
+
+        /// <summary>The program's start as Program.Main runs it, with the given configuration.</summary>
+        public bool Start(string strConfig)
+        {
+            MainFrame = new MainFrame();
+            Infrastructure = new ToolInfrastructure(strConfig);
+            Infrastructure.Connect(new string[0], MainFrame);
+            return Infrastructure.Initialize();
         }
 
         /// <summary>

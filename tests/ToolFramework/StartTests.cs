@@ -62,7 +62,7 @@ namespace ToolFramework.Tests
             XmlDocument objTDL = new XmlDocument();
             objTDL.Load(new MemoryStream((byte[])objRM.GetObject(objToolInfrastructure.GetIConfigMgr().GetFrameworkTDLFilePath())));
             string[] arrTDLMenus = objTDL.SelectNodes("//Menus/Menu/MenuText").Cast<XmlNode>().Select(n => n.Attributes["Localize"] != null ? objRM.GetString(n.InnerText) : n.InnerText).ToArray();
-            string[] arrTDLItems = objTDL.SelectNodes("//Menus/Menu/MenuItem/MenuText").Cast<XmlNode>().Select(n => objRM.GetString(n.InnerText)).ToArray();
+            string[] arrTDLItems = objTDL.SelectNodes("//Menus/Menu/MenuItem/MenuText").Cast<XmlNode>().Select(n => n.Attributes["Localize"] != null ? objRM.GetString(n.InnerText) : n.InnerText).ToArray();
 
             string[] arrMenus = new string[0];
             string[] arrItems = new string[0];
