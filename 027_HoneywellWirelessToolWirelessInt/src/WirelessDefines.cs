@@ -478,7 +478,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
     {
         /// <summary>
         /// FactoryFresh through SLOTREJECTED count up from 1 to 10, then values jump to 11, 13 and
-        /// 100. The value 12 is not used.
+        /// 100. A scanned node's state is the low 4 bits of its scan record (0 to 15), so the
+        /// states the pre-commissioning view acts on (FN_PRECOMMISSIONED, FN_COMMISSIONED,
+        /// FN_OPERATIONAL) take the free values 12, 14 and 15.
         /// </summary>
         Unknown = 0,
         FactoryFresh,
@@ -504,9 +506,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         Rescue = 107,
         NotSet = 108,
         PreConfigurableState = 109,
-        FN_PRECOMMISSIONED = 110,
-        FN_COMMISSIONED = 111,
-        FN_OPERATIONAL = 112,
+        FN_PRECOMMISSIONED = 12,
+        FN_COMMISSIONED = 14,
+        FN_OPERATIONAL = 15,
         FN_FACTORYFRESH = 113,
         NEW = 114,
         TESTED = 115,
@@ -653,7 +655,6 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         SounderBeacon = 0x19C,
         PulseSounder = 0x19D,
         LCDUI = 0x1F,
-        WIRELESS_BI_SIREN = 0x20,
         HFNode = 0x21,
         Sniffer = 0x22,
         LinkTest = 0x23,

@@ -239,7 +239,7 @@ namespace RadioAdapter
             else if (type == MessageType.SEND_PROFILE)
             {
                 node.Profile = payload;
-                node.State = NodeState.PreCommissioned;
+                node.State = NodeState.FN_PRECOMMISSIONED;
                 Write(true, NodeFrame((byte)MessageType.CONFIGURATION_REPLY, node, new byte[] { 1 }));
             }
             else if (type == MessageType.RETRIEVE_PROFILE)

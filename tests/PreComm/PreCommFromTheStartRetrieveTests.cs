@@ -28,8 +28,7 @@ namespace Tests.PreComm
         /// password when a profile is sent to it; the plug-in's own dialog (UserAuthenticationForm,
         /// verifying over the plug-in's comm manager against the stand-in) refuses a wrong one, and
         /// the send is not made; with the right one the profile is sent. Retrieve, offered then,
-        /// reads the profile back and adds it to the list. (Reset needs a node in an FN_ state,
-        /// which no scan from the start gives.)
+        /// reads the profile back and adds it to the list.
         /// </summary>
         [Fact]
         public void AuthenticateAndRetrieve_FromTheStart()
@@ -158,7 +157,7 @@ namespace Tests.PreComm
         /// Types the password into the plug-in's authentication dialog and presses OK; a refused one
         /// closes the dialog (the operation is then not made).
         /// </summary>
-        private static Action<Form> Password(string password)
+        internal static Action<Form> Password(string password)
         {
             return form =>
             {

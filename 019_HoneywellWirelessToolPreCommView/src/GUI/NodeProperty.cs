@@ -227,7 +227,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
 
             cmbCountry.Text = "";
 
-            // Default band string used for siren nodes whose stored FrequencyBand is empty.
+            // Default band string used for FNM225A nodes whose stored FrequencyBand is empty.
             defaultFrequency = Frequency.ToString(regiondetails.lstFrequencies);
 
             // Moves the Generate button into the security key box as a 25-pixel "..." button
@@ -503,9 +503,9 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 btnConfigure.Enabled = bState;
             }
 
-            // Must stay after the mode block. It disables every siren-only control for other node
+            // Must stay after the mode block. It disables every FNM225A-only control for other node
             // types, even where the basic-mode branch has just enabled brand and panel type.
-            if (objNodeTypeCurrent != NodeType.WIRELESS_BI_SIREN)
+            if (objNodeTypeCurrent != NodeType.FNM225A)
             {
                 comboBoxFirePanelBrand.Enabled = false;
                 cmbPanelType.Enabled = false;
@@ -589,7 +589,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
 
 
                     LoadFirePanelBrandComboItems();
-                    if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                    if (objNodeType == NodeType.FNM225A)
                     {
                         if (m_objCurrentNode.GetPropertyValue("FirePanelBrand") != null && m_objCurrentNode.GetPropertyValue("FirePanelBrand") != string.Empty)
                         {
@@ -605,7 +605,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                         }
                     }
 
-                    if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                    if (objNodeType == NodeType.FNM225A)
                     {
                         // Any stored value other than "YES", in any letter case, is treated as
                         // daylight saving disabled.
@@ -630,7 +630,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                         EnableDisableDayLightSavingTextboxes(radioButtonDLEnable.Checked);
                     }
 
-                    if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                    if (objNodeType == NodeType.FNM225A)
                     {
                         try
                         {
@@ -661,9 +661,9 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
 
                     }
 
-                    if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                    if (objNodeType == NodeType.FNM225A)
                     {
-                        // Panel type is set again here, after the brand is final, for every siren
+                        // Panel type is set again here, after the brand is final, for every FNM225A
                         // node. This includes one with no stored brand, where the list may be
                         // empty or left from the previous brand.
                         cmbPanelType.Text = ToolGlobals.GetPanelTypeDisplayStringFromDatabaseString(m_objCurrentNode.GetPropertyValue("PanelType"),
@@ -715,12 +715,12 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     }
 
                    
-                    if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                    if (objNodeType == NodeType.FNM225A)
                     {
                         freqStringFromDatabase = m_objCurrentNode.GetPropertyValue("FrequencyBand");
                         if (freqStringFromDatabase == string.Empty || freqStringFromDatabase == null)
                         {
-                            // A siren with no stored frequency band falls back to the region's
+                            // An FNM225A with no stored frequency band falls back to the region's
                             // default band list built in the constructor.
                             freqStringFromDatabase = defaultFrequency;
                         }
@@ -808,7 +808,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         public bool ApplyChanges()
         {
             // Writes the control values into the node entity, then pushes the profile to the
-            // hosting MainContainer. If a step throws, for example when a siren has no panel type
+            // hosting MainContainer. If a step throws, for example when an FNM225A has no panel type
             // or brand selected, the properties written before it stay set on the node and the
             // method returns false.
             string METHOD_NAME = "ApplyChanges";
@@ -825,13 +825,13 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 // combo directly.
                 m_objCurrentNode.SetPropertyValue("Country", m_objSelectedcountry.ToString());
 
-                if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                if (objNodeType == NodeType.FNM225A)
                 {
                     m_objCurrentNode.SetPropertyValue("PanelType",
                                                       ToolGlobals.GetPanelTypeDatabaseStringFromDisplayString(cmbPanelType.SelectedItem.ToString(),comboBoxFirePanelBrand.SelectedItem.ToString()));
                 }
 
-                if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                if (objNodeType == NodeType.FNM225A)
                 {
                     m_objCurrentNode.SetPropertyValue("FrequencyBand", Frequency.ToString(m_objCurrentFreqSettings));
                 }
@@ -846,7 +846,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     m_objCurrentNode.SetPropertyValue("MeshNetworkType", string.Empty);
                 }
 
-                if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                if (objNodeType == NodeType.FNM225A)
                 {
                     if (comboBoxFirePanelBrand.SelectedItem != null && !comboBoxFirePanelBrand.SelectedItem.Equals(string.Empty))
                     {
@@ -859,7 +859,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     }
                 }
 
-                if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                if (objNodeType == NodeType.FNM225A)
                 {
                     if (radioButtonDLEnable.Checked)
                     {
@@ -870,7 +870,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                         m_objCurrentNode.SetPropertyValue("DayLightSavingsEnable", "NO");
                     }
                 }
-                if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                if (objNodeType == NodeType.FNM225A)
                 {
                     m_objCurrentNode.SetPropertyValue("DayLightSavingsStartWeek",
                         ToolGlobals.GetDayLightSavingsWeeksDatabaseOrCommStringFromDisplayString(textBoxStartWeek.Text));
@@ -1137,7 +1137,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             else
             {
                 bool ok = false;
-                if (objNodeType == NodeType.WIRELESS_BI_SIREN)
+                if (objNodeType == NodeType.FNM225A)
                 {
                     if (!dateTimePickerDateTimeSettings.Value.ToString().Equals(string.Empty) && !dateTimePickerOnlyTime.Value.ToString().Equals(string.Empty))
                         ok = true;
@@ -1155,20 +1155,20 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 {
                     ToolGlobals.DisplayMessageToUser(PopupMessages.SELECT_MESH_NETWORK_TYPE, ToolGlobals.DisplayMessageType.ERROR);
                 }
-                else if (objNodeType == NodeType.WIRELESS_BI_SIREN && comboBoxFirePanelBrand.SelectedIndex < 0)
+                else if (objNodeType == NodeType.FNM225A && comboBoxFirePanelBrand.SelectedIndex < 0)
                 {
                     ToolGlobals.DisplayMessageToUser(PopupMessages.SELECT_FIRE_PANEL_BRAND, ToolGlobals.DisplayMessageType.ERROR);
                 }
-                else if (objNodeType == NodeType.WIRELESS_BI_SIREN && cmbPanelType.SelectedIndex < 0)
+                else if (objNodeType == NodeType.FNM225A && cmbPanelType.SelectedIndex < 0)
                 {
                     ToolGlobals.DisplayMessageToUser(PopupMessages.SELECT_PANEL_TYPE, ToolGlobals.DisplayMessageType.ERROR);
                 }
-                else if (objNodeType == NodeType.WIRELESS_BI_SIREN && radioButtonDLEnable.Checked && (textBoxStartWeek.Text.Equals(string.Empty) || textBoxStartMonth.Text.Equals(string.Empty) 
+                else if (objNodeType == NodeType.FNM225A && radioButtonDLEnable.Checked && (textBoxStartWeek.Text.Equals(string.Empty) || textBoxStartMonth.Text.Equals(string.Empty) 
                     || textBoxEndWeek.Text.Equals(string.Empty) || textBoxEndMonth.Text.Equals(string.Empty)))
                 {
                     ToolGlobals.DisplayMessageToUser(PopupMessages.DAY_LIGHT_SAVINGS_TEXTBOXES_EMPTY, ToolGlobals.DisplayMessageType.ERROR);
                 }
-                else if (objNodeType == NodeType.WIRELESS_BI_SIREN && !ToolGlobals.bUserConfiguredFrequencies 
+                else if (objNodeType == NodeType.FNM225A && !ToolGlobals.bUserConfiguredFrequencies 
                     && (ToolGlobals.enumInstallationModeSelected != InstallationMode.BASIC_NEW && ToolGlobals.enumInstallationModeSelected != InstallationMode.BASIC_CONTINUATION))
                 {
                     ToolGlobals.DisplayMessageToUser(PopupMessages.CONFIGURE_FREQUENCIES, ToolGlobals.DisplayMessageType.ERROR);
@@ -1350,8 +1350,8 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
 
             string retrun = string.Empty;
 
-            // These checks cover every node type, unlike Save, which applies the siren-only checks
-            // just to sirens.
+            // These checks cover every node type, unlike Save, which applies the FNM225A-only checks
+            // just to the FNM225A.
             if (txtNetworkID.Text == string.Empty)
             {
                 MessageBox.Show(PopupMessages.S_ENTERNETWORKID, ToolGlobals.ToolName, MessageBoxButtons.OK, MessageBoxIcon.Error);

@@ -620,12 +620,16 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
         {
             try
             {
-                int h = 0;
-                foreach (RegionConfiguration.Frequency frq in lstFrequency)
+                // The site survey's flags stand by channel position, so they apply to a list of
+                // all the region's channels; the channels it found unusable are dropped.
+                if (lstFrequency.Count == PreCommPlugin.bChannelList.Count)
                 {
-                    if (PreCommPlugin.bChannelList[h] == false)
+                    for (int h = lstFrequency.Count - 1; h >= 0; h--)
                     {
-                        lstFrequency.Remove(lstFrequency[h]);
+                        if (PreCommPlugin.bChannelList[h] == false)
+                        {
+                            lstFrequency.RemoveAt(h);
+                        }
                     }
                 }
                 int[] arr = { 4, 7, 10, 13, 16, 21, 25, 28, 31, 34 };
