@@ -334,8 +334,16 @@ namespace Tests.PreComm
                 MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
                 ListView nodes = NodeRows(main);
 
+                // Reset the Detector: it becomes new, with the defaults, and asks for a profile.
+                NodeProperty node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200002"));
+                Click(node, "btnReset");
+                Assert.Contains(user.Messages, m => m.Contains("has been reset"));
+                Entity detector = (Entity)NodeRow(nodes, "200002").Tag;
+                Assert.Equal(((int)NodeState.NEW).ToString(), detector.GetPropertyValue("NodeState"));
+                Assert.Equal(ControlStringsText("FACTORYFRESH"), NodeRow(nodes, "200002").SubItems[3].Text);
+
                 // The FNM225A must be authenticated: a wrong password refuses the retrieve.
-                NodeProperty node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200001"));
+                node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200001"));
                 host.Password = "0000";
                 Click(node, "btnRetrieve");
                 Assert.Contains(user.Messages, m => m.Contains("could not be retrieved"));
@@ -349,14 +357,6 @@ namespace Tests.PreComm
                 Assert.Contains(user.Messages, m => m.Contains("successfully retrieved"));
                 Assert.True(m_radio.Comm.IsNodeAuthenticated(host.ScanAnswer[0]));
                 Assert.NotNull(Row(ProfileRows(main), "Retrieved"));
-
-                // Reset the Detector: it becomes new, with the defaults, and asks for a profile.
-                node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200002"));
-                Click(node, "btnReset");
-                Assert.Contains(user.Messages, m => m.Contains("has been reset"));
-                Entity detector = (Entity)NodeRow(nodes, "200002").Tag;
-                Assert.Equal(((int)NodeState.NEW).ToString(), detector.GetPropertyValue("NodeState"));
-                Assert.Equal(ControlStringsText("FACTORYFRESH"), NodeRow(nodes, "200002").SubItems[3].Text);
             }
         }
 
