@@ -116,20 +116,7 @@ namespace Tests.PreComm
             Entity objStored = objProjects.CreateEntity(objProfiles, objProfiles.GetPropertyValue("ProjectId"), objProfiles.GetPropertyValue("Id"), 6, false);
             objStored.SetPropertyValue("Name", "Stored");
             objProjects.AddToParent(objStored, objProfiles);
-
-            // A detection dialog still open after half a minute: the user gives up on it.
-            objUser.Answer("USBDetection", form =>
-            {
-                Timer giveUp = new Timer { Interval = 30000 };
-                giveUp.Tick += delegate { giveUp.Stop(); form.Close(); };
-                giveUp.Start();
-            });
-            PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
-            // Under Mono the maximized communicator, an MDI child docked to fill, and the MDI
-            // client resize each other without end (DoEvents never returns); the user restores it.
-            WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
-            PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
-                && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
+            OpenCommunicator(objUser);
             PreCommTests.Screenshot("communicator");
 
             Click(ToolbarItem(2101));
@@ -145,6 +132,27 @@ namespace Tests.PreComm
             PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
             seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + string.Join(",", offered));
             return MainFrame.MdiChildren.OfType<MainContainer>().Single();
+        }
+
+        /// <summary>
+        /// From the open jobsite's screen to the communicator (its Communicator button), which finds
+        /// the adapter and lists the stand-in's six nodes.
+        /// </summary>
+        internal void OpenCommunicator(UserAtScreen objUser)
+        {
+            // A detection dialog still open after half a minute: the user gives up on it.
+            objUser.Answer("USBDetection", form =>
+            {
+                Timer giveUp = new Timer { Interval = 30000 };
+                giveUp.Tick += delegate { giveUp.Stop(); form.Close(); };
+                giveUp.Start();
+            });
+            PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
+            // Under Mono the maximized communicator, an MDI child docked to fill, and the MDI
+            // client resize each other without end (DoEvents never returns); the user restores it.
+            WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
+            PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
+                && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
         }
 
         /// <summary>
