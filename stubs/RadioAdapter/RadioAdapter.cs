@@ -210,11 +210,8 @@ namespace RadioAdapter
 
             if (frame[0] <= 0x14)
             {
-                // Adapter frames are for the adapter itself: a ping is answered with the node count.
-                if (type == MessageType.PingAdapter)
-                    Write(true, AdapterFrame(MessageType.PingAdapterReply, new byte[] { (byte)Nodes.Count }));
-                else
-                    Write(true);
+                // Adapter frames are for the adapter itself.
+                Write(true);
                 return;
             }
 
@@ -277,17 +274,6 @@ namespace RadioAdapter
             else if (type == MessageType.HistoryEventRequest)
             {
                 Write(true, History(node));
-            }
-            else if (type == MessageType.NetworkTopologyRequest)
-            {
-                // Snapshot: the gateway's own record ('E' frame), then one hop-table frame per child.
-                Node gateway = node.Parent != 0 ? Nodes.First(n => n.Serial == node.Parent) : node;
-                List<Node> children = Nodes.Where(n => n.Parent == gateway.Serial).ToList();
-                byte[] own = new byte[] { (byte)gateway.State, (byte)children.Count, 0, 0, 0 };
-                List<byte[]> frames = new List<byte[]>();
-                frames.Add(NodeFrame(SnapshotResponse, gateway, own));
-                frames.Add(HopTable(gateway, children));
-                Write(true, frames.ToArray());
             }
             else if (type == MessageType.Diagnostics || type == MessageType.MUNetworkTopology)
             {
@@ -601,21 +587,6 @@ namespace RadioAdapter
         static byte[] DefaultProfile(Node node)
         {
             return new byte[node.Type == NodeType.FNM225A ? 33 : 13];
-        }
-
-        /// <summary>Hop table of a gateway: nodeType, serial, a skipped byte, then serial (4) and hop count per child.</summary>
-        static byte[] HopTable(Node gateway, List<Node> children)
-        {
-            List<byte> f = new List<byte> { (byte)MessageType.NetworkTopologyReply, (byte)gateway.Type };
-            f.AddRange(BitConverter.GetBytes(gateway.Serial));
-            f.Add((byte)children.Count);
-            foreach (Node c in children)
-            {
-                f.AddRange(BitConverter.GetBytes(c.Serial));
-                f.Add(1);
-            }
-            f.Add(0);
-            return f.ToArray();
         }
 
         /// <summary>

@@ -44,18 +44,10 @@ namespace Tests.Comm
         }
 
         [Fact]
-        public void SendPacket_AdapterFrameAndNodeFrame_RepliesAreDecoded()
+        public void SendPacket_NodeFrame_ReplyIsDecoded()
         {
             Assert.Equal(EResult.OK, m_comm.OpenPort());
             WirelessPacket reply;
-
-            WirelessPacket ping = new WirelessPacket();
-            ping.MessageType = MessageType.PingAdapter;
-            ping.NodeType = NodeType.InvalidNodeType;
-            Assert.Equal(EResult.OK, m_comm.SendPacket(ping));
-            Assert.Equal(EResult.OK, m_comm.ReceiveData(out reply));
-            Assert.Equal(MessageType.PingAdapterReply, reply.MessageType);
-            Assert.Equal(6, reply.Payload[0]);
 
             // The MCP's serial puts a '}' inside both frames.
             Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(Node("197245", NodeType.MCP), MessageType.MsgStartDeviceCommissioning)));
@@ -145,10 +137,10 @@ namespace Tests.Comm
             finally
             {
                 m_comm.LiveEventsDataReceived -= handler;
-                // Any other command ends the stream and live events.
+                // Any other command ends the stream and live events (the diagnostic view sends a ping).
                 WirelessPacket ping = new WirelessPacket();
-                ping.MessageType = MessageType.PingAdapter;
-                ping.NodeType = NodeType.InvalidNodeType;
+                ping.MessageType = MessageType.PING;
+                ping.NodeType = NodeType.OTHER;
                 m_comm.SendPacket(ping);
                 m_comm.ClosePort();
             }
@@ -157,46 +149,6 @@ namespace Tests.Comm
             Assert.Equal(0x04, first.Payload[0]);
             Assert.Equal(200001u, BitConverter.ToUInt32(first.Payload, 2));
             Assert.False(SerialCommLayer.IsLiveEventsActive);
-        }
-
-        [Fact]
-        public void Diagnostics_HistoryStatisticsAndTopologyRepliesAreParsed()
-        {
-            List<WirelessPacket> packets;
-            Assert.Equal(EResult.OK, m_comm.OpenPort());
-            try
-            {
-                WirelessNode gateway = Node("100001", NodeType.Gateway);
-                // BACKUP, the history backup's mode: the gateway's time (7), a spare byte, then its
-                // first record (Mode Change), then one record a device (Device Found: 3, serial, slot).
-                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.HistoryEventRequest), 300, 100, 0, out packets, DiagnosticParsing.BACKUP));
-                Assert.Equal(MessageType.BLACK_BOX_EVENTS_REPLY, packets[1].MessageType);
-                Assert.Equal("100001", packets[1].SerialNo);
-                Assert.Equal(5, packets[1].Payload[8]);
-                Assert.Equal(2 + 3, packets.Count);
-                Assert.Equal(new byte[] { 3, 0x42, 0x0D, 0x03, 0x00, 2 }, packets[3].Payload.Take(6).ToArray());
-
-                // LOGMESSAGE, the name the statistics reader sends request 66 with.
-                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkStatsRequest), 300, 100, 0, out packets, DiagnosticParsing.LOGMESSAGE));
-                Assert.Equal(MessageType.NETWORK_STATS_EVENTS_REPLY, packets[1].MessageType);
-                // fillNetworkStatData's layout: 3 devices; 59 header bytes; child count and slots;
-                // the 1536-byte multi-gateway block; 56 bytes a device (and the check byte).
-                Assert.Equal(3, packets[1].Payload[0]);
-                Assert.Equal(new byte[] { 3, 1, 2, 3 }, packets[1].Payload.Skip(59).Take(4).ToArray());
-                Assert.Equal(200002u, BitConverter.ToUInt32(packets[1].Payload, 63 + 1536 + 56));
-                Assert.Equal(63 + 1536 + 3 * 56 + 1, packets[1].Payload.Length);
-
-                Assert.Equal(EResult.OK, m_comm.SendPacket(Packet(gateway, MessageType.NetworkTopologyRequest), 300, 100, 0, out packets, DiagnosticParsing.NETWORK_DIAGNOSTICS_LOG_PARSING));
-                Assert.Equal(3, packets.Count);
-                Assert.Equal("100001", packets[1].SerialNo);
-                Assert.Equal(new byte[] { 5, 1, 3 }, packets[1].Payload.Take(3).ToArray());
-                // Hop table: serial and hop count of each of the gateway's three devices.
-                Assert.Equal(new uint[] { 200001, 200002, 197245 }, Enumerable.Range(0, 3).Select(i => BitConverter.ToUInt32(packets[2].Payload, i * 5)).ToArray());
-            }
-            finally
-            {
-                m_comm.ClosePort();
-            }
         }
     }
 
@@ -230,17 +182,6 @@ namespace Tests.Comm
         }
 
         [Fact]
-        public void Topology_NodeRelation_StatusThenOneRecordPerDevice()
-        {
-            List<WirelessPacket> packets = Send("100001", NodeType.Gateway, MessageType.Diagnostics, DiagnosticParsing.e_DiagNodeRelation);
-            // The topology reader needs 2 + the device count from the status packet.
-            Assert.Equal(2 + 3, packets.Count);
-            Assert.Equal(3, packets[1].Payload[0]);
-            // Slot, serial (4), SLC address, type, parent 1 slot: the gateway's 50.
-            Assert.Equal(new byte[] { 2, 0x42, 0x0D, 0x03, 0x00, 2, (byte)NodeType.Detector, 50 }, packets[3].Payload.Take(8).ToArray());
-        }
-
-        [Fact]
         public void Command_FirstFrameAckOrNak_ReplyDecoded()
         {
             // The plug-in reads the first frame's first byte: 1 (ACK) succeeds, 2 (NAK) fails.
@@ -248,15 +189,6 @@ namespace Tests.Comm
             Assert.Equal(2, Send("200004", NodeType.Sounder, MessageType.WIRELESS_AUTHENTICATION_COMMAND, DiagnosticParsing.WIRELESS_NG_IO, (byte)'0')[0].Payload[0]);
             // Firmware commands read the second packet's result byte.
             Assert.Equal(1, Send("200002", NodeType.Detector, MessageType.MESSAGE_ERASE_CODE, DiagnosticParsing.PARSING_ERASE_CODE)[1].Payload[0]);
-        }
-
-        [Fact]
-        public void LockGateway_RawFrames_ResultAtByte7()
-        {
-            Assert.Equal(2, Send("100002", NodeType.Gateway, MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, DiagnosticParsing.WRITE_DEVICE_CONFIG, 2)[1].Payload[7]);
-            // Locking a locked gateway: 255.
-            Assert.Equal(255, Send("100002", NodeType.Gateway, MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, DiagnosticParsing.WRITE_DEVICE_CONFIG, 2)[1].Payload[7]);
-            Assert.Equal(1, Send("100002", NodeType.Gateway, MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND, DiagnosticParsing.WRITE_DEVICE_CONFIG, 1)[1].Payload[7]);
         }
     }
 

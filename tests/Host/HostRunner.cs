@@ -22,12 +22,18 @@ namespace ToolFramework.Tests
         /// forms too, and Mono's Form finalizer then fails).</param>
         public static string[] Run(Func<HostRunner, string[]> fnJob, string strConfig = "HostTest.config", bool bUnload = true)
         {
+            return Run<HostRunner>(fnJob, strConfig, bUnload);
+        }
+
+        /// <summary>The job on a runner of the given kind (one that prepares more for its start).</summary>
+        public static string[] Run<T>(Func<T, string[]> fnJob, string strConfig, bool bUnload = true) where T : HostRunner
+        {
             AppDomainSetup objSetup = new AppDomainSetup();
             objSetup.ApplicationBase = Path.GetDirectoryName(typeof(Host).Assembly.Location);
             AppDomain objDomain = AppDomain.CreateDomain("Host", null, objSetup);
             try
             {
-                HostRunner objRunner = (HostRunner)objDomain.CreateInstanceAndUnwrap(typeof(HostRunner).Assembly.FullName, typeof(HostRunner).FullName);
+                HostRunner objRunner = (HostRunner)objDomain.CreateInstanceAndUnwrap(typeof(T).Assembly.FullName, typeof(T).FullName);
                 return objRunner.Run(fnJob.Method.DeclaringType.FullName, fnJob.Method.Name, strConfig);
             }
             finally
@@ -65,19 +71,33 @@ namespace ToolFramework.Tests
                 {
                     return new[] { "start failed" };
                 }
-                Func<HostRunner, string[]> fnJob = (Func<HostRunner, string[]>)Delegate.CreateDelegate(typeof(Func<HostRunner, string[]>), Type.GetType(strType).GetMethod(strMethod, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic));
-                return fnJob(this);
+                Delegate fnJob = Delegate.CreateDelegate(typeof(Func<,>).MakeGenericType(GetType(), typeof(string[])), Type.GetType(strType).GetMethod(strMethod, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic));
+                try
+                {
+                    return (string[])fnJob.DynamicInvoke(this);
+                }
+                catch (System.Reflection.TargetInvocationException objException)
+                {
+                    System.Runtime.ExceptionServices.ExceptionDispatchInfo.Capture(objException.InnerException).Throw();
+                    throw;
+                }
             }
             finally
             {
-                if (Infrastructure != null) ProjectMgr.CloseProject();
-                if (MainFrame != null) MainFrame.Dispose();
+                End();
                 Environment.CurrentDirectory = strCurrent;
             }
         }
 
+        /// <summary>After the job: the project closed, the main frame gone.</summary>
+        protected virtual void End()
+        {
+            if (Infrastructure != null) ProjectMgr.CloseProject();
+            if (MainFrame != null) MainFrame.Dispose();
+        }
+
         /// <summary>The program's start as Program.Main runs it, with the given configuration.</summary>
-        public bool Start(string strConfig)
+        public virtual bool Start(string strConfig)
         {
             MainFrame = new MainFrame();
             Infrastructure = new ToolInfrastructure(strConfig);

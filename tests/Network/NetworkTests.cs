@@ -158,7 +158,7 @@ namespace Tests.Network
         /// <summary>
         /// Job 4: weak-link and max-gateway trouble reporting enabled, mesh-to-mesh disabled,
         /// traffic on, the network collapsed and silenced on the selected gateway, each confirmed
-        /// as a user would, on a gateway the tool has just locked; silencing is refused until the gateway
+        /// as a user would, once the gateway's password is given; silencing is refused until the gateway
         /// is in a state the code takes as normal. With no retrieved topology on the screen, the
         /// redraw after collapse and silence reports a display problem.
         /// </summary>
@@ -172,11 +172,11 @@ namespace Tests.Network
             NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed = new NetworkTopologyDetailed();
             WirelessNode gateway = Gateway();
             objScreen.objWirelessNodeSelectedOnCommunicator = gateway;
-            // The gateway locked by the tool a moment ago: its commands go without a password.
-            Honeywell.WirelessTool.WirelessPlugin.Common.LockUnLockCommonTracker.Instance.AddToLockingTracker(gateway.SerialNo, true);
             List<string> lstMessages;
             using (UserAtScreen user = new UserAtScreen())
             {
+                // The gateway's password, asked once (the gateway is not locked by the tool).
+                user.Answer("PasswordForm", f => { AllControls(f).OfType<TextBox>().First().Text = "4321"; AllControls(f).OfType<Button>().First().PerformClick(); });
                 user.Answer("ReportWeakLinksEnable_Confirmation", f => Press(f, "Enable Now"));
                 user.Answer("ReportMaxGatewayTroublesEnable_Confirmation", f => Press(f, "Enable Now"));
                 user.Answer("MeshToMeshSyncEnable_Confirmation", f => Press(f, "Disable Now"));
@@ -194,7 +194,6 @@ namespace Tests.Network
             }
             objScreen.Dispose();
             WirelessPlugin.objNetworkTopologyDetailed = null;
-            Honeywell.WirelessTool.WirelessPlugin.Common.LockUnLockCommonTracker.Instance.AddToLockingTracker(gateway.SerialNo, false);
             // Its scanning ends here: switchScanCommand(false) would wait for the worker, which sits in the USB detection
             // dialog (runUSBDetectionRoutine) once its port probe fails (the scan form's fresh comm manager and the
             // fixture's old one both read the port), and never sees the cancellation.

@@ -1,98 +1,85 @@
-using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
-using System.Windows.Forms;
+using System.Linq;
 using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
+using Tests.Comm;
+using Tests.Plugin;
 using Tests.PreComm;
-using ToolFramework;
 using Xunit;
 
 namespace Tests.Network
 {
     /// <summary>
-    /// Job 2 (saving): statistics kept by the topology screen are saved in the jobsite with its
-    /// save button and read back once the jobsite is closed and opened again, in the program as
-    /// it starts (Config.config, the wireless plug-in, the jobsite template and its SQLite file).
+    /// Job 2 (saving), from the program's start: a gateway's neighbours retrieved on the topology
+    /// screen (Screen > Diagnostics, the gateway ticked in the communicator, Neighbors in the view
+    /// list, its Retrieve button) are saved in the jobsite with the save button, and once the
+    /// jobsite is closed and opened again the screen's Neighbors view shows them.
     /// </summary>
-    public class StatisticsSaveTests
+    public class StatisticsSaveTests : IClassFixture<RadioAdapterFixture>
     {
+        public StatisticsSaveTests(RadioAdapterFixture radio)
+        {
+        }
+
         [Fact]
         public void StatisticsSavedInTheJobsite_AreReadBackAfterItIsReopened()
         {
-            AppDomainSetup objSetup = new AppDomainSetup();
-            objSetup.ApplicationBase = Path.GetDirectoryName(typeof(StatisticsSaveTests).Assembly.Location);
-            AppDomain objDomain = AppDomain.CreateDomain("Statistics", null, objSetup);
-            string[] arrResult;
-            try
-            {
-                arrResult = ((ProgramRunner)objDomain.CreateInstanceAndUnwrap(typeof(ProgramRunner).Assembly.FullName, typeof(ProgramRunner).FullName)).SaveCloseReopen();
-            }
-            finally
-            {
-                AppDomain.Unload(objDomain);
-            }
-
-            Assert.Equal(new[] { "Neighbors data saved successfully.", "1 100001 M7 200002" }, arrResult);
+            string[] arrResult = PreCommProgram.Run(SaveCloseReopen);
+            Assert.Equal(new[] { "retrieved 100001, 3 neighbours", "Neighbors data saved successfully.", "read back 100001, 3 neighbours" }, arrResult);
         }
 
-        public class ProgramRunner : MarshalByRefObject
+        private static string[] SaveCloseReopen(PreCommProgram program)
         {
-            public string[] SaveCloseReopen()
+            using (UserAtScreen user = new UserAtScreen())
             {
-                string strFolder = Path.Combine(Path.GetTempPath(), "Statistics_" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(strFolder);
-                // The plug-in reads its settings from Application.StartupPath\Config (the runner's folder).
-                string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
-                if (!File.Exists(strIni))
+                List<string> seen = new List<string>();
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                NetworkTopologyDetailed objScreen = OpenNeighbors(program, user);
+                user.Answer("PasswordForm", form =>
                 {
-                    Directory.CreateDirectory(Path.GetDirectoryName(strIni));
-                    File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni);
-                }
-                string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
-                File.Delete(strTemplate);
-                MainFrame objMainFrame = new MainFrame();
-                ToolInfrastructure objInfrastructure = new ToolInfrastructure("Config.config");
-                objInfrastructure.Connect(new string[0], objMainFrame);
-                if (!objInfrastructure.Initialize())
-                {
-                    return new[] { "start failed" };
-                }
-                List<string> lstResult = new List<string>();
-                try
-                {
-                    IProjectMgr objProjectMgr = objInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr();
-                    string strJobsite = Path.Combine(strFolder, "Site1.mdb");
-                    objProjectMgr.CreateNewProject(strJobsite);
-                    WirelessPlugin.objScanForm = new ScanForm(WirelessPlugin.m_objICommManager);
-                    NetworkTopologyDetailed objScreen = new NetworkTopologyDetailed();
-                    // As a retrieval leaves them: the manager made and the statistics kept for saving.
-                    NetworkStatisticsData objStats = new NetworkStatisticsData { serialNo = "100001", meshId = "M7" };
-                    objStats.lstDeviceStatistics.Add(new DeviceStatistics { DeviceSerialNumber = "200002" });
-                    typeof(NetworkTopologyDetailed).GetField("udtManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(objScreen, new NetworkStatsManager());
-                    ((NetworkStatisticsDataCollection)typeof(NetworkTopologyDetailed).GetField("udtStatsData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objScreen)).lstStatsData.Add(objStats);
-                    using (UserAtScreen objUser = new UserAtScreen())
-                    {
-                        typeof(NetworkTopologyDetailed).GetMethod("btnSaveStatistics_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(objScreen, new object[] { null, EventArgs.Empty });
-                        lstResult.AddRange(objUser.Messages);
-                    }
-                    objProjectMgr.CloseProject();
-                    objProjectMgr.OpenProject(strJobsite);
+                    PreCommTests.AllControls(form).OfType<System.Windows.Forms.TextBox>().First().Text = "4321";
+                    PreCommTests.AllControls(form).OfType<System.Windows.Forms.Button>().First().PerformClick();
+                });
+                PreCommTests.Click(objScreen, "btnNeigborsUpload");
+                seen.Add("retrieved " + Shown(objScreen));
+                int nMessages = user.Messages.Count;
+                PreCommTests.Click(objScreen, "btnSaveStatistics");
+                seen.AddRange(user.Messages.Skip(nMessages));
 
-                    NetworkStatisticsDataCollection objSaved = new NetworkStatsManager().fetchStatsData();
-                    lstResult.Add(objSaved == null ? "nothing read" : objSaved.lstStatsData.Count + " " + objSaved.lstStatsData[0].serialNo + " " + objSaved.lstStatsData[0].meshId + " " + objSaved.lstStatsData[0].lstDeviceStatistics[0].DeviceSerialNumber);
-                    objScreen.Dispose();
-                }
-                finally
+                // The user closes the jobsite on its screen (Close saves it) and opens its file again.
+                System.Windows.Forms.Control objStart = WirelessPlugin.objBaseFormTillDatabaseOp;
+                PreCommTests.Click(objStart, "buttonClose");
+                user.Answer("SaveFileDialog", form =>
                 {
-                    objMainFrame.Dispose();
-                    Directory.Delete(strFolder, true);
-                    File.Delete(strTemplate);
-                }
-                return lstResult.ToArray();
+                    PreCommTests.AllControls(form).OfType<System.Windows.Forms.ComboBox>().First(c => c.DropDownStyle == System.Windows.Forms.ComboBoxStyle.DropDown).Text = System.IO.Path.Combine(program.Folder, "Site1.mdb");
+                    System.Windows.Forms.Button objOpen = PreCommTests.AllControls(form).OfType<System.Windows.Forms.Button>().First(b => b.Text.Replace("&", "") == "Open");
+                    typeof(System.Windows.Forms.Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objOpen, new object[] { System.EventArgs.Empty });
+                });
+                PreCommTests.Click(objStart, "buttonOpen");
+                program.OpenCommunicator(user);
+                seen.Add("read back " + Shown(OpenNeighbors(program, user)));
+                return seen.ToArray();
             }
+        }
+
+        /// <summary>The topology screen (Screen > Diagnostics) of the ticked gateway, on its Neighbors view.</summary>
+        private static NetworkTopologyDetailed OpenNeighbors(PreCommProgram program, UserAtScreen user)
+        {
+            ViewsFromTheStartTests.MenuItem(program, "Diagnostics").PerformClick();
+            ViewsFromTheStartTests.ScreenShown();
+            NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed;
+            ViewsFromTheStartTests.Tick("100001");
+            objScreen.comboBoxGraphicalView.SelectedItem = "Neighbors";
+            return objScreen;
+        }
+
+        /// <summary>The gateway and the neighbour count of the statistics the screen shows.</summary>
+        private static string Shown(NetworkTopologyDetailed objScreen)
+        {
+            NetworkStatisticsData objStats = objScreen.nStatData;
+            return objStats == null ? "nothing" : objStats.serialNo + ", " + (objStats.lstDeviceStatisticsRSSI == null ? 0 : objStats.lstDeviceStatisticsRSSI.Count) + " neighbours";
         }
     }
 }

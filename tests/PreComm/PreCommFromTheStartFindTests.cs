@@ -58,7 +58,6 @@ namespace Tests.PreComm
                     NodeListViewer.timerSCan.Interval = 180000;
                 }
                 seen.Add("timer: " + (asked ? "scan dialog, " : "no scan dialog, ") + Colours(rows));
-                PreCommTests.Screenshot("find-timer");
                 return seen.ToArray();
             }
         }

@@ -84,7 +84,6 @@ namespace Tests.PreComm
                 ListViewItem retrieved = PreCommTests.Row(PreCommTests.ProfileRows(main), "Retrieved");
                 seen.Add(retrieved == null ? "not listed" : "listed, network " + ((Entity)retrieved.Tag).GetPropertyValue("NetworkID"));
 
-                PreCommTests.Screenshot("authenticated");
                 return seen.ToArray();
             }
         }

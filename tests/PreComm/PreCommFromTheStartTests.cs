@@ -10,8 +10,7 @@ namespace Tests.PreComm
 {
     /// <summary>
     /// Pre-commissioning from the program's start, on the nodes the communicator finds on the
-    /// radio adapter stand-in. A class of its own: its stand-in is opened only by the program's
-    /// comm manager (PreCommTests' jobs keep theirs open).
+    /// radio adapter stand-in.
     /// </summary>
     public class PreCommFromTheStartTests : IClassFixture<RadioAdapterFixture>
     {
@@ -48,8 +47,6 @@ namespace Tests.PreComm
                 seen.Add("panel: " + string.Join(",", panel.Controls.Cast<Control>().Select(c => c.GetType().Name)));
                 PreCommTests.Select<NodeProperty>(main, nodes, PreCommTests.NodeRow(nodes, "200002"));
                 seen.Add("node panel");
-                PreCommTests.Screenshot("main-container");
-
                 return seen.ToArray();
             }
         }

@@ -6,69 +6,51 @@ using System.Windows.Forms;
 using Honeywell.WirelessTool.PreCommView.GUI;
 using Honeywell.WirelessTool.WirelessPlugin;
 using ToolFramework;
+using ToolFramework.Tests;
 
 namespace Tests.PreComm
 {
     /// <summary>
-    /// Runs a pre-commissioning job from the program's start: in an application domain based in
-    /// the program's folder the host starts as Program.Main does (Config.config, the wireless
-    /// plug-in), a jobsite is created on the plug-in's start screens, and the job, a static
-    /// method of the test class, goes on from there; it returns its results as strings.
+    /// Runs a job of the wireless plug-in from the program's start (the shared runner, Host.Run):
+    /// the host starts as Program.Main does with Config.config (the wireless plug-in), on its main
+    /// frame shown; the job, a static method of the test class, goes on from there (a jobsite is
+    /// created on the plug-in's start screens, and so on) and returns its results as strings.
     /// </summary>
-    public class PreCommProgram : MarshalByRefObject
+    public class PreCommProgram : HostRunner
     {
-        public MainFrame MainFrame;
-        public string Folder;
-
         public static string[] Run(Func<PreCommProgram, string[]> fnJob)
         {
-            AppDomainSetup objSetup = new AppDomainSetup();
-            objSetup.ApplicationBase = Path.GetDirectoryName(typeof(PreCommProgram).Assembly.Location);
-            AppDomain objDomain = AppDomain.CreateDomain("PreComm", null, objSetup);
-            try
-            {
-                PreCommProgram objRunner = (PreCommProgram)objDomain.CreateInstanceAndUnwrap(typeof(PreCommProgram).Assembly.FullName, typeof(PreCommProgram).FullName);
-                return objRunner.Run(fnJob.Method.DeclaringType.FullName, fnJob.Method.Name);
-            }
-            finally
-            {
-                AppDomain.Unload(objDomain);
-            }
+            return Host.Run(fnJob, "Config.config");
         }
 
-        public string[] Run(string strType, string strMethod)
+        public override bool Start(string strConfig)
         {
-            Folder = Path.Combine(Path.GetTempPath(), "PreComm_" + Guid.NewGuid().ToString("N"));
             // Mono's file dialog opens in the desktop folder and refuses every name while that folder is missing.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
-            Directory.CreateDirectory(Folder);
             // The plug-in reads its settings from Application.StartupPath\Config, in a test the runner's folder.
             string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
             Directory.CreateDirectory(Path.GetDirectoryName(strIni));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni, true);
             // The project template beside the program is made from the definitions of the plug-in that first needs it.
-            string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
-            File.Delete(strTemplate);
-            MainFrame = new MainFrame();
-            ToolInfrastructure objInfrastructure = new ToolInfrastructure("Config.config");
-            objInfrastructure.Connect(new string[0], MainFrame);
-            if (!objInfrastructure.Initialize())
+            File.Delete(Template);
+            if (!base.Start(strConfig))
             {
-                return new[] { "start failed" };
+                return false;
             }
             MainFrame.Show();
-            try
-            {
-                Func<PreCommProgram, string[]> fnJob = (Func<PreCommProgram, string[]>)Delegate.CreateDelegate(typeof(Func<PreCommProgram, string[]>),
-                    Type.GetType(strType).GetMethod(strMethod, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic));
-                return fnJob(this);
-            }
-            finally
-            {
-                MainFrame.Dispose();
-                try { Directory.Delete(Folder, true); } catch { }
-                File.Delete(strTemplate);
-            }
+            return true;
+        }
+
+        protected override void End()
+        {
+            MainFrame.Dispose();
+            try { Directory.Delete(Folder, true); } catch { }
+            File.Delete(Template);
+        }
+
+        private static string Template
+        {
+            get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb"); }
         }
 
         /// <summary>
@@ -117,9 +99,7 @@ namespace Tests.PreComm
             objStored.SetPropertyValue("Name", "Stored");
             objProjects.AddToParent(objStored, objProfiles);
             OpenCommunicator(objUser);
-            PreCommTests.Screenshot("communicator");
-
-            Click(ToolbarItem(2101));
+            ToolbarItem(2101).PerformClick();
             PrecommOptionsSelection objOptions = MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
             PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
             seen.Add(objUser.Messages.Any(m => m.Contains("select an installation mode")) && !MainFrame.MdiChildren.OfType<MainContainer>().Any() ? "asked for a mode" : "did not ask: " + string.Join("|", objUser.Messages));
@@ -181,21 +161,6 @@ namespace Tests.PreComm
             for (int i = 0; i < objList.Items.Count; i++) objList.SetItemChecked(i, true);
             PreCommTests.AllControls(objScanDialog).OfType<Button>().First(b => b.Text == "OK").PerformClick();
             return offered;
-        }
-
-        /// <summary>
-        /// Clicks a toolbar item as its Click handler, MainFrame.DefaultToolbarHandler, does: the
-        /// item's code (Tag), name and event map go to MainFrame.DefaultHandler. (Under Mono the
-        /// handler itself stops at sender.ToString(), which is null for an item without text.)
-        /// </summary>
-        public void Click(ToolStripItem objItem)
-        {
-            MenuDetails objDetails = new MenuDetails();
-            objDetails.MenuCode = Convert.ToInt32(objItem.Tag.ToString());
-            objDetails.MenuName = objItem.Name;
-            objDetails.MenuEventMap = ((CustomToolbarItem)objItem).EventMap;
-            objDetails.MenuImage = objItem.Image;
-            MainFrame.DefaultHandler(objItem, objDetails);
         }
 
         /// <summary>The item of the main frame's toolbars with the given tool code.</summary>

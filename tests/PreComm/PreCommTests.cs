@@ -13,26 +13,77 @@ using Xunit;
 namespace Tests.PreComm
 {
     /// <summary>
-    /// The pre-commissioning view's jobs, run as the wireless plug-in creates the view, against
-    /// the radio adapter stand-in; a UserAtScreen answers the dialogs as a user would.
+    /// Rules of the pre-commissioning view that the jobs' tests (PreCommFromTheStart*Tests) do not
+    /// reach, from the program's start on the radio adapter stand-in's nodes; and the steps those
+    /// tests share (a UserAtScreen answers the dialogs as a user would).
     /// </summary>
     public class PreCommTests : IClassFixture<RadioAdapterFixture>
     {
-        private readonly RadioAdapterFixture m_radio;
-
         public PreCommTests(RadioAdapterFixture radio)
         {
-            m_radio = radio;
         }
 
-        private static MainContainer OpenMainContainer(PreCommHost host, UserAtScreen user, string mode)
+        /// <summary>
+        /// Export on the Tools menu with no profile selected says so; a profile's empty network ID
+        /// is refused; Discard brings back the applied values; Save As keeps them under a new
+        /// name; a click on the name column sorts the list; Find wireless Devices on the Tools
+        /// menu forgets the last scan, so the list holds only the devices this scan found.
+        /// </summary>
+        [Fact]
+        public void PanelAndMenuRules_FromTheStart()
         {
-            PrecommOptionsSelection options = host.MainFrame.MdiChildren.OfType<PrecommOptionsSelection>().Single();
-            PreCommHost.Find<RadioButton>(options, mode).Checked = true;
-            PreCommHost.Find<Button>(options, "btnNext").PerformClick();
-            return host.MainFrame.MdiChildren.OfType<MainContainer>().Single();
+            string[] result = PreCommProgram.Run(Rules);
+            Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
+                "no profile selected", "network ID refused", "applied", "discarded: 77", "saved as: 77", "sorted Ascending", "found: 200004" }, result);
         }
 
+        private static string[] Rules(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                List<string> seen = new List<string>();
+                MainContainer main = program.OpenPreCommissioning(user, seen);
+                ToolStripMenuItem tools = AllControls(program.MainFrame).OfType<MenuStrip>().SelectMany(s => s.Items.OfType<ToolStripMenuItem>()).First(i => i.Name == "Tools");
+                tools.DropDownItems[ControlStringsText("EXPORTPROFILE")].PerformClick();
+                seen.Add(user.Messages.Any(m => m.Contains("No profile is selected")) ? "no profile selected" : "messages: " + string.Join("|", user.Messages));
+
+                ListView rows = ProfileRows(main);
+                ProfileProperty property = Select<ProfileProperty>(main, rows, Row(rows, "Stored"));
+                FillIn(property, user, "77");
+                TextBox networkId = PreCommHost.Find<TextBox>(property, "txtNetworkID");
+                networkId.Text = string.Empty;
+                int before = user.Messages.Count;
+                Click(property, "btnSave");
+                seen.Add(user.Messages.Skip(before).Any(m => m.Contains("enter the network ID")) ? "network ID refused" : "not refused: " + string.Join("|", user.Messages.Skip(before)));
+                networkId.Text = "77";
+                before = user.Messages.Count;
+                Click(property, "btnSave");
+                seen.Add(user.Messages.Skip(before).Any(m => m.Contains("Changes applied")) ? "applied" : "not applied: " + string.Join("|", user.Messages.Skip(before)));
+
+                Click(property, "btnEdit");
+                networkId.Text = "99";
+                Click(property, "btnDiscard");
+                seen.Add("discarded: " + networkId.Text);
+                Click(property, "btnEdit");
+                user.Answer("TextInputForm", TypeText("Copy"));
+                Click(property, "btnSaveAs");
+                PreCommHost.WaitFor(() => Row(rows, "Copy") != null);
+                seen.Add(Row(rows, "Copy") == null ? "not saved as" : "saved as: " + ((Entity)Row(rows, "Copy").Tag).GetPropertyValue("NetworkID"));
+
+                typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(rows, new object[] { new ColumnClickEventArgs(0) });
+                seen.Add("sorted " + rows.Sorting);
+
+                user.Answer("NodeScan", form =>
+                {
+                    CheckedListBox list = AllControls(form).OfType<CheckedListBox>().First();
+                    for (int i = 0; i < list.Items.Count; i++) list.SetItemChecked(i, list.Items[i].ToString().Split(' ')[0] == "200004");
+                    AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                });
+                tools.DropDownItems[ControlStringsText("FINDWIRELESSDEVICES")].PerformClick();
+                seen.Add("found: " + string.Join(",", NodeRows(main).Items.Cast<ListViewItem>().Select(i => i.SubItems[2].Text.TrimStart('0'))));
+                return seen.ToArray();
+            }
+        }
 
         internal static ListView NodeRows(MainContainer main)
         {
@@ -79,11 +130,6 @@ namespace Tests.PreComm
             return form => { ((TextInputForm)form).TextValue = text; Click(form, "btnOK"); };
         }
 
-        private static WirelessNode Node(string serial, NodeType type, NodeState state)
-        {
-            return new WirelessNode { SerialNo = serial, Type = type, State = state };
-        }
-
         /// <summary>
         /// What a user fills in for a profile on a node or profile panel in edit mode: network ID,
         /// country, brand and panel type, mesh type, no daylight saving, a generated key, power
@@ -107,303 +153,10 @@ namespace Tests.PreComm
             Click(panel, "btnConfigure");
         }
 
-        /// <summary>With PRECOMM_SHOTS set to a folder, saves the screen there (import, under Xvfb).</summary>
-        internal static void Screenshot(string name)
-        {
-            string folder = Environment.GetEnvironmentVariable("PRECOMM_SHOTS");
-            if (folder == null) return;
-            PreCommHost.WaitFor(() => false, 1000);
-            System.Diagnostics.ProcessStartInfo psi = new System.Diagnostics.ProcessStartInfo("import", "-window root " + Path.Combine(folder, name + ".png"));
-            psi.UseShellExecute = false;
-            using (System.Diagnostics.Process p = System.Diagnostics.Process.Start(psi)) p.WaitForExit(20000);
-        }
-
-        [Fact]
-        public void FindWirelessDevices_ButtonMenuAndTimer_ColourRowsAgainstLastScan()
-        {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm))
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
-                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-                ListView rows = NodeRows(main);
-                Assert.Equal(2, rows.Items.Count);
-
-                // The button: the Sounder has gone, an MCP has come; the user agrees to clear.
-                host.ScanAnswer.RemoveAt(1);
-                host.ScanAnswer.Add(Node("197245", NodeType.MCP, NodeState.FactoryFresh));
-                ToolStrip strip = PreCommHost.Field<ToolStrip>(PreCommHost.Field<NodeListViewer>(main, "nodeListViewer"), "toolStripNode");
-                strip.Items["btnFindNode"].PerformClick();
-                Assert.Contains(user.Messages, m => m.Contains("clear the scanned devices"));
-                Assert.True(3 == rows.Items.Count, string.Join("|", rows.Items.Cast<ListViewItem>().Select(i => string.Join(",", i.SubItems.Cast<ListViewItem.ListViewSubItem>().Select(x => x.Text)) + ":" + i.BackColor.Name)));
-                Assert.Equal(System.Drawing.Color.LightGreen, NodeRow(rows, "200002").BackColor);
-                Assert.Equal(System.Drawing.Color.LightGreen, NodeRow(rows, "197245").BackColor);
-                Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200004").BackColor);
-
-                // The Tools menu item forgets the last scan, so the cleared list holds only what
-                // this scan found.
-                host.ScanAnswer.Clear();
-                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
-                PreCommHost.ToolsMenu.DropDownItems[ControlStringsText("FINDWIRELESSDEVICES")].PerformClick();
-                Assert.Equal(1, rows.Items.Count);
-                Assert.Equal(System.Drawing.Color.LightGreen, NodeRow(rows, "200004").BackColor);
-
-                // The timer scans by itself (three minutes in the program, shortened here): the
-                // Detector is back, the Sounder has gone.
-                host.ScanAnswer.Clear();
-                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
-                try
-                {
-                    NodeListViewer.timerSCan.Interval = 500;
-                    Assert.True(PreCommHost.WaitFor(() => Row(rows, "200002") != null && Row(rows, "200002").BackColor == System.Drawing.Color.LightGreen, 15000));
-                    Assert.Equal(System.Drawing.Color.Red, NodeRow(rows, "200004").BackColor);
-                }
-                finally
-                {
-                    NodeListViewer.timerSCan.Stop();
-                    NodeListViewer.timerSCan.Interval = 180000;
-                }
-            }
-        }
-
         internal static string ControlStringsText(string key)
         {
             return (string)typeof(PreCommPlugin).Assembly.GetType("Honeywell.WirelessTool.PreCommView.ControlStrings")
                 .GetProperty(key, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
-        }
-
-        [Fact]
-        public void Profiles_AddRenameDeleteSortEditApplySaveAsDiscardAutoKey()
-        {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm))
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-                ProfileListViewer viewer = PreCommHost.Field<ProfileListViewer>(main, "profileListViewer");
-                ListView rows = ProfileRows(main);
-                ToolStrip strip = PreCommHost.Field<ToolStrip>(viewer, "toolStripProfile");
-
-                user.Answer("TextInputForm", TypeText("Alpha"));
-                strip.Items["btnAddProfile"].PerformClick();
-                user.Answer("TextInputForm", TypeText("Beta"));
-                strip.Items["btnAddProfile"].PerformClick();
-                Assert.Equal(new[] { "Alpha", "Beta" }, rows.Items.Cast<ListViewItem>().Select(i => i.Text.Trim()).ToArray());
-                Assert.Equal(2, host.Profiles.EntityCollection.Count);
-
-                // Sort by name: a click on the column hands ProfileListSorter the column and flips
-                // the order (Mono's ListView does not re-sort the rows already shown).
-                typeof(ListView).GetMethod("OnColumnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(rows, new object[] { new ColumnClickEventArgs(0) });
-                Assert.Equal(SortOrder.Ascending, rows.Sorting);
-
-                // Rename Beta to Gamma.
-                Select<ProfileProperty>(main, rows, Row(rows, "Beta"));
-                user.Answer("TextInputForm", TypeText("Gamma"));
-                ((ToolStripMenuItem)PreCommHost.Field<ContextMenuStrip>(viewer, "contextProfile").Items["mnuRenameProfile"]).PerformClick();
-                Assert.NotNull(Row(rows, "Gamma"));
-                Assert.Equal("Gamma", ((Entity)Row(rows, "Gamma").Tag).Name);
-
-                // Edit and apply: a network ID; first the mistake of an empty one.
-                ProfileProperty property = Select<ProfileProperty>(main, rows, Row(rows, "Gamma"));
-                Click(property, "btnEdit");
-                TextBox networkId = PreCommHost.Find<TextBox>(property, "txtNetworkID");
-                // A new profile in advanced mode starts blank: the user picks power, mesh type,
-                // daylight saving and a key.
-                PreCommHost.Find<ComboBox>(property, "cbxTxPower").SelectedIndex = 0;
-                PreCommHost.Find<ComboBox>(property, "comboBoxMeshNetworkType").SelectedIndex = 0;
-                PreCommHost.Find<RadioButton>(property, "radioButtonDLDisable").Checked = true;
-                Click(property, "btnAutoGenerate");
-                networkId.Text = string.Empty;
-                Click(property, "btnSave");
-                Assert.Contains(user.Messages, m => m.Contains("enter the network ID"));
-                networkId.Text = "77";
-                Click(property, "btnSave");
-                Assert.Contains(user.Messages, m => m.Contains("Changes applied"));
-                Assert.Equal("77", ((Entity)Row(rows, "Gamma").Tag).GetPropertyValue("NetworkID"));
-
-                // Discard brings back the applied values; auto key makes a new 16-digit key.
-                Click(property, "btnEdit");
-                networkId.Text = "99";
-                Click(property, "btnDiscard");
-                Assert.Equal("77", networkId.Text);
-                Click(property, "btnEdit");
-                MaskedTextBox key = PreCommHost.Find<MaskedTextBox>(property, "txtSecurityKey");
-                string oldKey = key.Text;
-                Click(property, "btnAutoGenerate");
-                Assert.NotEqual(oldKey, key.Text);
-                Assert.Matches("^[0-9A-F]{16}$", key.Text.Replace(" ", "").Replace("-", ""));
-
-                // Save as a new profile.
-                user.Answer("TextInputForm", TypeText("Delta"));
-                Click(property, "btnSaveAs");
-                Assert.True(PreCommHost.WaitFor(() => Row(rows, "Delta") != null));
-                Assert.Equal("77", ((Entity)Row(rows, "Delta").Tag).GetPropertyValue("NetworkID"));
-
-                // Delete Alpha.
-                Select<ProfileProperty>(main, rows, Row(rows, "Alpha"));
-                strip.Items["btnRemove"].PerformClick();
-                Assert.Null(Row(rows, "Alpha"));
-                Assert.DoesNotContain(host.Profiles.EntityCollection.Cast<Entity>(), p => p.Name == "Alpha");
-            }
-        }
-
-        [Fact]
-        public void FrequencySettings_AdvancedProfileTicksTheSurveyedChannels()
-        {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm, 36))
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-                ListView rows = ProfileRows(main);
-                user.Answer("TextInputForm", TypeText("Freq"));
-                PreCommHost.Field<ToolStrip>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "toolStripProfile").Items["btnAddProfile"].PerformClick();
-                ProfileProperty property = Select<ProfileProperty>(main, rows, Row(rows, "Freq"));
-                Click(property, "btnEdit");
-
-                // The site survey found channels 1 and 3 usable: the dialog ticks them, and OK keeps them.
-                string[] ticked = null;
-                user.Answer("AdvancedProfile", form =>
-                {
-                    ticked = PreCommHost.Find<ListView>(form, "listFrequency").CheckedItems.Cast<ListViewItem>().Select(i => i.SubItems[1].Text).ToArray();
-                    Click(form, "btnOK");
-                });
-                Click(property, "btnConfigure");
-                Assert.Equal(new[] { "Channel Channel_1", "Channel Channel_3" }, ticked);
-                List<RegionConfiguration.Frequency> chosen = PreCommHost.Field<List<RegionConfiguration.Frequency>>(property, "m_objCurrentFreqSettings");
-                Assert.Equal(new[] { "Channel_1", "Channel_3" }, chosen.Select(f => f.ChannelName).ToArray());
-            }
-        }
-
-        [Fact]
-        public void SendProfile_ToOneNodeAndToSeveral()
-        {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm, 36))
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
-                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
-                host.ScanAnswer.Add(Node("197245", NodeType.MCP, NodeState.FactoryFresh));
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-                ListView nodes = NodeRows(main);
-
-                // One node: fill in its profile and apply it, which adds it to the profile list
-                // under the name the user gives; then send it.
-                NodeProperty node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200002"));
-                FillIn(node, user, "12");
-                user.Answer("TextInputForm", TypeText("Site profile"));
-                Click(node, "btnApply");
-                Click(node, "btnSend");
-                Assert.Contains(user.Messages, m => m.Contains("successfully sent to the device"));
-                Assert.Equal(ControlStringsText("PRECOMMISSION"), NodeRow(nodes, "200002").SubItems[3].Text);
-                ListView profiles = ProfileRows(main);
-                Assert.NotNull(Row(profiles, "Site profile"));
-
-                // Several nodes: the profile goes to the factory fresh devices that are ticked.
-                ProfileProperty profile = Select<ProfileProperty>(main, profiles, Row(profiles, "Site profile"));
-                FillIn(profile, user, "12");
-                Click(profile, "btnSave");
-                string[] statuses = null;
-                user.Answer("PrecommissionDevice", form =>
-                {
-                    PreCommHost.Find<CheckBox>(form, "chkbxSelectAll").Checked = true;
-                    Click(form, "btnSendProfile");
-                    Timer wait = new Timer { Interval = 200 };
-                    wait.Tick += (s, e) =>
-                    {
-                        if (!PreCommHost.Find<Button>(form, "btnClose").Enabled) return;
-                        wait.Stop();
-                        statuses = PreCommHost.Find<ListView>(form, "lstviewFactoryDefaultDevices").Items.Cast<ListViewItem>().Select(i => i.Text.TrimStart('0') + "=" + i.SubItems[2].Text).ToArray();
-                        Click(form, "btnClose");
-                    };
-                    wait.Start();
-                });
-                Click(profile, "btnSendToDevices");
-                Assert.Equal(new[] { "200004=Success", "197245=Success" }, statuses);
-                Assert.Contains(user.Messages, m => m.Contains("Profile sending completed") && m.Contains(": 2") && m.Contains(": 0"));
-            }
-        }
-
-        [Fact]
-        public void RetrieveResetAuthenticate_AgainstTheStandIn()
-        {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm))
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                host.ScanAnswer.Add(Node("200001", NodeType.FNM225A, NodeState.FN_PRECOMMISSIONED));
-                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FN_PRECOMMISSIONED));
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-                ListView nodes = NodeRows(main);
-
-                // Reset the Detector: it becomes new, with the defaults, and asks for a profile.
-                NodeProperty node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200002"));
-                Click(node, "btnReset");
-                Assert.Contains(user.Messages, m => m.Contains("has been reset"));
-                Entity detector = (Entity)NodeRow(nodes, "200002").Tag;
-                Assert.Equal(((int)NodeState.NEW).ToString(), detector.GetPropertyValue("NodeState"));
-                Assert.Equal(ControlStringsText("FACTORYFRESH"), NodeRow(nodes, "200002").SubItems[3].Text);
-
-                // The FNM225A must be authenticated: a wrong password refuses the retrieve.
-                node = Select<NodeProperty>(main, nodes, NodeRow(nodes, "200001"));
-                host.Password = "0000";
-                Click(node, "btnRetrieve");
-                Assert.Contains(user.Messages, m => m.Contains("could not be retrieved"));
-                Assert.False(m_radio.Comm.IsNodeAuthenticated(host.ScanAnswer[0]));
-
-                // With its password the node is authenticated and its profile retrieved; the user
-                // adds it to the list.
-                host.Password = "1111";
-                user.Answer("TextInputForm", TypeText("Retrieved"));
-                Click(node, "btnRetrieve");
-                Assert.Contains(user.Messages, m => m.Contains("successfully retrieved"));
-                Assert.True(m_radio.Comm.IsNodeAuthenticated(host.ScanAnswer[0]));
-                Assert.NotNull(Row(ProfileRows(main), "Retrieved"));
-            }
-        }
-
-        [Fact]
-        public void DeviceLabelsAndExportProfile()
-        {
-            using (PreCommHost host = new PreCommHost(m_radio.Comm, 36))
-            using (UserAtScreen user = new UserAtScreen())
-            {
-                host.ScanAnswer.Add(Node("200002", NodeType.Detector, NodeState.FactoryFresh));
-                host.ScanAnswer.Add(Node("200004", NodeType.Sounder, NodeState.FactoryFresh));
-                MainContainer main = OpenMainContainer(host, user, "rbAdvanceInstallation");
-
-                // Labels: the grid lists the scanned devices; a label is typed for the first.
-                user.Answer("Set_Device_Labels", form =>
-                {
-                    DataGridView grid = PreCommHost.Find<DataGridView>(form, "gridDevicelabels");
-                    grid[2, 0].Value = "Hall-1";
-                    Click(form, "btnSave");
-                    Click(form, "btnClose");
-                });
-                PreCommHost.ToolsMenu.DropDownItems[ControlStringsText("SET_DEVICE_LABEL")].PerformClick();
-                Assert.Contains(user.Messages, m => m.Contains("successfully saved for device labels"));
-                Entity label = host.Project.EntityCollection.GetEntity("DeviceLabels").EntityCollection.Cast<Entity>().Single();
-                Assert.Equal("Hall-1", label.GetPropertyValue("DeviceLabel"));
-                Assert.Equal("200002", label.GetPropertyValue("SerialNumber"));
-
-                // Export: without a selected profile only a message; then a profile to a CSV file.
-                ToolStripItem export = PreCommHost.ToolsMenu.DropDownItems[ControlStringsText("EXPORTPROFILE")];
-                export.PerformClick();
-                Assert.Contains(user.Messages, m => m.Contains("No profile is selected"));
-                ListView profiles = ProfileRows(main);
-                user.Answer("TextInputForm", TypeText("Export me"));
-                PreCommHost.Field<ToolStrip>(PreCommHost.Field<ProfileListViewer>(main, "profileListViewer"), "toolStripProfile").Items["btnAddProfile"].PerformClick();
-                ProfileProperty profile = Select<ProfileProperty>(main, profiles, Row(profiles, "Export me"));
-                FillIn(profile, user, "34");
-                Click(profile, "btnSave");
-                string file = Path.Combine(Path.GetTempPath(), "precomm-export.csv");
-                File.Delete(file);
-                user.Answer("SaveFileDialog", form => SaveAs(form, file));
-                export.PerformClick();
-                string[] lines = File.ReadAllLines(file);
-                Assert.Equal(2, lines.Length);
-                Assert.StartsWith("Region,NetworkID,Country,SecurityKey,PanelType,FrequencyBand", lines[0]);
-                Assert.Equal(19, lines[0].Split(',').Length);
-                Assert.Equal("34", lines[1].Split(',')[1]);
-            }
         }
 
         /// <summary>Types the file name into Mono's file dialog and presses its Save button.</summary>

@@ -37,8 +37,6 @@ namespace Tests.PreComm
 
         private void Timer_Tick(object sender, EventArgs e)
         {
-            if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null)
-                System.IO.File.AppendAllText("/tmp/forms.log", string.Join(",", Application.OpenForms.Cast<Form>().Select(f => f.GetType().Name + (f.Visible ? "" : "(h)"))) + "\n");
             List<Form> open = Application.OpenForms.Cast<Form>().ToList();
             // A dialog closed and shown again (the same form) is answered again.
             m_handled.RemoveWhere(f => !open.Contains(f));
@@ -53,7 +51,6 @@ namespace Tests.PreComm
                     m_handled.Add(form);
                     string text = (string)form.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
                     lock (Messages) Messages.Add(text);
-                    if (Environment.GetEnvironmentVariable("PRECOMM_TRACE") != null) System.IO.File.AppendAllText("/tmp/forms.log", "message: " + text + "\n");
                     Button[] buttons = form.Controls.OfType<Button>().ToArray();
                     Button button = buttons.FirstOrDefault(b => b.Text.Replace("&", "") == "Yes") ?? buttons.FirstOrDefault(b => b.Text.Replace("&", "") == "OK") ?? buttons.First();
                     form.BeginInvoke(new MethodInvoker(button.PerformClick));

@@ -22,24 +22,13 @@ namespace ToolFramework.Tests
         {
             // The framework finds its files through the application base directory, as the
             // program does beside ToolFramework.exe; the start runs in a domain based there.
-            AppDomainSetup objSetup = new AppDomainSetup();
-            objSetup.ApplicationBase = Path.GetDirectoryName(typeof(StartTests).Assembly.Location);
-            AppDomain objDomain = AppDomain.CreateDomain("Start", null, objSetup);
-            try
-            {
-                StartRunner objRunner = (StartRunner)objDomain.CreateInstanceAndUnwrap(typeof(StartRunner).Assembly.FullName, typeof(StartRunner).FullName);
-                string[][] arrResult = objRunner.Run();
-                Assert.Equal("True", arrResult[0][0]);
-                Assert.NotEmpty(arrResult[1]);
-                Assert.Equal(arrResult[1], arrResult[3]);
-                Assert.Equal(arrResult[2], arrResult[4]);
-                // A click on a built item goes to MainFrame.DefaultMenuHandler, which raises its event.
-                Assert.Equal("Cascade", arrResult[5][0]);
-            }
-            finally
-            {
-                AppDomain.Unload(objDomain);
-            }
+            string[] arrResult = Host.Run(StartRunner.Run, null);
+            Assert.Equal("True", arrResult[0]);
+            Assert.NotEqual("", arrResult[1]);
+            Assert.Equal(arrResult[1], arrResult[3]);
+            Assert.Equal(arrResult[2], arrResult[4]);
+            // A click on a built item goes to MainFrame.DefaultMenuHandler, which raises its event.
+            Assert.Equal("Cascade", arrResult[5]);
         }
     }
 
@@ -49,14 +38,13 @@ namespace ToolFramework.Tests
     /// framework's resources); the texts of the menus and items MainFrame holds; the event raised
     /// by a click on Window > Cascade.
     /// </summary>
-    public class StartRunner : MarshalByRefObject
+    public static class StartRunner
     {
-        public string[][] Run()
+        public static string[] Run(HostRunner objRunner)
         {
-            MainFrame objMainFrame = new MainFrame();
-            ToolInfrastructure objToolInfrastructure = new ToolInfrastructure("StartTest.config");
-            objToolInfrastructure.Connect(new string[0], objMainFrame);
-            bool bStarted = objToolInfrastructure.Initialize();
+            bool bStarted = objRunner.Start("StartTest.config");
+            MainFrame objMainFrame = objRunner.MainFrame;
+            ToolInfrastructure objToolInfrastructure = objRunner.Infrastructure;
 
             ResourceManager objRM = objToolInfrastructure.GetResourceManager();
             XmlDocument objTDL = new XmlDocument();
@@ -80,8 +68,7 @@ namespace ToolFramework.Tests
                     objCascade.PerformClick();
                 }
             }
-            objMainFrame.Dispose();
-            return new string[][] { new string[] { bStarted.ToString() }, arrTDLMenus, arrTDLItems, arrMenus, arrItems, new string[] { strRaised } };
+            return new[] { bStarted.ToString(), string.Join("|", arrTDLMenus), string.Join("|", arrTDLItems), string.Join("|", arrMenus), string.Join("|", arrItems), strRaised };
         }
 
     }

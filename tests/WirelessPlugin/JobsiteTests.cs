@@ -4,6 +4,7 @@ using System.Linq;
 using System.Resources;
 using System.Windows.Forms;
 using Honeywell.WirelessTool.WirelessPlugin;
+using Tests.PreComm;
 using ToolFramework;
 using Xunit;
 
@@ -34,8 +35,9 @@ namespace Tests.Plugin
                 "PreCommPlugin", "bar shown: menu False, toolbar False" }, arrResult);
         }
 
-        private static string[] SwitchViewFromTheScreenMenu(string strFolder)
+        private static string[] SwitchViewFromTheScreenMenu(PreCommProgram program)
         {
+            string strFolder = program.Folder;
             BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
             MainFrame objMainFrame = (MainFrame)Application.OpenForms.Cast<Form>().First(f => f is MainFrame);
             // The plug-in's menu items by whether they and their menu are shown (Connect hides the
@@ -49,9 +51,8 @@ namespace Tests.Plugin
             ToolStrip objViews = objMainFrame.GetIToolbarMgr().GetMainFrameToolStipList().Cast<ToolStrip>().First(t => t.Items.Cast<ToolStripItem>().Any(i => Convert.ToString(i.Tag) == "2101"));
             Func<string> fnBar = () => "bar shown: menu " + objMainFrame.MainMenuStrip.Visible + ", toolbar " + (objViews.Visible && objViews.Bottom <= objViews.Parent.Height);
             string strOpen = fnBar();
-            // The item goes to the plug-in as the host's DefaultHandler hands a menu item over.
             Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin objPlugin = (Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin)Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIPlugin();
-            objPlugin.MenuEventHandler(arrItems.First(i => i.Shown && i.Item.MenuCode == 1301).Item, EventArgs.Empty);
+            arrItems.First(i => i.Shown && i.Item.MenuCode == 1301).Item.PerformClick();
             object objView = objPlugin.m_objICurrentViewPlugin;
             string strName = Find<TextBox>(objStart, c => c.Name == "textBoxName").Text;
             Click(objStart, "buttonClose");
@@ -74,8 +75,9 @@ namespace Tests.Plugin
                 "DiagnosticPlugin", "NetworkTopology 57", "Custom PlanningEditor.dll ToolFramework.PlanningEditorAdaptor" }, arrResult);
         }
 
-        private static string[] ReopenAndStartTheDiagnosticView(string strFolder)
+        private static string[] ReopenAndStartTheDiagnosticView(PreCommProgram program)
         {
+            string strFolder = program.Folder;
             BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
             Click(objStart, "buttonClose");
             AnswerNextFileDialog(Path.Combine(strFolder, "Site1.mdb"));
@@ -86,11 +88,7 @@ namespace Tests.Plugin
             Func<Entity, string> fnChildren = e => string.Join(" ", e.EntityCollection.Cast<Entity>().Select(c => c.Name).OrderBy(n => n).ToArray());
             string[] arrBranches = { Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString(), fnChildren(objProject),
                 "DiagnosticView: " + fnChildren(objProject.EntityCollection.GetEntity("DiagnosticView")), "PreCommView: " + fnChildren(objProject.EntityCollection.GetEntity("PreCommView")) };
-            // Toolbar 2102 as its Click handler hands it to MainFrame.DefaultHandler.
-            MainFrame objMainFrame = (MainFrame)Application.OpenForms.Cast<Form>().First(f => f is MainFrame);
-            ToolStripItem objItem = objMainFrame.GetIToolbarMgr().GetMainFrameToolStipList().Cast<ToolStrip>().SelectMany(t => t.Items.Cast<ToolStripItem>())
-                .First(i => i is CustomToolbarItem && Convert.ToString(i.Tag) == "2102");
-            objMainFrame.DefaultHandler(objItem, new MenuDetails { MenuCode = 2102, MenuName = objItem.Name, MenuEventMap = ((CustomToolbarItem)objItem).EventMap, MenuImage = objItem.Image });
+            program.ToolbarItem(2102).PerformClick();
             object objView = objPlugin.m_objICurrentViewPlugin;
             Entity objTopology = objView == null ? null : (Entity)objView.GetType().GetField("entCurrentNetworkTopology", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).GetValue(objView);
             EditorRules objRule = null;
@@ -112,8 +110,9 @@ namespace Tests.Plugin
             Assert.Equal(new[] { "ImageType", "Opened", "FF-D8-FF-D9", "800,600", "plan.dxf", "3: WirelessDevice=Wireless Device+icon WirelessGateway=Wireless Gateway+icon", "4: Grouping=Grouping+icon", "5: Connection=Connection" }, arrResult);
         }
 
-        private static string[] SaveTheEditorsBackgroundAndReopen(string strFolder)
+        private static string[] SaveTheEditorsBackgroundAndReopen(PreCommProgram program)
         {
+            string strFolder = program.Folder;
             BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
             IPluginContainer objContainer = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer();
             Func<Entity> fnTopology = () => objContainer.GetIProjectMgr().GetActiveProject().EntityCollection.GetEntity("DiagnosticView").EntityCollection.GetEntity("NetworkTopology");
@@ -159,8 +158,9 @@ namespace Tests.Plugin
             return objStart;
         }
 
-        private static string[] CreateEditCloseOpen(string strFolder)
+        private static string[] CreateEditCloseOpen(PreCommProgram program)
         {
+            string strFolder = program.Folder;
             string strPath = Path.Combine(strFolder, "Site1.mdb");
             BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
             string strCreated = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.ProjectStatus.ToString();
@@ -191,8 +191,9 @@ namespace Tests.Plugin
             Assert.Contains("Migration Process Completed", arrResult[3]);
         }
 
-        private static string[] OpenOlderJobsite(string strFolder)
+        private static string[] OpenOlderJobsite(PreCommProgram program)
         {
+            string strFolder = program.Folder;
             string strPath = Path.Combine(strFolder, "Site1.mdb");
             BaseFormTillDatabaseOp objStart = CreateJobsite(strFolder);
             Click(objStart, "buttonClose");
@@ -258,60 +259,9 @@ namespace Tests.Plugin
             objTimer.Start();
         }
 
-        private static string[] Run(Func<string, string[]> fnJob)
+        private static string[] Run(Func<PreCommProgram, string[]> fnJob)
         {
-            AppDomainSetup objSetup = new AppDomainSetup();
-            objSetup.ApplicationBase = Path.GetDirectoryName(typeof(JobsiteTests).Assembly.Location);
-            AppDomain objDomain = AppDomain.CreateDomain("Wireless", null, objSetup);
-            try
-            {
-                ProgramRunner objRunner = (ProgramRunner)objDomain.CreateInstanceAndUnwrap(typeof(ProgramRunner).Assembly.FullName, typeof(ProgramRunner).FullName);
-                return objRunner.Run(fnJob.Method.Name);
-            }
-            finally
-            {
-                AppDomain.Unload(objDomain);
-            }
-        }
-
-        /// <summary>Starts the program as Program.Main does, with Config.config, and runs the job.</summary>
-        public class ProgramRunner : MarshalByRefObject
-        {
-            public string[] Run(string strMethod)
-            {
-                string strFolder = Path.Combine(Path.GetTempPath(), "Jobsite_" + Guid.NewGuid().ToString("N"));
-                Directory.CreateDirectory(strFolder);
-                // Mono's file dialogs start in the desktop folder and refuse to save while it is missing.
-                string strDesktop = Environment.GetEnvironmentVariable("XDG_DESKTOP_DIR");
-                Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", strFolder);
-                // The plug-in reads its settings from Application.StartupPath\Config, which in a test is the runner's folder.
-                string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
-                Directory.CreateDirectory(Path.GetDirectoryName(strIni));
-                File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni, true);
-                // The project template beside the program is made from the definitions of the plug-in that first needs it; others' tests make theirs.
-                string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
-                File.Delete(strTemplate);
-                MainFrame objMainFrame = new MainFrame();
-                ToolInfrastructure objInfrastructure = new ToolInfrastructure("Config.config");
-                objInfrastructure.Connect(new string[0], objMainFrame);
-                if (!objInfrastructure.Initialize())
-                {
-                    return new[] { "start failed" };
-                }
-                objMainFrame.Show();
-                try
-                {
-                    Func<string, string[]> fnJob = (Func<string, string[]>)Delegate.CreateDelegate(typeof(Func<string, string[]>), typeof(JobsiteTests).GetMethod(strMethod, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic));
-                    return fnJob(strFolder);
-                }
-                finally
-                {
-                    objMainFrame.Dispose();
-                    Directory.Delete(strFolder, true);
-                    Environment.SetEnvironmentVariable("XDG_DESKTOP_DIR", strDesktop);
-                    File.Delete(strTemplate);
-                }
-            }
+            return PreCommProgram.Run(fnJob);
         }
     }
 }

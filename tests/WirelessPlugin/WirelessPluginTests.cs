@@ -51,11 +51,6 @@ namespace Tests.Plugin
             if (s_objScanForm == null)
             {
                 s_objScanForm = new ScanForm(objComm);
-                // The scan loop (backgroundWorker1) is not run here: it polls the radio link in a
-                // loop on a pool thread, and the tests send their requests themselves.
-                FieldInfo objWorkerField = typeof(ScanForm).GetField("backgroundWorker1", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public);
-                System.ComponentModel.BackgroundWorker objWorker = (System.ComponentModel.BackgroundWorker)objWorkerField.GetValue(s_objScanForm);
-                objWorker.DoWork -= (System.ComponentModel.DoWorkEventHandler)Delegate.CreateDelegate(typeof(System.ComponentModel.DoWorkEventHandler), s_objScanForm, "backgroundWorker1_DoWork");
             }
             s_objScanForm.SetCommManagerProperties(objComm);
             s_objScanForm.lstGUINodesGateways.Clear();
