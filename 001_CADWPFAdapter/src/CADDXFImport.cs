@@ -422,8 +422,7 @@ namespace CADWPFAdapter
                 System.Windows.Point[] objPoint = PolylinePointslist.ToArray();
                 myPolyLineSegment.Points = new System.Windows.Media.PointCollection(objPoint);
 
-                // The start point takes X from the first point and Y from the last point; the
-                // segment then also draws to the first point. An empty point list throws here.
+                // The figure starts at the first point. An empty point list throws here.
                 myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[0].Y);//from where the line has to start
 
                 myPathFigure.Segments.Add(myPolyLineSegment);
@@ -464,7 +463,7 @@ namespace CADWPFAdapter
                 System.Windows.Point[] objPoint = SolidPointslist.ToArray();
                 myPolyLineSegment.Points = new System.Windows.Media.PointCollection(objPoint);
 
-                // Same start-point rule as polylines: X of the first point, Y of the last.
+                // As for polylines, the figure starts at the first point.
                 myPathFigure.StartPoint = new System.Windows.Point(objPoint[0].X, objPoint[0].Y);//from where the line has to start
 
                 myPathFigure.Segments.Add(myPolyLineSegment);

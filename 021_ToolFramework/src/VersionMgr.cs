@@ -6,8 +6,8 @@ using System.Resources;
 namespace ToolFramework
 {
     /// <summary>
-    /// Versions of the framework, the plug-in and project files. Project-file version checks
-    /// are not written yet.
+    /// Versions of the framework, the plug-in and project files. Project files are not checked:
+    /// every project file is taken as current, needing no migration, and the tool always loads.
     /// </summary>
     public class VersionMgr : IVersionMgr
     {

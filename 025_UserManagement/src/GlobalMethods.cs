@@ -53,7 +53,6 @@ namespace UserManagement
 		public static ArrayList GetAllRoles()
 		{
 			RoleManagerMssqlDao objDao = new RoleManagerMssqlDao();
-			DBAccess.GetConnection();
 			ArrayList arrIds = ReadIds("GetAllRoles()", "SELECT * FROM " + LoadPropertiesFromFile.strUM_Role_Table_Name, LoadPropertiesFromFile.strRole_Table_Role_Id);
 			ArrayList arrRoles = new ArrayList();
 			foreach (int iId in arrIds)

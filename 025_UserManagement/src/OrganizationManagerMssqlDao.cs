@@ -215,7 +215,9 @@ namespace UserManagement
 			//Related Resources
 			ResourceManagerMssqlDao objResourceManager;
 			//Transaction object for enabling transaction operations.
-			MySqlConnector.MySqlTransaction objTran = null; System.Collections.ArrayList arrIds = new System.Collections.ArrayList();
+			MySqlConnector.MySqlTransaction objTran = null;
+			//Ids of the related rows, deleted once the reader that listed them is closed.
+			System.Collections.ArrayList arrIds = new System.Collections.ArrayList();
 
 			//return value after executing the delete statement.
 			int iResult;
@@ -225,7 +227,6 @@ namespace UserManagement
 				dbConnection = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(dbConnection);
 
-				//Creating a new transaction.
 				// The transaction covers the organization row only: each department, role and resource below is deleted by its own DAO, in its own transaction, once the reader that listed it is closed.
 
 			#region Departments
@@ -252,7 +253,12 @@ namespace UserManagement
 				}
 				// The reader must be closed before the next command runs on this connection,
 				// because only one open reader per connection is allowed here.
-				myDataReader.Close(); foreach (int iId in arrIds) new DepartmentManagerMssqlDao().Delete(iId); arrIds.Clear();
+				myDataReader.Close();
+				foreach(int iId in arrIds)
+				{
+					new DepartmentManagerMssqlDao().Delete(iId);
+				}
+				arrIds.Clear();
 			#endregion //Departments
 
 			#region Roles
@@ -278,7 +284,12 @@ namespace UserManagement
 					objRoleManager = new RoleManagerMssqlDao();
 					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strRole_Table_Role_Id)));
 				}
-				myDataReader.Close(); foreach (int iId in arrIds) new RoleManagerMssqlDao().Delete(iId); arrIds.Clear();
+				myDataReader.Close();
+				foreach(int iId in arrIds)
+				{
+					new RoleManagerMssqlDao().Delete(iId);
+				}
+				arrIds.Clear();
 			#endregion //Roles
 
 			#region Resources
@@ -302,10 +313,16 @@ namespace UserManagement
 					objResourceManager = new ResourceManagerMssqlDao();
 					arrIds.Add(myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Resource_Id)));
 				}
-				myDataReader.Close(); foreach (int iId in arrIds) new ResourceManagerMssqlDao().Delete(iId); arrIds.Clear();
+				myDataReader.Close();
+				foreach(int iId in arrIds)
+				{
+					new ResourceManagerMssqlDao().Delete(iId);
+				}
+				arrIds.Clear();
 			#endregion //Resources
 
 				//Delete the actual Organization
+				//Creating a new transaction.
 				objTran = dbConnection.BeginTransaction();
 				//Preparing SQL statement.
 				query.Remove(0,query.Length);

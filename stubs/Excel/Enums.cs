@@ -4,34 +4,27 @@ namespace Microsoft.Office.Interop.Excel
     public enum Constants
     {
         xlLeft = -4131,
-        xlTop = -4160,
-        xlCenter = -4108
+        xlTop = -4160
     }
 
     public enum XlLineStyle
     {
-        xlContinuous = 1,
-        xlLineStyleNone = -4142
+        xlContinuous = 1
     }
 
     public enum XlBorderWeight
     {
-        xlThin = 2,
-        xlMedium = -4138,
-        xlThick = 4
+        xlMedium = -4138
     }
 
     public enum XlColorIndex
     {
-        xlColorIndexAutomatic = -4105,
-        xlColorIndexNone = -4142
+        xlColorIndexAutomatic = -4105
     }
 
     public enum XlFileFormat
     {
-        xlWorkbookDefault = 51,
-        xlXMLSpreadsheet = 46,
-        xlCSV = 6
+        xlXMLSpreadsheet = 46
     }
 
     public enum XlSaveAsAccessMode

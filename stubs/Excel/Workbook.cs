@@ -66,23 +66,14 @@ namespace Microsoft.Office.Interop.Excel
         }
 
         /// <summary>
-        /// Writes the workbook to Filename: xlXMLSpreadsheet as an XML spreadsheet (one Worksheet
-        /// element a sheet, with the cells' values and formats), xlCSV as the first sheet's values
-        /// separated by commas; any other format is written as an XML spreadsheet as well.
+        /// Writes the workbook to Filename as an XML spreadsheet (one Worksheet element a sheet, with
+        /// the cells' values and formats), whatever the format given.
         /// </summary>
         public void SaveAs(object Filename, object FileFormat, object Password, object WriteResPassword, object ReadOnlyRecommended,
             object CreateBackup, XlSaveAsAccessMode AccessMode, object ConflictResolution, object AddToMru, object TextCodepage,
             object TextVisualLayout, object Local)
         {
-            string strFileName = Convert.ToString(Filename);
-            if (FileFormat is XlFileFormat && (XlFileFormat)FileFormat == XlFileFormat.xlCSV)
-            {
-                WorkbookWriter.WriteCsv(this, strFileName);
-            }
-            else
-            {
-                WorkbookWriter.WriteXmlSpreadsheet(this, strFileName);
-            }
+            WorkbookWriter.WriteXmlSpreadsheet(this, Convert.ToString(Filename));
         }
     }
 

@@ -1,9 +1,8 @@
 // Stand-in for Microsoft.Office.Interop.Excel: writes an in-memory workbook to a file, as an XML
-// spreadsheet (the Excel 2003 XML format) or as comma-separated values.
+// spreadsheet (the Excel 2003 XML format).
 using System;
 using System.Collections.Generic;
 using System.Globalization;
-using System.IO;
 using System.Text;
 using System.Xml;
 
@@ -157,33 +156,6 @@ namespace Microsoft.Office.Interop.Excel
             writer.WriteEndElement();
         }
 
-        internal static void WriteCsv(Workbook workbook, string strFileName)
-        {
-            Worksheet sheet = (Worksheet)workbook.Sheets[1];
-            StringBuilder sb = new StringBuilder();
-            foreach (SortedDictionary<int, CellData> row in sheet.Rows_.Values)
-            {
-                int nLastColumn = 0;
-                foreach (KeyValuePair<int, CellData> cell in row)
-                {
-                    sb.Append(new string(',', Math.Max(0, cell.Key - nLastColumn - 1)));
-                    if (nLastColumn > 0)
-                    {
-                        sb.Append(',');
-                    }
-                    string strValue = Convert.ToString(cell.Value.Value, CultureInfo.InvariantCulture) ?? string.Empty;
-                    if (strValue.IndexOfAny(new char[] { ',', '"', '\n', '\r' }) >= 0)
-                    {
-                        strValue = "\"" + strValue.Replace("\"", "\"\"") + "\"";
-                    }
-                    sb.Append(strValue);
-                    nLastColumn = cell.Key;
-                }
-                sb.AppendLine();
-            }
-            File.WriteAllText(strFileName, sb.ToString());
-        }
-
         private static bool IsNumber(object value)
         {
             return value is int || value is long || value is short || value is byte || value is double || value is float || value is decimal || value is uint || value is ulong || value is ushort || value is sbyte;
@@ -194,7 +166,6 @@ namespace Microsoft.Office.Interop.Excel
             int n = Convert.ToInt32(value);
             if (n == (int)Constants.xlLeft) return "Left";
             if (n == (int)Constants.xlTop) return "Top";
-            if (n == (int)Constants.xlCenter) return "Center";
             return "Automatic";
         }
 

@@ -304,7 +304,7 @@ namespace Microsoft.Office.Interop.Excel
 
         public object LineStyle
         {
-            set { bool b = !(value is XlLineStyle && (XlLineStyle)value == XlLineStyle.xlLineStyleNone); m_objRange.Apply(c => c.Border = b); }
+            set { m_objRange.Apply(c => c.Border = true); }
         }
 
         public object Weight

@@ -82,11 +82,6 @@ namespace Honeywell.Aegis.Docking
         {
             return List.Contains(objContent);
         }
-
-        public void Remove(Content objContent)
-        {
-            List.Remove(objContent);
-        }
     }
 
     public class DockingManager
@@ -107,10 +102,7 @@ namespace Honeywell.Aegis.Docking
         public DockingManager(ContainerControl objHost, VisualStyle enmStyle)
         {
             m_objHost = objHost;
-            Style = enmStyle;
         }
-
-        public VisualStyle Style { get; private set; }
 
         /// <summary>Docked windows are placed inside (after) this control of the host.</summary>
         public Control OuterControl { get; set; }

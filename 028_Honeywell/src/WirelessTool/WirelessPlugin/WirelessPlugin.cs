@@ -2272,12 +2272,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 			m_objIMainFrame = objIToolInfrastructure.GetIMainFrame();
 
 			migrationMgr = m_objIToolInfrastructure.GetIMigrationMgr();
-			// A host without a migration manager (GetIMigrationMgr returns null) still loads the plug-in.
-			if (migrationMgr != null)
-			{
-				migrationMgr.ProjectMigrationStart += new Action<object, ProjectMigrationStartEventArgs>(migrationMgr_ProjectMigrationStart);
-				migrationMgr.ProjectMigrationEnd += new Action<object, ProjectMigrationEndEventArgs>(migrationMgr_ProjectMigrationEnd);
-			}
+			migrationMgr.ProjectMigrationStart += new Action<object, ProjectMigrationStartEventArgs>(migrationMgr_ProjectMigrationStart);
+			migrationMgr.ProjectMigrationEnd += new Action<object, ProjectMigrationEndEventArgs>(migrationMgr_ProjectMigrationEnd);
             
 			m_objIToolbarMgr.Hide();
 			m_objIMenuMgr.Hide();

@@ -13,7 +13,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 {
     /// <summary>
     /// Declaration part of the topology screen: its controls and the fields and constants its
-    /// slices share, with the small helpers the slices call. (Issue 10 completes the screen's jobs.)
+    /// slices share, with the small helpers the slices call.
     /// </summary>
     public partial class NetworkTopologyDetailed
     {

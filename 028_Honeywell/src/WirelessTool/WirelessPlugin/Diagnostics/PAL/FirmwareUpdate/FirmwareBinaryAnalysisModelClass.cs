@@ -3,8 +3,7 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
 {
     /// <summary>
-    /// Declaration part (issue 10 fills in its jobs): one device's record of the mesh-update
-    /// analysis reply, as the scan form parses it.
+    /// One device's record of the mesh-update analysis reply, as the scan form parses it.
     /// </summary>
     public class FirmwareBinaryAnalysisModelClass
     {

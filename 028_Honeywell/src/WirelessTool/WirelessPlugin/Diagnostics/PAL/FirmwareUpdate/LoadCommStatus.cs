@@ -1,7 +1,7 @@
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate
 {
     /// <summary>
-    /// Result codes of a device's over-the-mesh update step (declaration part; issue 10).
+    /// Result codes of a device's over-the-mesh update step.
     /// </summary>
     public enum LoadCommStatus
     {

@@ -5,8 +5,8 @@ using Honeywell.WirelessTool.WirelessInterfaces;
 
 namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate
 {
-    // Declaration part of the over-the-mesh update model (issue 10 fills in its jobs): the fields
-    // the update control and the scan form read and write.
+    // The over-the-mesh update model: the fields the update control and the scan form read and
+    // write.
 
     /// <summary>One device of a mesh in the over-the-mesh update list.</summary>
     public class DevicesAttributes
