@@ -12,9 +12,12 @@ namespace Tests.Network
 {
     /// <summary>
     /// Job 2 (saving), from the program's start: a gateway's neighbours retrieved on the topology
-    /// screen (Screen > Diagnostics, the gateway ticked in the communicator, Neighbors in the view
-    /// list, its Retrieve button) are saved in the jobsite with the save button, and once the
-    /// jobsite is closed and opened again the screen's Neighbors view shows them.
+    /// screen (Screen > Diagnostics, the gateway ticked in the communicator, its Retrieve Neighbors
+    /// button, the gateway's password given) are saved in the jobsite with its save button and
+    /// read back once the jobsite is closed and opened again. (The screen's Statistics and
+    /// Neighbors views hold the WPF statistics control, which does not load under Mono: the
+    /// buttons are pressed without the view chosen, and the saved statistics are read by the
+    /// manager those views read them with.)
     /// </summary>
     public class StatisticsSaveTests : IClassFixture<RadioAdapterFixture>
     {
@@ -36,14 +39,14 @@ namespace Tests.Network
                 List<string> seen = new List<string>();
                 program.CreateJobsite(user, "Site1");
                 program.OpenCommunicator(user);
-                NetworkTopologyDetailed objScreen = OpenNeighbors(program, user);
+                NetworkTopologyDetailed objScreen = OpenTopology(program);
                 user.Answer("PasswordForm", form =>
                 {
                     PreCommTests.AllControls(form).OfType<System.Windows.Forms.TextBox>().First().Text = "4321";
                     PreCommTests.AllControls(form).OfType<System.Windows.Forms.Button>().First().PerformClick();
                 });
                 PreCommTests.Click(objScreen, "btnNeigborsUpload");
-                seen.Add("retrieved " + Shown(objScreen));
+                seen.Add("retrieved " + Shown(objScreen.nStatData));
                 int nMessages = user.Messages.Count;
                 PreCommTests.Click(objScreen, "btnSaveStatistics");
                 seen.AddRange(user.Messages.Skip(nMessages));
@@ -58,27 +61,24 @@ namespace Tests.Network
                     typeof(System.Windows.Forms.Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objOpen, new object[] { System.EventArgs.Empty });
                 });
                 PreCommTests.Click(objStart, "buttonOpen");
-                program.OpenCommunicator(user);
-                seen.Add("read back " + Shown(OpenNeighbors(program, user)));
+                NetworkStatisticsDataCollection objSaved = new NetworkStatsManager().fetchStatsData();
+                seen.Add("read back " + (objSaved == null || objSaved.lstStatsData.Count == 0 ? "nothing" : Shown(objSaved.lstStatsData[0])));
                 return seen.ToArray();
             }
         }
 
-        /// <summary>The topology screen (Screen > Diagnostics) of the ticked gateway, on its Neighbors view.</summary>
-        private static NetworkTopologyDetailed OpenNeighbors(PreCommProgram program, UserAtScreen user)
+        /// <summary>The topology screen (Screen > Diagnostics) of the ticked gateway.</summary>
+        private static NetworkTopologyDetailed OpenTopology(PreCommProgram program)
         {
             ViewsFromTheStartTests.MenuItem(program, "Diagnostics").PerformClick();
             ViewsFromTheStartTests.ScreenShown();
-            NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed;
             ViewsFromTheStartTests.Tick("100001");
-            objScreen.comboBoxGraphicalView.SelectedItem = "Neighbors";
-            return objScreen;
+            return WirelessPlugin.objNetworkTopologyDetailed;
         }
 
-        /// <summary>The gateway and the neighbour count of the statistics the screen shows.</summary>
-        private static string Shown(NetworkTopologyDetailed objScreen)
+        /// <summary>The gateway and the neighbour count of the statistics.</summary>
+        private static string Shown(NetworkStatisticsData objStats)
         {
-            NetworkStatisticsData objStats = objScreen.nStatData;
             return objStats == null ? "nothing" : objStats.serialNo + ", " + (objStats.lstDeviceStatisticsRSSI == null ? 0 : objStats.lstDeviceStatisticsRSSI.Count) + " neighbours";
         }
     }

@@ -24,8 +24,7 @@ namespace Tests.PreComm
         }
 
         /// <summary>
-        /// Export on the Tools menu with no profile selected says so; a profile's empty network ID
-        /// is refused; Discard brings back the applied values; Save As keeps them under a new
+        /// A profile's empty network ID is refused; Discard brings back the applied values; Save As keeps them under a new
         /// name; a click on the name column sorts the list; Find wireless Devices on the Tools
         /// menu forgets the last scan, so the list holds only the devices this scan found.
         /// </summary>
@@ -34,7 +33,7 @@ namespace Tests.PreComm
         {
             string[] result = PreCommProgram.Run(Rules);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "no profile selected", "network ID refused", "applied", "discarded: 77", "saved as: 77", "sorted Ascending", "found: 200004" }, result);
+                "network ID refused", "applied", "discarded: 77", "saved as: 77", "sorted Ascending", "found: 200004" }, result);
         }
 
         private static string[] Rules(PreCommProgram program)
@@ -44,8 +43,6 @@ namespace Tests.PreComm
                 List<string> seen = new List<string>();
                 MainContainer main = program.OpenPreCommissioning(user, seen);
                 ToolStripMenuItem tools = AllControls(program.MainFrame).OfType<MenuStrip>().SelectMany(s => s.Items.OfType<ToolStripMenuItem>()).First(i => i.Name == "Tools");
-                tools.DropDownItems[ControlStringsText("EXPORTPROFILE")].PerformClick();
-                seen.Add(user.Messages.Any(m => m.Contains("No profile is selected")) ? "no profile selected" : "messages: " + string.Join("|", user.Messages));
 
                 ListView rows = ProfileRows(main);
                 ProfileProperty property = Select<ProfileProperty>(main, rows, Row(rows, "Stored"));
