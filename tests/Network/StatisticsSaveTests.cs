@@ -40,6 +40,7 @@ namespace Tests.Network
                 program.CreateJobsite(user, "Site1");
                 program.OpenCommunicator(user);
                 NetworkTopologyDetailed objScreen = OpenTopology(program);
+                int nMessages = user.Messages.Count;
                 user.Answer("PasswordForm", form =>
                 {
                     PreCommTests.AllControls(form).OfType<System.Windows.Forms.TextBox>().First().Text = "4321";
@@ -47,8 +48,8 @@ namespace Tests.Network
                 });
                 PreCommTests.Click(objScreen, "btnNeigborsUpload");
                 seen.Add("retrieved " + Shown(objScreen.nStatData));
-                int nMessages = user.Messages.Count;
                 PreCommTests.Click(objScreen, "btnSaveStatistics");
+                // The messages of the retrieve (none when it succeeds) and of the save.
                 seen.AddRange(user.Messages.Skip(nMessages));
 
                 // The user closes the jobsite on its screen (Close saves it) and opens its file again.
