@@ -875,9 +875,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         NORMAL_MESH_DEVICE = 0x10D,
         WIRELESS_GATEWAY = 0x10E,
         None = 0x10F,
-        // A gateway as the adapter's background scan reports it: the scan record carries the type
-        // in one byte; the communicator labels it a gateway as RemoteAccess, which holds the same value.
-        USBService = 0xEB,
+        // A gateway as the adapter's background scan reports it (the scan record's type byte): the
+        // gateway the views and the communicator's grouping compare with.
+        USBService = Gateway,
         FHMM = 0x1B,
         USB_Adapter = 0x1C,
         SLGATEWAY = 0x113,

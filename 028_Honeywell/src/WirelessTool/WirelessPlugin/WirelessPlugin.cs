@@ -3239,6 +3239,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 				{
 					case ViewRequestType.ShowViewRequest:
 					case ViewRequestType.AUTHENTICATION:
+					case ViewRequestType.AUTHENTICATE_NODE_EVENT:
 						if (e.Parameter is WirelessNode)
 						{
 							UserAuthenticationForm userAuth = new UserAuthenticationForm((WirelessNode)e.Parameter);
@@ -3301,6 +3302,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 						break;
 					case ViewRequestType.ScanNode:
 					case ViewRequestType.SCAN:
+					case ViewRequestType.START_SCANNING_REQUEST_EVENT:
 						{
 							NodeScan objNodeScan = new NodeScan(m_objICommManager);
 							if (objNodeScan.ShowDialog() == DialogResult.OK)
