@@ -497,7 +497,8 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         // Named by the parts that use this enum; numbers chosen to be unique here.
         Invalid = 101,
         Indelible = 102,
-        Factory = 103,
+        // A factory fresh node as pre-commissioning names it (the scan's FactoryFresh).
+        Factory = FactoryFresh,
         Commissioning = 104,
         Optimization = 105,
         Normal = 106,

@@ -488,7 +488,7 @@ namespace RadioAdapter
                 List<byte> r = new List<byte> { Slot(c) };
                 r.AddRange(BitConverter.GetBytes(c.Serial));
                 r.Add(Slot(c));                                   // SLC address
-                r.Add((byte)c.Type);
+                r.Add(TopologyType(c));
                 r.AddRange(new byte[] { Slot(gateway), 60, 0, 0 });  // parent 1 (the gateway), parent 2 none
                 r.Add(1);                                         // software revision
                 r.Add((byte)(c.Naks > 0 ? 1 : 0));                // trouble status
@@ -497,6 +497,25 @@ namespace RadioAdapter
                 frames.Add(NodeFrame((byte)MessageType.Diagnostics, c, r.ToArray()));
             }
             return frames.ToArray();
+        }
+
+        /// <summary>
+        /// A device's type as its topology record carries it: one of the device types the topology
+        /// reader accepts (027's own NodeType values: Detector, MCP, PhotoDetector, Pull, Sounder ...).
+        /// A device of the communicator's scan types reads as the communicator labels it (ADO a
+        /// detector, KeyPad_DTMB a pull station, NDO a photo detector); the FNM225A, which it does not
+        /// label, as unconfigured (200).
+        /// </summary>
+        static byte TopologyType(Node node)
+        {
+            switch (node.Type)
+            {
+                case NodeType.ADO: return (byte)NodeType.Detector;
+                case NodeType.KeyPad_DTMB: return (byte)NodeType.Pull;
+                case NodeType.NDO: return (byte)NodeType.PhotoDetector;
+                case NodeType.FNM225A: return 200;
+                default: return (byte)node.Type;
+            }
         }
 
         /// <summary>Seven time bytes as the statistics readers take them: second, minute, hour, day, month, year (low byte first).</summary>

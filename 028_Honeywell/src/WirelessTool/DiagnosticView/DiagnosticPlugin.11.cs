@@ -611,7 +611,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     switch (iMenuCode)
                     {
                         case 1421: objMenuItem.Enabled = (bIsGatewayMenuEnable) ? true : false; break;
-                        case 1427: objMenuItem.Enabled = false; break;
+                        case 1427: objMenuItem.Enabled = m_bIsDeviceLost; break;
                         case 1423: objMenuItem.Enabled = (!m_bIsPropertyWindowContentFormShown && bIsGatewayMenuEnable) ? true : false; break;
                         case 1420: objMenuItem.Enabled = m_bRetrieveTopologySuccess; break;
                         case 1422:
@@ -626,7 +626,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 objMenuItem.Enabled = bIsEventExistsOnDataGridView;
                                 break;
                             }
-                        case 1424: objMenuItem.Enabled = false; break;
+                        case 1424: objMenuItem.Enabled = m_bRetrieveTopologySuccess; break;
                         case 1425: objMenuItem.Enabled = m_bIsSnapshotSuccessful && ((Form)m_objIMainFrame).ActiveMdiChild != null &&
                             ((Form)m_objIMainFrame).ActiveMdiChild.Text == NETWORK_SNAPSHOT ? true : false; break;
                         case 1426: objMenuItem.Enabled = m_bRetrieveTopologySuccess; break;

@@ -557,12 +557,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
             //Define the Scan table and NetworkTopology tables in Diagnostics View.
             DefineTopologyTable(out dtNetworkTopology);
             // Tables are defined before the handler is created, and the window title is set only
-            // when an MDI child is active.
+            // when an MDI child is active: the Mesh Wireless view's title, which the snapshots
+            // (1424) look for.
             DefineScanTable();            
             
             if (((Form)m_objIMainFrame).ActiveMdiChild != null)
             {
-                ((Form)m_objIMainFrame).ActiveMdiChild.Text = "Diagnostics";
+                ((Form)m_objIMainFrame).ActiveMdiChild.Text = MESH_WIRELESS;
             }
             PlugInPropertyValueChangedHandler = new TFEvent(PlugInPropertyValueChanged);
             return true;

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
 using System.Resources;
 
 using ToolFramework;
@@ -140,6 +141,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 m_objWirelessPacket = null;
                                 m_objEventEntitiesList = frmEventRetrieval.m_objEventEntitiesList;
                                 Business.EventManager objEventManager = new Business.EventManager();
+                                // As the topology screen reads the upload: the gateway's time (7
+                                // bytes) and a spare byte lead the first record, 4 bytes follow the last.
+                                objEventManager.gatewayDateTime = objEventManager.getGatewayTime(m_objEventEntitiesList[0].Take(7).ToArray());
+                                m_objEventEntitiesList[0] = m_objEventEntitiesList[0].Skip(8).ToArray();
+                                m_objEventEntitiesList[m_objEventEntitiesList.Count - 1] = m_objEventEntitiesList[m_objEventEntitiesList.Count - 1].Take(m_objEventEntitiesList[m_objEventEntitiesList.Count - 1].Length - 4).ToArray();
                                 List<EventEntities> lstEvents = objEventManager.ParseEvents(m_objEventEntitiesList,true);
                                 // The event display is a single MDI child that is created on first
                                 // use. Later retrievals only swap its data and call ReInitialize,
@@ -260,6 +266,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             SaveSnapshots();                            
                             bIsEventFromMenu = false;
                         }
+                        break;
+                    case 1429:
+                        // The item reads End Communication Mode once the gateway is in it (EnableDisableButtons).
+                        if (bGateModeEndComm)
+                            StopCommissioningHandle();
+                        else
+                            StartCommissioningHandle();
                         break;
                     case 1427:
                         {
@@ -446,12 +459,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         if (frmLiveEventsMessage == null)
                         {
                             frmLiveEventsMessage = new LiveEventsStatusMessageForm();
-                            // ShowDialog is modal, so this call does not return until the status
-                            // form is closed by the bBeforeStop false path.
-                            frmLiveEventsMessage.ShowDialog();
+                            // Shown without blocking: the stop runs after this call, and the
+                            // bBeforeStop false path closes the form.
+                            frmLiveEventsMessage.Show();
                         }
                         else if (!frmLiveEventsMessage.IsDisposed)
-                            frmLiveEventsMessage.ShowDialog();
+                            frmLiveEventsMessage.Show();
                     }
                 }
                 else
@@ -711,22 +724,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 objSeparator = new ToolStripSeparator();
                 m_dctDiagMenuItems.Add(9992, objSeparator);
 
-                // Codes 1426, 1428 and 1429 have no case in MenuEventHandler. Clicking them only
-                // refreshes the status message.
-                ntwrkItem = new ToolFramework.CustomMenuItem();
-                ntwrkItem.Name = ntwrkItem.Text = ntwrkItem.ToolTipText = ControlStrings.NETWORK_STATS;
-                ntwrkItem.MenuCode = 1426;
-                ntwrkItem.MenuType = ToolFramework.enmType.Mnuitem;
-                ntwrkItem.Click += new EventHandler(this.MenuEventHandler);
-                m_dctDiagMenuItems.Add(1426, ntwrkItem);
-
-                ntwrkItem = new ToolFramework.CustomMenuItem();
-                ntwrkItem.Name = ntwrkItem.Text = ntwrkItem.ToolTipText = ControlStrings.RETRIEVE_NETWORK_STATS;
-                ntwrkItem.MenuCode = 1428;
-                ntwrkItem.MenuType = ToolFramework.enmType.Mnuitem;
-                ntwrkItem.Click += new EventHandler(this.MenuEventHandler);
-                m_dctDiagMenuItems.Add(1428, ntwrkItem);
-
+                // Network statistics (1426, and 1428 for the saved ones) are not on this menu: the
+                // topology screen retrieves, saves and shows them (its statistics tab).
                 ntwrkItem = new ToolFramework.CustomMenuItem();
                 ntwrkItem.Name = ntwrkItem.Text = ntwrkItem.ToolTipText = ControlStrings.START_COMM_MODE;
                 ntwrkItem.MenuCode = 1429;

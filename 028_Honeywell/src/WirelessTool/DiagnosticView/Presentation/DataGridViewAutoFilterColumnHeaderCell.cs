@@ -127,6 +127,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
         public static string GetFilterStatus(DataGridView dataGridView)
         {
             BindingSource source = (dataGridView == null) ? null : dataGridView.DataSource as BindingSource;
+            // The rows left after filtering, which the history window's export follows.
+            DiagnosticsGlobal.nNumberOfHistoryEventsRowsAfterFiltering = (source == null) ? 0 : source.Count;
             if (source == null || string.IsNullOrEmpty(source.Filter))
             {
                 return string.Empty;
