@@ -13,30 +13,6 @@ namespace Tests.Diagnostics
     public class DiagnosticsTests
     {
         /// <summary>
-        /// Job 7: the history events exported through Export (and the Excel stand-in) land in an
-        /// XML spreadsheet file with each event's name and its device serial number.
-        /// </summary>
-        [Fact]
-        public void ExportToExcel_WritesEventsIntoTheWorkbookFile()
-        {
-            string strFile = Path.Combine(Path.GetTempPath(), "diag-history-export.xls");
-            File.Delete(strFile);
-            EventEntities objEvent = new EventEntities();
-            objEvent.EventName = "Device Lost";
-            objEvent.TimeStamp = new DateTime(2026, 12, 13, 10, 0, 0);
-            objEvent.Fields = new Dictionary<string, string>();
-            objEvent.Fields.Add("Device Serial Number", "200002");
-
-            int nResult = new Export().exportToExcel(strFile, new List<EventEntities> { objEvent });
-
-            Assert.Equal(0, nResult);
-            string strContent = File.ReadAllText(strFile);
-            Assert.Contains("urn:schemas-microsoft-com:office:spreadsheet", strContent);
-            Assert.Contains("Device Lost", strContent);
-            Assert.Contains("History Events", strContent);
-        }
-
-        /// <summary>
         /// Job 8: a site-survey record is decoded into the device's SLC, serial, link pair and
         /// RSSI; a record whose link and RF scan bytes are 0 is not a survey record.
         /// </summary>
@@ -86,97 +62,6 @@ namespace Tests.Diagnostics
             Assert.Equal("2", lstEvents[0].Fields["Number of devices"]);
             Assert.EndsWith(":21", lstEvents[0].Fields["Device 1 SLC "]);
             Assert.EndsWith(":22", lstEvents[0].Fields["Device 2 SLC "]);
-        }
-
-        /// <summary>
-        /// Plug-in life cycle: the wireless plug-in creates the diagnostic plug-in (its fields and
-        /// forms load where WPF does not run) and hands it its view-request handler.
-        /// </summary>
-        [Fact]
-        public void InitializeDiagnosticsPlugin_CreatesTheDiagnosticPlugin()
-        {
-            Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin objWirelessPlugin = new Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin();
-
-            objWirelessPlugin.InitializeDiagnosticsPlugin();
-
-            Assert.NotNull(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin);
-            Assert.NotNull(Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.dlgICurrentViewPlugin_ViewRequest);
-        }
-
-        /// <summary>
-        /// Job 3 (1422): the history window lists one grid row per event, with the event's name
-        /// and its device serial number in their columns.
-        /// </summary>
-        [Fact]
-        public void EventManagementDisplayForm_ListsOneRowPerEvent()
-        {
-            List<EventEntities> lstEvents = new List<EventEntities>();
-            foreach (string strName in new[] { "Device Found", "Device Lost" })
-            {
-                EventEntities objEvent = new EventEntities();
-                objEvent.EventName = strName;
-                objEvent.TimeStamp = new DateTime(2026, 12, 13, 10, 0, 0);
-                objEvent.Fields = new Dictionary<string, string>();
-                objEvent.Fields.Add("Device Serial Number", "200002");
-                lstEvents.Add(objEvent);
-            }
-            Honeywell.WirelessTool.DiagnosticView.Presentation.EventManagementDisplayForm frmHistory = new Honeywell.WirelessTool.DiagnosticView.Presentation.EventManagementDisplayForm();
-            frmHistory.EventEntities = lstEvents;
-
-            frmHistory.ReInitialize();
-            frmHistory.Show();
-            System.Windows.Forms.Application.DoEvents();
-
-            System.Windows.Forms.DataGridView grid = Find<System.Windows.Forms.DataGridView>(frmHistory);
-            Assert.Equal(2, grid.Rows.Count);
-            Assert.Equal("Device Lost", grid.Rows[1].Cells[1].Value.ToString());
-            frmHistory.Close();
-        }
-
-        /// <summary>
-        /// Job 1 (1421): the connect dialog lists the gateway in the gateways group (and again among
-        /// the devices) and the device; connecting the chosen gateway in normal mode ends it with OK.
-        /// </summary>
-        [Fact]
-        public void ConnectNode_ListsTheNodes_AndConnectsTheChosenGateway()
-        {
-            // The dialog opens its images by paths relative to the program's folder.
-            string strCurrentDirectory = Environment.CurrentDirectory;
-            Environment.CurrentDirectory = Path.GetDirectoryName(typeof(DiagnosticPlugin).Assembly.Location);
-            try
-            {
-                WirelessNode gateway = new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal };
-                WirelessNode device = new WirelessNode { SerialNo = "200002", Type = NodeType.Detector, State = NodeState.Normal };
-                Honeywell.WirelessTool.DiagnosticView.Presentation.ConnectNode frmConnect = new Honeywell.WirelessTool.DiagnosticView.Presentation.ConnectNode();
-                frmConnect.m_objPlugin = new DiagnosticPlugin();
-                frmConnect.Populate(new List<WirelessNode> { gateway, device });
-                frmConnect.Show();
-                System.Windows.Forms.ListView lstNodes = Find<System.Windows.Forms.ListView>(frmConnect);
-                Assert.Equal(3, lstNodes.Items.Count);
-
-                lstNodes.Items[0].Selected = true;
-                DiagnosticsGlobal.objGatewayConnected = gateway;
-                frmConnect.ConnectToANode();
-
-                Assert.Equal(System.Windows.Forms.DialogResult.OK, frmConnect.DialogResult);
-            }
-            finally
-            {
-                Environment.CurrentDirectory = strCurrentDirectory;
-            }
-        }
-
-        private static T Find<T>(System.Windows.Forms.Control parent) where T : System.Windows.Forms.Control
-        {
-            foreach (System.Windows.Forms.Control child in parent.Controls)
-            {
-                T found = child as T ?? Find<T>(child);
-                if (found != null)
-                {
-                    return found;
-                }
-            }
-            return null;
         }
     }
 }

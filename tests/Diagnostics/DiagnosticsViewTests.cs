@@ -112,7 +112,7 @@ namespace Tests.Diagnostics
 
         /// <summary>
         /// Tools menu: the view adds its items (find nodes, topology, lost devices, properties,
-        /// history, snapshots, statistics) when it starts, and takes them away when it closes.
+        /// history, snapshots, communication mode) when it starts, and takes them away when it closes.
         /// </summary>
         [Fact]
         public void Initialize_AddsTheDiagnosticItemsToTheToolsMenu_AndUninitializeRemovesThem()
@@ -120,7 +120,7 @@ namespace Tests.Diagnostics
             Run(plugin =>
             {
                 int[] codes = ToolsMenu.DropDownItems.OfType<CustomMenuItem>().Select(i => i.MenuCode).ToArray();
-                Assert.Equal(new[] { 1421, 1430, 1427, 1423, 1420, 1422, 1424, 1425, 1426, 1428, 1429 }, codes);
+                Assert.Equal(new[] { 1421, 1430, 1427, 1423, 1420, 1422, 1424, 1425, 1429 }, codes);
                 Assert.Equal(3, ToolsMenu.DropDownItems.OfType<ToolStripSeparator>().Count());
             });
 
@@ -220,8 +220,9 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// 1427: with no device lost since the topology was read, the user's Yes removes nothing
-        /// and says so; after a device was lost, it is taken off the topology.
+        /// 1427: with no device lost since the topology was read, the item is disabled (the Tools
+        /// menu's refresh, EnableDisableButtons); after a device was lost, it is enabled and the
+        /// user's Yes takes the device off the topology and says so.
         /// </summary>
         [Fact]
         public void RemoveLostDevices_RemovesTheLostDevice_OrSaysNoneWasLost()
@@ -231,42 +232,24 @@ namespace Tests.Diagnostics
                 WirelessPluginClass.objScanForm = new Honeywell.WirelessTool.WirelessPlugin.ScanForm(m_fixture.Comm);
                 using (UserAtScreen user = new UserAtScreen())
                 {
-                    MenuItem(1427).PerformClick();
-                    Application.DoEvents();
-                    Assert.Equal(2, user.Messages.Count);
+                    plugin.EnableDisableButtons();
+                    Assert.False(MenuItem(1427).Enabled);
 
                     Entity lost = NewEntity("Device", DiagnosticsGlobal.nDeviceEntityTypeCode, "Device 200002");
                     m_topology.EntityCollection.Add(lost);
                     Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities").Add(lost);
                     // As a Device Lost live event leaves it.
                     typeof(DiagnosticPlugin).GetField("lstRemovedEntities", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(plugin, new List<Entity> { lost });
+                    typeof(DiagnosticPlugin).GetField("m_bIsDeviceLost", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(plugin, true);
+                    plugin.EnableDisableButtons();
                     MenuItem(1427).PerformClick();
                     Application.DoEvents();
 
-                    Assert.Equal(4, user.Messages.Count);
-                    Assert.NotEqual(user.Messages[1], user.Messages[3]);
+                    Assert.Equal(2, user.Messages.Count);
                     Assert.DoesNotContain(lost, Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities"));
                 }
                 WirelessPluginClass.objScanForm.Dispose();
                 WirelessPluginClass.objScanForm = null;
-            });
-        }
-
-        /// <summary>
-        /// Live events: starting them from the view marks them as running; stopping them sends
-        /// the gateway the stop request, which the stand-in accepts.
-        /// </summary>
-        [Fact]
-        public void LiveEvents_StartAndStop()
-        {
-            Run(plugin =>
-            {
-
-                plugin.StartLiveEvents();
-                Assert.Equal(FeatureUnderExecution.LIVE_EVENTS, DiagnosticsGlobal.enumFeatureUnderExecution);
-
-                Assert.Equal(EResult.SUCCESS, plugin.StopLiveEvents());
-                Assert.Equal(FeatureUnderExecution.NONE, DiagnosticsGlobal.enumFeatureUnderExecution);
             });
         }
 

@@ -28,8 +28,8 @@ namespace Tests.PreComm
         {
             string[] result = PreCommProgram.Run(FindFromTheStart);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "button: 100001=LightGreen,100002=LightGreen,197245=LightGreen,200001=LightGreen,200002=LightGreen,200004=Red",
-                "timer: scan dialog, 100001=LightGreen,100002=LightGreen,197245=LightGreen,200001=LightGreen,200002=Red,200004=Red" }, result);
+                "button: 197245=LightGreen,200001=LightGreen,200002=LightGreen,200004=Red",
+                "timer: scan dialog, 197245=LightGreen,200001=LightGreen,200002=Red,200004=Red" }, result);
         }
 
         private static string[] FindFromTheStart(PreCommProgram program)

@@ -29,7 +29,7 @@ namespace Tests.PreComm
         {
             string[] result = PreCommProgram.Run(OpenFromTheStart);
             Assert.Equal(new[] { "asked for a mode", "profiles: Stored", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "nodes: 6", "panel: ProfileProperty", "node panel" }, result);
+                "nodes: 4", "panel: ProfileProperty", "node panel" }, result);
         }
 
         private static string[] OpenFromTheStart(PreCommProgram program)

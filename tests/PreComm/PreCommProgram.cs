@@ -46,6 +46,9 @@ namespace Tests.PreComm
             string strIni = Path.Combine(Path.Combine(Application.StartupPath, "Config"), "WirelessConfig.ini");
             Directory.CreateDirectory(Path.GetDirectoryName(strIni));
             File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/WirelessConfig.ini"), strIni, true);
+            // So does the diagnostic view its event layouts.
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "EventManagment.xml"), Path.Combine(Application.StartupPath, "EventManagment.xml"), true);
+            File.Copy(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Config/EventMap.xml"), Path.Combine(Path.GetDirectoryName(strIni), "EventMap.xml"), true);
             // The project template beside the program is made from the definitions of the plug-in that first needs it.
             string strTemplate = Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb");
             File.Delete(strTemplate);
