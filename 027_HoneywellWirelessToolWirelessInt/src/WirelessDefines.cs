@@ -478,7 +478,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
     {
         /// <summary>
         /// FactoryFresh through SLOTREJECTED count up from 1 to 10, then values jump to 11, 13 and
-        /// 100. The value 12 is not used.
+        /// 100. A scanned node's state is the low 4 bits of its scan record (0 to 15), so the
+        /// states the pre-commissioning view acts on (FN_PRECOMMISSIONED, FN_COMMISSIONED,
+        /// FN_OPERATIONAL) take the free values 12, 14 and 15.
         /// </summary>
         Unknown = 0,
         FactoryFresh,
@@ -505,9 +507,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         Rescue = 107,
         NotSet = 108,
         PreConfigurableState = 109,
-        FN_PRECOMMISSIONED = 110,
-        FN_COMMISSIONED = 111,
-        FN_OPERATIONAL = 112,
+        FN_PRECOMMISSIONED = 12,
+        FN_COMMISSIONED = 14,
+        FN_OPERATIONAL = 15,
         FN_FACTORYFRESH = 113,
         NEW = 114,
         TESTED = 115,
@@ -654,7 +656,6 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         SounderBeacon = 0x19C,
         PulseSounder = 0x19D,
         LCDUI = 0x1F,
-        WIRELESS_BI_SIREN = 0x20,
         HFNode = 0x21,
         Sniffer = 0x22,
         LinkTest = 0x23,
@@ -821,7 +822,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         RMU = 0xD6,
         SoundDevice = 0xD7,
         FireFlashFSDevice = 0xD8,
-        WiFiRangeExtender = 0xD9,
+        // The gateway as the communicator lists it (its single-select rows): the scan record's
+        // gateway type, USBService.
+        WiFiRangeExtender = 0xEB,
         Normal = 0xDA,
         GW_700 = 0xDB,
         GB_GATEWAY = 0xDC,
@@ -856,7 +859,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         SID_MESH_INPUT = 0xFB,
         SID_MESH_OUTPUT = 0xFC,
         SID_MESH_REPEATER = 0xFD,
-        GATEWAY_WITH_RANGE_EXTENDER = 0xFE,
+        // The gateway the communicator resets and assigns profiles to: the scan record's gateway
+        // type, USBService.
+        GATEWAY_WITH_RANGE_EXTENDER = 0xEB,
         GATEWAY_WITH_GUI = 0xFF,
         LongRange = 0x100,
         LongRangePA = 0x101,
