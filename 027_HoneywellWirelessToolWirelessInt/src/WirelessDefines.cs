@@ -824,7 +824,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         FireFlashFSDevice = 0xD8,
         // The gateway as the communicator lists it (its single-select rows): the scan record's
         // gateway type, USBService.
-        WiFiRangeExtender = 0xEB,
+        WiFiRangeExtender = USBService,
         Normal = 0xDA,
         GW_700 = 0xDB,
         GB_GATEWAY = 0xDC,
@@ -861,7 +861,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         SID_MESH_REPEATER = 0xFD,
         // The gateway the communicator resets and assigns profiles to: the scan record's gateway
         // type, USBService.
-        GATEWAY_WITH_RANGE_EXTENDER = 0xEB,
+        GATEWAY_WITH_RANGE_EXTENDER = USBService,
         GATEWAY_WITH_GUI = 0xFF,
         LongRange = 0x100,
         LongRangePA = 0x101,

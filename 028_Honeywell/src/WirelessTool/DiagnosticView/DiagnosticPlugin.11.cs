@@ -543,6 +543,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
             #region Comm gateway ballot event exists on datagrid
             bool bIsEventExistsOnDataGridView = false;
+            // The saved events are read from the jobsite, as Show History reads them.
+            m_objIProjectMgr.LoadEntity(ref entEventsEntity);
             foreach (Entity entsInEvents in entEventsEntity.EntityCollection)
             {
                 if (entsInEvents.Name == "DiagEvent")
