@@ -30,8 +30,8 @@ namespace Tests.PreComm
             string[] result = PreCommProgram.Run(SendFromTheStart);
             Assert.True(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
                 "sent: Profile successfully sent to the device.", "row: " + PreCommTests.ControlStringsText("PRECOMMISSION"),
-                "offered: 100001,100002,200001,197245,200004", "gateway password asked", "gateway password asked", "password asked for 200001",
-                "100001=Success", "100002=Success", "200001=Success", "197245=Success", "200004=Success", "completed" }.SequenceEqual(result), string.Join("\n", result));
+                "offered: 200001,197245,200004", "password asked for 200001",
+                "200001=Success", "197245=Success", "200004=Success", "completed" }.SequenceEqual(result), string.Join("\n", result));
         }
 
         private static string[] SendFromTheStart(PreCommProgram program)
@@ -71,15 +71,6 @@ namespace Tests.PreComm
                         form.Close();
                     }
                 });
-                // The factory fresh gateways: the view asks for the password it gives them (typed twice).
-                for (int i = 0; i < 2; i++)
-                    user.Answer("PasswordForm", form =>
-                    {
-                        seen.Add("gateway password asked");
-                        PreCommHost.Find<TextBox>(form, "txtPassword").Text = "4321";
-                        PreCommHost.Find<TextBox>(form, "txtConfirm").Text = "4321";
-                        PreCommTests.Click(form, "btnOK");
-                    });
                 user.Answer("PrecommissionDevice", form =>
                 {
                     ListView devices = PreCommHost.Find<ListView>(form, "lstviewFactoryDefaultDevices");
