@@ -603,6 +603,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                                 Convert.ToInt32((Enum.Parse(typeof(DiagnosticViewEntitiesTypeCodes), DiagnosticViewEntitiesTypeCodes.DIAG_EVENT_ENTITY.ToString()))), true);
                             if (e != null)
                             {
+                                // Show History and its menu item read the events by this name.
+                                e.Name = DiagnosticViewEntitiesNames.DIAG_EVENT_ENTITY;
                                 e.SetPropertyValue("EventNumber", ee.EventId);
                                 e.SetPropertyValue("Event Code", ee.EventName);
                                 e.SetPropertyValue("DateTime", ee.TimeStamp.ToString());
@@ -637,6 +639,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                             Convert.ToInt32((Enum.Parse(typeof(DiagnosticViewEntitiesTypeCodes), DiagnosticViewEntitiesTypeCodes.DIAG_EVENT_ENTITY.ToString()))), true);
                         if (e != null)
                         {
+                            e.Name = DiagnosticViewEntitiesNames.DIAG_EVENT_ENTITY;
                             e.SetPropertyValue("EventNumber", ee.EventId);
                             e.SetPropertyValue("Event Code", ee.EventName);
                             e.SetPropertyValue("DateTime", ee.TimeStamp.ToString());
