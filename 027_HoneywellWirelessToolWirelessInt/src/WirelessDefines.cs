@@ -499,7 +499,8 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         // Named by the parts that use this enum; numbers chosen to be unique here.
         Invalid = 101,
         Indelible = 102,
-        Factory = 103,
+        // A factory fresh node as pre-commissioning names it (the scan's FactoryFresh).
+        Factory = FactoryFresh,
         Commissioning = 104,
         Optimization = 105,
         Normal = 106,
@@ -823,7 +824,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         FireFlashFSDevice = 0xD8,
         // The gateway as the communicator lists it (its single-select rows): the scan record's
         // gateway type, USBService.
-        WiFiRangeExtender = 0xEB,
+        WiFiRangeExtender = USBService,
         Normal = 0xDA,
         GW_700 = 0xDB,
         GB_GATEWAY = 0xDC,
@@ -860,7 +861,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         SID_MESH_REPEATER = 0xFD,
         // The gateway the communicator resets and assigns profiles to: the scan record's gateway
         // type, USBService.
-        GATEWAY_WITH_RANGE_EXTENDER = 0xEB,
+        GATEWAY_WITH_RANGE_EXTENDER = USBService,
         GATEWAY_WITH_GUI = 0xFF,
         LongRange = 0x100,
         LongRangePA = 0x101,
@@ -880,9 +881,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         NORMAL_MESH_DEVICE = 0x10D,
         WIRELESS_GATEWAY = 0x10E,
         None = 0x10F,
-        // A gateway as the adapter's background scan reports it: the scan record carries the type
-        // in one byte; the communicator labels it a gateway as RemoteAccess, which holds the same value.
-        USBService = 0xEB,
+        // A gateway as the adapter's background scan reports it (the scan record's type byte): the
+        // gateway the views and the communicator's grouping compare with.
+        USBService = Gateway,
         FHMM = 0x1B,
         USB_Adapter = 0x1C,
         SLGATEWAY = 0x113,

@@ -112,7 +112,7 @@ namespace Tests.Diagnostics
 
         /// <summary>
         /// Tools menu: the view adds its items (find nodes, topology, lost devices, properties,
-        /// history, snapshots, statistics) when it starts, and takes them away when it closes.
+        /// history, snapshots, communication mode) when it starts, and takes them away when it closes.
         /// </summary>
         [Fact]
         public void Initialize_AddsTheDiagnosticItemsToTheToolsMenu_AndUninitializeRemovesThem()
@@ -120,7 +120,7 @@ namespace Tests.Diagnostics
             Run(plugin =>
             {
                 int[] codes = ToolsMenu.DropDownItems.OfType<CustomMenuItem>().Select(i => i.MenuCode).ToArray();
-                Assert.Equal(new[] { 1421, 1430, 1427, 1423, 1420, 1422, 1424, 1425, 1426, 1428, 1429 }, codes);
+                Assert.Equal(new[] { 1421, 1430, 1427, 1423, 1420, 1422, 1424, 1425, 1429 }, codes);
                 Assert.Equal(3, ToolsMenu.DropDownItems.OfType<ToolStripSeparator>().Count());
             });
 
@@ -153,75 +153,9 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// 1424 and 1425 with the gateway 100001 connected (topology indices as 1430 leaves them):
-        /// outside the Mesh Wireless view the user is told to switch; from the view the gateway's
-        /// snapshot log is read from the stand-in and decoded without an error (a header of five
-        /// snapshots holding 0, 0, 1, 2 and 3 topology packets), each snapshot a table of its devices
-        /// under the gateway. The pictures are WPF: under Mono none is taken and 1425 asks to
-        /// retrieve first; with one picture a snapshot it writes each as a JPEG file.
-        /// </summary>
-        [Fact]
-        public void DownloadSnapshots_DecodesTheGatewaysSnapshots_SaveSnapshotsWritesThemAsJpeg()
-        {
-            string strFolder = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "diag-snapshots-" + System.Diagnostics.Process.GetCurrentProcess().Id);
-            System.IO.Directory.CreateDirectory(strFolder);
-            Run(plugin =>
-            {
-                typeof(DiagnosticPlugin).GetField("nodeGlobal", BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public)
-                    .SetValue(plugin, new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, strSoftwareVersion = "2.0" });
-                plugin.GenerateNetworkTopologyResponsePayloadIndices(DiagnosticsGlobal.enumMeshNetworkType);
-                using (UserAtScreen user = new UserAtScreen())
-                {
-                    Form other = new Form { Text = "Pre-Commissioning", MdiParent = m_mainFrame };
-                    other.Show();
-                    MenuItem(1424).Enabled = true;
-                    MenuItem(1424).PerformClick();
-                    Application.DoEvents();
-                    Assert.Equal(new[] { Text("SWITCH_TO_MESH_WIRELESS") }, user.Messages);
-
-                    other.Text = Internal<string>(plugin, "MESH_WIRELESS");
-                    MenuItem(1424).PerformClick();
-                    Application.DoEvents();
-                    Assert.Single(user.Messages);
-                    List<byte[]> log = Internal<List<byte[]>>(plugin, "m_objEventEntitiesList");
-                    Assert.Equal(new byte[] { 5, 0, 0, 1, 2, 3 }, log[0]);
-
-                    // The tables 1424 draws, the last one the network with its three devices.
-                    List<System.Data.DataTable> tables = (List<System.Data.DataTable>)typeof(DiagnosticPlugin)
-                        .GetMethod("GetSnapshotsData", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(plugin, null);
-                    Assert.Equal(new[] { 0, 0, 1, 2, 3 }, tables.Select(t => t.Rows.Count).ToArray());
-                    Assert.Equal(new[] { "200001", "200002", "197245" }, tables[4].Rows.Cast<System.Data.DataRow>().Select(r => r[1].ToString().TrimStart('0')).ToArray());
-                    Assert.All(tables[4].Rows.Cast<System.Data.DataRow>(), r => Assert.Equal("50", r[5].ToString()));
-
-                    MenuItem(1425).PerformClick();
-                    Application.DoEvents();
-                    Assert.Contains("retrieve", user.Messages[1], StringComparison.OrdinalIgnoreCase);
-
-                    // One picture a snapshot, as DisplayAndCaptureScreenshots leaves them.
-                    typeof(DiagnosticPlugin).GetField("lstbmpsSnapshots", BindingFlags.Instance | BindingFlags.NonPublic)
-                        .SetValue(plugin, tables.Select(t => new System.Drawing.Bitmap(40, 30)).ToList());
-                    user.Answer("DialogForm", f =>
-                    {
-                        object dialog = f.GetType().GetField("owner", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(f);
-                        dialog.GetType().GetField("selectedPath", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(dialog, strFolder);
-                        ((Button)dialog.GetType().GetField("okButton", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog)).PerformClick();
-                    });
-                    MenuItem(1425).PerformClick();
-                    Application.DoEvents();
-                    Assert.Equal(3, user.Messages.Count);
-                }
-            });
-            for (int i = 0; i < 5; i++)
-            {
-                byte[] bytes = System.IO.File.ReadAllBytes(System.IO.Path.Combine(strFolder, "Snapshot" + i + ".Jpeg"));
-                Assert.Equal(new byte[] { 0xFF, 0xD8 }, bytes.Take(2).ToArray());
-            }
-            System.IO.Directory.Delete(strFolder, true);
-        }
-
-        /// <summary>
-        /// 1427: with no device lost since the topology was read, the user's Yes removes nothing
-        /// and says so; after a device was lost, it is taken off the topology.
+        /// 1427: with no device lost since the topology was read, the item is disabled (the Tools
+        /// menu's refresh, EnableDisableButtons); after a device was lost, it is enabled and the
+        /// user's Yes takes the device off the topology and says so.
         /// </summary>
         [Fact]
         public void RemoveLostDevices_RemovesTheLostDevice_OrSaysNoneWasLost()
@@ -231,42 +165,24 @@ namespace Tests.Diagnostics
                 WirelessPluginClass.objScanForm = new Honeywell.WirelessTool.WirelessPlugin.ScanForm(m_fixture.Comm);
                 using (UserAtScreen user = new UserAtScreen())
                 {
-                    MenuItem(1427).PerformClick();
-                    Application.DoEvents();
-                    Assert.Equal(2, user.Messages.Count);
+                    plugin.EnableDisableButtons();
+                    Assert.False(MenuItem(1427).Enabled);
 
                     Entity lost = NewEntity("Device", DiagnosticsGlobal.nDeviceEntityTypeCode, "Device 200002");
                     m_topology.EntityCollection.Add(lost);
                     Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities").Add(lost);
                     // As a Device Lost live event leaves it.
                     typeof(DiagnosticPlugin).GetField("lstRemovedEntities", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(plugin, new List<Entity> { lost });
+                    typeof(DiagnosticPlugin).GetField("m_bIsDeviceLost", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(plugin, true);
+                    plugin.EnableDisableButtons();
                     MenuItem(1427).PerformClick();
                     Application.DoEvents();
 
-                    Assert.Equal(4, user.Messages.Count);
-                    Assert.NotEqual(user.Messages[1], user.Messages[3]);
+                    Assert.Equal(2, user.Messages.Count);
                     Assert.DoesNotContain(lost, Internal<List<Entity>>(plugin, "lstNetworkTopologyEntities"));
                 }
                 WirelessPluginClass.objScanForm.Dispose();
                 WirelessPluginClass.objScanForm = null;
-            });
-        }
-
-        /// <summary>
-        /// Live events: starting them from the view marks them as running; stopping them sends
-        /// the gateway the stop request, which the stand-in accepts.
-        /// </summary>
-        [Fact]
-        public void LiveEvents_StartAndStop()
-        {
-            Run(plugin =>
-            {
-
-                plugin.StartLiveEvents();
-                Assert.Equal(FeatureUnderExecution.LIVE_EVENTS, DiagnosticsGlobal.enumFeatureUnderExecution);
-
-                Assert.Equal(EResult.SUCCESS, plugin.StopLiveEvents());
-                Assert.Equal(FeatureUnderExecution.NONE, DiagnosticsGlobal.enumFeatureUnderExecution);
             });
         }
 

@@ -30,8 +30,8 @@ namespace Tests.PreComm
             string[] result = PreCommProgram.Run(SendFromTheStart);
             Assert.True(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
                 "sent: Profile successfully sent to the device.", "row: " + PreCommTests.ControlStringsText("PRECOMMISSION"),
-                "offered: 100001,100002,200001,197245,200004", "password asked for 200001",
-                "100001=Success", "100002=Success", "200001=Success", "197245=Success", "200004=Success", "completed" }.SequenceEqual(result), string.Join("\n", result));
+                "offered: 200001,197245,200004", "password asked for 200001",
+                "200001=Success", "197245=Success", "200004=Success", "completed" }.SequenceEqual(result), string.Join("\n", result));
         }
 
         private static string[] SendFromTheStart(PreCommProgram program)

@@ -543,6 +543,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
             #region Comm gateway ballot event exists on datagrid
             bool bIsEventExistsOnDataGridView = false;
+            // The saved events are read from the jobsite, as Show History reads them.
+            m_objIProjectMgr.LoadEntity(ref entEventsEntity);
             foreach (Entity entsInEvents in entEventsEntity.EntityCollection)
             {
                 if (entsInEvents.Name == "DiagEvent")
@@ -611,7 +613,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     switch (iMenuCode)
                     {
                         case 1421: objMenuItem.Enabled = (bIsGatewayMenuEnable) ? true : false; break;
-                        case 1427: objMenuItem.Enabled = false; break;
+                        case 1427: objMenuItem.Enabled = m_bIsDeviceLost; break;
                         case 1423: objMenuItem.Enabled = (!m_bIsPropertyWindowContentFormShown && bIsGatewayMenuEnable) ? true : false; break;
                         case 1420: objMenuItem.Enabled = m_bRetrieveTopologySuccess; break;
                         case 1422:
@@ -626,7 +628,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 objMenuItem.Enabled = bIsEventExistsOnDataGridView;
                                 break;
                             }
-                        case 1424: objMenuItem.Enabled = false; break;
+                        case 1424: objMenuItem.Enabled = m_bRetrieveTopologySuccess; break;
                         case 1425: objMenuItem.Enabled = m_bIsSnapshotSuccessful && ((Form)m_objIMainFrame).ActiveMdiChild != null &&
                             ((Form)m_objIMainFrame).ActiveMdiChild.Text == NETWORK_SNAPSHOT ? true : false; break;
                         case 1426: objMenuItem.Enabled = m_bRetrieveTopologySuccess; break;
