@@ -372,8 +372,14 @@ namespace RadioAdapter
                     if (text.TrimStart(' ') != node.Password) { node.Naks++; return null; }
                     break;
                 case MessageType.PROFILE_INFORMATION_DOWNLOAD:
+                    // A node given a profile holds it (profile assigned); a gateway holding one
+                    // forms its mesh with the devices that hold one and runs (NORMAL) with them.
                     node.Profile = payload;
-                    node.State = NodeState.PreCommissioned;
+                    node.State = NodeState.PROFILEASSIGNEDTAMPER;
+                    Node gateway = GatewayOf(node);
+                    if (gateway.Profile != null)
+                        foreach (Node n in Nodes.Where(n => GatewayOf(n) == gateway && n.State == NodeState.PROFILEASSIGNEDTAMPER))
+                            n.State = NodeState.NORMAL;
                     break;
                 case MessageType.WIRELESS_LOCK_UNLOCK_GATEWAY_COMMAND:
                 case MessageType.LockUnlock:

@@ -31,7 +31,7 @@ namespace Tests.PreComm
         {
             string[] result = PreCommProgram.Run(ResetFromTheStart);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "sent", "found again: FN_PRECOMMISSIONED", "reset", "communicator: FactoryFresh" }, result);
+                "sent", "found again: FN_PRECOMMISSIONED", "reset", "communicator: factory fresh" }, result);
         }
 
         private static string[] ResetFromTheStart(PreCommProgram program)
@@ -65,7 +65,7 @@ namespace Tests.PreComm
                 seen.Add(user.Messages.Any(m => m.Contains("has been reset")) ? "reset" : "not reset: " + string.Join("|", user.Messages));
                 PreCommTests.Click(WirelessPlugin.objScanForm, "btnScanOn");
                 PreCommHost.WaitFor(() => HeardState("200002") == NodeState.FactoryFresh, 60000);
-                seen.Add("communicator: " + HeardState("200002"));
+                seen.Add("communicator: " + (HeardState("200002") == NodeState.FactoryFresh ? "factory fresh" : "state " + (int)HeardState("200002")));
                 return seen.ToArray();
             }
         }
