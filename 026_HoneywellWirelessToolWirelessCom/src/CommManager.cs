@@ -544,6 +544,9 @@ namespace Honeywell.WirelessTool.WirelessComm
                     if (enmResult == EResult.OK)
                     {
                         m_enmCommState = CommState.Initialized;
+                        // The adapter's live events end with the port (a command sent before
+                        // it ended them too): the next scan asks for them again.
+                        SerialCommLayer.IsLiveEventsActive = false;
                     }
                 }
                 else

@@ -378,12 +378,14 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         MagnetVerified = 2,
         PasswordVerified = 3,
         UnKnown = 4,
-        // Named by the parts that use this enum; numbers chosen to be unique here.
-        MAGNET_ACTIVATION_TO_RESET = 5,
-        Authenticated = 6,
-        NotAuthenticated = 7,
-        CodeLocking = 8,
-        MagnetUnLocking = 9,
+        // Named by the parts that use this enum. The names the code compares with a gateway's
+        // magnet lock status (two bits of its scan record) stand for those values; CONFIRMED is
+        // numbered to be unique here.
+        MAGNET_ACTIVATION_TO_RESET = MagnetVerified,
+        Authenticated = LOCKED,
+        NotAuthenticated = UNLOCKED,
+        CodeLocking = PasswordVerified,
+        MagnetUnLocking = MagnetVerified,
         CONFIRMED = 10
     }
 
@@ -534,8 +536,8 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         REJECTED = SLOTREJECTED,
         SITE_SURVEY_PENDING = SITESURVEYPENDING,
         ActiveScan = ACTIVESCAN,
-        Working = 135,
-        ScanUpdate = 136,
+        Working = SITESURVEYPENDING,
+        ScanUpdate = ACTIVESCAN,
         LiveInBootLoaderMode = BOATLOADER,
         READY = 138,
         IN_RANGE = 139,

@@ -25,6 +25,8 @@ namespace RadioAdapter
         public int Naks;
         public List<byte> Events = new List<byte>();
         public bool Locked;
+        /// <summary>The installer holds the magnet to the gateway (after a password change, until its next request).</summary>
+        public bool Magnet;
         /// <summary>Trouble-reporting settings (MAINTENANCE): the last code sent per setting pair.</summary>
         public Dictionary<int, byte> Maintenance = new Dictionary<int, byte>();
         /// <summary>Firmware image bytes received since the last erase.</summary>
@@ -69,6 +71,8 @@ namespace RadioAdapter
                 }
                 n.Password = f.Length > 2 ? f[2] : string.Empty;
                 n.Parent = f.Length > 3 ? uint.Parse(f[3]) : 0;
+                // A device the installer has put into site survey mode: SITESURVEYPENDING.
+                if (f.Length > 4) n.State = (NodeState)Enum.Parse(typeof(NodeState), f[4]);
                 Nodes.Add(n);
             }
             Console.Error.WriteLine("RadioAdapter: {0} nodes from {1}", Nodes.Count, args[0]);
@@ -239,6 +243,7 @@ namespace RadioAdapter
             }
             node.Requests++;
             node.Events.Add((byte)type);
+            node.Magnet = false;
 
             if (type == MessageType.AUTHENTICATE_NODE)
             {
@@ -365,7 +370,10 @@ namespace RadioAdapter
                     node.Password = string.Empty;
                     break;
                 case MessageType.MsgChangePassword:
+                    // On firmware 3.0 the tool then asks the installer for the magnet (to lock
+                    // the gateway for its reset): the installer holds it to the gateway.
                     node.Password = text;
+                    node.Magnet = true;
                     break;
                 case MessageType.WIRELESS_AUTHENTICATION_COMMAND:
                     // The tool puts a space before a password shorter than the minimum length.
@@ -403,10 +411,50 @@ namespace RadioAdapter
                     if (payload.Length == 0) return new byte[] { 0 };
                     node.FirmwareBytes += payload.Length;
                     break;
+                case MessageType.ScanTimeConfiguration:
+                    return SiteSurvey(node);
                 case MessageType.MsgGetAttacheddevices1:
                     return new byte[] { 1, (byte)Nodes.Count(n => n.Parent == GatewayOf(node).Serial) };
             }
             return new byte[] { 1 };
+        }
+
+        /// <summary>
+        /// The device a device in site survey mode ran its survey with: the one in that mode before
+        /// it under its gateway; the first ran it with the adapter (null).
+        /// </summary>
+        static Node SurveyPair(Node node)
+        {
+            List<Node> devices = Nodes.Where(n => n.Parent != 0 && n.Parent == node.Parent && Surveying(n)).ToList();
+            int i = devices.IndexOf(node);
+            return i > 0 ? devices[i - 1] : null;
+        }
+
+        /// <summary>A device in site survey mode (pending or scanning) holds a survey.</summary>
+        static bool Surveying(Node node)
+        {
+            return node.State == NodeState.SITESURVEYPENDING || node.State == NodeState.ACTIVESCAN;
+        }
+
+        /// <summary>
+        /// A device's site survey as SiteSurveyManager.parseSurveyData reads it: SLC address,
+        /// serial (4), link scan done, SLC address during the survey, link pair address (255 for
+        /// the adapter), RSSI, link pair serial (4), two spare bytes, RF scan done, then for each
+        /// channel of the region its RF value, for each its noise value, and the noise floor.
+        /// </summary>
+        static byte[] SiteSurvey(Node node)
+        {
+            Node pair = SurveyPair(node);
+            int channels = AdapterRegion == 2 ? 29 : 36;
+            List<byte> p = new List<byte> { Slot(node) };
+            p.AddRange(BitConverter.GetBytes(node.Serial));
+            p.AddRange(new byte[] { 1, Slot(node), pair == null ? (byte)255 : Slot(pair), (byte)(60 + Slot(node)) });
+            p.AddRange(BitConverter.GetBytes(pair == null ? Adapter.Serial : pair.Serial));
+            p.AddRange(new byte[] { 0, 0, 1 });
+            for (int c = 0; c < channels; c++) p.Add((byte)(70 + (node.Serial + (uint)c) % 20));
+            for (int c = 0; c < channels; c++) p.Add((byte)(90 + (node.Serial + (uint)c) % 10));
+            p.Add(95);
+            return p.ToArray();
         }
 
         /// <summary>
@@ -629,8 +677,9 @@ namespace RadioAdapter
         /// with a node frame for each node heard, laid out from the frame's byte 8 on as
         /// ScanForm.fillDevcieScanData reads it: EP_NEW_DEVICE_DETAILS (1), a spare byte, RSSI,
         /// serial (4), type (a gateway as USBService), RF boot loader (high nibble) and state, SLC
-        /// address, then for a device: scan flags, hardware and software version (3.0), site
-        /// survey address, mesh ID (its gateway's place in the list, 0 out of a mesh), sync word
+        /// address, then for a device: scan flags (1: a site survey held), hardware and software
+        /// version (3.0), site survey address (its survey pair's SLC address; 255: the adapter or
+        /// none), mesh ID (its gateway's place in the list, 0 out of a mesh), sync word
         /// (the gateway's serial), brand, battery, release 3's build numbers, link test, device
         /// state, three type bytes and scan progress; for a gateway (fillScanDataforGateway): SLC
         /// boot loader, hardware, software and SLC version, mesh ID, sync word, brand, the devices
@@ -670,12 +719,16 @@ namespace RadioAdapter
                             byte[] b = BitConverter.GetBytes(i < children.Count ? children[i].Serial : 0);
                             r.AddRange(new byte[] { b[0], b[1], b[3] });
                         }
-                        r.AddRange(new byte[14 + 3]);
+                        // Status (from release 3.0 its two low bits the magnet lock status: 0
+                        // unlocked, 1 locked, 2 magnet verified), profile and lock time bytes.
+                        r.AddRange(new byte[14]);
+                        r.AddRange(new byte[] { (byte)(n.Magnet ? 2 : n.Locked ? 1 : 0), 0, 0 });
                         r.AddRange(new byte[] { 1, 1, 1, 1 });
                     }
                     else
                     {
-                        r.AddRange(new byte[] { (byte)n.Type, (byte)(0x30 | state), Slot(n), 1, 0x08, 0x18, 255, mesh });
+                        Node pair = SurveyPair(n);
+                        r.AddRange(new byte[] { (byte)n.Type, (byte)(0x30 | state), Slot(n), (byte)(Surveying(n) ? 1 : 0), 0x08, 0x18, pair == null ? (byte)255 : Slot(pair), mesh });
                         r.AddRange(BitConverter.GetBytes(GatewayOf(n).Serial));
                         r.AddRange(new byte[] { 6, 0x03, 1, 1, 0, state, 0, 0, 0, 100 });
                     }

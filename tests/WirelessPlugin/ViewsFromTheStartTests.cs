@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Tests.Comm;
 using Tests.PreComm;
@@ -189,6 +190,11 @@ namespace Tests.Plugin
             {
                 program.CreateJobsite(user, "Site1");
                 program.OpenCommunicator(user);
+                // The gateway is given its profile first: a factory fresh gateway has no network.
+                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+                ScreenShown();
+                Tick("100001");
+                PreCommTests.AllControls(WirelessPlugin.objScanForm.uctrlPreComm).OfType<Button>().First(b => b.Text == "Assign Profile").PerformClick();
                 MenuItem(program, "Diagnostics").PerformClick();
                 ScreenShown();
                 Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed;
@@ -215,6 +221,110 @@ namespace Tests.Plugin
                 PreCommHost.WaitFor(() => fnEvents() > 0, 20000);
                 seen.AddRange(user.Messages.Skip(nMessages));
                 seen.Add(fnEvents() > 0 ? "history events listed" : "no history events");
+
+                objScreen.comboBoxGraphicalView.SelectedItem = "Neighbors";
+                nMessages = user.Messages.Count;
+                objScreen.btnNeigborsUpload.PerformClick();
+                seen.AddRange(user.Messages.Skip(nMessages));
+                seen.Add("neighbours: " + objScreen.gridNeighbors.Rows.Count + " rows");
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// An unlocked gateway (firmware 3.0) reset from the communicator's menu: the user agrees
+        /// to lock it, gives its password and a new one, holds the magnet to it when asked (the
+        /// stand-in's installer does), and it is reset.
+        /// </summary>
+        [Fact]
+        public void Unlocked_gateway_is_reset_with_the_magnet()
+        {
+            string[] result = PreCommProgram.Run(ResetUnlockedGateway);
+            Assert.Equal(new[] { "reset 100001 Successful" }, result);
+        }
+
+        private static string[] ResetUnlockedGateway(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+                ScreenShown();
+                List<string> lstResets = new List<string>();
+                WirelessPlugin.objScanForm.mHandler.UpdateResetProgressEvent += (sender, e) => lstResets.Add(e.strSerialNo + " " + e.Result);
+                Tick("100001");
+                user.Answer("PasswordForm", Type("4321"));
+                user.Answer("GatewayLock", Type("Site#1"));
+                Command("Reset");
+                PreCommHost.WaitFor(() => lstResets.Count == 1, 90000);
+                List<string> seen = new List<string>(user.Messages);
+                seen.Add("reset " + string.Join(", ", lstResets));
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Profile assignment from the start: two factory fresh devices ticked in the communicator,
+        /// Assign Profile sends them the profile, and the communicator then hears them holding it.
+        /// </summary>
+        [Fact]
+        public void Profile_is_assigned_to_two_devices()
+        {
+            string[] result = PreCommProgram.Run(AssignProfile);
+            Assert.Equal(new[] { "Profile assigned to 2 of 2 device(s).", "heard: PROFILEASSIGNEDTAMPER PROFILEASSIGNEDTAMPER" }, result);
+        }
+
+        private static string[] AssignProfile(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+                ScreenShown();
+                Tick("200002");
+                Tick("200004");
+                Control objScreen = WirelessPlugin.objScanForm.uctrlPreComm;
+                PreCommTests.AllControls(objScreen).OfType<Button>().First(b => b.Text == "Assign Profile").PerformClick();
+                List<string> seen = new List<string>();
+                seen.Add(PreCommTests.AllControls(objScreen).OfType<Label>().Last().Text);
+                Func<string, NodeState> fnHeard = s => WirelessPlugin.objScanForm.lstGUINodesInRange.Where(n => n.SerialNo == s).Select(n => n.State).FirstOrDefault();
+                PreCommHost.WaitFor(() => fnHeard("200002") == NodeState.PROFILEASSIGNEDTAMPER && fnHeard("200004") == NodeState.PROFILEASSIGNEDTAMPER, 30000);
+                seen.Add("heard: " + string.Join(" ", new[] { "200002", "200004" }.Select(s => (int)fnHeard(s) == (int)NodeState.PROFILEASSIGNEDTAMPER ? "PROFILEASSIGNEDTAMPER" : ((int)fnHeard(s)).ToString())));
+                seen.AddRange(user.Messages);
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// A site survey from the start: on the site survey screen a device in site survey mode
+        /// (the stand-in's 200001 and 200003, surveyed together) ticked in the communicator is
+        /// chosen, and its survey is retrieved and listed with its link pair.
+        /// </summary>
+        [Fact]
+        public void Site_survey_is_run_for_a_ticked_device()
+        {
+            string[] result = PreCommProgram.Run(SiteSurvey);
+            Assert.Equal(new[] { "Device 200003", "surveyed: 200003 with 200001" }, result);
+        }
+
+        private static string[] SiteSurvey(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Site Survey (Communicator)").PerformClick();
+                ScreenShown();
+                Tick("200003");
+                Control objScreen = WirelessPlugin.objScanForm.uControl;
+                List<string> seen = new List<string>();
+                seen.Add(PreCommTests.AllControls(objScreen).OfType<Label>().First().Text);
+                PreCommTests.AllControls(objScreen).OfType<Button>().First(b => b.Text == "Retrieve Site Survey").PerformClick();
+                seen.AddRange(user.Messages);
+                DataGridView objGrid = PreCommTests.AllControls(objScreen).OfType<DataGridView>().First();
+                seen.Add("surveyed: " + string.Join(",", objGrid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + " with " + r.Cells[2].Value)));
                 return seen.ToArray();
             }
         }

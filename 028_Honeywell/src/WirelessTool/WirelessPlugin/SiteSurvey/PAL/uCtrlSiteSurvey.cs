@@ -113,6 +113,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
                 return;
             }
             Cursor = Cursors.WaitCursor;
+            mHandler.switchScanEvent(false);
             try
             {
                 List<WirelessPacket> lstPackets = mHandler.fetchSiteSurveyDataFromDevice(objSelectedNode);
@@ -135,6 +136,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
             }
             finally
             {
+                mHandler.switchScanEvent(true);
                 Cursor = Cursors.Default;
             }
         }

@@ -11,7 +11,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL
     /// <summary>
     /// The profile-assignment panel beside the communicator: the profile (network ID and profile
     /// ID), the devices selected in the communicator, and the commands that send the profile to
-    /// them or reset them to factory default. The commands go to the scan form through mHandler.
+    /// them or reset them to factory default. The commands go to the scan form through mHandler,
+    /// with the communicator's scan switched off while they run.
     /// </summary>
     public class uctrlPreCommn : UserControl
     {
@@ -88,7 +89,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL
             }
             objSystemConfig.networkID = textBoxNetworkID.Text.Trim();
             objSystemConfig.profileID = (int)numericProfileID.Value;
+            // The communicator's scan is off while the profile goes out, so no scan message is
+            // taken for a device's reply.
+            mHandler.switchScanEvent(false);
             List<int> lstResults = mHandler.assignProfileInformationToDevices(new List<WirelessNode>(lstSelectedNodes));
+            mHandler.switchScanEvent(true);
             int iDone = lstResults == null ? 0 : lstResults.FindAll(r => r == (int)EResult.SUCCESS).Count;
             labelResult.Text = "Profile assigned to " + iDone + " of " + lstSelectedNodes.Count + " device(s).";
         }
@@ -101,6 +106,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL
                 return;
             }
             int iDone = 0;
+            mHandler.switchScanEvent(false);
             foreach (WirelessNode objNode in lstSelectedNodes)
             {
                 List<WirelessPacket> lstReplies = mHandler.resetDeviceInformation(objNode);
@@ -109,6 +115,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL
                     iDone++;
                 }
             }
+            mHandler.switchScanEvent(true);
             labelResult.Text = iDone + " of " + lstSelectedNodes.Count + " device(s) reset to factory default.";
         }
     }
