@@ -148,9 +148,6 @@ namespace Tests.PreComm
                 giveUp.Start();
             });
             PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
-            // Under Mono the maximized communicator, an MDI child docked to fill, and the MDI
-            // client resize each other without end (DoEvents never returns); the user restores it.
-            WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
             PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
                 && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
         }

@@ -166,7 +166,6 @@ namespace Tests.Plugin
                 });
                 PreCommHost.Find<Button>(objStart, "buttonOpen").PerformClick();
                 PreCommHost.Find<Button>(objStart, "buttonContinue").PerformClick();
-                WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
                 return new[] { string.Join(" ", WirelessPlugin.objScanForm.lstGUINodesOutOfRange.Select(n => n.SerialNo).Distinct().OrderBy(n => n)) };
             }
         }
@@ -367,14 +366,10 @@ namespace Tests.Plugin
             return program.MainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).First(i => i.Text == strText);
         }
 
-        /// <summary>
-        /// The screen the communicator shows beside its list, once it is loaded (the user restores
-        /// the maximized communicator: under Mono it and the MDI client resize each other without end).
-        /// </summary>
+        /// <summary>The screen the communicator shows beside its list, once it is loaded.</summary>
         internal static string ScreenShown()
         {
             ScanForm objScanForm = WirelessPlugin.objScanForm;
-            objScanForm.WindowState = FormWindowState.Normal;
             PreCommHost.WaitFor(() => false, 1000);
             Control objScreen = PreCommTests.AllControls(objScanForm).FirstOrDefault(c => c.Visible && (c is Honeywell.WirelessTool.WirelessPlugin.PAL.uCtrlSiteSurvey
                 || c is Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL.uctrlPreCommn || c is Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed));

@@ -2328,7 +2328,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 			{
 				objScanForm.Show();
 			}
-			objScanForm.Dock = DockStyle.Fill;
 			objBaseFormTillDatabaseOp.Hide();
 			objScanForm.BringToFront();
 
