@@ -123,7 +123,7 @@ namespace Tests.Comm
     /// </summary>
     public static class PortLock
     {
-        private const string LockFile = "/tmp/comm-tests.lock";
+        private const string LockFile = "/tmp/comm-tests.port";
         private static readonly string Me = Process.GetCurrentProcess().Id.ToString();
 
         public static void Acquire()

@@ -221,8 +221,11 @@ namespace Tests.Plugin
                 seen.AddRange(user.Messages.Skip(nMessages));
                 seen.Add(fnEvents() > 0 ? "history events listed" : "no history events");
 
-                objScreen.comboBoxGraphicalView.SelectedItem = "Neighbors";
+                // The Neighbors tab, clicked beside History: its saved statistics are shown
+                // through the WPF statistics control, which Mono lacks.
+                try { objScreen.NetworkStats.SelectedTab = objScreen.NetworkStats.TabPages[2]; } catch (TypeLoadException) { }
                 nMessages = user.Messages.Count;
+                user.Answer("PasswordForm", Type("4321"));
                 objScreen.btnNeigborsUpload.PerformClick();
                 seen.AddRange(user.Messages.Skip(nMessages));
                 seen.Add("neighbours: " + objScreen.gridNeighbors.Rows.Count + " rows");
@@ -239,7 +242,7 @@ namespace Tests.Plugin
         public void Unlocked_gateway_is_reset_with_the_magnet()
         {
             string[] result = PreCommProgram.Run(ResetUnlockedGateway);
-            Assert.Equal(new[] { "reset 100001 Successful" }, result);
+            Assert.Equal(new[] { "The gateway will be locked before it is reset.", "reset 100001 Successful" }, result);
         }
 
         private static string[] ResetUnlockedGateway(PreCommProgram program)

@@ -107,7 +107,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
                 MessageBox.Show("Select a device in the communicator first.", "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            if (!mHandler.IsDeviceInRangeOfUSBAdapter(objSelectedNode.SerialNo))
+            // The communicator answers whether the device is in its list of nodes out of range.
+            if (mHandler.IsDeviceInRangeOfUSBAdapter(objSelectedNode.SerialNo))
             {
                 MessageBox.Show("The device is not in range of the USB adapter.", "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
