@@ -369,10 +369,15 @@ namespace Tests.Plugin
             return program.MainFrame.MainMenuStrip.Items.OfType<ToolStripMenuItem>().SelectMany(m => m.DropDownItems.Cast<ToolStripItem>()).First(i => i.Text == strText);
         }
 
-        /// <summary>The screen the communicator shows beside its list, once it is loaded.</summary>
+        /// <summary>
+        /// The screen the communicator shows beside its list, once it is loaded (the user restores
+        /// the maximized communicator: under Mono, while it is maximized, the main frame's menu
+        /// and toolbar items are not reached and the topology screen is not shown in it).
+        /// </summary>
         internal static string ScreenShown()
         {
             ScanForm objScanForm = WirelessPlugin.objScanForm;
+            objScanForm.WindowState = FormWindowState.Normal;
             PreCommHost.WaitFor(() => false, 1000);
             Control objScreen = PreCommTests.AllControls(objScanForm).FirstOrDefault(c => c.Visible && (c is Honeywell.WirelessTool.WirelessPlugin.PAL.uCtrlSiteSurvey
                 || c is Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL.uctrlPreCommn || c is Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed));
