@@ -16,10 +16,15 @@ namespace Tests.Plugin
     /// jobsite made on the start screens, the communicator on the radio adapter stand-in's nodes),
     /// chosen on the menus and the toolbar as a user does.
     /// </summary>
-    public class ViewsFromTheStartTests : IClassFixture<ViewsFromTheStartTests.NodesFixture>
+    public class ViewsFromTheStartTests : IDisposable
     {
-        public ViewsFromTheStartTests(NodesFixture radio)
+        // Each test has the stand-in's nodes as they ship: the tests change their passwords,
+        // profiles and states.
+        private readonly NodesFixture m_radio = new NodesFixture();
+
+        public void Dispose()
         {
+            m_radio.Dispose();
         }
 
         /// <summary>The stand-in with the node list it ships with (stubs/RadioAdapter/nodes.txt), whose device types the communicator names.</summary>
@@ -180,7 +185,7 @@ namespace Tests.Plugin
         {
             string[] result = PreCommProgram.Run(TopologyParts);
             Assert.Equal(new[] { "selected 100001", "asked: Enable Now", "Reporting weak link troubles has been successfully enabled.", "History: History",
-                "History takes time continue.", "history events listed" }, result);
+                "History takes time continue.", "history events listed", "neighbours: 3 rows" }, result);
         }
 
         private static string[] TopologyParts(PreCommProgram program)
@@ -228,7 +233,7 @@ namespace Tests.Plugin
                 user.Answer("PasswordForm", Type("4321"));
                 objScreen.btnNeigborsUpload.PerformClick();
                 seen.AddRange(user.Messages.Skip(nMessages));
-                seen.Add("neighbours: " + objScreen.gridNeighbors.Rows.Count + " rows");
+                seen.Add("neighbours: " + objScreen.gridNeighbors.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) + " rows");
                 return seen.ToArray();
             }
         }

@@ -124,7 +124,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
                     return;
                 }
                 bool bIsFirstDevice = false;
-                Site_Survey_Manager objSurvey = new SiteSurveyManager().parseSurveyData(lstPackets, ref bIsFirstDevice);
+                // The survey is in the device's frames (the adapter's ACK comes first).
+                Site_Survey_Manager objSurvey = new SiteSurveyManager().parseSurveyData(lstPackets.FindAll(p => p.SerialNo == objSelectedNode.SerialNo), ref bIsFirstDevice);
                 if (objSurvey == null)
                 {
                     return;
