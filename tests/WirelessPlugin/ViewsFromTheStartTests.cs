@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
+using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Tests.Comm;
 using Tests.PreComm;
@@ -15,10 +16,15 @@ namespace Tests.Plugin
     /// jobsite made on the start screens, the communicator on the radio adapter stand-in's nodes),
     /// chosen on the menus and the toolbar as a user does.
     /// </summary>
-    public class ViewsFromTheStartTests : IClassFixture<ViewsFromTheStartTests.NodesFixture>
+    public class ViewsFromTheStartTests : IDisposable
     {
-        public ViewsFromTheStartTests(NodesFixture radio)
+        // Each test has the stand-in's nodes as they ship: the tests change their passwords,
+        // profiles and states.
+        private readonly NodesFixture m_radio = new NodesFixture();
+
+        public void Dispose()
         {
+            m_radio.Dispose();
         }
 
         /// <summary>The stand-in with the node list it ships with (stubs/RadioAdapter/nodes.txt), whose device types the communicator names.</summary>
@@ -165,7 +171,6 @@ namespace Tests.Plugin
                 });
                 PreCommHost.Find<Button>(objStart, "buttonOpen").PerformClick();
                 PreCommHost.Find<Button>(objStart, "buttonContinue").PerformClick();
-                WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
                 return new[] { string.Join(" ", WirelessPlugin.objScanForm.lstGUINodesOutOfRange.Select(n => n.SerialNo).Distinct().OrderBy(n => n)) };
             }
         }
@@ -180,7 +185,7 @@ namespace Tests.Plugin
         {
             string[] result = PreCommProgram.Run(TopologyParts);
             Assert.Equal(new[] { "selected 100001", "asked: Enable Now", "Reporting weak link troubles has been successfully enabled.", "History: History",
-                "History takes time continue.", "history events listed" }, result);
+                "History takes time continue.", "history events listed", "neighbours: 3 rows" }, result);
         }
 
         private static string[] TopologyParts(PreCommProgram program)
@@ -189,6 +194,11 @@ namespace Tests.Plugin
             {
                 program.CreateJobsite(user, "Site1");
                 program.OpenCommunicator(user);
+                // The gateway is given its profile first: a factory fresh gateway has no network.
+                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+                ScreenShown();
+                Tick("100001");
+                PreCommTests.AllControls(WirelessPlugin.objScanForm.uctrlPreComm).OfType<Button>().First(b => b.Text == "Assign Profile").PerformClick();
                 MenuItem(program, "Diagnostics").PerformClick();
                 ScreenShown();
                 Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed;
@@ -215,6 +225,113 @@ namespace Tests.Plugin
                 PreCommHost.WaitFor(() => fnEvents() > 0, 20000);
                 seen.AddRange(user.Messages.Skip(nMessages));
                 seen.Add(fnEvents() > 0 ? "history events listed" : "no history events");
+
+                // The Neighbors tab, clicked beside History: its saved statistics are shown
+                // through the WPF statistics control, which Mono lacks.
+                try { objScreen.NetworkStats.SelectedTab = objScreen.NetworkStats.TabPages[2]; } catch (TypeLoadException) { }
+                nMessages = user.Messages.Count;
+                user.Answer("PasswordForm", Type("4321"));
+                objScreen.btnNeigborsUpload.PerformClick();
+                seen.AddRange(user.Messages.Skip(nMessages));
+                seen.Add("neighbours: " + objScreen.gridNeighbors.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) + " rows");
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// An unlocked gateway (firmware 3.0) reset from the communicator's menu: the user agrees
+        /// to lock it, gives its password and a new one, holds the magnet to it when asked (the
+        /// stand-in's installer does), and it is reset.
+        /// </summary>
+        [Fact]
+        public void Unlocked_gateway_is_reset_with_the_magnet()
+        {
+            string[] result = PreCommProgram.Run(ResetUnlockedGateway);
+            Assert.Equal(new[] { "The gateway will be locked before it is reset.", "reset 100001 Successful" }, result);
+        }
+
+        private static string[] ResetUnlockedGateway(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+                ScreenShown();
+                List<string> lstResets = new List<string>();
+                WirelessPlugin.objScanForm.mHandler.UpdateResetProgressEvent += (sender, e) => lstResets.Add(e.strSerialNo + " " + e.Result);
+                Tick("100001");
+                user.Answer("PasswordForm", Type("4321"));
+                user.Answer("GatewayLock", Type("Site#1"));
+                Command("Reset");
+                PreCommHost.WaitFor(() => lstResets.Count == 1, 90000);
+                List<string> seen = new List<string>(user.Messages);
+                seen.Add("reset " + string.Join(", ", lstResets));
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// Profile assignment from the start: two factory fresh devices ticked in the communicator,
+        /// Assign Profile sends them the profile, and the communicator then hears them holding it.
+        /// </summary>
+        [Fact]
+        public void Profile_is_assigned_to_two_devices()
+        {
+            string[] result = PreCommProgram.Run(AssignProfile);
+            Assert.Equal(new[] { "Profile assigned to 2 of 2 device(s).", "heard: PROFILEASSIGNEDTAMPER PROFILEASSIGNEDTAMPER" }, result);
+        }
+
+        private static string[] AssignProfile(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+                ScreenShown();
+                Tick("200002");
+                Tick("200004");
+                Control objScreen = WirelessPlugin.objScanForm.uctrlPreComm;
+                PreCommTests.AllControls(objScreen).OfType<Button>().First(b => b.Text == "Assign Profile").PerformClick();
+                List<string> seen = new List<string>();
+                seen.Add(PreCommTests.AllControls(objScreen).OfType<Label>().Last().Text);
+                Func<string, NodeState> fnHeard = s => WirelessPlugin.objScanForm.lstGUINodesInRange.Where(n => n.SerialNo == s).Select(n => n.State).FirstOrDefault();
+                PreCommHost.WaitFor(() => fnHeard("200002") == NodeState.PROFILEASSIGNEDTAMPER && fnHeard("200004") == NodeState.PROFILEASSIGNEDTAMPER, 30000);
+                seen.Add("heard: " + string.Join(" ", new[] { "200002", "200004" }.Select(s => (int)fnHeard(s) == (int)NodeState.PROFILEASSIGNEDTAMPER ? "PROFILEASSIGNEDTAMPER" : ((int)fnHeard(s)).ToString())));
+                seen.AddRange(user.Messages);
+                return seen.ToArray();
+            }
+        }
+
+        /// <summary>
+        /// A site survey from the start: on the site survey screen a device in site survey mode
+        /// (the stand-in's 200001 and 200003, surveyed together) ticked in the communicator is
+        /// chosen, and its survey is retrieved and listed with its link pair.
+        /// </summary>
+        [Fact]
+        public void Site_survey_is_run_for_a_ticked_device()
+        {
+            string[] result = PreCommProgram.Run(SiteSurvey);
+            Assert.Equal(new[] { "Device 200003", "surveyed: 200003 with 200001" }, result);
+        }
+
+        private static string[] SiteSurvey(PreCommProgram program)
+        {
+            using (UserAtScreen user = new UserAtScreen())
+            {
+                program.CreateJobsite(user, "Site1");
+                program.OpenCommunicator(user);
+                MenuItem(program, "Site Survey (Communicator)").PerformClick();
+                ScreenShown();
+                Tick("200003");
+                Control objScreen = WirelessPlugin.objScanForm.uControl;
+                List<string> seen = new List<string>();
+                seen.Add(PreCommTests.AllControls(objScreen).OfType<Label>().First().Text);
+                PreCommTests.AllControls(objScreen).OfType<Button>().First(b => b.Text == "Retrieve Site Survey").PerformClick();
+                seen.AddRange(user.Messages);
+                DataGridView objGrid = PreCommTests.AllControls(objScreen).OfType<DataGridView>().First();
+                seen.Add("surveyed: " + string.Join(",", objGrid.Rows.Cast<DataGridViewRow>().Select(r => r.Cells[0].Value + " with " + r.Cells[2].Value)));
                 return seen.ToArray();
             }
         }
@@ -259,7 +376,8 @@ namespace Tests.Plugin
 
         /// <summary>
         /// The screen the communicator shows beside its list, once it is loaded (the user restores
-        /// the maximized communicator: under Mono it and the MDI client resize each other without end).
+        /// the maximized communicator: under Mono, while it is maximized, the main frame's menu
+        /// and toolbar items are not reached and the topology screen is not shown in it).
         /// </summary>
         internal static string ScreenShown()
         {

@@ -2324,7 +2324,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 			{
 				objScanForm.Show();
 			}
-			objScanForm.Dock = DockStyle.Fill;
 			objBaseFormTillDatabaseOp.Hide();
 			objScanForm.BringToFront();
 

@@ -107,12 +107,14 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
                 MessageBox.Show("Select a device in the communicator first.", "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
-            if (!mHandler.IsDeviceInRangeOfUSBAdapter(objSelectedNode.SerialNo))
+            // The communicator answers whether the device is in its list of nodes out of range.
+            if (mHandler.IsDeviceInRangeOfUSBAdapter(objSelectedNode.SerialNo))
             {
                 MessageBox.Show("The device is not in range of the USB adapter.", "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 return;
             }
             Cursor = Cursors.WaitCursor;
+            mHandler.switchScanEvent(false);
             try
             {
                 List<WirelessPacket> lstPackets = mHandler.fetchSiteSurveyDataFromDevice(objSelectedNode);
@@ -122,7 +124,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
                     return;
                 }
                 bool bIsFirstDevice = false;
-                Site_Survey_Manager objSurvey = new SiteSurveyManager().parseSurveyData(lstPackets, ref bIsFirstDevice);
+                // The survey is in the device's frames (the adapter's ACK comes first).
+                Site_Survey_Manager objSurvey = new SiteSurveyManager().parseSurveyData(lstPackets.FindAll(p => p.SerialNo == objSelectedNode.SerialNo), ref bIsFirstDevice);
                 if (objSurvey == null)
                 {
                     return;
@@ -135,6 +138,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
             }
             finally
             {
+                mHandler.switchScanEvent(true);
                 Cursor = Cursors.Default;
             }
         }
