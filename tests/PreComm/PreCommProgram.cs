@@ -131,6 +131,9 @@ namespace Tests.PreComm
                 giveUp.Start();
             });
             PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
+            // Under Mono the menus, toolbar and dialogs over the maximized communicator are not
+            // reached in time; the user restores it.
+            WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
             PreCommHost.WaitFor(() => WirelessPlugin.objScanForm != null
                 && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
         }
