@@ -62,9 +62,11 @@ namespace Tests.PreComm
                 {
                     seen.Add("password asked for " + PreCommTests.AllControls(form).OfType<Label>().First().Text.Split(' ').Last().TrimEnd(':'));
                     PreCommTests.AllControls(form).OfType<TextBox>().First().Text = "1111";
+                    Button ok = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK");
+                    ok.PerformClick();
                     // A user presses OK again when the device gave no answer in time.
-                    for (int i = 0; i < 3 && (i == 0 || PreCommTests.AllControls(form).OfType<Label>().Last().Text.StartsWith("No response")); i++)
-                        PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK").PerformClick();
+                    for (int i = 0; i < 2 && PreCommTests.AllControls(form).OfType<Label>().Last().Text.StartsWith("No response"); i++)
+                        ok.PerformClick();
                     if (form.Visible)
                     {
                         seen.Add("password status: " + PreCommTests.AllControls(form).OfType<Label>().Last().Text);
