@@ -19,6 +19,7 @@ namespace Tests.PreComm
     {
         public MainFrame MainFrame;
         public string Folder;
+        private ScanForm m_objCommunicator;
 
         public static string[] Run(Func<PreCommProgram, string[]> fnJob)
         {
@@ -66,9 +67,30 @@ namespace Tests.PreComm
             finally
             {
                 MainFrame.Dispose();
+                if (m_objCommunicator != null) EndScan(PreCommHost.Field<System.ComponentModel.BackgroundWorker>(m_objCommunicator, "backgroundWorker1"));
                 try { Directory.Delete(Folder, true); } catch { }
                 File.Delete(strTemplate);
             }
+        }
+
+        /// <summary>
+        /// The communicator's scan, switched off or closed with the jobsite, ends its last round on
+        /// the UI thread (its stopLiveEvents is invoked there): the message loop runs, as the
+        /// program's does, until the scan has ended (a minute at most).
+        /// </summary>
+        private static void EndScan(System.ComponentModel.BackgroundWorker objScan)
+        {
+            ApplicationContext objLoop = new ApplicationContext();
+            DateTime until = DateTime.Now.AddMinutes(1);
+            Timer objCheck = new Timer { Interval = 100 };
+            objCheck.Tick += delegate
+            {
+                if (objScan.IsBusy && DateTime.Now < until) return;
+                objCheck.Stop();
+                objLoop.ExitThread();
+            };
+            objCheck.Start();
+            Application.Run(objLoop);
         }
 
         /// <summary>
@@ -148,6 +170,7 @@ namespace Tests.PreComm
                 giveUp.Start();
             });
             PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
+            m_objCommunicator = WirelessPlugin.objScanForm;
             // Under Mono the maximized communicator, an MDI child docked to fill, and the MDI
             // client resize each other without end (DoEvents never returns); the user restores it.
             WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
