@@ -18,6 +18,8 @@ namespace Tests.PreComm
     /// </summary>
     public class PreCommProgram : HostRunner
     {
+        private ScanForm m_objCommunicator;
+
         public static string[] Run(Func<PreCommProgram, string[]> fnJob)
         {
             return Host.Run(fnJob, "Config.config");
@@ -47,6 +49,7 @@ namespace Tests.PreComm
         protected override void End()
         {
             MainFrame.Dispose();
+            EndScan(WirelessPlugin.objScanForm, m_objCommunicator);
             try { Directory.Delete(Folder, true); } catch { }
             File.Delete(Template);
         }
@@ -54,6 +57,29 @@ namespace Tests.PreComm
         private static string Template
         {
             get { return Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "Tool_MasterDB.mdb"); }
+        }
+
+        /// <summary>
+        /// The communicator's scan, switched off or closed with the jobsite, ends its last round on
+        /// the UI thread (its stopLiveEvents is invoked there): the message loop runs, as the
+        /// program's does, until the scans of the communicators the job saw have ended (a minute
+        /// at most).
+        /// </summary>
+        private static void EndScan(params ScanForm[] arrCommunicators)
+        {
+            System.ComponentModel.BackgroundWorker[] arrScans = arrCommunicators.Where(f => f != null)
+                .Select(f => PreCommHost.Field<System.ComponentModel.BackgroundWorker>(f, "backgroundWorker1")).ToArray();
+            ApplicationContext objLoop = new ApplicationContext();
+            DateTime until = DateTime.Now.AddMinutes(1);
+            Timer objCheck = new Timer { Interval = 100 };
+            objCheck.Tick += delegate
+            {
+                if (arrScans.Any(w => w.IsBusy) && DateTime.Now < until) return;
+                objCheck.Stop();
+                objLoop.ExitThread();
+            };
+            objCheck.Start();
+            Application.Run(objLoop);
         }
 
         /// <summary>
@@ -114,6 +140,7 @@ namespace Tests.PreComm
             objUser.Answer("NodeScan", form => offered = TickAll(form));
             PreCommHost.Find<Button>(objOptions, "btnNext").PerformClick();
             seen.Add(offered == null ? "no scan dialog" : "scan dialog: " + string.Join(",", offered));
+            m_objCommunicator = WirelessPlugin.objScanForm ?? m_objCommunicator;
             return MainFrame.MdiChildren.OfType<MainContainer>().Single();
         }
 
@@ -131,6 +158,7 @@ namespace Tests.PreComm
                 giveUp.Start();
             });
             PreCommHost.Find<Button>(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonContinue").PerformClick();
+            m_objCommunicator = WirelessPlugin.objScanForm;
             // Under Mono the menus, toolbar and dialogs over the maximized communicator are not
             // reached in time; the user restores it.
             WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
