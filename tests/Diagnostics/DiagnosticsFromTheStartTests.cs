@@ -234,7 +234,16 @@ namespace Tests.Diagnostics
             {
                 seen.Add("password asked");
                 PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = "4321";
-                Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK"));
+                Button ok = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK");
+                Press(ok);
+                // A user presses OK again when the gateway gave no answer in time, and gives up after that.
+                for (int i = 0; i < 2 && PreCommTests.AllControls(form).OfType<Label>().Last().Text.StartsWith("No response"); i++)
+                    Press(ok);
+                if (form.Visible)
+                {
+                    seen.Add("password status: " + PreCommTests.AllControls(form).OfType<Label>().Last().Text);
+                    Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "Cancel"));
+                }
             });
             Tool(program, 1421).PerformClick();
         }
