@@ -94,21 +94,8 @@ namespace Tests.Diagnostics
                 seen.AddRange(user.Messages.Skip(nBefore).Select(m => m.Replace(strFile, "<file>")));
                 PreCommTests.Click(events, "btnClose");
 
-                // The user closes the jobsite on its screen, opens it again and goes back to the view.
-                string strJobsite = WirelessPlugin.m_objIProjectMgr.GetActiveDatabaseName();
-                PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonClose");
-                user.Answer("SaveFileDialog", form =>
-                {
-                    Timer later = new Timer { Interval = 1500 };
-                    later.Tick += delegate
-                    {
-                        later.Stop();
-                        PreCommTests.AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = strJobsite;
-                        Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open"));
-                    };
-                    later.Start();
-                });
-                PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonOpen");
+                // The user closes the jobsite, opens it again and goes back to the view.
+                ReopenJobsite(user);
                 program.OpenCommunicator(user);
                 MenuItem(program, 1302).PerformClick();
                 WirelessPlugin.objScanForm.WindowState = FormWindowState.Normal;
@@ -117,6 +104,27 @@ namespace Tests.Diagnostics
                 seen.Add("saved events: " + Events(EventsWindow(program)));
                 return seen.ToArray();
             }
+        }
+
+        /// <summary>
+        /// The user closes the jobsite on its screen and opens it again (its Open, the file dialog).
+        /// </summary>
+        internal static void ReopenJobsite(UserAtScreen user)
+        {
+            string strJobsite = WirelessPlugin.m_objIProjectMgr.GetActiveDatabaseName();
+            PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonClose");
+            user.Answer("SaveFileDialog", form =>
+            {
+                Timer later = new Timer { Interval = 1500 };
+                later.Tick += delegate
+                {
+                    later.Stop();
+                    PreCommTests.AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = strJobsite;
+                    Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open"));
+                };
+                later.Start();
+            });
+            PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonOpen");
         }
 
         /// <summary>The events window the view opens (it maximizes it: the user restores it, see OpenDiagnostics).</summary>

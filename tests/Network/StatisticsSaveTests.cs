@@ -1,61 +1,58 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
-using System.Reflection;
-using System.Windows.Forms;
+using System.Linq;
 using Honeywell.WirelessTool.DiagnosticView.Business;
-using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL;
+using Tests.Diagnostics;
+using Tests.Plugin;
 using Tests.PreComm;
-using ToolFramework;
 using Xunit;
 
 namespace Tests.Network
 {
     /// <summary>
-    /// Job 2 (saving): statistics kept by the topology screen are saved in the jobsite with its
-    /// save button and read back once the jobsite is closed and opened again, in the program as
-    /// it starts (Config.config, the wireless plug-in, the jobsite template and its SQLite file).
-    /// (From the start the screen's Retrieve Neighbors refuses the communicator's gateway as in
-    /// rescue mode: it asks for NodeState.Normal, which a scan record's 4-bit state never gives.)
+    /// Job 2 (saving), in the program as it starts (Config.config, the wireless plug-in, a jobsite
+    /// made on its start screens, the communicator on the radio adapter stand-in's nodes): on the
+    /// topology screen the gateway's statistics (its neighbours) are retrieved from the gateway
+    /// ticked in the communicator and saved in the jobsite with the Save Statistics button; they
+    /// are read back once the jobsite is closed and opened again.
     /// </summary>
-    public class StatisticsSaveTests
+    public class StatisticsSaveTests : IClassFixture<ViewsFromTheStartTests.NodesFixture>
     {
+        public StatisticsSaveTests(ViewsFromTheStartTests.NodesFixture radio)
+        {
+        }
+
         [Fact]
         public void StatisticsSavedInTheJobsite_AreReadBackAfterItIsReopened()
         {
             string[] arrResult = PreCommProgram.Run(SaveCloseReopen);
 
-            Assert.Equal(new[] { "Neighbors data saved successfully.", "1 100001 M7 200002" }, arrResult);
+            // The stand-in's gateway 100001 and its three devices (stubs/RadioAdapter/nodes.txt).
+            Assert.Equal(new[] { "neighbours: 3 rows", "Neighbors data saved successfully.", "read back: 1, neighbours 200001 200002 200003" }, arrResult);
         }
 
         private static string[] SaveCloseReopen(PreCommProgram program)
         {
-            string strFolder = program.Folder;
-            ToolInfrastructure objInfrastructure = program.Infrastructure;
-            List<string> lstResult = new List<string>();
-            IProjectMgr objProjectMgr = objInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr();
-            string strJobsite = Path.Combine(strFolder, "Site1.mdb");
-            objProjectMgr.CreateNewProject(strJobsite);
-            WirelessPlugin.objScanForm = new ScanForm(WirelessPlugin.m_objICommManager);
-            NetworkTopologyDetailed objScreen = new NetworkTopologyDetailed();
-            // As a retrieval leaves them: the manager made and the statistics kept for saving.
-            NetworkStatisticsData objStats = new NetworkStatisticsData { serialNo = "100001", meshId = "M7" };
-            objStats.lstDeviceStatistics.Add(new DeviceStatistics { DeviceSerialNumber = "200002" });
-            typeof(NetworkTopologyDetailed).GetField("udtManager", BindingFlags.Instance | BindingFlags.NonPublic).SetValue(objScreen, new NetworkStatsManager());
-            ((NetworkStatisticsDataCollection)typeof(NetworkTopologyDetailed).GetField("udtStatsData", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(objScreen)).lstStatsData.Add(objStats);
             using (UserAtScreen objUser = new UserAtScreen())
             {
-                typeof(NetworkTopologyDetailed).GetMethod("btnSaveStatistics_Click", BindingFlags.Instance | BindingFlags.NonPublic).Invoke(objScreen, new object[] { null, EventArgs.Empty });
-                lstResult.AddRange(objUser.Messages);
-            }
-            objProjectMgr.CloseProject();
-            objProjectMgr.OpenProject(strJobsite);
+                NetworkTopologyDetailed objScreen = ViewsFromTheStartTests.TopologyOfGateway(program, objUser, "100001");
+                int nMessages = objUser.Messages.Count;
+                ViewsFromTheStartTests.RetrieveNeighbors(objUser, objScreen, "4321");
+                List<string> lstResult = new List<string>();
+                lstResult.Add("neighbours: " + objScreen.gridNeighbors.Rows.Cast<System.Windows.Forms.DataGridViewRow>().Count(r => !r.IsNewRow) + " rows");
+                // The save button is on the Statistics tab, whose saved statistics are shown
+                // through the WPF statistics control, which Mono lacks.
+                try { objScreen.NetworkStats.SelectedTab = objScreen.NetworkStats.TabPages[1]; } catch (TypeLoadException) { }
+                objScreen.btnSaveStatistics.PerformClick();
+                lstResult.AddRange(objUser.Messages.Skip(nMessages));
 
-            NetworkStatisticsDataCollection objSaved = new NetworkStatsManager().fetchStatsData();
-            lstResult.Add(objSaved == null ? "nothing read" : objSaved.lstStatsData.Count + " " + objSaved.lstStatsData[0].serialNo + " " + objSaved.lstStatsData[0].meshId + " " + objSaved.lstStatsData[0].lstDeviceStatistics[0].DeviceSerialNumber);
-            objScreen.Dispose();
-            return lstResult.ToArray();
+                DiagnosticsFromTheStartTests.ReopenJobsite(objUser);
+                NetworkStatisticsDataCollection objSaved = new NetworkStatsManager().fetchStatsData();
+                lstResult.Add(objSaved == null ? "nothing read" : "read back: " + objSaved.lstStatsData.Count + ", neighbours "
+                    + string.Join(" ", objSaved.lstStatsData[0].lstDeviceStatisticsRSSI.Select(d => d.DeviceSerialNumber)));
+                return lstResult.ToArray();
+            }
         }
     }
 }

@@ -192,18 +192,8 @@ namespace Tests.Plugin
         {
             using (UserAtScreen user = new UserAtScreen())
             {
-                program.CreateJobsite(user, "Site1");
-                program.OpenCommunicator(user);
-                // The gateway is given its profile first: a factory fresh gateway has no network.
-                MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
-                ScreenShown();
-                Tick("100001");
-                PreCommTests.AllControls(WirelessPlugin.objScanForm.uctrlPreComm).OfType<Button>().First(b => b.Text == "Assign Profile").PerformClick();
-                MenuItem(program, "Diagnostics").PerformClick();
-                ScreenShown();
-                Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed;
+                Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed objScreen = TopologyOfGateway(program, user, "100001");
                 List<string> seen = new List<string>();
-                Tick("100001");
                 seen.Add("selected " + (objScreen.objWirelessNodeSelectedOnCommunicator == null ? "none" : objScreen.objWirelessNodeSelectedOnCommunicator.SerialNo));
 
                 int nMessages = user.Messages.Count;
@@ -226,16 +216,44 @@ namespace Tests.Plugin
                 seen.AddRange(user.Messages.Skip(nMessages));
                 seen.Add(fnEvents() > 0 ? "history events listed" : "no history events");
 
-                // The Neighbors tab, clicked beside History: its saved statistics are shown
-                // through the WPF statistics control, which Mono lacks.
-                try { objScreen.NetworkStats.SelectedTab = objScreen.NetworkStats.TabPages[2]; } catch (TypeLoadException) { }
                 nMessages = user.Messages.Count;
-                user.Answer("PasswordForm", Type("4321"));
-                objScreen.btnNeigborsUpload.PerformClick();
+                RetrieveNeighbors(user, objScreen, "4321");
                 seen.AddRange(user.Messages.Skip(nMessages));
                 seen.Add("neighbours: " + objScreen.gridNeighbors.Rows.Cast<DataGridViewRow>().Count(r => !r.IsNewRow) + " rows");
                 return seen.ToArray();
             }
+        }
+
+        /// <summary>
+        /// From the start to the topology screen (Screen > Diagnostics) with the gateway ticked in
+        /// the communicator. The gateway is given its profile first: a factory fresh gateway has no
+        /// network.
+        /// </summary>
+        internal static Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed TopologyOfGateway(PreCommProgram program, UserAtScreen user, string strGateway)
+        {
+            program.CreateJobsite(user, "Site1");
+            program.OpenCommunicator(user);
+            MenuItem(program, "Profile Assignment (Communicator)").PerformClick();
+            ScreenShown();
+            Tick(strGateway);
+            PreCommTests.AllControls(WirelessPlugin.objScanForm.uctrlPreComm).OfType<Button>().First(b => b.Text == "Assign Profile").PerformClick();
+            MenuItem(program, "Diagnostics").PerformClick();
+            ScreenShown();
+            Tick(strGateway);
+            return WirelessPlugin.objNetworkTopologyDetailed;
+        }
+
+        /// <summary>
+        /// The topology screen's Retrieve Neighbors, pressed on its Neighbors tab, clicked beside
+        /// History (its saved statistics are shown through the WPF statistics control, which Mono
+        /// lacks); the gateway's password is given when asked.
+        /// </summary>
+        internal static void RetrieveNeighbors(UserAtScreen user, Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.NetworkTopologyDetailed objScreen, string strPassword)
+        {
+            objScreen.comboBoxGraphicalView.SelectedItem = "History";
+            try { objScreen.NetworkStats.SelectedTab = objScreen.NetworkStats.TabPages[2]; } catch (TypeLoadException) { }
+            user.Answer("PasswordForm", Type(strPassword));
+            objScreen.btnNeigborsUpload.PerformClick();
         }
 
         /// <summary>
