@@ -86,7 +86,7 @@ namespace Tests.Diagnostics
                 seen.Add("events: " + Events(events));
 
                 string strFile = Path.Combine(program.Folder, "events.xls");
-                user.Answer("SaveFileDialog", PreCommProgram.SaveAsOnceSettled(strFile));
+                user.Answer("SaveFileDialog", PreCommProgram.ChooseFileOnceSettled(strFile, "Save"));
                 PreCommTests.Click(events, "btnExport");
                 PreCommHost.WaitFor(() => File.Exists(strFile), 10000);
                 seen.Add("spreadsheet: " + (File.Exists(strFile) ? string.Join(",", new[] { "Mode Change", "Device Found", "200001", "200002", "197245" }.Where(File.ReadAllText(strFile).Contains).ToArray()) : "none"));
@@ -113,17 +113,7 @@ namespace Tests.Diagnostics
         {
             string strJobsite = WirelessPlugin.m_objIProjectMgr.GetActiveDatabaseName();
             PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonClose");
-            user.Answer("SaveFileDialog", form =>
-            {
-                Timer later = new Timer { Interval = 1500 };
-                later.Tick += delegate
-                {
-                    later.Stop();
-                    PreCommTests.AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = strJobsite;
-                    Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open"));
-                };
-                later.Start();
-            });
+            user.Answer("SaveFileDialog", PreCommProgram.ChooseFileOnceSettled(strJobsite, "Open"));
             PreCommTests.Click(WirelessPlugin.objBaseFormTillDatabaseOp, "buttonOpen");
         }
 
@@ -187,7 +177,7 @@ namespace Tests.Diagnostics
                 user.Answer("Start_Commissioning", form =>
                 {
                     seen.Add("dialog: " + form.Text);
-                    Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK"));
+                    PreCommTests.Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK"));
                 });
                 Tool(program, 1429).PerformClick();
                 seen.Add("live events: " + Honeywell.WirelessTool.DiagnosticView.DiagnosticsGlobal.enumFeatureUnderExecution + ", the item reads " + Tools(program).First(i => i.MenuCode == 1429).Text);
@@ -243,25 +233,17 @@ namespace Tests.Diagnostics
                 seen.Add("password asked");
                 PreCommTests.AllControls(form).OfType<TextBox>().Single().Text = "4321";
                 Button ok = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK");
-                Press(ok);
+                PreCommTests.Press(ok);
                 // A user presses OK again when the gateway gave no answer in time, and gives up after that.
                 for (int i = 0; i < 2 && PreCommTests.AllControls(form).OfType<Label>().Last().Text.StartsWith("No response"); i++)
-                    Press(ok);
+                    PreCommTests.Press(ok);
                 if (form.Visible)
                 {
                     seen.Add("password status: " + PreCommTests.AllControls(form).OfType<Label>().Last().Text);
-                    Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "Cancel"));
+                    PreCommTests.Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "Cancel"));
                 }
             });
             Tool(program, 1421).PerformClick();
-        }
-
-        /// <summary>Presses a button as a mouse click does (PerformClick skips one that cannot take the focus).</summary>
-        internal static void Press(Button button)
-        {
-            if (!button.Enabled)
-                throw new InvalidOperationException(button.Text + " is disabled");
-            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
         }
 
         /// <summary>The view's topology table (the tests read the program's state, they set none).</summary>

@@ -121,7 +121,7 @@ namespace Tests.PreComm
                 PreCommTests.FillIn(profile, user, "34");
                 PreCommTests.Click(profile, "btnSave");
                 string file = Path.Combine(program.Folder, "export.csv");
-                user.Answer("SaveFileDialog", PreCommProgram.SaveAsOnceSettled(file));
+                user.Answer("SaveFileDialog", PreCommProgram.ChooseFileOnceSettled(file, "Save"));
                 tools.DropDownItems[PreCommTests.ControlStringsText("EXPORTPROFILE")].PerformClick();
                 string[] lines = File.Exists(file) ? File.ReadAllLines(file) : new string[0];
                 seen.Add(lines.Length == 2 ? "exported: 2 lines, " + lines[0].Substring(0, 17) + " network " + lines[1].Split(',')[1] : "not exported: " + string.Join("|", lines.Concat(user.Messages)));
@@ -168,8 +168,7 @@ namespace Tests.PreComm
 
         private static void OK(Form form)
         {
-            Button ok = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK");
-            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(ok, new object[] { EventArgs.Empty });
+            PreCommTests.Press(PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK"));
         }
     }
 }

@@ -92,20 +92,20 @@ namespace Tests.PreComm
             PreCommHost.Find<Button>(objStart, "buttonCreate").PerformClick();
             PreCommHost.Find<TextBox>(objStart, "textBoxJobsiteName").Text = strName;
             string strPath = Path.Combine(Folder, strName + ".mdb");
-            objUser.Answer("SaveFileDialog", SaveAsOnceSettled(strPath));
+            objUser.Answer("SaveFileDialog", ChooseFileOnceSettled(strPath, "Save"));
             PreCommHost.Find<Button>(objStart, "buttonCreateNow").PerformClick();
         }
 
         /// <summary>
-        /// Saves a file dialog as the given file. Mono's file dialog misses a Save pressed while it
-        /// is still being laid out: pressed once it has settled.
+        /// Chooses the given file in a file dialog with its button (Save, Open). Mono's file dialog
+        /// misses a button pressed while it is still being laid out: pressed once it has settled.
         /// </summary>
-        internal static Action<Form> SaveAsOnceSettled(string strPath)
+        internal static Action<Form> ChooseFileOnceSettled(string strPath, string strButton)
         {
             return form =>
             {
                 Timer objLater = new Timer { Interval = 1500 };
-                objLater.Tick += delegate { objLater.Stop(); PreCommTests.SaveAs(form, strPath); };
+                objLater.Tick += delegate { objLater.Stop(); PreCommTests.ChooseFile(form, strPath, strButton); };
                 objLater.Start();
             };
         }

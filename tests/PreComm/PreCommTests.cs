@@ -118,8 +118,15 @@ namespace Tests.PreComm
         {
             Button b = PreCommHost.Find<Button>(parent, button);
             Assert.True(b.Enabled, button + " is disabled");
-            // As a mouse click does; PerformClick skips a button that cannot take the focus.
-            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(b, new object[] { EventArgs.Empty });
+            Press(b);
+        }
+
+        /// <summary>Presses a button as a mouse click does (PerformClick skips one that cannot take the focus).</summary>
+        internal static void Press(Button button)
+        {
+            if (!button.Enabled)
+                throw new InvalidOperationException(button.Text + " is disabled");
+            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(button, new object[] { EventArgs.Empty });
         }
 
         internal static Action<Form> TypeText(string text)
@@ -156,14 +163,13 @@ namespace Tests.PreComm
                 .GetProperty(key, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
         }
 
-        /// <summary>Types the file name into Mono's file dialog and presses its Save button.</summary>
-        internal static void SaveAs(Form form, string file)
+        /// <summary>Types the file name into Mono's file dialog and presses the given button (Save, Open).</summary>
+        internal static void ChooseFile(Form form, string file, string button)
         {
             ComboBox name = form.Controls.Find("fileNameComboBox", true).OfType<ComboBox>().FirstOrDefault()
                 ?? AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown);
             name.Text = file;
-            Button save = AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Save");
-            typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(save, new object[] { EventArgs.Empty });
+            Press(AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == button));
         }
 
         internal static IEnumerable<Control> AllControls(Control parent)

@@ -165,9 +165,7 @@ namespace Tests.Plugin
                 PreCommHost.Find<Button>(objStart, "buttonStart").PerformClick();
                 user.Answer("SaveFileDialog", form =>
                 {
-                    PreCommTests.AllControls(form).OfType<ComboBox>().First(c => c.DropDownStyle == ComboBoxStyle.DropDown).Text = SavedJobsite;
-                    Button objOpen = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text.Replace("&", "") == "Open");
-                    typeof(Button).GetMethod("OnClick", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(objOpen, new object[] { EventArgs.Empty });
+                    PreCommTests.ChooseFile(form, SavedJobsite, "Open");
                 });
                 PreCommHost.Find<Button>(objStart, "buttonOpen").PerformClick();
                 PreCommHost.Find<Button>(objStart, "buttonContinue").PerformClick();
