@@ -510,7 +510,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         Normal = NORMAL,
         Rescue = RESCUE,
         NotSet = 108,
-        PreConfigurableState = 109,
+        PreConfigurableState = FN_PRECOMMISSIONED,
         FN_PRECOMMISSIONED = 12,
         FN_COMMISSIONED = 14,
         FN_OPERATIONAL = 15,

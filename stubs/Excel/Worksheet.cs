@@ -16,6 +16,9 @@ namespace Microsoft.Office.Interop.Excel
         /// <summary>Format set on the whole sheet (Cells.NumberFormat, ...).</summary>
         internal readonly CellData SheetFormat = new CellData();
 
+        /// <summary>Formats set on whole columns (EntireColumn), kept once by column; a cell made in such a column starts with its column's format.</summary>
+        internal readonly Dictionary<int, CellData> ColumnFormats = new Dictionary<int, CellData>();
+
         public Worksheet(string strName)
         {
             Name = strName;
@@ -62,7 +65,8 @@ namespace Microsoft.Office.Interop.Excel
                 {
                     return null;
                 }
-                cell = new CellData();
+                CellData columnFormat;
+                cell = ColumnFormats.TryGetValue(nColumn, out columnFormat) ? columnFormat.CopyFormat() : new CellData();
                 row.Add(nColumn, cell);
             }
             return cell;
@@ -235,6 +239,29 @@ namespace Microsoft.Office.Interop.Excel
                 action(Sheet.SheetFormat);
                 return;
             }
+            if (Row1 == 1 && Row2 == Worksheet.MAX_ROWS)
+            {
+                // Whole columns: the columns' formats and the cells already made in them.
+                for (int nColumn = Column1; nColumn <= Column2; nColumn++)
+                {
+                    CellData columnFormat;
+                    if (!Sheet.ColumnFormats.TryGetValue(nColumn, out columnFormat))
+                    {
+                        columnFormat = new CellData();
+                        Sheet.ColumnFormats.Add(nColumn, columnFormat);
+                    }
+                    action(columnFormat);
+                    foreach (SortedDictionary<int, CellData> row in Sheet.Rows_.Values)
+                    {
+                        CellData cell;
+                        if (row.TryGetValue(nColumn, out cell))
+                        {
+                            action(cell);
+                        }
+                    }
+                }
+                return;
+            }
             for (int nRow = Row1; nRow <= Row2; nRow++)
             {
                 for (int nColumn = Column1; nColumn <= Column2; nColumn++)
@@ -356,6 +383,14 @@ namespace Microsoft.Office.Interop.Excel
             }
             int nBgr = Convert.ToInt32(value);
             return System.Drawing.Color.FromArgb(nBgr & 0xFF, (nBgr >> 8) & 0xFF, (nBgr >> 16) & 0xFF);
+        }
+
+        /// <summary>A new cell with this one's format and no value.</summary>
+        internal CellData CopyFormat()
+        {
+            CellData cell = (CellData)MemberwiseClone();
+            cell.Value = null;
+            return cell;
         }
 
         /// <summary>A key that is equal for cells that look the same.</summary>

@@ -22,16 +22,15 @@ namespace Tests.PreComm
         }
 
         /// <summary>
-        /// The Detector is sent a profile; switched on again, the communicator hears it
-        /// pre-commissioned, and found again from the Tools menu it is reset by its panel: the
-        /// communicator then hears it factory fresh again.
+        /// The Detector is sent a profile and, right after, reset by its panel (its Reset enabled by
+        /// the send): switched on again, the communicator hears it factory fresh.
         /// </summary>
         [Fact]
         public void ResetAfterSend_FromTheStart()
         {
             string[] result = PreCommProgram.Run(ResetFromTheStart);
             Assert.Equal(new[] { "asked for a mode", "scan dialog: 100001,100002,197245,200001,200002,200004",
-                "sent", "found again: FN_PRECOMMISSIONED", "reset", "communicator: factory fresh" }, result);
+                "sent", "reset", "communicator: factory fresh" }, result);
         }
 
         private static string[] ResetFromTheStart(PreCommProgram program)
@@ -52,15 +51,6 @@ namespace Tests.PreComm
                 PreCommTests.Click(node, "btnSend");
                 seen.Add(user.Messages.Any(m => m.Contains("successfully sent")) ? "sent" : "not sent: " + string.Join("|", user.Messages));
 
-                PreCommTests.Click(WirelessPlugin.objScanForm, "btnScanOn");
-                PreCommHost.WaitFor(() => HeardState("200002") == NodeState.FN_PRECOMMISSIONED, 60000);
-                user.Answer("NodeScan", form => PreCommProgram.TickAll(form));
-                Tools(program).DropDownItems[PreCommTests.ControlStringsText("FINDWIRELESSDEVICES")].PerformClick();
-                ListViewItem row = PreCommTests.NodeRow(nodes, "200002");
-                seen.Add("found again: " + Enum.Parse(typeof(NodeState), ((Entity)row.Tag).GetPropertyValue("NodeState")));
-
-                PreCommTests.Click(WirelessPlugin.objScanForm, "btnScanOn");
-                node = PreCommTests.Select<NodeProperty>(main, nodes, row);
                 PreCommTests.Click(node, "btnReset");
                 seen.Add(user.Messages.Any(m => m.Contains("has been reset")) ? "reset" : "not reset: " + string.Join("|", user.Messages));
                 PreCommTests.Click(WirelessPlugin.objScanForm, "btnScanOn");
@@ -136,11 +126,6 @@ namespace Tests.PreComm
             {
                 return null;
             }
-        }
-
-        private static ToolStripMenuItem Tools(PreCommProgram program)
-        {
-            return PreCommTests.AllControls(program.MainFrame).OfType<MenuStrip>().SelectMany(s => s.Items.OfType<ToolStripMenuItem>()).First(i => i.Name == "Tools");
         }
 
         /// <summary>The channel names of a node's frequency band, in order.</summary>

@@ -529,10 +529,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             this.extraMenuGlobal.Items.Add("Lock Gateway", null, new EventHandler(this.menuLockGateway_Click));
             this.extraMenuGlobal.Items.Add("Unlock Gateway", null, new EventHandler(this.menuUnlockGateway_Click));
 
-            // The topology screen's place, left of the communicator (shown for that screen only).
+            // The topology screen's place, left of the communicator (shown for that screen only,
+            // after the load: hidden, it leaves the list its width when the load caps it).
             this.panelChildForAnyCustomWindow.Dock = DockStyle.Left;
             this.panelChildForAnyCustomWindow.Width = 667;
             this.panelChildForAnyCustomWindow.Name = "panelChildForAnyCustomWindow";
+            this.panelChildForAnyCustomWindow.Visible = false;
 
             this.backgroundWorker1.WorkerReportsProgress = true;
             this.backgroundWorker1.WorkerSupportsCancellation = true;
