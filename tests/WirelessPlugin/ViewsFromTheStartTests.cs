@@ -37,7 +37,8 @@ namespace Tests.Plugin
 
         /// <summary>
         /// The communicator takes the jobsite's region from the adapter's own scan record (the
-        /// stand-in's node list: NA, 36 channels); Screen > Site Survey (Communicator), Screen >
+        /// stand-in's node list: NA, 36 channels) and, opened by its button, shows its list wide
+        /// enough for the list's columns; Screen > Site Survey (Communicator), Screen >
         /// Profile Assignment (Communicator), Screen > Diagnostics and the toolbar's site survey
         /// each load the communicator anew with that screen beside its list.
         /// </summary>
@@ -45,7 +46,7 @@ namespace Tests.Plugin
         public void Screens_open_from_the_menus_and_toolbar()
         {
             string[] result = PreCommProgram.Run(OpenScreens);
-            Assert.Equal(new[] { "region 1, 36 channels", "Site Survey (Communicator): uCtrlSiteSurvey", "Profile Assignment (Communicator): uctrlPreCommn",
+            Assert.Equal(new[] { "region 1, 36 channels", "list shows its columns", "Site Survey (Communicator): uCtrlSiteSurvey", "Profile Assignment (Communicator): uctrlPreCommn",
                 "Diagnostics: NetworkTopologyDetailed", "2103: uCtrlSiteSurvey" }, result);
         }
 
@@ -57,6 +58,9 @@ namespace Tests.Plugin
                 program.OpenCommunicator(user);
                 List<string> seen = new List<string>();
                 seen.Add("region " + WirelessPlugin.GetJobsiteRegionCode() + ", " + WirelessPlugin.IMAXChannels + " channels");
+                DataGridView list = PreCommHost.Field<DataGridView>(WirelessPlugin.objScanForm, "gridCommunicator");
+                int columns = list.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Sum(c => c.Width);
+                seen.Add(list.Width >= columns ? "list shows its columns" : "list " + list.Width + " wide, its columns " + columns);
                 foreach (string strItem in new[] { "Site Survey (Communicator)", "Profile Assignment (Communicator)", "Diagnostics" })
                 {
                     MenuItem(program, strItem).PerformClick();
