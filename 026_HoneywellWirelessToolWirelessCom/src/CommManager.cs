@@ -503,7 +503,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                             m_enmCommState = CommState.Initialized;
 
                             RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
-                            RaiseUSBAdapterConnectivityEvent(false, CommStrings.E_CANNOT_OPEN_PORT);
                         }
 
                     }
@@ -2851,8 +2850,8 @@ namespace Honeywell.WirelessTool.WirelessComm
         private USBAdapterConnectivityDataReceivedEventHandler m_hdrUSBAdapterConnectivityEventHandler;
 
         /// <summary>
-        /// Whether the last OpenPort found the adapter; the connectivity event is raised when this
-        /// changes.
+        /// Whether an OpenPort found the adapter and its port is still listed; the connectivity event
+        /// is raised when this changes.
         /// </summary>
         private bool m_bUSBAdapterConnected = false;
 

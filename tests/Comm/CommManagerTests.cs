@@ -15,9 +15,11 @@ namespace Tests.Comm
     {
         private readonly CommManager m_comm;
         private readonly int m_portNumber;
+        private readonly RadioAdapterFixture m_fixture;
 
         public CommManagerTests(RadioAdapterFixture fixture)
         {
+            m_fixture = fixture;
             m_comm = fixture.Comm;
             m_portNumber = fixture.PortNumber;
         }
@@ -41,6 +43,33 @@ namespace Tests.Comm
             Assert.Equal("/dev/ttyUSB" + m_portNumber, m_comm.PortName);
             Assert.Equal(EResult.OK, m_comm.ClosePort());
             Assert.Equal(CommState.Initialized, m_comm.CommState);
+        }
+
+        /// <summary>
+        /// A probe left unanswered while the adapter's port is still listed (its reply lost) fails
+        /// OpenPort and is not reported as the adapter unplugged.
+        /// </summary>
+        [Fact]
+        public void OpenPort_ProbeUnanswered_IsNoUnplug()
+        {
+            List<bool> reported = new List<bool>();
+            USBAdapterConnectivityDataReceivedEventHandler handler = (s, e) => reported.Add(e.USBConnectionStatus);
+            m_comm.EventUSBAdapterConnectivityDataReceivedEventHandler += handler;
+            try
+            {
+                Assert.Equal(EResult.OK, m_comm.OpenPort());
+                m_fixture.Answering(false);
+                Assert.Equal(EResult.E_FAIL, m_comm.OpenPort());
+                m_fixture.Answering(true);
+                Assert.DoesNotContain(false, reported);
+                Assert.Equal(EResult.OK, m_comm.OpenPort());
+            }
+            finally
+            {
+                m_fixture.Answering(true);
+                m_comm.EventUSBAdapterConnectivityDataReceivedEventHandler -= handler;
+                m_comm.ClosePort();
+            }
         }
 
         [Fact]

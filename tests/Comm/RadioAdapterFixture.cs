@@ -107,6 +107,12 @@ namespace Tests.Comm
             return n;
         }
 
+        /// <summary>Stops (false) or resumes (true) the stand-in's answers; its port stays listed.</summary>
+        public void Answering(bool bOn)
+        {
+            Process.Start("pkill", (bOn ? "-CONT" : "-STOP") + " -f " + m_nodeList).WaitForExit();
+        }
+
         public void Dispose()
         {
             Comm.Uninitialize();

@@ -27,6 +27,7 @@ namespace Tests.PreComm
 
         public override bool Start(string strConfig)
         {
+            UserAtScreen.UntilEnd = new List<UserAtScreen>();
             // Mono's file dialog opens in the desktop folder and refuses every name while that folder is missing.
             Directory.CreateDirectory(Environment.GetFolderPath(Environment.SpecialFolder.DesktopDirectory));
             // The plug-in reads its settings from Application.StartupPath\Config, in a test the runner's folder.
@@ -52,6 +53,9 @@ namespace Tests.PreComm
             EndScan(WirelessPlugin.objScanForm, m_objCommunicator);
             try { Directory.Delete(Folder, true); } catch { }
             File.Delete(Template);
+            List<UserAtScreen> lstUsers = UserAtScreen.UntilEnd;
+            UserAtScreen.UntilEnd = null;
+            lstUsers.ForEach(u => u.Dispose());
         }
 
         private static string Template

@@ -19,6 +19,13 @@ namespace Tests.PreComm
         private readonly HashSet<Form> m_handled = new HashSet<Form>();
         private readonly Timer m_timer = new Timer { Interval = 100 };
 
+        /// <summary>
+        /// While a job's program runs (PreCommProgram, from its start to its End), the users of the
+        /// job go on answering until its End is done: an operation still running when the job's body
+        /// ends (left by a failure) reports to someone, and the job fails with its own message.
+        /// </summary>
+        internal static List<UserAtScreen> UntilEnd;
+
         internal UserAtScreen()
         {
             m_timer.Tick += Timer_Tick;
@@ -37,7 +44,12 @@ namespace Tests.PreComm
 
         private void Timer_Tick(object sender, EventArgs e)
         {
-            List<Form> open = Application.OpenForms.Cast<Form>().ToList();
+            List<Form> open;
+            // The program opens some dialogs on threads of their own (the password dialog of a send);
+            // one opened or closed there while Mono's list of open forms is read fails the reading,
+            // which is made again on the next tick.
+            try { open = Application.OpenForms.Cast<Form>().ToList(); }
+            catch (InvalidOperationException) { return; }
             // A dialog closed and shown again (the same form) is answered again.
             m_handled.RemoveWhere(f => !open.Contains(f));
             foreach (Form form in open)
@@ -79,6 +91,11 @@ namespace Tests.PreComm
 
         public void Dispose()
         {
+            if (UntilEnd != null)
+            {
+                UntilEnd.Add(this);
+                return;
+            }
             m_timer.Stop();
             m_timer.Dispose();
         }
