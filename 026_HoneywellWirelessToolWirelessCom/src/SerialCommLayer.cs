@@ -122,7 +122,11 @@ namespace Honeywell.WirelessTool.WirelessComm
 
         /// <summary>
         /// Opens PortName afresh with the ComCustomParam settings, closing any port open before.
+        /// The views and the communicator's scan open and close the one port from threads of their
+        /// own: an open or close waits for the one under way (a close must not join a reader
+        /// thread that another open has made and not yet started).
         /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public EResult OpenConnection()
         {
             CloseConnection();
@@ -169,6 +173,7 @@ namespace Honeywell.WirelessTool.WirelessComm
             return OpenConnection();
         }
 
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.Synchronized)]
         public EResult CloseConnection()
         {
             try

@@ -72,6 +72,29 @@ namespace Tests.Comm
             }
         }
 
+        /// <summary>
+        /// The communicator's scan and a view's command open and close the one port from threads of
+        /// their own: the physical layer takes them in turn (a close joining a reader thread that
+        /// another open had made and not yet started crashed Mono).
+        /// </summary>
+        [Fact]
+        public void Port_OpenedAndClosedFromTwoThreadsAtOnce()
+        {
+            SerialCommLayer layer = new SerialCommLayer { PortName = "/dev/ttyUSB" + m_portNumber };
+            ThreadStart fnOpenAndClose = () =>
+            {
+                for (int i = 0; i < 300; i++)
+                {
+                    layer.OpenConnection();
+                    if (i % 2 == 0) layer.CloseConnection();
+                }
+            };
+            Thread[] threads = { new Thread(fnOpenAndClose), new Thread(fnOpenAndClose) };
+            foreach (Thread thread in threads) thread.Start();
+            foreach (Thread thread in threads) thread.Join();
+            Assert.Equal(EResult.OK, layer.CloseConnection());
+        }
+
         [Fact]
         public void SendPacket_NodeFrame_ReplyIsDecoded()
         {
