@@ -131,6 +131,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                         dtTemp.Rows[dtTemp.Rows.Count - 1][8] = row[8];
 
+                        dtTemp.Rows[dtTemp.Rows.Count - 1][10] = row[10];
+
+                        dtTemp.Rows[dtTemp.Rows.Count - 1][11] = row[11];
+
+                        dtTemp.Rows[dtTemp.Rows.Count - 1][12] = row[12];
+
                         dtTemp.Rows[dtTemp.Rows.Count - 1][0] = row[0];
 
                         break;
