@@ -706,9 +706,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         }
                     }
                 }
-                // Reached both on success and when OpenPort does not pass. Callers get 0 in both
-                // cases.
-                return 0;
+                // Reached on success, when no statistics arrived, and when OpenPort does not pass.
+                // Callers get 0 only on success.
+                if (diagResult == DialogResult.OK) return 0;
+                if (flag) return -2; // no information available
+                DisplayMessageToUser(PopupMessages.PORT_ERROR, DisplayMessageType.ERROR);
+                return -1; // error in retrieving network stats
             }
             catch(Exception exp)
             {
@@ -1022,8 +1025,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     // Only the first byte of each six-byte record is stored. It goes into the
                     // SerialNumber column, which has the string type.
                     drScan[0] = bytearrPayload[nOffset];
-                    drScan[1] = (nOffset % 2 == 0) ? (byte)1 : (byte)2;
-                    drScan[2] = (nOffset % 2 == 0) ? (byte)2 : (byte)1;
+                    drScan[1] = ((nOffset / 6) % 2 == 0) ? (byte)1 : (byte)2;
+                    drScan[2] = ((nOffset / 6) % 2 == 0) ? (byte)2 : (byte)1;
                 }
             }
         }
