@@ -355,9 +355,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
             {
                 for (int i = 0; i < toolStrip.Items.Count; i++)
                 {
-                    // Hides every item except the shape, search label and search box, so only
-                    // those remain usable in diagnostics.
-                    if (!toolStrip.Items[i].Name.Equals("m_tsBtnShape") && !toolStrip.Items[i].Name.Equals("m_lblSearchMessage") && !toolStrip.Items[i].Name.Equals("m_tsTxtSearch"))
+                    // Hides every item except the shape, search label, search box and canvas
+                    // colour button, so only those remain usable in diagnostics.
+                    if (!toolStrip.Items[i].Name.Equals("m_tsBtnShape") && !toolStrip.Items[i].Name.Equals("m_lblSearchMessage") && !toolStrip.Items[i].Name.Equals("m_tsTxtSearch") && !toolStrip.Items[i].Name.Equals(ControlStrings.CANVAS_COLOR))
                     {
                         toolStrip.Items[i].Visible = false;
                     }
@@ -445,14 +445,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private void m_objCommMgr_LiveEventsDataReceived(object sender, LiveEventsDataReceivedEventArgs e)
         {
 
-            this.m_lstWirelessLiveEventsPackets = e.PacketList;
-            // Each packet list is queued before the lock and dequeued inside it. Concurrent
-            // callbacks therefore process lists in the order they entered the queue, though not
-            // necessarily the list each callback added itself.
-            m_QueueLiveEvents.Enqueue(m_lstWirelessLiveEventsPackets);
-
             lock (lockObject)
             {
+                this.m_lstWirelessLiveEventsPackets = e.PacketList;
+                // Each packet list is queued and dequeued inside the lock. Concurrent
+                // callbacks therefore process lists in the order they entered the queue, though not
+                // necessarily the list each callback added itself.
+                m_QueueLiveEvents.Enqueue(m_lstWirelessLiveEventsPackets);
                 // If no live events manager exists, the list stays queued and is handled by a
                 // later callback's dequeue, one list per callback.
                 if (m_objLiveEventsManager != null)
@@ -724,11 +723,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     //Check for solid lines
                     if (lstConnectionEntityRelationship[i].enumConnectionLineType == ConnectionLineType.SOLID)
                     {
-                        // lstParentRel and lstChildrenRel are dereferenced here without the null
-                        // checks used above, so both must be non-null whenever
-                        // lstConnectionEntityRelationship holds a solid line.
-                        if (!(lstParentRel.Exists(rel => rel.entConnection == lstConnectionEntityRelationship[i].entConnection)) &&
-                            !(lstChildrenRel.Exists(rel => rel.entConnection == lstConnectionEntityRelationship[i].entConnection)))
+                        // A null lstParentRel or lstChildrenRel is treated as holding no
+                        // relations.
+                        if ((lstParentRel == null || !(lstParentRel.Exists(rel => rel.entConnection == lstConnectionEntityRelationship[i].entConnection))) &&
+                            (lstChildrenRel == null || !(lstChildrenRel.Exists(rel => rel.entConnection == lstConnectionEntityRelationship[i].entConnection))))
                         {
                             GrayOutConnectionLine(lstConnectionEntityRelationship[i]);
                         }
