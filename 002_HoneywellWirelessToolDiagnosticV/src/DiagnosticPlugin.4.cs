@@ -174,10 +174,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             this.dsplyPropertiesValues.strSLCAddress = row[2].ToString();
 
                             bool bIsDeviceTypeGateway = false;
-                            // Gateway mode for the window is decided from the display string, so
-                            // this depends on GetNodeTypeString returning the same text as
-                            // ControlStrings.GATEWAY for a gateway node.
-                            if (this.dsplyPropertiesValues.strDeviceType == ControlStrings.GATEWAY)
+                            // Gateway mode for the window is decided from the display string, which
+                            // GetNodeTypeString gives as the LRT text for a gateway node; the
+                            // ControlStrings.GATEWAY text is accepted as well.
+                            if (this.dsplyPropertiesValues.strDeviceType == ControlStrings.GATEWAY || this.dsplyPropertiesValues.strDeviceType == ControlStrings.LRT)
                             {
                                 bIsDeviceTypeGateway = true;
                             }
@@ -193,8 +193,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                             // A link is highlighted only if a relationship already exists whose
                             // primary entity is the linked slot's entity and whose secondary
-                            // entity is this device. The same direction is used for parents and
-                            // for children.
+                            // entity is this device. For children the reverse direction is used:
+                            // this device is primary and the child is secondary.
                             List<ConnectionEntityRelationship> lstPrimaryRels = new List<ConnectionEntityRelationship>();
 
                             List<ConnectionEntityRelationship> lstSecondaryRels = new List<ConnectionEntityRelationship>();
@@ -252,9 +252,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 entTemp = this.lstNetworkTopologyEntities.Find(item => item.GetPropertyValue("SlotNumber") == row[17].ToString());
                                 if (entTemp != null)
                                 {
-                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")))
+                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")))
                                     {
-                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")));
+                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")));
                                     }
                                 }
                             }
@@ -265,9 +265,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 entTemp = this.lstNetworkTopologyEntities.Find(item => item.GetPropertyValue("SlotNumber") == row[18].ToString());
                                 if (entTemp != null)
                                 {
-                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")))
+                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")))
                                     {
-                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")));
+                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")));
                                     }
                                 }
                             }
@@ -278,9 +278,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 entTemp = this.lstNetworkTopologyEntities.Find(item => item.GetPropertyValue("SlotNumber") == row[19].ToString());
                                 if (entTemp != null)
                                 {
-                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")))
+                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")))
                                     {
-                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")));
+                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")));
                                     }
                                 }
                             }
@@ -291,9 +291,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 entTemp = this.lstNetworkTopologyEntities.Find(item => item.GetPropertyValue("SlotNumber") == row[20].ToString());
                                 if (entTemp != null)
                                 {
-                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")))
+                                    if (this.lstConnectionEntityRelationship.Exists(conRel => conRel.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && conRel.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")))
                                     {
-                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID")));
+                                        lstSecondaryRels.Add(this.lstConnectionEntityRelationship.Find(c => c.primaryEntity.GetPropertyValue("UniqueID") == ent.GetPropertyValue("UniqueID") && c.secondaryEntity.GetPropertyValue("UniqueID") == entTemp.GetPropertyValue("UniqueID")));
                                     }
                                 }
                             }
@@ -337,9 +337,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         this.dsplyPropertiesValues.strMeshNetworkType = entTemp.GetPropertyValue("MeshNetworkType");
                         this.dsplyPropertiesValues.strDeviceCount = entTemp.GetPropertyValue("DeviceCount");
 
-                        // Child slots here are checked only for being empty, not for 127, while
-                        // the parent slots below check both.
-                        if (entTemp.GetPropertyValue("ChildSlot1") != string.Empty)
+                        // Child slots here are checked for being empty and for 127, as the
+                        // parent slots below are.
+                        if (entTemp.GetPropertyValue("ChildSlot1") != string.Empty && entTemp.GetPropertyValue("ChildSlot1") != 127.ToString())
                         {
                             this.dsplyPropertiesValues.strChild1Address = entTemp.GetPropertyValue("ChildAddress1");
                             this.dsplyPropertiesValues.strChild1RSSI = entTemp.GetPropertyValue("ChildRSSI1");
@@ -352,7 +352,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             this.dsplyPropertiesValues.strChild1Slot = string.Empty;
                         }
 
-                        if (entTemp.GetPropertyValue("ChildSlot2") != string.Empty)
+                        if (entTemp.GetPropertyValue("ChildSlot2") != string.Empty && entTemp.GetPropertyValue("ChildSlot2") != 127.ToString())
                         {
                             this.dsplyPropertiesValues.strChild2Address = entTemp.GetPropertyValue("ChildAddress2");
                             this.dsplyPropertiesValues.strChild2RSSI = entTemp.GetPropertyValue("ChildRSSI2");
@@ -365,7 +365,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             this.dsplyPropertiesValues.strChild2Slot = string.Empty;
                         }
 
-                        if (entTemp.GetPropertyValue("ChildSlot3") != string.Empty)
+                        if (entTemp.GetPropertyValue("ChildSlot3") != string.Empty && entTemp.GetPropertyValue("ChildSlot3") != 127.ToString())
                         {
                             this.dsplyPropertiesValues.strChild3Address = entTemp.GetPropertyValue("ChildAddress3");
                             this.dsplyPropertiesValues.strChild3RSSI = entTemp.GetPropertyValue("ChildRSSI3");
@@ -378,7 +378,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             this.dsplyPropertiesValues.strChild3Slot = string.Empty;
                         }
 
-                        if (entTemp.GetPropertyValue("ChildSlot4") != string.Empty)
+                        if (entTemp.GetPropertyValue("ChildSlot4") != string.Empty && entTemp.GetPropertyValue("ChildSlot4") != 127.ToString())
                         {
                             this.dsplyPropertiesValues.strChild4Address = entTemp.GetPropertyValue("ChildAddress4");
                             this.dsplyPropertiesValues.strChild4RSSI = entTemp.GetPropertyValue("ChildRSSI4");
