@@ -673,10 +673,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                 if (null != entity1)
                 {
-                    // byte.Parse throws when the RSSI cell is empty or above 255, so no line is
-                    // drawn for that link.
+                    // An empty RSSI falls back to strHealthyRSSI. byte.Parse throws when the RSSI
+                    // cell is above 255, so no line is drawn for that link.
                     DrawConnectionLine(newEntity, entity1,
-                        byte.Parse(row[6].ToString()),
+                        byte.Parse(row[6].ToString() == string.Empty ? strHealthyRSSI : row[6].ToString()),
                         ConnectionLineType.SOLID,
                         string.Empty);
                 }
@@ -686,7 +686,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 if (null != entity2)
                 {
                     DrawConnectionLine(newEntity, entity2,
-                      byte.Parse(row[9].ToString()),
+                      byte.Parse(row[9].ToString() == string.Empty ? strHealthyRSSI : row[9].ToString()),
                         ConnectionLineType.SOLID,
                         string.Empty);
                 }
@@ -698,7 +698,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     if (null != entity3)
                     {
                         DrawConnectionLine(newEntity, entity3,
-                            byte.Parse(row[12].ToString()),
+                            byte.Parse(row[12].ToString() == string.Empty ? strHealthyRSSI : row[12].ToString()),
                             ConnectionLineType.SOLID,
                             string.Empty);
                     }
