@@ -261,7 +261,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 if (strCurrentDirectory[i2] == dirSep)
                                 {
                                     i2++;
-                                    if (strCurrentDirectory[i2] != 0) iDirCount++;
+                                    if (i2 < iCurrentDirectoryLength && strCurrentDirectory[i2] != 0) iDirCount++;
                                 }
                             }
                             // Moves back to the start of the path segment where the two paths
@@ -329,7 +329,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                 //read the instance prefix bits
                 PREFIX_2BIT = ((u32MACAddress & 0x40000000u) >> 30)
-                            | ((u32MACAddress & 0x80000000u) >> 31);
+                            | ((u32MACAddress & 0x80000000u) >> 30);
 
                 //read the 7bit prefix instance number
                 PREFIX_7BIT = (byte)((u32MACAddress & 0x3F000000u) >> 24);
