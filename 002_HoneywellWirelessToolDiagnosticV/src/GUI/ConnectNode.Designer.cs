@@ -218,8 +218,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                     Close();
                 }
 
-                else if (node.Type != Honeywell.WirelessTool.WirelessInterfaces.NodeType.Unknown || node.Type != Honeywell.WirelessTool.WirelessInterfaces.NodeType.Unknown_Python
-                    || node.Type != Honeywell.WirelessTool.WirelessInterfaces.NodeType.NonUniqueDeviceSearch)
+                else if (node.Type != Honeywell.WirelessTool.WirelessInterfaces.NodeType.Unknown && node.Type != Honeywell.WirelessTool.WirelessInterfaces.NodeType.Unknown_Python
+                    && node.Type != Honeywell.WirelessTool.WirelessInterfaces.NodeType.NonUniqueDeviceSearch)
                 {
                     node = (Honeywell.WirelessTool.WirelessInterfaces.WirelessNode)ListNodes.SelectedItems[0].Tag;
                     if (node.Type == Honeywell.WirelessTool.WirelessInterfaces.NodeType.PeerToPeerSlot)
