@@ -74,6 +74,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                     this.btnClose.Enabled = true;
                     this.btnStart.Tag = "Start";
                     this.btnStart.Text = "Start";
+                    this.btnStart.Enabled = false;
                     this.m_dlgResult = DialogResult.Cancel;
                     // Cancel only takes effect in AfterRetrieve: the worker thread keeps running
                     // and the port request is not aborted.
@@ -444,9 +445,6 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                     bRetranscmissionByte[j] = lstResponse[1].Payload[iCurrentOffset++];
                 }
                 string strBytes = byteArrayToDec(bRetranscmissionByte);
-                // The result of byteArrayToDec is decoded as hex a second time. For example {1, 2}
-                // -> "18" -> 24, and an "Overflow" string throws at this line.
-                strBytes = HexToDec(strBytes);
                 m_Devicemanger.RetransmissionCount = Convert.ToInt32(strBytes);
 
                 // Number of Neighbor
