@@ -77,13 +77,15 @@ namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
                 EResult eResult = m_objICommManager.SendPacket(packet, 200, 300, 3, out response, parseInfo);
 
                 // The acknowledgement is checked only when the send succeeded and at least one
-                // packet came back. Any other outcome still returns 0.
+                // packet came back. Any other outcome returns -1.
                 if ((eResult == EResult.eSucceed) && (response != null) && (response.Count>0))
                     {
                          retVal = validateAck(response);
                          if (retVal == -1)
                            return retVal;
                     }
+                else
+                    return -1;
 
                 return 0;
             }
@@ -173,6 +175,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.HelperClasses
                     if (retVal == -1)
                         return retVal;
                 }
+                else
+                    return -1;
 
                 return 0;
             }
