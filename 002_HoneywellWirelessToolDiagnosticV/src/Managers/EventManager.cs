@@ -29,8 +29,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
             {
                 if (m_xmlDocument == null)
                 {
-                    m_xmlDocument = new XmlDocument();
-                    m_xmlDocument.Load("EventManagment.xml");
+                    XmlDocument xmlDocument = new XmlDocument();
+                    xmlDocument.Load("EventManagment.xml");
+                    m_xmlDocument = xmlDocument;
                 }
                 return m_xmlDocument;
             }
@@ -174,6 +175,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
             string strCommandName;
             foreach (byte[] bytearr in lstReadBytes)
             {
+                // Loaded outside the try so that a missing or malformed definitions file reaches the caller.
+                XmlDocument xmlDefinitions = m_XmlDocument;
                 try
                 {
                     eventCommandContent = new EventCommandContent();
