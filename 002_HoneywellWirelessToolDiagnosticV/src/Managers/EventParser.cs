@@ -523,18 +523,19 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
                         for (Int32 j = 1; j < strStatements.Count - 1; j++)
                         {
                             Int32 nBytesConsumed = 0;
+                            String strBodyStatement = strStatements[j];
                             if(j==1 && counter==end)
                             { 
-                               // These replacements change the stored body lines permanently, so
-                               // later passes see the rewritten names.
-                               strStatements[j] = strStatements[j].Replace("Device", "LRT");
+                               // These replacements apply to a copy of the body line, so later
+                               // passes see the original names.
+                               strBodyStatement = strBodyStatement.Replace("Device", "LRT");
                             }
                             else if(j == 1)
                             {
-                                strStatements[j] = strStatements[j].Replace("LRT", "Device");
+                                strBodyStatement = strBodyStatement.Replace("LRT", "Device");
                             }
-                            strStatements[j] = strStatements[j].Replace("LRT", "Gateway");
-                            ParseCurrentStatement(strStatements[j], nByteArrStartIndex, ref nBytesConsumed);
+                            strBodyStatement = strBodyStatement.Replace("LRT", "Gateway");
+                            ParseCurrentStatement(strBodyStatement, nByteArrStartIndex, ref nBytesConsumed);
                             // A body line that reads no bytes would loop forever at the same
                             // offset, so it is treated as bad data.
                             if (nBytesConsumed > 0)
