@@ -262,8 +262,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
 
                 // This call clears the workbook references and ends the Excel process, so the
                 // worksheet is not used after it.
-                SaveAndClose(strFileName);
-                return 0;
+                return SaveAndClose(strFileName);
             }
             catch (Exception ex)
             {
