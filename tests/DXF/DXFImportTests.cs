@@ -129,6 +129,24 @@ namespace Tests.DXF
         }
 
         [Fact]
+        public void BlockTextStyleGivesWidthFactorFirstThenSlant()
+        {
+            string path = Path.Combine(TempDir(), "style.dxf");
+            File.WriteAllText(path, "0\nSECTION\n2\nTABLES\n0\nTABLE\n2\nSTYLE\n70\n1\n0\nSTYLE\n2\nNARROW\n70\n0\n40\n0\n41\n0.8\n50\n15\n0\nENDTAB\n0\nENDSEC\n0\nEOF\n");
+            int rc;
+            DXFParser p = Parse(path, out rc);
+            BlockDrawing drawing = new BlockDrawing();
+            drawing.listTableNodes = p.listTableNodes;
+
+            double width = 0, slant = 0;
+            int direction = 0;
+            string fontset = "";
+            drawing.GetStyleAttribute(ref width, ref slant, ref direction, ref fontset, "narrow");
+            Assert.Equal(0.8, width);
+            Assert.Equal(15, slant);
+        }
+
+        [Fact]
         public void BadFileIsRejected()
         {
             int rc;

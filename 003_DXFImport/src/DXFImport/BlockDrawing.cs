@@ -1284,6 +1284,7 @@ namespace DXFImport
 			MatrixStructure attribMatrix = new MatrixStructure();
 			string blockLayer;
 			DXFElement insertElement = curElement;
+			ArrayList outerAttribs = listAttribs;
 
 			// The insertion point is scaled by the caller's scale before it is used as a
 			// translation.
@@ -1316,6 +1317,8 @@ namespace DXFImport
 				attribMatrix.dScalingFactorX = curBlockMatrix.dScalingFactorX;
 				attribMatrix.dScalingFactorY = curBlockMatrix.dScalingFactorY;
 			}
+			else
+				listAttribs = new ArrayList();
 			curBlockMatrix.dAngleOfRotation += angle;
 			curBlockMatrix.dScalingFactorX = curBlockMatrix.dScalingFactorX * scaleX;
 			curBlockMatrix.dScalingFactorY = curBlockMatrix.dScalingFactorY * scaleY;
@@ -1343,6 +1346,10 @@ namespace DXFImport
 			if (blockIndex == listBlockNodes.Count)
 			{
 				curElement = insertElement;
+				curBlockMatrix.dAngleOfRotation -= angle;
+				curBlockMatrix.dScalingFactorX /= scaleX;
+				curBlockMatrix.dScalingFactorY /= scaleY;
+				listAttribs = outerAttribs;
 				return -1;
 			}
 
@@ -1422,19 +1429,21 @@ namespace DXFImport
 				curElement = insertElement;
 				// The insert transforms are undone in reverse order (rotate, then scale, then
 				// translate), so the shared matrices return to their state before this insert.
-				// Sibling elements and the caller depend on that state. This step uses the same
-				// angle value that was applied above.
-				curBlockMatrix.matDrawing.Rotate(-angle);
+				// Sibling elements and the caller depend on that state. This step undoes the same
+				// rotation that was applied above.
+				curBlockMatrix.matDrawing.Rotate(lInBlock == 0 && scaleX < 0d ? angle : -angle);
 				curBlockMatrix.matDrawing.Scale((float)(1d / totalScaleX), (float)(1d / totalScaleY));
 				curBlockMatrix.matDrawing.Translate(-insertX, -insertY);
-				curBlockMatrix.matBlock.Rotate(-angle);
-				curBlockMatrix.matBlock.Scale((float)(1d / totalScaleX), (float)(1d / totalScaleY));
-				curBlockMatrix.matBlock.Translate(-insertX, -insertY);
-				// This divides out the combined factor of xScale times the insert's own scale,
-				// while the entry step multiplied in only the insert's own scale. With xScale 1
-				// and scaleX 2, the value goes 1 to 2 and back to 1.
-				curBlockMatrix.dScalingFactorX /= totalScaleX;
-				curBlockMatrix.dScalingFactorY /= totalScaleY;
+				if (lInBlock > 0)
+				{
+					curBlockMatrix.matBlock.Rotate(-angle);
+					curBlockMatrix.matBlock.Scale((float)(1d / totalScaleX), (float)(1d / totalScaleY));
+					curBlockMatrix.matBlock.Translate(-insertX, -insertY);
+				}
+				// This divides out the insert's own scale, which the entry step multiplied in.
+				// With scaleX 2, the value goes 1 to 2 and back to 1.
+				curBlockMatrix.dScalingFactorX /= scaleX;
+				curBlockMatrix.dScalingFactorY /= scaleY;
 				curBlockMatrix.dAngleOfRotation -= angle;
 
 				PointF[] boundPoints = new PointF[2];
@@ -1485,6 +1494,13 @@ namespace DXFImport
 				((DXFElement)curBlock.ElementNodeList[0]).Data.Block.dMaxY = boundPoints[0].Y;
 				((DXFElement)curBlock.ElementNodeList[0]).Data.Block.dMinY = boundPoints[1].Y;
 			}
+			else
+			{
+				curBlockMatrix.dAngleOfRotation -= angle;
+				curBlockMatrix.dScalingFactorX /= scaleX;
+				curBlockMatrix.dScalingFactorY /= scaleY;
+			}
+			listAttribs = outerAttribs;
 			return result;
 		}
 
@@ -1512,8 +1528,8 @@ namespace DXFImport
 					curtable = (TableEntrySet)tablescur.TableEntrySetList[entryIndex];
 					if (curtable.Entry.Style.strTablename.ToUpper() == textstyle.ToUpper())
 					{
-						textwidth = curtable.Entry.Style.dWidthFactor;
-						textslant = curtable.Entry.Style.dSlantAngle;
+						textslant = curtable.Entry.Style.dWidthFactor;
+						textwidth = curtable.Entry.Style.dSlantAngle;
 						direction = curtable.Entry.Style.iTabEntryFlgs;
 						fontset = curtable.Entry.Style.strFontset;
 						break;
