@@ -129,6 +129,21 @@ namespace Tests.DXF
         }
 
         [Fact]
+        public void EllipseInABlockKeepsItsAxisRelativeToTheCentre()
+        {
+            string path = Path.Combine(TempDir(), "ellipse.dxf");
+            File.WriteAllText(path, "0\nSECTION\n2\nBLOCKS\n0\nBLOCK\n8\nA\n2\nOVAL\n70\n0\n10\n5\n20\n5\n30\n0\n0\nELLIPSE\n8\nA\n10\n15\n20\n5\n30\n0\n11\n3\n21\n4\n31\n0\n40\n0.5\n0\nENDBLK\n0\nENDSEC\n0\nEOF\n");
+            int rc;
+            DXFParser p = Parse(path, out rc);
+
+            // base point (5,5): the centre (15,5) is stored as (10,0), the axis (3,4) stays as it is
+            Utilities.DXFElement ellipse = (Utilities.DXFElement)p.listBlockNodes.Single().ElementNodeList[1];
+            Assert.Equal(10, ellipse.Data.Ellipse.Center.dxValue);
+            Assert.Equal(3, ellipse.Data.Ellipse.MajorAxisEndPoint.dxValue);
+            Assert.Equal(4, ellipse.Data.Ellipse.MajorAxisEndPoint.dyValue);
+        }
+
+        [Fact]
         public void BlockTextStyleGivesWidthFactorFirstThenSlant()
         {
             string path = Path.Combine(TempDir(), "style.dxf");

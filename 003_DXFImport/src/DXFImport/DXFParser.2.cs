@@ -218,7 +218,7 @@ namespace DXFImport
 						case states.INEDIMENSION:
 							break;
 						case states.INBELLIPSE:
-							curElement.Data.Ellipse.MajorAxisEndPoint.dxValue = dValue-curBlockBaseX;
+							curElement.Data.Ellipse.MajorAxisEndPoint.dxValue = dValue;
 							// Group 11 sets the max extent from the second point, as group 10 set
 							// the min from the first.
 							curElement.elementCoordinates.dxMax = dValue;
@@ -325,9 +325,9 @@ namespace DXFImport
 					switch(status)
 					{
 						case states.INBMLINE:
-							// The MLINE direction vectors go through the same base subtraction as
-							// the points in block entities.
-							curMlineVertex.EdgeDirectionVector.dxValue = dValue-curBlockBaseX;
+							// The MLINE direction vectors are relative, so the block base is not
+							// subtracted from them.
+							curMlineVertex.EdgeDirectionVector.dxValue = dValue;
 							break;
 						case states.INEMLINE:
 							curMlineVertex.EdgeDirectionVector.dxValue = dValue;
@@ -365,7 +365,7 @@ namespace DXFImport
 					switch(status)
 					{
 						case states.INBMLINE:
-							curMlineVertex.MiterDirectionVector.dxValue = dValue-curBlockBaseX;
+							curMlineVertex.MiterDirectionVector.dxValue = dValue;
 							break;
 						case states.INEMLINE:
 							curMlineVertex.MiterDirectionVector.dxValue = dValue;
@@ -623,7 +623,7 @@ namespace DXFImport
 						case states.INEDIMENSION:
 							break;
 						case states.INBELLIPSE:
-							curElement.Data.Ellipse.MajorAxisEndPoint.dyValue = dValue-curBlockBaseY;
+							curElement.Data.Ellipse.MajorAxisEndPoint.dyValue = dValue;
 							curElement.elementCoordinates.dyMax = dValue;
 							break;
 						case states.INEELLIPSE:
@@ -721,7 +721,7 @@ namespace DXFImport
 					switch(status)
 					{
 						case states.INBMLINE:
-							curMlineVertex.EdgeDirectionVector.dyValue = dValue-curBlockBaseY;
+							curMlineVertex.EdgeDirectionVector.dyValue = dValue;
 							break;
 						case states.INEMLINE:
 							curMlineVertex.EdgeDirectionVector.dyValue = dValue;
@@ -759,7 +759,7 @@ namespace DXFImport
 					switch(status)
 					{
 						case states.INBMLINE:
-							curMlineVertex.MiterDirectionVector.dyValue = dValue-curBlockBaseY;
+							curMlineVertex.MiterDirectionVector.dyValue = dValue;
 							break;
 						case states.INEMLINE:
 							curMlineVertex.MiterDirectionVector.dyValue = dValue;
@@ -974,7 +974,7 @@ namespace DXFImport
 						case states.INEDIMENSION:
 							break;
 						case states.INBELLIPSE:
-							curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = dValue-curBlockBaseZ;
+							curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = dValue;
 							break;
 						case states.INEELLIPSE:
 							curElement.Data.Ellipse.MajorAxisEndPoint.dZvalue = dValue;
@@ -1051,7 +1051,7 @@ namespace DXFImport
 					switch(status)
 					{
 						case states.INBMLINE:
-							curMlineVertex.EdgeDirectionVector.dZvalue = dValue-curBlockBaseZ;
+							curMlineVertex.EdgeDirectionVector.dZvalue = dValue;
 							break;
 						case states.INEMLINE:
 							curMlineVertex.EdgeDirectionVector.dZvalue = dValue;
@@ -1086,7 +1086,7 @@ namespace DXFImport
 					switch(status)
 					{
 						case states.INBMLINE:
-							curMlineVertex.MiterDirectionVector.dZvalue = dValue-curBlockBaseZ;
+							curMlineVertex.MiterDirectionVector.dZvalue = dValue;
 							break;
 						case states.INEMLINE:
 							curMlineVertex.MiterDirectionVector.dZvalue = dValue;
