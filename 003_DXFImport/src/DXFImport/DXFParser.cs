@@ -529,7 +529,7 @@ namespace DXFImport
                             case states.INBVERTEX:
                             case states.INEVERTEX:
                                 {
-                                    curVertex.strLineTypeName = buffer;
+                                    curVertex.strLayername = buffer;
                                     break;
                                 }
                             case states.INBATTRIB:
