@@ -162,6 +162,24 @@ namespace Tests.DXF
         }
 
         [Fact]
+        public void LayerDrawingWorksFirstAfterAParseOnlyImport()
+        {
+            ICADReader reader = new DrawingGenerator(DataFile("plan.dxf"), 800, 600);
+            Assert.True(reader.IsParseSuccess);
+
+            Assert.NotEmpty(reader.GetDrawingObject(1, new[] { "WALLS", "DEVICES" }));
+        }
+
+        [Fact]
+        public void HeaderCollectionStaysAfterADrawing()
+        {
+            ICADReader reader = new DrawingGenerator(DataFile("plan.dxf"), 800, 600);
+            reader.GetDrawingObject(1);
+
+            Assert.Contains(reader.ListHeaderNodesCollection, h => h.strVarName == "$INSUNITS");
+        }
+
+        [Fact]
         public void BadFileIsRejected()
         {
             int rc;

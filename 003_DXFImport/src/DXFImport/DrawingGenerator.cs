@@ -551,10 +551,10 @@ namespace DXFImport
                 this.SetDrawingDimensions();
                 this.SetDrawingUnit();
 
-                // The collections are handed out as the same lists the parser filled, not as
-                // copies.
+                // The element, block and table collections are handed out as the same lists the
+                // parser filled. The header collection is a copy.
                 this.ListElementCollection = this.listElementNodes;
-                this.ListHeaderNodesCollection = this.listHeaderNodes;
+                this.ListHeaderNodesCollection = new List<Utilities.HeaderNode>(this.listHeaderNodes);
                 this.ListBlockNodesCollection = this.listBlockNodes;
                 this.ListTableNodesCollection = this.listTableNodes;
 
@@ -1738,11 +1738,9 @@ namespace DXFImport
                                                                         TectColFlag = 7;
                                                                     while (nextstr != ";")
                                                                     {
-                                                                        // This reads the whole rest of the string, not one
-                                                                        // character, so the loop ends only if that rest is
-                                                                        // exactly ";". Otherwise it runs past the end, and
-                                                                        // the catch ends it.
-                                                                        nextstr = completetxt.Substring(i++);
+                                                                        // This skips one character at a time to and past
+                                                                        // the ';' that ends the code.
+                                                                        nextstr = completetxt.Substring(i++, 1);
                                                                     }
                                                                 }
                                                                 catch (Exception) { }
@@ -3451,7 +3449,8 @@ namespace DXFImport
             if (this.bIsParseSuccess == true && listSelectedLayers != null)
             {
                 // A null layer list returns an empty result, not the full drawing.
-                this.imgPrvw.bImagePreviewSection = true;
+                if (this.imgPrvw != null)
+                    this.imgPrvw.bImagePreviewSection = true;
                 // The selected layers stay in force for later calls, because sLayers is kept on
                 // the instance.
                 this.sLayers = listSelectedLayers;
