@@ -1033,6 +1033,7 @@ namespace DXFImport
                     objLayerGraphicsData.pathPoints = entries.graphicsPathObject.PathPoints;
                     objLayerGraphicsData.pathTypes = entries.graphicsPathObject.PathTypes;
                     entries.strPathDataFileName = strTempJpgImgDir + "\\" + strOutPutImageName + "-" + entries.strLayername;
+                    SerializeNow(entries.strPathDataFileName, objLayerGraphicsData);
                     entries.graphicsPathObject = null;
                     GraphicsObjectList.Insert(i, entries);
                     GraphicsObjectList.RemoveAt(i + 1);                    
