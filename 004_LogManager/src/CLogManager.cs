@@ -103,6 +103,7 @@ namespace LogManager
 
             m_fsLog[m_nCurrent] = new FileStream(szFullPath, FileMode.OpenOrCreate, 
                 FileAccess.ReadWrite, FileShare.Read);
+            m_fsLog[m_nCurrent].Seek(0, SeekOrigin.End);
 
             m_swLog[m_nCurrent] = new StreamWriter(m_fsLog[m_nCurrent]);
 
