@@ -354,6 +354,8 @@ namespace SpinControl
 			shiftLeft();
 
 			// A new bitmap is made each frame so the image follows the current Width and Height.
+			if (offScreenDC != null) offScreenDC.Dispose();
+			if (offScreenBmp != null) offScreenBmp.Dispose();
 			offScreenBmp = new Bitmap(Width, Height);
 			offScreenDC = Graphics.FromImage(offScreenBmp);
 			// Frames are drawn off-screen first; the Paint handler only copies the bitmap, which
@@ -369,6 +371,8 @@ namespace SpinControl
 			}
 			shiftRight();
 			
+			if (offScreenDC != null) offScreenDC.Dispose();
+			if (offScreenBmp != null) offScreenBmp.Dispose();
 			offScreenBmp = new Bitmap(Width, Height);
 			offScreenDC = Graphics.FromImage(offScreenBmp);
 			SpinControl_Paint(offScreenDC);
@@ -501,7 +505,7 @@ namespace SpinControl
 				Thread.Sleep(Speed);
 
 				// Update the run page
-				UpdateSplash();
+				this.BeginInvoke(new MethodInvoker(UpdateSplash));
 			}
 			catch (System.Exception)
 			{
@@ -617,6 +621,13 @@ namespace SpinControl
 				{
 					components.Dispose();
 				}
+				m_TmrScroll.Stop();
+				m_TmrScroll.Dispose();
+				m_objPen.Dispose();
+				foreach (SolidBrush objBrush in arryBrush)
+					objBrush.Dispose();
+				if (offScreenDC != null) offScreenDC.Dispose();
+				if (offScreenBmp != null) offScreenBmp.Dispose();
 			}
 			base.Dispose( disposing );
 		}
