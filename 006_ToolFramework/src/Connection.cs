@@ -936,8 +936,8 @@ namespace ToolFramework
 					int nSpanY = 10;
 					int nSpanX = 10;
 
-					this.m_PntSegment[4] = new PointF(m_OuputPnt1.X, m_OuputPnt1.Y - nSpanX);
-					this.m_PntSegment[1] = new PointF(m_InputPnt1.X, m_InputPnt1.Y + nSpanY);
+					this.m_PntSegment[4] = new PointF(m_OuputPnt1.X, m_OuputPnt1.Y + nSpanX);
+					this.m_PntSegment[1] = new PointF(m_InputPnt1.X, m_InputPnt1.Y - nSpanY);
 					float m_src2destX = this.m_PntSegment[1].X - this.m_PntSegment[4].X;
 					float m_Dest2SrcY = this.m_PntSegment[1].Y - this.m_PntSegment[4].Y;
 
