@@ -340,12 +340,12 @@ namespace ToolFramework
                     {
                         m_EdgeLine1X1 = objRectf.X + objRectf.Width / 2;
                         m_EdgeLine1Y1 = objRectf.Y;
-                        m_EdgeLine1X2 = objRectf.X + 10;
-                        m_EdgeLine1Y2 = objRectf.Y;
+                        m_EdgeLine1X2 = objRectf.X;
+                        m_EdgeLine1Y2 = objRectf.Y + 10;
                         m_EdgeLine2X1 = objRectf.X + objRectf.Width / 2;
                         m_EdgeLine2Y1 = objRectf.Y;
-                        m_EdgeLine2X2 = objRectf.X + 10;
-                        m_EdgeLine2Y2 = objRectf.Y + objRectf.Height;
+                        m_EdgeLine2X2 = objRectf.X + objRectf.Width;
+                        m_EdgeLine2Y2 = objRectf.Y + 10;
                     }
 
                     break;
@@ -378,12 +378,12 @@ namespace ToolFramework
                         {
                             m_EdgeLine1X1 = objRectf.X + objRectf.Width / 2;
                             m_EdgeLine1Y1 = objRectf.Y;
-                            m_EdgeLine1X2 = objRectf.X + 10;
-                            m_EdgeLine1Y2 = objRectf.Y;
+                            m_EdgeLine1X2 = objRectf.X;
+                            m_EdgeLine1Y2 = objRectf.Y + 10;
                             m_EdgeLine2X1 = objRectf.X + objRectf.Width / 2;
                             m_EdgeLine2Y1 = objRectf.Y;
-                            m_EdgeLine2X2 = objRectf.X + 10;
-                            m_EdgeLine2Y2 = objRectf.Y + objRectf.Height;
+                            m_EdgeLine2X2 = objRectf.X + objRectf.Width;
+                            m_EdgeLine2Y2 = objRectf.Y + 10;
                         }
                         else if (eSide == enmSide.bottom)
                         {
