@@ -7,8 +7,7 @@ namespace ToolFramework
 
 	/// <summary>
 	/// Orders PointF values boxed as objects, so it suits ArrayList.Sort. A point counts as greater
-	/// when either its X or its Y is greater, so the order is not consistent for points that are
-	/// greater on one axis and smaller on the other.
+	/// when its X is greater, or when the X values are equal and its Y is greater.
 	/// </summary>
 	public class Pointsort:IComparer 
 	{
@@ -17,8 +16,8 @@ namespace ToolFramework
 			int returnval;
 			returnval=-1;
 			
-			// Example: (1,5) against (2,3) gives 1, and (2,3) against (1,5) also gives 1.
-			if(((PointF)x).X>((PointF)y).X||((PointF)x).Y>((PointF)y).Y)
+			// Example: (1,5) against (2,3) gives -1, and (2,3) against (1,5) gives 1.
+			if(((PointF)x).X>((PointF)y).X||(((PointF)x).X==((PointF)y).X && ((PointF)x).Y>((PointF)y).Y))
 			{
 				
 				returnval=1;
@@ -144,11 +143,10 @@ namespace ToolFramework
 		public override bool Equals(object obj)
 		{
 			bool returnval=false;
-			// The cast throws when obj is of another type, and a null obj throws on the member
-			// access below.
-			GListValue objListValue=(GListValue)obj;
+			// Anything that is not a GListValue, including null, gives false.
+			GListValue objListValue=obj as GListValue;
 
-			if(objListValue.Name==Name && objListValue.Value==Value)
+			if(objListValue!=null && objListValue.Name==Name && objListValue.Value==Value)
 			{
 				returnval=true;
 			}
