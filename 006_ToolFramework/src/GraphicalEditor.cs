@@ -264,7 +264,7 @@ namespace ToolFramework
             string strMode=Constants.STRING_DOUBLE_CLICK;
             string strValue= Constants.EMPTY_STRING;
             int iCategory=0;
-			if(m_objProgramEntity!=null && m_objIRulesMgr.GetPropertyValue(m_objProgramEntity.EntityTypeCode,"Category") != null &&  m_objIRulesMgr.GetPropertyValue(m_objProgramEntity.EntityTypeCode,"Category") != Constants.EMPTY_STRING)
+			if(m_objProgramEntity!=null && m_objIRulesMgr!=null && m_objIRulesMgr.GetPropertyValue(m_objProgramEntity.EntityTypeCode,"Category") != null &&  m_objIRulesMgr.GetPropertyValue(m_objProgramEntity.EntityTypeCode,"Category") != Constants.EMPTY_STRING)
 				iCategory=Convert.ToInt32( m_objIRulesMgr.GetPropertyValue(m_objProgramEntity.EntityTypeCode,"Category"));
             
 			if(m_objIRulesMgr!=null)
@@ -389,11 +389,11 @@ namespace ToolFramework
             m_objHelpLabel.Top = m_objSearchCombo.Top;
             m_objHelpLabel.Text = m_strHelp;
             m_objHelpLabel.AutoEllipsis = true;
-                // The zoom controls start hidden whatever the features say. The layout below still
-                // positions them.
-                m_objZoomCombo.Visible = false;
-                m_objZoominButton.Visible = false;
-                m_objZoomoutButton.Visible = false;
+                // The zoom controls show only when the features allow zoom. The layout below
+                // positions them either way.
+                m_objZoomCombo.Visible = m_bAllowZoom;
+                m_objZoominButton.Visible = m_bAllowZoom;
+                m_objZoomoutButton.Visible = m_bAllowZoom;
                 m_objZoomCombo.Top = m_objPreviousLink.Top;
                 // The zoom box sits 3 px left of the Previous link. With the designer sizes that
                 // is 153 - (42 + 3) = 108; zoom-out then lands at 108 - 24 = 84 and zoom-in at 84
@@ -982,7 +982,7 @@ namespace ToolFramework
 
         /// <summary>
         /// The first click with no hits only searches and focuses this button. The renaming happens
-        /// on the next click, using those hits.
+        /// on the next click, using those hits, or on the selected shape after a single hit.
         /// </summary>
         private void ReplaceallButton_Click(object sender, EventArgs e)
         {
@@ -991,6 +991,11 @@ namespace ToolFramework
             int intColomn = -1;
             if (m_arrSearchResult.Count == Constants.INT_0)
             {
+                if (m_bSingleSearchResult && ReplaceSelectedShapeName())
+                {
+                    m_bSingleSearchResult = false;
+                    return;
+                }
                 m_objCloseFindButton.Visible = false;
                 m_strSearchValue = m_objFindCombo.Text;
                 if (m_strSearchValue == Constants.EMPTY_STRING)
@@ -1084,7 +1089,7 @@ namespace ToolFramework
                         bool bSuccessStatus = ReplaceSelectedShapeName();
                         if (bSuccessStatus.Equals(true))
                         {
-                            m_arrSearchResult.Remove(m_objCanvas.m_objSECollection[m_objCanvas.m_objSelectedShapeswithclick[0]]);
+                            RemoveSelectedSearchResult();
                             String strCellCoordinate = m_arrSearchResult[0].ToString();
                             string[] arrCellCoordinates = strCellCoordinate.Split(','); 
                             if (arrCellCoordinates.Length == 2)
@@ -1373,7 +1378,7 @@ namespace ToolFramework
         /// Scans every cell of the block matrix row by row and records "row,column" for each name
         /// that matches, then selects and reports through ShowSearchResults. Returns true whenever
         /// a non-empty value was searched, even with no hits; it returns false only for empty
-        /// input.
+        /// input or a pattern that is not a valid regex.
         /// </summary>
         private bool Search()
         {
@@ -1406,6 +1411,16 @@ namespace ToolFramework
                     // box before each call. Running this twice on one value would turn ".?" into
                     // "..?".
                     m_strSearchValue = strbRegexPtrn.ToString();
+                    try
+                    {
+                        new Regex(m_strSearchValue);
+                    }
+                    catch (ArgumentException)
+                    {
+                        m_bSingleSearchResult = false;
+                        m_objIExceptionMgr.HandleInfo(m_strFileName, strMethodName, "Invalid Search Entity Name", enmExceptionType.Warning, "Help");
+                        return false;
+                    }
                 }
                 if (m_objCanvas.m_objblockMatrix != null)
                 {
@@ -1417,6 +1432,7 @@ namespace ToolFramework
                         {
                             if (m_objCanvas.m_objblockMatrix[intRow, intColomn] != null)
                             {
+                                bResult = false;
                                 if (m_objCanvas.m_objblockMatrix[intRow, intColomn].Entity.Name != null)
                                 {
                                     bResult = Compare(m_objCanvas.m_objblockMatrix[intRow, intColomn].Entity.Name);
@@ -1584,6 +1600,28 @@ namespace ToolFramework
                 bSuccessStatus = true;
             }
             return bSuccessStatus;
+        }
+
+        /// <summary>
+        /// Removes the hit whose block holds the entity of the first selected shape.
+        /// </summary>
+        private void RemoveSelectedSearchResult()
+        {
+            Entity objSelectedEntity = m_objCanvas.m_objSelectedShapeswithclick[0].Entity;
+            for (int intIndex = 0; intIndex < m_arrSearchResult.Count; intIndex++)
+            {
+                string[] arrCellCoordinates = m_arrSearchResult[intIndex].ToString().Split(',');
+                if (arrCellCoordinates.Length == 2)
+                {
+                    int intRow = int.Parse(arrCellCoordinates[0]);
+                    int intColomn = int.Parse(arrCellCoordinates[1]);
+                    if (m_objCanvas.m_objblockMatrix[intRow, intColomn] != null && m_objCanvas.m_objblockMatrix[intRow, intColomn].Entity == objSelectedEntity)
+                    {
+                        m_arrSearchResult.RemoveAt(intIndex);
+                        return;
+                    }
+                }
+            }
         }
 
         /// <summary>

@@ -63,6 +63,63 @@ namespace ToolFramework.Tests
             return string.Join(",", objEditor.GetCanvas().m_objSECollection.Cast<ShapeEntity>().Select(s => s.Entity.Name).ToArray());
         }
 
+        [Fact]
+        public void ReplaceAllRenamesTheOnlyFoundBlock()
+        {
+            // "b" finds B alone; Replace All pressed twice (search, then rename).
+            Assert.Equal("A,X,C", Host.Run(ReplaceAllOneHit)[0]);
+        }
+
+        private static string[] ReplaceAllOneHit(HostRunner objHost)
+        {
+            return PressReplace(objHost, "m_objReplaceallButton", 2, "b", "X");
+        }
+
+        [Fact]
+        public void ReplaceMovesOnToTheNextFoundBlock()
+        {
+            // "[ab]" finds A and B; Replace pressed twice (search, then rename A): B is selected next.
+            Assert.Equal(new[] { "X,B,C", "B" }, Host.Run(ReplaceTwoHits));
+        }
+
+        private static string[] ReplaceTwoHits(HostRunner objHost)
+        {
+            return PressReplace(objHost, "m_objReplaceButton", 2, "[ab]", "X");
+        }
+
+        [Fact]
+        public void FindTextWithAnUnbalancedBracketRenamesNothing()
+        {
+            Assert.Equal("A,B,C", Host.Run(ReplaceUnbalanced)[0]);
+        }
+
+        private static string[] ReplaceUnbalanced(HostRunner objHost)
+        {
+            return PressReplace(objHost, "m_objReplaceButton", 2, "b(", "X");
+        }
+
+        /// <summary>The replace panel opened, find and replace texts typed, a button pressed; the block names and the selected block.</summary>
+        private static string[] PressReplace(HostRunner objHost, string strButton, int intPresses, string strFind, string strReplace)
+        {
+            GraphicalEditor objEditor = OpenDiagram(objHost);
+            objHost.MainFrame.GetIDocumentMgr().CustomDockWindow_Activated(objEditor, EventArgs.Empty);
+            MenuDetails objMenu = new MenuDetails();
+            objMenu.MenuCode = Constants.MENU_CODE_REPLACE;
+            objHost.MainFrame.DefaultHandler(null, objMenu);
+            objEditor.Controls.Find("m_objFindCombo", true)[0].Text = strFind;
+            objEditor.Controls.Find("m_objReplaceCombo", true)[0].Text = strReplace;
+            Button objButton = (Button)objEditor.Controls.Find(strButton, true)[0];
+            for (int i = 0; i < intPresses; i++)
+            {
+                objButton.PerformClick();
+            }
+            Canvas objCanvas = objEditor.GetCanvas();
+            string[] arrResult = { string.Join(",", objCanvas.m_objSECollection.Cast<ShapeEntity>().Select(s => s.Entity.Name).ToArray()),
+                objCanvas.m_objSelectedShapeswithclick.Count > 0 ? objCanvas.m_objSelectedShapeswithclick[0].Entity.Name : "" };
+            objEditor.Dispose();
+            return arrResult;
+        }
+
         /// <summary>
         /// A program of three blocks (the plug-in's Device type, given an input and an output
         /// port), wired A -> B -> C, in a graphical editor.
