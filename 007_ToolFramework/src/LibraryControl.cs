@@ -702,9 +702,9 @@ namespace ToolFramework
         {
             if(bChecked)
             {
-                // The whole-word flag is set by any item text other than the literal "Match Case",
-                // compared exactly.
-                if(strMenuItem.ToString().Equals("Match Case"))
+                // The whole-word flag is set by any item text other than the localized MATCH_CASE
+                // resource text, compared exactly.
+                if(strMenuItem.ToString().Equals(m_objRM.GetString("MATCH_CASE")))
                 {
                     m_bCaseSenseSearch=true;
                 }
@@ -715,7 +715,7 @@ namespace ToolFramework
             }
             else
             {
-                if(strMenuItem.ToString().Equals("Match Case"))
+                if(strMenuItem.ToString().Equals(m_objRM.GetString("MATCH_CASE")))
                 {
                     m_bCaseSenseSearch=false;
                 }
@@ -881,6 +881,7 @@ namespace ToolFramework
                 // 0; Next shows 1, 2, 3 and disables itself at next = 0; Previous then walks back
                 // 2, 1, 0.
                 this.m_intNextClickCount = this.m_arrPanelIndex.Count - 1;
+                this.m_intPreviousClickCount = 0;
                 intPanelIndex = (int)this.m_arrPanelIndex[0];
                 intItemIndex= (int)this.m_arrItemIndex[0];
 
