@@ -553,7 +553,9 @@ namespace ToolFramework
 									// when it did not, so the item is added only if the group now
 									// exists.
 									isDuplicated=AddNewGroup(strTabName,strThemeColor);
-									itemIdx=this.Controls.Count-1;
+									itemIdx=0;
+									cp=(ControlPanel)this.Controls[itemIdx];
+									break;
 								}
 							}
 						}
@@ -591,6 +593,7 @@ namespace ToolFramework
 							}
 							//Creates a new Item and set its relavent values
 							String[] subItems=new String[Constants.SUBITEMSCOUNT];
+							String strEntityKey=strEntityType;
 							IEntityMgr entMgr = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIEntityMgr();
 							entitySelect=m_objIEntityMgr.GetEntity(strEntityType);
 							// If the entity type is unknown, entitySelect is null and this throws,
@@ -615,6 +618,7 @@ namespace ToolFramework
 							subItems[1]=Description;
 						
 							ListViewItem myList = new ListViewItem(subItems, currentImg);
+							myList.Name=strEntityKey;
 							Description=Constants.EMPTY_STRING;
 							imagepath=Constants.EMPTY_STRING;
 							lvTemp = (ListView)cp.Controls[1];
