@@ -161,6 +161,21 @@ namespace ToolFramework
         /// Spin instance whihc shows up the toolstatus.
         /// </summary>
         private Spin m_objSpin = null;
+
+        /// <summary>
+        /// Guards m_objSpin and the spinner flags shared by the UI and spinner threads.
+        /// </summary>
+        private readonly object m_objSpinLock = new object();
+
+        /// <summary>
+        /// True between Busy and NotBusy.
+        /// </summary>
+        private bool m_bSpinWanted = false;
+
+        /// <summary>
+        /// True once the spinner dialog is shown and may take UnMakeBusy.
+        /// </summary>
+        private bool m_bSpinShown = false;
         
         /// <summary>
         /// Used to manage the Edit menu.
@@ -824,6 +839,7 @@ namespace ToolFramework
                         // and objWindow_Closed removes by the same text, so a window renamed after
                         // this leaves its old key behind.
                         m_objNameCreator.Add(objWindow.Text, objWindow);
+                        bRet = true;
                     }
                     catch (Exception excp)
                     {
@@ -3905,6 +3921,10 @@ namespace ToolFramework
 
             if (m_objIConfigMgr.GetSplashInfo().strBusySpinColor != null)
             {
+                lock (m_objSpinLock)
+                {
+                    m_bSpinWanted = true;
+                }
                 Thread objSpinner = new Thread(new ThreadStart(StartBusy));
                 objSpinner.Start();
             }
@@ -3920,13 +3940,45 @@ namespace ToolFramework
             // dialog closes.
             if (m_objIConfigMgr.GetSplashInfo().strBusySpinColor != null)
             {
-                if (m_objSpin == null)
+                Spin objSpin = null;
+                lock (m_objSpinLock)
                 {
-                    m_objSpin = new Spin(m_objIConfigMgr);
-                    m_objSpin.MakeBusy();
-                    m_objSpin.ShowDialog();	// make sure this is the last thing
-                    m_objSpin = null;
+                    if (m_objSpin == null && m_bSpinWanted)
+                    {
+                        m_objSpin = new Spin(m_objIConfigMgr);
+                        objSpin = m_objSpin;
+                    }
                 }
+
+                if (objSpin != null)
+                {
+                    objSpin.MakeBusy();
+                    objSpin.Shown += new EventHandler(objSpin_Shown);
+                    objSpin.ShowDialog();	// make sure this is the last thing
+                    lock (m_objSpinLock)
+                    {
+                        m_objSpin = null;
+                        m_bSpinShown = false;
+                    }
+                }
+            }
+        }
+
+        /// <summary>
+        /// Closes the spinner at once if NotBusy ran before it was shown.
+        /// </summary>
+        private void objSpin_Shown(object sender, EventArgs e)
+        {
+            bool bStop = false;
+            lock (m_objSpinLock)
+            {
+                m_bSpinShown = m_bSpinWanted;
+                bStop = !m_bSpinWanted;
+            }
+
+            if (bStop)
+            {
+                ((Spin)sender).UnMakeBusy(null, null);
             }
         }
 
@@ -3941,17 +3993,28 @@ namespace ToolFramework
             {
                 Thread.Sleep(30);
 
-                if (m_objSpin != null)
+                Spin objSpin = null;
+                lock (m_objSpinLock)
+                {
+                    m_bSpinWanted = false;
+                    if (m_bSpinShown)
+                    {
+                        objSpin = m_objSpin;
+                        m_bSpinShown = false;
+                    }
+                }
+
+                if (objSpin != null)
                 {
                     // The spinner form was created on the spinner thread, so UnMakeBusy is sent
                     // there with Invoke.
-                    if (m_objSpin.InvokeRequired == true)
+                    if (objSpin.InvokeRequired == true)
                     {
-                        m_objSpin.Invoke(new EventHandler(m_objSpin.UnMakeBusy));
+                        objSpin.Invoke(new EventHandler(objSpin.UnMakeBusy));
                     }
                     else
                     {
-                        m_objSpin.UnMakeBusy(null, null);
+                        objSpin.UnMakeBusy(null, null);
                     }
                 }
             }
