@@ -1254,14 +1254,14 @@ namespace ToolFramework
 			{
 				if((m_menuStrip.Items[i] is CustomMenuItem)&&(m_menuStrip.Items[i].Enabled == bEnable))
 				{
-					// Hashtable.Add throws on a duplicate key, so two items with the same text in
-					// the same state break this snapshot.
-					returnValue.Add(m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim(),m_menuStrip.Items[i]);
+					// Items with the same text in the same state share one key, and the last one
+					// found is kept in this snapshot.
+					returnValue[m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim()] = m_menuStrip.Items[i];
 					for(int j  = 0; j < ((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems.Count; j++)
 					{
 						if((((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Enabled == bEnable)&&(!((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Equals(Constants.EMPTY_STRING)))
 						{
-							returnValue.Add(((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING),((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]);
+							returnValue[((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING)] = ((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j];
 						}
 					}
 				}
@@ -1280,12 +1280,12 @@ namespace ToolFramework
 			{
 				if((m_menuStrip.Items[i] is CustomMenuItem)&&(m_menuStrip.Items[i].Visible == bVisible))
 				{
-					returnValue.Add(m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim(),m_menuStrip.Items[i]);
+					returnValue[m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim()] = m_menuStrip.Items[i];
 					for(int j  = 0; j < ((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems.Count; j++)
 					{
 						if((((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Visible == bVisible)&&(!((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Equals(Constants.EMPTY_STRING)))
 						{
-							returnValue.Add(((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING),((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]);
+							returnValue[((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING)] = ((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j];
 						}
 					}
 				}
@@ -1304,14 +1304,14 @@ namespace ToolFramework
 			{
 				if((m_menuStrip.Items[i] is CustomMenuItem)&&(((CustomMenuItem)m_menuStrip.Items[i]).Checked == bCheck))
 				{
-					returnValue.Add(m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim(),m_menuStrip.Items[i]);
+					returnValue[m_menuStrip.Items[i].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim()] = m_menuStrip.Items[i];
 					for(int j  = 0; j < ((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems.Count; j++)
 					{
-						// The cast assumes every child is a CustomMenuItem; a separator child
-						// throws InvalidCastException.
-						if((((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]).Checked == bCheck)&&(!((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Equals(Constants.EMPTY_STRING)))
+						// Only CustomMenuItem children are considered; separator children are
+						// skipped.
+						if((((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j] is CustomMenuItem)&&(((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]).Checked == bCheck)&&(!((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Equals(Constants.EMPTY_STRING)))
 						{
-							returnValue.Add(((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING),((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]);
+							returnValue[((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING)] = ((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j];
 						}
 					}
 				}
