@@ -1047,6 +1047,7 @@ namespace ToolFramework
 					if( objToolStripSplitButton.DropDown.Items[i].Name.Equals( strToolbarItemName ) )
 					{
 						objToolbarItem = (CustomMenuItem)objToolStripSplitButton.DropDown.Items[i];
+						break;
 					}
 					else
 					{
@@ -1171,6 +1172,7 @@ namespace ToolFramework
 					{
 						toolstripmenuitem = (CustomMenuItem) objToolbarDropDown.DropDown.Items[i];
 						objToolbarItem = toolstripmenuitem;
+						break;
 					}
 					else
 					{
@@ -1207,6 +1209,7 @@ namespace ToolFramework
 					if( ((System.Windows.Forms.ToolStrip)(m_toolStripList[intCount])).Items[j].Name.Equals(strToolbarItemName) )
 					{
 						isMenuItem = ((System.Windows.Forms.ToolStrip)(m_toolStripList[intCount])).Items[j];
+						intCount = m_toolStripList.Count;
 						break;
 					}
 					else
@@ -1480,6 +1483,7 @@ namespace ToolFramework
 									// position 2 at the stored toolbar location, and is also added
 									// to m_toolStripList so that later lookups find it.
 									m_objIMainFrame.SetMainToolStrip(objDroptoolbar,m_strToolbarLocation,2);
+									bReturn = true;
 								}
 								else if( "dropdown"==strStyle.ToLower()  )
 								{
@@ -1514,6 +1518,7 @@ namespace ToolFramework
 									m_toolStripList.Add( objDroptoolbar );
 									m_objIMainFrame.SetMainToolStrip(objDroptoolbar,m_strToolbarLocation,2);
 																																
+									bReturn = true;
 								}
 								else
 								{
@@ -2180,7 +2185,7 @@ namespace ToolFramework
                     if (objToolbarItem != null)
                     {
                         objToolbarItem.Checked = bCheck;
-                        objToolbarItem.CheckState = System.Windows.Forms.CheckState.Checked;
+                        objToolbarItem.CheckState = bCheck ? System.Windows.Forms.CheckState.Checked : System.Windows.Forms.CheckState.Unchecked;
                     }
                     else
                     {
