@@ -137,6 +137,8 @@ namespace ToolFramework
 
                         System.ComponentModel.BackgroundWorker worker = new BackgroundWorker();
                         worker.DoWork += new DoWorkEventHandler(worker_DoWork);
+                        ManualResetEvent dialogShown = new ManualResetEvent(false);
+                        waitDialog.Shown += delegate { dialogShown.Set(); };
                         worker.RunWorkerAsync();
 
                         objMigrationResult = DoMigrate(FilePath);
@@ -149,6 +151,8 @@ namespace ToolFramework
                         {
                             waitDialog.Hide();
                         };
+
+                        dialogShown.WaitOne();
 
                         if (waitDialog.InvokeRequired)
                         {
@@ -588,9 +592,9 @@ namespace ToolFramework
                         try
                         {
                             // When an EntityImage string is recognised by
-                            // ParseEntityImageStringValue, it is converted to a byte array first.
-                            // The plain copy on the next statement then assigns the original
-                            // column value to the same field afterwards.
+                            // ParseEntityImageStringValue, it is converted to a byte array after
+                            // the plain copy, replacing the original column value in the field.
+                            newDataRow[newPropertyMetaData.PropertyName] = objPrevEntityData.Rows[dataTableRow][prevEntityFwProperties[prevFwcol].PropertyName];
                             if (prevEntityFwProperties[prevFwcol].PropertyName == "EntityImage")
                             {
                                 object entityImage = objPrevEntityData.Rows[dataTableRow][prevEntityFwProperties[prevFwcol].PropertyName];
@@ -604,7 +608,6 @@ namespace ToolFramework
                                     }
                                 }
                             }
-                            newDataRow[newPropertyMetaData.PropertyName] = objPrevEntityData.Rows[dataTableRow][prevEntityFwProperties[prevFwcol].PropertyName];
 
                             //for EntityName
                             if (newPropertyMetaData.PropertyCode == 1501)
