@@ -558,9 +558,9 @@ namespace ToolFramework
             // The forwarding methods in this region work on the first control of the selected tab.
             // They act only when that control is an IGridEditor; otherwise they do nothing or
             // return null.
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -574,9 +574,9 @@ namespace ToolFramework
         public EntityEventArgs GetContext()
         {
             EntityEventArgs objEntityEventArgs = null;
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -591,9 +591,9 @@ namespace ToolFramework
         public Entity GetParentEntity()
         {
             Entity objEntity = null;
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -607,9 +607,9 @@ namespace ToolFramework
         /// </summary>
         public void HandleContextMenuItem(object Sender, MenuDetails objMenuDetails)
         {
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -623,9 +623,9 @@ namespace ToolFramework
         /// <param name="objEntity">Entity to rename.</param>
         public void Rename(Entity objEntity)
         {
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -638,9 +638,9 @@ namespace ToolFramework
         /// </summary>
         public void Replace(string strOldValue, string strNewValue)
         {
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -650,9 +650,9 @@ namespace ToolFramework
 
         public void SelectAll()
         {
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -679,9 +679,9 @@ namespace ToolFramework
 
         public void Locate(EntityCollection objEntityCollection, Entity objParentEntity)
         {
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -695,9 +695,9 @@ namespace ToolFramework
         public Bitmap GetBitMap()
         {
             Bitmap objBitMap = null;
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -711,10 +711,10 @@ namespace ToolFramework
         /// </summary>
         public string GetCurrentEvent()
         {
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             var strCurrentEvent = Constants.EMPTY_STRING;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 objView = (IView)m_objSelectedPage.Controls[0];
                 if (objView is IGridEditor)
@@ -725,9 +725,9 @@ namespace ToolFramework
 
         public void SelectEntity(Entity objEntity, enmSelectInfoType enmInfoType)
         {
-            TabPage m_objSelectedPage = m_objTabControl.SelectedTab;
+            TabPage m_objSelectedPage = m_objTabControl != null ? m_objTabControl.SelectedTab : null;
             IView objView = null;
-            if (m_objSelectedPage.Controls.Count > 0)
+            if (m_objSelectedPage != null && m_objSelectedPage.Controls.Count > 0)
             {
                 // Unlike the other forwarding methods, this one passes the call to any view,
                 // without checking for IGridEditor.

@@ -167,6 +167,22 @@ namespace ToolFramework.Tests
             return arrFirst.Concat(new[] { fnShown(0), fnShown(1), objSecond.Rows + (objSecond.AllSelected ? " selected" : "") }).ToArray();
         }
 
+        [Fact]
+        public void MultipleEditorWithoutGridTabsIgnoresFind()
+        {
+            // A program with no children: no entity gets a Grid tab, so there is no tab control.
+            Assert.Equal(new[] { "0", "" }, Host.Run(FindWithoutTabs));
+        }
+
+        private static string[] FindWithoutTabs(HostRunner objHost)
+        {
+            MultipleEditor objEditor = new MultipleEditor();
+            objEditor.Connect(new Entity(), objHost.Infrastructure, new EditorRules());
+            objEditor.Initialize();
+            objEditor.Find("Device1");
+            return new[] { objEditor.Controls.OfType<TabControl>().Count().ToString(), objEditor.GetCurrentEvent() };
+        }
+
         private static string[] SaveOutput(HostRunner objHost)
         {
             OutputControl objOutput = (OutputControl)objHost.MainFrame.GetIDocumentMgr().GetOutputControl("Output");
