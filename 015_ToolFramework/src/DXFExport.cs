@@ -110,6 +110,19 @@ namespace ToolFramework
 
         #endregion
 
+        /// <summary>
+        /// Writer whose numbers are always formatted with the invariant culture.
+        /// </summary>
+        private class InvariantStreamWriter : StreamWriter
+        {
+            public InvariantStreamWriter(Stream objStream) : base(objStream) { }
+
+            public override IFormatProvider FormatProvider
+            {
+                get { return CultureInfo.InvariantCulture; }
+            }
+        }
+
         #region Constructor
 
         public DXFExport()
@@ -136,7 +149,7 @@ namespace ToolFramework
                 m_objFsDXF = new FileStream(strFileName, FileMode.Open, FileAccess.Read, FileShare.Read);
                 m_objSReaderDXF = new StreamReader(m_objFsDXF);
                 FileStream objFsDXFExport = new FileStream(strFileName.Replace(".dxf", "_FirePlan.dxf"), FileMode.Create, FileAccess.Write);
-                m_objSWriterDXF = new StreamWriter(objFsDXFExport);
+                m_objSWriterDXF = new InvariantStreamWriter(objFsDXFExport);
                 m_blnTableBlockRecord = false;
                 m_blnTableLayer = false;
                 m_objArlstShapes = objArlstShapes;
@@ -257,7 +270,7 @@ namespace ToolFramework
                     //that is Group Value in fltGroupCode
                     if (m_strGroupCode == "10")
                     {
-                        fltGroupCode = (float)Convert.ToDouble(m_strGroupValue);
+                        fltGroupCode = (float)Convert.ToDouble(m_strGroupValue, CultureInfo.InvariantCulture);
                     }
                     WriteGroupCodeAndValue();
                     //Reads next two lines
@@ -269,7 +282,7 @@ namespace ToolFramework
                     //that is Group Value in fltGroupValue
                     if (m_strGroupCode == "20")
                     {
-                        fltGroupValue = (float)Convert.ToDouble(m_strGroupValue);
+                        fltGroupValue = (float)Convert.ToDouble(m_strGroupValue, CultureInfo.InvariantCulture);
                     }
                     //Initializing floor extent minimum point
                     m_objPointFExtMin = new PointF(fltGroupCode, fltGroupValue);
@@ -294,7 +307,7 @@ namespace ToolFramework
                     //that is Group Value in fltGroupCode
                     if (m_strGroupCode == "10")
                     {
-                        fltGroupCode = (float)Convert.ToDouble(m_strGroupValue);
+                        fltGroupCode = (float)Convert.ToDouble(m_strGroupValue, CultureInfo.InvariantCulture);
                     }
                     WriteGroupCodeAndValue();
                     //Reads next two lines
@@ -306,7 +319,7 @@ namespace ToolFramework
                     //that is Group Value in fltGroupValue
                     if (m_strGroupCode == "20")
                     {
-                        fltGroupValue = (float)Convert.ToDouble(m_strGroupValue);
+                        fltGroupValue = (float)Convert.ToDouble(m_strGroupValue, CultureInfo.InvariantCulture);
                     }
                     //Initializing floor extent maximum point
                     m_objPointFExtMax = new PointF(fltGroupCode, fltGroupValue);
@@ -431,6 +444,8 @@ namespace ToolFramework
                             ReadBlocks();
                             break;
                         default:
+                            WriteTillEndSection();
+                            WriteGroupCodeAndValue();
                             break;
                     }
                 }
@@ -673,9 +688,8 @@ namespace ToolFramework
                     if (blnSymbol)
                     {
                         m_objSWriterDXF.WriteLine("10");
-                        // Floats are written with the thread's current culture, which Localize
-                        // sets. A culture that uses a decimal comma would put commas into the
-                        // coordinate values.
+                        // Floats are written with the invariant culture, so the coordinate values
+                        // always use a decimal point.
                         m_objSWriterDXF.WriteLine(objPointF[0].X);
                         m_objSWriterDXF.WriteLine("20");
                         m_objSWriterDXF.WriteLine(objPointF[0].Y);
@@ -1286,7 +1300,7 @@ namespace ToolFramework
                                 strLableText = strLablePropertyArray[0];
                                 // The text height is scaled by the X factor only, so that unequal
                                 // X and Y factors do not distort it.
-                                strLableSize = (fltScaleFactorX * (float)Convert.ToDouble(strTmpPointText[0].Split(',')[1])).ToString();
+                                strLableSize = (fltScaleFactorX * (float)Convert.ToDouble(strTmpPointText[0].Split(',')[1])).ToString(CultureInfo.InvariantCulture);
                                 //This code sets the scaled label position
                                 m_objPointF.X = fltScaleFactorX * (float)(Convert.ToDecimal(strTmpPointText[1].Split(',')[0]));
                                 m_objPointF.Y = fltScaleFactorY * (float)(Convert.ToDecimal(strTmpPointText[1].Split(',')[1]));
@@ -1300,7 +1314,7 @@ namespace ToolFramework
                             if (strTmpCircle.Length == 3)
                             {
                                 // The radius also uses only the X factor. The center uses both.
-                                string strTextRadius = (fltScaleFactorX * (float)(Convert.ToDouble(strTmpCircle[0]))).ToString();
+                                string strTextRadius = (fltScaleFactorX * (float)(Convert.ToDouble(strTmpCircle[0]))).ToString(CultureInfo.InvariantCulture);
 
                                 m_objCircleCenter.X = fltScaleFactorX * (float)(Convert.ToDecimal(strTmpCircle[1]));
                                 m_objCircleCenter.Y = fltScaleFactorY * (float)(Convert.ToDecimal(strTmpCircle[2]));
@@ -1548,7 +1562,7 @@ namespace ToolFramework
         public void Localize(CultureInfo objCultureInfo, ResourceManager objRM)
         {
             // Nothing changes unless both arguments are given. This sets the thread's culture,
-            // which also controls how every number in the export is parsed and written.
+            // which also controls how symbol and entity numbers in the export are parsed.
             if (objCultureInfo != null && objRM != null)
             {
                 //Assigning global resource manager object

@@ -1,9 +1,11 @@
 using System;
 using System.Collections;
 using System.Drawing;
+using System.Globalization;
 using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading;
 using System.Windows.Forms;
 using DXFImport;
 using Moq;
@@ -203,6 +205,41 @@ namespace Tests.DXF
             Assert.Equal(2, parser.listElementNodes.Count(e => e.strLayerName == "BRISARIA_Partition"));
             Assert.Equal(2, parser.listElementNodes.Count(e => e.strLayerName == "BRISARIA_Device" && e.strElemName == "INSERT"));
             Assert.Equal(1, parser.listElementNodes.Count(e => e.strLayerName == "BRISARIA_Connection"));
+        }
+
+        private static string Export(CultureInfo culture)
+        {
+            string dir = DXFImportTests.TempDir();
+            string background = Path.Combine(dir, "plan.dxf");
+            File.Copy(DXFImportTests.DataFile("plan.dxf"), background);
+            IToolInfrastructure infrastructure = Infrastructure();
+            Entity floor = Floor();
+            RulerControl ruler = OpenEditor(infrastructure, floor, background);
+            EditorControl editor = ruler.m_objEditorCtrl;
+            Type exportType = typeof(EditorControl).Assembly.GetType("ToolFramework.DXFExport");
+            object export = Activator.CreateInstance(exportType, true);
+            exportType.GetMethod("Connect").Invoke(export, new object[] { floor, infrastructure, "PlanView" });
+            CultureInfo previous = Thread.CurrentThread.CurrentCulture;
+            Thread.CurrentThread.CurrentCulture = culture;
+            try
+            {
+                Assert.True((bool)exportType.GetMethod("Initialize").Invoke(export, new object[] { background,
+                    List(editor, "m_arlstShape"), List(editor, "m_arlstPartition"), List(editor, "m_arlstConnection"), editor }));
+                Assert.True((bool)exportType.GetMethod("ReadAndExportDXF").Invoke(export, null));
+            }
+            finally
+            {
+                Thread.CurrentThread.CurrentCulture = previous;
+            }
+            ruler.Dispose();
+            return File.ReadAllText(Path.Combine(dir, "plan_FirePlan.dxf"));
+        }
+
+        [Fact]
+        public void ExportUnderADecimalCommaCultureWritesTheSameDxf()
+        {
+            // a user whose locale writes 1,5 for one and a half gets the same file
+            Assert.Equal(Export(CultureInfo.InvariantCulture), Export(new CultureInfo("de-DE")));
         }
     }
 }
