@@ -256,6 +256,11 @@ namespace ToolFramework
 				strArrowInfo = arrCoordinateParts[1].Substring(intMarkerIndex + 1, arrCoordinateParts[1].Length - intMarkerIndex - 1);
 			}
 
+			if (string.IsNullOrEmpty(strArrowInfo))
+			{
+				return;
+			}
+
 			string[] arrArrowSegments = strArrowInfo.Split(new char[] { ':' });
 			if (arrArrowSegments[0].Split(new char[] { ',' }).Length > 0)
 			{
@@ -271,7 +276,7 @@ namespace ToolFramework
 			{
 				string[] arrSegmentValues = arrArrowSegments[intSegment].Split(new char[] { ',' });
 				int intStartIndex = int.Parse(arrSegmentValues[0]);
-				int intEndIndex = int.Parse(arrSegmentValues[1]);
+				int intEndIndex = arrSegmentValues.Length > 1 ? int.Parse(arrSegmentValues[1]) : intStartIndex;
 				if (arrSegmentValues.Length >= 3 && Math.Abs(intStartIndex - intEndIndex) == 1)
 				{
 					PointF objStartPoint = arrPathPoints[intStartIndex];
@@ -460,10 +465,10 @@ namespace ToolFramework
 										{
 											Partition objPartition = (Partition)objEntity;
 											Region objRegion = new Region(objPartition.m_objGraphicsPath);
-											// Non-freehand sections are always selected. A
-											// freehand section is selected when its bounds miss
-											// the rectangle or when its region overlaps it.
-											if (objPartition.m_enmShapeCategory != enmShapeCategory.FreeHand || !objPartition.m_objRectangleF.IntersectsWith(m_objDragSelectRectangleF) || objRegion.IsVisible(m_objDragSelectRectangleF))
+											// A non-freehand section is selected when its bounds
+											// overlap the rectangle. A freehand section is
+											// selected when its region overlaps it.
+											if ((objPartition.m_enmShapeCategory != enmShapeCategory.FreeHand && objPartition.m_objRectangleF.IntersectsWith(m_objDragSelectRectangleF)) || (objPartition.m_enmShapeCategory == enmShapeCategory.FreeHand && objRegion.IsVisible(m_objDragSelectRectangleF)))
 											{
 												m_arlstListOfSelectedEntities.Add(objEntity);
 												SetContext(true);
@@ -509,11 +514,10 @@ namespace ToolFramework
 											if (objShapeRect.IntersectsWith(m_objDragSelectRectangleF) || objShapeRect.Contains(m_objDragSelectRectangleF))
 											{
 												bool blnMovedWithPartition = false;
-												// This test looks at the current shape, not at the
-												// candidate entity.
+												// This test looks at the candidate entity.
 												foreach (ArrayList arlstDevices in m_arlstDevicesToBeMovedWithPartition)
 												{
-													if (arlstDevices.Contains(m_objCurrentShape))
+													if (arlstDevices.Contains(objEntity))
 													{
 														blnMovedWithPartition = true;
 														break;
@@ -751,7 +755,7 @@ namespace ToolFramework
 						{
 							strCategory = m_objIRulesMgr.GetPropertyValue(m_objCurrentShape.m_objEntity.EntityTypeCode, "Category");
 						}
-						if (!string.IsNullOrEmpty(strImagePath))
+						if (!string.IsNullOrEmpty(strImagePath) && System.IO.File.Exists(strImagePath))
 						{
 							m_objCurrentShape.m_objImage = Image.FromFile(strImagePath);
 							m_objCurrentShape.m_objRectangleF.Width = m_objCurrentShape.m_objImage.Width;
