@@ -63,12 +63,14 @@ namespace ToolFramework
                             // With no separate source picture the editor bitmap itself is resized
                             // into a new Bitmap on each paint at the zoomed size, e.g. 800 x 600
                             // at zoom 0.5 gives 400 x 300.
-                            Bitmap objInterMediateImage = new Bitmap(m_objBmpEditor,
+                            using (Bitmap objInterMediateImage = new Bitmap(m_objBmpEditor,
                                 new Size((int)(m_objBmpEditor.Width * (Fzoomlevel)),
-                                (int)(m_objBmpEditor.Height * (Fzoomlevel))));
-                            // The intermediate bitmap is already zoomed, and drawing it into the
-                            // unzoomed m_objImgRectF lets GDI+ scale it again to that rectangle.
-                            objClippingRegion.DrawImage(objInterMediateImage, m_objImgRectF);
+                                (int)(m_objBmpEditor.Height * (Fzoomlevel)))))
+                            {
+                                // The intermediate bitmap is already zoomed, so it is drawn into a
+                                // rectangle of its own size.
+                                objClippingRegion.DrawImage(objInterMediateImage, new System.Drawing.RectangleF(0, 0, objInterMediateImage.Width, objInterMediateImage.Height));
+                            }
                         }
                     }
                 }
