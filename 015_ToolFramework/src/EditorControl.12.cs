@@ -175,8 +175,10 @@ namespace ToolFramework
 
 
 
+                        m_objCurrentShape.m_objRectangleF = objRect;
+
                         //If the Entity has image
-                        if (!String.IsNullOrEmpty(strEntityImage))
+                        if (!String.IsNullOrEmpty(strEntityImage) && File.Exists(strEntityImage))
                         {
                             m_objCurrentShape.m_objImage = Image.FromFile(strEntityImage);
                             m_objCurrentShape.m_objRectangleF.Width = m_objCurrentShape.m_objImage.Width;

@@ -169,6 +169,21 @@ namespace Tests.DXF
             ruler.Dispose();
         }
 
+        [Fact]
+        public void AddingADeviceWithStoredCoordinatesPlacesItThere()
+        {
+            Entity floor = Floor();
+            RulerControl ruler = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf"));
+            EditorControl editor = ruler.m_objEditorCtrl;
+
+            editor.AddShapeToEditor(Ent("Dev3", DEVICE, "Coordinates", "40,15", "Size", "0,0", "EntityType", "Detector"));
+
+            Shape shape = (Shape)List(editor, "m_arlstShape")[2];
+            Assert.Equal(new RectangleF(40, 15, 20, 20), shape.m_objRectangleF);
+            Assert.Equal("20,20", floor.EntityCollection.GetEntity("Dev3", false).GetPropertyValue("Size"));
+            ruler.Dispose();
+        }
+
         private static void Mouse(EditorControl editor, string handler, int x, int y)
         {
             typeof(EditorControl).GetMethod(handler, BindingFlags.NonPublic | BindingFlags.Instance)
