@@ -419,9 +419,8 @@ namespace ToolFramework
                     }
                 }
 
-                // An item whose left edge falls in cell column 0 gives intStartX 0, and nothing is
-                // reordered for it.
-                if (intStartX != 0 && objSelectedItem != null)
+                // Nothing is reordered unless a single shape or partition is selected.
+                if (objSelectedItem != null)
                 
                 {
                     // The end indices are exclusive, so cells that the item only partly enters on
@@ -486,7 +485,7 @@ namespace ToolFramework
                     }
                 }
 
-                if (intStartX != 0 && objSelectedItem != null)
+                if (objSelectedItem != null)
                 {
                     for (int i = intStartX; i < intWidthX; i++)
                     {
