@@ -86,7 +86,7 @@ namespace ToolFramework
 
             // An image sets the shape's size to the image's pixel size, whatever the stored size
             // says; only new objects write that size back to the entity.
-            if (!string.IsNullOrEmpty(strImageFilePath))
+            if (!string.IsNullOrEmpty(strImageFilePath) && System.IO.File.Exists(strImageFilePath))
             {
                 objTempShape.m_blnIsImage = true;
                 objTempShape.m_objImage = Image.FromFile(strImageFilePath);
@@ -463,7 +463,7 @@ namespace ToolFramework
                     try
                     {
                         // The Hashtable indexer gives null for an unknown Id, so the catch handles
-                        // only a wrong type; a null device fails later when its Id is read.
+                        // only a wrong type; a null device is checked for before its Id is read.
                         objTempConnection.m_objFirstDevice = (Shape)m_objHtAllGraphicObjects[objEntitySource.GetPropertyValue("Id")];
                         objTempConnection.m_objFirstDevice.m_arlstListOfConnections.Add(objTempConnection);
                     }
@@ -492,6 +492,11 @@ namespace ToolFramework
                 else
                 {
                     m_objIExceptionMgr.HandleInfo(m_strEditorControlFileName, METHOD_NAME, "Destination Entity is not found for connection", enmExceptionType.DATABASE, Constants.EMPTY_STRING);
+                }
+
+                if (objTempConnection.m_objFirstDevice == null || objTempConnection.m_objSecondDevice == null)
+                {
+                    return;
                 }
 
                 //NA50002 - Changed not to use the Source and Destiantion property of the Entity. This was causing the Source and Destiantion being assigned. But Device does not know about this connection. Anything related to Device like Movement was not updated to the connection..
@@ -885,8 +890,8 @@ namespace ToolFramework
             AssignText(m_objCurrentShape);
 
 
-            // Unlike a partition, a failed attach leaves the flag set and the shape off the canvas
-            // list with nothing rolled back.
+            // As for a partition, a failed attach clears the flag; the shape stays off the canvas
+            // list.
             m_blnEntityChangeBlockFlag = true;
             if (m_objIProjectMgr.AddToParent(m_objCurrentShape.m_objEntity, m_objEditorEntity))
             {
@@ -898,6 +903,10 @@ namespace ToolFramework
                 m_arlstShape.Add(m_objCurrentShape);
                 AddDeviceReferences(m_objCurrentShape);
                 this.Refresh();
+            }
+            else
+            {
+                m_blnEntityChangeBlockFlag = false;
             }
         }
 
