@@ -72,7 +72,8 @@ namespace ToolFramework
                 m_objNewConnection.m_objArrowGPColl.Add(arrowGraphicPath);
 
                 //For existing object, setting the default back to 5
-                m_objCurrentConnection.defaultArrowWidth = 5;
+                if (m_objCurrentConnection != null)
+                    m_objCurrentConnection.defaultArrowWidth = 5;
                 m_objCurrentConnection = m_objNewConnection;
 
                 #region Set Entity Properties
@@ -204,11 +205,12 @@ namespace ToolFramework
             // pixels on each axis counts as closing the outline.
             Rectangle rectStartPointArea = new Rectangle(m_ptFHDStartPoint.X - ALLOWED_ERROR, m_ptFHDStartPoint.Y - ALLOWED_ERROR,
                 ALLOWED_ERROR * 2, ALLOWED_ERROR * 2);
-            GraphicsPath gp = m_objNewPartition.m_objGraphicsPath;
-            // The segment is added before the bounds are measured, so the size check covers the
-            // current click.
+            GraphicsPath gp = (GraphicsPath)m_objNewPartition.m_objGraphicsPath.Clone();
+            // The segment is added to a copy before the bounds are measured, so the size check
+            // covers the current click.
             gp.AddLine(m_objCurrentPartitionLastPathPoint, new PointF(m_intMouseDownX, m_intMouseDownY));
-            RectangleF rect = m_objNewPartition.m_objGraphicsPath.GetBounds();
+            RectangleF rect = gp.GetBounds();
+            gp.Dispose();
 
             // Closing also needs the outline to span more than 30 pixels in width or height.
             // Without this, a second click beside the start would close a tiny area.
@@ -230,8 +232,8 @@ namespace ToolFramework
 
                 PointF ptFirst = m_objCurrentPartitionLastPathPoint;
                 PointF ptSecond = new PointF(m_intMouseDownX, m_intMouseDownY);
-                // The closing segment is added again, so the last edge appears twice in the path
-                // and in the saved points.
+                // The closing segment is added here, so the last edge is part of the path and of
+                // the saved points.
                 m_objNewPartition.m_objGraphicsPath.AddLine(ptFirst, ptSecond);
 
                 RectangleF rectBounds = m_objNewPartition.m_objGraphicsPath.GetBounds();
@@ -552,12 +554,10 @@ namespace ToolFramework
                                 float sizeWidth = (float)Convert.ToDouble(strSize[0]);
                                 float sizeHeight = (float)Convert.ToDouble(strSize[1]);
 
-                                // Coordinates are read as integers. The stored freehand point list
-                                // in "X,Y,type:" form would not convert, and the outer catch would
-                                // report it.
-                                string[] strCurrentCoordinates = objPartition.m_objEntity.GetPropertyValue(enmCommonProperties.Coordinates.ToString()).Split(new[] { ',' });
-                                int curX = Convert.ToInt32(strCurrentCoordinates[0]);
-                                int curY = Convert.ToInt32(strCurrentCoordinates[1]);
+                                // The position is taken from the area's rectangle, which also
+                                // covers areas whose Coordinates hold a freehand point list.
+                                float curX = objPartition.m_objRectangleF.X;
+                                float curY = objPartition.m_objRectangleF.Y;
 
                                 // The far corner is the position plus the size. For example,
                                 // position 100,50 with size 300,200 gives 400,250, which is
