@@ -21,8 +21,8 @@ namespace ToolFramework
                 if (m_objEditorEntity.EntityTypeCode.Equals(args.Parent.EntityTypeCode))
                 {
                     // Keeps entity change handlers from reacting to the property writes made while
-                    // pasted items are built. It is cleared again at the end of the method, but an
-                    // exception stops that, so the flag stays set.
+                    // pasted items are built. It is cleared again at the end of the method, and also
+                    // in the catch when an exception stops that.
                     m_blnEntityChangeBlockFlag = true;
 
                     // A single pasted entity is wrapped in a collection so both cases go through
@@ -56,10 +56,10 @@ namespace ToolFramework
                                 string strCategory = m_objIRulesMgr.GetPropertyValue(objEntity.EntityTypeCode, "Category");
 
                                 // Size and Coordinates must be "x,y" strings. A value without a
-                                // comma makes the Split index throw, and the outer catch then
-                                // drops every remaining entity in the batch.
+                                // comma is skipped so the rest of the batch is still handled.
                                 if (strPosition != null && strPosition != Constants.EMPTY_STRING
                                     && strSize != null && strSize != Constants.EMPTY_STRING
+                                    && strPosition.Contains(",") && strSize.Contains(",")
                                     && strCategory != null && strCategory != Constants.EMPTY_STRING)
                                 {
                                     rect.Width = (float)Convert.ToDouble(strSize.Split(',')[0]);
@@ -109,7 +109,7 @@ namespace ToolFramework
                                                 objShape.m_objEntity = objEntity;
                                                 objShape.m_blnIsVisible = blnIsVisible;
                                                 string strImage = objEntity.GetPropertyValue("EntityImage");
-                                                if (!string.IsNullOrEmpty(strImage))
+                                                if (!string.IsNullOrEmpty(strImage) && File.Exists(strImage))
                                                 {
                                                     objShape.m_blnIsImage = true;
                                                     objShape.m_objImage = Image.FromFile(strImage);
@@ -234,10 +234,8 @@ namespace ToolFramework
                                                     objPartition.m_cTextColor = ColorTranslator.FromHtml(bodyTextColor);
                                                 }
 
-                                                // Image32 is loaded only when the file exists.
-                                                // EntityImage for shapes has no such check, so a
-                                                // missing file throws and the catch drops that
-                                                // shape.
+                                                // Image32 is loaded only when the file exists, as
+                                                // is EntityImage for shapes.
                                                 if (image32 != null && File.Exists(image32))
                                                 {
                                                     objPartition.m_objImage = Image.FromFile(image32);
@@ -276,6 +274,7 @@ namespace ToolFramework
             }
             catch (Exception exp)
             {
+                m_blnEntityChangeBlockFlag = false;
                 m_objIExceptionMgr.HandleInfo(m_strEditorControlFileName, strMethodName,
                     "Err: " + exp, enmExceptionType.Unknown, "Help");
             }
@@ -713,9 +712,9 @@ namespace ToolFramework
                 string[] strArrowData = strArrow.Split(',');
                 int iFirst, iSecond;
                 int.TryParse(strArrowData[0], out iFirst);
-                // An arrow entry with no comma throws on index 1 before the length check, and that
-                // stops every later arrow. An empty arrow string is such an entry.
-                int.TryParse(strArrowData[1], out iSecond);
+                // An arrow entry with no comma has no second value and fails the length check
+                // below. An empty arrow string is such an entry.
+                int.TryParse(strArrowData.Length > 1 ? strArrowData[1] : string.Empty, out iSecond);
 
                 if (strArrowData.Length >= 3 && Math.Abs(iFirst - iSecond) == 1)
                 {
