@@ -294,6 +294,8 @@ namespace ToolFramework
 													}
 												}
 
+												if (blnIsIndexCorrectFlag == true)
+												{
 												ArrayList arrlstDevicesToBeRemoved = (ArrayList)m_arlstDevicesToBeMovedWithPartition[intArrayListIndex];
 
 												ArrayList arlstDevNameForDelete = new ArrayList();
@@ -314,6 +316,7 @@ namespace ToolFramework
 												// index.
 												m_arlstDevicesToBeMovedWithPartition.RemoveAt(intArrayListIndex);
 												m_arlstOldRectOfDevices.RemoveAt(intArrayListIndex);
+												}
 											}
 										}
 										else
@@ -624,11 +627,11 @@ namespace ToolFramework
 											blnIsSaveMenuContextReq = false;
 											this.SetContext(true);
 											ShowContextMenu(ptCurrentCursorPos);
+											return;
 										}
-										// Any device in the cell ends the right-click handling,
-										// even when the press misses its rectangle, so lower
-										// entries are not examined.
-										return;
+										// A device whose rectangle misses the press is skipped,
+										// so lower entries are still examined.
+										continue;
 
 									case PARTITION_TYPE_NAME:
 										m_objCurrentPartition = (Partition) m_arlstVirtualMatrices[intxIndex, intyIndex][intCount];
@@ -681,8 +684,12 @@ namespace ToolFramework
 													this.SetContext(true);
 													ArrayList arlstDevices = this.GetDevicesWithinAPartition(m_objCurrentPartition);
 													// The right-click selection appends the partition's
-													// devices without matching old-data entries, so the
-													// two lists differ in length afterwards.
+													// devices with matching old-data entries, so the
+													// two lists stay index-aligned.
+													foreach (Shape selectedShape in arlstDevices)
+													{
+														m_arlstOldEntityData.Add(new EntityData(selectedShape.m_objRectangleF, selectedShape.GetType().ToString()));
+													}
 													m_arlstListOfSelectedEntities.AddRange(arlstDevices);
 													this.SetContext(true);
 												}
