@@ -219,7 +219,7 @@ namespace PlanningEditor
             else
             {
                 // After UnselectAll the SelectedItems collection is empty, so the loop below
-                // changes nothing.
+                // goes over every row instead.
                 this.checkedListView.UnselectAll();
                 this.SelectAllStatus = false;
 
@@ -235,7 +235,7 @@ namespace PlanningEditor
                         FireEvent(this.args);
                     }
                 }
-                foreach (var item in checkedListView.SelectedItems)
+                foreach (var item in checkedListView.Items)
                 {
                     (item as UpdateLayerStatus).Active = false;
                 }
@@ -273,11 +273,13 @@ namespace PlanningEditor
         public void SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
             // Removals are checked before additions. If one change both removes and adds rows,
-            // only the first removed row is handled. The event is still raised at the end, even
+            // only the removed rows are handled. The event is still raised at the end, even
             // when both lists are empty.
             if (e.RemovedItems != null && e.RemovedItems.Count > 0)
             {
-                this.args.LayerName = ((UpdateLayerStatus)e.RemovedItems[0]).Name;
+                for (int i = 0; i < e.RemovedItems.Count; i++)
+                {
+                this.args.LayerName = ((UpdateLayerStatus)e.RemovedItems[i]).Name;
                 this.args.Visible = false;
 
                 this.SelectAllStatus = false;
@@ -315,10 +317,19 @@ namespace PlanningEditor
                         imageDrawingLayerList[tmpKey] = args.Visible;
                     }
                 }
+
+                // Every removed row but the last is reported here; the last is reported below.
+                if (i < e.RemovedItems.Count - 1)
+                {
+                    FireEvent(args);
+                }
+                }
             }
             else if (e.AddedItems != null && e.AddedItems.Count > 0)
             {
-                this.args.LayerName = ((UpdateLayerStatus)e.AddedItems[0]).Name;
+                for (int i = 0; i < e.AddedItems.Count; i++)
+                {
+                this.args.LayerName = ((UpdateLayerStatus)e.AddedItems[i]).Name;
                 this.args.Visible = true;
 
                 this.SelectAllStatus = true;
@@ -351,6 +362,13 @@ namespace PlanningEditor
                     {
                         imageDrawingLayerList[tmpKey] = args.Visible;
                     }
+                }
+
+                // Every added row but the last is reported here; the last is reported below.
+                if (i < e.AddedItems.Count - 1)
+                {
+                    FireEvent(args);
+                }
                 }
             }
 
