@@ -493,11 +493,12 @@ namespace PlanningEditor
 
                 IDictionary<ShapeKind, ShapeArgs> supportedShapes = (cmbDrawingShapeObjects.SelectedItem as DrawLib.Globals.ShapeType).SupportedShapes;
 
-                // The text button is not reset here, so it keeps whatever state it had from
-                // before.
+                // Every drawing button, text included, is reset here before the supported kinds
+                // are re-enabled.
                 btnRect.IsEnabled = false;
                 btnEllipse.IsEnabled = false;
                 btnFreeHand.IsEnabled = false;
+                btnText.IsEnabled = false;
                 btnPolyline.IsEnabled = false;
 
                 foreach (KeyValuePair<ShapeKind, ShapeArgs> item in supportedShapes)
@@ -524,7 +525,10 @@ namespace PlanningEditor
 
                 foreach (KeyValuePair<ShapeKind, ShapeArgs> item in supportedShapes)
                 {
-                    EnableButton(item.Key);
+                    if (item.Key == ShapeKind.Image)
+                    {
+                        EnableButton(item.Key);
+                    }
                 }
             }
         }
@@ -544,7 +548,10 @@ namespace PlanningEditor
 
                 foreach (KeyValuePair<ShapeKind, ShapeArgs> item in supportedShapes)
                 {
-                    EnableButton(item.Key);
+                    if (item.Key == ShapeKind.ConnectionShape)
+                    {
+                        EnableButton(item.Key);
+                    }
                 }
             }
         }
@@ -829,8 +836,8 @@ namespace PlanningEditor
         }
 
         /// <summary>
-        /// Re-renders the background from the layers picked in the list. Unlike import, it has no
-        /// catch, so the wait thread is not aborted if construction throws.
+        /// Re-renders the background from the layers picked in the list. Like import, it aborts
+        /// the wait thread and shows an import error if construction throws.
         /// </summary>
         void btnReimport_Click(object sender, RoutedEventArgs e)
         {
@@ -841,13 +848,25 @@ namespace PlanningEditor
             t1.IsBackground = true;
             t1.Start();
       
-            BackGroundDrawingArgs bgDrawingArgs = ConstructBackGroundDrawingArgs(fileSource, cadDrawingParser.ImageDrawingSelectedLayerList);
+            try
+            {
+                BackGroundDrawingArgs bgDrawingArgs = ConstructBackGroundDrawingArgs(fileSource, cadDrawingParser.ImageDrawingSelectedLayerList);
 
-            parentControl.activeCanvas.BackGroundDrawing = bgDrawingArgs;
-            parentControl.activeCanvas.CADLayerList = cadDrawingParser.GetCurrentLayerList();
+                parentControl.activeCanvas.BackGroundDrawing = bgDrawingArgs;
+                parentControl.activeCanvas.CADLayerList = cadDrawingParser.GetCurrentLayerList();
 
-            Mouse.SetCursor(Cursors.Arrow);
-            t1.Abort();
+                Mouse.SetCursor(Cursors.Arrow);
+                t1.Abort();
+            }
+            catch
+            {
+                t1.Abort();
+                MessageBox.Show(StringResourcesLibrary.IMPORT_FAILED, StringResourcesLibrary.ERROR);
+            }
+            finally
+            {
+                Mouse.SetCursor(Cursors.Arrow);
+            }
         }
 
         private void btnClearBackground_Click(object sender, RoutedEventArgs e)
