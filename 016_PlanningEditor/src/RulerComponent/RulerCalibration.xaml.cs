@@ -113,7 +113,7 @@ namespace PlanningEditor.RulerComponent
             double pixelValue, unitValue;
 
             bool isValid = double.TryParse(txtDipUnits.Text, out pixelValue);
-            isValid = double.TryParse(txtUnitValue.Text, out unitValue);
+            isValid &= double.TryParse(txtUnitValue.Text, out unitValue);
             if (!isValid)
                 return 0;
             // Pixels per unit. For example, 96 pixels over 2.54 units gives about 37.8.
