@@ -179,6 +179,8 @@ namespace PlanningEditor.FrameworkAdapter
             }
             catch (Exception exp)
             {
+                propertyValueChangedTracker.Clear();
+                entityChangedFromEditor = false;
                 ExceptionMgr.HandleInfo("FrameworkEventManager.cs", "Canvas_PropertyChanged", "Err: " + exp.Message, enmExceptionType.Info, exp.StackTrace);
             }
 
