@@ -43,11 +43,11 @@ namespace PlanningEditor.FrameworkAdapter
                 childEntity.SetPropertyValue("Text", textShapeArgs.Text);
                 childEntity.SetPropertyValue("GroupId", textShapeArgs.GroupId);
 
-                // The entity's BackBrush is passed in two argument positions, and ForeBrush is
-                // passed once. The shape's Width and Height are passed last in the parameter list,
-                // the same fields the resize handler later overwrites as MaxWidth and MaxHeight.
+                // The entity's ForeBrush, BackBrush and BorderBrush are each passed once, in the
+                // constructor's order. The shape's Width and Height are passed last in the parameter
+                // list, the same fields the resize handler later overwrites as MaxWidth and MaxHeight.
                 TextDrawingParams textDrawingParams = new TextDrawingParams(textShapeArgs.FontFamilyName, textShapeArgs.FontStyle, textShapeArgs.FontWeight, textShapeArgs.FontStrech,
-                    textShapeArgs.FlowDirection, textShapeArgs.FontSize, textShapeArgs.CultureInfo, textShapeArgs.DrawingArgs.BackBrush, textShapeArgs.DrawingArgs.ForeBrush, textShapeArgs.DrawingArgs.BackBrush, textShapeArgs.AllowBorder,
+                    textShapeArgs.FlowDirection, textShapeArgs.FontSize, textShapeArgs.CultureInfo, textShapeArgs.DrawingArgs.ForeBrush, textShapeArgs.DrawingArgs.BackBrush, textShapeArgs.DrawingArgs.BorderBrush, textShapeArgs.AllowBorder,
                     textShapeArgs.DrawingArgs.BorderThickness, textShapeArgs.Angle, textShapeArgs.Width, textShapeArgs.Height);
                 byte[] buffer = global::PlanningEditor.DrawLib.Globals.Serializers.TextDrawingParamsSerializer.SerializeToByteArray(textDrawingParams);
                 childEntity.SetPropertyValueAsObject<byte[]>("TextParams", buffer);
