@@ -155,7 +155,7 @@ namespace PlanningEditor.FrameworkAdapter
                             // the root type code, building the path as root\...\parent\shape, with
                             // backslashes between names. For example, root "P", parent "A" and
                             // shape "S" give "P\A\S".
-                            while (notRootEntity)
+                            while (notRootEntity && currentEntity != null)
                             {
                                 if (currentEntity.EntityTypeCode == rootTypeCode)
                                 {
@@ -165,7 +165,7 @@ namespace PlanningEditor.FrameworkAdapter
                                 {
                                     this.ProjectManager.GetEntityByGUID(currentEntity.GetPropertyValue("ParentId"), ref currentEntity);
                                     // If a parent lookup returns null, that level is left out of
-                                    // the path. The loop then tests currentEntity again on the
+                                    // the path. The loop then ends on the
                                     // next pass.
                                     if (currentEntity != null)
                                     {
@@ -554,7 +554,7 @@ namespace PlanningEditor.FrameworkAdapter
                         if (!string.IsNullOrWhiteSpace(uriString))
                         {
                             BitmapImage bitmapImage = null;
-                            Uri uri = new Uri(uriString, UriKind.Relative);
+                            Uri uri = new Uri(uriString, UriKind.RelativeOrAbsolute);
                             // The path is first checked relative to the working directory, then
                             // under the application base directory. If neither file exists, no
                             // bitmap is loaded and the size falls back to 16,16. An empty
@@ -567,9 +567,9 @@ namespace PlanningEditor.FrameworkAdapter
                                     bitmapImage = new BitmapImage(uri);
                                     // The size is taken from the bitmap's Width and Height in
                                     // device-independent units, so for example "32,32". These
-                                    // numbers format with the current culture, not
+                                    // numbers format with
                                     // frameworkCulture.
-                                    strSize = bitmapImage.Width.ToString() + "," + bitmapImage.Height.ToString();
+                                    strSize = bitmapImage.Width.ToString(this.frameworkCulture) + "," + bitmapImage.Height.ToString(this.frameworkCulture);
                                 }
                                 else
                                 {
@@ -578,8 +578,8 @@ namespace PlanningEditor.FrameworkAdapter
                             }
                             else
                             {
-                                bitmapImage = new BitmapImage(uri);
-                                strSize = bitmapImage.Width.ToString() + "," + bitmapImage.Height.ToString();
+                                bitmapImage = new BitmapImage(new Uri(System.IO.Path.GetFullPath(uriString), UriKind.Absolute));
+                                strSize = bitmapImage.Width.ToString(this.frameworkCulture) + "," + bitmapImage.Height.ToString(this.frameworkCulture);
                             }
                         }
                         this.CreateCanvasImageShapeObject(strCoordinates, strSize, graphicalEntity);
