@@ -634,8 +634,8 @@ namespace PlanningEditor.FrameworkAdapter
             {
                 BitmapImage image = new BitmapImage();
                 image.BeginInit();
-                // With no OnLoad cache option, the image may read the stream after it has been
-                // disposed here, which would leave it empty.
+                // OnLoad reads the whole stream during EndInit, before the stream is disposed here.
+                image.CacheOption = BitmapCacheOption.OnLoad;
                 image.StreamSource = stream;
                 image.EndInit();
                 return image;
