@@ -373,9 +373,9 @@ namespace ToolFramework
 
             string entityId = frameworkEventManager.GetEntityPropertyID(entityObject);
             ShapeEntity shapeEntity = frameworkEventManager.GetShapeEntity(entityId);
-            // Coordinates are formatted with the thread's current culture, while GetPartitionSize
-            // parses with the framework culture; the two must agree for values to round-trip.
-            shapeEntity.FrameworkEntity.SetPropertyValue("Coordinates", Helper.FormStringFromCoordinates(x, y, Thread.CurrentThread.CurrentCulture));
+            // Coordinates are formatted with the framework culture, which the editor parses them
+            // with, so the values round-trip.
+            shapeEntity.FrameworkEntity.SetPropertyValue("Coordinates", Helper.FormStringFromCoordinates(x, y, frameworkEventManager.frameworkCulture));
             return true;
         }
 
@@ -393,7 +393,7 @@ namespace ToolFramework
                 PartitionEntity partitionShape = (PartitionEntity)shapeEntity;
                 if (partitionShape.PartitionType != PartitionType.FreeHandDrawing)
                 {
-                    shapeEntity.FrameworkEntity.SetPropertyValue("Size", Helper.FormStringFromCoordinates(width, height, Thread.CurrentThread.CurrentCulture));
+                    shapeEntity.FrameworkEntity.SetPropertyValue("Size", Helper.FormStringFromCoordinates(width, height, frameworkEventManager.frameworkCulture));
                 }
             }
         }
