@@ -520,14 +520,20 @@ namespace ToolFramework
 
         private bool uninitializeDone = false;
         /// <summary>
-        /// Runs on every parent change and casts the new parent to CustomWindow. Each change
-        /// subscribes the three window handlers again.
+        /// Runs on every parent change. When the new parent is a CustomWindow, the three window
+        /// handlers are subscribed to it once.
         /// </summary>
         private void PlanningEditorAdaptor_ParentChanged(object sender, EventArgs e)
         {
-            ((CustomWindow)this.Parent).EditorInActivate += new EditorActivateHandler(PlanningEditorAdaptor_EditorInActivate);
-            ((CustomWindow)this.Parent).EditorActivate += new EditorActivateHandler(PlanningEditorAdaptor_EditorActivate);
-            ((CustomWindow)this.Parent).EditorClosing += new EditorActivateHandler(PlanningEditorAdaptor_EditorClosing);
+            CustomWindow window = this.Parent as CustomWindow;
+            if (window == null)
+                return;
+            window.EditorInActivate -= new EditorActivateHandler(PlanningEditorAdaptor_EditorInActivate);
+            window.EditorActivate -= new EditorActivateHandler(PlanningEditorAdaptor_EditorActivate);
+            window.EditorClosing -= new EditorActivateHandler(PlanningEditorAdaptor_EditorClosing);
+            window.EditorInActivate += new EditorActivateHandler(PlanningEditorAdaptor_EditorInActivate);
+            window.EditorActivate += new EditorActivateHandler(PlanningEditorAdaptor_EditorActivate);
+            window.EditorClosing += new EditorActivateHandler(PlanningEditorAdaptor_EditorClosing);
         }
 
         /// <summary>
@@ -1165,14 +1171,14 @@ namespace ToolFramework
         /// Ctrl+Z and Ctrl+Y normally run undo or redo and return true, so the key stops here.
         /// Right after a cut or delete, they only refresh the context menu and current context, and
         /// then the key goes on to the base handler. Ctrl+V never consumes the key: it only
-        /// refreshes the context so paste sees the current state. Z is tested before Y and V, and
-        /// each test masks keyData, so the first letter whose bits are all present wins.
+        /// refreshes the context so paste sees the current state. Each test compares the key code
+        /// part of keyData with the letter.
         /// </summary>
         protected override bool ProcessCmdKey(ref System.Windows.Forms.Message msg, Keys keyData)
         {
             if ((System.Windows.Forms.Control.ModifierKeys & Keys.Control) != 0)
             {
-                if ((keyData & Keys.Z) == Keys.Z)
+                if ((keyData & Keys.KeyCode) == Keys.Z)
                 {
                     // The last recorded event decides whether undo is run or only the context is
                     // refreshed.
@@ -1188,7 +1194,7 @@ namespace ToolFramework
                         return true;
                     }
                 }
-                else if ((keyData & Keys.Y) == Keys.Y)
+                else if ((keyData & Keys.KeyCode) == Keys.Y)
                 {
                     string strEvent = this.memoryManager.GetEventContext().EventName;
                     if (strEvent == "CutCompleted" || strEvent == "DeleteCompleted")
@@ -1202,7 +1208,7 @@ namespace ToolFramework
                         return true;
                     }
                 }
-                else if ((keyData & Keys.V) == Keys.V)
+                else if ((keyData & Keys.KeyCode) == Keys.V)
                 {
                     frameworkEventManager.UpdateContextMenuDetails(null);
                     frameworkEventManager.UpdateCurrentContext(true);
