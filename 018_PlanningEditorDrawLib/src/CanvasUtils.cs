@@ -1047,14 +1047,14 @@ namespace PlanningEditor.DrawLib
                         drawingCanvas.ShapeVisualList.RemoveItem(shapeItem.ID, shapeItem.Visual as Visual);
                     });
 
-            // If removing the selection emptied the list, nothing is re-inserted before
-            // ArrangeZOrder runs.
-            if (drawingCanvas.ShapeVisualList.Count > 0)
+            // If removing the selection emptied the list, the shapes are re-inserted from index 0
+            // before ArrangeZOrder runs.
+            if (items.Count > 0)
             {
                 int index = 0;
                 // When the first item is not a shape, such as the background, insertion starts at
                 // 1 so the shapes stay above it.
-                if (!(drawingCanvas.ShapeVisualList[0] is IShape))
+                if (drawingCanvas.ShapeVisualList.Count > 0 && !(drawingCanvas.ShapeVisualList[0] is IShape))
                 {
                     index = 1;
                 }
@@ -1084,12 +1084,12 @@ namespace PlanningEditor.DrawLib
             items.Add(shapeItem);
             drawingCanvas.ShapeVisualList.RemoveItem(shapeItem.ID, shapeItem.Visual as Visual);
 
-            // When the removed shape was the only item, the list is empty and the shape is not
-            // re-inserted.
-            if (drawingCanvas.ShapeVisualList.Count > 0)
+            // When the removed shape was the only item, the list is empty and the shape is
+            // re-inserted at index 0.
+            if (items.Count > 0)
             {
                 int index = 0;
-                if (!(drawingCanvas.ShapeVisualList[0] is IShape))
+                if (drawingCanvas.ShapeVisualList.Count > 0 && !(drawingCanvas.ShapeVisualList[0] is IShape))
                 {
                     index = 1;
                 }
