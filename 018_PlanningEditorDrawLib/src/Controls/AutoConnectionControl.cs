@@ -31,6 +31,12 @@ namespace PlanningEditor.DrawLib.Controls
         public override void SetCursor(DrawingEditorCanvas drawingCanvas)
         {
             // Activating the tool throws away any connection that is still in progress.
+            if (newConnection != null && sourceObject != null)
+            {
+                sourceObject.ConnectionHooks.Remove(newConnection);
+                sourceObject.IsConnectionSet = false;
+                drawingCanvas.ShapeVisualList.RemoveItem(newConnection.ID, newConnection);
+            }
             DeInitialize();
             base.SetCursor(drawingCanvas);
         }
