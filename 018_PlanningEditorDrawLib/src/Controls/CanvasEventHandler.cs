@@ -300,7 +300,8 @@ namespace PlanningEditor.DrawLib.Controls
                     var allShapeIDs = drawingCanvas.Selection.Select(shape => shape.ID);
                     var convertToList = allShapeIDs.ToList();
                     convertToList.Remove(moveShapeObject.ID);
-                    convertToList.Insert(0, moveShapeObject.ID);
+                    if (moveShapeObject.IsSelected)
+                        convertToList.Insert(0, moveShapeObject.ID);
 
                     drawingCanvas.NotifyCanvasOnSelectionChanged(convertToList);
                 }
@@ -355,7 +356,7 @@ namespace PlanningEditor.DrawLib.Controls
             // Right-clicking a shape inside a multi-selection keeps that selection, so a context
             // action can apply to all of it. Otherwise the selection is rebuilt around the hit
             // shape.
-            if (curShape == null || drawingCanvas.SelectionCount <= 1)
+            if (curShape == null || !curShape.IsSelected || drawingCanvas.SelectionCount <= 1)
                 CanvasUtils.DeselectAll(drawingCanvas);
 
             if (curShape != null && !curShape.IsSelected)
