@@ -30,8 +30,17 @@ namespace PlanningEditor.DrawLib.Controls
 
         public override void SetCursor(DrawingEditorCanvas drawingCanvas)
         {
-            // Any half-built connection is dropped from this tool's state when the tool is
-            // activated again.
+            // Any half-built connection is unhooked, removed from the canvas and dropped from this
+            // tool's state when the tool is activated again.
+            if (newConnection != null && sourceObject != null)
+            {
+                sourceObject.ConnectionHooks.Remove(newConnection);
+                sourceObject.IsConnectionSet = false;
+
+                ConnectionShape shape = drawingCanvas.ShapeCount > 0 ? drawingCanvas[drawingCanvas.ShapeCount - 1] as ConnectionShape : null;
+                if (shape != null && shape.ID == newConnection.ID)
+                    drawingCanvas.ShapeVisualList.RemoveItem(shape.ID, shape);
+            }
             DeInitialize();
             base.SetCursor(drawingCanvas);
         }
