@@ -116,11 +116,16 @@ namespace PlanningEditor.DrawLib.Controls
         }
 
         /// <summary>
-        /// Assumes a polygon is in progress; a mouse-up without a prior mouse-down that created one
-        /// throws.
+        /// Adds a point to the polygon in progress; a mouse-up without a prior mouse-down that created
+        /// one is ignored.
         /// </summary>
         public override void OnMouseUp(DrawingEditorCanvas drawingCanvas, MouseButtonEventArgs e)
         {
+            if (polygonShape == null)
+            {
+                return;
+            }
+
             var pt = e.GetPosition(drawingCanvas);
             polygonShape.AddPoint(pt);
             previousX = pt.X;
