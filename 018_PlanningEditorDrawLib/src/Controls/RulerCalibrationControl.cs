@@ -103,7 +103,13 @@ namespace PlanningEditor.DrawLib.Controls
 
         public override void OnMouseUp(DrawingEditorCanvas drawingCanvas, MouseButtonEventArgs e)
         {
+            bool wasMouseDownWithinCanvas = isMouseDownWithinCanvas;
             isMouseDownWithinCanvas = false;
+
+            if (!wasMouseDownWithinCanvas || drawingCanvas.ShapeCount == 0)
+            {
+                return;
+            }
 
             RulerLineShape line = drawingCanvas[drawingCanvas.ShapeCount - 1] as RulerLineShape;
             double distance;
@@ -142,7 +148,7 @@ namespace PlanningEditor.DrawLib.Controls
         public override void OnEscapeKeyPress(DrawingEditorCanvas drawingCanvas)
         {
             // Only the newest shape is removed on Escape, and only if it is a ruler line.
-            RulerLineShape line = drawingCanvas[drawingCanvas.ShapeCount - 1] as RulerLineShape;
+            RulerLineShape line = drawingCanvas.ShapeCount > 0 ? drawingCanvas[drawingCanvas.ShapeCount - 1] as RulerLineShape : null;
 
             if (line != null)
             {
