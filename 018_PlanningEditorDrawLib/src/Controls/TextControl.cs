@@ -197,7 +197,7 @@ namespace PlanningEditor.DrawLib.Controls
             // text offset.
             editTextBox.Width = textShape.Rectangle.Width;
             editTextBox.Height = textShape.Rectangle.Height;
-            editTextBox.FontFamily = new FontFamily();
+            editTextBox.FontFamily = new FontFamily(textShape.FontFamilyName);
             editTextBox.FontSize = textShape.FontSize;
             editTextBox.FontStretch = textShape.FontStretch;
             editTextBox.FontStyle = textShape.FontStyle;
