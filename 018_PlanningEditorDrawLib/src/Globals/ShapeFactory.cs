@@ -78,17 +78,16 @@ namespace PlanningEditor.DrawLib.Globals
             // A canvas that is not a DrawingEditorCanvas throws InvalidCastException here. A null
             // canvas throws NullReferenceException when its CanvasID is read.
             DrawingEditorCanvas newCanvas = (DrawingEditorCanvas)canvas;
-            // if the context is set for another canvas, unsubscribe
+            // if the context is already set, unsubscribe
             // the events first.
-            if (this.drawingCanvas != null &&
-                this.drawingCanvas.CanvasID != newCanvas.CanvasID)
+            if (this.drawingCanvas != null)
             {
                 UnSubscribeCanvasEvents();
             }
             this.drawingCanvas = (DrawingEditorCanvas)canvas;
             this.currentID = this.drawingCanvas.CanvasID;
-            // When the same canvas is set again, the handlers are attached a second time without
-            // being detached first, so each event is raised once per SetCanvasContext call.
+            // Handlers attached earlier were detached above, so each event is raised once even
+            // when the same canvas is set again.
             this.drawingCanvas.ShapeAddedHandler += HandleCanvasShapeAdded;
             this.drawingCanvas.ShapeActionChanged += HandleCanvasShapeActionChanged;
             this.drawingCanvas.SelectionChanged += HandleCanvasSelectionChanged;
