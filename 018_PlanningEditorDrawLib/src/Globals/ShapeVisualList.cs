@@ -271,9 +271,8 @@ namespace PlanningEditor.DrawLib.Globals
 			foreach (var shape in visualCollection)
 			{
 				IShape iShape = shape as IShape;
-				// Visibility must equal onlyVisible, so passing false returns only hidden selected
-				// shapes, not all selected ones.
-				if (iShape != null && iShape.Visible == onlyVisible && iShape.IsSelected)
+				// Passing false returns all selected shapes, hidden ones included.
+				if (iShape != null && (!onlyVisible || iShape.Visible) && iShape.IsSelected)
 				{
 					yield return iShape;
 				}
