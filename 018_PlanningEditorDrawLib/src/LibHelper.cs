@@ -25,12 +25,12 @@ namespace PlanningEditor.DrawLib
         #region Coordinate Comparers
         public static Point CalculateMinXPosition(Point[] points)
         {
-            Point minXPoint = new Point();
+            Point minXPoint = points.Length > 0 ? points[0] : new Point();
             foreach (Point point in points)
             {
-                // A zero X is treated as "not yet set", so a later point always replaces a point
-                // sitting at X = 0. With an empty array the result is (0,0).
-                if (point.X <= minXPoint.X || minXPoint.X == 0)
+                // The search starts from the first point; ties go to the later point.
+                // With an empty array the result is (0,0).
+                if (point.X <= minXPoint.X)
                 {
                     minXPoint = point;
                 }
@@ -41,12 +41,12 @@ namespace PlanningEditor.DrawLib
 
         public static Point CalculateMinYPosition(Point[] points)
         {
-            Point minYPoint = new Point();
+            Point minYPoint = points.Length > 0 ? points[0] : new Point();
             foreach (Point point in points)
             {
-                // A zero Y is treated as "not yet set", so a later point always replaces a point
-                // sitting at Y = 0. With an empty array the result is (0,0).
-                if (point.Y <= minYPoint.Y || minYPoint.Y == 0)
+                // The search starts from the first point; ties go to the later point.
+                // With an empty array the result is (0,0).
+                if (point.Y <= minYPoint.Y)
                 {
                     minYPoint = point;
                 }
