@@ -882,26 +882,26 @@ namespace PlanningEditorDrawLib
                     destDirection = Direction.Up;
                 connectionPoints = new List<Point>();
                 line.StartPoint = startPoint;
-                line.EndPoint = dstInt.AdjacentLeftPoint;
+                line.EndPoint = intersection.AdjacentLeftPoint;
                 if (!IsOverlapping(line, hlines))
                 {
                     startSide = Direction.Left;
-                    startPathPoint = dstInt.AdjacentLeftPoint;
+                    startPathPoint = intersection.AdjacentLeftPoint;
                 }
-                else if (!IsOverlapping(new LineGeometry(startPoint, dstInt.AdjacentRightPoint), hlines))
+                else if (!IsOverlapping(new LineGeometry(startPoint, intersection.AdjacentRightPoint), hlines))
                 {
                     startSide = Direction.Right;
-                    startPathPoint = dstInt.AdjacentRightPoint;
+                    startPathPoint = intersection.AdjacentRightPoint;
                 }
-                else if (!IsOverlapping(new LineGeometry(startPoint, dstInt.AdjacentTopPoint), vlines))
+                else if (!IsOverlapping(new LineGeometry(startPoint, intersection.AdjacentTopPoint), vlines))
                 {
                     startSide = Direction.Up;
-                    startPathPoint = dstInt.AdjacentTopPoint;
+                    startPathPoint = intersection.AdjacentTopPoint;
                 }
-                else if (!IsOverlapping(new LineGeometry(startPoint, dstInt.AdjacentBottomPoint), vlines))
+                else if (!IsOverlapping(new LineGeometry(startPoint, intersection.AdjacentBottomPoint), vlines))
                 {
                     startSide = Direction.Down;
-                    startPathPoint = dstInt.AdjacentBottomPoint;
+                    startPathPoint = intersection.AdjacentBottomPoint;
                 }
                 else
                 {
@@ -1430,11 +1430,11 @@ namespace PlanningEditorDrawLib
                 endRect = obj.Rectangle;
                 endConnection = obj as IConnectable;
             }
-            GetConnectionPoints(startRect, endRect);
+            connectionPoints = GetConnectionPoints(startRect, endRect) ?? new List<Point>();
             connectionArgs.SourceCorner = ConnectionCorner.None;
             connectionArgs.DestinationCorner = ConnectionCorner.None;
-            // Points is bound before the Distinct and remove-(0,0) steps below. Those steps build
-            // a new list, so connectionArgs.Points does not see them.
+            // Points is bound here and replaced by the cleaned list after the Distinct and
+            // remove-(0,0) steps below.
             connectionArgs.Points = connectionPoints;
             Point? startConnectionPoint = null;
             if (startConnection != null)
@@ -1450,7 +1450,7 @@ namespace PlanningEditorDrawLib
                 AutoConnectPathFailEventArgs pathEventArgs = new AutoConnectPathFailEventArgs(connectionArgs.ShapeID, connectionArgs.Source, connectionArgs.Destination);
                 PathFindingFailed(pathEventArgs);
             }
-             connectionArgs.Points = RemoveRedundancy(connectionArgs.Points);
+             connectionArgs.Points = RemoveRedundancy(connectionPoints);
             
             return connectionArgs;
         }
@@ -1616,11 +1616,10 @@ namespace PlanningEditorDrawLib
                             {
                                 Vector start1, end1, start2, end2;
                                 Vector? intersect;
-                                // Both calls pass the same arguments, so the two lines are the
-                                // same, and Intersects treats them as parallel and leaves the
-                                // point unchanged.
+                                // The segments before and after the slant are extended, and
+                                // their crossing replaces the slanted point.
                                 ExtendLine(points, counter, out start1, out end1);
-                                ExtendLine(points, counter, out start2, out end2);
+                                ExtendLine(points, counter + 2, out start2, out end2);
                                 Intersects(start1, end1, start2, end2, out intersect);
                                 if (intersect != null) // If there is an intersection
                                     points[counter] = (Point)intersect.Value;
