@@ -133,7 +133,7 @@ namespace PlanningEditor.DrawLib.Shapes
         {
             flag = 1;
 
-            if (points.Length < 2)
+            if (points.Length < (first ? 2 : 1))
             {
                 throw new Exception("Atleast two points required");
             }
