@@ -533,9 +533,9 @@ namespace PlanningEditor.DrawLib.Shapes
         {
             arrowOffsetX = 0;
             arrowOffsetY = 0;
-            // The offset is always computed against the destination shape, even when this is
-            // called for the source end.
-            IRectangleShape desinationRect = destinationShape as IRectangleShape;
+            // The offset is computed against the shape at the end being drawn: the source shape
+            // when that end is the first point, otherwise the destination shape.
+            IRectangleShape desinationRect = ((points != null && points.Length > 1 && destinationPoint == points[0]) ? sourceShape : destinationShape) as IRectangleShape;
 
             if (desinationRect == null)
                 return;
