@@ -86,9 +86,10 @@ namespace PlanningEditor.DrawLib.Shapes
                 return Rectangle.Contains(point);
             else
             {
-                // This test ignores Angle and uses the unrotated bounds, while the drawn geometry
-                // is rotated.
+                // This test rotates the bounds by Angle about the centre point, matching the drawn
+                // geometry.
                 EllipseGeometry ellipse = new EllipseGeometry(Rectangle);
+                ellipse.Transform = new RotateTransform(Angle, CenterPoint.X, CenterPoint.Y);
 
                 // The stroke test uses the actual line width so a click on the outer half of a
                 // thick border still counts.
