@@ -176,7 +176,7 @@ namespace PlanningEditor.DrawLib.Shapes
         {
           try
           {
-            // This is the only place imageDrawingGroup is set. AnimateVisibility throws if an
+            // This is the only place imageDrawingGroup is set. AnimateVisibility skips it if an
             // image was never drawn.
             this.imageDrawingGroup = new DrawingGroup();
             ImageDrawing imageDrawing = new ImageDrawing(this.bitMapImage, this.Rectangle);
@@ -246,7 +246,10 @@ namespace PlanningEditor.DrawLib.Shapes
     /// <param name="animationClock"></param>
     public override void AnimateVisibility(AnimationClock animationClock)
     {
-      this.imageDrawingGroup.ApplyAnimationClock(DrawingGroup.OpacityProperty, animationClock);
+      if (this.imageDrawingGroup != null)
+      {
+        this.imageDrawingGroup.ApplyAnimationClock(DrawingGroup.OpacityProperty, animationClock);
+      }
       base.AnimateVisibility(animationClock);
     }
 
