@@ -576,6 +576,7 @@ namespace PlanningEditor.DrawLib.Shapes
 
                 AllowMove = AllowMove,
                 AllowResize = AllowResize,
+                PolygonComplete = this.PolygonComplete,
 
                 Points = this.points.ToList<Point>(),
                 LeftMostPoint = LibHelper.CalculateMinXPosition(points),
