@@ -346,6 +346,8 @@ namespace PlanningEditor.DrawLib.Shapes
         AllowMove = false,
         AllowResize = false,
         Points = { this.lineStart, this.lineEnd },
+        RulerData = this.rulerData,
+        Mode = this.mode,
 
         // Others
         SelectionBrush = this.selectionBrush,
