@@ -498,6 +498,8 @@ namespace PlanningEditor.DrawLib.Shapes
         FontStyle = this.fontStyle,
         FontFamilyName = this.fontFamilyName,
         AllowEditText = this.allowEditText,
+        AllowBorder = this.allowBorder,
+        FlowDirection = this.flowDirection,
 
         // Others
         SelectionBrush = this.selectionBrush,
