@@ -659,6 +659,10 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                         // ApplyChanges writes back.
                         m_objCurrentFreqSettings = Honeywell.WirelessTool.WirelessInterfaces.RegionConfiguration.Frequency.GetFrequencyList(strFreqArray);
                     }
+                    else
+                    {
+                        m_objCurrentFreqSettings = null;
+                    }
 
                 }
                 // The load leaves view state: nothing pending, Save disabled. A later user edit
