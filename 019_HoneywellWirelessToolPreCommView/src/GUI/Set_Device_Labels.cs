@@ -230,7 +230,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             // temp stays at -10 only when no device had a non-empty label, and that case triggers
             // the warning below.
             int temp = -10;
-            for (int i = 0; i < NodeManager.lstWirelessNodeForScan.Count; i++)
+            for (int i = 0; NodeManager.lstWirelessNodeForScan != null && i < NodeManager.lstWirelessNodeForScan.Count; i++)
             {
                 if (NodeManager.lstWirelessNodeForScan[i].strDeviceLabel != null)
                 {
