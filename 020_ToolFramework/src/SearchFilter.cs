@@ -408,6 +408,8 @@ namespace ToolFramework
             string selectedChildEntityType = null;
             Entity propertyEntity = null;
             cmbEntityName.Items.Clear();
+            m_strSearchString = txtPropertySearchString.Text;
+            CreateSearchString();
             lsbProperties.Items.Clear();
             object objItem = null;
             if (cmbChildEntityType.Items.Count > 0)
