@@ -1004,7 +1004,7 @@ namespace ToolFramework
 			try
 			{
 				// The readers below run only for a non-empty plugin name that matches a Plugin
-				// node exactly. The comparison at the loop is ordinal and case-sensitive.
+				// node's name, both trimmed. The comparison at the loop is ordinal and case-sensitive.
 				if ((m_strPluginName != null) && (m_strPluginName != Constants.EMPTY_STRING))
 				{
 					if(xmlPluginsNode!=null)
@@ -1015,7 +1015,7 @@ namespace ToolFramework
 						{
 							for(int intIndex = 0; intIndex < xmlPluginNodeList.Count; intIndex++)
 							{
-								if(xmlPluginNodeList[intIndex].Attributes["Name"].Value == m_strPluginName)
+								if(xmlPluginNodeList[intIndex].Attributes["Name"].Value.Trim() == m_strPluginName.Trim())
 								{
 									// ReadAssemblyInfo's result seeds the chain. Each later step
 									// keeps false once anything has failed, but every reader still
@@ -1091,11 +1091,11 @@ namespace ToolFramework
 			}			
 			catch(Exception)
 			{
+				bReturn = false;
 			}	
 
 			// An exception thrown by any reader, for example a malformed version string, ends the
-			// chain at that point. The result then reflects only the readers that had already
-			// finished.
+			// chain at that point. The result is then false.
 			return bReturn;
 		}
 		
