@@ -265,7 +265,11 @@ namespace ToolFramework
                 string strParentTypeCode = null;
                 strParentTypeCode = m_objIRuleMgr.GetPropertyValue(EntityCollection[i].EntityTypeCode, "ParentTypeCode");
                 // A comma list is split and each part is compared exactly, so spaces around commas
-                // stop a match. A null ParentTypeCode from the rule manager throws here.
+                // stop a match. A null ParentTypeCode from the rule manager is skipped.
+                if (strParentTypeCode == null)
+                {
+                    continue;
+                }
                 if (strParentTypeCode.Contains(","))
                 {
                     foreach (string strValue in strParentTypeCode.Split(','))
@@ -325,7 +329,7 @@ namespace ToolFramework
                             {
                                 // When a PC or EVC element is read, the reader is left on its
                                 // closing tag and the loop continues from there. An element with
-                                // any other name is never passed, so the loop does not advance.
+                                // any other name is stepped over with a single read.
                                 if (xtr.NodeType == XmlNodeType.Element)
                                 {
                                     switch (xtr.Name)
@@ -340,6 +344,9 @@ namespace ToolFramework
                                         case Constants.EVC_ELEMENT:
                                             ReadEvent(xtr, objEventColl, -1);
                                             m_objIncludeEventColl.Add(strIncludeFilePath, objEventColl);
+                                            break;
+                                        default:
+                                            xtr.Read();
                                             break;
                                     }
                                 }
@@ -1014,9 +1021,13 @@ namespace ToolFramework
                                                     try
                                                     {
                                                         // GetString returns null for an unknown key in an
-                                                        // existing resource set. The Trim below then throws,
-                                                        // and the outer catch ends the attribute read.
+                                                        // existing resource set. The raw key is used then.
                                                         objAttr.Value = m_objRM.GetString(strValue);
+                                                        if (objAttr.Value == null)
+                                                        {
+                                                            objAttr.Value = strValue;
+                                                            m_objIToolInfrastructure.AddMissingResxKey(strValue);
+                                                        }
                                                     }
                                                     catch (MissingManifestResourceException)
                                                     {
@@ -1461,6 +1472,7 @@ namespace ToolFramework
             {
                 m_objIExceptionMgr.HandleInfo(m_strFileName, strMethodName, e, 
                     enmExceptionType.Info, e.StackTrace);
+                bRetVal = false;
             }
             return bRetVal;
         }
