@@ -394,7 +394,7 @@ namespace ToolFramework
                     // The topic key comes from the rules by entity type code, so all entities of
                     // one type share the same topic.
                     string strHelpId = m_objIRulesMgr.GetPropertyValue(objEntity.EntityTypeCode, "HelpId");
-                    if (string.IsNullOrEmpty(strHelpId))
+                    if (!string.IsNullOrEmpty(strHelpId))
                     {
                         Help.ShowHelp(objCustomWindow, m_strHelpFilePath, HelpNavigator.Topic, strHelpId);
                         return;
