@@ -550,9 +550,9 @@ namespace ToolFramework
             objIToolEventMgr.SubscribeEvent("DeleteCompleted",
                 new TFEvent(m_objIPlugin.EventHandler));
 
-            // This name does not follow the "...Completed" pattern used by the others; subscribers
+            // This name follows the "...Completed" pattern used by the others; subscribers
             // must use exactly this string.
-            objIToolEventMgr.SubscribeEvent("closed",
+            objIToolEventMgr.SubscribeEvent("ExitCompleted",
                 new TFEvent(m_objIPlugin.EventHandler));
 
             objIToolEventMgr.SubscribeEvent("FindCompleted",
