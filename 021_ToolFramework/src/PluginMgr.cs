@@ -160,7 +160,7 @@ namespace ToolFramework
 		/// </returns>
 		public string GetDefaultPluginName()
 		{
-			return m_strActivePlugin;
+			return m_objIConfigMgr.GetPluginName();
 		}
 
 
