@@ -88,8 +88,9 @@ namespace ToolFramework
                 lblProductName.BackColor = System.Drawing.Color.Transparent;
                 lblProductName.Font = m_FnProductName;
                 lblProductName.ForeColor = System.Drawing.Color.Cyan;
-                lblProductName.Location = new System.Drawing.Point(m_intLocTxtX, m_intLocTxtY);
+                lblProductName.Location = new System.Drawing.Point(m_objDrawTxtLoc.X, m_objDrawTxtLoc.Y);
                 lblProductName.Name = "lblProductName";
+                lblProductName.Text = m_strLocProdName;
                 lblProductName.Size = new System.Drawing.Size(0, 16);
                 lblProductName.TabIndex = 0;
 
@@ -98,7 +99,7 @@ namespace ToolFramework
                 lblVerNo.BackColor = System.Drawing.Color.Transparent;
                 lblVerNo.Font = m_FnVerNo;
                 lblVerNo.ForeColor = System.Drawing.Color.Aqua;
-                lblVerNo.Location = new System.Drawing.Point(m_intLocTxtX, m_intLocTxtY+19);
+                lblVerNo.Location = new System.Drawing.Point(m_objDrawTxtLoc.X, m_objDrawTxtLoc.Y+19);
                 lblVerNo.Name = "lblVerNo";
                 lblVerNo.Text = m_strLocVerNo;
                 lblVerNo.Size = new System.Drawing.Size(0, 14);
@@ -109,7 +110,7 @@ namespace ToolFramework
                 lblCopyRight.BackColor = System.Drawing.Color.Transparent;
                 lblCopyRight.Font = m_FnCopyRight;
                 lblCopyRight.ForeColor = System.Drawing.Color.Silver;
-                lblCopyRight.Location = new System.Drawing.Point(m_intLocTxtX, m_intLocTxtY+45);
+                lblCopyRight.Location = new System.Drawing.Point(m_objDrawTxtLoc.X, m_objDrawTxtLoc.Y+45);
                 lblCopyRight.Name = "lblCopyRight";
                 lblCopyRight.Text = m_strLocCopyRtInfo;
                 lblCopyRight.Size = new System.Drawing.Size(0, 13);
