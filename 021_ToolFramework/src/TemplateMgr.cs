@@ -171,7 +171,8 @@ namespace ToolFramework
                         //This loop will continue to loop until till it reaches the first element tag of the file 
                         while (!(objReader.NodeType == XmlNodeType.Element && objReader.Name == "Entities"))
                         {
-                            objReader.Read();
+                            if (!objReader.Read())
+                                throw new XmlException("Entities element not found");
                         }
                         if (objReader.NodeType == XmlNodeType.Element && objReader.Name == "Entities")
                         {
@@ -180,6 +181,7 @@ namespace ToolFramework
                         if (objReader.NodeType == XmlNodeType.EndElement && objReader.Name == "Entities")
                         {
                             objReader.Close();
+                            throw new XmlException("Entities element is empty");
                         }
 
                         // A fresh empty entity is passed in; the first Entity tag with the root
@@ -428,6 +430,7 @@ namespace ToolFramework
 							m_objIExceptionMgr.HandleInfo(m_strFileName,strActivityName,
 								"EntityManager is null",
 								enmExceptionType.Error,"Check the PluginContainer Intitalization for Entity Manager");
+							m_bStatus = false;
 						}
 					}
 				}
