@@ -1072,7 +1072,7 @@ namespace ToolFramework
                     // Delegate.Combine appends to the existing invocation list and accepts a null
                     // starting value, so the first subscriber needs no special case. Subscribing
                     // the same handler twice adds it twice; it does not replace it.
-                    objEvent.TFEvent = (TFEvent)System.Delegate.Combine(objEvent.TFEvent, new TFEvent(objDelegate));
+                    objEvent.TFEvent = (TFEvent)System.Delegate.Combine(objEvent.TFEvent, objDelegate);
                 }
             }
 
@@ -1094,7 +1094,7 @@ namespace ToolFramework
                     // Delegate.Remove takes out only the last matching occurrence. A handler
                     // subscribed twice must therefore be unsubscribed twice. Removing the only
                     // handler leaves TFEvent null, which RaiseEvent treats as "no subscribers".
-                    objEvent.TFEvent = (TFEvent)System.Delegate.Remove(objEvent.TFEvent, new TFEvent(objDelegate));
+                    objEvent.TFEvent = (TFEvent)System.Delegate.Remove(objEvent.TFEvent, objDelegate);
                 }
             }
         }

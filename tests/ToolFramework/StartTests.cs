@@ -30,6 +30,21 @@ namespace ToolFramework.Tests
             // A click on a built item goes to MainFrame.DefaultMenuHandler, which raises its event.
             Assert.Equal("Cascade", arrResult[5]);
         }
+
+        [Fact]
+        public void AHandlerUnsubscribedAsItWasSubscribedHearsTheEventNoMore()
+        {
+            // As the planning editor's adapter does: subscribed and unsubscribed by its method's name.
+            ToolEventMgr objEvents = new ToolEventMgr();
+            objEvents.SubscribeEvent("Cascade", Heard);
+            objEvents.UnsubscribeEvent("Cascade", Heard);
+            objEvents.RaiseEvent(null, new EntityEventArgs { EventName = "Cascade" });
+            Assert.Equal(0, m_iHeard);
+        }
+
+        private int m_iHeard;
+
+        private void Heard(object sender, EntityEventArgs args) { m_iHeard++; }
     }
 
     /// <summary>
