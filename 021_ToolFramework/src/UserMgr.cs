@@ -543,6 +543,9 @@ namespace ToolFramework
             // Fills m_objEntityList by walking the tree from the root entity type. The array is
             // then sized to the list count and taken from the list in order.
             string strMethodName = "FindEntitiesss";
+            m_objEntityList.Clear();
+            m_objLibraryTable.Clear();
+            GetLibaryCollection();
             // The hierarchy walk must finish before the array is sized, since the size comes from
             // the list it fills.
             GetEnitityHierarchy(m_objIToolInfrastructure.GetIConfigMgr().GetRootEntityTypecode());
@@ -1669,8 +1672,9 @@ namespace ToolFramework
                     // more idle minutes.
                     if (e.IdleDuration.TotalMinutes >= m_iAutoTimer)
                     {
-                        // The handler is removed before logging off, so it fires only once. LogOn
-                        // subscribes it again on the next login.
+                        // The handler is removed before logging off, so it does not fire again
+                        // during the logoff. It is added back if the logoff is refused; otherwise
+                        // LogOn subscribes it again on the next login.
                         ApplicationIdleTimer.ApplicationIdle -= this.ApplicationIdleTimer_ApplicationIdle;
                         m_objIMainFrame.ShowAutoLogOffForm();
                         // This blocks the calling thread for 300 ms so that the notice stays up
@@ -1678,6 +1682,10 @@ namespace ToolFramework
                         System.Threading.Thread.Sleep(300);
                         m_objIMainFrame.HideAutoLogOffForm();
                         AutoLogOff();
+                        if (m_iAutoTimer > 0)
+                        {
+                            ApplicationIdleTimer.ApplicationIdle += new ApplicationIdleTimer.ApplicationIdleEventHandler(ApplicationIdleTimer_ApplicationIdle);
+                        }
                     }
                 }
             }
@@ -1765,8 +1773,8 @@ namespace ToolFramework
         * *******************************************************************/
         public void ChangePassword()
         {
-            // The dialog is bound to the user ID at creation and is reused until disposed, so a
-            // later user sees a form built for the earlier ID.
+            // The dialog is bound to the user ID at creation and is reused until disposed. LogOff
+            // disposes it, so a later user gets a form built for their own ID.
             string strMethodName = "ChangePassword";
             try
             {
@@ -1827,6 +1835,12 @@ namespace ToolFramework
                     // The reference is cleared so the next ConfigureUsersAndRoles builds a new
                     // dialog.
                     m_objMainForm = null;
+                    if (null != m_objChgPasswordForm)
+                    {
+                        m_objChgPasswordForm.Dispose();
+                        m_objChgPasswordForm = null;
+                    }
+                    m_iAutoTimer = 0;
 
                     //To Remove Autologoff Timer
                     if (m_bIsAutoLogOffNeeded)

@@ -71,6 +71,40 @@ namespace Tests.UserManagement
         }
 
         [Fact]
+        public void AfterALogOffChangePasswordChangesTheNextUsersPassword()
+        {
+            Assert.Equal(new[] { "True" }, Host.Run(ChangePasswordOfTheNextUser, null));
+        }
+
+        /// <summary>
+        /// One user opens Change Password and cancels it, logs off; another logs on and changes
+        /// his password.
+        /// </summary>
+        private static string[] ChangePasswordOfTheNextUser(HostRunner objHost)
+        {
+            string strFirst = NewUser("Operator", 0);
+            string strNext = NewUser("Operator", 0);
+            LogOnAs(strFirst, "pw", null);
+            objHost.Start("UserManagementTest.config");
+            Answer("ChangePasswordForm", objForm => { objForm.Close(); return true; });
+            Click(objHost, "User management", "Change Password");
+            Click(objHost, "File", "Log Off");
+            LogOnAs(strNext, "pw", null);
+            Click(objHost, "File", "Log On");
+            Answer("ChangePasswordForm", objForm =>
+            {
+                ChangePasswordForm objDialog = (ChangePasswordForm)objForm;
+                objDialog.m_txtOldPassword.Text = "pw";
+                objDialog.m_txtNewPassword.Text = objDialog.m_txtConfirmPassword.Text = "pw2";
+                objDialog.m_btnOK.PerformClick();
+                return true;
+            });
+            Click(objHost, "User management", "Change Password");
+            uint uiUserID = objHost.Infrastructure.GetIUserMgr().GetLoginUserID();
+            return new[] { new global::UserManagement.UserManagerMssqlDao().Authenticate((int)uiUserID, "pw2").ToString() };
+        }
+
+        [Fact]
         public void AnIdleMinuteLogsTheUserOff()
         {
             string[] arrSeen = Host.Run(IdleMinute, null);
