@@ -43,6 +43,7 @@ namespace ToolFramework
                 // A clone is stored so later edits to the source entity do not change what is on
                 // the clipboard.
                 m_objClipBoardEntity = (Entity)objEntity.Clone();
+                m_strParantEntityTypeCode = null;
                 // The entity is cloned and stored before the tool name is checked, so a call that
                 // returns false can still replace the held entity.
                 if (strToolName != Constants.EMPTY_STRING && strToolName != Constants.NULL_STRING)
@@ -93,9 +94,9 @@ namespace ToolFramework
                     {
                         if (m_objClipBoardEntity.EntityCollection[intLoopCounter].EntityTypeCode.Equals(intEntityTypeCode))
                         {
-                            // Children are added as they are held, without cloning, so changes to
-                            // them also change the clipboard content.
-                            objEntity.EntityCollection.Add(m_objClipBoardEntity.EntityCollection[intLoopCounter]);
+                            // Children are added as clones, so changes to them do not change the
+                            // clipboard content.
+                            objEntity.EntityCollection.Add((Entity)m_objClipBoardEntity.EntityCollection[intLoopCounter].Clone());
                         }
                     }
                     
