@@ -222,9 +222,9 @@ namespace ToolFramework
                         // another's Cancel.
                         EvListener.Invoke(null, objEventArgs);
 
-                        // Only the last listener's answer counts: a later listener that leaves
-                        // Cancel false overrides an earlier cancel.
-                        if (objEventArgs.Cancel)
+                        // Any listener that sets Cancel stops the change; a later listener
+                        // cannot override it.
+                        if (objEventArgs.Cancel || !boolCanRaiseCollectionChangedEvent)
                         {
                             boolCanRaiseCollectionChangedEvent = false;
                         }
@@ -701,12 +701,18 @@ namespace ToolFramework
         /// <returns>void</returns>
         public void Clear()
         {
-            // Each pass removes the element at position zero and the bound shrinks by one, so
-            // Count removals go through Remove and its cancellable events; a cancelled removal
-            // still counts toward the bound, leaving that entity in place.
+            // Each pass removes the element at the current position and the bound shrinks by one,
+            // so removals go through Remove and its cancellable events; a cancelled removal
+            // leaves that entity in place and moves on to the next one.
             for (int i = InnerList.Count, iCounter = (int)enmIterator.Zero; iCounter < i; i--, iCounter--, iCounter++)
             {
+                int iCountBefore = InnerList.Count;
                 this.Remove((Entity)InnerList[iCounter]);
+                if (InnerList.Count == iCountBefore)
+                {
+                    iCounter++;
+                    i++;
+                }
             }
         }
 
@@ -771,9 +777,16 @@ namespace ToolFramework
             string strY = Constants.EMPTY_STRING;
             DateTime dtY = DateTime.Now;
             IFormatProvider objCultureInfo = new CultureInfo(Constants.STRING_DEFAULTCULTURE);
-            // Starts at -1, so a missing, empty or unparsable value, an unknown data type or
-            // order, or any conversion failure makes x compare as smaller than y.
+            // Starts at -1, so an unknown data type or order makes x compare as smaller than y.
             int iReturnValue = -1;
+
+            // Missing, empty or unparsable values sort before comparable ones and equal each other.
+            bool boolX = CanCompare(x);
+            bool boolY = CanCompare(y);
+            if (!boolX || !boolY)
+            {
+                return boolX == boolY ? 0 : (boolX ? 1 : -1);
+            }
 
             try
             {
@@ -928,11 +941,11 @@ namespace ToolFramework
                                     // The value is reformatted with a 12-hour clock and AM/PM and
                                     // parsed again, which drops fractions of a second before
                                     // comparing.
-                                    strY = DateTime.Parse(strY).ToString("MM/dd/yyyy hh:mm:ss tt");
-                                    dtY = DateTime.Parse(strY);
+                                    strY = DateTime.Parse(strY).ToString("MM/dd/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture);
+                                    dtY = DateTime.Parse(strY, CultureInfo.InvariantCulture);
                                     strX = ((Entity)x).GetPropertyValue(strSortingColumn);
-                                    strX = DateTime.Parse(strX).ToString("MM/dd/yyyy hh:mm:ss tt");
-                                    dtX = DateTime.Parse(strX);
+                                    strX = DateTime.Parse(strX).ToString("MM/dd/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture);
+                                    dtX = DateTime.Parse(strX, CultureInfo.InvariantCulture);
                                     iReturnValue = dtY.CompareTo(dtX);
 
                                     break;
@@ -940,11 +953,11 @@ namespace ToolFramework
                                 case (int)SortOrder.Descending:
                                 {
                                     strX = ((Entity)x).GetPropertyValue(strSortingColumn);
-                                    strX = DateTime.Parse(strX).ToString("MM/dd/yyyy hh:mm:ss tt");
-                                    dtX = DateTime.Parse(strX);
+                                    strX = DateTime.Parse(strX).ToString("MM/dd/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture);
+                                    dtX = DateTime.Parse(strX, CultureInfo.InvariantCulture);
                                     strY = ((Entity)y).GetPropertyValue(strSortingColumn);
-                                    strY = DateTime.Parse(strY).ToString("MM/dd/yyyy hh:mm:ss tt");
-                                    dtY = DateTime.Parse(strY);
+                                    strY = DateTime.Parse(strY).ToString("MM/dd/yyyy hh:mm:ss tt", CultureInfo.InvariantCulture);
+                                    dtY = DateTime.Parse(strY, CultureInfo.InvariantCulture);
 
                                     iReturnValue = dtX.CompareTo(dtY);
                                     break;
@@ -969,6 +982,42 @@ namespace ToolFramework
 
             return iReturnValue;
 
+        }
+
+        private bool CanCompare(object objEntity)
+        {
+            try
+            {
+                string strValue = objEntity == null ? null : ((Entity)objEntity).GetPropertyValue(strSortingColumn);
+                if (strValue == null || strValue == Constants.EMPTY_STRING)
+                {
+                    return false;
+                }
+                switch (strSortingDataType)
+                {
+                    case "0":
+                    case "1":
+                        Convert.ToInt16(strValue);
+                        break;
+                    case "2":
+                        Convert.ToInt32(strValue);
+                        break;
+                    case "3":
+                        Convert.ToInt64(strValue);
+                        break;
+                    case "4":
+                        Convert.ToDecimal(strValue);
+                        break;
+                    case "13":
+                        DateTime.Parse(strValue);
+                        break;
+                }
+                return true;
+            }
+            catch (Exception)
+            {
+                return false;
+            }
         }
 
         #endregion
