@@ -401,6 +401,13 @@ namespace ToolFramework
         private PointF m_ptCursorPosF;
 
         /// <summary>
+        /// member        : m_bKeepTableValues
+        /// datatype      : bool
+        /// description   : to keep the table rows during the repaint of a clicked readout
+        /// </summary>
+        private bool m_bKeepTableValues = false;
+
+        /// <summary>
         /// Utility Class Object
         /// </summary>
         private Utility m_objutility = new Utility();
@@ -1207,7 +1214,7 @@ namespace ToolFramework
             base.OnPaint(pe);
             Graphics g = pe.Graphics;
             // The grid is drawn before the title, axes and labels so they appear on top of it.
-            if (m_bShowGrid)
+            if (m_bShowGrid && m_nGridSize > 0)
             {
                 DrawGrid(g);
             }
@@ -1245,10 +1252,10 @@ namespace ToolFramework
                     {
                         g.DrawEllipse(new Pen(Color.Orange), trendInfo.rectangle);
                     }
-                    if (m_bShowTable)
+                    if (m_bShowTable && !m_bKeepTableValues)
                     {
-                        // Each paint recreates the table and fills one row per item from its last
-                        // data point.
+                        // Each paint, except the one showing a clicked readout, recreates the table
+                        // and fills one row per item from its last data point.
                         DisplayDataGrid();
                         if (m_htTrendItems != null && m_htTrendItems.Count > 0)
                         {
@@ -1808,12 +1815,16 @@ namespace ToolFramework
                 foreach (DictionaryEntry entry in m_htTrendItems)
                 {
                     TrendItem trendItem = (TrendItem)entry.Value;
+                    // An item with no points has no last point to show, so it gets no row.
+                    if (trendItem.DataPoints.Count == 0)
+                    {
+                        continue;
+                    }
                     DataRow dataRow = m_dtTabularDispaly.NewRow();
                     dataRow[0] = trendItem.ID;
                     dataRow[1] = trendItem.DisplayName;
                     dataRow[2] = trendItem.Max;
-                    // Only each item's last data point is shown. An item with no points throws
-                    // here, and the catch stops filling the remaining rows.
+                    // Only each item's last data point is shown.
                     dataRow[3] = trendItem.DataPoints[trendItem.DataPoints.Count - 1].xVal;
 
                     if (m_YTrendCategory == enmTrendCategory.Percent)
@@ -2152,9 +2163,12 @@ namespace ToolFramework
         private void AddLines(TrendItem trendItem,Graphics g)
         {
             // The path is rebuilt on every paint from the current range, and the first point only
-            // seeds previousPointF. An item with no points throws at DataPoints[0] outside the try
-            // below. The exception reaches OnPaint's catch, and the remaining items are not drawn.
+            // seeds previousPointF. An item with no points keeps an empty path.
             trendItem.Points.Reset();
+            if (trendItem.DataPoints.Count == 0)
+            {
+                return;
+            }
             PointF previousPointF = GetPoints(trendItem.DataPoints[0],trendItem.ID);
             trendItem.Points.SetMarkers();
             try
@@ -2305,7 +2319,9 @@ namespace ToolFramework
                                 // A repaint is requested for every matching segment.
                                 m_ptCursorPosF.X = nXPoint;
                                 m_ptCursorPosF.Y = nYPoint;
+                                m_bKeepTableValues = true;
                                 UpdateTrend();
+                                m_bKeepTableValues = false;
                             }                            
                         }
                     }
@@ -2687,7 +2703,8 @@ namespace ToolFramework
                             dtTemp = dtTemp.AddYears((int)nMax + 1 - dtTemp.Year).AddDays(-1);
                             m_objXAxisMaxValue = dtTemp;
                             dtTemp = dtMinVal.AddMonths(1 - dtMinVal.Month).AddDays(1 - dtMinVal.Day).AddHours(-dtMinVal.Hour).AddMinutes(-dtMinVal.Minute).AddSeconds(-dtMinVal.Second);                            
-                            dtTemp = dtMinVal.AddYears((int)nMin + 1 - dtMinVal.Year);
+                            dtTemp = dtTemp.AddYears((int)nMin + 1 - dtMinVal.Year);
+                            m_objXAxisMinValue = dtTemp;
                             m_nZoomFactor = m_nZoomFactor - 1;
                             // Years are then stepped one at a time, and the category returns to
                             // the year scale.
@@ -3509,6 +3526,7 @@ namespace ToolFramework
                         {
                             DrawOriginalGraph();
                             m_nZoomFactor = m_nZoomFactor - 1;
+                            UpdateTrend();
                             return;
                         }
                         else if (m_nZoomFactor > 1)
