@@ -291,7 +291,7 @@ namespace User_Management_Screens
 			if (System.Windows.Forms.DialogResult.Yes == MessageBox.Show("Are you sure ,You want to delete the record (Y/N)?","Delete "+this.m_strPrivilege , System.Windows.Forms.MessageBoxButtons.YesNo,System.Windows.Forms.MessageBoxIcon.Question))
 			{
 				//Gets the Id of the Privilege selected.
-				uint uiPvlgId = Convert.ToUInt32(GetId(m_listPrvlgDatabase.SelectedIndices [0 ]));
+				uint uiPvlgId = (uint)Math.Max(0, GetId(m_listPrvlgDatabase.SelectedIndices [0 ]));
 				// Deletion happens only when GetRolesWithPrvlg reports false. A true result means
 				// roles still use the privilege.
 				if( uiPvlgId > 0 )
@@ -328,14 +328,14 @@ namespace User_Management_Screens
 			//Casts the Current Form,MDIParent to UMMainForm class.
 			m_parentForm = (UMMainForm)this.MdiParent;
 			//Gets the Privilege Id
-			uint iPvlgId = Convert.ToUInt32(GetId(m_listPrvlgDatabase.SelectedIndices [0]));
+			uint iPvlgId = (uint)Math.Max(0, GetId(m_listPrvlgDatabase.SelectedIndices [0]));
 
 			CPrvlgInfo Info = new CPrvlgInfo();
 			
 
 			// Editing is refused when the server reports the name "Admin Privilege". If the lookup
 			// fails, only the row-text check below applies.
-			if(m_objServerHandler.GetOtherPrvlgDetails(iPvlgId,ref Info))
+			if(iPvlgId > 0 && m_objServerHandler.GetOtherPrvlgDetails(iPvlgId,ref Info))
 			{
 				if(Info.stPrvlgNameID.bstrEntityName != null && Info.stPrvlgNameID.bstrEntityName.Equals("Admin Privilege") )
 				{
@@ -365,8 +365,8 @@ namespace User_Management_Screens
 			int iPvlgId = GetId(m_listPrvlgDatabase.SelectedIndices [0]);
 				
 			// Double-click goes straight to edit. Since && binds tighter than ||, this refuses id
-			// 0, or a selected row whose text is "Admin".
-			if( iPvlgId == 0 || 	m_listPrvlgDatabase.SelectedItems[0] !=null && m_listPrvlgDatabase.SelectedItems[0].Text == "Admin")
+			// 0, or a selected row whose text is "Admin" or "Admin Privilege".
+			if( iPvlgId == 0 || 	m_listPrvlgDatabase.SelectedItems[0] !=null && (m_listPrvlgDatabase.SelectedItems[0].Text == "Admin" || m_listPrvlgDatabase.SelectedItems[0].Text == "Admin Privilege"))
 			{				
 				MessageBox.Show("Privileges of 'Administrator' can not be edited","Edit "+this.m_strPrivilege);
 				return;
