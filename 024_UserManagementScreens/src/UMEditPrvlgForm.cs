@@ -96,6 +96,7 @@ namespace User_Management_Screens
             m_chkBoxRead.Click += new System.EventHandler(this.m_chkBoxRead_Click);
             m_chkBoxWrite.Click += new System.EventHandler(this.m_chkBoxWrite_Click);
             m_chkBoxRaise.Click += new System.EventHandler(this.m_chkBoxRaise_Click);
+            m_chkBoxSubscribe.Click += new System.EventHandler(this.m_chkBoxRaise_Click);
             m_chkBoxVisible.Click += new System.EventHandler(this.m_chkBoxVisible_Click);
             m_chkBoxInvoke.Click += new System.EventHandler(this.m_chkBoxInvoke_Click);
         }
