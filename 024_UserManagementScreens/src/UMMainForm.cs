@@ -1340,7 +1340,7 @@ namespace User_Management_Screens
                     }
                     else
                     {
-                        ErrString = "arrRolesOfUser.Length " + arrRolesOfUser.Length.ToString();
+                        ErrString = "arrRolesOfUser.Length " + GetCount(arrRolesOfUser).ToString();
                     }
 
                     if (!(m_objServerHandler.GetGroupsofUser(arrUserIDInfo[UserCount].iEntityId, ref arrGroupsOfUser)))
@@ -1353,7 +1353,7 @@ namespace User_Management_Screens
                     }
                     else
                     {
-                        ErrString = "arrGroupsOfUser = " + arrGroupsOfUser.Length.ToString();
+                        ErrString = "arrGroupsOfUser = " + GetCount(arrGroupsOfUser).ToString();
                     }
 
                     if (!(m_objServerHandler.GetPrivilegesofEntity(HCM_ENTITY_TYPE.HCM_USER, arrUserIDInfo[UserCount].iEntityId, ref arrPrivilege)))
@@ -1363,7 +1363,10 @@ namespace User_Management_Screens
 
                     //Collecting all the privilege Id's and names of the User and adding to an array list.
                     arrPrivileges.Clear();
-                    arrPrivileges.AddRange(arrPrivilege);
+                    if (arrPrivilege != null)
+                    {
+                        arrPrivileges.AddRange(arrPrivilege);
+                    }
 
                     #region Subtracting the privileges of User if they are redundant , if that privilege has been already assigned to the Role/ Group.
 
