@@ -324,11 +324,12 @@ namespace User_Management_Screens
             // 
             // m_chkBoxSubscribe
             // 
-            this.m_chkBoxSubscribe.Location = new System.Drawing.Point(16, 56);
+            this.m_chkBoxSubscribe.Location = new System.Drawing.Point(16, 80);
             this.m_chkBoxSubscribe.Name = "m_chkBoxSubscribe";
             this.m_chkBoxSubscribe.Size = new System.Drawing.Size(80, 24);
             this.m_chkBoxSubscribe.TabIndex = 3;
             this.m_chkBoxSubscribe.Text = "Subscribe";
+            this.m_chkBoxSubscribe.Click += new System.EventHandler(this.m_chkBoxSubscribe_Click);
             // 
             // m_chkBoxVisible
             // 
@@ -1740,6 +1741,11 @@ namespace User_Management_Screens
         }
 
         private void m_chkBoxRaise_Click(object sender, System.EventArgs e)
+        {
+            AssociateEnityValue();
+        }
+
+        private void m_chkBoxSubscribe_Click(object sender, System.EventArgs e)
         {
             AssociateEnityValue();
         }
