@@ -333,7 +333,7 @@ namespace User_Management_Screens
 		/// </summary>
 		private void m_btnSave_Click(object sender, System.EventArgs e)
 		{
-			if(m_txtRoleName.Text.Trim().Length ==0)
+			if(m_txtRoleName.Text.Trim().Length ==0 || m_txtRoleName.Text == "Enter " + m_strRole + " Name")
 			{
 				MessageBox.Show(m_strRole + " name can not be null. Please enter the " + m_strRole + " Name", "New " + m_strRole);
 				m_txtRoleName.Focus();
