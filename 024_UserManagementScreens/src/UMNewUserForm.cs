@@ -1452,11 +1452,11 @@ namespace User_Management_Screens
 				for(iCount=0;iCount<m_listPreviliges.Items.Count;iCount++)
 				{
 					// arrPrivileges is indexed only at positions below the role's privilege count.
-					// Items are matched by name through FindString, which returns the first item
-					// that starts with that text.
+					// Items are matched by name through FindStringExact, which returns the first item
+					// whose whole text equals that name.
 					if(iCount < iTotalCount)
 					{
-						if((iIndex = m_listPreviliges.FindString(objRInfo.arrPrivileges[iCount].bstrEntityName))>=0)
+						if((iIndex = m_listPreviliges.FindStringExact(objRInfo.arrPrivileges[iCount].bstrEntityName))>=0)
 						{
 							m_listPreviliges.SetItemCheckState(iIndex, CheckState.Checked);
 						}
