@@ -317,7 +317,7 @@ namespace User_Management_Screens
 			// 
 			// m_chkBoxSubscribe
 			// 
-			this.m_chkBoxSubscribe.Location = new System.Drawing.Point(16, 72);
+			this.m_chkBoxSubscribe.Location = new System.Drawing.Point(16, 96);
 			this.m_chkBoxSubscribe.Name = "m_chkBoxSubscribe";
 			this.m_chkBoxSubscribe.Size = new System.Drawing.Size(80, 24);
 			this.m_chkBoxSubscribe.TabIndex = 3;
@@ -1347,6 +1347,8 @@ namespace User_Management_Screens
 								objDecodeRecList.Add(stTFInfo);
 								
 								break;
+							default:
+								throw new FormatException("Unknown privilege record type " + bytRecordType.ToString());
 						}//End switch
 					}//End while
 				}
