@@ -56,11 +56,11 @@ namespace UserManagement
 						objOrg = new Organization();
 						//Set Values to Organization object
 						objOrg.Id = myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Id));
-						// GetString throws on database NULL values. One row with a NULL name,
-						// address or description makes the whole listing fail, not just that row.
+						// GetString throws on database NULL values. One row with a NULL name or
+						// address makes the whole listing fail, not just that row.
 						objOrg.Name = myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Name));
 						objOrg.Address = myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Address));
-						objOrg.Description = myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Desc));
+						objOrg.Description = myDataReader.IsDBNull(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Desc)) ? null : myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Desc));
 						//Add Organization object in arrOrganizations
 						arrOrganizations.Add(objOrg);
 					}//end of while
@@ -513,10 +513,9 @@ namespace UserManagement
 					objOrganization.Id = myDataReader.GetInt32(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Id));
 					objOrganization.Name = myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Name));
 					objOrganization.Address = myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Address));
-					// GetString throws on a database NULL. An organization row with a NULL
-					// description therefore cannot be loaded through this path, even though the
-					// Organization type allows a null Description.
-					objOrganization.Description = myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Desc));
+					// A database NULL description is loaded as a null Description, which the
+					// Organization type allows.
+					objOrganization.Description = myDataReader.IsDBNull(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Desc)) ? null : myDataReader.GetString(myDataReader.GetOrdinal(LoadPropertiesFromFile.strOrg_Table_Org_Desc));
 				}//end of if
 				else
 				{

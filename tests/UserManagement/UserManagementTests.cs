@@ -226,5 +226,23 @@ namespace Tests.UserManagement
             Assert.Empty(objOrgDao.GetDepartments(iOrg));
             Assert.DoesNotContain(objOrgDao.AllOrganizations.ToArray(), o => ((Organization)o).Id == iOrg);
         }
+
+        [Fact]
+        public void OrganisationsAndResourcesWithoutDescriptionAreListedAndLoaded()
+        {
+            OrganizationManagerMssqlDao objOrgDao = new OrganizationManagerMssqlDao();
+            int iOrg = objOrgDao.Add(new Organization("Depot" + m_strTag, "Quay side", null));
+            int iResource = new ResourceManagerMssqlDao().Add(new Resource("Repeater" + m_strTag, 1, iOrg, null));
+            try
+            {
+                Assert.Contains(objOrgDao.AllOrganizations.ToArray(), o => ((Organization)o).Id == iOrg);
+                Assert.Null(objOrgDao.GetOrganization(iOrg).Description);
+                Assert.Null(new ResourceManagerMssqlDao().GetResource(iResource).Description);
+            }
+            finally
+            {
+                objOrgDao.Delete(iOrg);
+            }
+        }
     }
 }
