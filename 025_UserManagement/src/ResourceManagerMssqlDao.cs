@@ -178,9 +178,17 @@ namespace UserManagement
             {
                 try
                 {
-                    // Commit goes through the command's transaction. If committing or cleanup
-                    // throws, the transaction is rolled back instead.
-                    DBAccess.Commit(objCmd);
+                    // Commit goes through the command's transaction only when the resource was
+                    // deleted, otherwise it is rolled back. If committing or cleanup throws, the
+                    // transaction is rolled back instead.
+                    if (bDeleted)
+                    {
+                        DBAccess.Commit(objCmd);
+                    }
+                    else
+                    {
+                        DBAccess.RollBack(objCmd);
+                    }
                     // Cleanup the resources
                     GlobalMethods.Cleanup(objCmd);
                 }
@@ -311,7 +319,7 @@ namespace UserManagement
                     objRes.Name = objDR.GetString(objDR.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Resource_Name));
                     objRes.Priority = objDR.GetInt32(objDR.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Priority));
                     objRes.OrganizationId = objDR.GetInt32(objDR.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Org_Id));
-                    objRes.Description = objDR.GetString(objDR.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Desc));
+                    objRes.Description = objDR.IsDBNull(objDR.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Desc)) ? null : objDR.GetString(objDR.GetOrdinal(LoadPropertiesFromFile.strResource_Table_Desc));
                 }
                 else
                 {
@@ -381,7 +389,7 @@ namespace UserManagement
                 // Privilege objects are loaded after the reader is closed.
                 while (objDR.Read())
                 {
-                    objTmpArrLst.Add(Convert.ToInt32(objDR[LoadPropertiesFromFile.strRole_Privilege_Table_PrivilegeId]));
+                    objTmpArrLst.Add(Convert.ToInt32(objDR[LoadPropertiesFromFile.strResource_Privilege_Table_Privilege_Id]));
                 }
             }
             catch (UserManagementException excpUM)
