@@ -192,10 +192,17 @@ namespace UserManagement
 			{
 				try
 				{
-					// The commit runs in finally, so it is attempted on both the success and the
-					// failure paths. A rollback happens only if the commit or cleanup itself
-					// throws.
-					DBAccess.Commit(command);
+					// The commit runs in finally only when all deletes succeeded; otherwise the
+					// transaction is rolled back. A rollback also happens if the commit or cleanup
+					// itself throws.
+					if (bRetVal)
+					{
+						DBAccess.Commit(command);
+					}
+					else
+					{
+						DBAccess.RollBack(command);
+					}
 					GlobalMethods.Cleanup(command);
 				}
 				catch (Exception e)
