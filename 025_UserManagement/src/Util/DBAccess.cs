@@ -101,6 +101,7 @@ namespace UserManagement.Util {
 				// Checks to see if the connection available
 				if (Connection != null) {
 					Connection.Close();
+					Connection = null;
 				} // End of inner-if
 			} catch (Exception objException) {
 				// If there are any exceptions in closing the connection
