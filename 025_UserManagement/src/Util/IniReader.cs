@@ -57,7 +57,11 @@ namespace UserManagement.Util {
 						} // End of if
 					} // End of if-else
 						// Checking for the existence of the key in the file
-					if ((iStartPos = strFileData.IndexOf("\n" + strKey)) != -1) {
+					iStartPos = strFileData.IndexOf("\n" + strKey);
+					while (iStartPos != -1 && iStartPos + 1 + strKey.Length < strFileData.Length && "=: \t".IndexOf(strFileData[iStartPos + 1 + strKey.Length]) == -1) {
+						iStartPos = strFileData.IndexOf("\n" + strKey, iStartPos + 1);
+					}
+					if (iStartPos != -1) {
 						Int32 iEndPos = strFileData.IndexOf('\n', iStartPos + 1);
 						if (iEndPos == -1) {
 							// If it is the last key then just extracting the data
@@ -69,9 +73,10 @@ namespace UserManagement.Util {
 					} // End of if
 						// Extracting the value for the key
 					if (strFileData != null) {
+						strFileData = strFileData.TrimStart(' ', '\t');
 						if (strFileData[0] == '=' || strFileData[0] == ':') {
 							// Extracting the value for the property key
-							strRetValue = strFileData.Substring(1);
+							strRetValue = strFileData.Substring(1).Trim();
 						} // End of inner-if
 					} // End of if
 				} catch (Exception) { } // End of Try-Catch block
