@@ -694,7 +694,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                             {
                                 Thread.Sleep(TIMEDELAY);
                                 enmResult = ReceiveData(out packet);
-                                if (enmResult == EResult.OK)
+                                // Other packets on the port (a scan's replies) are read past.
+                                if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
                                 {
                                     break;
                                 }
@@ -705,8 +706,11 @@ namespace Honeywell.WirelessTool.WirelessComm
                             }
 
                             // A reply other than AUTHENTICATE_NODE_REPLY, or one with an empty
-                            // payload, leaves the result OK from the receive even though the login
-                            // was not confirmed.
+                            // payload, counts as a failed login.
+                            if (enmResult == EResult.OK && (packet.MessageType != MessageType.AUTHENTICATE_NODE_REPLY || packet.Payload == null || packet.Payload.Length == 0))
+                            {
+                                enmResult = EResult.E_FAIL;
+                            }
                             if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
                             {
                                 if (packet.Payload != null && packet.Payload.Length > 0)
@@ -1153,8 +1157,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 #region Parsing the response of the packets
 
                 // Scans the whole response once, cutting it into frames delimited by '{' and '}'.
-                // iLength counts bytes since the last emitted frame, so it includes both
-                // delimiters; a frame of n payload bytes has iLength n + 2 when its end is
+                // iLength counts bytes since the opening '{' of the current frame, so it includes
+                // both delimiters; a frame of n payload bytes has iLength n + 2 when its end is
                 // detected.
                 for (int i = iEndIndex + 1; i < byteResponse.Length; i++)
                 {
@@ -1172,12 +1176,14 @@ namespace Honeywell.WirelessTool.WirelessComm
                             if (i == 0)
                             {
                                 iStartIndex = i;
+                                iLength = 1;
                                 bAppendToPayload = false;
                             }
                             //## for other pkt 
                             else if (i > 0 && byteResponse[i - 1] == (byte)'}')
                             {
                                 iStartIndex = i;
+                                iLength = 1;
                                 bAppendToPayload = false;
                             }
                             else if (i > 4 && byteResponse[i - 1] == 235 && byteResponse[i - 2] == 235 && byteResponse[i - 3] == (byte)'}')
@@ -1216,8 +1222,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                         try
                         {
                             // Lengths 0 to 2 mean an empty frame such as '{}' or a stray delimiter
-                            // and produce no packet. iLength is not reset on those paths, so their
-                            // bytes count toward the next frame.
+                            // and produce no packet. iLength restarts at the next accepted '{', so
+                            // their bytes do not count toward the next frame.
                             switch (iLength)
                             {
                                 //## In case of '}0000}' frame from Local
@@ -2315,8 +2321,8 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                 m_enmCommState = CommState.Idle;
                 // An OK reply with an empty payload raises "no devices" and is then still passed
-                // on as data. A null payload here throws and is not caught in this thread.
-                if (enmResult == EResult.OK && packet.Payload.Length == 0)
+                // on as data. A null payload is treated like an empty one.
+                if (enmResult == EResult.OK && (packet.Payload == null || packet.Payload.Length == 0))
                 {
                     RaiseErrorOccuredEvent(CommStrings.E_NO_DEVICES_FOUND);
                 }

@@ -173,6 +173,24 @@ namespace Tests.Comm
         }
 
         [Fact]
+        public void Frames_AfterAnEmptyFrame_AreCutAtTheirBraces()
+        {
+            List<WirelessPacket> packets;
+            byte[] record = NodeFrame(MessageType.NETWORK_OPERATION_REQUEST, 1);
+            m_device.NextReply = CraftedDeviceFixture.Message(Ack, new byte[0], record);
+            Assert.Equal(EResult.OK, m_device.Comm.OpenPort());
+            try
+            {
+                m_device.Comm.SendPacket(Packet(MessageType.NETWORK_OPERATION_REQUEST), 300, 20, 0, out packets, DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST);
+            }
+            finally
+            {
+                m_device.Comm.ClosePort();
+            }
+            Assert.Equal(record, packets[1].Payload);
+        }
+
+        [Fact]
         public void Command_AckWithWrongCheckByteOrNak_IsRejected()
         {
             Assert.Equal(EResult.OK, m_device.Comm.OpenPort());
