@@ -344,8 +344,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                     uint unsignedSerialNo = BitConverter.ToUInt32(serialNo, 0);
                     packet.SerialNo = unsignedSerialNo.ToString();
                     // The payload length comes from byte 6 and is not compared with the buffer
-                    // size. If the buffer is short, the exception is swallowed and the partly
-                    // filled packet is returned.
+                    // size. If the buffer is short, null is returned.
                     packet.Payload = new byte[(int)data[index++]];//payload length
                     int intpayloadlength = packet.Payload.Length;
                     for (int i = 0; i < intpayloadlength; i++)
@@ -356,7 +355,7 @@ namespace Honeywell.WirelessTool.WirelessComm
             }
             catch
             {
-
+                packet = null;
             }
 
             return packet;
@@ -403,6 +402,7 @@ namespace Honeywell.WirelessTool.WirelessComm
             }
             catch (Exception ex)
             {
+                packet = null;
                
             }
 
@@ -449,6 +449,7 @@ namespace Honeywell.WirelessTool.WirelessComm
             }
             catch (Exception ex)
             {
+                packet = null;
                 
             }
 
