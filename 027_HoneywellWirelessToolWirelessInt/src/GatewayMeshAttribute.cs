@@ -130,10 +130,12 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
                     // not catch it.
                     Version ver = new Version(value);
                     // Only versions 3.0 and above get the suffix, for example "3.1" with build
-                    // "42" becomes "3.1.42". Below 3.0, with a build number present, the stored
-                    // value is left unchanged.
+                    // "42" becomes "3.1.42". Below 3.0 the value is stored without the
+                    // suffix.
                     if (ver.CompareTo(new Version("3.0")) >= 0)
                         softwareVersion=value+"."+RFApplicationBuildNumber;       
+                    else
+                        softwareVersion = value;
                 }
                 else
                 {
@@ -157,6 +159,8 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
                     Version ver = new Version(value);
                     if (ver.CompareTo(new Version("3.0")) >= 0)
                         slcFirmwareVersion = value + "." + SLCApplicationBuildNumber;
+                    else
+                        slcFirmwareVersion = value;
                 }
                 else
                 {
