@@ -322,9 +322,9 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
                         // false.
                         AdvancedPrecomDetails apd = (AdvancedPrecomDetails)obj;
                         bis_Equal &= (this.iNumberofDevice == apd.iNumberofDevice);
-                        // iBatteryLifeTime and iTransmitStartTicks are not compared, so two values
-                        // that differ only there count as equal even though ToString tells them
-                        // apart.
+                        // Every field that ToString writes is compared, including iBatteryLifeTime
+                        // and iTransmitStartTicks.
+                        bis_Equal &= (this.iBatteryLifeTime == apd.iBatteryLifeTime);
                         bis_Equal &= (this.iLatencyTime == apd.iLatencyTime);                        
                         bis_Equal &= (this.iSuperFrameDuration == apd.iSuperFrameDuration);
                         bis_Equal &= (this.iSlotDuration == apd.iSlotDuration);
@@ -339,6 +339,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
                         bis_Equal &= (this.iStartRespPhaseticks == apd.iStartRespPhaseticks);
                         bis_Equal &= (this.iNotUsed == apd.iNotUsed);
                         bis_Equal &= (this.iMaxPacketSize == apd.iMaxPacketSize);                        
+                        bis_Equal &= (this.iTransmitStartTicks == apd.iTransmitStartTicks);
                         bis_Equal &= (this.iReceivedStartTicks == apd.iReceivedStartTicks);
                         bis_Equal &= (this.iNormalModeSlotProcessingDuration == apd.iNormalModeSlotProcessingDuration);
                         bis_Equal &= (this.iMaxEncryptDur_305Ticks == apd.iMaxEncryptDur_305Ticks);
