@@ -59,9 +59,11 @@ namespace Honeywell.PCTools.Diagnostics.PAL.DeviceToolTip
             int height = (int)Math.Round(this.tooltipContent.Height);
             int width = (int)Math.Round(this.tooltipContent.Width);
             // The panel is rendered again on every paint, so its current state is shown.
-            DrawingBitmap jpeg = this.ExportToJpeg(this.tooltipContent);
-            // DrawImage scales the bitmap into the rounded panel size.
-            graphics.DrawImage(jpeg, 0, 0, width, height);
+            using (DrawingBitmap jpeg = this.ExportToJpeg(this.tooltipContent))
+            {
+                // DrawImage scales the bitmap into the rounded panel size.
+                graphics.DrawImage(jpeg, 0, 0, width, height);
+            }
         }
 
         public DrawingBitmap ExportToJpeg(System.Windows.Controls.Control advControl)
