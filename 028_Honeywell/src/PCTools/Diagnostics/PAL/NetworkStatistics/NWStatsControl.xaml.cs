@@ -355,7 +355,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics
                                 parent2SLCInfo.PropertyValue = NA;
                             }
                             parent2RSSIValue.PropertyValue = FindValue(deviceData_OfSelectedDevice, ControlStrings.CURRENT_RSSI_FRM + " " + ControlStrings.PARENT + " 2"); //RSSI Parent 2
-                            if (parent1RSSIValue.PropertyValue != NA)
+                            if (!string.IsNullOrEmpty(parent1RSSIValue.PropertyValue) && parent1RSSIValue.PropertyValue != NA)
                             {
                                 // The RSSI attribute holds the size of the value without its sign.
                                 // The minus sign and unit are added here, so "72" is shown as "-72
@@ -368,7 +368,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics
                                 int minRSSIValue = int.Parse(FindValue(deviceData_OfSelectedDevice, ControlStrings.MIN_RSSI_FRM_P + " " + ControlStrings.PARENT + " 1"));
                                 parent1RSSIValue.PropertyDesc = ConstructMinRSSIString(minRSSIValue);
                             }
-                            if (parent2RSSIValue.PropertyValue != NA)
+                            if (!string.IsNullOrEmpty(parent2RSSIValue.PropertyValue) && parent2RSSIValue.PropertyValue != NA)
                             {
                                 parent2RSSIValue.PropertyValue = parent2RSSIValue.PropertyValue.Insert(0, "-");
                                 parent2RSSIValue.PropertyValue += " dbm";
@@ -550,8 +550,8 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics
         }
 
         /// <summary>
-        /// This setter marks the data as limited and then runs the full GatewayData setter with the
-        /// same value.
+        /// This setter runs the full GatewayData setter with the same value and then marks the
+        /// data as limited.
         /// </summary>
         public GatewayData LimitedGatewayData
         {
@@ -561,9 +561,9 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics
             }
             set
             {
-                limitedData = true;
                 this.limitedGatewayData = value;
                 this.GatewayData = value;
+                limitedData = true;
             }
         }
 
