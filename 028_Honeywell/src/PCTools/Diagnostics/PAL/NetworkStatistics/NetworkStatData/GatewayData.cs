@@ -247,8 +247,10 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
 
             // The firmware version decides below whether the extra counters and the mesh-to-mesh
             // section appear. new Version throws on an empty or malformed string. That exception
-            // is not caught here, so it escapes UpdateStatGrouping before any group is added.
+            // is caught here and leaves sFirmwareVer null, which hides the version-gated content.
             Version sFirmwareVer = null;
+            try
+            {
             if (WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator != null && WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator != null)
                 if (WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator == null)
                     sFirmwareVer = new Version(WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.sofwareVersion);
@@ -260,6 +262,11 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
             else
             {
                 sFirmwareVer = new Version(WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.sofwareVersion);
+            }
+            }
+            catch (Exception)
+            {
+                sFirmwareVer = null;
             }
             try
             {
@@ -293,7 +300,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
                     lstStatsCount.Add(new FunctionalStatisticsCount() { FunctionalStatisticsCount_PropertyName = "Power Fail Recovery", FunctionalStatisticsCount_PropertyValue = WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.powerFailRecoveryCount, FunctionalStatisticsCount_PropertyValidationError = NetworkStatsValidationError.NONE, FunctionalStatisticsCount_PropertyTooltip = "" });
                     lstStatsCount.Add(new FunctionalStatisticsCount() { FunctionalStatisticsCount_PropertyName = "Power Fail Detection", FunctionalStatisticsCount_PropertyValue = WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.powerFailDetectionCount, FunctionalStatisticsCount_PropertyValidationError = NetworkStatsValidationError.NONE, FunctionalStatisticsCount_PropertyTooltip = "" });
                 }
-                else if (sFirmwareVer.CompareTo(new Version("3.0")) >= 0)
+                else if (sFirmwareVer != null && sFirmwareVer.CompareTo(new Version("3.0")) >= 0)
                 {
                     lstStatsCount.Add(new FunctionalStatisticsCount() { FunctionalStatisticsCount_PropertyName = "Power Fail Recovery", FunctionalStatisticsCount_PropertyValue = WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.powerFailRecoveryCount, FunctionalStatisticsCount_PropertyValidationError = NetworkStatsValidationError.NONE, FunctionalStatisticsCount_PropertyTooltip = "" });
                     lstStatsCount.Add(new FunctionalStatisticsCount() { FunctionalStatisticsCount_PropertyName = "Power Fail Detection", FunctionalStatisticsCount_PropertyValue = WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.nStatData.powerFailDetectionCount, FunctionalStatisticsCount_PropertyValidationError = NetworkStatsValidationError.NONE, FunctionalStatisticsCount_PropertyTooltip = "" });
@@ -370,7 +377,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
             try
             {
                 // The mesh-to-mesh section is built only for firmware 3.0 or later.
-                if (sFirmwareVer.CompareTo(new Version("3.0")) >= 0)
+                if (sFirmwareVer != null && sFirmwareVer.CompareTo(new Version("3.0")) >= 0)
                 {
                     string strMmsync = string.Empty;
 
@@ -607,6 +614,7 @@ namespace Honeywell.PCTools.Diagnostics.PAL.NetworkStatistics.NetworkStatData
 
                     var attMeshToMeshInfo = new MeshToMeshControl();
                     attMeshToMeshInfo.Source = lstMeshToMeshInfo;
+                    NetworkStatGroups.Add(new NetworkStatGroup { Header = "Mesh to Mesh Info", Content = attMeshToMeshInfo });
                 }
             }
             catch (Exception) { }
