@@ -44,6 +44,59 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
+        /// Job 8: a reply of two survey packets for one device keeps one value a channel, the
+        /// second packet's, as it does for the other fields.
+        /// </summary>
+        [Fact]
+        public void ParseSurveyData_TwoPackets_KeepOneValueAChannel()
+        {
+            int nChannels = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.IMAXChannels;
+            List<WirelessPacket> lstPackets = new List<WirelessPacket>();
+            for (int k = 1; k <= 2; k++)
+            {
+                byte[] payload = new byte[16 + nChannels + nChannels + 1];
+                payload[0] = 12;
+                payload[5] = 1;
+                payload[15] = 1;
+                payload[16] = (byte)(10 * k);                       // RF value of channel 1
+                WirelessPacket packet = new WirelessPacket();
+                packet.Payload = payload;
+                lstPackets.Add(packet);
+            }
+            bool bIsFirstDevice = false;
+
+            Site_Survey_Manager record = new SiteSurveyManager().parseSurveyData(lstPackets, ref bIsFirstDevice);
+
+            Assert.Equal(nChannels, record.rFChannels.Count);
+            Assert.Equal(nChannels, record.noiseRFChannels.Count);
+            Assert.Equal("20", record.rFChannels[0]);
+        }
+
+        /// <summary>
+        /// Job 8: only a channel where a surveyed device reads 0 is marked unusable; the channels
+        /// after it stay usable.
+        /// </summary>
+        [Fact]
+        public void GetChannelsForPrile_MarksOnlyTheChannelThatReadsZero()
+        {
+            int nChannels = Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.IMAXChannels;
+            Site_Survey_Manager device = new Site_Survey_Manager();
+            device.rFChannels = new List<string>();
+            for (int i = 0; i < nChannels; i++)
+            {
+                device.rFChannels.Add(i == 0 ? "0" : "70");
+            }
+            SiteSurveyBlob blob = new SiteSurveyBlob();
+            blob.sBlobManager.Add(device);
+
+            bool[] bUsable = new SiteSurveyManager().getChannelsForPrile(blob);
+
+            Assert.False(bUsable[0]);
+            Assert.True(bUsable[1]);
+            Assert.True(bUsable[nChannels - 1]);
+        }
+
+        /// <summary>
         /// Job 3: a history record of an interference-mode entry is decoded by the event manager
         /// into its status, the number of devices and one SLC field per device.
         /// </summary>

@@ -136,10 +136,9 @@ namespace Honeywell.PCTools.SiteSurvey.BAL
                                 if(isFirstDeviceSerial != null)
                                 if (isLinkAddressOfFirstDevice(isFirstDeviceSerial))   /// If LinkAddress is of the first device
                                { 
-                                   // The count check is on the packet list, not the payload
-                                   // length, even though payload bytes 7 and 8 are the ones read
-                                   // next.
-                                   if (lstSurevyPackets.Count > ToolFramework.Constants.Eight)
+                                   // The count check is on the payload length, since payload
+                                   // bytes 7 and 8 are the ones read next.
+                                   if (lstSurevyPackets[iCnt].Payload.Count() > ToolFramework.Constants.Eight)
                                    {
                                         int isLinkBetweenFirstDeviceAndUIM = Convert.ToInt32(lstSurevyPackets[iCnt].Payload[ToolFramework.Constants.Seven]);
                                         int isRFLinkBetweenFirstDeviceAndUIM = Convert.ToInt32(lstSurevyPackets[iCnt].Payload[ToolFramework.Constants.Eight]);
@@ -217,6 +216,8 @@ namespace Honeywell.PCTools.SiteSurvey.BAL
                         // After the flag come IMAXChannels per-channel RF values, then
                         // IMAXChannels noise values, then one noise-floor byte; a payload shorter
                         // than that throws, and the whole parse returns null.
+                        surveyManager.rFChannels = new List<string>();
+                        surveyManager.noiseRFChannels = new List<string>();
                         for (int iRemainingPayLoad = 0; iRemainingPayLoad < WirelessPlugin.IMAXChannels; iRemainingPayLoad++)
                         {
                             if (surveyManager.rFChannels == null)
@@ -348,6 +349,7 @@ namespace Honeywell.PCTools.SiteSurvey.BAL
                     for (int i = 0; i < WirelessPlugin.IMAXChannels; i++)
                     {
                         Data.Clear();
+                        SelectedChannel.Clear();
                         foreach (Site_Survey_Manager surveyManager in objSiteSurveyBlob.sBlobManager)
                         {
                             // An empty rFChannels list is skipped, but a shorter non-empty list
@@ -360,9 +362,8 @@ namespace Honeywell.PCTools.SiteSurvey.BAL
                                 }
                                 else
                                 {
-                                    // SelectedChannel is never cleared inside the loop, so once
-                                    // any device reports a zero, every later channel is added as
-                                    // well.
+                                    // SelectedChannel is cleared for each channel, so only a
+                                    // channel where some device reports a zero is added.
                                     SelectedChannel.Add(Convert.ToInt32(surveyManager.rFChannels[i]));
                                 }
                             }
