@@ -20,7 +20,7 @@ namespace ToolFramework
         private static extern IntPtr SendMessage(IntPtr hWnd, int msg, IntPtr wParam, int lParam);
 
         /// <summary>
-        /// Not referenced in the code shown; only the window-print message and flag are sent below.
+        /// Not referenced in the code shown; only the window-print message and flags are sent below.
         /// </summary>
         private const int WM_SETREDRAW = 0xB;
 
@@ -93,7 +93,7 @@ namespace ToolFramework
                 IntPtr hdcControlImg = objGraphics.GetHdc();
 
                 //Perform the control capture
-                SendMessage(objUserControl.Handle, 0x0318, hdcControlImg, 0x0008);
+                SendMessage(objUserControl.Handle, 0x0317, hdcControlImg, 0x0008 | 0x0004 | 0x0010);
 
                 //Free the references and Resources
                 objGraphics.ReleaseHdc(hdcControlImg);
