@@ -21,6 +21,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
     {
         string strNumberOfSlotsText = "Number of Slots";
         int nNumberOfItemsPerSet = 5;
+        private int nHistoryRecordOffset = 0;
         public DateTime gatewayDateTime;
 
         public static Dictionary<string, string> indexToSlcAddressMapping = new Dictionary<string, string>();
@@ -42,11 +43,12 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     // XmlResolver is null so the definition file never fetches an external DTD or
                     // entity while loading; the file is read once and cached for the life of this
                     // instance.
-                    m_xmlDocument = new XmlDocument();
-                    m_xmlDocument.XmlResolver = null;
+                    XmlDocument xmlDocument = new XmlDocument();
+                    xmlDocument.XmlResolver = null;
 
                     //Load EventManament file
-                    m_xmlDocument.Load(Application.StartupPath + "/EventManagment.xml");
+                    xmlDocument.Load(Application.StartupPath + "/EventManagment.xml");
+                    m_xmlDocument = xmlDocument;
 
                 }
                 return m_xmlDocument;
@@ -163,11 +165,11 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     {
                         // Any parse failure removes the record from the output and shifts the
                         // index mapping, the same as a record that fails validation.
-                        CorrectHistoryDisplay(nIndex);
+                        CorrectHistoryDisplay(nHistoryRecordOffset + nIndex);
                         continue;
                     }
                 }
-                CorrectHistoryDisplay(nIndex);
+                CorrectHistoryDisplay(nHistoryRecordOffset + nIndex);
             }
             return lstEvents;
         }
@@ -737,6 +739,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
             EventCommandXMLFields objEventCommandXMLFields;
             foreach (byte[] Bytearr in lstReadBytes)
             {
+                // Loaded outside the try so that a missing or malformed definitions file reaches the caller.
+                XmlDocument xmlDefinitions = m_XmlDocument;
                 try
                 {
                     objEventCommandContent = new EventCommandContent();
@@ -769,8 +773,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
             }
 
             List<EventEntities> listOfEvents = new List<EventEntities>();
+            int nRecordIndex = -1;
             foreach (byte[] bytearr in lstEventBytes)
             {
+                nRecordIndex++;
                 // Command 84 (Interference Mode) is built by hand instead of from the XML
                 // definition. Byte 1 equal to 1 means entry, byte 2 is the device count, bytes 3
                 // and 4 feed the SLC prefix, and the device SLCs start at byte 5.
@@ -814,6 +820,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     lstReadBytes.Add(bytearr);
 
                     List<EventCommandContent> lstEventCommandContent = GetXMLDefinition(lstReadBytes);
+                    nHistoryRecordOffset = nRecordIndex;
                     List<EventEntities> lstEvents = GetEventsDisplayInfo(lstEventCommandContent);
                     listOfEvents.AddRange(lstEvents);
 
