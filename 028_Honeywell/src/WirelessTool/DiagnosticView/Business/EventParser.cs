@@ -1316,9 +1316,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 }
                 else
                 {
-                    // This loop runs from lowerBound to upperBound inclusive, which is count + 1
-                    // passes. For example, a count of 3 gives passes 47 to 50.
-                    for (int loopIndex = lowerBound; loopIndex <= upperBound; loopIndex++)
+                    // This loop runs from lowerBound + 1 to upperBound inclusive, which is count
+                    // passes. For example, a count of 3 gives passes 48 to 50.
+                    for (int loopIndex = lowerBound + 1; loopIndex <= upperBound; loopIndex++)
                     {
                         UpdateLoopCounter(loopIndex.ToString());
                         for (int itrStatements = 1; itrStatements < strStatements.Count - 1; itrStatements++)
