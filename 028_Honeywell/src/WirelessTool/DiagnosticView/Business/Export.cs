@@ -553,10 +553,13 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 int maxLength = 55;
                 if( ToolGlobals.strLocation != null )
                 {
-                    // A non-empty location of 55 characters or fewer falls through all branches,
-                    // so no location row is written for it.
+                    // A non-empty location of 55 characters or fewer is written on a single row.
                     if( ToolGlobals.strLocation != "" )
                     {
+                        if( ToolGlobals.strLocation.Length <= maxLength )
+                        {
+                            worksheet.Cells[rowCol++, 1] = strLocation + " : " + ToolGlobals.strLocation;
+                        }
                         // The location is split into 55-character rows. For example, 120
                         // characters give 2 full rows plus a 10-character row. Only the first row
                         // carries the "Location/Description" label.
@@ -613,9 +616,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 ( worksheet.Range["A1", "E5"] as Range ).Font.Bold = true;
                 #region Save content in a new Excel file.
                 worksheet.Name = "History Events";
-                SaveAndClose( strFileName );
+                iresult = SaveAndClose( strFileName );
                 #endregion
-                return 0;
+                return iresult;
             }
             catch( Exception )
             {
@@ -776,11 +779,6 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 worksheet.Cells[count, col1] = nStatData.dataPacketsRecieved;
                 worksheet.Cells[count++, col2] = "Device Messages to Gateway";
 
-                worksheet.Cells[count++,col2] = "False RSSI Detection";
-
-                worksheet.Cells[count, col1] = nStatData.slotTimeExceeded;
-                worksheet.Cells[count++, col2] = ControlStrings.SLOT_TIME_EXCEED;
-
                 if( nStatData.falseRSSIDetected.Equals( "65535" ) )
                 {
                     worksheet.Cells[count, col1] = "NA";
@@ -789,6 +787,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 {
                     worksheet.Cells[count, col1] = nStatData.falseRSSIDetected;
                 }
+                worksheet.Cells[count++,col2] = "False RSSI Detection";
+
+                worksheet.Cells[count, col1] = nStatData.slotTimeExceeded;
+                worksheet.Cells[count++, col2] = ControlStrings.SLOT_TIME_EXCEED;
 
                 //Power Fail Recovery Count	=	Table Location D40 to 48 = sum of 10 bytes
                 // Power Fail Detection Count =Table	Location D32 to 40 = sum of 8 bytes
@@ -1764,9 +1766,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 }
                 #endregion
                 #region Save content in a new Excel file.
-                SaveAndClose( strFileName );
+                iresult = SaveAndClose( strFileName );
                 #endregion
-                return 0;
+                return iresult;
             }
             catch( Exception )
             {
@@ -2070,6 +2072,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 {
                     if( ToolGlobals.strLocation != "" )
                     {
+                        if( ToolGlobals.strLocation.Length <= maxLength )
+                        {
+                            worksheet.Cells[row++, 1] = strLocation + " : " + ToolGlobals.strLocation;
+                        }
                         if( ToolGlobals.strLocation.Length > 55 )
                         {
                             int iindexCount = ToolGlobals.strLocation.Length / maxLength;
@@ -2432,6 +2438,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 {
                     if( ToolGlobals.strLocation != "" )
                     {
+                        if( ToolGlobals.strLocation.Length <= maxLength )
+                        {
+                            worksheet.Cells[rowCol++, 1] = strLocation + " : " + ToolGlobals.strLocation;
+                        }
                         if( ToolGlobals.strLocation.Length > maxLength )
                         {
                             int iindexCount = ToolGlobals.strLocation.Length / maxLength;
@@ -2490,9 +2500,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
 
                 #region Save content in a new Excel file.
-                SaveAndClose( strFileName );
+                iresult = SaveAndClose( strFileName );
                 #endregion
-                return 0;
+                return iresult;
             }
             catch( Exception )
             {
@@ -2703,8 +2713,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
            
                 foreach( Honeywell.WirelessTool.WirelessPlugin.SiteSurvey.BAL.Site_Survey_Manager objSS in lstSurevyDataComplete )
                 {
-                    // Site survey thresholds: above 80 counts as excellent, 56–80 as good, and 55
-                    // or below as poor. Values 0 and 255 carry no reading and are excluded.
+                    // Site survey thresholds: a lower RSSI is a stronger link, so 55 or below is
+                    // excellent (counted in poorSig), 56–80 good, and above 80 poor (counted in
+                    // iGoodSig). Values 0 and 255 carry no reading and are excluded.
                     if( objSS.rSSIValue.Length != 0 )
                     {
                         sigStrength = Convert.ToInt32( objSS.rSSIValue );
@@ -2809,6 +2820,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 {
                     if( ToolGlobals.strLocation != "" )
                     {
+                        if( ToolGlobals.strLocation.Length <= maxLength )
+                        {
+                            worksheet.Cells[rowCol++, 1] = strLocation + " : " + ToolGlobals.strLocation;
+                        }
                         if( ToolGlobals.strLocation.Length > maxLength )
                         {
                             int iindexCount = ToolGlobals.strLocation.Length / maxLength;
@@ -3203,6 +3218,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     {
                         if( ToolGlobals.strLocation != "" )
                         {
+                            if( ToolGlobals.strLocation.Length <= maxLength )
+                            {
+                                worksheet.Cells[rowCol++, 1] = strLocation + " : " + ToolGlobals.strLocation;
+                            }
                             if( ToolGlobals.strLocation.Length > maxLength )
                             {
                                 int iindexCount = ToolGlobals.strLocation.Length / maxLength;
@@ -3385,6 +3404,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                         {
                             if( lstSurevyDataComplete[sLocation].noiseRFChannels[i1].ToString() == "0" )
                             {
+                                i1++;
                                 continue;
                             }
                             worksheet.Cells[count, channelCol] = strChannel + ( i1 + 1 ).ToString();
@@ -3412,6 +3432,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     {
                         if( ToolGlobals.strLocation != "" )
                         {
+                            if( ToolGlobals.strLocation.Length <= maxLength )
+                            {
+                                worksheet.Cells[rowCol++, 1] = strLocation + " : " + ToolGlobals.strLocation;
+                            }
                             if( ToolGlobals.strLocation.Length > maxLength )
                             {
                                 int iindexCount = ToolGlobals.strLocation.Length / maxLength;
@@ -3470,9 +3494,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     worksheet.Name = strTitle;
                 }//if( isBackgroundScanDataPresent == true )
                 #region Save content in a new Excel file.
-                SaveAndClose( strFileName );
+                iresult = SaveAndClose( strFileName );
                 #endregion
-                return 0;
+                return iresult;
             }
             catch( Exception )
             {
