@@ -758,7 +758,11 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 // full payload.
                 fillNetworkStatsMultipleGateways(ref nStatsData, bMultipleGateway);
 
-                cVersion = new Version(WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.strSoftwareVersion);
+                if (!string.IsNullOrEmpty(WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.strSoftwareVersion)
+                    && WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.strSoftwareVersion != "NA")
+                {
+                    cVersion = new Version(WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.strSoftwareVersion);
+                }
 
                 if (cVersion != null && cVersion.CompareTo(new Version("3.0")) >= 0)
                 {
