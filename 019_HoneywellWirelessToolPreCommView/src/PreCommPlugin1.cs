@@ -473,7 +473,7 @@ namespace Honeywell.WirelessTool.PreCommView
                                     nCntDir++;
                                     // Don't count for the Last back slash in the current path
                                     //  E.g: C:\Mft_0_0_0_42\bin\ -  C:\Mft_0_0_0_42\bin
-                                    if (strCurrentDirectory[nCntDir] != '\0')
+                                    if (nCntDir < nLenDir && strCurrentDirectory[nCntDir] != '\0')
                                         nCntBkDir++;
                                 }
                             }
@@ -833,9 +833,9 @@ namespace Honeywell.WirelessTool.PreCommView
         }
 
     /// <summary>
-    /// Label layout: the top two bits collapse to a single 0 or 1, which becomes the hundreds digit
+    /// Label layout: the top two bits form a value from 0 to 3, which becomes the hundreds digit
     /// of a prefix. Bits 24 to 29 (0 to 63) form the rest of the prefix, so the prefix ranges from
-    /// 0 to 163. The prefix is multiplied by 100000000 and the low 24 bits (at most 16777215) are
+    /// 0 to 363. The prefix is multiplied by 100000000 and the low 24 bits (at most 16777215) are
     /// added, so they never carry into the prefix and the label has at most 11 digits. Example:
     /// serial 1090519056 (0x41000010) has bit 30 set, bits 24-29 equal 1 and low bits equal 16,
     /// giving prefix 101 and label 10100000016.
@@ -849,11 +849,11 @@ namespace Honeywell.WirelessTool.PreCommView
             ushort u16Val_2_30_29 = 0;
             ushort u16Val_29_25 = 0;
             
-            // Bits 31 and 30 are ORed into the same bit, so either one being set gives 1.
-            u16Val_2_30_29 = (ushort)(((u32MACAddress & 0x40000000) >> 30) | ((u32MACAddress & 0x80000000) >> 31));
+            // Bit 30 gives 1 and bit 31 gives 2.
+            u16Val_2_30_29 = (ushort)(((u32MACAddress & 0x40000000) >> 30) | ((u32MACAddress & 0x80000000) >> 30));
             u16Val_29_25 = (byte)((u32MACAddress & 0x3F000000) >> 24);
             // Splitting into tens and units and then rejoining them leaves the value unchanged, so
-            // this equals top bit x 100 + bits 24-29.
+            // this equals top two bits x 100 + bits 24-29.
             u16Val_2_30_29 = (ushort)(u16Val_2_30_29 * 100 + ((u16Val_29_25 / 10) * 10) + (u16Val_29_25 % 10));
 
 
