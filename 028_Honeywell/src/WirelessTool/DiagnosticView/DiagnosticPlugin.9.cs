@@ -760,9 +760,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 UInt32 temp2 = 0;
                 UInt32 temp3 = 0;
 
-                // The bit taken from bit 31 lands in position 0 and the one from bit 30 in
-                // position 1, so temp is in 0..3. The order is the reverse of a plain shift by 30.
-                temp = (UInt32)(((u32MACAddress & 0x40000000) >> 30) | ((u32MACAddress & 0x80000000) >> 31)); /* temp b30b31  */
+                // Bit 30 lands in position 0 and bit 31 in position 1, so temp is in 0..3.
+                temp = (UInt32)(((u32MACAddress & 0x40000000) >> 30) | ((u32MACAddress & 0x80000000) >> 30)); /* temp b30b31  */
                 temp2 = (byte)((u32MACAddress & 0x3F000000) >> 24); /* temp 2 = b24b29  */
 
                 // The expression ((temp2 / 10) * 10) + (temp2 % 10) is just temp2 (0..63). So temp
