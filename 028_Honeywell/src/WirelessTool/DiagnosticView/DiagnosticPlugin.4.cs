@@ -1013,8 +1013,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private void AddScanResult(byte[] bytearrPayload)
         {
             // The payload must be a whole number of 6-byte records. Only the first byte of each
-            // record is stored. Because k steps by 6, k % 2 is always 0, so Type is always 1 and
-            // Status is always 100.
+            // record is stored. Type and Status alternate from record to record.
             if (bytearrPayload != null && bytearrPayload.Length % 6 == 0)
             {
                 for (int k = 0; k < bytearrPayload.Length; k = k + 6)
@@ -1022,8 +1021,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     dtScan.Rows.Add();
                     // Column 0 is a string column, so the byte is stored as its text.
                     dtScan.Rows[dtScan.Rows.Count - 1][0]= (byte)bytearrPayload[k];
-                    dtScan.Rows[dtScan.Rows.Count - 1][1] = (byte)(k % 2 == 0 ? 1 : 2);
-                    dtScan.Rows[dtScan.Rows.Count - 1][2] = (byte)(k % 2 == 0 ? 100 : 1);
+                    dtScan.Rows[dtScan.Rows.Count - 1][1] = (byte)((k / 6) % 2 == 0 ? 1 : 2);
+                    dtScan.Rows[dtScan.Rows.Count - 1][2] = (byte)((k / 6) % 2 == 0 ? 100 : 1);
                 }
             }
         }
