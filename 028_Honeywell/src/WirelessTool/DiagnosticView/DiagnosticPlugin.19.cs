@@ -939,13 +939,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 Entity entParent1 = lstNetworkTopologyEntities.Find(ent => ent.GetPropertyValue("SlotNumber") == newEntity.GetPropertyValue("ParentSlot1"));
                 if (entParent1 != null)
                 {
-                    DrawConnectionLine(newEntity, entParent1, byte.Parse(row[6].ToString()), ConnectionLineType.SOLID, row[6].ToString());
+                    DrawConnectionLine(newEntity, entParent1, byte.Parse(row[6].ToString() == string.Empty ? strHealthyRSSI : row[6].ToString()), ConnectionLineType.SOLID, row[6].ToString());
                 }
                 //Finding parent2 entity and connection lines
                 Entity entParent2 = lstNetworkTopologyEntities.Find(ent => ent.GetPropertyValue("SlotNumber") == newEntity.GetPropertyValue("ParentSlot2"));
                 if (entParent2 != null)
                 {
-                    DrawConnectionLine(newEntity, entParent2, byte.Parse(row[10].ToString()), ConnectionLineType.SOLID, row[10].ToString());
+                    DrawConnectionLine(newEntity, entParent2, byte.Parse(row[10].ToString() == string.Empty ? strHealthyRSSI : row[10].ToString()), ConnectionLineType.SOLID, row[10].ToString());
                 }
                 if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.DISCOVERY)
                 {
@@ -953,7 +953,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     Entity entParent3 = lstNetworkTopologyEntities.Find(ent => ent.GetPropertyValue("SlotNumber") == newEntity.GetPropertyValue("ParentSlot3"));
                     if (entParent3 != null)
                     {
-                        DrawConnectionLine(newEntity, entParent3, byte.Parse(row[14].ToString()), ConnectionLineType.SOLID, row[14].ToString());
+                        DrawConnectionLine(newEntity, entParent3, byte.Parse(row[14].ToString() == string.Empty ? strHealthyRSSI : row[14].ToString()), ConnectionLineType.SOLID, row[14].ToString());
                     }
                 }
             }
