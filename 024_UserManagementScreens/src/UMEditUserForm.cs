@@ -883,7 +883,7 @@ namespace User_Management_Screens
 			}
 			
 			// Only the first entry of m_stRoleID is used as the user's role.
-			int Position = m_combRole.FindString(objEditUserInfo.m_stRoleID[0].bstrEntityName);
+			int Position = m_combRole.FindStringExact(objEditUserInfo.m_stRoleID[0].bstrEntityName);
 			
 			m_oldRole = objEditUserInfo.m_stRoleID[0].bstrEntityName;
 			
