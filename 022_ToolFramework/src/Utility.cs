@@ -54,7 +54,7 @@ namespace ToolFramework
                 // colour.
                 gfx.FillRectangle(new SolidBrush(objUserControl.BackColor), 0, 0, objUserControl.Width, objUserControl.Height);
                 IntPtr hdc = gfx.GetHdc();
-                SendMessage(objUserControl.Handle, 792, hdc, 8);
+                SendMessage(objUserControl.Handle, 791, hdc, 8 | 4 | 16);
                 gfx.ReleaseHdc(hdc);
 
                 DeleteObject(memDC);
