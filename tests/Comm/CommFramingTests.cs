@@ -155,29 +155,25 @@ namespace Tests.Comm
         [Fact]
         public void Frames_AfterAnEbEbSeparator_AreCutAtTheirBraces()
         {
-            List<WirelessPacket> packets;
             byte[] record = NodeFrame(MessageType.NETWORK_OPERATION_REQUEST, 1);
             byte[] message = CraftedDeviceFixture.Message(Ack, record);
             // "}{" between the frames becomes "}\xEB\xEB{".
             m_device.NextReply = message.Take(Ack.Length + 2).Concat(new byte[] { 0xEB, 0xEB }).Concat(message.Skip(Ack.Length + 2)).ToArray();
-            Assert.Equal(EResult.OK, m_device.Comm.OpenPort());
-            try
-            {
-                m_device.Comm.SendPacket(Packet(MessageType.NETWORK_OPERATION_REQUEST), 300, 20, 0, out packets, DiagnosticParsing.NETWORK_FORM_DEVICE_REQUEST);
-            }
-            finally
-            {
-                m_device.Comm.ClosePort();
-            }
-            Assert.Equal(record, packets[1].Payload);
+            Assert.Equal(record, NetworkOperationReply()[1].Payload);
         }
 
         [Fact]
         public void Frames_AfterAnEmptyFrame_AreCutAtTheirBraces()
         {
-            List<WirelessPacket> packets;
             byte[] record = NodeFrame(MessageType.NETWORK_OPERATION_REQUEST, 1);
             m_device.NextReply = CraftedDeviceFixture.Message(Ack, new byte[0], record);
+            Assert.Equal(record, NetworkOperationReply()[1].Payload);
+        }
+
+        /// <summary>Sends a network operation request and returns the packets of the device's next reply.</summary>
+        private List<WirelessPacket> NetworkOperationReply()
+        {
+            List<WirelessPacket> packets;
             Assert.Equal(EResult.OK, m_device.Comm.OpenPort());
             try
             {
@@ -187,7 +183,7 @@ namespace Tests.Comm
             {
                 m_device.Comm.ClosePort();
             }
-            Assert.Equal(record, packets[1].Payload);
+            return packets;
         }
 
         [Fact]

@@ -193,25 +193,11 @@ namespace Tests.DXF
         [Fact]
         public void ExportWritesThePlanIntoTheDxfThatReadsBack()
         {
-            string dir = DXFImportTests.TempDir();
-            string background = Path.Combine(dir, "plan.dxf");
-            File.Copy(DXFImportTests.DataFile("plan.dxf"), background);
-            IToolInfrastructure infrastructure = Infrastructure();
-            Entity floor = Floor();
-            RulerControl ruler = OpenEditor(infrastructure, floor, background);
-            EditorControl editor = ruler.m_objEditorCtrl;
-
-            Type exportType = typeof(EditorControl).Assembly.GetType("ToolFramework.DXFExport");
-            object export = Activator.CreateInstance(exportType, true);
-            exportType.GetMethod("Connect").Invoke(export, new object[] { floor, infrastructure, "PlanView" });
-            Assert.True((bool)exportType.GetMethod("Initialize").Invoke(export, new object[] { background,
-                List(editor, "m_arlstShape"), List(editor, "m_arlstPartition"), List(editor, "m_arlstConnection"), editor }));
-            Assert.True((bool)exportType.GetMethod("ReadAndExportDXF").Invoke(export, null));
-            ruler.Dispose();
+            string file = Export(Thread.CurrentThread.CurrentCulture);
 
             DXFParser parser = new DXFParser();
             int rc;
-            using (FileStream fs = new FileStream(Path.Combine(dir, "plan_FirePlan.dxf"), FileMode.Open, FileAccess.Read))
+            using (FileStream fs = new FileStream(file, FileMode.Open, FileAccess.Read))
                 rc = parser.Parser(fs);
             Assert.Equal(1, rc);
             // the drawing's own entities stay, and the zones, devices and connection are added on
@@ -222,6 +208,7 @@ namespace Tests.DXF
             Assert.Equal(1, parser.listElementNodes.Count(e => e.strLayerName == "BRISARIA_Connection"));
         }
 
+        /// <summary>Exports the plan with the thread's culture set to culture; returns the exported file's path.</summary>
         private static string Export(CultureInfo culture)
         {
             string dir = DXFImportTests.TempDir();
@@ -247,14 +234,14 @@ namespace Tests.DXF
                 Thread.CurrentThread.CurrentCulture = previous;
             }
             ruler.Dispose();
-            return File.ReadAllText(Path.Combine(dir, "plan_FirePlan.dxf"));
+            return Path.Combine(dir, "plan_FirePlan.dxf");
         }
 
         [Fact]
         public void ExportUnderADecimalCommaCultureWritesTheSameDxf()
         {
             // a user whose locale writes 1,5 for one and a half gets the same file
-            Assert.Equal(Export(CultureInfo.InvariantCulture), Export(new CultureInfo("de-DE")));
+            Assert.Equal(File.ReadAllText(Export(CultureInfo.InvariantCulture)), File.ReadAllText(Export(new CultureInfo("de-DE"))));
         }
     }
 }

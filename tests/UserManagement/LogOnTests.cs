@@ -57,6 +57,14 @@ namespace Tests.UserManagement
             string strLogin = NewUser("Operator", 0);
             LogOnAs(strLogin, "pw", null);
             objHost.Start("UserManagementTest.config");
+            return ChangePasswordToPw2(objHost);
+        }
+
+        /// <summary>
+        /// User management > Change Password from "pw" to "pw2"; whether the logged-on user's password is then "pw2".
+        /// </summary>
+        private static string[] ChangePasswordToPw2(HostRunner objHost)
+        {
             Answer("ChangePasswordForm", objForm =>
             {
                 ChangePasswordForm objDialog = (ChangePasswordForm)objForm;
@@ -91,17 +99,7 @@ namespace Tests.UserManagement
             Click(objHost, "File", "Log Off");
             LogOnAs(strNext, "pw", null);
             Click(objHost, "File", "Log On");
-            Answer("ChangePasswordForm", objForm =>
-            {
-                ChangePasswordForm objDialog = (ChangePasswordForm)objForm;
-                objDialog.m_txtOldPassword.Text = "pw";
-                objDialog.m_txtNewPassword.Text = objDialog.m_txtConfirmPassword.Text = "pw2";
-                objDialog.m_btnOK.PerformClick();
-                return true;
-            });
-            Click(objHost, "User management", "Change Password");
-            uint uiUserID = objHost.Infrastructure.GetIUserMgr().GetLoginUserID();
-            return new[] { new global::UserManagement.UserManagerMssqlDao().Authenticate((int)uiUserID, "pw2").ToString() };
+            return ChangePasswordToPw2(objHost);
         }
 
         [Fact]
