@@ -95,8 +95,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
             System.Windows.Controls.ToolBar toolBar = WirelessManager.planMonEditor_WirelessPlugin.ToolBar.DefaultToolBar;
 
-            // Subscription happens after the editor opens; the handler object is reused, so a
-            // repeated call adds the same handler again to each event.
+            // Subscription happens after the editor opens; the handler object is reused and
+            // removed before being added, so a repeated call leaves one subscription per event.
             SubscribePropertyValueChangedEvent(entCurrentNetworkTopology);           
 
             // This black background is overwritten with white further down in the same method.
@@ -175,6 +175,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     if (frameworkEvents.Count() > 0)
                     {
                         Event frameworkEvent = frameworkEvents.Single();
+                        frameworkEvent.TFEvent -= PlugInPropertyValueChangedHandler;
                         frameworkEvent.TFEvent += PlugInPropertyValueChangedHandler;
                     }
                 }
@@ -189,6 +190,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             if (parentNodeFrameworkEvents.Count() > 0)
             {
                 Event frameworkEvent = parentNodeFrameworkEvents.Single();
+                frameworkEvent.TFEvent -= PlugInPropertyValueChangedHandler;
                 frameworkEvent.TFEvent += PlugInPropertyValueChangedHandler;
             }
         }
