@@ -384,12 +384,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                         }
                                     }
 
-                                    // This parses the gateway version with no null check. An
-                                    // invalid version throws and drops only this device's tooltip,
+                                    // This parses the gateway version with no null check; "NA"
+                                    // counts as 1.0, as for other devices. Any other invalid
+                                    // version throws and drops only this device's tooltip,
                                     // through the catch below.
                                     if (nodeType == NodeType.Process_Controller || nodeType == NodeType.MPIO)
                                     {
-                                        Version version = new Version(SelectedGatewayNode.strSoftwareVersion);
+                                        Version version = new Version(SelectedGatewayNode.strSoftwareVersion != "NA" ? SelectedGatewayNode.strSoftwareVersion : "1.0");
                                         if (version.CompareTo(new Version("3.0")) >= 0)
                                         {
                                             String strmeshId = System.Convert.ToString(dtNetworkTopology.Rows[count][44]);
@@ -453,7 +454,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // Gateways at 3.0 or newer report the device version in column
                                     // 44 instead.
                                     String strSoftwareVersion = "1.0";
-                                    if ((SelectedGatewayNode != null) && (!(string.IsNullOrWhiteSpace(SelectedGatewayNode.strSoftwareVersion))))
+                                    if ((SelectedGatewayNode != null) && (!(string.IsNullOrWhiteSpace(SelectedGatewayNode.strSoftwareVersion))) && (SelectedGatewayNode.strSoftwareVersion != "NA"))
                                     {
                                         Version version = new Version(SelectedGatewayNode.strSoftwareVersion);
                                         if (version.CompareTo(new Version("3.0")) >= 0)
