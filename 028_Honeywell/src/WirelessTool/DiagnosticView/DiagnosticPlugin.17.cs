@@ -466,7 +466,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <param name="slcAddress"></param>
         public void UpdateDeviceSLCAddress(Entity device, string slcAddress)
         {
-            // Both branches run the action directly on the calling thread.
+            // The action runs on the UI thread, marshalled through Invoke when needed.
             Action act = (() =>
             {
                 device.SetPropertyValue("SLCAddress", slcAddress);
@@ -479,7 +479,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             });
             if (m_objDockingMgr.OuterControl.InvokeRequired)
             {
-                act();
+                m_objDockingMgr.OuterControl.Invoke(act);
             }
             else
             {
