@@ -383,6 +383,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     dtNetworkTopology.Rows[iRowCounter][9] = 127;
                     dtNetworkTopology.Rows[iRowCounter][8] = string.Empty;
                     dtNetworkTopology.Rows[iRowCounter][10] = 127;
+                    dtNetworkTopology.Rows[iRowCounter][13] = 127;
+                    dtNetworkTopology.Rows[iRowCounter][14] = 127;
                     dtNetworkTopology.Rows[iRowCounter][19] = 127;
                     dtNetworkTopology.Rows[iRowCounter][15] = string.Empty;
                     dtNetworkTopology.Rows[iRowCounter][23] = 127;
@@ -498,6 +500,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                     //IF REPLACEMENT IS REQUIRED THEN THIS OPERATION IS DONE
                     objConnectionEntityRelationship = IfDuplicateReplace(entChild, entParent, enumConnectionLineType, entConnection, objConnectionEntityRelationship);
+                    if (objConnectionEntityRelationship == null)
+                        return;
 
                     AddToParent_BasedOnScreenName(entConnection, entCurrentNetworkTopology);
                     ApplyConnectionLineColor(objConnectionEntityRelationship);
@@ -514,9 +518,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// An existing line stored in the reverse direction (the parent as its source and the child
         /// as its destination) is removed first, from both the canvas and the list. Then, if any
-        /// line still links the same two entities in either direction, the dotted-line case drops
-        /// the most recently added list entry. Any other line type drops the new connection entity
-        /// from the canvas.
+        /// line still links the same two entities in either direction, the new connection entity
+        /// is dropped and null is returned, so the caller does not draw or list it.
         /// </summary>
         private ConnectionEntityRelationship IfDuplicateReplace(Entity entChild, Entity entParent, ConnectionLineType enumConnectionLineType, Entity entConnection, ConnectionEntityRelationship objConnectionEntityRelationship)
         {
@@ -544,13 +547,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 //Dotted Line IS NOT REPLACED BECAUSE IT IS A TRIANGLE(FOR CHILD COUNT)
                 if (enumConnectionLineType == ConnectionLineType.DOTTED_DASHED)
                 {
-                    WirelessPlugin.WirelessPlugin.objScanForm.RemoveEntity_ToAvoidCrossThreading(lstConnectionEntityRelationship[lstConnectionEntityRelationship.Count - 1].Connection);
-                    lstConnectionEntityRelationship.RemoveAt(lstConnectionEntityRelationship.Count - 1);
+                    WirelessPlugin.WirelessPlugin.objScanForm.RemoveEntity_ToAvoidCrossThreading(entConnection);
+                    return null;
                 }
                 else
                 {
                         lstConnectionEntityRelationship.Remove(objConnectionEntityRelationship);
                         WirelessPlugin.WirelessPlugin.objScanForm.RemoveEntity_ToAvoidCrossThreading(entConnection);
+                        return null;
                 }
             }
             return objConnectionEntityRelationship;
