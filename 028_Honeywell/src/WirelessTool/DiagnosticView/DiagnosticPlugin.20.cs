@@ -88,6 +88,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 {
                     strLiveEvents = GetEventMessage(packet.Payload, lstDataRow, strSLCAddress, nPreviousTroubleByte, strParentSLCAddress, strDeviceSLCPrefixCharWithoutColonAndSpace, packet.SerialNo);
                 }
+                else
+                {
+                    strLiveEvents = GetEventMessage(packet.Payload, lstDataRow, strSLCAddress, nPreviousTroubleByte, strParentSLCAddress, strDeviceSLCPrefixCharWithoutColonAndSpace, "");
+                }
             }
             else 
             {
