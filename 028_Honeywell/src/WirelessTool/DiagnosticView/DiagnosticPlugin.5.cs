@@ -473,12 +473,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
         }
         /// <summary>
         /// On first use, the image folder is set under the system temp path and created there. Note
-        /// that bSetLocation stays true on later calls, so each call appends the folder name and a
-        /// backslash again.
+        /// that bSetLocation is false on later calls, so the folder name and a backslash are
+        /// appended only once.
         /// </summary>
         private void GetTempLocation()
         {
-            bool bSetLocation = true;
+            bool bSetLocation = DiagnosticsViewImagesLocation.strLocationOfFiles.Equals(string.Empty);
 
             if (DiagnosticsViewImagesLocation.strLocationOfFiles.Equals(string.Empty))
             {
