@@ -1376,9 +1376,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                                     if(newParentEntity != null)
                                     {
-                                        // The stored RSSI is field 4 of a fresh parse with leading
+                                        // The stored RSSI is field 5 of a fresh parse with leading
                                         // zeros removed. A value of "000" becomes empty.
-                                        string strNewConnectionRSSI = m_objLiveEventsManager.GetField(objEventManager.ParseEvents(lstByteArray , false)[0] , 4).TrimStart(new char[] { '0' });
+                                        string strNewConnectionRSSI = m_objLiveEventsManager.GetField(objEventManager.ParseEvents(lstByteArray , false)[0] , 5).TrimStart(new char[] { '0' });
 
                                         // Update with new parent....
                                         if(entity.GetPropertyValue("ParentAddress1") == string.Empty)
@@ -1689,7 +1689,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // enough characters.
                                     nIntTemp = Convert.ToInt32(lstByteArray[0][10]);
                                     if(nIntTemp > 0)
-                                        strDateTimeTemp = UtilitySupport.DecimalToBase(nIntTemp , 2);
+                                        strDateTimeTemp = UtilitySupport.DecimalToBase(nIntTemp , 2).PadLeft(8 , '0');
                                     else
                                         strDateTimeTemp = "00000000";
 
@@ -1700,9 +1700,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // With eight digits, the last three select the battery status
                                     // and the first five select the alarm status. For example,
                                     // 0xAB = "10101011" gives alarm status 21 and battery status
-                                    // 3. A non-zero byte below 128 produces fewer than eight
-                                    // digits, so this Substring throws, and the outer catch ends
-                                    // the event.
+                                    // 3. A non-zero byte below 128 is padded with leading zeros
+                                    // to eight digits.
                                     WirelessInterfaces.AVBaseBatteryStatus AVBaseBatteryStatus = (WirelessInterfaces.AVBaseBatteryStatus)Convert.ToInt32(strDateTimeTemp.Substring(5 , 3) , 2);
                                     strVersion2Bit6Message += "AV Battery Status: " + ToolGlobals.GetEnumDescription(AVBaseBatteryStatus);
                                     strVersion2Bit6Message += ToolGlobals.strDelimiter;
