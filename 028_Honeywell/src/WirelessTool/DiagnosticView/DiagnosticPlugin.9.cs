@@ -268,12 +268,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
 
             // When only the next neighbour has a position, a random point is chosen near it.
-            // Random.Next(50, iXN) throws if iXN is below 50, and the exception is not caught
-            // here.
+            // If iXN is below 50, the lower bound drops to iXN.
             if ((iXP == 0) && (iYP == 0) && (iXN != 0) && (iYN != 0))
             {
                 Random r = new Random();
-                iXP = r.Next(50, iXN);
+                iXP = r.Next(Math.Min(50, iXN), iXN);
                 iYP = r.Next(50, iYN + 50);
             }
 
