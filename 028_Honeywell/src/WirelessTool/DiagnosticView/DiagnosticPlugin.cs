@@ -68,12 +68,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 }
                                 // A BuildNumber with more than two comma-separated fields is laid
                                 // out differently: field 0 still goes to column 36, and fields 4,
-                                // 5 and 6 fill columns 44, 45 and 43 in that order. Any exception
-                                // raised here falls through to the catch below, which drops the
-                                // whole row.
-                                dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][44] = arrSplitResult[4];
-                                dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][45] = arrSplitResult[5];
-                                dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][43] = arrSplitResult[6];
+                                // 5 and 6 fill columns 44, 45 and 43 in that order. A field that
+                                // is not present leaves its column unset.
+                                if (arrSplitResult.Length > 4)
+                                    dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][44] = arrSplitResult[4];
+                                if (arrSplitResult.Length > 5)
+                                    dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][45] = arrSplitResult[5];
+                                if (arrSplitResult.Length > 6)
+                                    dtNetworkTopology.Rows[(dtNetworkTopology.Rows.Count) - 1][43] = arrSplitResult[6];
                             }
                         }
                         // The NetworkID property holds several values packed with the merging
