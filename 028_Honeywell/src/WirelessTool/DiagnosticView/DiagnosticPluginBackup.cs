@@ -222,12 +222,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 if (node != null)
                                 {
                                     // The condition is true for a backup link node even when the
-                                    // version string is empty, and System.Version then throws on
-                                    // the empty string; that throw is caught by the outer handler
-                                    // and shown as a communication error.
+                                    // version string is empty; an empty version is then taken as
+                                    // 0.0, so no extra bytes are extracted.
                                     if (!string.IsNullOrEmpty(node.strSoftwareVersion) || node.State == NodeState.eBackUpLink)
                                     {
-                                        System.Version verAfterIssue3 = new System.Version(node.strSoftwareVersion);
+                                        System.Version verAfterIssue3 = string.IsNullOrEmpty(node.strSoftwareVersion) ? new System.Version() : new System.Version(node.strSoftwareVersion);
                                         // For version 3.0 and later, payload bytes 1 and 2 of the
                                         // statistics packet become the extra serial bytes,
                                         // formatted as two hex pairs with a space, for example
