@@ -294,8 +294,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                     foreach (ToolFramework.Entity entityModification in childColl)
                     {
-                        // Records are found by their SiteSurvey property, so an entity that holds
-                        // only MeshFormation is never found here.
+                        // Records are found by their SiteSurvey property, which the save below
+                        // sets whenever either timestamp is given.
                         if (entityModification.GetPropertyValueAsObject<ModificationRecordsClass>("SiteSurvey") != null)
                         {
                             entityModificationRecords = entityModification;
@@ -325,7 +325,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         entityModificationRecords.SetPropertyValueAsObject("MeshFormation", modificationRecordObject);
                     }
 
-                    if (!strDateTimeSiteSurvey.Equals(string.Empty))
+                    if (!strDateTimeSiteSurvey.Equals(string.Empty) || !strDateTimeMeshFormation.Equals(string.Empty))
                     {
                         entityModificationRecords.SetPropertyValueAsObject("SiteSurvey", modificationRecordObject);
                     }
