@@ -2416,12 +2416,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
 
                     // SP files filtered on 3_0_0 and above
                     Version version = new Version("3.0.0");
-                    for (int i = 0; i < servicePacks.Count; i++)
+                    for (int i = servicePacks.Count - 1; i >= 0; i--)
                     {
                         Version servicePackVersion = new Version(servicePacks[i].Version);
-                        // Removing while the index moves forward skips the entry after each
-                        // removal, so this filtering is incomplete.
-                        if (version.CompareTo(servicePackVersion) <= 0)
+                        // Walking the list backward lets packs below 3.0.0 be removed without
+                        // skipping the entry that follows each removal.
+                        if (version.CompareTo(servicePackVersion) > 0)
                         {
                             servicePacks.RemoveAt(i);
                         }
