@@ -39,7 +39,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 float nWidth = (bFullScreen ? ToolGlobals.nWidthOfScreenAtMinimumResolutionWithoutCommunicator : nScreenWidthWithCommunicator) * Screen.PrimaryScreen.Bounds.Width / 1024f;
                 // The float is cut at '.' instead of rounded, so the width always drops to the
                 // whole number below the scaled value.
-                string[] strFloatSplitArr = nWidth.ToString().Split(new char[] { '.' });
+                string[] strFloatSplitArr = nWidth.ToString(System.Globalization.CultureInfo.InvariantCulture).Split(new char[] { '.' });
 
                 this.Width = int.Parse(strFloatSplitArr[0]);
                 // The host panel takes the same truncated width, so this window and its container
@@ -48,10 +48,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                 // If the width has a floating point value, then use conversion as is 
                 // If the width has an integral vlaue strip out the decimal portion and convert 
-                if (nWidth.ToString().Contains('.'))
-                    this.Width = int.Parse(nWidth.ToString().Remove(nWidth.ToString().IndexOf('.')));
+                if (nWidth.ToString(System.Globalization.CultureInfo.InvariantCulture).Contains('.'))
+                    this.Width = int.Parse(nWidth.ToString(System.Globalization.CultureInfo.InvariantCulture).Remove(nWidth.ToString(System.Globalization.CultureInfo.InvariantCulture).IndexOf('.')));
                 else
-                    this.Width = int.Parse(nWidth.ToString());
+                    this.Width = int.Parse(nWidth.ToString(System.Globalization.CultureInfo.InvariantCulture));
 
                 // Heights are only changed on screens at least 768 pixels tall. On shorter screens
                 // the window keeps its current height and is still shown below.
@@ -329,11 +329,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         {
             RetrieveNetworkTopology(null, false);
             WirelessPlugin.enumScreenNameAlpha3 = WirelessPlugin.ScreenNameAlpha3.NETWORK_TOPOLOGY_ON_GATEWAY_SELECTION_FULL_SCREEN;
-            // The connected flag is forced true only for the call to ReadjustScreen and then set
-            // to false. It does not go back to any earlier value.
+            // The connected flag is forced true only for the call to ReadjustScreen and then
+            // restored to its earlier value.
+            bool bPrevConnected = ToolGlobals.bConnectedToAtleastOneGateway;
             ToolGlobals.bConnectedToAtleastOneGateway = true;
             ReadjustScreen(true, true, true, false);
-            ToolGlobals.bConnectedToAtleastOneGateway = false;
+            ToolGlobals.bConnectedToAtleastOneGateway = bPrevConnected;
         }
 
         private void buttonViewSavedTopology_Click(object sender, EventArgs e)
@@ -391,9 +392,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     WirelessPlugin.enumScreenNameAlpha3 = WirelessPlugin.ScreenNameAlpha3.NETWORK_TOPOLOGY_ON_GATEWAY_SELECTION_FULL_SCREEN;
                     // The connected flag is forced on around ReadjustScreen, as in
                     // button1_Click_1.
+                    bool bPrevConnected = ToolGlobals.bConnectedToAtleastOneGateway;
                     ToolGlobals.bConnectedToAtleastOneGateway = true;
                     ReadjustScreen(true, true, true, false);
-                    ToolGlobals.bConnectedToAtleastOneGateway = false;
+                    ToolGlobals.bConnectedToAtleastOneGateway = bPrevConnected;
                     
                     buttonViewSavedTopology.Visible = false;
                 }
