@@ -532,12 +532,17 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         /// <param name="e"></param>
         private void btnUploadHistory_Click(object sender, EventArgs e)
         {
-            // The lock record is looked up before the selection is checked for null. Any exception
+            // The selection is checked for null before the lock record is looked up. Any exception
             // is caught and ends the handler silently.
             try
             {
                 //History Code
                 WirelessPlugin.objScanForm.bIsScanIsOffByOpearation = true;
+                if (objWirelessNodeSelectedOnCommunicator == null)
+                {
+                    MessageBox.Show(PopupMessages____MOVED.NO_GATEWAY_SELECTED_FOR_HISTORY, ControlStrings.MESH_WIRELESS, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    return;
+                }
                 LockingTracker lt = LockUnLockCommonTracker.Instance.lstLockingTracker.FindLast(x => x.strSerialNumber.Equals(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo));
                 WirelessNode objwn = WirelessPlugin.objScanForm.giveWirelessNode(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo);
                 if (lt != null && lt.enumLockStatus != LockStatus.NOT_SET && LockUnLockCommonTracker.Instance.LockingTracker_WithinInterval(lt,objwn))
