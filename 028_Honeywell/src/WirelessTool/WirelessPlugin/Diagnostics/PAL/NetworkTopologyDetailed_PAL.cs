@@ -692,9 +692,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             if (this.InvokeRequired)
             {
                 deltypeAddLiveEventsDetails d = new deltypeAddLiveEventsDetails(AddLiveEventsDetails);
-                // The marshalled call passes only strDetails, so on the UI thread gtwSerialNo
-                // takes its default of an empty string.
-                this.Invoke(d, new object[] { strDetails });
+                // The marshalled call passes both strDetails and gtwSerialNo to the UI thread.
+                this.Invoke(d, new object[] { strDetails, gtwSerialNo });
             }
             else
             {
