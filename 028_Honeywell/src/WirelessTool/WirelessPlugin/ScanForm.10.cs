@@ -245,7 +245,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         // entries stay aligned. For example, SLC addresses {5, 2, 9} give indices
                         // {1, 0, 2}. ToArray fixes the permutation so the sort runs only once.
                         var data = wNode.gateOnlyAttributes.lstMeshSLCAddress.Select((i,index) => new {i,index}).OrderBy(item=>item.i).ToArray();                        
-                        wNode.gateOnlyAttributes.lstActiveState = data.Select(item => wNode.gateOnlyAttributes.lstMeshSLCAddress[item.index]).ToList();
+                        // The gateway's reply fills no active states, so that list is reordered only
+                        // when it holds one entry per device.
+                        if (wNode.gateOnlyAttributes.lstActiveState.Count == data.Length)
+                            wNode.gateOnlyAttributes.lstActiveState = data.Select(item => wNode.gateOnlyAttributes.lstActiveState[item.index]).ToList();
                         wNode.gateOnlyAttributes.lstbGotSerialNumber = data.Select(item => wNode.gateOnlyAttributes.lstbGotSerialNumber[item.index]).ToList();
                         wNode.gateOnlyAttributes.lstNodeTypes = data.Select(item => wNode.gateOnlyAttributes.lstNodeTypes[item.index]).ToList();
                         wNode.gateOnlyAttributes.lstSerialNumbers = data.Select(item => wNode.gateOnlyAttributes.lstSerialNumbers[item.index]).ToList();
@@ -284,7 +287,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         // OrderBy is stable, so devices of the same type keep their relative
                         // order. The key is the enum's ToString text, not its numeric value.
                         var data = wNode.gateOnlyAttributes.lstNodeTypes.Select((i, index) => new { i, index }).OrderBy(item => item.i.ToString()).ToArray();
-                        wNode.gateOnlyAttributes.lstActiveState = data.Select(item => wNode.gateOnlyAttributes.lstMeshSLCAddress[item.index]).ToList();
+                        if (wNode.gateOnlyAttributes.lstActiveState.Count == data.Length)
+                            wNode.gateOnlyAttributes.lstActiveState = data.Select(item => wNode.gateOnlyAttributes.lstActiveState[item.index]).ToList();
                         wNode.gateOnlyAttributes.lstbGotSerialNumber = data.Select(item => wNode.gateOnlyAttributes.lstbGotSerialNumber[item.index]).ToList();
                         wNode.gateOnlyAttributes.lstNodeTypes = data.Select(item => wNode.gateOnlyAttributes.lstNodeTypes[item.index]).ToList();
                         wNode.gateOnlyAttributes.lstSerialNumbers = data.Select(item => wNode.gateOnlyAttributes.lstSerialNumbers[item.index]).ToList();
