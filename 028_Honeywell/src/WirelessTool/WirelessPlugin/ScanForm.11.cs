@@ -913,6 +913,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             return -1;
                         }
                     }
+                    else
+                    {
+                        iStatsReturnVal = -1;
+                        return -1;
+                    }
 
                 }
                 else if (iStatsRequest == 2)
@@ -954,6 +959,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             return -10;
                         }
 
+                    }
+                    else
+                    {
+                        iStatsReturnVal = -10;
+                        return -10;
                     }
 
                 }
