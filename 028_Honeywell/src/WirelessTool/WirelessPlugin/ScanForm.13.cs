@@ -595,8 +595,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
         /// <summary>
         /// Sends the image over the radio path. Returns 0 when done, -111 when
-        /// bIsFirmwareUpdateProgress is cleared, -100 when retries run out, and -1 on a timeout, a
-        /// null payload or an exception (the exception is also shown in a message box).
+        /// bIsFirmwareUpdateProgress is cleared, -100 when retries run out, and -1 on a footer that
+        /// cannot be read, a timeout, a null payload or an exception (the exception is also shown
+        /// in a message box).
         /// </summary>
         private int downloadAppCode(WirelessNode wNode, string strFileNameForFirmware, bool IsSLC, Version newSoftwareVersion, bool bIsBootloader)
         {
@@ -659,7 +660,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     WirelessPlugin.Log("BackgroundScan", "downloadAppCode", new Exception(), enmExceptionType.CatchException, " - currBootVersion:" + Convert.ToString(currBootVersion) + " - currSoftwareVersion:" + Convert.ToString(wNode.strSoftwareVersion) + " - newSoftwareVersion:" + Convert.ToString(newSoftwareVersion) + " - LoadAddressesAsPerFileFooter");
                     // This overwrites the radio block addresses and counts used below. The USB
                     // counts are left as they were.
-                    LoadAddressesAsPerFileFooter(strFileNameForFirmware);
+                    if (!LoadAddressesAsPerFileFooter(strFileNameForFirmware))
+                    {
+                        return -1;
+                    }
                 }
                 else
                 {
@@ -742,14 +746,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         bErrorResult = false;
                         // Only TIMEOUT aborts. Other results fall through to the reply checks
                         // below.
-                        if (m_objCommMgrLocal.SendPacket(downloadPacket, 30, 8000, 10, out FirmwarePacket, DP) == EResult.TIMEOUT)
+                        EResult eSendRes = m_objCommMgrLocal.SendPacket(downloadPacket, 30, 8000, 10, out FirmwarePacket, DP);
+                        if (eSendRes == EResult.TIMEOUT)
                         {
                             return -1;
                         }
 
                         // A success resets both counters. A reply that matches none of the
-                        // branches below leaves the counters unchanged, and the loop moves on to
-                        // the next index.
+                        // branches below is resent like a refused one when the send did not
+                        // succeed; after a successful send the loop moves on to the next index.
                         if (FirmwarePacket != null && FirmwarePacket.Count > 1 && FirmwarePacket[1].Payload != null && FirmwarePacket[1].Payload.Length != 0 && FirmwarePacket != null && FirmwarePacket.Count > 1 && FirmwarePacket[1].Payload[0] == Convert.ToByte(1))
                         {
                             errorbootcode = 0;
@@ -787,6 +792,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             i--;
                         }
                         else if (FirmwarePacket != null && FirmwarePacket.Count > 0 && FirmwarePacket[0].Payload != null && FirmwarePacket[0].Payload[0] == Convert.ToByte(2))
+                        {
+                            if (erroranycode++ > 5)
+                            {
+                                return -100;
+                            }
+                            bErrorResult = true;
+                            i--;
+                        }
+                        else if (eSendRes != EResult.Success)
                         {
                             if (erroranycode++ > 5)
                             {
@@ -944,7 +958,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         }
 
                         bErrorResult = false;
-                        if (m_objCommMgrLocal.SendPacket(downloadPacket, 30, 8000, 10, out FirmwarePacket, DP) == EResult.TIMEOUT)
+                        EResult eSendRes = m_objCommMgrLocal.SendPacket(downloadPacket, 30, 8000, 10, out FirmwarePacket, DP);
+                        if (eSendRes == EResult.TIMEOUT)
                         {
                             return -1;
                         }
@@ -982,6 +997,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             iSecondPacket--;
                         }
                         else if (FirmwarePacket != null && FirmwarePacket.Count > 0 && FirmwarePacket[0].Payload != null && FirmwarePacket[0].Payload[0] == Convert.ToByte(2))
+                        {
+                            if (erroranycode++ > 5)
+                            {
+                                return -100;
+                            }
+                            bErrorResult = true;
+                            iSecondPacket--;
+                        }
+                        else if (eSendRes != EResult.Success)
                         {
                             if (erroranycode++ > 5)
                             {
@@ -1049,7 +1073,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     byte[] bStartAddTemp = new byte[4];
                     for (int i = 0, j = 0; i < bStartAddTemp.Length; i++)
                     {
-                        if (i < startAddress.Length)
+                        if (i < bStartAddTemp.Length - startAddress.Length)
                             bStartAddTemp[i] = 0;
                         else
                         {
