@@ -171,7 +171,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
                 #region Read All Parameters
 
-                MULoadAddressesAsPerFileFooter(strFileNameForFirmware);
+                if (!MULoadAddressesAsPerFileFooter(strFileNameForFirmware))
+                {
+                    return -1;
+                }
 
                 int iSegForBlock1 = (int)Math.Ceiling(MUFileInfoHash["NumOfSegmentsForBlock1"] * MUSEGMENTSIZE / (double)MUPACKETSIZE);
                 int iSegForBlock2 = (int)Math.Ceiling(MUFileInfoHash["NumOfSegmentsForBlock2"] * MUSEGMENTSIZE / (double)MUPACKETSIZE);
@@ -310,8 +313,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     objInsystemFile.Position = MUISTARTSECONDBLOCK;
                     while (true)
                     {
-                        objInsystemFile.Read(buffer, 0, MUSEGMENTSIZE);
-                        if (MUisSegmentAvailable(buffer))
+                        if (objInsystemFile.Read(buffer, 0, MUSEGMENTSIZE) > 0 && MUisSegmentAvailable(buffer))
                         {
                             iNumOfSegmentsForBlock2++;
                         }
@@ -574,7 +576,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
                                         if (isProfileExists)
                                         {
-                                            if (AESKey != null)
+                                            if (AESKey != null && AESKey.Count > 0)
                                             {
                                                 List<byte> payloadList = new List<byte>();
                                                 for (int index = 0; index < 2; index++)
@@ -609,7 +611,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         }
 
                         bpktSame = false;
-                        if (m_objCommMgrLocal.SendPacket(newPacket, 30, 8000, 10, out Response, intUsbParsing) != EResult.Communication_Failure)
+                        EResult eSendRes = m_objCommMgrLocal.SendPacket(newPacket, 30, 8000, 10, out Response, intUsbParsing);
+                        if (eSendRes != EResult.Communication_Failure)
                         {
                             if (Response != null && Response.Count > 1 && Response[1].Payload != null && Response[1].Payload.Length != 0 && Response != null && Response.Count > 1 && Response[1].Payload[0] == 1)
                             {
@@ -644,6 +647,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                 i--;
                             }
                             else if (Response != null && Response.Count > 0 && Response[0].Payload != null && Response[0].Payload[0] == 2)
+                            {
+                                if (icommTimeoutcnt++ > 5)
+                                {
+                                    return -100;//some issue at the gateway side
+                                }
+                                bpktSame = true;//send the same packet again
+                                i--;
+                            }
+                            else if (eSendRes != EResult.Success)
                             {
                                 if (icommTimeoutcnt++ > 5)
                                 {
