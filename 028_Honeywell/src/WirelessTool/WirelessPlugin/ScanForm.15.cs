@@ -66,7 +66,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             }
                             if (bProfileExists)
                             {
-                                if (AESKey == null)
+                                if (AESKey == null || AESKey.Count == 0)
                                 {
                                     System.Windows.Forms.MessageBox.Show(strCreateProfileMessage, "SWIFT Tools", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Error);
                                     return -1;
