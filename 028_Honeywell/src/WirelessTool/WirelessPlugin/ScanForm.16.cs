@@ -167,6 +167,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                 firmwareBinaryAnalysisObject.AVBaseBatteryLocations.boolLocation1 = (strBitToBase2.Substring(3, 1).Equals("0") ? false : true);
 
 
+                                if (bytearrPayload.Length > 16)
+                                {
                                 string strStabilityBatteryVoltage = Convert.ToString(Convert.ToInt32(bytearrPayload[14]));
                                 string strWANSignalQualityDBM = Convert.ToString(Convert.ToInt32(bytearrPayload[15]));
                                 string strLANSignalQualityDBM = Convert.ToString(Convert.ToInt32(bytearrPayload[16]));
@@ -174,6 +176,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                 // The arguments go WAN, LAN, then battery voltage, which in
                                 // payload order is bytes 15, 16, 14.
                                 UtilitySupport.ParseAVBaseData(strWANSignalQualityDBM, strLANSignalQualityDBM, strStabilityBatteryVoltage, ref firmwareBinaryAnalysisObject.AVBaseConfig1, ref firmwareBinaryAnalysisObject.AVBaseConfig2, ref firmwareBinaryAnalysisObject.AVBaseBatteryVal);
+                                }
                             }
                         }
                         else if (firmwareBinaryAnalysisObject.DeviceType == NodeType.SLC300)
@@ -183,7 +186,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         }
                         // On an extended payload the hardware version comes from byte 17, whatever
                         // the device type.
-                        firmwareBinaryAnalysisObject.HardwareVersion = Convert.ToString(bytearrPayload[17]);
+                        if (bytearrPayload.Length > 17)
+                            firmwareBinaryAnalysisObject.HardwareVersion = Convert.ToString(bytearrPayload[17]);
                     }
                     FirmwareBinaryAnalysisCollection.Add(firmwareBinaryAnalysisObject);
                 }
