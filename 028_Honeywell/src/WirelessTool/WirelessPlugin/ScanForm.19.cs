@@ -624,12 +624,22 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                                 }
                                                 else
                                                 {
+                                                    LoadingFormDisplay(false);
                                                     MessageBox.Show("Magnet not Verified. Verify the gateway is in range and try again.", "SWIFT Tools", MessageBoxButtons.OK, MessageBoxIcon.Information);
                                                     return false;
                                                 }
 
                                             }
+                                            else
+                                            {
+                                                LoadingFormDisplay(false);
+                                            }
 
+                                        }
+                                        else
+                                        {
+                                            LoadingFormDisplay(false);
+                                            return false;
                                         }
                                     }
                                     else
