@@ -390,8 +390,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             this.panScan.Dock = System.Windows.Forms.DockStyle.Fill;
                             uctrlPreComm.BringToFront();
                             // These handlers attach to mHandler on the uctrlPreCommn type, not on
-                            // the uctrlPreComm instance. They stay attached across instances and
-                            // add up on every load of this view.
+                            // the uctrlPreComm instance. They are detached first and again when
+                            // this form is disposed, so they do not add up across loads.
+                            detachPreCommnHandlers(null, null);
+                            this.Disposed -= detachPreCommnHandlers;
+                            this.Disposed += detachPreCommnHandlers;
                             uctrlPreCommn.mHandler.scanSwitchEvent += new PALEventHandlers.switchScan(switchEventScan);
                             uctrlPreCommn.mHandler.assignProfileInformation += new PALEventHandlers.assignProfile(assignProfile_InformationToDevices);
                             uctrlPreCommn.mHandler.evtAssignProfileInformationToDevice += new PALEventHandlers.assignProfileToDevice(assignProfile_InformationToDevice);
@@ -549,6 +552,17 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private int mHandler_evtCancelCommand()
         {
             return CancelOperation();
+        }
+
+        private void detachPreCommnHandlers(object sender, EventArgs e)
+        {
+            uctrlPreCommn.mHandler.scanSwitchEvent -= new PALEventHandlers.switchScan(switchEventScan);
+            uctrlPreCommn.mHandler.assignProfileInformation -= new PALEventHandlers.assignProfile(assignProfile_InformationToDevices);
+            uctrlPreCommn.mHandler.evtAssignProfileInformationToDevice -= new PALEventHandlers.assignProfileToDevice(assignProfile_InformationToDevice);
+            uctrlPreCommn.mHandler.resetDevices -= new PALEventHandlers.resetDevice(resetDevice_Information);
+            uctrlPreCommn.mHandler.fillPacketDetails -= new PALEventHandlers.FillNodeDetails(fillPacketForScan);
+            uctrlPreCommn.mHandler.IsDeviceInRangeOfUSB -= new PALEventHandlers.IsDeviceInRange(IsDeviceInrange);
+            uctrlPreCommn.mHandler.evtCancelCommand -= new PALEventHandlers.CancelCommandHandler(mHandler_evtCancelCommand);
         }
         /// <summary>
         /// Property used for over the mesh update which reflects inprogress status.
