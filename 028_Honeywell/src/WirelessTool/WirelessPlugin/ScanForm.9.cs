@@ -175,7 +175,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     }
                     else
                     {
-                        foreach (WirelessNode wirelessNode in this.lstGUINodesInRange)
+                        foreach (WirelessNode wirelessNode in this.lstGUINodesNotSupported)
                         {
                             if (wirelessNode.SerialNo.Equals(strSerial))
                             {
