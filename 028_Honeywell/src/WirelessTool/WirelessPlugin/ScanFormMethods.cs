@@ -253,8 +253,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             try
             {
                 ASCIIEncoding _objEncoding = new ASCIIEncoding();
-                // Event scanning stays off while the request is exchanged. Both result branches
-                // below turn it back on before returning.
+                // Event scanning stays off while the request is exchanged. Every return below
+                // turns it back on.
                 switchEventScan(false);
 
                 if (m_objCommMgrLocal.OpenPort() == EResult.SUCCESS)
@@ -284,10 +284,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     }
 
                 }
+                switchEventScan(true);
                 return false;
             }
             catch
             {
+                switchEventScan(true);
                 return false;
             }
         }
@@ -328,6 +330,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             }
             catch (Exception)
             {
+                switchEventScan(true);
                 return false;
             }
         }
