@@ -987,8 +987,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                 {
                                     planMonEditor_WirelessPlugin.Canvas.EntityDrawing.Decorate(info.objEnt, DecoratePosition.LeftBottom, info.objDecorator);
                                 }
-
-                                lstToRemove.Add(info);
                             }
                         }
 
@@ -1104,6 +1102,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                 };
                                 entTarget = info.objEnt;
                                 decoratorTarget = objImageDecorator;
+                                // Only the battery entry is replaced; an AV starter's AV entry stays.
+                                if (!info.IsAvTagged)
+                                    lstToRemove.Add(info);
                             }
                         }
 
@@ -3263,6 +3264,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 					}
 					else
 					{
+						uninitialized = false;
 						if (isForceClose)
 						{
 							m_objICurrentViewPlugin.AbortView();
