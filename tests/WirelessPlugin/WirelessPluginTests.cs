@@ -1,7 +1,10 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Linq;
 using System.Reflection;
+using System.Threading.Tasks;
+using Honeywell.WirelessTool.DiagnosticView.Business;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Honeywell.WirelessTool.WirelessPlugin;
 using Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL;
@@ -182,6 +185,95 @@ namespace Tests.Plugin
 
             Assert.Equal(new[] { (int)EResult.SUCCESS, 0 }, lstResults.ToArray());
             Assert.Equal("77", uctrlPreCommn.objSystemConfig.devicesProfileAssigned.Single().strMeshID);
+        }
+
+        /// <summary>A firmware image of the given length (no segment all 0xFF) whose footer gives two
+        /// blocks, little-endian: block 1's start and last address (-26, -30), block 2's start (-34),
+        /// and 0 in the field after it (-38).</summary>
+        private static string FirmwareImage(int iLength, uint uBlock1Start, uint uBlock1Last, uint uBlock2Start)
+        {
+            byte[] image = new byte[iLength];
+            for (int i = 0; i < image.Length; i++) image[i] = (byte)(i % 251);
+            Action<int, uint, int> put = (offset, value, size) => { for (int k = 0; k < size; k++) image[image.Length + offset + k] = (byte)(value >> (8 * k)); };
+            put(-22, 2, 2);
+            put(-26, uBlock1Start, 4);
+            put(-30, uBlock1Last, 4);
+            put(-34, uBlock2Start, 4);
+            put(-38, 0, 4);
+            string strPath = Path.Combine(Path.GetTempPath(), "plugin-fw-" + Guid.NewGuid().ToString("N") + ".bin");
+            File.WriteAllBytes(strPath, image);
+            return strPath;
+        }
+
+        // Job 7: the mesh update's download init for an image whose block 2 (from 0xA400) runs to
+        // the end of the file, footer included, tells the gateway block 2's two segments.
+        [Fact]
+        public void Mesh_update_init_counts_block_2_to_the_end_of_the_image()
+        {
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket> { Reply(1), Reply(1) }, out mockComm);
+            string strImage = FirmwareImage(0xA400 + 2 * 256, 0x5C00, 0x5C00 + 0x6600 - 1, 0x10000);
+            try
+            {
+                Task<int> objInit = Task.Run(() => objScanForm.MUDownloadBinaryInitRequest(strImage, new WirelessNode { SerialNo = "300001", Type = NodeType.SAGE_1 }));
+
+                Assert.True(objInit.Wait(20000), "the download init did not return");
+                Assert.Equal(0, objInit.Result);
+                List<WirelessPacket> lstIgnored;
+                mockComm.Verify(m => m.SendPacket(It.Is<WirelessPacket>(p => p.MessageType == MessageType.MU_InitCommand && p.Payload[15] == 0 && p.Payload[16] == 2),
+                    It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstIgnored, It.IsAny<DiagnosticParsing>()), Times.Once());
+            }
+            finally
+            {
+                File.Delete(strImage);
+            }
+        }
+
+        // Job 7: a device's firmware download (footer layout) addresses each packet of a block 2
+        // that starts at 0x10000 with its 4-byte address, most significant byte first.
+        [Fact]
+        public void Firmware_download_addresses_block_2_above_64K()
+        {
+            Mock<ICommManager> mockComm;
+            List<WirelessPacket> lstReplies = new List<WirelessPacket> { Reply(1), Reply(1) };
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, lstReplies, out mockComm);
+            List<byte[]> lstSent = new List<byte[]>();
+            mockComm.Setup(m => m.SendPacket(It.IsAny<WirelessPacket>(), It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstReplies, It.IsAny<DiagnosticParsing>()))
+                .Callback(new InvocationAction(i => lstSent.Add(((WirelessPacket)i.Arguments[0]).Payload)))
+                .Returns(EResult.SUCCESS);
+            string strImage = FirmwareImage(0x10000 + 256, 0x1000, 0x1000 + 1024, 0x10000);
+            objScanForm.bIsFirmwareUpdateProgress = true;
+            try
+            {
+                MethodInfo objDownload = typeof(ScanForm).GetMethod("downloadAppCode", BindingFlags.Instance | BindingFlags.NonPublic);
+                WirelessNode objDevice = new WirelessNode { SerialNo = "200001", Type = NodeType.FNM225A, strSoftwareVersion = "3.0" };
+
+                Assert.Equal(0, objDownload.Invoke(objScanForm, new object[] { objDevice, strImage, false, new Version("3.1"), false }));
+                Assert.Equal(new[] { 0x10000, 0x10040, 0x10080, 0x100C0 }, lstSent.Skip(lstSent.Count - 4).Select(p => p[0] << 24 | p[1] << 16 | p[2] << 8 | p[3]).ToArray());
+            }
+            finally
+            {
+                objScanForm.bIsFirmwareUpdateProgress = false;
+                File.Delete(strImage);
+            }
+        }
+
+        // Job 2: statistics asked for while the adapter's port does not open are reported as not
+        // received (-1 for the gateway's statistics, -10 for its neighbours), and nothing is sent.
+        [Fact]
+        public void Statistics_while_the_port_does_not_open_are_reported_as_not_received()
+        {
+            Mock<ICommManager> mockComm;
+            ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket>(), out mockComm);
+            mockComm.Setup(m => m.OpenPort()).Returns(EResult.FailToOpenPort);
+            NetworkStatisticsData objStats = new NetworkStatisticsData();
+            int iMinutes = 0;
+            WirelessPacket objRequest = new WirelessPacket { NodeType = NodeType.Gateway, Payload = new byte[0], MessageType = MessageType.NeighbourDiscoveryStatsRequest, SerialNo = "100001" };
+
+            Assert.Equal(-1, objScanForm.RetrieveNetworkStatsticsBG(ref objStats, objRequest, 1, ref iMinutes));
+            Assert.Equal(-10, objScanForm.RetrieveNetworkStatsticsBG(ref objStats, objRequest, 2, ref iMinutes));
+            List<WirelessPacket> lstIgnored;
+            mockComm.Verify(m => m.SendPacket(It.IsAny<WirelessPacket>(), It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstIgnored, It.IsAny<DiagnosticParsing>()), Times.Never());
         }
     }
 }
