@@ -200,11 +200,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 }
             );
 
-            // Both branches call func directly on the current thread. Any UI-thread marshalling
-            // happens inside DecorateConnectionLine.
+            // A call from another thread runs func on the UI thread of the outer control, where
+            // the decorator list is read and changed. Otherwise func runs directly.
             if (m_objDockingMgr.OuterControl.InvokeRequired == true)
             {
-                func();
+                m_objDockingMgr.OuterControl.Invoke(func);
             }
             else
             {
@@ -658,12 +658,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
             objGraphics.DrawString(strText, new Font("Arial", 10, System.Drawing.FontStyle.Bold),
                                         SystemBrushes.WindowText, new Point(0, (objBitMap.Height - nStrapHeight)));
             // The counter is incremented again, so the text image never reuses the strip image's
-            // name. If a file with that name already exists, it is not overwritten, but its path
-            // is still returned.
+            // name. If a file with that name already exists, it is replaced by the new image.
             nImageFileIndex++;
             string strNewFileName = "GeneratedImage" + nImageFileIndex.ToString() + ".jpg";
-            if (File.Exists(DiagnosticsViewImagesLocation.strLocationOfFiles + strNewFileName) == false)
-                objBitMap.Save(DiagnosticsViewImagesLocation.strLocationOfFiles + strNewFileName);
+            if (File.Exists(DiagnosticsViewImagesLocation.strLocationOfFiles + strNewFileName) == true)
+                File.Delete(DiagnosticsViewImagesLocation.strLocationOfFiles + strNewFileName);
+            objBitMap.Save(DiagnosticsViewImagesLocation.strLocationOfFiles + strNewFileName);
             return DiagnosticsViewImagesLocation.strLocationOfFiles + strNewFileName;
         }
         /// <summary>
