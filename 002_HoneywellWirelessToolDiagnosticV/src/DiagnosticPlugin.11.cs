@@ -102,14 +102,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
             nImageFileIndex = nImageFileIndex + 1;
             string strNewFilePath = "GeneratedImage" + nImageFileIndex.ToString() + ".jpg";
 
-            // An existing file with this name is not overwritten. In that case the returned path
-            // points to the older file, not to the text just drawn.
-            if (!System.IO.File.Exists(DiagnosticsViewImagesLocation.strTempLocation + strNewFilePath))
+            // An existing file with this name is replaced by the text just drawn.
+            if (System.IO.File.Exists(DiagnosticsViewImagesLocation.strTempLocation + strNewFilePath))
             {
-                objBitmap.Save(DiagnosticsViewImagesLocation.strTempLocation + strNewFilePath);
+                System.IO.File.Delete(DiagnosticsViewImagesLocation.strTempLocation + strNewFilePath);
             }
+            objBitmap.Save(DiagnosticsViewImagesLocation.strTempLocation + strNewFilePath);
 
-            // The path is returned whether or not the save happened above.
             return (DiagnosticsViewImagesLocation.strTempLocation + strNewFilePath);
         }
 
