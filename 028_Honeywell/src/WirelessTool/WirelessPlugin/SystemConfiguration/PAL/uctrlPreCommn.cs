@@ -48,6 +48,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.SystemConfiguration.PAL
             Controls.Add(uctrlProfileAssign);
             Width = 280;
             mHandler.ScanDataReceived += new PALEventHandlers.DataFetchedFromScan(mHandler_ScanDataReceived);
+            Disposed += delegate { mHandler.ScanDataReceived -= new PALEventHandlers.DataFetchedFromScan(mHandler_ScanDataReceived); };
         }
 
         public void fillExtraMenu(ToolOptionsHolder objHolder)
