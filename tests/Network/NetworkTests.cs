@@ -140,6 +140,39 @@ namespace Tests.Network
         }
 
         /// <summary>
+        /// Job 2: the topology screen with no gateway selected: its history upload says so, and
+        /// under a locale with a decimal comma the screen still takes its scaled width.
+        /// </summary>
+        [Fact]
+        public void TopologyScreen_HistoryWithoutGateway_WidthUnderADecimalComma()
+        {
+            new WirelessPlugin();
+            NetworkTopologyDetailed objScreen = WirelessPlugin.objNetworkTopologyDetailed = new NetworkTopologyDetailed();
+            System.Globalization.CultureInfo objCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
+            List<string> lstMessages;
+            try
+            {
+                using (UserAtScreen user = new UserAtScreen())
+                {
+                    Call(objScreen, "btnUploadHistory_Click", objScreen, EventArgs.Empty);
+                    lstMessages = user.Messages;
+                }
+
+                System.Threading.Thread.CurrentThread.CurrentCulture = new System.Globalization.CultureInfo("de-DE");
+                objScreen.SetSizes(false, true, false);
+
+                Assert.Equal(new[] { "No. gateway selected for history." }, lstMessages);
+                Assert.Equal((int)(730 * Screen.PrimaryScreen.Bounds.Width / 1024f), objScreen.Width);
+            }
+            finally
+            {
+                System.Threading.Thread.CurrentThread.CurrentCulture = objCulture;
+                objScreen.Dispose();
+                WirelessPlugin.objNetworkTopologyDetailed = null;
+            }
+        }
+
+        /// <summary>
         /// Job 3: the history backup before a mesh update reads the gateway's event log, one record
         /// a reply: the first keeps the gateway's time before its record (the mode change), then a
         /// Device Found for each of the three devices; a serial the stand-in does not know gives none.
