@@ -390,10 +390,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             this.panScan.Dock = System.Windows.Forms.DockStyle.Fill;
                             uctrlPreComm.BringToFront();
                             // These handlers attach to mHandler on the uctrlPreCommn type, not on
-                            // the uctrlPreComm instance. They are detached first and again when
-                            // this form is disposed, so they do not add up across loads.
-                            detachPreCommnHandlers(null, null);
-                            this.Disposed -= detachPreCommnHandlers;
+                            // the uctrlPreComm instance. They are detached when this form is
+                            // disposed, so they do not add up across loads.
                             this.Disposed += detachPreCommnHandlers;
                             uctrlPreCommn.mHandler.scanSwitchEvent += new PALEventHandlers.switchScan(switchEventScan);
                             uctrlPreCommn.mHandler.assignProfileInformation += new PALEventHandlers.assignProfile(assignProfile_InformationToDevices);
