@@ -969,8 +969,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             {
                 try
                 {
-                    List<DiagnosticPlugin.EntityDecoratorInfo> lstToRemove = new List<DiagnosticPlugin.EntityDecoratorInfo>();
-
                     if (objDiagnosticPlugin != null && objDiagnosticPlugin.deviceBatteryDecoratorDetails != null && objDiagnosticPlugin.deviceBatteryDecoratorDetails.Count > 0)
                     {
                         foreach (DiagnosticPlugin.EntityDecoratorInfo info in objDiagnosticPlugin.deviceBatteryDecoratorDetails)
@@ -988,11 +986,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                     planMonEditor_WirelessPlugin.Canvas.EntityDrawing.Decorate(info.objEnt, DecoratePosition.LeftBottom, info.objDecorator);
                                 }
                             }
-                        }
-
-                        foreach (DiagnosticPlugin.EntityDecoratorInfo info in lstToRemove)
-                        {
-                            objDiagnosticPlugin.deviceBatteryDecoratorDetails.Remove(info);
                         }
                     }
                 }
