@@ -35,17 +35,19 @@ namespace Tests.Network
 
         /// <summary>A firmware image in the footer layout: block 1 from offset 0 (start address
         /// 0x1000, 1024 bytes), block 2 from offset 2048 to the end; the footer holds the block count and
-        /// addresses little-endian at -22, -26, -30, -34.</summary>
-        internal static string MakeFirmwareImage(string name)
+        /// addresses little-endian at -22, -26, -30, -34, and 0 in the field after them (-38). Other
+        /// lengths and addresses may be given.</summary>
+        internal static string MakeFirmwareImage(string name, int iLength = 4096, uint uBlock1Start = 0x1000, uint uBlock1Last = 0x1000 + 1024, uint uBlock2Start = 2048)
         {
-            byte[] image = new byte[4096];
+            byte[] image = new byte[iLength];
             for (int i = 0; i < image.Length; i++) image[i] = (byte)(i % 251);
             for (int i = 1024; i < 2048; i++) image[i] = 0xFF;
             Action<int, uint, int> put = (offset, value, size) => { for (int k = 0; k < size; k++) image[image.Length + offset + k] = (byte)(value >> (8 * k)); };
             put(-22, 2, 2);
-            put(-26, 0x1000, 4);
-            put(-30, 0x1000 + 1024, 4);
-            put(-34, 2048, 4);
+            put(-26, uBlock1Start, 4);
+            put(-30, uBlock1Last, 4);
+            put(-34, uBlock2Start, 4);
+            put(-38, 0, 4);
             string path = Path.Combine(Path.GetTempPath(), name);
             File.WriteAllBytes(path, image);
             return path;

@@ -187,24 +187,6 @@ namespace Tests.Plugin
             Assert.Equal("77", uctrlPreCommn.objSystemConfig.devicesProfileAssigned.Single().strMeshID);
         }
 
-        /// <summary>A firmware image of the given length (no segment all 0xFF) whose footer gives two
-        /// blocks, little-endian: block 1's start and last address (-26, -30), block 2's start (-34),
-        /// and 0 in the field after it (-38).</summary>
-        private static string FirmwareImage(int iLength, uint uBlock1Start, uint uBlock1Last, uint uBlock2Start)
-        {
-            byte[] image = new byte[iLength];
-            for (int i = 0; i < image.Length; i++) image[i] = (byte)(i % 251);
-            Action<int, uint, int> put = (offset, value, size) => { for (int k = 0; k < size; k++) image[image.Length + offset + k] = (byte)(value >> (8 * k)); };
-            put(-22, 2, 2);
-            put(-26, uBlock1Start, 4);
-            put(-30, uBlock1Last, 4);
-            put(-34, uBlock2Start, 4);
-            put(-38, 0, 4);
-            string strPath = Path.Combine(Path.GetTempPath(), "plugin-fw-" + Guid.NewGuid().ToString("N") + ".bin");
-            File.WriteAllBytes(strPath, image);
-            return strPath;
-        }
-
         // Job 7: the mesh update's download init for an image whose block 2 (from 0xA400) runs to
         // the end of the file, footer included, tells the gateway block 2's two segments.
         [Fact]
@@ -212,7 +194,7 @@ namespace Tests.Plugin
         {
             Mock<ICommManager> mockComm;
             ScanForm objScanForm = MakeScanForm(EResult.SUCCESS, new List<WirelessPacket> { Reply(1), Reply(1) }, out mockComm);
-            string strImage = FirmwareImage(0xA400 + 2 * 256, 0x5C00, 0x5C00 + 0x6600 - 1, 0x10000);
+            string strImage = Tests.Network.NetworkTests.MakeFirmwareImage("plugin-fw-" + Guid.NewGuid().ToString("N") + ".bin", 0xA400 + 2 * 256, 0x5C00, 0x5C00 + 0x6600 - 1, 0x10000);
             try
             {
                 Task<int> objInit = Task.Run(() => objScanForm.MUDownloadBinaryInitRequest(strImage, new WirelessNode { SerialNo = "300001", Type = NodeType.SAGE_1 }));
@@ -241,7 +223,7 @@ namespace Tests.Plugin
             mockComm.Setup(m => m.SendPacket(It.IsAny<WirelessPacket>(), It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstReplies, It.IsAny<DiagnosticParsing>()))
                 .Callback(new InvocationAction(i => lstSent.Add(((WirelessPacket)i.Arguments[0]).Payload)))
                 .Returns(EResult.SUCCESS);
-            string strImage = FirmwareImage(0x10000 + 256, 0x1000, 0x1000 + 1024, 0x10000);
+            string strImage = Tests.Network.NetworkTests.MakeFirmwareImage("plugin-fw-" + Guid.NewGuid().ToString("N") + ".bin", 0x10000 + 256, uBlock2Start: 0x10000);
             objScanForm.bIsFirmwareUpdateProgress = true;
             try
             {
