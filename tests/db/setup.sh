@@ -1,7 +1,7 @@
 #!/usr/bin/env bash
 # Starts MariaDB (if it is not running) and makes a fresh, empty user-management database for the
 # tests: database UserManagement, user umuser/umpass over TCP (as bin/usermanagement.ini says),
-# tables from 025_UserManagement/UserManagement.sql.
+# tables from projects/UserManagement/UserManagement.sql.
 set -euo pipefail
 cd "$(dirname "$0")/../.."
 if ! mysqladmin ping >/dev/null 2>&1; then
@@ -18,4 +18,4 @@ CREATE USER IF NOT EXISTS 'umuser'@'127.0.0.1' IDENTIFIED BY 'umpass';
 GRANT ALL ON UserManagement.* TO 'umuser'@'localhost';
 GRANT ALL ON UserManagement.* TO 'umuser'@'127.0.0.1';
 SQL
-mysql UserManagement < 025_UserManagement/UserManagement.sql
+mysql UserManagement < projects/UserManagement/UserManagement.sql
