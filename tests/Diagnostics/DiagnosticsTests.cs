@@ -13,7 +13,7 @@ namespace Tests.Diagnostics
     public class DiagnosticsTests
     {
         /// <summary>
-        /// Job 8: a site-survey record is decoded into the device's SLC, serial, link pair and
+        /// A site-survey record is decoded into the device's SLC, serial, link pair and
         /// RSSI; a record whose link and RF scan bytes are 0 is not a survey record.
         /// </summary>
         [Fact]
@@ -44,7 +44,7 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// Job 8: a reply of two survey packets for one device keeps one value a channel, the
+        /// A reply of two survey packets for one device keeps one value a channel, the
         /// second packet's, as it does for the other fields.
         /// </summary>
         [Fact]
@@ -73,7 +73,7 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// Job 8: only a channel where a surveyed device reads 0 is marked unusable; the channels
+        /// Only a channel where a surveyed device reads 0 is marked unusable; the channels
         /// after it stay usable.
         /// </summary>
         [Fact]
@@ -97,7 +97,7 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
-        /// Job 3: a history record of an interference-mode entry is decoded by the event manager
+        /// A history record of an interference-mode entry is decoded by the event manager
         /// into its status, the number of devices and one SLC field per device.
         /// </summary>
         [Fact]

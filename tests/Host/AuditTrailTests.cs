@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 9: the audit trail writes the framework's events into the project database.</summary>
+    /// <summary>The audit trail writes the framework's events into the project database.</summary>
     public class AuditTrailTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 2: the Edit menu's commands on the navigation tree's selection, the docked views following each edit.</summary>
+    /// <summary>The Edit menu's commands on the navigation tree's selection, the docked views following each edit.</summary>
     public class EditTests
     {
         [Fact]

@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 4: the graphical editor's block diagram, zoomed.</summary>
+    /// <summary>The graphical editor's block diagram, zoomed.</summary>
     public class GraphicalEditorTests
     {
         [Fact]

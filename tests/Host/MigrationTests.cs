@@ -6,7 +6,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 7: a project file of another version is migrated when it is opened.</summary>
+    /// <summary>A project file of another version is migrated when it is opened.</summary>
     public class MigrationTests
     {
         [Fact]

@@ -4,7 +4,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 1: the File menu: a project made, changed, saved, saved as, closed and opened again.</summary>
+    /// <summary>The File menu: a project made, changed, saved, saved as, closed and opened again.</summary>
     public class ProjectTests
     {
         [Fact]

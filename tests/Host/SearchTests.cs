@@ -5,7 +5,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 3: Locate through the main frame's windows, and the search filter dialog.</summary>
+    /// <summary>Locate through the main frame's windows, and the search filter dialog.</summary>
     public class SearchTests
     {
         [Fact]

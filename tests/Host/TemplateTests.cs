@@ -3,7 +3,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 8: entity types from the definitions (EDL) and clones of the project template.</summary>
+    /// <summary>Entity types from the definitions (EDL) and clones of the project template.</summary>
     public class TemplateTests
     {
         [Fact]

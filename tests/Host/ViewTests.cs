@@ -6,7 +6,7 @@ using Xunit;
 namespace ToolFramework.Tests
 {
     /// <summary>
-    /// Job 4: the views the host test plug-in's TDL docks in the main frame at the start
+    /// The views the host test plug-in's TDL docks in the main frame at the start
     /// (HostTestPluginTDL.xml), filled when a project is made; an editor rule's editor opened
     /// from the navigation tree.
     /// </summary>

@@ -7,7 +7,7 @@ using Xunit;
 
 namespace ToolFramework.Tests
 {
-    /// <summary>Job 5: windows opened from the navigation tree, tiled and cascaded from the Window menu; the main frame's dialogs.</summary>
+    /// <summary>Windows opened from the navigation tree, tiled and cascaded from the Window menu; the main frame's dialogs.</summary>
     public class WindowTests
     {
         [Fact]

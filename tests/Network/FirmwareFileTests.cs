@@ -39,7 +39,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 7: an image signed with the tool's key verifies in both signature forms, raw (R and S,
+        /// An image signed with the tool's key verifies in both signature forms, raw (R and S,
         /// each stored least significant byte first) and DER, and fails once the image changes; a DER
         /// signature whose R is negative, and a missing image, are read errors. (A key made here
         /// stands in for the tool's public key, which no key here signs for.)
@@ -102,7 +102,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 6 (import): a service-pack zip unpacked into the packs' folder is offered with its
+        /// A service-pack zip unpacked into the packs' folder is offered with its
         /// version and images (the pack named by its folder, as the update control joins the file
         /// names to it); without a signature that verifies, the signature check drops it.
         /// </summary>
@@ -146,7 +146,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 7 (download): a service pack fetched from a web server on this machine lands as
+        /// A service pack fetched from a web server on this machine lands as
         /// tempSP.zip in the target folder; an address the server does not have is a failed download.
         /// </summary>
         [Fact]

@@ -76,7 +76,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 6: a service pack is imported from its zip (servicepack.config and the device
+        /// A service pack is imported from its zip (servicepack.config and the device
         /// image), the mesh of a gateway of the stand-in is analysed with the scanning switched off
         /// as the update control does (each device of the mesh with its kind, slot and first parent,
         /// the gateway), and the update's MU commands run on that gateway with the pack's device

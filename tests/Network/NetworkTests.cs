@@ -58,7 +58,7 @@ namespace Tests.Network
             return new WirelessNode { SerialNo = "100001", Type = NodeType.Gateway, State = NodeState.Normal, gateOnlyAttributes = new GatewayMeshAttribute(0) };
         }
 
-        /// <summary>Job 1: commissioning started on a gateway of the stand-in; a serial it does not know is refused.</summary>
+        /// <summary>Commissioning started on a gateway of the stand-in; a serial it does not know is refused.</summary>
         [Fact]
         public void Commissioning_StartsOnAGateway_AndNotOnAnUnknownSerial()
         {
@@ -67,7 +67,7 @@ namespace Tests.Network
             Assert.False(WirelessPlugin.objScanForm.FetchCommissioningThroughBackgroundScanThread(new WirelessNode { SerialNo = "999999", Type = NodeType.Gateway }));
         }
 
-        /// <summary>Job 5: firmware update of one device through the adapter.</summary>
+        /// <summary>Firmware update of one device through the adapter.</summary>
         [Fact]
         public void FirmwareUpdate_OfOneDevice_FromAFooterLayoutImage()
         {
@@ -104,7 +104,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 2: a gateway's network statistics and its neighbours' signal table are retrieved
+        /// A gateway's network statistics and its neighbours' signal table are retrieved
         /// behind the loading dialog (which closes when the request ends) and shown: the gateway's
         /// children in the statistics grid and one neighbour row a device. (The rest of the grid
         /// fill and the statistics export go through the WPF statistics view's data classes, which
@@ -142,7 +142,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 2: the topology screen with no gateway selected: its history upload says so, and
+        /// The topology screen with no gateway selected: its history upload says so, and
         /// under a locale with a decimal comma the screen still takes its scaled width.
         /// </summary>
         [Fact]
@@ -175,7 +175,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 3: the history backup before a mesh update reads the gateway's event log, one record
+        /// The history backup before a mesh update reads the gateway's event log, one record
         /// a reply: the first keeps the gateway's time before its record (the mode change), then a
         /// Device Found for each of the three devices; a serial the stand-in does not know gives none.
         /// </summary>
@@ -191,7 +191,7 @@ namespace Tests.Network
         }
 
         /// <summary>
-        /// Job 4: weak-link and max-gateway trouble reporting enabled, mesh-to-mesh disabled,
+        /// Weak-link and max-gateway trouble reporting enabled, mesh-to-mesh disabled,
         /// traffic on, the network collapsed and silenced on the selected gateway, each confirmed
         /// as a user would, once the gateway's password is given; silencing is refused until the gateway
         /// is in a state the code takes as normal. With no retrieved topology on the screen, the

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.Network
 {
     /// <summary>
-    /// Job 2 (saving), in the program as it starts (Config.config, the wireless plug-in, a jobsite
+    /// Saving, in the program as it starts (Config.config, the wireless plug-in, a jobsite
     /// made on its start screens, the communicator on the radio adapter stand-in's nodes): on the
     /// topology screen the gateway's statistics (its neighbours) are retrieved from the gateway
     /// ticked in the communicator and saved in the jobsite with the Save Statistics button; they

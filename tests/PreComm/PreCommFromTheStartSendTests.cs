@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.PreComm
 {
     /// <summary>
-    /// Job 5 of the pre-commissioning view from the program's start: a profile sent to one of the
+    /// The pre-commissioning view from the program's start: a profile sent to one of the
     /// communicator's nodes and then to the factory fresh ones, through the comm manager the
     /// plug-in hands the view, to the radio adapter stand-in.
     /// </summary>

@@ -14,7 +14,7 @@ using Xunit;
 namespace Tests.Plugin
 {
     /// <summary>
-    /// Job 3 against the radio-adapter stand-in: the communicator's scan loop over the plug-in's
+    /// Against the radio-adapter stand-in: the communicator's scan loop over the plug-in's
     /// own CommManager, as WirelessPlugin.Initialize makes it and ScanForm's load initializes it.
     /// </summary>
     [Collection("WirelessPlugin")]

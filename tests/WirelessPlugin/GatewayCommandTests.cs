@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.Plugin
 {
     /// <summary>
-    /// Job 6 against the radio adapter stand-in (two gateways, four devices): device and gateway
+    /// Against the radio adapter stand-in (two gateways, four devices): device and gateway
     /// resets, gateway passwords and lock/unlock, through the communicator's own methods; the
     /// dialogs they open are answered as a user would.
     /// </summary>

@@ -11,7 +11,7 @@ using Xunit;
 namespace Tests.Plugin
 {
     /// <summary>
-    /// Job 1 from the program's start (Config.config, the wireless plug-in and the host's project
+    /// From the program's start (Config.config, the wireless plug-in and the host's project
     /// manager): a jobsite created on the start screens, its location edited and saved, closed and opened again.
     /// </summary>
     public class JobsiteTests
@@ -23,7 +23,7 @@ namespace Tests.Plugin
             Assert.Equal(new[] { "Opened", "Plant A", "Closed", "Opened", "Hall B" }, arrResult);
         }
 
-        // Job 2: once a jobsite is open, the plug-in's views are on the menus and the toolbar its
+        // Once a jobsite is open, the plug-in's views are on the menus and the toolbar its
         // Initialize leaves shown (the View menu rebuilt from its first three items, the Screen
         // menu shown), the bar holding them shows (the toolbar's row within it), and the Screen
         // menu's Pre-Commissioning item switches to that view; the bar hides with the jobsite closed.

@@ -68,7 +68,7 @@ namespace Tests.Plugin
             return new WirelessPacket { Payload = arrPayload };
         }
 
-        // Job 1: jobsite open reads the region code (project GroupId) and sets the channel count;
+        // Jobsite open reads the region code (project GroupId) and sets the channel count;
         // closing a jobsite that is not open is refused.
         [Fact]
         public void Jobsite_open_region_sets_channels_and_close_needs_an_open_jobsite()
@@ -90,7 +90,7 @@ namespace Tests.Plugin
             mockProjects.Verify(m => m.CloseProject(), Times.Never());
         }
 
-        // Job 2: a menu code the plug-in does not switch on itself goes to the current view.
+        // A menu code the plug-in does not switch on itself goes to the current view.
         [Fact]
         public void View_menu_code_the_plugin_does_not_handle_goes_to_the_current_view()
         {
@@ -104,7 +104,7 @@ namespace Tests.Plugin
             mockView.Verify(m => m.MenuEventHandler(objItem, EventArgs.Empty), Times.Once());
         }
 
-        // Job 3: the communicator groups the devices in range by the mesh they belong to.
+        // The communicator groups the devices in range by the mesh they belong to.
         [Fact]
         public void Scan_groups_the_devices_in_range_by_mesh()
         {
@@ -119,7 +119,7 @@ namespace Tests.Plugin
             Assert.Equal(new[] { "200001", "200003" }, lstMesh.Select(n => n.SerialNo).ToArray());
         }
 
-        // Job 4: the scan results saved in the jobsite (HFCommunicator/CommunicatorData) read back.
+        // The scan results saved in the jobsite (HFCommunicator/CommunicatorData) read back.
         [Fact]
         public void Scan_results_saved_in_the_jobsite_read_back()
         {
@@ -150,7 +150,7 @@ namespace Tests.Plugin
             mockProjects.Verify(m => m.SaveAllProject(), Times.Once());
         }
 
-        // Job 5: the site survey reads the device's survey memory with the scan-time request.
+        // The site survey reads the device's survey memory with the scan-time request.
         [Fact]
         public void Site_survey_reads_the_survey_memory_of_the_device()
         {
@@ -167,7 +167,7 @@ namespace Tests.Plugin
                 It.IsAny<int>(), It.IsAny<int>(), It.IsAny<int>(), out lstIgnored, DiagnosticParsing.NV_MEMORY_READ), Times.Once());
         }
 
-        // Job 6: a profile sent to an erased device that answers 1 is recorded with the network ID;
+        // A profile sent to an erased device that answers 1 is recorded with the network ID;
         // a device that is not erased or commissioned is not sent the profile.
         [Fact]
         public void Profile_assignment_records_the_device_that_accepted_it()
@@ -187,7 +187,7 @@ namespace Tests.Plugin
             Assert.Equal("77", uctrlPreCommn.objSystemConfig.devicesProfileAssigned.Single().strMeshID);
         }
 
-        // Job 7: the mesh update's download init for an image whose block 2 (from 0xA400) runs to
+        // The mesh update's download init for an image whose block 2 (from 0xA400) runs to
         // the end of the file, footer included, tells the gateway block 2's two segments.
         [Fact]
         public void Mesh_update_init_counts_block_2_to_the_end_of_the_image()
@@ -211,7 +211,7 @@ namespace Tests.Plugin
             }
         }
 
-        // Job 7: a device's firmware download (footer layout) addresses each packet of a block 2
+        // A device's firmware download (footer layout) addresses each packet of a block 2
         // that starts at 0x10000 with its 4-byte address, most significant byte first.
         [Fact]
         public void Firmware_download_addresses_block_2_above_64K()
@@ -240,7 +240,7 @@ namespace Tests.Plugin
             }
         }
 
-        // Job 2: statistics asked for while the adapter's port does not open are reported as not
+        // Statistics asked for while the adapter's port does not open are reported as not
         // received (-1 for the gateway's statistics, -10 for its neighbours), and nothing is sent.
         [Fact]
         public void Statistics_while_the_port_does_not_open_are_reported_as_not_received()
