@@ -80,7 +80,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
     /// <summary>
     /// Radio battery codes (low nibble of the battery byte), in the order the properties panel
-    /// shows them (DiagnosticPlugin.2.cs): -1 is "-", 0 "Low", 1 "Less than 6 months", ...
+    /// shows them (DiagnosticPlugin.PropertiesWindow.cs): -1 is "-", 0 "Low", 1 "Less than 6 months", ...
     /// </summary>
     public enum BatteryLifeMessages
     {

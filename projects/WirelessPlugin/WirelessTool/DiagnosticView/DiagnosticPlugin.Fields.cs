@@ -107,7 +107,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private string strHealthyRSSI = "60";
         public List<string> m_lstDevicesOnFire = new List<string>();
         #region Enumerated Features Declared For Selecting the Current Feature
-#if REPEATED_DECLARATION // CurrentFeature is declared in DiagnosticPlugin.20.cs with the members the code uses
+#if REPEATED_DECLARATION // CurrentFeature is declared in DiagnosticPlugin.NestedTypes.cs with the members the code uses
         private enum CurrentFeature
         {
             NONE,

@@ -26,7 +26,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         #region Private Variables
 
-#if REPEATED_DECLARATION // Parent is declared in DiagnosticPlugin.20.cs
+#if REPEATED_DECLARATION // Parent is declared in DiagnosticPlugin.NestedTypes.cs
         private enum Parent
         {
             FIRST = 0,

@@ -418,7 +418,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         }
 
         //Device type like PDM, PMM, etc
-#if REPEATED_DECLARATION // DeviceType is declared in DiagnosticPlugin.2.cs
+#if REPEATED_DECLARATION // DeviceType is declared in DiagnosticPlugin.PropertiesWindow.cs
         public int DeviceType { get; set; }
 #endif
 

@@ -413,7 +413,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return DialogResult.Yes;
         }
 
-#if REPEATED_DECLARATION // declared in DiagnosticPlugin.20.cs
+#if REPEATED_DECLARATION // declared in DiagnosticPlugin.NestedTypes.cs
         delegate void HandleStopLiveEventsMessageFreeze_Callback(bool bBeforeStop);
 #endif
         /// <summary>

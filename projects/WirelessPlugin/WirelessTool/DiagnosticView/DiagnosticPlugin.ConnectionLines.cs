@@ -887,7 +887,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// One candidate parent for an unconnected device, with the number of child slots that
         /// parent still has free.
         /// </summary>
-#if REPEATED_DECLARATION // ParentChildEntities is declared in DiagnosticPlugin.20.cs
+#if REPEATED_DECLARATION // ParentChildEntities is declared in DiagnosticPlugin.NestedTypes.cs
         public class ParentChildEntities
         {
             public ToolFramework.Entity entChild { get; set; }
