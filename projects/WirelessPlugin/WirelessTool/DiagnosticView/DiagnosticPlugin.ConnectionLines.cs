@@ -79,10 +79,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         Entity entTemp1 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][5].ToString(); });
                         if (entTemp1 != null)
                         {
-							//Bug19190 - [Diagnostic]Fail to download config to the modified (Decreased High Threshold) Network
+							//A parent link whose RSSI cell is empty is drawn as a healthy link
 							if (dtNetworkTopology.Rows[iRowCounter][6].ToString() == string.Empty)
 							{
-								//Bug19181 - [Diagnostic]The displayed RSSI of device, which final mounting are not consistent when composing and collasping the container
+								//with the healthy RSSI as its value and its text
                                 DrawConnectionLine(entTemp, entTemp1, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
 							}
 							else
@@ -98,11 +98,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         Entity entTemp2 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][9].ToString(); });
                         if (entTemp2 != null)
                         {
-							//Bug19190 - [Diagnostic]Fail to download config to the modified (Decreased High Threshold) Network
+							//A parent link whose RSSI cell is empty is drawn as a healthy link
 							string strtemp = dtNetworkTopology.Rows[iRowCounter][10].ToString();
 							if (strtemp == string.Empty)
 							{
-								//Bug19181 - [Diagnostic]The displayed RSSI of device, which final mounting are not consistent when composing and collasping the container
+								//with the healthy RSSI as its value and its text
                                 DrawConnectionLine(entTemp, entTemp2, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
 							}
 							else
@@ -110,7 +110,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         }
                     }
 
-                    // FOR ISA100 ONLY    A100v5.7 Bug fix - Re-Draw Connect lines from Switch Mgr / Reso Mgr to Network devices are wrong after save downloaded network
+                    // FOR ISA100 ONLY: also re-draw the line to the third parent (columns 13 and 14)
                     if (DiagnosticsGlobal.enumMeshNetworkType == MeshNetworkType.ISA100)
                     {
                         if (dtNetworkTopology.Rows[iRowCounter][13] != null
@@ -123,10 +123,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             {
                                 string strtemp = dtNetworkTopology.Rows[iRowCounter][14].ToString();
 								
-								//Bug19190 - [Diagnostic]Fail to download config to the modified (Decreased High Threshold) Network
+								//A parent link whose RSSI cell is empty is drawn as a healthy link
 								if (strtemp == string.Empty)
 								{
-									//Bug19181 - [Diagnostic]The displayed RSSI of device, which final mounting are not consistent when composing and collasping the container
+									//with the healthy RSSI as its value and its text
                                     DrawConnectionLine(entTemp, entTemp2, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
 								}
 								else
@@ -182,7 +182,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 try
                                 {
                                     byte nSlotNumber;
-									//Bug19261 - [Diagnostic]Failed to download configuration to Persuair network.
+									//The parent's slot number is read from its SlotNumber property
                                     nSlotNumber = byte.Parse(entParent.GetPropertyValue("SlotNumber"));
                                     // Free slots equal the maximum children per parent minus the
                                     // children already counted. For example, a maximum of 6 with 2
@@ -505,7 +505,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                     AddToParent_BasedOnScreenName(entConnection, entCurrentNetworkTopology);
                     ApplyConnectionLineColor(objConnectionEntityRelationship);
-					//BugFix 19250 - Avoids showing RSSI & REPEATER Triangle when Silenced or Collapsed for MESH NETWORK
+					//Avoids showing RSSI & REPEATER Triangle on the Create mesh network screen
                     DecorateConnectionLine(nRSSI, entConnection, entParent, entChild, WirelessPlugin.WirelessPlugin.enumScreenNameAlpha3 != WirelessPlugin.WirelessPlugin.ScreenNameAlpha3.CREATE_MESH_NETWORK, WirelessPlugin.WirelessPlugin.enumScreenNameAlpha3 != WirelessPlugin.WirelessPlugin.ScreenNameAlpha3.CREATE_MESH_NETWORK, bWeakLinkTrouble, true, enumConnectionLineType, nThickness);
                     // The list entry is appended last. IfDuplicateReplace and
                     // HideShowConnectionLines rely on this list holding one entry per drawn line.

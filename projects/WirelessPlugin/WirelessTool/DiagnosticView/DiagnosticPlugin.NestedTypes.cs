@@ -50,7 +50,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         public void UpdateScreenBasedOnDeviceState(WirelessPacket packet, List<DataRow> lstDataRow, string strSLCAddress, byte nPreviousTroubleByte, bool bNetworkTopologyChanged, string strParentSLCAddress, string strDeviceSLCPrefixCharWithoutColonAndSpace)
         {
-            //SWIFT-1432: in screen Create mesh network, update the mesh details to show latest bytes received
+            //In screen Create mesh network, update the mesh details to show latest bytes received
             if (WirelessPlugin.WirelessPlugin.enumScreenNameAlpha3 == WirelessPlugin.WirelessPlugin.ScreenNameAlpha3.CREATE_MESH_NETWORK || WirelessPlugin.WirelessPlugin.enumScreenNameAlpha3 == WirelessPlugin.WirelessPlugin.ScreenNameAlpha3.CREATE_MESH_NETWORK_FULL_SCREEN_TOPOLOGY)
             {
                 WirelessPlugin.WirelessPlugin.objCreateMeshNetwork.UpdateMeshFormationDetailsDynamically();

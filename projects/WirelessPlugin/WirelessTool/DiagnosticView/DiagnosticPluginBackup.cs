@@ -226,12 +226,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // 0.0, so no extra bytes are extracted.
                                     if (!string.IsNullOrEmpty(node.strSoftwareVersion) || node.State == NodeState.eBackUpLink)
                                     {
-                                        System.Version verAfterIssue3 = string.IsNullOrEmpty(node.strSoftwareVersion) ? new System.Version() : new System.Version(node.strSoftwareVersion);
+                                        System.Version verNodeSoftware = string.IsNullOrEmpty(node.strSoftwareVersion) ? new System.Version() : new System.Version(node.strSoftwareVersion);
                                         // For version 3.0 and later, payload bytes 1 and 2 of the
                                         // statistics packet become the extra serial bytes,
                                         // formatted as two hex pairs with a space, for example
                                         // 0x22 and 0x0C give "22 0C".
-                                        if (verAfterIssue3.CompareTo(new System.Version("3.0")) >= 0)
+                                        if (verNodeSoftware.CompareTo(new System.Version("3.0")) >= 0)
                                         {
                                             // Bytes are 7 and 8
                                             strExtraBytes = lstWirelessResponse[1].Payload[1].ToString("X2") + " " + lstWirelessResponse[1].Payload[2].ToString("X2");
@@ -250,7 +250,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     return false;
                                 }
 
-                                // Device data checks for Issue #3 is not necessary, maybe
+                                // Device data checks
                                 for (int i = 2; i < lstWirelessResponse.Count; i++)
                                 {
                                     // Every device payload must reach the TROUBLE_STATUS index,
