@@ -24,8 +24,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 // marshalled through Invoke and runs this method again there.
                 if (m_objDockingMgr.OuterControl.InvokeRequired)
                 {
-                    DecorateEntity_CallBack objDeg1 = new DecorateEntity_CallBack(DecorateEntity);
-                    m_objDockingMgr.OuterControl.Invoke(objDeg1, new object[] { device, bMiddle, bBottom, bImage, nIndexOfRowInDatatable });
+                    DecorateEntity_CallBack objDelg = new DecorateEntity_CallBack(DecorateEntity);
+                    m_objDockingMgr.OuterControl.Invoke(objDelg, new object[] { device, bMiddle, bBottom, bImage, nIndexOfRowInDatatable });
                 }
                 else
                 {

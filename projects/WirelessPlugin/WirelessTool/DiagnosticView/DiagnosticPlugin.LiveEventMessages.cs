@@ -300,12 +300,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 foreach(DataRow datarow in lstDataRow)
                                 {
                                     //Add to backup datatable
-                                    DataRow Newdataralodr = dtBackup_DuplicateNetworTopology.Rows.Add();
+                                    DataRow drBackupRow = dtBackup_DuplicateNetworTopology.Rows.Add();
 
                                     //Copy the row into the backup table and note down the copied row in the list.
-                                    Newdataralodr.ItemArray = datarow.ItemArray;
+                                    drBackupRow.ItemArray = datarow.ItemArray;
 
-                                    lstdrTemp.Add(Newdataralodr);
+                                    lstdrTemp.Add(drBackupRow);
                                 }
 
                                 //For an AV Base, update the radio battery values from the event data.
@@ -479,9 +479,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                                     lstdrTemp[nIndexToUse][28] = bytEvent[25];
                                                     strForLogging = ConvertToEightBitsString(Convert.ToString(nIntoScreenImpl , 2));
                                                 }
-                                                catch(Exception tmpe)
+                                                catch(Exception exConversion)
                                                 {
-                                                    WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , tmpe , enmExceptionType.Info , "Exception while updating DeviceFound Tooltip. (byte convertion failed) Trace:" + tmpe.StackTrace);
+                                                    WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , exConversion , enmExceptionType.Info , "Exception while updating DeviceFound Tooltip. (byte convertion failed) Trace:" + exConversion.StackTrace);
                                                     strForLogging = "00000000";
                                                 }
 
@@ -903,9 +903,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     aentity.SetPropertyValue("ParentRSSI2" , string.Empty);
                                     aentity.SetPropertyValue("ParentSlot2" , string.Empty);
                                 }
-                                catch(Exception eVIVA)
+                                catch(Exception exDeviceLost)
                                 {
-                                    WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , eVIVA , enmExceptionType.Info , "Something went wrong while processing DeviceLost - Cleanup All Connection & Connection related Properties:" + eVIVA.StackTrace);
+                                    WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , exDeviceLost , enmExceptionType.Info , "Something went wrong while processing DeviceLost - Cleanup All Connection & Connection related Properties:" + exDeviceLost.StackTrace);
                                 }
 
                                 // Remembered for Remove Lost Devices (1427).
@@ -970,9 +970,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                         }
                                     }
                                 }
-                                catch(Exception eCircle)
+                                catch(Exception exDeviceLost)
                                 {
-                                    WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , eCircle , enmExceptionType.Info , "Something went wrong while trying to remove missed con entity DeviceLost - Remove DataRow:" + eCircle.StackTrace);
+                                    WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , exDeviceLost , enmExceptionType.Info , "Something went wrong while trying to remove missed con entity DeviceLost - Remove DataRow:" + exDeviceLost.StackTrace);
                                 }
                                 #endregion
                             }
@@ -999,9 +999,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     {
                                         dtNetworkTopology.Rows.Remove(dr);
                                     }
-                                    catch(Exception eVIVA)
+                                    catch(Exception exDeviceLost)
                                     {
-                                        WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , eVIVA , enmExceptionType.Info , "Something went wrong while processing DeviceLost - Remove DataRow:" + eVIVA.StackTrace);
+                                        WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , exDeviceLost , enmExceptionType.Info , "Something went wrong while processing DeviceLost - Remove DataRow:" + exDeviceLost.StackTrace);
                                     }
                                 }
                             }
@@ -1015,9 +1015,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                             strTriggerTemp = "Device " + sSerialNumber + ", SLC Address " + (strSLCAddress != string.Empty ? strSLCAddress : strSLC_Address_For_Missing_Con_Deletion) + " " + ControlStrings.DEVICE_LOST;
                         }
-                        catch(Exception eVIVA)
+                        catch(Exception exDeviceLost)
                         {
-                            WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , eVIVA , enmExceptionType.Info , "Something went wrong while processing DeviceLost:" + eVIVA.StackTrace);
+                            WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , exDeviceLost , enmExceptionType.Info , "Something went wrong while processing DeviceLost:" + exDeviceLost.StackTrace);
                         }
                         break;
                     #endregion

@@ -3147,13 +3147,13 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                 (worksheet.Range["C" + (count++).ToString()] ).Interior.ColorIndex = nColorIndex;
 
 
-                                int iAvailableCholCou = 0;
+                                int iChannelIndex = 0;
 
                                 foreach( string strRfChannels in objSS.rFChannels )
                                 {
                                     // The last two entries of rFChannels are not channels and are
                                     // skipped.
-                                    if( iAvailableCholCou == objSS.rFChannels.Count - 2 )
+                                    if( iChannelIndex == objSS.rFChannels.Count - 2 )
                                         break;
                                     if( Convert.ToInt32( strRfChannels ) > 70 )
                                     {
@@ -3163,7 +3163,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                     {
                                         lstOccuChannels.Add( cnt1++ );
                                     }
-                                    iAvailableCholCou++;
+                                    iChannelIndex++;
                                 }
 
                                 count0 = count;

@@ -2422,7 +2422,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
             int hour;
             int minute;
             int second;
-            DateTime glook;
+            DateTime dtReferenceDate;
             TimeSpan tsBig;
             DateTime currentDTgateway;
             try
@@ -2486,13 +2486,13 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 }
 
 
-                DateTime glookHI = new DateTime(year, month, day, hour, minute, second);
+                DateTime dtDeviceDate = new DateTime(year, month, day, hour, minute, second);
 
-                glook = new DateTime(2012, 1, 1, 0, 0, 0);
+                dtReferenceDate = new DateTime(2012, 1, 1, 0, 0, 0);
                 // The result moves back from now by the device's elapsed time since 2012-01-01.
                 // Two results can therefore be subtracted to get the gap between two device
                 // timestamps.
-                tsBig = glookHI - glook;
+                tsBig = dtDeviceDate - dtReferenceDate;
                 currentDTgateway = System.DateTime.Now;
                 currentDTgateway = currentDTgateway.Subtract(tsBig);
             }
@@ -2567,10 +2567,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     second = 1;
                 }
 
-                DateTime glookHI = new DateTime(year, month, day, hour, minute, second);
+                DateTime dtDeviceDate = new DateTime(year, month, day, hour, minute, second);
 
-                DateTime glook = new DateTime(2012, 1, 1, 0, 0, 0);
-                retValue = glookHI - glook;
+                DateTime dtReferenceDate = new DateTime(2012, 1, 1, 0, 0, 0);
+                retValue = dtDeviceDate - dtReferenceDate;
                 return retValue;
             }
             catch (Exception e)
