@@ -513,8 +513,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     // Combines the two bits into a value from 0 to 3, with digit 4 worth 2 and
                     // digit 5 worth 1. For a value wider than 8 binary digits no padding happens,
                     // so the indexes then count from the left of the longer string.
-                    int nBatteryVal = (binaryString[4].ToString().Equals("1") ? 2 : 0) + (binaryString[5].ToString().Equals("1") ? 1 : 0);
-                    return nBatteryVal;
+                    return (binaryString[4].ToString().Equals("1") ? 2 : 0) + (binaryString[5].ToString().Equals("1") ? 1 : 0);
                 }
             }
             catch { }

@@ -466,9 +466,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 int nWidth = Screen.GetBounds(new System.Drawing.Point(0, 0)).Width;
                 int nHeight = Screen.GetBounds(new System.Drawing.Point(0, 0)).Height;
 
-                System.Drawing.Bitmap bmpSnapshot = new System.Drawing.Bitmap(nWidth, nHeight);
-
-                return bmpSnapshot;
+                return new System.Drawing.Bitmap(nWidth, nHeight);
             }
             catch
             {

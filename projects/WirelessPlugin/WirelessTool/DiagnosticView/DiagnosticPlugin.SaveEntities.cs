@@ -108,7 +108,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 }
                                 else
                                 {
-                                    entNode.SetPropertyValue("DeviceType", CommonMethods.GetNodeTypeString((int)int.Parse(dtNetworkTopology.Rows[j][3].ToString())));
+                                    entNode.SetPropertyValue("DeviceType", CommonMethods.GetNodeTypeString(int.Parse(dtNetworkTopology.Rows[j][3].ToString())));
                                 }
                                 #endregion
 
@@ -463,7 +463,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     {
                         entNode.SetPropertyValue("DeviceState", GetDeviceState(dtNetworkTopology.Rows[j][0].ToString()));
                     }
-                    entNode.SetPropertyValue("DeviceType", CommonMethods.GetNodeTypeString((int)int.Parse(dtNetworkTopology.Rows[j][3].ToString())));
+                    entNode.SetPropertyValue("DeviceType", CommonMethods.GetNodeTypeString(int.Parse(dtNetworkTopology.Rows[j][3].ToString())));
                     entNode.SetPropertyValue("NetworkState", objCommonProperties.strNetworkState);
 
                     if (!dtNetworkTopology.Rows[j][19].ToString().Equals(127.ToString()))

@@ -300,16 +300,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         public static string GetEndToEndLatency(byte[] bytearrStatusPacketPayload)
         {
-            string strDisplayString = string.Empty;
-
-            return strDisplayString;
+            return string.Empty;
         }
 
         private MeshNetworkType GetMeshNetworkTypeFromNetworkTopologyStatusByteArray(byte[] bytearr)
         {
-            MeshNetworkType enumMeshNetworkType = MeshNetworkType.NONE;
-
-            return enumMeshNetworkType;
+            return MeshNetworkType.NONE;
         }
 
         public string GetMeshNetworkTypeDisplayString(MeshNetworkType enumMeshNetworkType)
@@ -335,9 +331,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         private string GetFrequencyChannelsDisplayString(byte[] bytearrStatusPacketPayload)
         {
-            string str = string.Empty;
-
-            return str;
+            return string.Empty;
         }
 
         private string GetFrequencyStringAsPerConfigXMLMap(byte nFrequencySerialNumber)
@@ -1020,7 +1014,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 {
                     dtScan.Rows.Add();
                     // Column 0 is a string column, so the byte is stored as its text.
-                    dtScan.Rows[dtScan.Rows.Count - 1][0]= (byte)bytearrPayload[k];
+                    dtScan.Rows[dtScan.Rows.Count - 1][0]= bytearrPayload[k];
                     dtScan.Rows[dtScan.Rows.Count - 1][1] = (byte)((k / 6) % 2 == 0 ? 1 : 2);
                     dtScan.Rows[dtScan.Rows.Count - 1][2] = (byte)((k / 6) % 2 == 0 ? 100 : 1);
                 }

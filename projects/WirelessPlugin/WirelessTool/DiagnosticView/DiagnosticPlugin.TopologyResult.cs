@@ -276,8 +276,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 iYP = r.Next(50, iYN + 50);
             }
 
-            string strXY = (iXP.ToString() + "," + iYP.ToString());
-            return strXY;
+            return iXP.ToString() + "," + iYP.ToString();
         }
 
 

@@ -536,7 +536,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
                                                 // The column is written back even when nothing
                                                 // changed, so an empty cell becomes 0 here.
-                                                Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.dtNetworkTopology.Rows[currentrow][36] = (byte)Convert.ToByte(strCleanedCopy_Topology, 2);
+                                                Honeywell.WirelessTool.WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.dtNetworkTopology.Rows[currentrow][36] = Convert.ToByte(strCleanedCopy_Topology, 2);
 
                                                 break;
                                             }
