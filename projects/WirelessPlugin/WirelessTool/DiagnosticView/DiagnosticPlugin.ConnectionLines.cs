@@ -66,8 +66,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
             // compared as text, so "5" and "05" do not match.
             for (int iRowCounter = 0; iRowCounter < dtNetworkTopology.Rows.Count; iRowCounter++)
             {
-                Entity entTemp = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][0].ToString(); });
-                if (entTemp != null)
+                Entity entDevice = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][0].ToString(); });
+                if (entDevice != null)
                 {
                     // A parent slot of 127, 0 or blank means no parent, so no line is drawn.
                     // ClearRelationsFromDatatable writes 127 into these same columns.
@@ -76,17 +76,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         && dtNetworkTopology.Rows[iRowCounter][5].ToString() != string.Empty
                         && dtNetworkTopology.Rows[iRowCounter][5].ToString() != "0") //IF Switch Activation Alarm 1 Parent Index is 127 OR is Blank THEN Do Nothing(Draw No Connections) OTHERWISE Draw Connection With Switch Activation Alarm 1 Parent Index
                     {
-                        Entity entTemp1 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][5].ToString(); });
-                        if (entTemp1 != null)
+                        Entity entParent1 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][5].ToString(); });
+                        if (entParent1 != null)
                         {
 							//A parent link whose RSSI cell is empty is drawn as a healthy link
 							if (dtNetworkTopology.Rows[iRowCounter][6].ToString() == string.Empty)
 							{
 								//with the healthy RSSI as its value and its text
-                                DrawConnectionLine(entTemp, entTemp1, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
+                                DrawConnectionLine(entDevice, entParent1, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
 							}
 							else
-								DrawConnectionLine(entTemp, entTemp1, byte.Parse(dtNetworkTopology.Rows[iRowCounter][6].ToString()), ConnectionLineType.SOLID, dtNetworkTopology.Rows[iRowCounter][6].ToString());
+								DrawConnectionLine(entDevice, entParent1, byte.Parse(dtNetworkTopology.Rows[iRowCounter][6].ToString()), ConnectionLineType.SOLID, dtNetworkTopology.Rows[iRowCounter][6].ToString());
                         }
                     }
 
@@ -95,18 +95,18 @@ namespace Honeywell.WirelessTool.DiagnosticView
                        && dtNetworkTopology.Rows[iRowCounter][9].ToString() != string.Empty
                        && dtNetworkTopology.Rows[iRowCounter][9].ToString() != "0")  //IF Switch Activation Alarm 2 Parent Index is 127 OR is Blank THEN Do Nothing(Draw No Connections) OTHERWISE Draw Connection With Switch Activation Alarm 2 Parent Index
                     {
-                        Entity entTemp2 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][9].ToString(); });
-                        if (entTemp2 != null)
+                        Entity entParent2 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][9].ToString(); });
+                        if (entParent2 != null)
                         {
 							//A parent link whose RSSI cell is empty is drawn as a healthy link
-							string strtemp = dtNetworkTopology.Rows[iRowCounter][10].ToString();
-							if (strtemp == string.Empty)
+							string strParentRSSI = dtNetworkTopology.Rows[iRowCounter][10].ToString();
+							if (strParentRSSI == string.Empty)
 							{
 								//with the healthy RSSI as its value and its text
-                                DrawConnectionLine(entTemp, entTemp2, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
+                                DrawConnectionLine(entDevice, entParent2, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
 							}
 							else
-								DrawConnectionLine(entTemp, entTemp2, byte.Parse(strtemp), ConnectionLineType.SOLID, strtemp);
+								DrawConnectionLine(entDevice, entParent2, byte.Parse(strParentRSSI), ConnectionLineType.SOLID, strParentRSSI);
                         }
                     }
 
@@ -118,19 +118,19 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         && dtNetworkTopology.Rows[iRowCounter][13].ToString() != string.Empty
                         && dtNetworkTopology.Rows[iRowCounter][13].ToString() != "0")
                         {
-                            Entity entTemp2 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][13].ToString(); });
-                            if (entTemp2 != null)
+                            Entity entParent3 = lstNetworkTopologyEntities.Find(delegate(Entity ent) { return ent.GetPropertyValue("SlotNumber") == dtNetworkTopology.Rows[iRowCounter][13].ToString(); });
+                            if (entParent3 != null)
                             {
-                                string strtemp = dtNetworkTopology.Rows[iRowCounter][14].ToString();
+                                string strParentRSSI = dtNetworkTopology.Rows[iRowCounter][14].ToString();
 								
 								//A parent link whose RSSI cell is empty is drawn as a healthy link
-								if (strtemp == string.Empty)
+								if (strParentRSSI == string.Empty)
 								{
 									//with the healthy RSSI as its value and its text
-                                    DrawConnectionLine(entTemp, entTemp2, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
+                                    DrawConnectionLine(entDevice, entParent3, byte.Parse(strHealthyRSSI), ConnectionLineType.SOLID, strHealthyRSSI);
 								}
 								else
-									DrawConnectionLine(entTemp, entTemp2, byte.Parse(strtemp), ConnectionLineType.SOLID, strtemp);
+									DrawConnectionLine(entDevice, entParent3, byte.Parse(strParentRSSI), ConnectionLineType.SOLID, strParentRSSI);
                             }
                         }
                     }
@@ -752,12 +752,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         {
                             x = y = 0;
                         }
-                        string strsizetemp = objEntity.GetPropertyValue("Size");
+                        string strSize = objEntity.GetPropertyValue("Size");
                         int width, height;
                         try
                         {
-                            width = Convert.ToInt32(strsizetemp.Split(',')[0]);
-                            height = Convert.ToInt32(strsizetemp.Split(',')[1]);
+                            width = Convert.ToInt32(strSize.Split(',')[0]);
+                            height = Convert.ToInt32(strSize.Split(',')[1]);
                         }
                         catch
                         {

@@ -586,11 +586,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         private void EnsureSavedOnce()
         {
-            List<Entity> listtemp = new List<Entity>(lstBRISARIAEntities);
+            List<Entity> lstBRISARIAEntitiesCopy = new List<Entity>(lstBRISARIAEntities);
             List<Entity> finallist = new List<Entity>();
 
 
-            foreach (Entity ent in listtemp)
+            foreach (Entity ent in lstBRISARIAEntitiesCopy)
             {
                 if (!finallist.Exists(delegate (Entity entity) { return entity.GetPropertyValue("SlotNumber").Trim() == ent.GetPropertyValue("SlotNumber").Trim(); }))
                 {

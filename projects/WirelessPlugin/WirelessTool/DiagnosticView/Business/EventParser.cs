@@ -441,7 +441,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
         private List<List<string>> GetFieldsGroups()
         {
             List<List<string>> lstFieldGroups = new List<List<string>>();
-            List<string> lsttmp = new List<string>();
+            List<string> lstFieldGroup = new List<string>();
             if (objEventCommandContent != null &&
                 objEventCommandContent.objEventCommandXMLFields != null &&
                 objEventCommandContent.objEventCommandXMLFields.OtherFields != null)
@@ -473,16 +473,16 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                         }
                         if (isLoopfinishingFound)
                         {
-                            lsttmp = new List<string>();
+                            lstFieldGroup = new List<string>();
                             for (int loopIndex = nIndexEvent; loopIndex <= nTypeLastIndex; loopIndex++)
                             {
-                                lsttmp.Add(objEventCommandContent.objEventCommandXMLFields.OtherFields[loopIndex]);
+                                lstFieldGroup.Add(objEventCommandContent.objEventCommandXMLFields.OtherFields[loopIndex]);
                             }
                             // Moves the outer index past the loop body. The loop increment then
                             // resumes at the statement after "#End".
                             nIndexEvent = nTypeLastIndex;
 
-                            lstFieldGroups.Add(lsttmp);
+                            lstFieldGroups.Add(lstFieldGroup);
                         }
                         else
                         {
@@ -493,9 +493,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     }
                     else
                     {
-                        lsttmp = new List<string>();
-                        lsttmp.Add(objEventCommandContent.objEventCommandXMLFields.OtherFields[nIndexEvent]);
-                        lstFieldGroups.Add(lsttmp);
+                        lstFieldGroup = new List<string>();
+                        lstFieldGroup.Add(objEventCommandContent.objEventCommandXMLFields.OtherFields[nIndexEvent]);
+                        lstFieldGroups.Add(lstFieldGroup);
                     }
                 }
             }
