@@ -37,7 +37,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
             int nIntTemp = 0;
             Int64 nSerialNumber = 0;
-            string strTriggerTemp = string.Empty;
+            string strEventMessage = string.Empty;
             string strDateTimeTemp = string.Empty;
             LiveEventsManager.LiveEvents enumEvent = LiveEventsManager.LiveEvents.Unknown;
             try
@@ -60,7 +60,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     case LiveEventsManager.LiveEvents.LIVE_EVENTS_CLUBBED_EVENT_COMMAND:
                         #region LIVE EVENTS FOR CLUBBED DATA ALL EVERNTS
 
-                        strTriggerTemp = "Live Event ";
+                        strEventMessage = "Live Event ";
                         lstEventEntity = objEventManager.ParseEvents(lstByteArray , false);
                         if(lstEventEntity != null)
                         {
@@ -70,7 +70,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     foreach(string field in lstEventEntity[i].Fields.Keys)
                                     {
-                                        strTriggerTemp += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
+                                        strEventMessage += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
                                     }
                                 }
                             }
@@ -120,7 +120,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                         || DiagnosticsGlobal.enumFeatureUnderExecution == FeatureUnderExecution.NONE)
                                     {
                                         WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.bShowGatewayRebootMessage = false;
-                                        strTriggerTemp = strTriggerTemp + ControlStrings.GATEWAY_REBOOTED + ToolGlobals.strDelimiter;
+                                        strEventMessage = strEventMessage + ControlStrings.GATEWAY_REBOOTED + ToolGlobals.strDelimiter;
                                     }
                                 }
                             }
@@ -131,7 +131,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         }
                         else if(bytEvent[1] == 0x05)
                         {
-                            strTriggerTemp = strTriggerTemp + "Power Fail Recovery Mode " + ToolGlobals.strDelimiter;
+                            strEventMessage = strEventMessage + "Power Fail Recovery Mode " + ToolGlobals.strDelimiter;
                         }
                         else if(bytEvent[1] == 0x06)
                         {
@@ -139,15 +139,15 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             // active, and any other value shows only the mode name.
                             if(bytEvent[2] == 0x00)
                             {
-                                strTriggerTemp = strTriggerTemp + "Max Gateway Mode: Trouble mode Inactive " + ToolGlobals.strDelimiter;
+                                strEventMessage = strEventMessage + "Max Gateway Mode: Trouble mode Inactive " + ToolGlobals.strDelimiter;
                             }
                             else if(bytEvent[2] == 0x01)
                             {
-                                strTriggerTemp = strTriggerTemp + "Max Gateway Mode : Trouble mode active " + ToolGlobals.strDelimiter;
+                                strEventMessage = strEventMessage + "Max Gateway Mode : Trouble mode active " + ToolGlobals.strDelimiter;
                             }
                             else
                             {
-                                strTriggerTemp = strTriggerTemp + "Max Gateway Mode " + ToolGlobals.strDelimiter;
+                                strEventMessage = strEventMessage + "Max Gateway Mode " + ToolGlobals.strDelimiter;
                             }
                         }
                         #endregion
@@ -157,7 +157,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     #region WatchDog Reset
 
                     case LiveEventsManager.LiveEvents.WatchdogReset:
-                        strTriggerTemp = "Watchdog Reset:" + "\n";
+                        strEventMessage = "Watchdog Reset:" + "\n";
                         lstEventEntity = objEventManager.ParseEvents(lstByteArray , false);
                         if(lstEventEntity != null)
                         {
@@ -167,7 +167,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     foreach(string field in lstEventEntity[i].Fields.Keys)
                                     {
-                                        strTriggerTemp += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
+                                        strEventMessage += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
                                     }
                                 }
                             }
@@ -178,7 +178,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     #region Slot Reallocation Status
 
                     case LiveEventsManager.LiveEvents.SlotReallocationStatus:
-                        strTriggerTemp = strTriggerTemp = "Mesh Restructuring Status: ";
+                        strEventMessage = strEventMessage = "Mesh Restructuring Status: ";
                         lstEventEntity = objEventManager.ParseEvents(lstByteArray , false);
                         if(lstEventEntity != null)
                         {
@@ -188,7 +188,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     foreach(string field in lstEventEntity[i].Fields.Keys)
                                     {
-                                        strTriggerTemp += lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
+                                        strEventMessage += lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
                                     }
                                 }
                             }
@@ -198,7 +198,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         {
                             // The optimization state is changed only when the parsed status text
                             // contains "Process Initiated" and the mesh creation screen exists.
-                            if(strTriggerTemp.Contains("Process Initiated"))
+                            if(strEventMessage.Contains("Process Initiated"))
                             {
                                 if(WirelessPlugin.WirelessPlugin.objCreateMeshNetwork != null)
                                 {
@@ -215,7 +215,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     #region Rescue Mode
 
                     case LiveEventsManager.LiveEvents.RescueMode:
-                        strTriggerTemp = "Rescue Mode: ";
+                        strEventMessage = "Rescue Mode: ";
                         lstEventEntity = objEventManager.ParseEvents(lstByteArray , false);
                         if(lstEventEntity != null)
                         {
@@ -225,7 +225,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     foreach(string field in lstEventEntity[i].Fields.Keys)
                                     {
-                                        strTriggerTemp += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
+                                        strEventMessage += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
                                     }
                                 }
                             }
@@ -236,7 +236,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     #region Interference Mode
 
                     case LiveEventsManager.LiveEvents.InterferenceMode:
-                        strTriggerTemp = "Interference Mode: ";
+                        strEventMessage = "Interference Mode: ";
                         lstEventEntity = objEventManager.ParseEvents(lstByteArray , false);
                         if(lstEventEntity != null)
                         {
@@ -246,7 +246,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     foreach(string field in lstEventEntity[i].Fields.Keys)
                                     {
-                                        strTriggerTemp += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
+                                        strEventMessage += field + ": " + lstEventEntity[i].Fields[field] + ToolGlobals.strDelimiter;
                                     }
                                 }
                             }
@@ -288,7 +288,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // and the refresh and timestamp steps are skipped.
                                 if(nIndexToUse < 0) // No Index Found
                                 {
-                                    return strTriggerTemp;
+                                    return strEventMessage;
                                 }
 
 
@@ -296,7 +296,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 DataTable dtBackup_DuplicateNetworTopology = dtNetworkTopology.Clone();
                                 dtBackup_DuplicateNetworTopology.Rows.Clear();
 
-                                List<DataRow> lstdrTemp = new List<DataRow>(); //This List holds the rows copied into the above backup table...
+                                List<DataRow> lstdrBackup = new List<DataRow>(); //This List holds the rows copied into the above backup table...
                                 foreach(DataRow datarow in lstDataRow)
                                 {
                                     //Add to backup datatable
@@ -305,17 +305,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     //Copy the row into the backup table and note down the copied row in the list.
                                     drBackupRow.ItemArray = datarow.ItemArray;
 
-                                    lstdrTemp.Add(drBackupRow);
+                                    lstdrBackup.Add(drBackupRow);
                                 }
 
                                 //For an AV Base, update the radio battery values from the event data.
-                                if(Int32.Parse(lstdrTemp[nIndexToUse][3].ToString()) == (Int32)NodeType.AV_BASE)
+                                if(Int32.Parse(lstdrBackup[nIndexToUse][3].ToString()) == (Int32)NodeType.AV_BASE)
                                 {
                                     // For AV bases, event bytes 26 to 28 replace columns 38 to 40
                                     // of the copied row.
-                                    lstdrTemp[nIndexToUse][38] = bytEvent[26];
-                                    lstdrTemp[nIndexToUse][39] = bytEvent[27];
-                                    lstdrTemp[nIndexToUse][40] = bytEvent[28];
+                                    lstdrBackup[nIndexToUse][38] = bytEvent[26];
+                                    lstdrBackup[nIndexToUse][39] = bytEvent[27];
+                                    lstdrBackup[nIndexToUse][40] = bytEvent[28];
                                 }
 
 
@@ -326,7 +326,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // Rows with column 0 above 50 or SLC above 160 are dropped
                                     // without any message. A parse failure is ignored, and
                                     // processing continues.
-                                    if(Int32.Parse(lstdrTemp[nIndexToUse][0].ToString()) > 50 || Int32.Parse(lstdrTemp[nIndexToUse][2].ToString()) > 160)
+                                    if(Int32.Parse(lstdrBackup[nIndexToUse][0].ToString()) > 50 || Int32.Parse(lstdrBackup[nIndexToUse][2].ToString()) > 160)
                                     {
                                         return string.Empty;
                                     }
@@ -346,15 +346,15 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // The row is added before the SLC overwrite, and the message at
                                 // the end reads the SLC from the last row of the topology table,
                                 // so this order matters.
-                                AddRowToDataTable(lstdrTemp , nIndexToUse);
+                                AddRowToDataTable(lstdrBackup , nIndexToUse);
 
-                                OverwriteSLCIfSerialNumberMatches(lstdrTemp , nIndexToUse);
+                                OverwriteSLCIfSerialNumberMatches(lstdrBackup , nIndexToUse);
 
-                                lstNewFoundDevices.Add(lstdrTemp[nIndexToUse][1].ToString());
+                                lstNewFoundDevices.Add(lstdrBackup[nIndexToUse][1].ToString());
 
                                 bool IsThreadCross = false;
-                                Entity _entity = CreateEntityForDeviceFoundAndAddToParent(lstdrTemp[nIndexToUse] , entCurrentNetworkTopology , true , ref IsThreadCross);
-                                WirelessPlugin.WirelessPlugin.Log("Dignostics_business.cs" , "GetEventMessage" , new Exception("Device Found Event") , enmExceptionType.Info , "DeviceFound - SLC:" + lstdrTemp[nIndexToUse][2].ToString() + ", SerialNo:" + lstdrTemp[nIndexToUse][1].ToString());
+                                Entity _entity = CreateEntityForDeviceFoundAndAddToParent(lstdrBackup[nIndexToUse] , entCurrentNetworkTopology , true , ref IsThreadCross);
+                                WirelessPlugin.WirelessPlugin.Log("Dignostics_business.cs" , "GetEventMessage" , new Exception("Device Found Event") , enmExceptionType.Info , "DeviceFound - SLC:" + lstdrBackup[nIndexToUse][2].ToString() + ", SerialNo:" + lstdrBackup[nIndexToUse][1].ToString());
                                 // When the factory method reports a thread crossing, it has
                                 // already added the entity. Otherwise the entity is added to its
                                 // parent through the scan form.
@@ -372,7 +372,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // removed, so a device that rejoins is no longer treated as lost.
                                 foreach(KeyValuePair<Entity , string> dev in orphanedDevices)
                                 {
-                                    if(dev.Key.GetPropertyValue("SerialNumber") == lstdrTemp[nIndexToUse][1].ToString())
+                                    if(dev.Key.GetPropertyValue("SerialNumber") == lstdrBackup[nIndexToUse][1].ToString())
                                     {
                                         entToRemove = dev.Key;
                                         break;
@@ -388,7 +388,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                                 // Column 3 must hold a boxed byte. Any other type throws here, and
                                 // the Device Found catch ends the event with no message.
-                                GetImagePathForCirclesAndSquaresAndSetEntityAndDecorateCircleAndSquare((byte)lstdrTemp[nIndexToUse][3] , false , _entity);
+                                GetImagePathForCirclesAndSquaresAndSetEntityAndDecorateCircleAndSquare((byte)lstdrBackup[nIndexToUse][3] , false , _entity);
 
 
                                 #region Update slc and serial no and battery status in list
@@ -404,18 +404,18 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                         if(arr == null || arr.Length == 0)
                                             continue;
 
-                                        if(arr[0].Equals(lstdrTemp[nIndexToUse][2].ToString()))
+                                        if(arr[0].Equals(lstdrBackup[nIndexToUse][2].ToString()))
                                         {
                                             lstBatteryBackup.RemoveAt(i);
                                             break;
                                         }
                                     }
 
-                                    lstBatteryBackup.Add(lstdrTemp[nIndexToUse][2].ToString() + "," + bytEvent[25].ToString());
+                                    lstBatteryBackup.Add(lstdrBackup[nIndexToUse][2].ToString() + "," + bytEvent[25].ToString());
 
                                     // Byte 25 of the event is the battery value stored per serial,
                                     // in column 28 and in the merged battery property.
-                                    batteryStatusDetails[lstdrTemp[nIndexToUse][1].ToString()] = bytEvent[25].ToString();
+                                    batteryStatusDetails[lstdrBackup[nIndexToUse][1].ToString()] = bytEvent[25].ToString();
                                 }
                                 catch { }
                                 #endregion
@@ -451,17 +451,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     try
                                     {
-                                        BatteryStatus enumBatteryStatus = GetBatteryStatus(_entity , lstdrTemp[nIndexToUse][28].ToString());
+                                        BatteryStatus enumBatteryStatus = GetBatteryStatus(_entity , lstdrBackup[nIndexToUse][28].ToString());
 
-                                        switch((NodeType)(byte)lstdrTemp[nIndexToUse][3])
+                                        switch((NodeType)(byte)lstdrBackup[nIndexToUse][3])
                                         {
                                             case NodeType.GATEWAY:
                                             case NodeType.MASTERBOARD:
                                             case NodeType.UAO_ISM_GATEWAY:
                                             case NodeType.UAO_GATEWAY:
 
-                                                DeviceTextToolTip new_legacy_DeviceToolTip = new DeviceTextToolTip(new DeviceTextTooltipData(string.Empty , string.Empty , lstdrTemp[nIndexToUse][1].ToString() , lstdrTemp[nIndexToUse][2].ToString() , string.Empty , (NodeType)(byte)lstdrTemp[nIndexToUse][3] , string.Empty , string.Empty , null , string.Empty)  , true);
-                                                WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , new Exception("GetEventMessage - DeviceFound Event - DeviceTextToolTip") , enmExceptionType.Info , "SLC: " + lstdrTemp[nIndexToUse][2].ToString() + ", Serial: " + lstdrTemp[nIndexToUse][1].ToString() + ", Battery Status: " + enumBatteryStatus.ToString() + ", Battery slot status: NOT AVAILABLE");
+                                                DeviceTextToolTip new_legacy_DeviceToolTip = new DeviceTextToolTip(new DeviceTextTooltipData(string.Empty , string.Empty , lstdrBackup[nIndexToUse][1].ToString() , lstdrBackup[nIndexToUse][2].ToString() , string.Empty , (NodeType)(byte)lstdrBackup[nIndexToUse][3] , string.Empty , string.Empty , null , string.Empty)  , true);
+                                                WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , new Exception("GetEventMessage - DeviceFound Event - DeviceTextToolTip") , enmExceptionType.Info , "SLC: " + lstdrBackup[nIndexToUse][2].ToString() + ", Serial: " + lstdrBackup[nIndexToUse][1].ToString() + ", Battery Status: " + enumBatteryStatus.ToString() + ", Battery slot status: NOT AVAILABLE");
                                                 WirelessPlugin.WirelessPlugin.planMonEditor_WirelessPlugin.Canvas.EntityDrawing.SetToolTip(_entity , new_legacy_DeviceToolTip);
                                                 WirelessPlugin.WirelessPlugin.DoMouseRefresh();
 
@@ -476,7 +476,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                                 try
                                                 {
                                                     int nIntoScreenImpl = int.Parse(bytEvent[25].ToString());
-                                                    lstdrTemp[nIndexToUse][28] = bytEvent[25];
+                                                    lstdrBackup[nIndexToUse][28] = bytEvent[25];
                                                     strForLogging = ConvertToEightBitsString(Convert.ToString(nIntoScreenImpl , 2));
                                                 }
                                                 catch(Exception exConversion)
@@ -498,17 +498,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                                 if(RetrievedGatewayNode != null && !string.IsNullOrWhiteSpace(RetrievedGatewayNode.strSoftwareVersion))
                                                     strSoftwareVersionLogging = RetrievedGatewayNode.strSoftwareVersion;
 
-                                                WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , new Exception("GetEventMessage - DeviceFound Event - DeviceToolTip") , enmExceptionType.Info , "SLC: " + lstdrTemp[nIndexToUse][2].ToString() + ", Serial: " + lstdrTemp[nIndexToUse][1].ToString() + ", Battery Status: " + enumBatteryStatus.ToString() + ", Battery slot status: " + strForLogging + ", SW Version: " + strSoftwareVersionLogging);
+                                                WirelessPlugin.WirelessPlugin.Log("Diagnostic_Business.cs" , "GetEventMessage" , new Exception("GetEventMessage - DeviceFound Event - DeviceToolTip") , enmExceptionType.Info , "SLC: " + lstdrBackup[nIndexToUse][2].ToString() + ", Serial: " + lstdrBackup[nIndexToUse][1].ToString() + ", Battery Status: " + enumBatteryStatus.ToString() + ", Battery slot status: " + strForLogging + ", SW Version: " + strSoftwareVersionLogging);
 
                                                 DeviceToolTip new_withoutnewavbase_otherthanavbase_DeviceToolTip;
-                                                if((NodeType)(byte)lstdrTemp[nIndexToUse][3] == NodeType.AV_BASE)
+                                                if((NodeType)(byte)lstdrBackup[nIndexToUse][3] == NodeType.AV_BASE)
                                                 {
                                                     // The topology row for this AV base is located so
                                                     // that its AV battery and config values are loaded
                                                     // before the tooltip reads them.
                                                     foreach(DataRow datarow in dtNetworkTopology.Rows)
                                                     {
-                                                        if(datarow.ItemArray[1] == lstdrTemp[nIndexToUse].ItemArray[1])
+                                                        if(datarow.ItemArray[1] == lstdrBackup[nIndexToUse].ItemArray[1])
                                                         {
                                                             int Index = dtNetworkTopology.Rows.IndexOf(datarow);
                                                             GetAVBaseSpecificInfoFromNetworkTopologyResponse(Index);
@@ -517,10 +517,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                                     }
                                                     new_withoutnewavbase_otherthanavbase_DeviceToolTip = new DeviceToolTip(
                                                         string.Empty
-                                                        , lstdrTemp[nIndexToUse][1].ToString()
-                                                        , lstdrTemp[nIndexToUse][2].ToString()
+                                                        , lstdrBackup[nIndexToUse][1].ToString()
+                                                        , lstdrBackup[nIndexToUse][2].ToString()
                                                         , enumBatteryStatus
-                                                        , (NodeType)(byte)lstdrTemp[nIndexToUse][3]
+                                                        , (NodeType)(byte)lstdrBackup[nIndexToUse][3]
                                                         , blnIfMDFlag
                                                         , blnIfNdFlag
                                                         , blnIScdFlag
@@ -535,10 +535,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                                 {
                                                     new_withoutnewavbase_otherthanavbase_DeviceToolTip = new DeviceToolTip(
                                                        string.Empty
-                                                       , lstdrTemp[nIndexToUse][1].ToString()
-                                                       , lstdrTemp[nIndexToUse][2].ToString()
+                                                       , lstdrBackup[nIndexToUse][1].ToString()
+                                                       , lstdrBackup[nIndexToUse][2].ToString()
                                                        , enumBatteryStatus
-                                                       , (NodeType)(byte)lstdrTemp[nIndexToUse][3]
+                                                       , (NodeType)(byte)lstdrBackup[nIndexToUse][3]
                                                        , blnIfMDFlag
                                                        , blnIfNdFlag
                                                        , blnIScdFlag
@@ -610,11 +610,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 }
                                 #endregion
 
-                                DrawConnectionLines(_entity , lstdrTemp[nIndexToUse]);
+                                DrawConnectionLines(_entity , lstdrBackup[nIndexToUse]);
 
                                 try
                                 {
-                                    UpdatePropertiesFormAndRelationshipsForLiveEvents(lstdrTemp[nIndexToUse][0].ToString());
+                                    UpdatePropertiesFormAndRelationshipsForLiveEvents(lstdrBackup[nIndexToUse][0].ToString());
                                 }
                                 catch { }
 
@@ -682,7 +682,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                             // The SLC shown is read from the last row of the topology table, which
                             // relies on the new row having been added there.
-                            strTriggerTemp = "Device " + m_objLiveEventsManager.GetField(objEventManager.ParseEvents(lstByteArray , false)[0] , 0) + ", SLC Address " + strNodeTypeWithoutColonAndSpace + dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][2].ToString() + " " + ControlStrings.DEVICE_JOINS;
+                            strEventMessage = "Device " + m_objLiveEventsManager.GetField(objEventManager.ParseEvents(lstByteArray , false)[0] , 0) + ", SLC Address " + strNodeTypeWithoutColonAndSpace + dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][2].ToString() + " " + ControlStrings.DEVICE_JOINS;
                         }
                         catch(Exception)
                         { }
@@ -979,7 +979,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                             #region Deletion From DataTable
 
-                            List<DataRow> lstdrTemp = new List<DataRow>();
+                            List<DataRow> lstdrBackup = new List<DataRow>();
                             foreach(DataRow dtRow in dtNetworkTopology.Rows)
                             {
                                 if(dtRow[1].ToString().TrimStart(new char[] { '0' }) == sSerialNumber.TrimStart(new char[] { '0' }))
@@ -987,11 +987,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // Column 0 is set to 200 before the row is removed, in the
                                     // same way as the entity's slot above.
                                     dtRow[0] = 200;
-                                    lstdrTemp.Add(dtRow);
+                                    lstdrBackup.Add(dtRow);
                                 }
                             }
 
-                            foreach(DataRow dr in lstdrTemp)
+                            foreach(DataRow dr in lstdrBackup)
                             {
                                 if(dr != null)
                                 {
@@ -1013,7 +1013,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             strSLCAddress = m_objLiveEventsManager.GetField(objEventManager.ParseEvents(lstByteArray , false)[0] , 1);
                             strSLCAddress = (strSLCAddress.Length >= 2 ? strSLCAddress.Substring(0 , 2) : string.Empty) + strSLC_Address_For_Missing_Con_Deletion;
 
-                            strTriggerTemp = "Device " + sSerialNumber + ", SLC Address " + (strSLCAddress != string.Empty ? strSLCAddress : strSLC_Address_For_Missing_Con_Deletion) + " " + ControlStrings.DEVICE_LOST;
+                            strEventMessage = "Device " + sSerialNumber + ", SLC Address " + (strSLCAddress != string.Empty ? strSLCAddress : strSLC_Address_For_Missing_Con_Deletion) + " " + ControlStrings.DEVICE_LOST;
                         }
                         catch(Exception exDeviceLost)
                         {
@@ -1119,7 +1119,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         }
 
 
-                        strTriggerTemp = ControlStrings.MODE_CHANGE + strTempMode;
+                        strEventMessage = ControlStrings.MODE_CHANGE + strTempMode;
 
                         break;
 
@@ -1243,7 +1243,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                         // The message uses the SLC prefix and parent SLC passed in by the caller,
                         // not values looked up from the topology.
-                        strTriggerTemp = strParentLinkLost + strDeviceSLCPrefixCharWithoutColonAndSpace + ":" + childSerialNumber + " with parent SLC " + strParentSLCAddress_Param;
+                        strEventMessage = strParentLinkLost + strDeviceSLCPrefixCharWithoutColonAndSpace + ":" + childSerialNumber + " with parent SLC " + strParentSLCAddress_Param;
                         break;
                     #endregion
 
@@ -1281,7 +1281,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             UpdatePropertiesFormAndRelationshipsForLiveEvents(lstDataRow[0][0].ToString());
 
                         }
-                        strTriggerTemp = ControlStrings.SLOT_REALIGNMENT;
+                        strEventMessage = ControlStrings.SLOT_REALIGNMENT;
                         break;
                     #endregion
 
@@ -1338,7 +1338,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.RSSIAndRepeaterTriangle_ShowHide(WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.checkBoxRSSI.Checked , WirelessPlugin.WirelessPlugin.objNetworkTopologyDetailed.checkBoxRepeater.Checked);
 
                         }
-                        strTriggerTemp = ControlStrings.SLOT_REALLOCATION;
+                        strEventMessage = ControlStrings.SLOT_REALLOCATION;
                         break;
                     #endregion
 
@@ -1458,7 +1458,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         // The message text is built from the restored link field and the parent
                         // RSSI field as they were parsed. It does not depend on whether the
                         // entities were found.
-                        strTriggerTemp = strPartialLinkRecovered + strRestoredParentLink + strPartialLinkRecovered_Parent + strParentRSSI;
+                        strEventMessage = strPartialLinkRecovered + strRestoredParentLink + strPartialLinkRecovered_Parent + strParentRSSI;
                         break;
 
                     #endregion
@@ -1472,7 +1472,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                             // Field 1 of the event is shown as the slot and field 2 as the reason.
                             // A parse that returns an empty list throws here and is swallowed by
                             // the outer catch.
-                            strTriggerTemp = strSlotFailed + m_objLiveEventsManager.GetField(lstEventEntity[0] , 1) + "; Reason : " + m_objLiveEventsManager.GetField(lstEventEntity[0] , 2);
+                            strEventMessage = strSlotFailed + m_objLiveEventsManager.GetField(lstEventEntity[0] , 1) + "; Reason : " + m_objLiveEventsManager.GetField(lstEventEntity[0] , 2);
                         }
                         break;
                     #endregion
@@ -1483,7 +1483,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                         if(ToolGlobals.bIsVersion2)
                         {
-                            strTriggerTemp = "Trouble Messages:" + ToolGlobals.strDelimiter;
+                            strEventMessage = "Trouble Messages:" + ToolGlobals.strDelimiter;
                             bool blnIsTroubleMessage = false;
                             bool blnIsVersion2Bit6Active = false;
                             string strVersion2Bit6Message = "Radio Battery status information: " + ToolGlobals.strDelimiter;
@@ -1495,7 +1495,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // By default, we will consider higher SLC address bytes as serial no.
                                 nSerialNumber = CommonMethods.ConvertPartialBytesInToInt____MOVED(lstByteArray[0] , 2 , 5);
                                 string strSerialNumberOfTroubleDevice = FormatSerialNumber(nSerialNumber.ToString());
-                                strTriggerTemp = strTriggerTemp + "Serial Number: " + strSerialNumberOfTroubleDevice + ToolGlobals.strDelimiter;
+                                strEventMessage = strEventMessage + "Serial Number: " + strSerialNumberOfTroubleDevice + ToolGlobals.strDelimiter;
 
 
                                 strVersion2Bit6Message = strVersion2Bit6Message + "Serial Number: " + strSerialNumberOfTroubleDevice + ToolGlobals.strDelimiter;
@@ -1507,7 +1507,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // parent prefix parameter is written directly in front of it.
                                 if(strSLCAddress != string.Empty)
                                 {
-                                    strTriggerTemp = strTriggerTemp + "SLC Address: " + strParentSLCAddress_Param + strSLCAddress + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "SLC Address: " + strParentSLCAddress_Param + strSLCAddress + ToolGlobals.strDelimiter;
 
 
                                     strVersion2Bit6Message = strVersion2Bit6Message + "SLC Address: " + strParentSLCAddress_Param + strSLCAddress + ToolGlobals.strDelimiter;
@@ -1546,14 +1546,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // Tamper Active
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 7))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Tamper: " + (strTriggerFlagsBinaryFormat[7].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Tamper: " + (strTriggerFlagsBinaryFormat[7].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     blnIsTroubleMessage = true;
                                 }
 
                                 //Jamming Active
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 6))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Jamming: " + (strTriggerFlagsBinaryFormat[6].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Jamming: " + (strTriggerFlagsBinaryFormat[6].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     blnIsTroubleMessage = true;
                                 }
 
@@ -1639,7 +1639,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 //Class A Active
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 4))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Class A: " + (strTriggerFlagsBinaryFormat[4].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Class A: " + (strTriggerFlagsBinaryFormat[4].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     blnIsTroubleMessage = true;
 
 
@@ -1659,11 +1659,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // address.
                                     if(!String.IsNullOrWhiteSpace(strSLCAddress) && strSLCAddress == "0")
                                     {
-                                        strTriggerTemp = strTriggerTemp + "Address Fault: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                        strEventMessage = strEventMessage + "Address Fault: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     }
                                     else
                                     {
-                                        strTriggerTemp = strTriggerTemp + "Duplicate Address: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                        strEventMessage = strEventMessage + "Duplicate Address: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     }
                                     blnIsTroubleMessage = true;
                                 }
@@ -1671,7 +1671,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 //Weak Link Active
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 2))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Weak Link: " + (strTriggerFlagsBinaryFormat[2].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Weak Link: " + (strTriggerFlagsBinaryFormat[2].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     blnIsTroubleMessage = true;
 
 
@@ -1741,7 +1741,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     {
                                         if(nMissingAVBase == 1 || nOldMissingAVBase == 1)
                                         {
-                                            strTriggerTemp = strTriggerTemp + "Missing AV Unit: " + (nMissingAVBase == 1 ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                            strEventMessage = strEventMessage + "Missing AV Unit: " + (nMissingAVBase == 1 ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                             blnIsTroubleMessage = true;
 
                                             if(nMissingAVBase == 1)
@@ -1764,7 +1764,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     {
                                         if(nMissingAVBase == 1 || nOldMissingAVBase == 1)
                                         {
-                                            strTriggerTemp = strTriggerTemp + "Missing AV Configuration: " + (nMissingAVBase == 1 ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                            strEventMessage = strEventMessage + "Missing AV Configuration: " + (nMissingAVBase == 1 ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                             blnIsTroubleMessage = true;
                                             if(nMissingAVBase == 1)
                                             {
@@ -1785,13 +1785,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // returned, and the "Trouble Messages:" header is dropped.
                                 // Otherwise the battery block is appended, but only when one of
                                 // the battery bits fired.
-                                strTriggerTemp = blnIsTroubleMessage == false ? strVersion2Bit6Message : strTriggerTemp + (blnIsVersion2Bit6Active ? strVersion2Bit6Message : string.Empty);
+                                strEventMessage = blnIsTroubleMessage == false ? strVersion2Bit6Message : strEventMessage + (blnIsVersion2Bit6Active ? strVersion2Bit6Message : string.Empty);
                             }
 
                         }
                         else
                         {
-                            strTriggerTemp = "Trouble Messages:" + ToolGlobals.strDelimiter;
+                            strEventMessage = "Trouble Messages:" + ToolGlobals.strDelimiter;
                             // The legacy format needs only eight bytes. All flag bytes are read
                             // from index 7 or lower.
                             if(lstByteArray.Count > 0 && lstByteArray[0].Length >= 8)
@@ -1800,11 +1800,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // By default, We consider Serial Number
                                 nSerialNumber = CommonMethods.ConvertPartialBytesInToInt____MOVED(lstByteArray[0] , 2 , 5);
                                 string strSerialNumberOfTroubleDevice = FormatSerialNumber(nSerialNumber.ToString());
-                                strTriggerTemp = strTriggerTemp + "Serial Number: " + strSerialNumberOfTroubleDevice + ToolGlobals.strDelimiter;
+                                strEventMessage = strEventMessage + "Serial Number: " + strSerialNumberOfTroubleDevice + ToolGlobals.strDelimiter;
 
                                 if(strSLCAddress != string.Empty)
                                 {
-                                    strTriggerTemp = strTriggerTemp + "SLC Address: " + strParentSLCAddress_Param + strSLCAddress + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "SLC Address: " + strParentSLCAddress_Param + strSLCAddress + ToolGlobals.strDelimiter;
                                 }
 
 
@@ -1830,17 +1830,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 //always process tamper and jamming
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 7))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Tamper: " + (strTriggerFlagsBinaryFormat[7].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Tamper: " + (strTriggerFlagsBinaryFormat[7].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                 }
 
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 6))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Jamming: " + (strTriggerFlagsBinaryFormat[6].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Jamming: " + (strTriggerFlagsBinaryFormat[6].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                 }
                                 // RF Low Battery
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 5))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "RF Low Battery: " + (strTriggerFlagsBinaryFormat[5].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "RF Low Battery: " + (strTriggerFlagsBinaryFormat[5].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
 
                                     #region Update Device Battery Status
 
@@ -1868,7 +1868,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 //Class A Active
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 4))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Class A: " + (strTriggerFlagsBinaryFormat[4].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Class A: " + (strTriggerFlagsBinaryFormat[4].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
 
                                     SetClassATracker(strSerialNumberOfTroubleDevice , strTriggerFlagsBinaryFormat[4].ToString().Equals("1") ? true : false);
 
@@ -1879,18 +1879,18 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     if(!String.IsNullOrWhiteSpace(strSLCAddress) && strSLCAddress == "0")
                                     {
-                                        strTriggerTemp = strTriggerTemp + "Address Fault: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                        strEventMessage = strEventMessage + "Address Fault: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     }
                                     else
                                     {
-                                        strTriggerTemp = strTriggerTemp + "Duplicate Address: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                        strEventMessage = strEventMessage + "Duplicate Address: " + (strTriggerFlagsBinaryFormat[3].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
                                     }
                                 }
 
                                 //Weak Link Active
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 2))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "Weak Link: " + (strTriggerFlagsBinaryFormat[2].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "Weak Link: " + (strTriggerFlagsBinaryFormat[2].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
 
                                     SetWeakLinkTracker(strSerialNumberOfTroubleDevice , strTriggerFlagsBinaryFormat[2].ToString().Equals("1") ? true : false);
 
@@ -1899,7 +1899,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 // AV Low Battery
                                 if(AreBitsDifferentOrShouldBeConsideredAnyways(strTriggerFlagsBinaryFormat , strNTriggerFlagsBinaryFormat , 1))
                                 {
-                                    strTriggerTemp = strTriggerTemp + "AV Low Battery: " + (strTriggerFlagsBinaryFormat[1].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
+                                    strEventMessage = strEventMessage + "AV Low Battery: " + (strTriggerFlagsBinaryFormat[1].ToString().Equals("1") ? "Active" : "Inactive") + ToolGlobals.strDelimiter;
 
 
                                     #region Update Device Battery Status based on It's AV BATTERY LOW STATUS
@@ -1961,23 +1961,23 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         {
                             strSLC = Convert.ToString(Convert.ToInt32(lstByteArray[0][6]));
                         }
-                        strTriggerTemp = "AV Base Settings:" + ToolGlobals.strDelimiter;
-                        strTriggerTemp = strTriggerTemp + "SLC Address:" + strSLC + ToolGlobals.strDelimiter;
-                        strTriggerTemp = strTriggerTemp + "Serial Number:" + strSerialNumberOfDevice + ToolGlobals.strDelimiter;
+                        strEventMessage = "AV Base Settings:" + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "SLC Address:" + strSLC + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "Serial Number:" + strSerialNumberOfDevice + ToolGlobals.strDelimiter;
                         // These lines show values held in UtilitySupport fields, not values read
                         // from this event. They reflect whatever was decoded into those fields
                         // last.
-                        strTriggerTemp = strTriggerTemp + "AV Config Version: " + UtilitySupport.strAVBaseVersion + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "AV Config Version: " + UtilitySupport.strAVBaseVersion + ToolGlobals.strDelimiter;
 
-                        strTriggerTemp = strTriggerTemp + "AV Config Audible Type: " + UtilitySupport.strAVBaseAudibleType + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "AV Config Audible Type: " + UtilitySupport.strAVBaseAudibleType + ToolGlobals.strDelimiter;
 
 
 
-                        strTriggerTemp = strTriggerTemp + "AV Config Modulation: " + UtilitySupport.strAVBaseModulation + ToolGlobals.strDelimiter;
-                        strTriggerTemp = strTriggerTemp + "AV Config Volume: " + UtilitySupport.strAVBaseVolume + ToolGlobals.strDelimiter;
-                        strTriggerTemp = strTriggerTemp + "AV Config WireType: " + UtilitySupport.strAVBaseWireType + ToolGlobals.strDelimiter;
-                        strTriggerTemp = strTriggerTemp + "AV Config Mounting: " + UtilitySupport.strAVBaseMounting + ToolGlobals.strDelimiter;
-                        strTriggerTemp = strTriggerTemp + "AV Config Candela: " + UtilitySupport.strAVBaseCandela + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "AV Config Modulation: " + UtilitySupport.strAVBaseModulation + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "AV Config Volume: " + UtilitySupport.strAVBaseVolume + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "AV Config WireType: " + UtilitySupport.strAVBaseWireType + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "AV Config Mounting: " + UtilitySupport.strAVBaseMounting + ToolGlobals.strDelimiter;
+                        strEventMessage = strEventMessage + "AV Config Candela: " + UtilitySupport.strAVBaseCandela + ToolGlobals.strDelimiter;
 
 
                         #region For Supervisory
@@ -2047,8 +2047,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 // The timestamp is taken from the raw event bytes, not from the local clock. It is
                 // only prefixed when there is text to show, so events that produced no message
                 // stay empty.
-                if(strTriggerTemp != null && strTriggerTemp.Length > 0)
-                    strTriggerTemp = objEventManager.GetDateTime(bytEvent).ToString() + ": " + strTriggerTemp;
+                if(strEventMessage != null && strEventMessage.Length > 0)
+                    strEventMessage = objEventManager.GetDateTime(bytEvent).ToString() + ": " + strEventMessage;
             }
             catch(Exception)
             {
@@ -2059,16 +2059,16 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 // This runs even after an exception in the try block. A message built partway and
                 // then interrupted is still returned, but without the timestamp prefix, which is
                 // only added at the end of the try.
-                if(strTriggerTemp != null && strTriggerTemp.Length > 0)
+                if(strEventMessage != null && strEventMessage.Length > 0)
                 {
                     // Strip trailing line breaks first, then trailing commas, so a message ending
                     // in a delimiter followed by a newline loses both. Null and empty messages are
                     // left as they are.
-                    strTriggerTemp = strTriggerTemp.TrimEnd(new char[] { '\r', '\n' }).TrimEnd(new char[] { ',' });
+                    strEventMessage = strEventMessage.TrimEnd(new char[] { '\r', '\n' }).TrimEnd(new char[] { ',' });
                 }
             }
 
-            return strTriggerTemp;
+            return strEventMessage;
 
         }
         #endregion

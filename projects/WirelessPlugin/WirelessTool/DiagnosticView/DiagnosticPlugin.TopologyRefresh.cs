@@ -509,8 +509,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
         {
             // DefineTopologyTable creates the table through its out parameter, so the table
             // created on this line is replaced.
-            DataTable tempDT = new DataTable();
-            DefineTopologyTable(out tempDT);
+            DataTable dtNewTopology = new DataTable();
+            DefineTopologyTable(out dtNewTopology);
 
             List<string> lstSerialNumbers = new List<string>();
             if (dtNetworkTopology != null)
@@ -536,36 +536,36 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         // dropped.
                         if (dr[1].ToString() == strSerialNumber)
                         {
-                            tempDT.Rows.Add();
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.RSSI] = dr[(int)DT_NwtColIndex.RSSI];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.FWRevision] = dr[(int)DT_NwtColIndex.FWRevision];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.SlcPassThruBytes] = dr[(int)DT_NwtColIndex.SlcPassThruBytes];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NodeBatteryStatus] = dr[(int)DT_NwtColIndex.NodeBatteryStatus];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE103_ParentV4_1] = dr[(int)DT_NwtColIndex.ATTRIBUTE103_ParentV4_1];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE104_ParentV4_2] = dr[(int)DT_NwtColIndex.ATTRIBUTE104_ParentV4_2];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE291_PARENT1_V3] = dr[(int)DT_NwtColIndex.ATTRIBUTE291_PARENT1_V3];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE292_PARENT2_V3] = dr[(int)DT_NwtColIndex.ATTRIBUTE292_PARENT2_V3];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE107_ChildParent1] = dr[(int)DT_NwtColIndex.ATTRIBUTE107_ChildParent1];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE108_ChildParent2] = dr[(int)DT_NwtColIndex.ATTRIBUTE108_ChildParent2];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE109_ChildParent3] = dr[(int)DT_NwtColIndex.ATTRIBUTE109_ChildParent3];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE110_ChildParent4] = dr[(int)DT_NwtColIndex.ATTRIBUTE110_ChildParent4];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE134_CkdPrntParent1] = dr[(int)DT_NwtColIndex.ATTRIBUTE134_CkdPrntParent1];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE135_CkdPrntParent2] = dr[(int)DT_NwtColIndex.ATTRIBUTE135_CkdPrntParent2];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE136_CkdPrntParent3] = dr[(int)DT_NwtColIndex.ATTRIBUTE136_CkdPrntParent3];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE137_CkdPrntParent4] = dr[(int)DT_NwtColIndex.ATTRIBUTE137_CkdPrntParent4];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtSerialNumber] = dr[(int)DT_NwtColIndex.NwtSerialNumber];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtMacAddress] = dr[(int)DT_NwtColIndex.NwtMacAddress];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtHwModelNum] = dr[(int)DT_NwtColIndex.NwtHwModelNum];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtHwRevNum] = dr[(int)DT_NwtColIndex.NwtHwRevNum];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtFwRevNum] = dr[(int)DT_NwtColIndex.NwtFwRevNum];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtNodeDlvry_Manufacturing_Code] = dr[(int)DT_NwtColIndex.NwtNodeDlvry_Manufacturing_Code];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtNodeDlvry_Location_ID] = dr[(int)DT_NwtColIndex.NwtNodeDlvry_Location_ID];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.NwtNodeDlvry_Serial_No] = dr[(int)DT_NwtColIndex.NwtNodeDlvry_Serial_No];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.SLC_Station_ID] = dr[(int)DT_NwtColIndex.SLC_Station_ID];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.AVBaseBatteryInfo] = dr[(int)DT_NwtColIndex.AVBaseBatteryInfo];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.AVBaseConfig1] = dr[(int)DT_NwtColIndex.AVBaseConfig1];
-                            tempDT.Rows[tempDT.Rows.Count - 1][(int)DT_NwtColIndex.AVBaseConfig2] = dr[(int)DT_NwtColIndex.AVBaseConfig2];
-                            tempDT.Rows[tempDT.Rows.Count - 1][2] = dr[2];
+                            dtNewTopology.Rows.Add();
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.RSSI] = dr[(int)DT_NwtColIndex.RSSI];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.FWRevision] = dr[(int)DT_NwtColIndex.FWRevision];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.SlcPassThruBytes] = dr[(int)DT_NwtColIndex.SlcPassThruBytes];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NodeBatteryStatus] = dr[(int)DT_NwtColIndex.NodeBatteryStatus];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE103_ParentV4_1] = dr[(int)DT_NwtColIndex.ATTRIBUTE103_ParentV4_1];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE104_ParentV4_2] = dr[(int)DT_NwtColIndex.ATTRIBUTE104_ParentV4_2];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE291_PARENT1_V3] = dr[(int)DT_NwtColIndex.ATTRIBUTE291_PARENT1_V3];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE292_PARENT2_V3] = dr[(int)DT_NwtColIndex.ATTRIBUTE292_PARENT2_V3];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE107_ChildParent1] = dr[(int)DT_NwtColIndex.ATTRIBUTE107_ChildParent1];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE108_ChildParent2] = dr[(int)DT_NwtColIndex.ATTRIBUTE108_ChildParent2];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE109_ChildParent3] = dr[(int)DT_NwtColIndex.ATTRIBUTE109_ChildParent3];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE110_ChildParent4] = dr[(int)DT_NwtColIndex.ATTRIBUTE110_ChildParent4];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE134_CkdPrntParent1] = dr[(int)DT_NwtColIndex.ATTRIBUTE134_CkdPrntParent1];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE135_CkdPrntParent2] = dr[(int)DT_NwtColIndex.ATTRIBUTE135_CkdPrntParent2];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE136_CkdPrntParent3] = dr[(int)DT_NwtColIndex.ATTRIBUTE136_CkdPrntParent3];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.ATTRIBUTE137_CkdPrntParent4] = dr[(int)DT_NwtColIndex.ATTRIBUTE137_CkdPrntParent4];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtSerialNumber] = dr[(int)DT_NwtColIndex.NwtSerialNumber];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtMacAddress] = dr[(int)DT_NwtColIndex.NwtMacAddress];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtHwModelNum] = dr[(int)DT_NwtColIndex.NwtHwModelNum];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtHwRevNum] = dr[(int)DT_NwtColIndex.NwtHwRevNum];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtFwRevNum] = dr[(int)DT_NwtColIndex.NwtFwRevNum];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtNodeDlvry_Manufacturing_Code] = dr[(int)DT_NwtColIndex.NwtNodeDlvry_Manufacturing_Code];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtNodeDlvry_Location_ID] = dr[(int)DT_NwtColIndex.NwtNodeDlvry_Location_ID];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.NwtNodeDlvry_Serial_No] = dr[(int)DT_NwtColIndex.NwtNodeDlvry_Serial_No];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.SLC_Station_ID] = dr[(int)DT_NwtColIndex.SLC_Station_ID];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.AVBaseBatteryInfo] = dr[(int)DT_NwtColIndex.AVBaseBatteryInfo];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.AVBaseConfig1] = dr[(int)DT_NwtColIndex.AVBaseConfig1];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][(int)DT_NwtColIndex.AVBaseConfig2] = dr[(int)DT_NwtColIndex.AVBaseConfig2];
+                            dtNewTopology.Rows[dtNewTopology.Rows.Count - 1][2] = dr[2];
                             break;
                         }
                     }
@@ -573,7 +573,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 dtNetworkTopology.Rows.Clear();
             }
             // The table is replaced even when it was null, so afterwards it is never null.
-            dtNetworkTopology = tempDT;
+            dtNetworkTopology = dtNewTopology;
 
             #region Collect the entities that are missing from dt
 
