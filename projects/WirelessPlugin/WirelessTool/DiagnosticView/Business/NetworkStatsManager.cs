@@ -487,7 +487,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 }
 
                 byte[] numArray = new byte[2];
-                string str1 = string.Empty;
+                string strHexValue = string.Empty;
                 int iCounter = 0;
                 // The first byte is the number of device records that follow at the end of the
                 // payload. Zero produces an empty device list.
@@ -521,133 +521,133 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 // big-endian hex text HexToDec expects. For example bytes 0x34, 0x12 become
                 // "1234", which is 4660.
                 numArray = reverseArray(numArray);//Reversing because conversion using fromstring function
-                str1 = GetHexStringFromBytes(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
 
-                if (str1 != null)
+                if (strHexValue != null)
                 {
-                    nStatsData.rescueModeEntryCount = HexToDec(str1);
-                }
-
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.eRMEntryCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.partialLinkRecoveryCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.meshOptimizationCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.partialLinkRecoveryFailCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.slotAllocationFailCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.meshOptimizationFailCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.watchDogResetCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.commissioningModeCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.walkieTalkieEntryCount = HexToDec(str1);
-                }
-                numArray = new byte[2];
-                for (int index = 0; index < 2; ++index)
-                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
-                numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
-                {
-                    nStatsData.walkieTalkieDetectionCount = HexToDec(str1);
+                    nStatsData.rescueModeEntryCount = HexToDec(strHexValue);
                 }
 
                 numArray = new byte[2];
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.slotRealignmentCounter = HexToDec(str1);
+                    nStatsData.eRMEntryCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.partialLinkRecoveryCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.meshOptimizationCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.partialLinkRecoveryFailCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.slotAllocationFailCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.meshOptimizationFailCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.watchDogResetCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.commissioningModeCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.walkieTalkieEntryCount = HexToDec(strHexValue);
+                }
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.walkieTalkieDetectionCount = HexToDec(strHexValue);
                 }
 
                 numArray = new byte[2];
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.panelCommands = HexToDec(str1);
+                    nStatsData.slotRealignmentCounter = HexToDec(strHexValue);
                 }
 
                 numArray = new byte[2];
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.falseRSSIDetected = HexToDec(str1);
+                    nStatsData.panelCommands = HexToDec(strHexValue);
+                }
+
+                numArray = new byte[2];
+                for (int index = 0; index < 2; ++index)
+                    numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
+                numArray = reverseArray(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
+                {
+                    nStatsData.falseRSSIDetected = HexToDec(strHexValue);
                 }
 
                 // The slot-time-exceeded value is a single byte, so it breaks the run of two-byte
@@ -658,30 +658,30 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.dMATransferFailCount = HexToDec(str1);
+                    nStatsData.dMATransferFailCount = HexToDec(strHexValue);
                 }
 
                 numArray = new byte[2];
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.jammingCount = HexToDec(str1);
+                    nStatsData.jammingCount = HexToDec(strHexValue);
                 }
 
                 numArray = new byte[2];
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.retryCount = HexToDec(str1);
+                    nStatsData.retryCount = HexToDec(strHexValue);
                 }
 
                 // Received data packets is a four-byte little-endian counter. For example 0x10,
@@ -690,10 +690,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 4; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.dataPacketsRecieved = HexToDec(str1);
+                    nStatsData.dataPacketsRecieved = HexToDec(strHexValue);
                 }
 
                 nStatsData.nextAvailableSlot = Convert.ToString(wPacket.Payload[iCounter++]);
@@ -844,20 +844,20 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                             for (int index = 0; index < 2; ++index)
                                 numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                             numArray = reverseArray(numArray);
-                            str1 = GetHexStringFromBytes(numArray);
-                            if (str1 != null)
+                            strHexValue = GetHexStringFromBytes(numArray);
+                            if (strHexValue != null)
                             {
-                                nStatsData.lstDeviceStatistics[i].healthPacketRetryWithRespectToP1 = HexToDec(str1);
+                                nStatsData.lstDeviceStatistics[i].healthPacketRetryWithRespectToP1 = HexToDec(strHexValue);
                             }
 
                             numArray = new byte[2];
                             for (int index = 0; index < 2; ++index)
                                 numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                             numArray = reverseArray(numArray);
-                            str1 = GetHexStringFromBytes(numArray);
-                            if (str1 != null)
+                            strHexValue = GetHexStringFromBytes(numArray);
+                            if (strHexValue != null)
                             {
-                                nStatsData.lstDeviceStatistics[i].healthPacketRetryWithRespectToP2 = HexToDec(str1);
+                                nStatsData.lstDeviceStatistics[i].healthPacketRetryWithRespectToP2 = HexToDec(strHexValue);
                             }
 
                             // The older layout has four two-byte battery levels, each low byte
@@ -875,10 +875,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                     --index3;
                                     ++index4;
                                 }
-                                str1 = GetHexStringFromBytes(numArray1);
-                                if (str1 != null)
+                                strHexValue = GetHexStringFromBytes(numArray1);
+                                if (strHexValue != null)
                                 {
-                                    nStatsData.lstDeviceStatistics[i].batteryLevelIndication[index1] = HexToDec(str1);
+                                    nStatsData.lstDeviceStatistics[i].batteryLevelIndication[index1] = HexToDec(strHexValue);
                                 }
                             }
 
@@ -894,44 +894,44 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                                 --index5;
                                 ++index6;
                             }
-                            str1 = GetHexStringFromBytes(numArray2);
-                            if (str1 != null)
+                            strHexValue = GetHexStringFromBytes(numArray2);
+                            if (strHexValue != null)
                             {
-                                nStatsData.lstDeviceStatistics[i].overallBatteryVCC = HexToDec(str1);
+                                nStatsData.lstDeviceStatistics[i].overallBatteryVCC = HexToDec(strHexValue);
                             }
                             // numArray still holds the two bytes reversed above, and each new pair
                             // overwrites it in place before being reversed again.
                             for (int index = 0; index < 2; ++index)
                                 numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                             numArray = reverseArray(numArray);
-                            str1 = GetHexStringFromBytes(numArray);
-                            if (str1 != null)
+                            strHexValue = GetHexStringFromBytes(numArray);
+                            if (strHexValue != null)
                             {
-                                nStatsData.lstDeviceStatistics[i].dataPacketsGenerated = HexToDec(str1);
+                                nStatsData.lstDeviceStatistics[i].dataPacketsGenerated = HexToDec(strHexValue);
                             }
                             for (int index = 0; index < 2; ++index)
                                 numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                             numArray = reverseArray(numArray);
-                            str1 = GetHexStringFromBytes(numArray);
-                            if (str1 != null)
+                            strHexValue = GetHexStringFromBytes(numArray);
+                            if (strHexValue != null)
                             {
-                                nStatsData.lstDeviceStatistics[i].dataPacketsRouted = HexToDec(str1);
+                                nStatsData.lstDeviceStatistics[i].dataPacketsRouted = HexToDec(strHexValue);
                             }
                             for (int index = 0; index < 2; ++index)
                                 numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                             numArray = reverseArray(numArray);
-                            str1 = GetHexStringFromBytes(numArray);
-                            if (str1 != null)
+                            strHexValue = GetHexStringFromBytes(numArray);
+                            if (strHexValue != null)
                             {
-                                nStatsData.lstDeviceStatistics[i].noHealthTrafficCount = HexToDec(str1);
+                                nStatsData.lstDeviceStatistics[i].noHealthTrafficCount = HexToDec(strHexValue);
                             }
                             for (int index = 0; index < 2; ++index)
                                 numArray[index] = Convert.ToByte(wPacket.Payload[iCounter++]);
                             numArray = reverseArray(numArray);
-                            str1 = GetHexStringFromBytes(numArray);
-                            if (str1 != null)
+                            strHexValue = GetHexStringFromBytes(numArray);
+                            if (strHexValue != null)
                             {
-                                nStatsData.lstDeviceStatistics[i].falseRSSIDetected = HexToDec(str1);
+                                nStatsData.lstDeviceStatistics[i].falseRSSIDetected = HexToDec(strHexValue);
                             }
                             nStatsData.lstDeviceStatistics[i].slotTimeExceeded = Convert.ToString(wPacket.Payload[iCounter++]);
                             nStatsData.lstDeviceStatistics[i].child1SlotNumber = Convert.ToString(wPacket.Payload[iCounter++]);
@@ -971,7 +971,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
         {
             int returnStatus = -1;
             byte[] numArray = new byte[2];
-            string str1 = string.Empty;
+            string strHexValue = string.Empty;
 
             try
             {
@@ -1080,10 +1080,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     --index5;
                     ++index6;
                 }
-                str1 = GetHexStringFromBytes(numArray2);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray2);
+                if (strHexValue != null)
                 {
-                    nStatsData.lstDeviceStatistics[iCounter].overallBatteryVCC = HexToDec(str1);
+                    nStatsData.lstDeviceStatistics[iCounter].overallBatteryVCC = HexToDec(strHexValue);
                 }
 
                 numArray = new byte[2];
@@ -1091,10 +1091,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounterForStatisticsData++]);
 
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.lstDeviceStatistics[iCounter].falseRSSIDetected = HexToDec(str1);
+                    nStatsData.lstDeviceStatistics[iCounter].falseRSSIDetected = HexToDec(strHexValue);
                 }
 
                 nStatsData.lstDeviceStatistics[iCounter].slotTimeExceeded = Convert.ToString(wPacket.Payload[iCounterForStatisticsData++]);
@@ -1208,7 +1208,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
         {
             int returnStatus = -1;
             byte[] numArray = new byte[4];
-            string str1 = string.Empty;
+            string strHexValue = string.Empty;
 
             try
             {
@@ -1258,8 +1258,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 // After reversal numArray[0] is the second byte received and numArray[1] the
                 // first. The first flag set is taken from numArray[0].
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
                     var troubleInfo = Convert.ToInt32(numArray[0]);
 
@@ -1417,8 +1417,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounterForStatisticsData++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
                     var troubleInfo = Convert.ToInt32(numArray[0]);
 
@@ -1546,8 +1546,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounterForStatisticsData++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
                     var troubleInfo = Convert.ToInt32(numArray[0]);
 
@@ -1675,8 +1675,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounterForStatisticsData++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
                     var troubleInfo = Convert.ToInt32(numArray[0]);
 
@@ -1803,8 +1803,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounterForStatisticsData++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
                     var troubleInfo = Convert.ToInt32(numArray[0]);
 
@@ -2202,12 +2202,12 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounterForStatisticsData++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
+                strHexValue = GetHexStringFromBytes(numArray);
                 // Never null here, since GetHexStringFromBytes either returns text or throws, so
                 // the "0" branch does not run.
-                if (str1 != null)
+                if (strHexValue != null)
                 {
-                    nStatsData.mesh2MeshSyncLostCnt = HexToDec(str1);
+                    nStatsData.mesh2MeshSyncLostCnt = HexToDec(strHexValue);
                 }
                 else
                 {
@@ -2222,10 +2222,10 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 for (int index = 0; index < 2; ++index)
                     numArray[index] = Convert.ToByte(wPacket.Payload[iCounterForStatisticsData++]);
                 numArray = reverseArray(numArray);
-                str1 = GetHexStringFromBytes(numArray);
-                if (str1 != null)
+                strHexValue = GetHexStringFromBytes(numArray);
+                if (strHexValue != null)
                 {
-                    nStatsData.mesh2MeshTimeSyncRetryCnt = HexToDec(str1);
+                    nStatsData.mesh2MeshTimeSyncRetryCnt = HexToDec(strHexValue);
                 }
                 else
                 {
@@ -2338,7 +2338,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
             try
             {
                 byte[] numArray = new byte[4];
-                string str1 = string.Empty;
+                string strHexValue = string.Empty;
 
                 int iCounter = 0;
 
