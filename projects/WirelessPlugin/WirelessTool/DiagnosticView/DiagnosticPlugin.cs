@@ -17,7 +17,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         public void CreateDeviceNetworkTopologyRow(Entity objEntity)
         {
-            if (objEntity.EntityTypeCode == 10)
+            if (objEntity.EntityTypeCode == DiagnosticsGlobal.nDeviceEntityTypeCode)
             {
                 // The row is appended first and then filled through Rows.Count - 1, so every write
                 // below targets this new row. If anything throws, the catch removes this same last
