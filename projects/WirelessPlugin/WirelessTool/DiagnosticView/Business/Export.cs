@@ -338,11 +338,11 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 worksheet.Cells[count - 1, 4] = strDeviceSerial;
                 worksheet.Cells[count - 1, 5] = strDeviceDetails;
 
-                ( worksheet.Range[String.Concat("A", (count - 1).ToString()), String.Concat("E", (count - 1).ToString())] as Range ).Interior.ColorIndex = nColorIndex;
-                ( worksheet.Range[String.Concat("A", (count - 1).ToString()), String.Concat("E", (count - 1).ToString())] as Range ).Font.Bold = true;
-                ( worksheet.Range[String.Concat("A", (count - 1).ToString()), String.Concat("E", (count - 1).ToString())] as Range ).Font.Size = 12;
+                ( worksheet.Range[String.Concat("A", (count - 1).ToString()), String.Concat("E", (count - 1).ToString())] ).Interior.ColorIndex = nColorIndex;
+                ( worksheet.Range[String.Concat("A", (count - 1).ToString()), String.Concat("E", (count - 1).ToString())] ).Font.Bold = true;
+                ( worksheet.Range[String.Concat("A", (count - 1).ToString()), String.Concat("E", (count - 1).ToString())] ).Font.Size = 12;
 
-                (worksheet.Range["C2", "C2"] as Range).EntireColumn.NumberFormat = "MM/DD/YYYY HH:MM AM/PM";
+                (worksheet.Range["C2", "C2"]).EntireColumn.NumberFormat = "MM/DD/YYYY HH:MM AM/PM";
 
                 int iEventNumber = 0;
 
@@ -519,7 +519,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 {
                     if( i > 2 && ( i - 1 ) % 2 == 0 )
                     {
-                        ( worksheet.Range[String.Concat("A", i.ToString()), String.Concat("E", i.ToString())] as Range ).Interior.Color = 13882323;
+                        ( worksheet.Range[String.Concat("A", i.ToString()), String.Concat("E", i.ToString())] ).Interior.Color = 13882323;
                     }
                 }
                 #endregion
@@ -528,19 +528,19 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 // not events were skipped.
                 int row_headerAlignment = m_lstEventEntities.Count + 1;
                 row_headerAlignment += 10;
-                ( worksheet.Range["A1", String.Concat("A", count.ToString())] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                ( worksheet.Range["A1", String.Concat("A", count.ToString())] as Range ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
-                ( worksheet.Range["B1", String.Concat("B", count.ToString())] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                ( worksheet.Range["B1", String.Concat("B", count.ToString())] as Range ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
-                ( worksheet.Range["C1", String.Concat("C", count.ToString())] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                ( worksheet.Range["C1", String.Concat("C", count.ToString())] as Range ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
-                ( worksheet.Range["D1", String.Concat("D", count.ToString())] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                ( worksheet.Range["D1", String.Concat("D", count.ToString())] as Range ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
-                ( worksheet.Range["E1", String.Concat("E", count.ToString())] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                ( worksheet.Range["E1", String.Concat("E", count.ToString())] as Range ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
-                ( worksheet.Range["A10", String.Concat("E", row_headerAlignment.ToString())] as Range ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
-                ( worksheet.Range["A10", String.Concat("E", row_headerAlignment.ToString())] as Range ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-                ( worksheet.Range["A10", String.Concat("E", row_headerAlignment.ToString())] as Range ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
+                ( worksheet.Range["A1", String.Concat("A", count.ToString())] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                ( worksheet.Range["A1", String.Concat("A", count.ToString())] ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                ( worksheet.Range["B1", String.Concat("B", count.ToString())] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                ( worksheet.Range["B1", String.Concat("B", count.ToString())] ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                ( worksheet.Range["C1", String.Concat("C", count.ToString())] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                ( worksheet.Range["C1", String.Concat("C", count.ToString())] ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                ( worksheet.Range["D1", String.Concat("D", count.ToString())] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                ( worksheet.Range["D1", String.Concat("D", count.ToString())] ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                ( worksheet.Range["E1", String.Concat("E", count.ToString())] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                ( worksheet.Range["E1", String.Concat("E", count.ToString())] ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                ( worksheet.Range["A10", String.Concat("E", row_headerAlignment.ToString())] ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
+                ( worksheet.Range["A10", String.Concat("E", row_headerAlignment.ToString())] ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
+                ( worksheet.Range["A10", String.Concat("E", row_headerAlignment.ToString())] ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
                 worksheet.Columns.AutoFit();
                 worksheet.Rows.AutoFit();
                 #endregion
@@ -595,25 +595,25 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     worksheet.Cells[rowCol++, 1] = strLocation + " : " + ToolGlobals.strLocation;
                 }
                 worksheet.Cells[rowCol, 1] = strDate + " : " + DateTime.Now.Date.ToShortDateString();
-                ( worksheet.Range["A1", String.Concat("A", rowCol.ToString())] as Range ).Interior.Color = System.Drawing.Color.Black;
-                ( worksheet.Range["B1", String.Concat("B", rowCol.ToString())] as Range ).Interior.Color = System.Drawing.Color.Black;
-                ( worksheet.Range["C1", String.Concat("C", rowCol.ToString())] as Range ).Interior.Color = System.Drawing.Color.Black;
-                ( worksheet.Range["D1", String.Concat("D", rowCol.ToString())] as Range ).Interior.Color = System.Drawing.Color.Black;
-                ( worksheet.Range["E1", String.Concat("E", rowCol.ToString())] as Range ).Interior.Color = System.Drawing.Color.Black;
+                ( worksheet.Range["A1", String.Concat("A", rowCol.ToString())] ).Interior.Color = System.Drawing.Color.Black;
+                ( worksheet.Range["B1", String.Concat("B", rowCol.ToString())] ).Interior.Color = System.Drawing.Color.Black;
+                ( worksheet.Range["C1", String.Concat("C", rowCol.ToString())] ).Interior.Color = System.Drawing.Color.Black;
+                ( worksheet.Range["D1", String.Concat("D", rowCol.ToString())] ).Interior.Color = System.Drawing.Color.Black;
+                ( worksheet.Range["E1", String.Concat("E", rowCol.ToString())] ).Interior.Color = System.Drawing.Color.Black;
 
-                ( worksheet.Range["A1", String.Concat("A", rowCol.ToString())] as Range ).Font.Size = 18;
-                ( worksheet.Range["B1", String.Concat("B", rowCol.ToString())] as Range ).Font.Size = 18;
-                ( worksheet.Range["C1", String.Concat("C", rowCol.ToString())] as Range ).Font.Size = 18;
-                ( worksheet.Range["D1", String.Concat("D", rowCol.ToString())] as Range ).Font.Size = 18;
-                ( worksheet.Range["E1", String.Concat("E", rowCol.ToString())] as Range ).Font.Size = 18;
+                ( worksheet.Range["A1", String.Concat("A", rowCol.ToString())] ).Font.Size = 18;
+                ( worksheet.Range["B1", String.Concat("B", rowCol.ToString())] ).Font.Size = 18;
+                ( worksheet.Range["C1", String.Concat("C", rowCol.ToString())] ).Font.Size = 18;
+                ( worksheet.Range["D1", String.Concat("D", rowCol.ToString())] ).Font.Size = 18;
+                ( worksheet.Range["E1", String.Concat("E", rowCol.ToString())] ).Font.Size = 18;
 
-                ( worksheet.Range["A1", String.Concat("A", rowCol.ToString())] as Range ).Font.Color = System.Drawing.Color.White;
-                ( worksheet.Range["B1", String.Concat("B", rowCol.ToString())] as Range ).Font.Color = System.Drawing.Color.White;
-                ( worksheet.Range["C1", String.Concat("C", rowCol.ToString())] as Range ).Font.Color = System.Drawing.Color.White;
-                ( worksheet.Range["D1", String.Concat("D", rowCol.ToString())] as Range ).Font.Color = System.Drawing.Color.White;
-                ( worksheet.Range["E1", String.Concat("E", rowCol.ToString())] as Range ).Font.Color = System.Drawing.Color.White;
+                ( worksheet.Range["A1", String.Concat("A", rowCol.ToString())] ).Font.Color = System.Drawing.Color.White;
+                ( worksheet.Range["B1", String.Concat("B", rowCol.ToString())] ).Font.Color = System.Drawing.Color.White;
+                ( worksheet.Range["C1", String.Concat("C", rowCol.ToString())] ).Font.Color = System.Drawing.Color.White;
+                ( worksheet.Range["D1", String.Concat("D", rowCol.ToString())] ).Font.Color = System.Drawing.Color.White;
+                ( worksheet.Range["E1", String.Concat("E", rowCol.ToString())] ).Font.Color = System.Drawing.Color.White;
 
-                ( worksheet.Range["A1", "E5"] as Range ).Font.Bold = true;
+                ( worksheet.Range["A1", "E5"] ).Font.Bold = true;
                 #region Save content in a new Excel file.
                 worksheet.Name = "History Events";
                 iresult = SaveAndClose( strFileName );
@@ -1189,8 +1189,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                             worksheet.Cells[count, batteryValueCol] = validVCC.Equals( "0" ) ? "NA" : validVCC + " V";
 
                             worksheet.Cells[count, batteryDescriptionCol] = objDevicesBatteryStatus.DevicesBatteryStatus_Description;
-                            (worksheet.Range["C" + count.ToString(), "C" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.Red;
-                            (worksheet.Range["C" + count.ToString(), "C" + count.ToString()] as Range ).Font.Bold = true;
+                            (worksheet.Range["C" + count.ToString(), "C" + count.ToString()] ).Font.Color = System.Drawing.Color.Red;
+                            (worksheet.Range["C" + count.ToString(), "C" + count.ToString()] ).Font.Bold = true;
 
                             if( ( nStatData.lstDeviceStatistics[localCount].deviceType == NodeType.LCD_UI ) || ( nStatData.lstDeviceStatistics[localCount].deviceType == NodeType.ISOLATE_BY_RELAY ) )
                             {
@@ -1236,7 +1236,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     if( nStatData.lstDeviceStatistics[totDevices].DeviceSerialNumber != null )
                         worksheet.Cells[count, attributeValueCol] = nStatData.lstDeviceStatistics[totDevices].DeviceSerialNumber;
 
-                    (worksheet.Range["A" + count.ToString(), "B"+count.ToString()] as Range).Interior.Color = System.Drawing.Color.Green;
+                    (worksheet.Range["A" + count.ToString(), "B"+count.ToString()]).Interior.Color = System.Drawing.Color.Green;
                     worksheet.Cells[count++, attributeCol] = ControlStrings.DEVICE_SERIAL_NUMBER;
 
                     //Slot number
@@ -2021,45 +2021,45 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 // also cover C–E. The later A–B/A–D formatting runs for every sheet.
                 if( worksheet.Name == "Devices Summary" )
                 {
-                     (worksheet.Range["A" + 1, "A" + iCount.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                     (worksheet.Range["A" + 1, "A" + iCount.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                     (worksheet.Range["A" + 1, "A" + iCount.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                     (worksheet.Range["A" + 1, "A" + iCount.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                     (worksheet.Range["B" + 1, "B" + iCount.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                     (worksheet.Range["B" + 1, "B" + iCount.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                     (worksheet.Range["B" + 1, "B" + iCount.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                     (worksheet.Range["B" + 1, "B" + iCount.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                     (worksheet.Range["C" + 1, "C" + iCount.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                     (worksheet.Range["C" + 1, "C" + iCount.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                     (worksheet.Range["C" + 1, "C" + iCount.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                     (worksheet.Range["C" + 1, "C" + iCount.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                     (worksheet.Range["D" + 1, "D" + iCount.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                     (worksheet.Range["D" + 1, "D" + iCount.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                     (worksheet.Range["D" + 1, "D" + iCount.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                     (worksheet.Range["D" + 1, "D" + iCount.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                     (worksheet.Range["E" + 1, "E" + iCount.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                     (worksheet.Range["E" + 1, "E" + iCount.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                     (worksheet.Range["E" + 1, "E" + iCount.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                     (worksheet.Range["E" + 1, "E" + iCount.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                     (worksheet.Range["A1", "E" + iCount.ToString()] as Range ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
-                     (worksheet.Range["A1", "E" + iCount.ToString()] as Range ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-                     (worksheet.Range["A1", "E" + iCount.ToString()] as Range ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
+                     (worksheet.Range["A1", "E" + iCount.ToString()] ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
+                     (worksheet.Range["A1", "E" + iCount.ToString()] ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
+                     (worksheet.Range["A1", "E" + iCount.ToString()] ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
 
-                     (worksheet.Range["A1", "E" + iCount.ToString()] as Range ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
-                     (worksheet.Range["A1", "E" + iCount.ToString()] as Range ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-                     (worksheet.Range["A1", "E" + iCount.ToString()] as Range ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
+                     (worksheet.Range["A1", "E" + iCount.ToString()] ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
+                     (worksheet.Range["A1", "E" + iCount.ToString()] ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
+                     (worksheet.Range["A1", "E" + iCount.ToString()] ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
 
                     worksheet.Columns.AutoFit();
                     worksheet.Rows.AutoFit();
                 }
-                 (worksheet.Range["A1", "A" + iCount.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                 (worksheet.Range["A1", "A" + iCount.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                 (worksheet.Range["A1", "A" + iCount.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                 (worksheet.Range["A1", "A" + iCount.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                 (worksheet.Range["B1", "B" + iCount.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                 (worksheet.Range["B1", "B" + iCount.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                 (worksheet.Range["B1", "B" + iCount.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                 (worksheet.Range["B1", "B" + iCount.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                 (worksheet.Range["A1", "B" + iCount.ToString()] as Range ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
-                 (worksheet.Range["A1", "B" + iCount.ToString()] as Range ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-                 (worksheet.Range["A1", "B" + iCount.ToString()] as Range ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
+                 (worksheet.Range["A1", "B" + iCount.ToString()] ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
+                 (worksheet.Range["A1", "B" + iCount.ToString()] ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
+                 (worksheet.Range["A1", "B" + iCount.ToString()] ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
 
-                 (worksheet.Range["A1", "B" + iCount.ToString()] as Range ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
-                 (worksheet.Range["A1", "B" + iCount.ToString()] as Range ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-                 (worksheet.Range["A1", "B" + iCount.ToString()] as Range ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
+                 (worksheet.Range["A1", "B" + iCount.ToString()] ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
+                 (worksheet.Range["A1", "B" + iCount.ToString()] ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
+                 (worksheet.Range["A1", "B" + iCount.ToString()] ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
 
                 worksheet.Columns.AutoFit();
                 worksheet.Rows.AutoFit();
@@ -2114,44 +2114,44 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
                 if( worksheet.Name == "Devices Summary" )
                 {
-                    (worksheet.Range["A1", "A" + count.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["B1", "B" + count.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["C1", "C" + count.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["D1", "D" + count.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["E1", "E" + count.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["A1", "A" + count.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["B1", "B" + count.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["C1", "C" + count.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["D1", "D" + count.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["E1", "E" + count.ToString()] ).Interior.Color = System.Drawing.Color.Black;
 
-                    (worksheet.Range["A1", "A" + count.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["B1", "B" + count.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["C1", "C" + count.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["D1", "D" + count.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["E1", "E" + count.ToString()] as Range ).Font.Size = 18;
+                    (worksheet.Range["A1", "A" + count.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["B1", "B" + count.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["C1", "C" + count.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["D1", "D" + count.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["E1", "E" + count.ToString()] ).Font.Size = 18;
 
 
-                    (worksheet.Range["A1", "A" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["B1", "B" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["C1", "C" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["D1", "D" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["E1", "E" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["A1", "A" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["B1", "B" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["C1", "C" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["D1", "D" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["E1", "E" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
 
-                    (worksheet.Range["A1", "E5"] as Range ).Font.Bold = true;
+                    (worksheet.Range["A1", "E5"] ).Font.Bold = true;
 
 
                 }
 
-                (worksheet.Range["A1", "A" + count.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                (worksheet.Range["B1", "B" + count.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["A1", "A" + count.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["B1", "B" + count.ToString()] ).Interior.Color = System.Drawing.Color.Black;
 
-                (worksheet.Range["A1", "A" + count.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["B1", "B" + count.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["C1", "C" + count.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["D1", "D" + count.ToString()] as Range ).Font.Size = 18;
+                (worksheet.Range["A1", "A" + count.ToString()] ).Font.Size = 18;
+                (worksheet.Range["B1", "B" + count.ToString()] ).Font.Size = 18;
+                (worksheet.Range["C1", "C" + count.ToString()] ).Font.Size = 18;
+                (worksheet.Range["D1", "D" + count.ToString()] ).Font.Size = 18;
 
-                (worksheet.Range["A1", "A" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["B1", "B" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["C1", "C" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["D1", "D" + count.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["A1", "A" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["B1", "B" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["C1", "C" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["D1", "D" + count.ToString()] ).Font.Color = System.Drawing.Color.White;
 
-                (worksheet.Range["A1", "D5"] as Range ).Font.Bold = true;
+                (worksheet.Range["A1", "D5"] ).Font.Bold = true;
                 #endregion
             }
             catch( Exception )
@@ -2270,15 +2270,15 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 worksheet.Cells[count - 1, 2] = "Slot Number";
 
 
-                (worksheet.Range["A" + (count - 2).ToString(), "B" + (count - 1).ToString()] as Range  ).Interior.ColorIndex = nColorIndex;
-                (worksheet.Range["A" + (count - 2).ToString(), "B" + (count - 1).ToString()] as Range  ).Font.Bold = true;
+                (worksheet.Range["A" + (count - 2).ToString(), "B" + (count - 1).ToString()]  ).Interior.ColorIndex = nColorIndex;
+                (worksheet.Range["A" + (count - 2).ToString(), "B" + (count - 1).ToString()]  ).Font.Bold = true;
 
-                (worksheet.Range["A" + (count - 2).ToString(), "B" + (count - 1).ToString()] as Range  ).Font.Size = 12;
+                (worksheet.Range["A" + (count - 2).ToString(), "B" + (count - 1).ToString()]  ).Font.Size = 12;
 
-                (worksheet.Range["A" + (count - 3).ToString(), "B" + (count - 3).ToString()] as Range  ).Interior.ColorIndex = nColorIndex;
-                (worksheet.Range["A" + (count - 3).ToString(), "B" + (count - 3).ToString()] as Range  ).Font.Bold = true;
+                (worksheet.Range["A" + (count - 3).ToString(), "B" + (count - 3).ToString()]  ).Interior.ColorIndex = nColorIndex;
+                (worksheet.Range["A" + (count - 3).ToString(), "B" + (count - 3).ToString()]  ).Font.Bold = true;
 
-                (worksheet.Range["A" + (count - 3).ToString(), "B" + (count - 3).ToString()] as Range  ).Font.Size = 12;
+                (worksheet.Range["A" + (count - 3).ToString(), "B" + (count - 3).ToString()]  ).Font.Size = 12;
 
                 worksheet.Cells[count - 3, 1] = strRSSIDESC;
                 if( nStatData.statsDateTimeRSSI > System.DateTime.Now )
@@ -2416,15 +2416,15 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
                 strNetRSSITxt = GetExcelColumnName( row );
 
-                (worksheet.Range["A" + 1, "A" + col1.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                (worksheet.Range["A" + 1, "A" + col1.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                (worksheet.Range["A" + 1, "A" + col1.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                (worksheet.Range["A" + 1, "A" + col1.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                (worksheet.Range["B" + 1, "B" + col1.ToString()] as Range ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                (worksheet.Range["B" + 1, "B" + col1.ToString()] as Range ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                (worksheet.Range["B" + 1, "B" + col1.ToString()] ). HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                (worksheet.Range["B" + 1, "B" + col1.ToString()] ). VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                (worksheet.Range["A11", strNetRSSITxt + count.ToString()] as Range ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
-                (worksheet.Range["A11", strNetRSSITxt + count.ToString()] as Range ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-                (worksheet.Range["A11", strNetRSSITxt + count.ToString()] as Range ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
+                (worksheet.Range["A11", strNetRSSITxt + count.ToString()] ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
+                (worksheet.Range["A11", strNetRSSITxt + count.ToString()] ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
+                (worksheet.Range["A11", strNetRSSITxt + count.ToString()] ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
 
 
                 worksheet.Columns.AutoFit();
@@ -2475,22 +2475,22 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 }
                 worksheet.Cells[rowCol, 1] = strDate + " : " + DateTime.Now.Date.ToShortDateString();
 
-                (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["A1", "A" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["B1", "B" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["C1", "C" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["D1", "D" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
 
-                (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Size = 18;
+                (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Size = 18;
+                (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Size = 18;
+                (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Size = 18;
+                (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Size = 18;
 
-                (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
 
-                (worksheet.Range["A1", "D5"] as Range ).Font.Bold = true;
+                (worksheet.Range["A1", "D5"] ).Font.Bold = true;
 
                 #endregion
 
@@ -2744,14 +2744,14 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 worksheet.Cells[count + 2, 4] = goodcount.ToString();
                 worksheet.Cells[count + 2, 6] = iGoodSig.ToString();
 
-                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] as Range ).Interior.ColorIndex = nColorIndex;
+                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] ).Interior.ColorIndex = nColorIndex;
                
-                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] as Range ).Font.Bold = true;
-                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] as Range ).Font.Size = 18;
+                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] ).Font.Bold = true;
+                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] ).Font.Size = 18;
 
 
                
-                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                (worksheet.Range["A" + (count + 2).ToString(), "F" + (count + 2).ToString()] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
 
            
 
@@ -2763,9 +2763,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 worksheet.Cells[count + 4, RSSIValCol] = strRSSIDesc;
 
 
-                (worksheet.Range["A" + (count + 4).ToString(), "E" + (count + 4).ToString()] as Range ).Interior.ColorIndex = nColorIndex;
-                (worksheet.Range["A" + (count + 4).ToString(), "E" + (count + 4).ToString()] as Range ).Font.Bold = true;
-                (worksheet.Range["A" + (count + 4).ToString(), "E" + (count + 4).ToString()] as Range ).Font.Size = 14;
+                (worksheet.Range["A" + (count + 4).ToString(), "E" + (count + 4).ToString()] ).Interior.ColorIndex = nColorIndex;
+                (worksheet.Range["A" + (count + 4).ToString(), "E" + (count + 4).ToString()] ).Font.Bold = true;
+                (worksheet.Range["A" + (count + 4).ToString(), "E" + (count + 4).ToString()] ).Font.Size = 14;
                 count += 5;
                 int startcount = count;
                  foreach( Honeywell.WirelessTool.WirelessPlugin.SiteSurvey.BAL.Site_Survey_Manager objSS in lstSurevyDataComplete )
@@ -2795,15 +2795,15 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 }
 
 
-                (worksheet.Range["A1", "A" + count.ToString()] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                (worksheet.Range["A1", "A" + count.ToString()] as Range ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                (worksheet.Range["A1", "A" + count.ToString()] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                (worksheet.Range["A1", "A" + count.ToString()] ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                (worksheet.Range["B1", "B" + count.ToString()] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
-                (worksheet.Range["B1", "B" + count.ToString()] as Range ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
+                (worksheet.Range["B1", "B" + count.ToString()] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                (worksheet.Range["B1", "B" + count.ToString()] ).VerticalAlignment = Microsoft.Office.Interop.Excel.Constants.xlTop;
 
-                (worksheet.Range["A" + startcount.ToString(), "E" + count.ToString()] as Range ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
-                (worksheet.Range["A" + startcount.ToString(), "E" + count.ToString()] as Range ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
-                (worksheet.Range["A" + startcount.ToString(), "E" + count.ToString()] as Range ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
+                (worksheet.Range["A" + startcount.ToString(), "E" + count.ToString()] ).BorderAround( Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous, Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium, Microsoft.Office.Interop.Excel.XlColorIndex.xlColorIndexAutomatic, 1 );
+                (worksheet.Range["A" + startcount.ToString(), "E" + count.ToString()] ).Borders.LineStyle = Microsoft.Office.Interop.Excel.XlLineStyle.xlContinuous;
+                (worksheet.Range["A" + startcount.ToString(), "E" + count.ToString()] ).Borders.Weight = Microsoft.Office.Interop.Excel.XlBorderWeight.xlMedium;
 
                 worksheet.Columns.AutoFit();
                 worksheet.Rows.AutoFit();
@@ -2858,22 +2858,22 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                 }
                 worksheet.Cells[rowCol, 1] = strDate + " : " + DateTime.Now.Date.ToShortDateString();
 
-                (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["A1", "A" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["B1", "B" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["C1", "C" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                (worksheet.Range["D1", "D" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
 
-                (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Size = 18;
-                (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Size = 18;
+                (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Size = 18;
+                (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Size = 18;
+                (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Size = 18;
+                (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Size = 18;
 
-                (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
 
-                (worksheet.Range["A1", "D5"] as Range ).Font.Bold = true;
+                (worksheet.Range["A1", "D5"] ).Font.Bold = true;
 
                 #endregion
                 worksheet.Name = "Link Quality";
@@ -2903,11 +2903,11 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     int startCo = count;
                     worksheet.Cells[count, 3] = "Channels Occupied";
 
-                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] as Range ).Interior.ColorIndex = nColorIndex;
-                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] as Range ).Font.Bold = true;
-                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] as Range ).Font.Size = 18;
+                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] ).Interior.ColorIndex = nColorIndex;
+                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] ).Font.Bold = true;
+                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] ).Font.Size = 18;
 
-                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] as Range ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
+                    (worksheet.Range["A" + (count).ToString(), "D" + (count).ToString()] ).HorizontalAlignment = Microsoft.Office.Interop.Excel.Constants.xlLeft;
 
                     if( bDisplayMessage == true )
                     {
@@ -2919,15 +2919,15 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     string strChannelsOccupied = "Channels Occupied";
 
                     worksheet.Cells[count, channelCol] = strAllDevices;
-                    (worksheet.Range["A" + (count).ToString()] as Range ).Font.Bold = true;
-                    (worksheet.Range["A" + (count++).ToString()] as Range ).Interior.Color = System.Drawing.Color.LightBlue;
+                    (worksheet.Range["A" + (count).ToString()] ).Font.Bold = true;
+                    (worksheet.Range["A" + (count++).ToString()] ).Interior.Color = System.Drawing.Color.LightBlue;
 
                     worksheet.Cells[count, 1] = strChannelsAvaialble;
                     worksheet.Cells[count, 3] = strChannelsOccupied;
-                    (worksheet.Range["A" + (count).ToString()] as Range ).Font.Bold = true;
-                    (worksheet.Range["A" + (count).ToString()] as Range ).Interior.ColorIndex = nColorIndex;
-                    (worksheet.Range["C" + (count).ToString()] as Range ).Font.Bold = true;
-                    (worksheet.Range["C" + (count++).ToString()] as Range ).Interior.ColorIndex = nColorIndex;
+                    (worksheet.Range["A" + (count).ToString()] ).Font.Bold = true;
+                    (worksheet.Range["A" + (count).ToString()] ).Interior.ColorIndex = nColorIndex;
+                    (worksheet.Range["C" + (count).ToString()] ).Font.Bold = true;
+                    (worksheet.Range["C" + (count++).ToString()] ).Interior.ColorIndex = nColorIndex;
 
                     List<int> lstAvailableChannels = new List<int>();
                     List<int> lstOccuChannels = new List<int>();
@@ -3256,22 +3256,22 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     }
                     worksheet.Cells[rowCol, 1] = strDate + " : " + DateTime.Now.Date.ToShortDateString();
 
-                    (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["A1", "A" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["B1", "B" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["C1", "C" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["D1", "D" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
 
-                    (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Size = 18;
+                    (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Size = 18;
 
-                    (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
 
-                    (worksheet.Range["A1", "D5"] as Range ).Font.Bold = true;
+                    (worksheet.Range["A1", "D5"] ).Font.Bold = true;
                     #endregion
 
 
@@ -3390,13 +3390,13 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                         }
                         string tag = giveNodeType( lstSurevyDataComplete[sLocation].currentNode.Type );
                         worksheet.Cells[count, channelCol] = tag + lstSurevyDataComplete[sLocation].sLCAddress;
-                        (worksheet.Range["A" + (count).ToString()] as Range ).Interior.Color = System.Drawing.Color.LightBlue;
-                        (worksheet.Range["A" + (count).ToString()] as Range ).Font.Bold = true;
+                        (worksheet.Range["A" + (count).ToString()] ).Interior.Color = System.Drawing.Color.LightBlue;
+                        (worksheet.Range["A" + (count).ToString()] ).Font.Bold = true;
                         count++;
                         worksheet.Cells[count, channelCol] = strChannel + strChannelNumber;
                         worksheet.Cells[count, frequencyCol] = strFrequency;
-                        (worksheet.Range["A" + (count).ToString(), "B" + (count).ToString()] as Range ).Interior.Color = System.Drawing.Color.PapayaWhip;
-                        (worksheet.Range["A" + (count).ToString(), "B" + (count).ToString()] as Range ).Font.Bold = true;
+                        (worksheet.Range["A" + (count).ToString(), "B" + (count).ToString()] ).Interior.Color = System.Drawing.Color.PapayaWhip;
+                        (worksheet.Range["A" + (count).ToString(), "B" + (count).ToString()] ).Font.Bold = true;
                         count++;
                         i1 = 0;
 
@@ -3470,22 +3470,22 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     }
                     worksheet.Cells[rowCol, 1] = strDate + " : " + DateTime.Now.Date.ToShortDateString();
 
-                    (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
-                    (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["A1", "A" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["B1", "B" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["C1", "C" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
+                    (worksheet.Range["D1", "D" + rowCol.ToString()] ).Interior.Color = System.Drawing.Color.Black;
 
-                    (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Size = 18;
-                    (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Size = 18;
+                    (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Size = 18;
+                    (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Size = 18;
 
-                    (worksheet.Range["A1", "A" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["B1", "B" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["C1", "C" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
-                    (worksheet.Range["D1", "D" + rowCol.ToString()] as Range ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["A1", "A" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["B1", "B" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["C1", "C" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
+                    (worksheet.Range["D1", "D" + rowCol.ToString()] ).Font.Color = System.Drawing.Color.White;
 
-                    (worksheet.Range["A1", "D5"] as Range ).Font.Bold = true;
+                    (worksheet.Range["A1", "D5"] ).Font.Bold = true;
 
                     #endregion
                     strTitle = "Background Noise";
