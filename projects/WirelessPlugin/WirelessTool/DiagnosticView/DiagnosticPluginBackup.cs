@@ -584,7 +584,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                                 #region Check if Orphan found is already in the Topology datatable
 
-                                bool bChecker = false;
+                                bool bAlreadyInTopology = false;
                                 for (int k = 0; k < dtNetworkTopology.Rows.Count; k++)
                                 {
                                     // A heard device that already has a row is part of the mesh
@@ -593,17 +593,17 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     {
                                         // No need to put this into the table, as a heard, since we already 
                                         // have this entry
-                                        bChecker = true;
+                                        bAlreadyInTopology = true;
                                         break;
                                     }
                                 }
-                                if (bChecker == true) continue;
+                                if (bAlreadyInTopology == true) continue;
 
                                 #endregion
 
                                 #region Check if our concoction of Orphan device & network serial number is already in the orphan RSSI info
 
-                                bool bConcoctionCheck = false;
+                                bool bPairAlreadyListed = false;
                                 for (int k = 0; k < lstOrphanDeviceRSSIInformation.Count; k++)
                                 {
                                     // A pair is stored only once whichever side reported it, so A
@@ -613,7 +613,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     {
                                         // Already there, likewise since both are flipped, twice information is present
 
-                                        bConcoctionCheck = true;
+                                        bPairAlreadyListed = true;
                                         break;
 
                                     }
@@ -622,7 +622,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     {
                                         // Already there, likewise since both are flipped, twice information is present
 
-                                        bConcoctionCheck = true;
+                                        bPairAlreadyListed = true;
                                         break;
 
                                     }
@@ -630,7 +630,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
                                 }
 
-                                if (bConcoctionCheck == true) continue;
+                                if (bPairAlreadyListed == true) continue;
                                 #endregion
 
 
@@ -719,7 +719,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         {
                             // DOWNLOADED NODES information starts with 0
                             strArraySplit[2 * j] = strArraySplit[2 * j].TrimStart('0');
-                            bool bChecker = false;
+                            bool bAlreadyInTopology = false;
                             for (int k = 0; k < dtNetworkTopology.Rows.Count; k++)
                             {
                                 // The comparison removes leading zeros on both sides, since the
@@ -728,13 +728,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     // No need to put this into the table, as unheard, since we already 
                                     // have this entry
-                                    bChecker = true;
+                                    bAlreadyInTopology = true;
                                     break;
                                 }
 
                             }
 
-                            if (bChecker == false)
+                            if (bAlreadyInTopology == false)
                             {
                                 // The prefixed serial is checked against the list before adding,
                                 // so a device named in several downloaded lists appears only once.
@@ -742,12 +742,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 {
                                     if (lstOrphanDevicesCompletelyUnheard[n].Equals(DiagnosticsGlobal.strSerialPrepend + strArraySplit[2 * j]) == true)
                                     {
-                                        bChecker = true;
+                                        bAlreadyInTopology = true;
                                         break;
                                     }
                                 }
                             }
-                            if (bChecker == false)
+                            if (bAlreadyInTopology == false)
                             {
                                 lstOrphanDevicesCompletelyUnheard.Add(DiagnosticsGlobal.strSerialPrepend + strArraySplit[2 * j]);
                             }
