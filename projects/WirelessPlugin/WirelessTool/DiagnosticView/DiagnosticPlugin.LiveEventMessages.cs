@@ -475,9 +475,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                                 string strForLogging = "00000000";
                                                 try
                                                 {
-                                                    int nIntoScreenImpl = int.Parse(bytEvent[25].ToString());
+                                                    int nBatterySlotStatus = int.Parse(bytEvent[25].ToString());
                                                     lstdrBackup[nIndexToUse][28] = bytEvent[25];
-                                                    strForLogging = ConvertToEightBitsString(Convert.ToString(nIntoScreenImpl , 2));
+                                                    strForLogging = ConvertToEightBitsString(Convert.ToString(nBatterySlotStatus , 2));
                                                 }
                                                 catch(Exception exConversion)
                                                 {
