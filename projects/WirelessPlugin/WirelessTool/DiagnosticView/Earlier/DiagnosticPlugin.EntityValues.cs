@@ -16,7 +16,7 @@ using System.Reflection.Emit;
 
 namespace Honeywell.WirelessTool.DiagnosticView
 {
-public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlugin, ToolFramework.IMgr, ToolFramework.ILocalizable, ToolFramework.IHandler, IDisposable     //ver 2.0.0 : Added IWirelessViewPlugin
+public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlugin, ToolFramework.IMgr, ToolFramework.ILocalizable, ToolFramework.IHandler, IDisposable
     {
         /// <summary>
         /// Loads the NetworkTopology entity under DiagnosticView from the project. Any exception is
@@ -125,12 +125,10 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                              // for example the empty-slot check in SaveNonSavedInfoIntoEntities.
                              if (objEntity.GetPropertyValue("SlotNumber") != null && !objEntity.GetPropertyValue("SlotNumber").Equals(String.Empty))
                             {
-                                //ver 2.0.0 : Added three fields -- Start
                                 dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][(int)enDiagnosticColumn.SlotNumber] = objEntity.GetPropertyValue("SlotNumber");
                                 dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][(int)enDiagnosticColumn.SLCAddress] = (objEntity.GetPropertyValue("SLCAddress"));
                                 dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][(int)enDiagnosticColumn.NumberOfNotJoinedDevices] = (objEntity.GetPropertyValue("NumberOfNotJoinedDevices"));
                                 dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][(int)enDiagnosticColumn.NotJoinedDevicesCommaSeparatedInfo] = (objEntity.GetPropertyValue("NotJoinedDevicesCommaSeparatedInfo"));
-                                //ver 2.0.0 : Added three fields -- End
                                 dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][(int)enDiagnosticColumn.DeviceCount] = (objEntity.GetPropertyValue("DeviceCount"));
                                 dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][(int)enDiagnosticColumn.MeshNetworkType] = (objEntity.GetPropertyValue("MeshNetworkType"));
                                 dtNetworkTopology.Rows[dtNetworkTopology.Rows.Count - 1][(int)enDiagnosticColumn.BuildNumber] = (objEntity.GetPropertyValue("BuildNumber"));
@@ -266,7 +264,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                 return Int32.Parse(strValue);
             }
             catch { }
-            return -1;     //ver 2.0.0 : Bug 046. Default value changed from 0 to -1. Since 0 may be a valid one for channel, as well as slot numbers for Not Equipped or Unknown.
+            return -1;     // Not 0, since 0 may be a valid channel, as well as the slot number for Not Equipped or Unknown.
         }
         /// <summary>
         /// Parses as byte, so the accepted range is 0..255. "256" or "-1" gives the -1 fallback,
@@ -280,7 +278,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                 return byte.Parse(strValue);
             }
             catch { }
-            return -1;     //ver 2.0.0 : Bug 046. Default value changed from 0 to -1. Since 0 may be a valid one for channel, as well as slot numbers for Not Equipped or Unknown.
+            return -1;     // Not 0, since 0 may be a valid channel, as well as the slot number for Not Equipped or Unknown.
         }
         /// <summary>
         /// Writes table rows back into lstBRISARIAEntities and adds them to the topology entity. It does
@@ -324,7 +322,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                             // The cast to byte needs the cell to hold a boxed byte. An int or
                             // string there throws, and the catch below sets NodeType to NA, which
                             // fixes the cell type for the later casts.
-                            if((byte)(dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NodeType]) == (byte)NodeType.NA)  //ver 2.0.0 : Bug 065
+                            if((byte)(dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NodeType]) == (byte)NodeType.NA)
                             {
                                 GetDeviceTypeFromSerialNumber(ref dtNetworkTopology, nIndex);
                             }
@@ -355,7 +353,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                         // A second attempt to resolve an NA type from the serial number. The first
                         // attempt may have been skipped because the try block threw before
                         // reaching it.
-                        if((byte)(dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NodeType]) == (byte)NodeType.NA)  //ver 2.0.0 : Bug 065
+                        if((byte)(dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NodeType]) == (byte)NodeType.NA)
                         {
                             GetDeviceTypeFromSerialNumber(ref dtNetworkTopology, nIndex);
                         }
@@ -424,7 +422,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                         }
                         try
                         {
-                            if((byte)(dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NodeType]) == (byte)NodeType.NA)  //ver 2.0.0 : Bug 065
+                            if((byte)(dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NodeType]) == (byte)NodeType.NA)
                             {
                                 GetDeviceTypeFromSerialNumber(ref dtNetworkTopology, nIndex);
                             }
@@ -495,16 +493,14 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                         objEntity.SetPropertyValue("DeviceCount", objCommonProperties.strDeviceCount);
                         objEntity.SetPropertyValue("MeshNetworkType", objCommonProperties.strMeshNetworkType);
                         objEntity.SetPropertyValue("SLCAddress", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.SLCAddress].ToString());
-                        //ver 2.0.0 : Added three fields  -- Start
                         objEntity.SetPropertyValue("NumberOfNotJoinedDevices", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NumberOfNotJoinedDevices].ToString());
                         objEntity.SetPropertyValue("NotJoinedDevicesCommaSeparatedInfo", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NotJoinedDevicesCommaSeparatedInfo].ToString());
                         // This replaces the shared DeviceCount written above. Keep this line after
                         // that one if the per-row count must win.
                         objEntity.SetPropertyValue("DeviceCount", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.DeviceCount].ToString());
-                        //ver 2.0.0 : Added three fields  -- End
                         objEntity.SetPropertyValue("BuildNumber", objCommonProperties.strBuildNumber);
                         objEntity.SetPropertyValue("FrequencyChannel", GetFrequencyChannelsTrimmedString(objCommonProperties.strFrequencyChannels));
-                        //ver 2.0.0 : Bug 063. Needs to accomodate the max hope count read from project in case of comming from file.
+                        // The max hop count is merged in as well, so it is kept when the topology is read back from the file.
                         objEntity.SetPropertyValue("NetworkID", MergeProperties(GetMaxHopCount(), dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.BatteryLife].ToString(), objCommonProperties.strNetworkID));
                     }
                 }
@@ -544,7 +540,6 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                     // The slot is written as plain row text here, not through
                     // GetPropertyNameForADevice as in SaveNonSavedInfoIntoEntities.
                     objEntity.SetPropertyValue("SlotNumber",dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.SlotNumber].ToString());
-                    //ver 2.0.0 : Added three fields  -- Start
                     objEntity.SetPropertyValue("SLCAddress", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.SLCAddress].ToString());
                     objEntity.SetPropertyValue("NumberOfNotJoinedDevices", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NumberOfNotJoinedDevices].ToString());
                     objEntity.SetPropertyValue("NotJoinedDevicesCommaSeparatedInfo", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NotJoinedDevicesCommaSeparatedInfo].ToString());
@@ -552,7 +547,6 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                     // MeshNetworkType comes from the row here, while the file save path uses the
                     // shared common value.
                     objEntity.SetPropertyValue("MeshNetworkType", dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.MeshNetworkType].ToString());
-                    //ver 2.0.0 : Added three fields  -- End
                     if(Int32.Parse(dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.NodeType].ToString()) == (int)NodeType.LRT)
                     {
                         objEntity.SetPropertyValue("DeviceState",objCommonProperties.strLRTStatus);
@@ -666,7 +660,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                     objEntity.SetPropertyValue("EndLatency", objCommonProperties.strEndToEndLatency);
                     objEntity.SetPropertyValue("NetworkCapacity", objCommonProperties.strNetworkCapacity);
                     objEntity.SetPropertyValue("FrequencyChannel", GetFrequencyChannelsTrimmedString(objCommonProperties.strFrequencyChannels));
-                    //ver 2.0.0 : Bug 063. Needs to accomodate the max hope count read from project in case of comming from file.
+                    // The max hop count is merged in as well, so it is kept when the topology is read back from the file.
                     objEntity.SetPropertyValue("NetworkID",MergeProperties(GetMaxHopCount(), dtNetworkTopology.Rows[nIndex][(int)enDiagnosticColumn.BatteryLife].ToString(),objCommonProperties.strNetworkID));
                 }
             }
@@ -688,7 +682,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
                 }
             }
             lstBRISARIAEntities = new List<ToolFramework.Entity>(lstNewEntities);
-            //ver 2.0.0 : Removal of repeated tentities in the current entitycollection   -----------  Start
+            // Removal of repeated entities in the current entity collection
             ToolFramework.EntityCollection objSrc = new ToolFramework.EntityCollection();
             objSrc = entCurrentNetworkTopology.EntityCollection;
             ToolFramework.EntityCollection objDest = new ToolFramework.EntityCollection();
@@ -702,7 +696,6 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
             // The topology entity gets a new collection object, so anyone holding the old
             // collection no longer sees changes made through the entity.
             entCurrentNetworkTopology.EntityCollection = objDest;
-            //ver 2.0.0 : Removal of repeated entities in the current entitycollection   -----------  End
         }
 #endif
   }

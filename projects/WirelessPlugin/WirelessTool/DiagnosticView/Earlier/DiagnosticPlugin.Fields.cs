@@ -453,7 +453,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         internal List<Entity> lstBRISARIAEntities = null;
 
         /// <summary>
-        /// Added to fix the issue with where the devices are allowed to join at different Personality ID's / Subnet IDs
+        /// Downloaded node lists by network ID, so that devices that joined at different Personality ID's / Subnet IDs are told apart
         /// </summary>
         List<DownloadedNodes> lstDownloadedNodes =  null;
 

@@ -563,14 +563,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 // from being added twice.
                 if (bIsGateway)
                 {
-                    //Defects 458547, 501
                     this.tabControl_BasicAdvanced.TabPages.Clear();
                     this.tabControl_BasicAdvanced.TabPages.Add(tabpageGatewayBasic);
                     this.tabControl_BasicAdvanced.TabPages.Add(tabpageGatewayAdvanced);
                 }
                 else
                 {
-                    //Defects 458547, 501
                     this.tabControl_BasicAdvanced.TabPages.Clear();
                     this.tabControl_BasicAdvanced.TabPages.Add(tabpageDeviceBasic);
                     this.tabControl_BasicAdvanced.TabPages.Add(tabpageDeviceAdvanced);
@@ -581,7 +579,6 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 // Parent always ends up as the first tab.
                 if (bIsGateway)
                 {
-                    //Defect 509
                     //If gateway is selected, then retain Children Relation tab and remove Parent Relation tab
                     if (this.tabControl_ParentsChildren.TabPages.Contains(tabpageParent))
                     {
@@ -593,7 +590,6 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 }
                 else
                 {
-                    //Defect 509            
                     //Add Parent Relation if its not already present
                     if (!tabControl_ParentsChildren.TabPages.Contains(tabpageParent))
                     {
@@ -713,8 +709,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             //Adding tabcontrol_BasicAdvanced on panelNodeData and datagridview as its child controls            
             this.tabControl_BasicAdvanced.SelectedIndexChanged+=new EventHandler(tabControl_BasicAdvanced_SelectedIndexChanged);
 
-            //Defect 1141
-            //100006 - Adding tabpages are not associated to any particular type(Gateway/Device).
+            //The tab pages are added without being tied to a node type (Gateway/Device).
             TabControl.TabPageCollection tabCollection =new TabControl.TabPageCollection(tabControl_BasicAdvanced); 
             
             this.tabpageGatewayBasic.Controls.Add(dgvNodeData_Gateway_Basic);
