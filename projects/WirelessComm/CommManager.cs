@@ -137,8 +137,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    CommErrorEventHandler value2 = (CommErrorEventHandler)Delegate.Combine(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrCommErrorEventHandler, value2, comparand);
+                    CommErrorEventHandler updated = (CommErrorEventHandler)Delegate.Combine(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrCommErrorEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -149,8 +149,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    CommErrorEventHandler value2 = (CommErrorEventHandler)Delegate.Remove(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrCommErrorEventHandler, value2, comparand);
+                    CommErrorEventHandler updated = (CommErrorEventHandler)Delegate.Remove(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrCommErrorEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -168,8 +168,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    DataReceivedEventHandler value2 = (DataReceivedEventHandler)Delegate.Combine(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrDataReceivedEventHandler, value2, comparand);
+                    DataReceivedEventHandler updated = (DataReceivedEventHandler)Delegate.Combine(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrDataReceivedEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -180,8 +180,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    DataReceivedEventHandler value2 = (DataReceivedEventHandler)Delegate.Remove(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrDataReceivedEventHandler, value2, comparand);
+                    DataReceivedEventHandler updated = (DataReceivedEventHandler)Delegate.Remove(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrDataReceivedEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -199,8 +199,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    LiveEventsDataReceivedEventHandler value2 = (LiveEventsDataReceivedEventHandler)Delegate.Combine(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrLiveEventsDataReceivedEventHandler, value2, comparand);
+                    LiveEventsDataReceivedEventHandler updated = (LiveEventsDataReceivedEventHandler)Delegate.Combine(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrLiveEventsDataReceivedEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -211,8 +211,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    LiveEventsDataReceivedEventHandler value2 = (LiveEventsDataReceivedEventHandler)Delegate.Remove(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrLiveEventsDataReceivedEventHandler, value2, comparand);
+                    LiveEventsDataReceivedEventHandler updated = (LiveEventsDataReceivedEventHandler)Delegate.Remove(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrLiveEventsDataReceivedEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -230,8 +230,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    NodeStatusEventHandler value2 = (NodeStatusEventHandler)Delegate.Combine(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrNodeStatusEventHandler, value2, comparand);
+                    NodeStatusEventHandler updated = (NodeStatusEventHandler)Delegate.Combine(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrNodeStatusEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -242,8 +242,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                 do
                 {
                     comparand = d;
-                    NodeStatusEventHandler value2 = (NodeStatusEventHandler)Delegate.Remove(comparand, value);
-                    d = Interlocked.CompareExchange(ref m_hdrNodeStatusEventHandler, value2, comparand);
+                    NodeStatusEventHandler updated = (NodeStatusEventHandler)Delegate.Remove(comparand, value);
+                    d = Interlocked.CompareExchange(ref m_hdrNodeStatusEventHandler, updated, comparand);
                 }
                 while ((object)d != (object)comparand);
             }
@@ -1286,17 +1286,17 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                 if (lstwirelesspackets.Count == 1)
                                                 {
                                                     bArray = createHistoryEventsDataBytes(bTempForparsing, 1);
-                                                    byte[] bTmp = createHistoryEventsDataBytes(bTempForparsing, 0);
+                                                    byte[] bSerial = createHistoryEventsDataBytes(bTempForparsing, 0);
 
                                                     // continue skips the Add below but stays inside the
                                                     // scan loop, so a frame too short to hold a serial
                                                     // is dropped and parsing goes on with the next byte.
-                                                    if (bTmp == null)
+                                                    if (bSerial == null)
                                                         continue;
 
                                                     // Four little-endian bytes on a little-endian
                                                     // machine: bytes 01 00 00 00 give serial 1.
-                                                    iSerial = BitConverter.ToInt32(bTmp, 0);
+                                                    iSerial = BitConverter.ToInt32(bSerial, 0);
 
                                                     m_objPacket.Payload = new byte[bArray.Length];
                                                     bArray.CopyTo(m_objPacket.Payload, 0);
@@ -1352,12 +1352,12 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                         // the history records do, so the two extractors are
                                                         // not interchangeable.
                                                         bArray = createNetworkStatsEventsDataBytes(bTempForparsing, 1);
-                                                        byte[] bTmp = createNetworkStatsEventsDataBytes(bTempForparsing, 0);
+                                                        byte[] bSerial = createNetworkStatsEventsDataBytes(bTempForparsing, 0);
 
-                                                        if (bTmp == null)
+                                                        if (bSerial == null)
                                                             continue;
 
-                                                        iSerial = BitConverter.ToInt32(bTmp, 0);
+                                                        iSerial = BitConverter.ToInt32(bSerial, 0);
 
                                                         m_objPacket.Payload = new byte[bArray.Length];
                                                         bArray.CopyTo(m_objPacket.Payload, 0);
@@ -1389,14 +1389,14 @@ namespace Honeywell.WirelessTool.WirelessComm
                                             // For snapshot logs, packet 0 is FORMAT, packet 1 is
                                             // the local black-box record, and every later packet
                                             // is a remote hop-table entry.
-                                            NetworkSnapshotsPacketType m_enumHistory2 = GetSnapshotPacketType(lstwirelesspackets, bTempForparsing);
+                                            NetworkSnapshotsPacketType m_enumSnapshotPacketType = GetSnapshotPacketType(lstwirelesspackets, bTempForparsing);
                                             m_objPacket = new WirelessPacket();
 
-                                            if (m_enumHistory2 == NetworkSnapshotsPacketType.FORMAT)
+                                            if (m_enumSnapshotPacketType == NetworkSnapshotsPacketType.FORMAT)
                                             {
                                                 m_objPacket = m_objIProtocol.DecodeDiagnostic(bTempForparsing, HistoryData.FORMAT);
                                             }
-                                            else if (m_enumHistory2 == NetworkSnapshotsPacketType.BLACK_BOX_DATA)
+                                            else if (m_enumSnapshotPacketType == NetworkSnapshotsPacketType.BLACK_BOX_DATA)
                                             {
                                                 // Layout: node type at byte 1, serial in bytes 2 to
                                                 // 5, a length byte at 6 followed by that many bytes.
@@ -1410,9 +1410,9 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                     m_objPacket.NodeType = (NodeType)Convert.ToInt16(bTempForparsing[1]);
                                                     m_objPacket.MessageType = MessageType.UNDEFINED;
 
-                                                    byte[] bTmp = createHistoryEventsDataBytes(bTempForparsing, 0);
+                                                    byte[] bSerial = createHistoryEventsDataBytes(bTempForparsing, 0);
 
-                                                    if (bTmp == null)
+                                                    if (bSerial == null)
                                                     {
                                                         // These throws are caught by the per-frame catch
                                                         // below, so a bad snapshot record is dropped
@@ -1421,7 +1421,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                     }
 
                                                     int iSerialNo = 0;
-                                                    iSerialNo = BitConverter.ToInt32(bTmp, 0);
+                                                    iSerialNo = BitConverter.ToInt32(bSerial, 0);
                                                     m_objPacket.SerialNo = iSerialNo.ToString();
 
                                                     m_objPacket.Payload = new byte[bTempForparsing[6] + 1];
@@ -1442,7 +1442,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                     throw new Exception("Invalid packet");
                                                 }
                                             }
-                                            else if (m_enumHistory2 == NetworkSnapshotsPacketType.REMOTE_HOP_TABLE)
+                                            else if (m_enumSnapshotPacketType == NetworkSnapshotsPacketType.REMOTE_HOP_TABLE)
                                             {
                                                 byte[] bArray = new byte[1];
                                                 byte[] bTemp = new byte[1];
@@ -1454,12 +1454,12 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                                                     m_objPacket.NodeType = (NodeType)Convert.ToInt16(bTempForparsing[1]);
 
-                                                    byte[] bTmp = createHistoryEventsDataBytes(bTempForparsing, 0);
+                                                    byte[] bSerial = createHistoryEventsDataBytes(bTempForparsing, 0);
 
-                                                    if (bTmp == null)
+                                                    if (bSerial == null)
                                                         continue;
 
-                                                    iSerial = BitConverter.ToInt32(bTmp, 0);
+                                                    iSerial = BitConverter.ToInt32(bSerial, 0);
 
                                                     m_objPacket.SerialNo = iSerial.ToString();
 
@@ -1529,12 +1529,12 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                     m_objPacket = new WirelessPacket();
 
                                                     byte[] bByteFortimeStamp = createHistoryEventsDataBytes(bTempForparsing, 3);
-                                                    byte[] bTmp = createHistoryEventsDataBytes(bTempForparsing, 4);
+                                                    byte[] bSerial = createHistoryEventsDataBytes(bTempForparsing, 4);
 
-                                                    if (bTmp == null)
+                                                    if (bSerial == null)
                                                         continue;
 
-                                                    int iSerial = BitConverter.ToInt32(bTmp, 0);
+                                                    int iSerial = BitConverter.ToInt32(bSerial, 0);
 
                                                     m_objPacket.Payload = new byte[bByteFortimeStamp.Length];
                                                     bByteFortimeStamp.CopyTo(m_objPacket.Payload, 0);
@@ -1571,29 +1571,29 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                 m_objPacket.MessageType = (MessageType)Convert.ToInt32(bTempForparsing[iPos++]);
                                                 m_objPacket.NodeType = (NodeType)Convert.ToInt32(bTempForparsing[iPos++]);
 
-                                                byte[] bLengthserial = new byte[4];
-                                                int iLengthSerial = 0;
-                                                iLengthSerial = 0;
+                                                byte[] bSerial = new byte[4];
+                                                int iSerialNo = 0;
+                                                iSerialNo = 0;
 
-                                                for (int kp = 0; kp < bLengthserial.Length; kp++)
+                                                for (int kp = 0; kp < bSerial.Length; kp++)
                                                 {
-                                                    bLengthserial[kp] = bTempForparsing[iPos++];
+                                                    bSerial[kp] = bTempForparsing[iPos++];
                                                 }
 
-                                                iLengthSerial = BitConverter.ToInt32(bLengthserial, 0);
+                                                iSerialNo = BitConverter.ToInt32(bSerial, 0);
 
-                                                m_objPacket.SerialNo = iLengthSerial.ToString();
+                                                m_objPacket.SerialNo = iSerialNo.ToString();
 
-                                                int iLength1 = Convert.ToInt32(bTempForparsing[iPos++]);
+                                                int iPayloadLength = Convert.ToInt32(bTempForparsing[iPos++]);
 
-                                                // iLength1 becomes the end offset: with the length
+                                                // iPayloadLength becomes the end offset: with the length
                                                 // byte read at index 6, iPos is 7, so length 3 takes
                                                 // bytes 7 to 9.
-                                                iLength1 += iPos;
+                                                iPayloadLength += iPos;
 
-                                                m_objPacket.Payload = new byte[iLength1 - iPos];
+                                                m_objPacket.Payload = new byte[iPayloadLength - iPos];
 
-                                                for (int ip = 0; iPos < iLength1; iPos++, ip++)
+                                                for (int ip = 0; iPos < iPayloadLength; iPos++, ip++)
                                                 {
                                                     m_objPacket.Payload[ip] = bTempForparsing[iPos];
                                                 }
@@ -1617,22 +1617,22 @@ namespace Honeywell.WirelessTool.WirelessComm
                                                 m_objPacket.MessageType = (MessageType)Convert.ToInt32(bTempForparsing[iPos++]);
                                                 m_objPacket.NodeType = (NodeType)Convert.ToInt32(bTempForparsing[iPos++]);
 
-                                                byte[] bLengthserial = new byte[4];
-                                                int iLengthSerial = 0;
-                                                iLengthSerial = 0;
+                                                byte[] bSerial = new byte[4];
+                                                int iSerialNo = 0;
+                                                iSerialNo = 0;
 
-                                                for (int kp = 0; kp < bLengthserial.Length; kp++)
+                                                for (int kp = 0; kp < bSerial.Length; kp++)
                                                 {
-                                                    bLengthserial[kp] = bTempForparsing[iPos++];
+                                                    bSerial[kp] = bTempForparsing[iPos++];
                                                 }
 
-                                                iLengthSerial = BitConverter.ToInt32(bLengthserial, 0);
+                                                iSerialNo = BitConverter.ToInt32(bSerial, 0);
 
-                                                m_objPacket.SerialNo = iLengthSerial.ToString();
+                                                m_objPacket.SerialNo = iSerialNo.ToString();
 
-                                                int iLength1 = Convert.ToInt32(bTempForparsing[iPos++]);
+                                                int iPayloadLength = Convert.ToInt32(bTempForparsing[iPos++]);
 
-                                                m_objPacket.Payload = new byte[iLength1];
+                                                m_objPacket.Payload = new byte[iPayloadLength];
 
                                                 for (int ip = 0; ip < m_objPacket.Payload.Length; iPos++, ip++)
                                                 {
@@ -2457,9 +2457,9 @@ namespace Honeywell.WirelessTool.WirelessComm
         {
             bool blnFlag = false;
 
-            foreach (WirelessNode wirelessnode2 in m_lstLiveMonitorNodeSerialNos)
+            foreach (WirelessNode monitoredNode in m_lstLiveMonitorNodeSerialNos)
             {
-                if (wirelessnode.Equals(wirelessnode2))
+                if (wirelessnode.Equals(monitoredNode))
                 {
                     blnFlag = true;
                     break;
