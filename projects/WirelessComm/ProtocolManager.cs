@@ -218,8 +218,8 @@ namespace Honeywell.WirelessTool.WirelessComm
                     int payLoadLength = (int)data[index++];
 
                     //Check payload length
-                    if (data.Length - (int)1/*messageType*/
-                                   - (int)1/*lenghtbyteSize*/
+                    if (data.Length - 1/*messageType*/
+                                   - 1/*lenghtbyteSize*/
                                    == payLoadLength)
                     {
                         byte[] payLoadData = new byte[payLoadLength];
@@ -283,10 +283,10 @@ namespace Honeywell.WirelessTool.WirelessComm
                     int payLoadLength = (int)data[index++];
 
                     //Check payload length
-                    if (data.Length - (int)1/*address*/
-                                   - (int)1/*hop*/
-                                   - (int)4/*SerialNo*/
-                                   - (int)1/*lenghtbyteSize*/
+                    if (data.Length - 1/*address*/
+                                   - 1/*hop*/
+                                   - 4/*SerialNo*/
+                                   - 1/*lenghtbyteSize*/
                                    == payLoadLength)
                     {
                         byte[] payLoadData = new byte[payLoadLength];
