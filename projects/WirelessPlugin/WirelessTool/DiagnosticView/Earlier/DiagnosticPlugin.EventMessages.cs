@@ -320,7 +320,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // The entity is built from the first row before the table
                                     // check, so the tree check below can compare it by serial
                                     // number.
-                                    Entity entilNewJoinedNode = CreateEntity(lstDataRow[0]);
+                                    Entity entNewJoinedNode = CreateEntity(lstDataRow[0]);
 
                                     bool bParentFound = false;
                                     foreach (System.Data.DataRow dRow in dtNetworkTopology.Rows)
@@ -425,7 +425,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                         foreach (Entity entCurrentNode in entCurrentNetworkTopology.EntityCollection)
                                         {
                                             if (entCurrentNode.GetPropertyValue(PropertyNames.SERIAL_NUMBER) ==
-                                                entilNewJoinedNode.GetPropertyValue(PropertyNames.SERIAL_NUMBER))
+                                                entNewJoinedNode.GetPropertyValue(PropertyNames.SERIAL_NUMBER))
                                             {
                                                 // An entity still in the tree but listed as removed
                                                 // does not count as present, so a device that
@@ -444,9 +444,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // repeated join event does not duplicate the node.
                                     if (!isNodeAlreadyInTree)
                                     {
-                                        m_objIProjectMgr.AddToParent(entilNewJoinedNode,
+                                        m_objIProjectMgr.AddToParent(entNewJoinedNode,
                                                                      entCurrentNetworkTopology);
-                                        DrawConnectionLines(entilNewJoinedNode, lstDataRow[0]);
+                                        DrawConnectionLines(entNewJoinedNode, lstDataRow[0]);
                                         UpdatePropertiesFormAndRelationshipsForLiveEvents(lstDataRow[0][0].ToString());
                                     }
                                 }

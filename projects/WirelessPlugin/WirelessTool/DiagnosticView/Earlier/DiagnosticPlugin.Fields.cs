@@ -1179,11 +1179,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     case "CreateNewFileCompleted":
                     case "OpenFileCompleted":
                         {
-                            Entity objEntray = objEvent.EntityOnEvent as Entity;
-                            if (objEntray != null)
+                            Entity objEntity = objEvent.EntityOnEvent as Entity;
+                            if (objEntity != null)
                             {
-                                string strEntityName = objEntray.GetPropertyValue("Name");
-                                string strEntityID = objEntray.GetPropertyValue("Id");
+                                string strEntityName = objEntity.GetPropertyValue("Name");
+                                string strEntityID = objEntity.GetPropertyValue("Id");
                                 if (m_objIToolInfrastructure != null)
                                 {
                                     string strToolname = m_objIToolInfrastructure.GetToolName();

@@ -471,8 +471,8 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     strRetVal.Append(strHexArray[i].ToString());
                 }
 
-                string strSuccessullOp = (strRetVal).ToString();
-                string strBuff = HexToDec(strSuccessullOp);
+                string strHex = (strRetVal).ToString();
+                string strBuff = HexToDec(strHex);
 
                 uRetVal = (UInt32)((Convert.ToInt32(strBuff)));
 

@@ -15,11 +15,11 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
         const int I_DEBUGLENGTH = 30;
         const int I_FIRMWAREBYTES = 2;
         const int maxSlotForNeighbor = 8;
-        const string str1 = "Retrieving Device Attributes";
+        const string strRetrievingDeviceAttributes = "Retrieving Device Attributes";
         const string str2 = "";
         const string strGood = "Good";
         const string strBad = "Bad";
-        const string str3 = "Overflow";
+        const string strOverflow = "Overflow";
         const int IBattreyCount = 4;
         private DialogResult m_dlgResult;
         private WirelessNode m_DeviceNode = new WirelessNode();
@@ -58,7 +58,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                     btnStart.Tag = "Stop";
                     btnStart.Text = "Stop";
 
-                    label1.Text = str1;
+                    label1.Text = strRetrievingDeviceAttributes;
                     // Cleared here so a Stop from an earlier run does not make AfterRetrieve
                     // report Cancel for this one.
                     bCancal = false;
@@ -292,7 +292,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
             }
             catch (System.OverflowException)
             {
-                return str3; // Overflow;
+                return strOverflow; // Overflow;
             }
             return uiDec.ToString();
         }
@@ -312,7 +312,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
             }
             catch (System.OverflowException)
             {
-                return str3; // Overflow
+                return strOverflow; // Overflow
             }
             return string.Format("{0:x2}", uiDec);
         }
@@ -335,7 +335,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
 
                 string strVal = strBuilder.ToString();
                 string strDec = HexToDec(strVal);
-                if (strDec.Equals(str3)) // Overflow
+                if (strDec.Equals(strOverflow)) // Overflow
                 {
                     return strVal;
                 }
@@ -343,7 +343,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
             }
             catch (System.Exception)
             {
-                return str3; // Overflow
+                return strOverflow; // Overflow
             }
         }
 
@@ -368,7 +368,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
             }
             catch (System.Exception)
             {
-                return str3; // Overflow
+                return strOverflow; // Overflow
             }
         }
         #endregion
