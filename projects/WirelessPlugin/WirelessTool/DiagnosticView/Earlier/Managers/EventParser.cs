@@ -351,12 +351,12 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
                 for (Int32 i = 0; i < nTroublesCountU16; i++)
                 {
                     string strSerialNumber = DiagnosticPlugin.FormatSerialNumber(CommonMethods.ConvertPartialBytesInToInt(objEventCommandContent.bytearr,
-                        (Int32)2 + 6 * i, (Int32)2 + 6 * i + (Int32)3).ToString());
+                        2 + 6 * i, 2 + 6 * i + 3).ToString());
                     Int32 counter = i + 1;
                     this.objEventEntitiesResult.AddField("Trouble Device #", counter.ToString());
                     this.objEventEntitiesResult.AddField("Serial Number", strSerialNumber);
-                    this.objEventEntitiesResult.AddField("Slot Number", objEventCommandContent.bytearr[(Int32)2 + 6 * i + (Int32)3 + 1].ToString());
-                    byte byt = Convert.ToByte(objEventCommandContent.bytearr[(Int32)2 + 6 * i + (Int32)3 + 1 + 1]);                    
+                    this.objEventEntitiesResult.AddField("Slot Number", objEventCommandContent.bytearr[2 + 6 * i + 3 + 1].ToString());
+                    byte byt = Convert.ToByte(objEventCommandContent.bytearr[2 + 6 * i + 3 + 1 + 1]);                    
                     // The low seven bits are the trouble kind, and the top bit marks it as active.
                     // Kinds outside 1 to 4 get no type field.
                     Int32 nTroubleMessageNum = byt & 0x7F;
