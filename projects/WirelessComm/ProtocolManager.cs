@@ -205,9 +205,9 @@ namespace Honeywell.WirelessTool.WirelessComm
             try
             {
                 //Get data without crc
-                data=VarifyCRC(data, AdapterConstants.CRCLength);
+                data=VerifyCRC(data, AdapterConstants.CRCLength);
 
-                //VarifyCRC return null if it fails; otherwise length > 1
+                //VerifyCRC return null if it fails; otherwise length > 1
                 if (data != null && data.Length > 1)
                 {
                     int index = 0;
@@ -260,9 +260,9 @@ namespace Honeywell.WirelessTool.WirelessComm
             try
             {
                 //Get data without crc
-                data = VarifyCRC(data, GenericConstants.CRCLength);
+                data = VerifyCRC(data, GenericConstants.CRCLength);
 
-                //VarifyCRC return null if it fails; otherwise length > 1
+                //VerifyCRC return null if it fails; otherwise length > 1
                 if (data != null && data.Length > 1)
                 {
                     int index = 0;
@@ -324,9 +324,9 @@ namespace Honeywell.WirelessTool.WirelessComm
             try
             {
                 //Get data without crc
-                data = VarifyCRC(data, GenericConstants.CRCLength);
+                data = VerifyCRC(data, GenericConstants.CRCLength);
 
-                //VarifyCRC return null if it fails; otherwise length > 1
+                //VerifyCRC return null if it fails; otherwise length > 1
                 if (data != null && data.Length > 1)
                 {
                     int index = 0;
@@ -617,7 +617,7 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <param name="data">data</param>
         /// <param name="crclength">no. of crc bytes</param>
         /// <returns>data without crc bytes</returns>
-        private byte[] VarifyCRC(byte[] data, int crclength)
+        private byte[] VerifyCRC(byte[] data, int crclength)
         {
             byte[] correctFrame = null;
             try
