@@ -1159,10 +1159,10 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Event Handler to handle events from Core.
         /// </summary>
-        /// <param name="objWW">Source of the Event.</param>
+        /// <param name="objSender">Source of the Event.</param>
         /// <param name="objEvent">EntityEventArgs to determine which event occured.</param>
 #if DIAGNOSTICVIEW_002
-        public void EventHandler(object objWW, EntityEventArgs objEvent)
+        public void EventHandler(object objSender, EntityEventArgs objEvent)
         {
             bool bIsRetryValue = false;
             if (null != objEvent)

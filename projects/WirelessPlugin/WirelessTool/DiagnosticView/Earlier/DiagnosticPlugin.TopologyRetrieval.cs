@@ -193,13 +193,13 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 {
                     // Entities are copied out first, because removing from a collection while
                     // enumerating it would throw.
-                    EntityCollection tempEntityColl = new EntityCollection();
+                    EntityCollection entityCollCopy = new EntityCollection();
                     foreach (Entity entity in entCurrentNetworkTopology.EntityCollection)
                     {
-                        tempEntityColl.Add(entity);
+                        entityCollCopy.Add(entity);
                     }
 
-                    foreach (Entity entity in tempEntityColl)
+                    foreach (Entity entity in entityCollCopy)
                     {
                         // A failed removal is swallowed so the rest are still attempted.
                         try
@@ -218,12 +218,12 @@ namespace Honeywell.WirelessTool.DiagnosticView
                 // example items added back by a remove handler.
                 if (entCurrentNetworkTopology != null && entCurrentNetworkTopology.EntityCollection != null && entCurrentNetworkTopology.EntityCollection.Count > 0)
                 {
-                    EntityCollection tempEntityColl1 = new EntityCollection();
+                    EntityCollection entityCollCopy = new EntityCollection();
                     foreach (Entity entity in entCurrentNetworkTopology.EntityCollection)
                     {
-                        tempEntityColl1.Add(entity);
+                        entityCollCopy.Add(entity);
                     }
-                    foreach (Entity entity in tempEntityColl1)
+                    foreach (Entity entity in entityCollCopy)
                     {
                         try
                         {
