@@ -103,16 +103,16 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
             {
                 if (entCurrentNetworkTopology.EntityCollection != null)
                 {
-                    bool bFirstTime = false;
+                    bool bCommonPropertiesRead = false;
                     foreach (ToolFramework.Entity objEntity in entCurrentNetworkTopology.EntityCollection)
                     {
                         // Common network settings are taken from the first entity whose extraction
                         // succeeds. A failed attempt leaves the flag false, so the next entity is
                         // tried. If none succeeds, objCommonProperties holds whatever the last
                         // failed attempt managed to set before throwing.
-                        if (!bFirstTime)
+                        if (!bCommonPropertiesRead)
                         {
-                            bFirstTime = ExtractCommonPropertiesFromAnEntity(objEntity);
+                            bCommonPropertiesRead = ExtractCommonPropertiesFromAnEntity(objEntity);
                         }
                         // The row is appended before parsing so that all cells can be addressed as
                         // Count - 1. If any parse below throws, the catch removes this same row,
