@@ -443,41 +443,41 @@ namespace Honeywell.WirelessTool.DiagnosticView
                     // matches the serials in column 1.
                     if (dtNetworkTopology.Rows[i][27] != null && (!dtNetworkTopology.Rows[i][27].ToString().Equals(string.Empty)))
                     {
-                        string strTemp = dtNetworkTopology.Rows[i][27].ToString();
-                        string[] arrAllHeartReportedDevices = strTemp.Split(',');
+                        string strReportedDevices = dtNetworkTopology.Rows[i][27].ToString();
+                        string[] arrAllHeardReportedDevices = strReportedDevices.Split(',');
 
                         // Integer division skips a trailing incomplete triple here. The later
                         // length % 3 check rejects the whole row if empty entries left it uneven.
-                        for (int j = 0; j < arrAllHeartReportedDevices.Length / 3; j++)
+                        for (int j = 0; j < arrAllHeardReportedDevices.Length / 3; j++)
                         {
-                            arrAllHeartReportedDevices[3 * j] = DiagnosticsGlobal.strSerialPrepend + arrAllHeartReportedDevices[3 * j].TrimStart('0');
+                            arrAllHeardReportedDevices[3 * j] = DiagnosticsGlobal.strSerialPrepend + arrAllHeardReportedDevices[3 * j].TrimStart('0');
                         }
                         // Empty entries are dropped before the triple check. A blank field shifts
                         // every later triple out of alignment, so the row is then either rejected
                         // by the modulo test or read with the wrong fields.
-                        List<string> lstTemp = new List<string>();
-                        for (int j = 0; j < arrAllHeartReportedDevices.Length; j++)
+                        List<string> lstNonEmptyEntries = new List<string>();
+                        for (int j = 0; j < arrAllHeardReportedDevices.Length; j++)
                         {
-                            if (arrAllHeartReportedDevices[j] != null && !arrAllHeartReportedDevices[j].Equals(string.Empty))
+                            if (arrAllHeardReportedDevices[j] != null && !arrAllHeardReportedDevices[j].Equals(string.Empty))
                             {
-                                lstTemp.Add(arrAllHeartReportedDevices[j]);
+                                lstNonEmptyEntries.Add(arrAllHeardReportedDevices[j]);
                             }
                         }
 
-                        arrAllHeartReportedDevices = new string[lstTemp.Count];
-                        for (int r = 0; r < lstTemp.Count; r++)
+                        arrAllHeardReportedDevices = new string[lstNonEmptyEntries.Count];
+                        for (int r = 0; r < lstNonEmptyEntries.Count; r++)
                         {
-                            arrAllHeartReportedDevices[r] = lstTemp[r];
+                            arrAllHeardReportedDevices[r] = lstNonEmptyEntries[r];
                         }
 
 
                         // A row only adds orphans when its reported list splits cleanly into whole
                         // triples. Otherwise the row is skipped without notice.
-                        if (arrAllHeartReportedDevices.Length > 0 && (arrAllHeartReportedDevices.Length % 3 == 0))
+                        if (arrAllHeardReportedDevices.Length > 0 && (arrAllHeardReportedDevices.Length % 3 == 0))
                         {
-                            for (int j = 0; j < arrAllHeartReportedDevices.Length / 3; j++)
+                            for (int j = 0; j < arrAllHeardReportedDevices.Length / 3; j++)
                             {
-                                string strUnknownDeviceAddr = arrAllHeartReportedDevices[3 * j];
+                                string strUnknownDeviceAddr = arrAllHeardReportedDevices[3 * j];
                                 bool bExistInNetwork = false;
                                 // A heard device counts as an orphan only when no row in the table
                                 // has its serial in column 1.
@@ -497,9 +497,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     // both treated as duplicates.
                                     for (int r = 0; r < lstOrphanDeviceRSSIInformation.Count; r++)
                                     {
-                                        if ((lstOrphanDeviceRSSIInformation[r].strNetworkDeviceSerialNumber.Equals(arrAllHeartReportedDevices[3 * j]) && lstOrphanDeviceRSSIInformation[r].strOrphanDeviceSerialNumber.Equals(dtNetworkTopology.Rows[i][1].ToString()))
+                                        if ((lstOrphanDeviceRSSIInformation[r].strNetworkDeviceSerialNumber.Equals(arrAllHeardReportedDevices[3 * j]) && lstOrphanDeviceRSSIInformation[r].strOrphanDeviceSerialNumber.Equals(dtNetworkTopology.Rows[i][1].ToString()))
                                             ||
-                                            (lstOrphanDeviceRSSIInformation[r].strOrphanDeviceSerialNumber.Equals(arrAllHeartReportedDevices[3 * j]) && lstOrphanDeviceRSSIInformation[r].strNetworkDeviceSerialNumber.Equals(dtNetworkTopology.Rows[i][1].ToString())))
+                                            (lstOrphanDeviceRSSIInformation[r].strOrphanDeviceSerialNumber.Equals(arrAllHeardReportedDevices[3 * j]) && lstOrphanDeviceRSSIInformation[r].strNetworkDeviceSerialNumber.Equals(dtNetworkTopology.Rows[i][1].ToString())))
                                         {
                                             bAlreadyExistInOrphanRSSIInfo = true;
                                             break;
@@ -508,11 +508,11 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                     if (!bAlreadyExistInOrphanRSSIInfo)
                                     {
                                         OrphanDeviceRSSIInformation objOrphanDeviceRSSIInformation;
-                                        objOrphanDeviceRSSIInformation.strOrphanDeviceSerialNumber = arrAllHeartReportedDevices[3 * j];
+                                        objOrphanDeviceRSSIInformation.strOrphanDeviceSerialNumber = arrAllHeardReportedDevices[3 * j];
                                         objOrphanDeviceRSSIInformation.strNetworkDeviceSerialNumber = dtNetworkTopology.Rows[i][1].ToString();
                                         // int.Parse throws on a non-numeric RSSI field. That
                                         // exception is not caught here and ends the whole pass.
-                                        objOrphanDeviceRSSIInformation.nRSSI = int.Parse(arrAllHeartReportedDevices[3 * j + 2]);
+                                        objOrphanDeviceRSSIInformation.nRSSI = int.Parse(arrAllHeardReportedDevices[3 * j + 2]);
                                         lstOrphanDeviceRSSIInformation.Add(objOrphanDeviceRSSIInformation);
                                     }
                                 }

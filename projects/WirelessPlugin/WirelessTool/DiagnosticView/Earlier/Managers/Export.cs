@@ -213,7 +213,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
 
                 // This is the last data row, since there are Count data rows below the header row.
                 // With three events it is row 4.
-                int iTemp = m_lstEventEntities.Count + 1;
+                int iLastRow = m_lstEventEntities.Count + 1;
 
                 // change alignment of fields
                 worksheet.get_Range("A1", "A" + iRow.ToString()).HorizontalAlignment =
@@ -242,14 +242,14 @@ namespace Honeywell.WirelessTool.DiagnosticView.Managers
                     Constants.xlTop;
 
                 // create borders
-                worksheet.get_Range("A1", "E" + iTemp).BorderAround(
+                worksheet.get_Range("A1", "E" + iLastRow).BorderAround(
                                                 LineStyle: XlLineStyle.xlContinuous,
                                                 Weight: XlBorderWeight.xlMedium,
                                                 ColorIndex: XlColorIndex.xlColorIndexAutomatic,
                                                 Color: 1);
 
-                worksheet.get_Range("A1", "E" + iTemp).Borders.LineStyle = XlLineStyle.xlContinuous;
-                worksheet.get_Range("A1", "E" + iTemp).Borders.Weight = XlBorderWeight.xlMedium;
+                worksheet.get_Range("A1", "E" + iLastRow).Borders.LineStyle = XlLineStyle.xlContinuous;
+                worksheet.get_Range("A1", "E" + iLastRow).Borders.Weight = XlBorderWeight.xlMedium;
 
                 // AutoFit runs after all values and formatting are in place, so the widths and
                 // heights reflect the final content.
