@@ -1276,7 +1276,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                                             if (m_enumHistory == HistoryData.BLACK_BOX_DATA)
                                             {
                                                 byte[] bArray = new byte[1];
-                                                byte[] bTemp = new byte[1];
                                                 int iSerial = 0;
 
                                                 // The second frame carries the serial number in
@@ -1335,7 +1334,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                                             if (lstwirelesspackets.Count > 0)
                                             {
                                                 byte[] bArray = new byte[1];
-                                                byte[] bTemp = new byte[1];
                                                 int iSerial = 0;
 
                                                 if (lstwirelesspackets.Count == 1)
@@ -1445,7 +1443,6 @@ namespace Honeywell.WirelessTool.WirelessComm
                                             else if (m_enumSnapshotPacketType == NetworkSnapshotsPacketType.REMOTE_HOP_TABLE)
                                             {
                                                 byte[] bArray = new byte[1];
-                                                byte[] bTemp = new byte[1];
                                                 int iSerial = 0;
                                                 //## for parsing the hop table received from remote nodes
                                                 if (lstwirelesspackets.Count == 2)
@@ -2027,23 +2024,23 @@ namespace Honeywell.WirelessTool.WirelessComm
                 }
                 else if (iConvertor == 1)
                 {
-                    byte[] bTemp = new byte[bArray.Length - 8];
+                    byte[] bEventData = new byte[bArray.Length - 8];
                     for (int i = 8, k = 0; i < bArray.Length; )
                     {
-                        bTemp[k] = bArray[i];
+                        bEventData[k] = bArray[i];
                         i++; k++;
                     }
-                    return bTemp;
+                    return bEventData;
                 }
                 else if (iConvertor == 2)
                 {
-                    byte[] bTemp = new byte[bArray.Length - 8];
+                    byte[] bEventData = new byte[bArray.Length - 8];
                     for (int i = 8, k = 0; i < bArray.Length; )
                     {
-                        bTemp[k] = bArray[i];
+                        bEventData[k] = bArray[i];
                         i++; k++;
                     }
-                    return bTemp;
+                    return bEventData;
                 }
                 else if (iConvertor == 3)
                 {
@@ -2101,13 +2098,13 @@ namespace Honeywell.WirelessTool.WirelessComm
                 }
                 else if (iConvertor == 1)
                 {
-                    byte[] bTemp = new byte[bArray.Length - 7];
+                    byte[] bEventData = new byte[bArray.Length - 7];
                     for (int i = 7, k = 0; i < bArray.Length; )
                     {
-                        bTemp[k] = bArray[i];
+                        bEventData[k] = bArray[i];
                         i++; k++;
                     }
-                    return bTemp;
+                    return bEventData;
                 }
 
                 return null;
@@ -2525,7 +2522,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                     {
                         if (SerialCommLayer.lstLiveEventsByt.Count > 0)
                         {
-                            DiagnosticParsing bTempRes = DiagnosticParsing.LIVE_EVENTS_LOG_PARSING;
+                            DiagnosticParsing dRequest = DiagnosticParsing.LIVE_EVENTS_LOG_PARSING;
 
                             byte[] bData = new byte[SerialCommLayer.lstLiveEventsByt.Count];
                             SerialCommLayer.lstLiveEventsByt.ToArray().CopyTo(bData, 0);
@@ -2534,7 +2531,7 @@ namespace Honeywell.WirelessTool.WirelessComm
                             // new buffer and are not parsed twice.
                             SerialCommLayer.lstLiveEventsByt = null;
 
-                            List<WirelessPacket> lstwirelesspackets = parseOnePacketData(bData, bTempRes);
+                            List<WirelessPacket> lstwirelesspackets = parseOnePacketData(bData, dRequest);
 
                             if (lstwirelesspackets != null)
                             {
