@@ -99,7 +99,7 @@ namespace ToolFramework
         LockRotate = 2,
         LockMove = 4,
         LockAll = 7,
-        // names the plan editor (015) uses for the same locks
+        // names the plan editor (PlanMonEditor) uses for the same locks
         Size = LockResize,
         Resizable = LockResize,
         Rotation = LockRotate,

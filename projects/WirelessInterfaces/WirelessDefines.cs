@@ -958,7 +958,7 @@ namespace Honeywell.WirelessTool.WirelessInterfaces
         Orion_Plus_Gateway = 0x154,
         Unison_Plus_Gateway = 0x155,
         Versatile_Plus_Gateway = 0x156,
-        // Named by the diagnostic view's node list (002 ConnectNode); numbers chosen to be unique here.
+        // Named by the diagnostic view's node list (the earlier copy's ConnectNode); numbers chosen to be unique here.
         VisualDevice = 400,
         SmokeDevice = 401,
         SiteServicePoint = 402,

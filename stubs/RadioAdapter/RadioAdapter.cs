@@ -551,7 +551,7 @@ namespace RadioAdapter
 
         /// <summary>
         /// A device's type as its topology record carries it: one of the device types the topology
-        /// reader accepts (027's own NodeType values: Detector, MCP, PhotoDetector, Pull, Sounder ...).
+        /// reader accepts (WirelessInterfaces' own NodeType values: Detector, MCP, PhotoDetector, Pull, Sounder ...).
         /// A device of the communicator's scan types reads as the communicator labels it (ADO a
         /// detector, KeyPad_DTMB a pull station, NDO a photo detector); the FNM225A, which it does not
         /// label, as unconfigured (200).

@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.DXF
 {
     /// <summary>
-    /// DXF parse and render (003): DrawingGenerator through ICADReader, as the CAD adapter calls it,
+    /// DXF parse and render: DrawingGenerator through ICADReader, as the CAD adapter calls it,
     /// and the parser branches that job rests on.
     /// </summary>
     public class DXFImportTests

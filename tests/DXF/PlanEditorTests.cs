@@ -15,7 +15,7 @@ using Xunit;
 namespace Tests.DXF
 {
     /// <summary>
-    /// The older GDI+ plan editor (015): RulerControl and EditorControl opened on a plan entity
+    /// The older GDI+ plan editor: RulerControl and EditorControl opened on a plan entity
     /// with a DXF background, and DXFExport writing the plan into the DXF.
     /// </summary>
     public class PlanEditorTests

@@ -115,7 +115,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     }
 
     /// <summary>
-    /// Topology table columns under the names 002's entity-reading methods
+    /// Topology table columns under the names the earlier copy's entity-reading methods
     /// (ReadEntitiesValuesIntoDatatable and the methods it calls) use.
     /// </summary>
     public enum enDiagnosticColumn
@@ -154,7 +154,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     }
 
     /// <summary>
-    /// Topology table columns 002's slot lookup reads by name (GetSlotNumberFromSerialNumber).
+    /// Topology table columns the earlier copy's slot lookup reads by name (GetSlotNumberFromSerialNumber).
     /// </summary>
     public static class NetworkTopologyTableIndices
     {

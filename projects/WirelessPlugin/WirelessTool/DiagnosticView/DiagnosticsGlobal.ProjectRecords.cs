@@ -472,7 +472,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         public static int WEAK_LINK_THRESHOLD_RSSI = 120;
 
         public static byte NETWORK_CAPACITY = 0;
-#if REPEATED_DECLARATION // the code uses the namespace-level MeshNetworkType (002 Structures.cs)
+#if REPEATED_DECLARATION // the code uses the namespace-level MeshNetworkType (Earlier/Structures.cs)
         public enum MeshNetworkType
         {
             NONE = 0,

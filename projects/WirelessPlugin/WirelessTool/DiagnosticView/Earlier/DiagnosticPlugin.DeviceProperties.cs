@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Data;
 using System.Linq;
@@ -18,7 +18,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Method UpdatePropertiesFormAndRelationships
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void UpdatePropertiesFormAndRelationships(bool bIsOrphan, string strParam)
         {
             // Fills the properties window for the chosen device and highlights its links. Orphans
@@ -522,7 +522,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// This is the reverse of GetNodeTypeString, but it covers fewer names. Null, empty or
         /// unmatched text, including site survey, orphan and unknown, all map to INVALID.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private byte GetNodeTypeValueFromString(string strValue)
         {
             if (strValue != null && !strValue.Equals(string.Empty))

@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 #region using directives
 using System;
 using System.Collections.Generic;
@@ -23,7 +23,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
         /// swallowed, so the caller sees no error and the earlier entCurrentNetworkTopology value
         /// may remain.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public void ReadNetworkTopologyEntity()
         {
             try
@@ -255,7 +255,7 @@ public partial class DiagnosticPlugin : IWirelessViewPlugin, ToolFramework.IPlug
         /// <summary>
         /// Returns -1 for a missing, non-numeric or out-of-range value.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private int GetIntPropertyOfAnEntity(ToolFramework.Entity objEntity, string strPropertyName)
         {
             try

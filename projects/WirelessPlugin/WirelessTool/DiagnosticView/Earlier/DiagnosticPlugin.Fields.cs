@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Data;
 using System.Collections.Generic;
@@ -31,7 +31,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         private Entity m_objprjrootentity = null;
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private bool bCompleteNetwork = true; 
         
         int nNumberOfHardcodedNodes = 4; 
@@ -77,7 +77,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Form used for displaying retrieved network statistics
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private GUI.NetworkStatsDisplayForm m_frmNetworkStatsDisplay = null;
 #endif
 
@@ -96,7 +96,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// The name of the class file being used for handling exceptions.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private string strFileName = "DiagnosticPlugin.cs";
 #endif
 
@@ -153,7 +153,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// List of diagnostics menu items managed by the plugin
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private Dictionary<int, ToolStripItem> m_dctDiagMenuItems = new Dictionary<int, ToolStripItem>();
 #endif
 
@@ -190,7 +190,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Display string for messages RETRIEVE_NETWORK_STATISTICS.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         readonly string RETRIEVE_NETWORK_STATISTICS = ControlStrings.RETRIEVE_NETWORK_STATISTICS;
 
         /// <summary>
@@ -217,7 +217,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Maintains the ConnectionEntityTypeCode for the Connection Entity
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private int nConnectionEntityTypeCode = 14;
 
         /// <summary>
@@ -234,7 +234,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Delimiter used to merge single device properties into one
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         char chPropertiesMergingDelimiter = ':';
 
 #endif
@@ -243,7 +243,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// As per the CQ63198CQ63694, the DEVICE-AT-LAST-SLOT row must be removed when the device is connected
         /// </summary>
         private bool m_bDeviceAtLastSlotRemoved = false;
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
 
         /// <summary>
         /// Correct number of bytes required as payload for InfoRequest command when 12-byte (96-bit) SG3100 serial number is used.
@@ -262,7 +262,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Queue built to hold the live events received from device
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         Queue<Object> m_QueueLiveEvents = new Queue<Object>();
 #endif
 
@@ -275,7 +275,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// flag to check whether property window/content is shown or not
         /// </summary>
         bool m_bIsPropertyWindowContentFormShown = false;
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         PropertiesForm propForm = new PropertiesForm();
 
         /// <summary>
@@ -298,7 +298,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// To hold the frequency channels which need to read from the properties xml file
         /// </summary>
         private List<Byte> lstFrequencyChannels = null;
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
 
         /// <summary>
         /// To hold the frequency channel mappings, viz. always AFH or Hopping Mode.
@@ -325,14 +325,14 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// to handle the show/hide properties i.e. when tool first loads and all the project nodes are closed. 
         /// then the property pane should not be shown.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         bool bAddPropertiesForm = true;
 #endif
         /// <summary>
         /// Copy of Current(Latest/Non-Historical) Network Topology Table
         /// </summary>
         DataTable dtCurrentNetworkTopologyBackup = null;
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private enum CurrentFeature { NONE, MESHNETWORK, RESATEUPDATE,LIVEEVENTS,HISTORICLEVENTS,PRECOMMVIEW,SNAPSHOT};
         CurrentFeature enumCurrentFeature = CurrentFeature.NONE;
 #endif
@@ -357,7 +357,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// The list holds the set of devices which is on fire and the set of devices which are away from the device which is on fire 
         /// If Network Status detects any device on the list, it will display as device on fire.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public List<String> m_lstDevicesOnFire = new List<String>();              
 
         /// <summary>
@@ -387,7 +387,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// To hold the condition that if the RSSI value is outside the valid range -95dBm to 0dBm(187-160 as per the code) use this nRSSIForDotttedLines value.
         /// used in the selected device menu click handler method to know if the incoming connection drawing event is from Info Pane selection or Info Pane intentional event i.e. used Right Click on Info Pane.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         byte nRSSIForDottedLines = 200;
 
         /// <summary>
@@ -418,7 +418,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// To hold the strap height offset depending upon whether status strap is shown or not
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private int nStrapHeight = 20;
 
         /// <summary>
@@ -466,7 +466,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Contains the list of ConnectionEntityRelationship.
         /// Useful to properly Generate MultiCast ports Connections on the Snapshot Mode
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         List<ConnectionEntityRelationship> lstConnectionEntityRelationship = new List<ConnectionEntityRelationship>();
 
 #endif
@@ -485,7 +485,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Contains the ParentChildRelationship which could not be drawn on the snapshot.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         List<ParentChildRelationship> lstRelationsPool = new List<ParentChildRelationship>();
 #endif
 
@@ -514,7 +514,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// To hold network snapshot images of the snapshots taken/displayed
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         List<Bitmap> lstbmpsSnapshots = new List<Bitmap>();
 
         /// <summary>
@@ -598,7 +598,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         /// <param name="strEntityId">this is the entity id of the gateway of the corresponding project</param>
         /// <returns></returns>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public Entity GetEntityFromProject(string strEntityId)
         {
             Entity objentChildEntity = null;
@@ -923,7 +923,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Fills the parent and child serial numbers of every device from the slot numbers of the other devices
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void UpdateSerialNumbers()
         {
             // Column indexes follow the order in DefineDatatables: 0 slot, 1 serial, 4/5 Parent1
@@ -1161,7 +1161,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         /// <param name="objSender">Source of the Event.</param>
         /// <param name="objEvent">EntityEventArgs to determine which event occured.</param>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public void EventHandler(object objSender, EntityEventArgs objEvent)
         {
             bool bIsRetryValue = false;

@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Design;
@@ -28,7 +28,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Any value other than CLASSA or CLASSB is shown as none.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private string GetMeshNetworkTypeDisplayString(MeshNetworkType enumMeshNetworkType)
         {
             if (enumMeshNetworkType == MeshNetworkType.CLASSA)
@@ -94,7 +94,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return string.Empty;
 
         }
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
 
         private string GetFrequencyChannelsDisplayString(byte[] bytearrStatusPacketPayload)
         {
@@ -320,7 +320,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Byte 7 of the payload is shown as seconds. The payload must have at least 8 bytes, or
         /// indexing throws.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private string GetEndToEndLatency(byte[] bytearrStatusPacketPayload)
         {
             return bytearrStatusPacketPayload[7].ToString() + " " + ControlStrings.SECONDS;
@@ -333,7 +333,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Unintializing the viewmager of tool
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public EResult UninitializeViewManagers()
         {
             //Clear all before leaving
@@ -381,7 +381,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Initializes the Diagnostic View Plugin
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public bool Initialize()
         {
             CreateDiagnosticMenuItems();
@@ -445,7 +445,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         /// <param name="objd">Honeywell_Diagnostic_Menu menu item</param>
         /// <param name="e">Contextual information about the event</param>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public void MenuEventHandler(object objd, EventArgs e)
         {
             String strMethodName = "MenuEventHandler";

@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Data;
 using System.Resources;
@@ -23,7 +23,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// Refreshes the data in dtNetworkTopology - inactive devices removed
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void RefreshDataTable()
         {
             // The copy loop below moves values by column index, so this column order is the
@@ -545,7 +545,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <param name="strSerial1">Serial number to check in the Signal stength list</param>
         /// <param name="strSerial2">Serial number to check in the Signal stength list</param>
         /// <returns>boolean</returns>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private bool IsAConsiderableWeakLink(string strSerial1, string strSerial2)
         {
             if (lstNetworkStatsPair != null)

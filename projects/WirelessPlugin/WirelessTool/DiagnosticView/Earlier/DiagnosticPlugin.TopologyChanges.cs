@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -31,7 +31,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         #region Global Functions
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void HandleStopLiveEventsMessageFreeze_Delegated(bool bBeforeStop)
         {
 
@@ -618,7 +618,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return (byte)GlobalConstants.DISCONNECT_SLOTNUMBER;
         }
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void RemoveDevice(byte nSlotNumber)
         {
             if (dtNetworkTopology != null &&
@@ -1071,7 +1071,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         #region Events
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void m_objLiveEventsManager_LiveEventsEndCommissioning(object sender, LiveEventsEndCommissioningEventArgs e)
         {
             try

@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.IO;
 using System.Drawing;
@@ -17,7 +17,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
     {
         #region "Private functions"
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         /// <summary>
         /// Add rectangular strip to given image and returns new image file path
         /// </summary>
@@ -354,7 +354,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
         }
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         /// <summary>
         /// Gets pre-commissioned devices info
         /// </summary>
@@ -842,7 +842,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             }
         }
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         /// <summary>
         /// Returns the row number in the datatable on the basis of slot number
         /// </summary>

@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Collections.Generic;
 using System.Windows.Forms;
@@ -29,7 +29,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// This function will send command based on what use has
         /// requested
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         WirelessNode ScanNetworkAndGetSelectedNode(out ViewRequestEventArgs retArgs)
         {
             // This placeholder is returned when scanning, connecting or authenticating fails.
@@ -155,7 +155,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             return node;
         }
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void DeviceDiagnostics(WirelessNode node)
         {
             System.Windows.Forms.MessageBox.Show("Device Diagnostics..");
@@ -171,7 +171,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// This function will clear all the entities
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         void ClearAllEntitiesOnPlanningEditor()
         {
             try
@@ -244,7 +244,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         }
 #endif
         #endregion CLEANUP_FUNCTIONS
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private void ShowWaitCursor(bool bWait)
         {
             // Cursor changes must run on the UI thread, so calls from other threads are marshalled

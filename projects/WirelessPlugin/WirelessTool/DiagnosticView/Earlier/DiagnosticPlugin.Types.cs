@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Xml.Serialization;
 using System.Windows.Forms;
@@ -31,7 +31,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// match the table's column layout. LAST sits after the real columns and equals their count
         /// (32).
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public enum NetworkTopologyTableColumns
         {
             SLOT_NUMBER = 0,
@@ -85,7 +85,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Records whether a device appears in the precommissioned set, in the retrieved set, in
         /// both, or in neither.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         enum DeviceExistence
         {
             PRECOMMISSIONED_AND_RETRIEVED = 0,
@@ -248,7 +248,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Each delegate's signature matches the method it is built to call, so changing a method's
         /// parameters means changing its delegate too.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private delegate void UpdateLiveEventsForm_CallBack(string sText);
         private delegate void AddPropertiesForm_Callback();
         private delegate void ShowWaitCursor_CallBack(bool bWait);
@@ -266,7 +266,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// <summary>
         /// One parent/child link, stored as the two slots and the RSSI measured on that link.
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private struct ParentChildRelationship
         {
             public byte nParentSlot;

@@ -1,4 +1,4 @@
-// In this build only the members that 028 DiagnosticView lacks are compiled from this file; the others repeat 028 members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_002.
+// In this build only the members that DiagnosticView lacks are compiled from this file; the others repeat DiagnosticView members or cannot compile here (README), and stay out under #if DIAGNOSTICVIEW_EARLIER.
 using System;
 using System.Collections.Generic;
 using System.Text;
@@ -36,7 +36,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         #region enums
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public enum DisplayMessageType
         {
             ERROR,
@@ -95,7 +95,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         private List<Entity> lstRemovedEntities;
 
         private ToolFramework.IPlanMonEditor m_objIPlanMonEditor;
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
 
         private void DNPTestStaticMethods()
         {
@@ -215,7 +215,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// drive root such as "C:\". Paths on different drives are returned unchanged, and an empty
         /// or null argument returns "".
         /// </summary>
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         private static string GetRelativePath(String strCurrentDirectory, String strFilePath)
         {
             string strRetVal = "";
@@ -770,7 +770,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
             packet.SerialNo = "";
             m_objCommMgr.SendPacket(packet);
         }
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
 
         private void DNPTestImage()
         {
@@ -835,7 +835,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         #region IWirelessViewPlugin Members
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public event ViewRequestEventHandler ViewRequest
         {
             // Synchronized locks the instance, so add and remove cannot interleave and lose a
@@ -882,7 +882,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         #region IView Members
 
         // -------------------------------------------------------------------------
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public bool IsReadyToClose
         {
             get
@@ -897,7 +897,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 
         #region Unimplemented Members
 
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public bool IsDataModified
         {
             get
@@ -908,7 +908,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
 #endif
 
         #endregion
-#if DIAGNOSTICVIEW_002
+#if DIAGNOSTICVIEW_EARLIER
         public bool CanMainFrameBeClosed()
         {
             return true;

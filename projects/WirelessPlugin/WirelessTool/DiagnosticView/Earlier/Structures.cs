@@ -127,7 +127,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         JAMMING_TROUBLE = 2,
         LOW_BATTERY_TROUBLE = 3,
         FIRE_DEACTIVATION = 4,
-        // The troubles 028's event parser also names, numbered on from the ones above.
+        // The troubles DiagnosticView's event parser also names, numbered on from the ones above.
         AV_BATTERY_TROUBLE = 5,
         CLASS_A_FAULT = 6,
         DUPLICATE_ADDRESS = 7,

@@ -127,7 +127,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
     /// Defines the attribues to be displayed as part of Device Diagnosis provided
     /// by user.
     /// </summary>
-#if DIAGNOSTICVIEW_002 // 028 Business/DeviceDiagnosticManager.cs holds this class; the value classes above are 002-only and built
+#if DIAGNOSTICVIEW_EARLIER // DiagnosticView's Business/DeviceDiagnosticManager.cs holds this class; the value classes above stand only here and are built
     public class DeviceDiagnosticManager
     {
         #region Object declarations

@@ -20,7 +20,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
     /// </summary>
     public delegate void LiveEventsPacketEventHandler(object sender, LiveEventsPacketEventArgs e);
 
-#if DIAGNOSTICVIEW_002 // 028 Business/LiveEventsPacketEventArgs.cs and LiveEventsEndCommissioningEventArgs.cs hold these classes
+#if DIAGNOSTICVIEW_EARLIER // DiagnosticView's Business/LiveEventsPacketEventArgs.cs and LiveEventsEndCommissioningEventArgs.cs hold these classes
     /// <summary>
     /// This class would be used by the LiveEvents Manager to notify the LiveEventsPacketRecieved event to
     /// registered event handlers.
