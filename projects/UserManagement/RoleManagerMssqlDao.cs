@@ -35,7 +35,7 @@ namespace UserManagement
 
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 				
 				sbQuery.Append("INSERT INTO ");
@@ -120,7 +120,7 @@ namespace UserManagement
 
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 
 				// All three deletes run in one transaction so a role is never left half removed,
@@ -233,7 +233,7 @@ namespace UserManagement
 
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 				
 				sbQuery.Append("UPDATE ");
@@ -305,7 +305,7 @@ namespace UserManagement
 			
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 				
 				sbQuery.Append("SELECT * FROM ");
@@ -383,7 +383,7 @@ namespace UserManagement
 			
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 				
 				sbQuery.Append("SELECT * FROM ");
@@ -460,7 +460,7 @@ namespace UserManagement
 			
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 				
 				sbQuery.Append("SELECT * FROM ");
@@ -532,7 +532,7 @@ namespace UserManagement
 
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 				
 				sbQuery.Append("INSERT INTO ");
@@ -600,7 +600,7 @@ namespace UserManagement
 
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 				DBAccess.ValidateConnection(conn);
 				
 				sbQuery.Append("DELETE FROM ");
@@ -661,18 +661,18 @@ namespace UserManagement
 		private void ValidateDBNonNullFields(Role objRole, System.String strMethodName)
 		{
 			// Whitespace-only names are rejected as well as null, for example "   " trims to "".
-			bool b = objRole.Name != null && !objRole.Name.Trim().Equals("");
+			bool bValid = objRole.Name != null && !objRole.Name.Trim().Equals("");
             
-			if (!b)
+			if (!bValid)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao >>" + strMethodName + "  >> UserManagementException - Invalid Value for Role Name");
 			}
 			// Only zero is rejected here. A Role built through its setters or constructor cannot
 			// hold a negative organization id, but a default-constructed Role still holds 0 and is
 			// caught.
-			b = objRole.OrganizationId != 0;
+			bValid = objRole.OrganizationId != 0;
 			
-			if (!b)
+			if (!bValid)
 			{
 				throw new UserManagementException("RoleManagerMssqlDao>>" + strMethodName + "  >>UserManagementException - Invalid Value for OrganizationId");
 			}
@@ -695,7 +695,7 @@ namespace UserManagement
 			
 			try
 			{
-				conn = conn = DBAccess.GetConnection();
+				conn = DBAccess.GetConnection();
 
 				DBAccess.ValidateConnection(conn);
 				

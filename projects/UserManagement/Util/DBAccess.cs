@@ -36,9 +36,7 @@ namespace UserManagement.Util {
                                           "Password=";
                 }
                     // Creating a new MySqlConnection object using the connection string obtained earlier
-				MySqlConnection objTempConnection = new MySqlConnection(strConnectionString);
-				// Assigning the connection created to the local variable
-				objConnection = objTempConnection;
+				objConnection = new MySqlConnection(strConnectionString);
 				// Opening the SQL connection
 				objConnection.Open();
 			} catch (UserManagementException objException) {
