@@ -368,7 +368,7 @@ namespace UserManagement
             // If the resource has no links, both lists stay empty and an empty ArrayList is
             // returned.
             ArrayList objRslt = new ArrayList();
-            ArrayList objTmpArrLst = new ArrayList();
+            ArrayList objPrivilegeIds = new ArrayList();
             try
             {
                 objConn = DBAccess.GetConnection();
@@ -389,7 +389,7 @@ namespace UserManagement
                 // Privilege objects are loaded after the reader is closed.
                 while (objDR.Read())
                 {
-                    objTmpArrLst.Add(Convert.ToInt32(objDR[LoadPropertiesFromFile.strResource_Privilege_Table_Privilege_Id]));
+                    objPrivilegeIds.Add(Convert.ToInt32(objDR[LoadPropertiesFromFile.strResource_Privilege_Table_Privilege_Id]));
                 }
             }
             catch (UserManagementException excpUM)
@@ -414,10 +414,10 @@ namespace UserManagement
 
                     // Each id costs one extra query through PrivilegeManagerMssqlDao, so N links
                     // mean N further round trips. A failing lookup aborts the whole list.
-                    for (int iCnt = 0; iCnt < objTmpArrLst.Count; iCnt++)
+                    for (int iCnt = 0; iCnt < objPrivilegeIds.Count; iCnt++)
                     {
                         PrivilegeManagerMssqlDao objPrivilegeManager = new PrivilegeManagerMssqlDao();
-                        objRslt.Add(objPrivilegeManager.GetPrivilege(Convert.ToInt32(objTmpArrLst[iCnt])));
+                        objRslt.Add(objPrivilegeManager.GetPrivilege(Convert.ToInt32(objPrivilegeIds[iCnt])));
                     }
                 }
                 catch (Exception excp)

@@ -22,15 +22,15 @@ namespace UserManagement.Util {
 				if (m_iLengthString % 2 == 0) {
 					// Swapping each pair of adjacent characters
 					for (int iChar = 0; iChar < m_iLengthString; iChar += 2) {
-						char chTempTemp = m_chDataToEncrypt[iChar];
+						char chSwap = m_chDataToEncrypt[iChar];
 						m_chDataToEncrypt[iChar] = m_chDataToEncrypt[iChar + 1];
-						m_chDataToEncrypt[iChar + 1] = chTempTemp;
+						m_chDataToEncrypt[iChar + 1] = chSwap;
 					} // End of for
 				} else {
 					for (int iChar = 0; iChar < m_iLengthString - 1; iChar += 2) {
-						char chTempTemp = m_chDataToEncrypt[iChar];
+						char chSwap = m_chDataToEncrypt[iChar];
 						m_chDataToEncrypt[iChar] = m_chDataToEncrypt[iChar + 1];
-						m_chDataToEncrypt[iChar + 1] = chTempTemp;
+						m_chDataToEncrypt[iChar + 1] = chSwap;
 					} // End of for
 				} // End of if
 			}  // End of if
@@ -83,15 +83,15 @@ namespace UserManagement.Util {
 			if (m_iLengthString > 1) {
 				if (m_iLengthString % 2 == 0) {
 					for (int iChar = 0; iChar < m_iLengthString; iChar += 2) {
-						char chTempTemp = m_chDataToEncrypt[iChar];
+						char chSwap = m_chDataToEncrypt[iChar];
 						m_chDataToEncrypt[iChar] = m_chDataToEncrypt[iChar + 1];
-						m_chDataToEncrypt[iChar + 1] = chTempTemp;
+						m_chDataToEncrypt[iChar + 1] = chSwap;
 					} // End of for
 				} else {
 					for (int iChar = 0; iChar < m_iLengthString - 1; iChar += 2) {
-						char chTempTemp = m_chDataToEncrypt[iChar];
+						char chSwap = m_chDataToEncrypt[iChar];
 						m_chDataToEncrypt[iChar] = m_chDataToEncrypt[iChar + 1];
-						m_chDataToEncrypt[iChar + 1] = chTempTemp;
+						m_chDataToEncrypt[iChar + 1] = chSwap;
 					} // End of for
 				} // End of else
 			} // End of re-arranging
