@@ -38,27 +38,27 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
             add
             {
 
-                ProfileCollectionChangeEventHandler p2;
-                ProfileCollectionChangeEventHandler p3 = m_profileCollectionChanged;
+                ProfileCollectionChangeEventHandler expected;
+                ProfileCollectionChangeEventHandler current = m_profileCollectionChanged;
                 do
                 {
-                    p2 = p3;
-                    ProfileCollectionChangeEventHandler value2 = (ProfileCollectionChangeEventHandler)Delegate.Combine(p2, value);
-                    p3 = Interlocked.CompareExchange<ProfileCollectionChangeEventHandler>(ref m_profileCollectionChanged, value2, p2);
+                    expected = current;
+                    ProfileCollectionChangeEventHandler updated = (ProfileCollectionChangeEventHandler)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<ProfileCollectionChangeEventHandler>(ref m_profileCollectionChanged, updated, expected);
                 }
-                while (!object.ReferenceEquals(p3, p2));
+                while (!object.ReferenceEquals(current, expected));
             }
             remove
             {
-                ProfileCollectionChangeEventHandler p2;
-                ProfileCollectionChangeEventHandler p3 = m_profileCollectionChanged;
+                ProfileCollectionChangeEventHandler expected;
+                ProfileCollectionChangeEventHandler current = m_profileCollectionChanged;
                 do
                 {
-                    p2 = p3;
-                    ProfileCollectionChangeEventHandler value2 = (ProfileCollectionChangeEventHandler)Delegate.Remove(p2, value);
-                    p3 = Interlocked.CompareExchange<ProfileCollectionChangeEventHandler>(ref m_profileCollectionChanged, value2, p2);
+                    expected = current;
+                    ProfileCollectionChangeEventHandler updated = (ProfileCollectionChangeEventHandler)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<ProfileCollectionChangeEventHandler>(ref m_profileCollectionChanged, updated, expected);
                 }
-                while (!object.ReferenceEquals(p3, p2));
+                while (!object.ReferenceEquals(current, expected));
             }
 
         }
@@ -129,7 +129,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
         /// </summary>
         public Entity CreateProfile()
         {
-            Entity profile = m_objIProjectMgr.CreateEntity(projectID, profilesParentID, (int)PreComEntityTypeCode.PreCommProfileCode, true);
+            Entity profile = m_objIProjectMgr.CreateEntity(projectID, profilesParentID, PreComEntityTypeCode.PreCommProfileCode, true);
             if (profile != null)
             {
                 string profileName = FindNewProfileName();
