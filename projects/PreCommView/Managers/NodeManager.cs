@@ -20,59 +20,59 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
         {
             add
             {
-                NodeCollectionChangeEventHandler eventHandler;
-                NodeCollectionChangeEventHandler eventHandler2 = this.m_NodeCollectionChanged;
+                NodeCollectionChangeEventHandler expected;
+                NodeCollectionChangeEventHandler current = this.m_NodeCollectionChanged;
                 do
                 {
-                    eventHandler = eventHandler2;
-                    NodeCollectionChangeEventHandler value2 = (NodeCollectionChangeEventHandler)Delegate.Combine(eventHandler, value);
+                    expected = current;
+                    NodeCollectionChangeEventHandler updated = (NodeCollectionChangeEventHandler)Delegate.Combine(expected, value);
                     // Delegates are immutable, so each attempt builds a new combined delegate. The
                     // swap succeeds only if no other thread changed the field since it was read;
                     // otherwise the loop retries, so concurrent subscriptions are not lost.
-                    eventHandler2 = Interlocked.CompareExchange<NodeCollectionChangeEventHandler>(ref this.m_NodeCollectionChanged, value2, eventHandler);
+                    current = Interlocked.CompareExchange<NodeCollectionChangeEventHandler>(ref this.m_NodeCollectionChanged, updated, expected);
                 }
-                while (eventHandler2 != eventHandler);
+                while (current != expected);
             }
             remove
             {
-                NodeCollectionChangeEventHandler eventHandler;
-                NodeCollectionChangeEventHandler eventHandler2 = this.m_NodeCollectionChanged;
+                NodeCollectionChangeEventHandler expected;
+                NodeCollectionChangeEventHandler current = this.m_NodeCollectionChanged;
                 do
                 {
-                    eventHandler = eventHandler2;
+                    expected = current;
                     // Same loop for removal. Removing a handler that was never added leaves the
                     // field unchanged.
-                    NodeCollectionChangeEventHandler value2 = (NodeCollectionChangeEventHandler)Delegate.Remove(eventHandler, value);
-                    eventHandler2 = Interlocked.CompareExchange<NodeCollectionChangeEventHandler>(ref this.m_NodeCollectionChanged, value2, eventHandler);
+                    NodeCollectionChangeEventHandler updated = (NodeCollectionChangeEventHandler)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<NodeCollectionChangeEventHandler>(ref this.m_NodeCollectionChanged, updated, expected);
                 }
-                while (eventHandler2 != eventHandler);
+                while (current != expected);
             }
         }
         internal event SendProfilecompletedEventHandler SendCompeleted
         {
             add
             {
-                SendProfilecompletedEventHandler eventHandler;
-                SendProfilecompletedEventHandler eventHandler2 = this.m_SendCompleted;
+                SendProfilecompletedEventHandler expected;
+                SendProfilecompletedEventHandler current = this.m_SendCompleted;
                 do
                 {
-                    eventHandler = eventHandler2;
-                    SendProfilecompletedEventHandler value2 = (SendProfilecompletedEventHandler)Delegate.Combine(eventHandler, value);
-                    eventHandler2 = Interlocked.CompareExchange<SendProfilecompletedEventHandler>(ref this.m_SendCompleted, value2, eventHandler);
+                    expected = current;
+                    SendProfilecompletedEventHandler updated = (SendProfilecompletedEventHandler)Delegate.Combine(expected, value);
+                    current = Interlocked.CompareExchange<SendProfilecompletedEventHandler>(ref this.m_SendCompleted, updated, expected);
                 }
-                while (eventHandler2 != eventHandler);
+                while (current != expected);
             }
             remove
             {
-                SendProfilecompletedEventHandler eventHandler;
-                SendProfilecompletedEventHandler eventHandler2 = this.m_SendCompleted;
+                SendProfilecompletedEventHandler expected;
+                SendProfilecompletedEventHandler current = this.m_SendCompleted;
                 do
                 {
-                    eventHandler = eventHandler2;
-                    SendProfilecompletedEventHandler value2 = (SendProfilecompletedEventHandler)Delegate.Remove(eventHandler, value);
-                    eventHandler2 = Interlocked.CompareExchange<SendProfilecompletedEventHandler>(ref this.m_SendCompleted, value2, eventHandler);
+                    expected = current;
+                    SendProfilecompletedEventHandler updated = (SendProfilecompletedEventHandler)Delegate.Remove(expected, value);
+                    current = Interlocked.CompareExchange<SendProfilecompletedEventHandler>(ref this.m_SendCompleted, updated, expected);
                 }
-                while (eventHandler2 != eventHandler);
+                while (current != expected);
             }
         }
         public static List<Honeywell.WirelessTool.WirelessInterfaces.WirelessNode> lstWirelessNodeForScan = null;
@@ -223,17 +223,17 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
             bool bResult = false;
             string strstate = string.Empty;
             string strtype = string.Empty;
-            string strspiceno = string.Empty;
+            string strSerialNo = string.Empty;
             string strMethodName = "SendNodeProfile";
             try
             {
                 WirelessNode node = new WirelessNode();
                 strstate = wirelessnode.GetPropertyValue("NodeState");
                 strtype = wirelessnode.GetPropertyValue("NodeType");
-                strspiceno = wirelessnode.GetPropertyValue("SerialNumber");
+                strSerialNo = wirelessnode.GetPropertyValue("SerialNumber");
                 if (strstate == null || strstate == string.Empty ||
                     strtype == null || strtype == string.Empty ||
-                    strspiceno == null || strspiceno == string.Empty)
+                    strSerialNo == null || strSerialNo == string.Empty)
                     return false;
 
                 // NodeState and NodeType may hold the numeric text written by ScanNode or the name
@@ -241,7 +241,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                 // throws, and the catch returns false.
                 node.State = (NodeState)Enum.Parse(typeof(NodeState), strstate);
                 node.Type = (NodeType)Enum.Parse(typeof(NodeType), strtype);
-                node.SerialNo = strspiceno;
+                node.SerialNo = strSerialNo;
 
                 if (!Authenticated(node))
                     return false;
@@ -334,7 +334,6 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
         {
             try
             {
-                int iFreq = Convert.ToInt32(bData);
                 string freqValue = Convert.ToString(bData);
                 foreach (var freqChannel in lstfreqchannel)
                 {
@@ -526,9 +525,9 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                         byteArray[23] = byte.Parse(profile.GetPropertyValue("DateTimeSettingsHour")); //Local time settings
                         byteArray[22] = byte.Parse(profile.GetPropertyValue("DateTimeSettingsDate")); //Local time settings
                         byteArray[21] = byte.Parse(profile.GetPropertyValue("DateTimeSettingsMonth")); //Local time settings
-                        int iTemp = int.Parse(profile.GetPropertyValue("DateTimeSettingsYear")); //Local time settings
+                        int iYear = int.Parse(profile.GetPropertyValue("DateTimeSettingsYear")); //Local time settings
                         // The year goes out low byte first at 19 and high byte at 20.
-                        byte[] bTemparr = BitConverter.GetBytes(iTemp);
+                        byte[] bTemparr = BitConverter.GetBytes(iYear);
                         byteArray[19] = bTemparr[0];
                         byteArray[20] = bTemparr[1];
                     }
@@ -660,22 +659,22 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
             bool bResult = false;
             string strstate = string.Empty;
             string strtype = string.Empty;
-            string strspiceno = string.Empty;
+            string strSerialNo = string.Empty;
             string strMethodName = "SendNodeProfile";
             try
             {
                 WirelessNode node = new WirelessNode();
                 strstate = wirelessnode.GetPropertyValue("NodeState");
                 strtype = wirelessnode.GetPropertyValue("NodeType");
-                strspiceno = wirelessnode.GetPropertyValue("SerialNumber");
+                strSerialNo = wirelessnode.GetPropertyValue("SerialNumber");
                 if (strstate == null || strstate == string.Empty ||
                     strtype == null || strtype == string.Empty ||
-                    strspiceno == null || strspiceno == string.Empty)
+                    strSerialNo == null || strSerialNo == string.Empty)
                     return false;
 
                 node.State = (NodeState)Enum.Parse(typeof(NodeState), strstate);
                 node.Type = (NodeType)Enum.Parse(typeof(NodeType), strtype);
-                node.SerialNo = strspiceno;
+                node.SerialNo = strSerialNo;
 
                 // The node entity itself serves as the profile, so the frequency band and date and
                 // time written during parsing land on the node.
@@ -724,21 +723,21 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
             {
                 string strstate = string.Empty;
                 string strtype = string.Empty;
-                string strspiceno = string.Empty;
+                string strSerialNo = string.Empty;
                 RegionConfiguration.CountryType enum_country = new RegionConfiguration.CountryType();
                 WirelessNode node = new WirelessNode();
                 strstate = nodeEntity.GetPropertyValue("NodeState");
                 strtype = nodeEntity.GetPropertyValue("NodeType");
-                strspiceno = nodeEntity.GetPropertyValue("SerialNumber");
+                strSerialNo = nodeEntity.GetPropertyValue("SerialNumber");
                 if (strstate == null || strstate == string.Empty ||
                     strtype == null || strtype == string.Empty ||
-                    strspiceno == null || strspiceno == string.Empty)
+                    strSerialNo == null || strSerialNo == string.Empty)
                     return false;
 
 
                 node.State = (NodeState)Enum.Parse(typeof(NodeState), strstate);
                 node.Type = (NodeType)Enum.Parse(typeof(NodeType), strtype);
-                node.SerialNo = strspiceno;
+                node.SerialNo = strSerialNo;
 
                 if (!Authenticated(node))
                     return false;
@@ -864,19 +863,17 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                         {
                             byte bData = 0;
                             bData = m_objPacket.Payload[i + 33];
-                            int bdata6 = Convert.ToInt32(bData);
-                            int count1 = 0;
-                            foreach (var rc1 in lst)
+                            int iChannel = Convert.ToInt32(bData);
+                            foreach (var frequency in lst)
                             {
                                 #region InnerLoop
-                                var rcTrial = rc1;
-                                int start = rcTrial.ToString().IndexOf(";");
+                                int start = frequency.ToString().IndexOf(";");
 
-                                string freqValue = rcTrial.ToString().Substring(0, start);
-                                int freqValue2 = Convert.ToInt32(freqValue);
-                                if (freqValue2 == bdata6)
+                                string freqValue = frequency.ToString().Substring(0, start);
+                                int iFreqValue = Convert.ToInt32(freqValue);
+                                if (iFreqValue == iChannel)
                                 {
-                                    lstfrequency.Add(rcTrial);
+                                    lstfrequency.Add(frequency);
                                     break;
                                 }
                                 #endregion InnerLoop
@@ -903,16 +900,15 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                                 PreCommPlugin.bChannelList.Add(false);
                             }
                         }
-                        foreach (var item in lstfrequency)
+                        foreach (var frequency in lstfrequency)
                         {
-                            var rcTrial = item;
-                            int start = rcTrial.ToString().IndexOf(";");
-                            string freqValue = rcTrial.ToString().Substring(0, start);
-                            int freqValue2 = Convert.ToInt32(freqValue);
+                            int start = frequency.ToString().IndexOf(";");
+                            string freqValue = frequency.ToString().Substring(0, start);
+                            int iFreqValue = Convert.ToInt32(freqValue);
                             // Channel numbers are used as one-based positions 1 to 36. A number
                             // outside that range throws, and the retrieve reports failure through
                             // the catch.
-                            PreCommPlugin.bChannelList[freqValue2 - 1] = true;
+                            PreCommPlugin.bChannelList[iFreqValue - 1] = true;
                         }
                         nodeEntity.SetPropertyValue("FrequencyBand", RegionConfiguration.Frequency.ToString(lstfrequency));
                         #endregion
@@ -1053,17 +1049,16 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                     // found and sets bNoDeviceFound below.
                     List<WirelessNode> scannedNodes = eventargsScan.Parameter as List<WirelessNode>;
 
-                    // strarry holds the serial numbers from the previous scan. With no previous
+                    // strarrPrevSerialNos holds the serial numbers from the previous scan. With no previous
                     // scan, every node takes the else branch.
-                    string[] strarry = new string[1];
+                    string[] strarrPrevSerialNos = new string[1];
                     if (lstWirelessNodeForScan != null)
                     {
-                        strarry = new string[lstWirelessNodeForScan.Count];
+                        strarrPrevSerialNos = new string[lstWirelessNodeForScan.Count];
                         int j = 0;
-                        foreach (WirelessNode lstwirelessnodexists in lstWirelessNodeForScan)
+                        foreach (WirelessNode prevNode in lstWirelessNodeForScan)
                         {
-                            WirelessNode wirenode1 = lstwirelessnodexists;
-                            strarry[j++] = wirenode1.SerialNo;
+                            strarrPrevSerialNos[j++] = prevNode.SerialNo;
                         }
                     }
                     if (eventargsScan.Result == EResult.OK && scannedNodes != null)
@@ -1072,13 +1067,13 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                         foreach (WirelessNode node in scannedNodes)
                         {
 
-                            if (lstWirelessNodeForScan != null && strarry != null)
+                            if (lstWirelessNodeForScan != null && strarrPrevSerialNos != null)
                             {
                                 #region Rescan
                                 int k = 0;
-                                for (int i = 0; i < strarry.Length; i++)
+                                for (int i = 0; i < strarrPrevSerialNos.Length; i++)
                                 {
-                                    if (strarry[i] == node.SerialNo)
+                                    if (strarrPrevSerialNos[i] == node.SerialNo)
                                     {
                                         k++;
                                     }
@@ -1087,7 +1082,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                                 // created again.
                                 if (k == 0)
                                 {
-                                    Entity entity1 = m_objIProjectMgr.CreateEntity(projectID, nodesParentID, 8, true);
+                                    Entity entity1 = m_objIProjectMgr.CreateEntity(projectID, nodesParentID, PreComEntityTypeCode.PreCommNodeCode, true);
                                     if (entity1 != null)
                                     {
                                         if (ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_NEW || ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_CONTINUATION)
@@ -1111,7 +1106,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                             }
                             else
                             {
-                                Entity entity1 = m_objIProjectMgr.CreateEntity(projectID, nodesParentID, 8, true);
+                                Entity entity1 = m_objIProjectMgr.CreateEntity(projectID, nodesParentID, PreComEntityTypeCode.PreCommNodeCode, true);
                                 if (entity1 != null)
                                 {
                                     if (ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_NEW || ToolGlobals.enumInstallationModeSelected == InstallationMode.BASIC_CONTINUATION)
@@ -1143,8 +1138,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                             lstWirelessNodeForScan = new List<WirelessNode>();
                             foreach (WirelessNode node in scannedNodes)
                             {
-                                WirelessNode wirelessobj = node;
-                                lstWirelessNodeForScan.Add(wirelessobj);
+                                lstWirelessNodeForScan.Add(node);
                             }
                         }
                         else
@@ -1152,8 +1146,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
                             lstWirelessNodeForScan.Clear();
                             foreach (WirelessNode node in scannedNodes)
                             {
-                                WirelessNode wirelessobj = node;
-                                lstWirelessNodeForScan.Add(wirelessobj);
+                                lstWirelessNodeForScan.Add(node);
                             }
                         }
                     }
@@ -1245,21 +1238,21 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
             EResult eResult = EResult.NONE;
             string strstate = string.Empty;
             string strtype = string.Empty;
-            string strspiceno = string.Empty;
+            string strSerialNo = string.Empty;
             try
             {
                 WirelessNode node = new WirelessNode();
                 strstate = wirelessnode.GetPropertyValue("NodeState");
                 strtype = wirelessnode.GetPropertyValue("NodeType");
-                strspiceno = wirelessnode.GetPropertyValue("SerialNumber");
+                strSerialNo = wirelessnode.GetPropertyValue("SerialNumber");
                 if (strstate == null || strstate == string.Empty ||
                     strtype == null || strtype == string.Empty ||
-                    strspiceno == null || strspiceno == string.Empty)
+                    strSerialNo == null || strSerialNo == string.Empty)
                     return EResult.NOT_SUITABLE_NODE;
 
                 node.State = (NodeState)Enum.Parse(typeof(NodeState), strstate);
                 node.Type = (NodeType)Enum.Parse(typeof(NodeType), strtype);
-                node.SerialNo = strspiceno;
+                node.SerialNo = strSerialNo;
 
                 if (!Authenticated(node))
                     return EResult.NOT_SUITABLE_NODE;
@@ -1305,7 +1298,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
             string strFreqBand = string.Empty;
             string strSecurityKey = string.Empty;
             string strPanelType = string.Empty;
-            string strProfileID = "true";
+            string strProfileSet = "true";
 
             strRegion = currentProfile.GetPropertyValue("Region");
             if (strRegion != null)
@@ -1342,7 +1335,7 @@ namespace Honeywell.WirelessTool.PreCommView.Managers
             {
                 node.SetPropertyValue("PanelType", strPanelType);
             }
-            node.SetPropertyValue("ProfileSet", strProfileID);
+            node.SetPropertyValue("ProfileSet", strProfileSet);
             node.SetPropertyValue("NodeState", NodeState.TESTED.ToString());
 
             //SendCompleted
