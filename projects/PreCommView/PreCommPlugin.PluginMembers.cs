@@ -536,10 +536,7 @@ namespace Honeywell.WirelessTool.PreCommView
         {
             // Returns the first input's source value unchanged; an empty array throws
             // IndexOutOfRangeException.
-            string newVal = null;
-
-            newVal = objTCustom[0].SourcePropertyValue;
-            return newVal;
+            return objTCustom[0].SourcePropertyValue;
         }
 
         /// <summary>
@@ -819,10 +816,10 @@ namespace Honeywell.WirelessTool.PreCommView
             // label "0".
             uint u32SerialNumber = Convert.ToUInt32(strSerialNumber);
             UInt64 u64DeviceLabel = 0;
-            int u64Retval;
-            u64Retval = calculateDeviceLabel(u32SerialNumber, ref u64DeviceLabel);
+            int iRetVal;
+            iRetVal = calculateDeviceLabel(u32SerialNumber, ref u64DeviceLabel);
             // The raw serial is returned only when the calculation reports failure.
-            if(u64Retval == 0)
+            if(iRetVal == 0)
             {
                 return u64DeviceLabel.ToString();
             }
@@ -925,9 +922,9 @@ namespace Honeywell.WirelessTool.PreCommView
               int iValue = 0;
               SiteSurveyMapping objSiteSurveyMap = new SiteSurveyMapping();
               Entity objSiteSurveyViewEntity = null;
-              objSiteSurveyViewEntity = (Entity)m_objRootEntity.EntityCollection.GetEntity("SiteSurveyView");
-              Entity objSiteSurveyHeaderEntity = (Entity)objSiteSurveyViewEntity.EntityCollection.GetEntity("RFEnergyDetails");
-              Entity objSiteSurveyEntity = (Entity)objSiteSurveyHeaderEntity.EntityCollection.GetEntity("RFEnergyDetail");
+              objSiteSurveyViewEntity = m_objRootEntity.EntityCollection.GetEntity("SiteSurveyView");
+              Entity objSiteSurveyHeaderEntity = objSiteSurveyViewEntity.EntityCollection.GetEntity("RFEnergyDetails");
+              Entity objSiteSurveyEntity = objSiteSurveyHeaderEntity.EntityCollection.GetEntity("RFEnergyDetail");
               this.m_objIProjectMgr.LoadEntityUptoLeaf(ref objSiteSurveyEntity);
 
               // When the leaf entity is missing after loading, 36 usable channels are appended and
@@ -987,11 +984,11 @@ namespace Honeywell.WirelessTool.PreCommView
               foreach(List<SiteSurveyMapping.SiteSurveyData> list in objList)
               {
                   int iPos = 0;
-                  foreach (SiteSurveyMapping.SiteSurveyData objDate in list)
+                  foreach (SiteSurveyMapping.SiteSurveyData objSurveyData in list)
                   {
                      // Quality 0 marks the channel unusable; any other value, including a negative
                      // one, marks it usable.
-                     if (objDate.iQuality == 0)
+                     if (objSurveyData.iQuality == 0)
                       {
                           bChannelList[iPos] = false;
                       }
