@@ -17,11 +17,11 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         private const string strWirelessTools = "Wireless Tools";
         #endregion
         #region Methods
-        public Set_Device_Labels(Entity m_objRootEntity_, IProjectMgr m_objIProjectMgr_, Entity m_objViewRootEntity_)
+        public Set_Device_Labels(Entity objRootEntity, IProjectMgr objIProjectMgr, Entity objViewRootEntity)
         {
-            m_objRootEntity = m_objRootEntity_;
-            m_objIProjectMgr = m_objIProjectMgr_;
-            m_objViewRootEntity = m_objViewRootEntity_;
+            m_objRootEntity = objRootEntity;
+            m_objIProjectMgr = objIProjectMgr;
+            m_objViewRootEntity = objViewRootEntity;
             InitializeComponent();
         }
 
@@ -60,10 +60,10 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     {
                         foreach (Entity m_tagLabels in entLabels)
                         {
-                            String strlableser = m_tagLabels.GetPropertyValue("SerialNumber");
+                            String strLabelSerial = m_tagLabels.GetPropertyValue("SerialNumber");
                             // An entry with the same serial number is updated in place, so saving
                             // again does not add a duplicate for that device.
-                            if (strlableser == strSerialNumber)
+                            if (strLabelSerial == strSerialNumber)
                             {
                                 m_tagLabels.SetPropertyValue("DeviceLabel", strDeviceLabel);
                                 m_tagLabels.SetPropertyValue("DeviceType", strDeviceType);
@@ -162,12 +162,12 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                         }
                     }
                 }
-                 int iCount1 = 0;
+                 int iScanCount = 0;
                     if (NodeManager.lstWirelessNodeForScan != null)
                     {
-                        iCount1 = NodeManager.lstWirelessNodeForScan.Count;
+                        iScanCount = NodeManager.lstWirelessNodeForScan.Count;
                     }
-                    for (int i = 0; i < iCount1; i++)
+                    for (int i = 0; i < iScanCount; i++)
                     {
                         gridDevicelabels[(int)DeviceLablTable.SerialNumber, i].Value = NodeManager.lstWirelessNodeForScan[i].SerialNo;
                         gridDevicelabels[(int)DeviceLablTable.DeviceType, i].Value = NodeManager.lstWirelessNodeForScan[i].Type;
@@ -227,9 +227,9 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         {
             fillDeviceLabels();
             int ret = 0;
-            // temp stays at -10 only when no device had a non-empty label, and that case triggers
+            // iAddResult stays at -10 only when no device had a non-empty label, and that case triggers
             // the warning below.
-            int temp = -10;
+            int iAddResult = -10;
             for (int i = 0; NodeManager.lstWirelessNodeForScan != null && i < NodeManager.lstWirelessNodeForScan.Count; i++)
             {
                 if (NodeManager.lstWirelessNodeForScan[i].strDeviceLabel != null)
@@ -237,15 +237,15 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     // Empty labels are not saved.
                     if (NodeManager.lstWirelessNodeForScan[i].strDeviceLabel.Length > 0)
                     {
-                        temp = AddDeviceLabels(NodeManager.lstWirelessNodeForScan[i].strDeviceLabel,
+                        iAddResult = AddDeviceLabels(NodeManager.lstWirelessNodeForScan[i].strDeviceLabel,
                             NodeManager.lstWirelessNodeForScan[i].SerialNo, NodeManager.lstWirelessNodeForScan[i].Type.ToString());
                     }
                 }
                 // Once any save returns -1, the success message is not shown and no other message
                 // replaces it.
-                if (temp == -1) ret = -1;
+                if (iAddResult == -1) ret = -1;
             }
-            if (temp == -10)
+            if (iAddResult == -10)
             {
                 MessageBox.Show("Please provide device labels for at least one of the devcie.",
                                 strWirelessTools, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
