@@ -104,7 +104,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         /// <summary>
         /// To Store The Apply Switch
         /// </summary>
-        private OnApplyNodeSelect q;
+        private OnApplyNodeSelect m_ApplyNodeSelect;
 
         /// <summary>
         /// To Store The Default Frequency
@@ -142,36 +142,37 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         /// </summary>
         public event OnApplyNodeSelect ApplyNodeSelect
         {
-            // Lock-free add. The delegate is combined from a snapshot of q and swapped in only if
-            // q still holds that snapshot. If another thread changed q in between, the loop
-            // retries with the newer value, so no concurrent subscription is lost. Combining with
-            // a null q yields just the new handler.
+            // Lock-free add. The delegate is combined from a snapshot of m_ApplyNodeSelect and
+            // swapped in only if m_ApplyNodeSelect still holds that snapshot. If another thread
+            // changed it in between, the loop retries with the newer value, so no concurrent
+            // subscription is lost. Combining with a null m_ApplyNodeSelect yields just the new
+            // handler.
             add
             {
-                OnApplyNodeSelect tmp;
-                OnApplyNodeSelect current = q;
+                OnApplyNodeSelect expected;
+                OnApplyNodeSelect current = m_ApplyNodeSelect;
                 do
                 {
-                    tmp = current;
-                    OnApplyNodeSelect incrementDelegate = (OnApplyNodeSelect)System.Delegate.Combine(tmp, value);
-                    current = System.Threading.Interlocked.CompareExchange<OnApplyNodeSelect>(ref q, incrementDelegate, tmp);
+                    expected = current;
+                    OnApplyNodeSelect incrementDelegate = (OnApplyNodeSelect)System.Delegate.Combine(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<OnApplyNodeSelect>(ref m_ApplyNodeSelect, incrementDelegate, expected);
                 }
-                while (current != tmp);
+                while (current != expected);
             }
 
             // Lock-free remove, mirroring add. Delegate.Remove on a handler that isn't subscribed
-            // returns the list unchanged, so the swap leaves q as it was.
+            // returns the list unchanged, so the swap leaves m_ApplyNodeSelect as it was.
             remove
             {
-                OnApplyNodeSelect tmp;
-                OnApplyNodeSelect current = q;
+                OnApplyNodeSelect expected;
+                OnApplyNodeSelect current = m_ApplyNodeSelect;
                 do
                 {
-                    tmp = current;
-                    OnApplyNodeSelect decrementDelegate = (OnApplyNodeSelect)System.Delegate.Remove(tmp, value);
-                    current = System.Threading.Interlocked.CompareExchange<OnApplyNodeSelect>(ref q, decrementDelegate, tmp);
+                    expected = current;
+                    OnApplyNodeSelect decrementDelegate = (OnApplyNodeSelect)System.Delegate.Remove(expected, value);
+                    current = System.Threading.Interlocked.CompareExchange<OnApplyNodeSelect>(ref m_ApplyNodeSelect, decrementDelegate, expected);
                 }
-                while (current != tmp);
+                while (current != expected);
             }
         }
 
@@ -955,9 +956,9 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             m_objCurrentNode = node;
             if (m_objCurrentNode != null)
             {
-                String temp = m_objCurrentNode.GetPropertyValue("Region");
+                String strRegion = m_objCurrentNode.GetPropertyValue("Region");
                 // An empty stored region falls back to the configured region information.
-                txtRegion.Text = temp.Length > 0 ? temp : regiondetails.sRegionInformation;
+                txtRegion.Text = strRegion.Length > 0 ? strRegion : regiondetails.sRegionInformation;
                 txtSecurityKey.Text = m_objCurrentNode.GetPropertyValue("SecurityKey");
                 txtNetworkID.Text = m_objCurrentNode.GetPropertyValue("NetworkID");
                 string CountryDatabase = m_objCurrentNode.GetPropertyValue("Country");
@@ -1180,10 +1181,10 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
 
                     // Subscribers are notified with the current node after the save and the switch
                     // back to view mode.
-                    if (q != null)
+                    if (m_ApplyNodeSelect != null)
                     {
                         NodeListViewer.NodeEventArgs args = new NodeListViewer.NodeEventArgs(m_objCurrentNode);
-                        q(this, args);
+                        m_ApplyNodeSelect(this, args);
                     }
                 }
             }
@@ -1690,8 +1691,8 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
             {
                 if (regiondetails.lstFirePanelBrandConfig[nSelectedFirePanelBrandIndex].lstPanelTypes != null)
                 {
-                    foreach (KeyDatabaseValueDisplayValue kdvdv in regiondetails.lstFirePanelBrandConfig[nSelectedFirePanelBrandIndex].lstPanelTypes)
-                        cmbPanelType.Items.Add(kdvdv.strDisplayValue);
+                    foreach (KeyDatabaseValueDisplayValue objPanelType in regiondetails.lstFirePanelBrandConfig[nSelectedFirePanelBrandIndex].lstPanelTypes)
+                        cmbPanelType.Items.Add(objPanelType.strDisplayValue);
                 }
             }
             // Any previous panel type selection is dropped. Callers must set the panel type only
