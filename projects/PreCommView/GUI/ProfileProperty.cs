@@ -626,9 +626,8 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                         strData = m_objCurrentProfile.GetPropertyValue("DateTimeSettingsDate");
                         if (strData != string.Empty)
                         {
-                            string strTempData = strData;
                             int nTempData = -1;
-                            if (int.TryParse(strTempData, out nTempData) == true)
+                            if (int.TryParse(strData, out nTempData) == true)
                             {
                                 int nDate = int.Parse(m_objCurrentProfile.GetPropertyValue("DateTimeSettingsDate"));
                                 int nHour = int.Parse(m_objCurrentProfile.GetPropertyValue("DateTimeSettingsHour"));
@@ -1038,17 +1037,17 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         private string GenerateHex()
         {
             string strHex = string.Empty;
-            string strTest2;
+            string strByteHex;
             byte[] randomBytes = new byte[8];
             RNGCryptoServiceProvider rng = new RNGCryptoServiceProvider();
             rng.GetBytes(randomBytes);
-            int nTest;
+            int nByte;
             int i = 0;
             for (i = 0; i < 8; i++)
             {
-                nTest = randomBytes[i];
-                strTest2 = nTest.ToString("X");
-                strHex += (strTest2.Length < 2) ? "0" + strTest2 : strTest2;
+                nByte = randomBytes[i];
+                strByteHex = nByte.ToString("X");
+                strHex += (strByteHex.Length < 2) ? "0" + strByteHex : strByteHex;
             }
             return strHex;
         }
