@@ -263,7 +263,7 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         /// 1-based row positions that are left unticked in the default frequency set, so value 4 is
         /// the fourth row.
         /// </summary>
-        private int[] iArrayBucket1 = new int[] { 4, 7, 10, 13, 16, 21, 25, 28, 31, 34 };
+        private int[] iArrUntickedRows = new int[] { 4, 7, 10, 13, 16, 21, 25, 28, 31, 34 };
 
         #endregion
         #region Public methods
@@ -330,20 +330,20 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 }
                 index++;
             }
-            // Row positions in iArrayBucket1 are 1-based, so counting restarts at 1 here rather
+            // Row positions in iArrUntickedRows are 1-based, so counting restarts at 1 here rather
             // than 0.
             index = 1;
             // When all 36 flags were ticked, or no flags exist, the default set is applied instead:
-            // every row ticked but the rows listed in iArrayBucket1. With 36 rows, 10 rows are
+            // every row ticked but the rows listed in iArrUntickedRows. With 36 rows, 10 rows are
             // unticked and 26 stay ticked.
             if ((Checkedcount == 36) || (PreCommPlugin.bChannelList.Count == 0))
             {
                 foreach (ListViewItem objItem in listFrequency.Items)
                 {
                     objItem.Checked = true;
-                    for (int i = 0; i < iArrayBucket1.Length; i++)
+                    for (int i = 0; i < iArrUntickedRows.Length; i++)
                     {
-                        if (iArrayBucket1[i] == index)
+                        if (iArrUntickedRows[i] == index)
                         {
                             objItem.Checked = false;
                         }
