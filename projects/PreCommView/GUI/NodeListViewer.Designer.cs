@@ -699,15 +699,15 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     viewItem.Tag = node;
 
                     // If serial number is present then only add the node to listview
-                    int templong = 0;
+                    int iSerial = 0;
                     try
                     {
-                        templong = Convert.ToInt32(serial);
+                        iSerial = Convert.ToInt32(serial);
                     }
                     catch
                     {
                     }
-                    if (templong > 0)
+                    if (iSerial > 0)
                         this.lstNodes.Items.Add(viewItem);
                     
                     viewItem.Selected = true;
