@@ -73,7 +73,7 @@ namespace User_Management_Screens
         private static readonly string RefereshImg = "RefereshImage.gif";
         private static readonly string PrivilgImg = "Privilege.bmp";
 
-        private bool Temp = true;
+        private bool m_blnFitWidth = true;
 		#endregion
 
 		private System.ComponentModel.Container components = null;
@@ -110,7 +110,7 @@ namespace User_Management_Screens
         public void Initialize()
         {
 
-            string szTemp = string.Empty;
+            string szErrorString = string.Empty;
 
             // Case-sensitive match on the login name. Only the "Admin" login gets the generic user
             // and role privilege keys; every other login gets LOCK_USER.
@@ -204,12 +204,12 @@ namespace User_Management_Screens
                 // The window width is fitted to the widest list form only once per instance.
                 // Example: list widths 600, 620 and 580 with a splitter width of 136 give 620 +
                 // 136 + 11 = 767.
-                if (Temp)
+                if (m_blnFitWidth)
                 {
                     iMaxWidth = Math.Max(m_dispUserForm.Width, m_dispRoleForm.Width);
                     iMaxWidth = Math.Max(iMaxWidth, m_dispPrvlgForm.Width);
                     this.Width = iMaxWidth + m_splitUserMgmt.Width + 11;
-                    Temp = false;
+                    m_blnFitWidth = false;
                 }
 
                 // Every child fills the client area to the right of the splitter. Example: a
@@ -258,24 +258,24 @@ namespace User_Management_Screens
 
                 // The four reads run in order: users, roles, privileges, groups. A failure in one
                 // does not stop the ones after it.
-                if (ReadUserInformation(out szTemp) != UM_SUCCESS)
+                if (ReadUserInformation(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the user information";
+                    szErrorString += "\nError in Reading the user information";
                 }
 
-                if (ReadRoleInformation(out szTemp) != UM_SUCCESS)
+                if (ReadRoleInformation(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the Role Information";
+                    szErrorString += "\nError in Reading the Role Information";
                 }
 
-                if (ReadAllPrivileges(out szTemp) != UM_SUCCESS)
+                if (ReadAllPrivileges(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the Privilige Information";
+                    szErrorString += "\nError in Reading the Privilige Information";
                 }
 
-                if (ReadGroupInformation(out szTemp) != UM_SUCCESS)
+                if (ReadGroupInformation(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the Group Information";
+                    szErrorString += "\nError in Reading the Group Information";
                 }
 
                 System.Drawing.Drawing2D.GraphicsPath UserPath = new System.Drawing.Drawing2D.GraphicsPath();
@@ -302,8 +302,8 @@ namespace User_Management_Screens
             }
             catch (Exception m_Ex)
             {
-                szTemp = szTemp + "\n" + m_Ex.ToString();
-                MessageBox.Show(szTemp, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                szErrorString = szErrorString + "\n" + m_Ex.ToString();
+                MessageBox.Show(szErrorString, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Close();
             }
         }
@@ -1103,8 +1103,8 @@ namespace User_Management_Screens
                 m_newUserForm.Hide();
                 m_editPrvlgForm.Hide();
                 m_blnMainDisp = true;
-                string szTemp = string.Empty;
-                ReadUserInformation(out szTemp);
+                string szErrorString = string.Empty;
+                ReadUserInformation(out szErrorString);
                 m_dispUserForm.FillUMUserList(out ErrorString);
                 m_dispUserForm.Show();
 
@@ -1145,8 +1145,8 @@ namespace User_Management_Screens
                 m_newUserForm.Hide();
                 m_editPrvlgForm.Hide();
                 m_blnMainDisp = true;
-                string szTemp = string.Empty;
-                ReadUserInformation(out szTemp);
+                string szErrorString = string.Empty;
+                ReadUserInformation(out szErrorString);
                 m_dispUserForm.FillUMUserList(out ErrorString);
                 m_dispUserForm.Show();
 
@@ -1799,7 +1799,7 @@ namespace User_Management_Screens
         private void m_btnRefresh_Click(object sender, System.EventArgs e)
         {
             #region Refered the old code , when we had the read button
-            string szTemp = string.Empty;
+            string szErrorString = string.Empty;
             try
             {
                 Cursor.Current = Cursors.WaitCursor;
@@ -1808,24 +1808,24 @@ namespace User_Management_Screens
                 m_GroupsHash.Clear();
                 m_PriviligesHash.Clear();
                 
-                if (ReadUserInformation(out szTemp) != UM_SUCCESS)
+                if (ReadUserInformation(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the user information";
+                    szErrorString += "\nError in Reading the user information";
                 }
 
-                if (ReadRoleInformation(out szTemp) != UM_SUCCESS)
+                if (ReadRoleInformation(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the Role Information";
+                    szErrorString += "\nError in Reading the Role Information";
                 }
 
-                if (ReadAllPrivileges(out szTemp) != UM_SUCCESS)
+                if (ReadAllPrivileges(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the Privilige Information";
+                    szErrorString += "\nError in Reading the Privilige Information";
                 }
 
-                if (ReadGroupInformation(out szTemp) != UM_SUCCESS)
+                if (ReadGroupInformation(out szErrorString) != UM_SUCCESS)
                 {
-                    szTemp += "\nError in Reading the Group Information";
+                    szErrorString += "\nError in Reading the Group Information";
                 }
 
 
@@ -1835,14 +1835,14 @@ namespace User_Management_Screens
             }
             catch (Exception m_Ex)
             {
-                szTemp = szTemp + "\n" + m_Ex.ToString();
-                MessageBox.Show(szTemp, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
+                szErrorString = szErrorString + "\n" + m_Ex.ToString();
+                MessageBox.Show(szErrorString, "Error", MessageBoxButtons.OK, MessageBoxIcon.Error);
                 Cursor.Current = Cursors.Arrow;
                 Close();
 
             }
             m_dispRoleForm.FillUMRoleList();
-            m_dispUserForm.FillUMUserList(out szTemp);
+            m_dispUserForm.FillUMUserList(out szErrorString);
             Cursor.Current = Cursors.Arrow;
             #endregion
 
