@@ -851,11 +851,11 @@ namespace User_Management_Screens
 			stNameIdInfo objInfo;
 
 			CRoleInfo objRoleInfo = new CRoleInfo();
-			IDictionaryEnumerator edumRolesHash = m_parentForm.m_RolesHash.GetEnumerator();
+			IDictionaryEnumerator enumRolesHash = m_parentForm.m_RolesHash.GetEnumerator();
 
-			while( edumRolesHash.MoveNext() )
+			while( enumRolesHash.MoveNext() )
 			{
-				objRoleInfo = (CRoleInfo)edumRolesHash.Value;
+				objRoleInfo = (CRoleInfo)enumRolesHash.Value;
 				
 				objInfo = new stNameIdInfo();
 				objInfo.iEntityId = objRoleInfo.stRoleName.iEntityId;
@@ -869,11 +869,11 @@ namespace User_Management_Screens
 			}
 			
 			CPrvlgInfo objPrvlgInfo=new CPrvlgInfo();
-			IDictionaryEnumerator edumPriviligesHash = m_parentForm.m_PriviligesHash.GetEnumerator();
+			IDictionaryEnumerator enumPriviligesHash = m_parentForm.m_PriviligesHash.GetEnumerator();
 
-			while( edumPriviligesHash.MoveNext() )
+			while( enumPriviligesHash.MoveNext() )
 			{
-				objPrvlgInfo = (CPrvlgInfo)edumPriviligesHash.Value;
+				objPrvlgInfo = (CPrvlgInfo)enumPriviligesHash.Value;
 				objInfo = new stNameIdInfo();
 				objInfo.iEntityId = objPrvlgInfo.stPrvlgNameID.iEntityId;
 				objInfo.bstrEntityName = objPrvlgInfo.stPrvlgNameID.bstrEntityName;
@@ -1427,11 +1427,11 @@ namespace User_Management_Screens
 		int GetRoleId(int SelectedIndex)
 		{
 			CRoleInfo objRoleInfo;
-			IDictionaryEnumerator edumRolesHash = m_parentForm.m_RolesHash.GetEnumerator();
+			IDictionaryEnumerator enumRolesHash = m_parentForm.m_RolesHash.GetEnumerator();
 
-			while( edumRolesHash.MoveNext() )
+			while( enumRolesHash.MoveNext() )
 			{
-				objRoleInfo = (CRoleInfo)edumRolesHash.Value;
+				objRoleInfo = (CRoleInfo)enumRolesHash.Value;
 
 				if (objRoleInfo.stRoleName.bstrEntityName.Equals(m_combRole.Items[SelectedIndex].ToString()))
 					return Convert.ToInt32(objRoleInfo.stRoleName.iEntityId);
@@ -1443,11 +1443,11 @@ namespace User_Management_Screens
 		int GetRoleId(string strRoleName)
 		{
 			CRoleInfo objRoleInfo;
-			IDictionaryEnumerator edumRolesHash = m_parentForm.m_RolesHash.GetEnumerator();
+			IDictionaryEnumerator enumRolesHash = m_parentForm.m_RolesHash.GetEnumerator();
 
-			while( edumRolesHash.MoveNext() )
+			while( enumRolesHash.MoveNext() )
 			{
-				objRoleInfo = (CRoleInfo)edumRolesHash.Value;
+				objRoleInfo = (CRoleInfo)enumRolesHash.Value;
 
 				if (objRoleInfo.stRoleName.bstrEntityName.Equals(strRoleName))
 					return Convert.ToInt32(objRoleInfo.stRoleName.iEntityId);
@@ -1464,11 +1464,11 @@ namespace User_Management_Screens
 		int GetPriviligeId(int SelectedIndex)
 		{
 			CPrvlgInfo objInfo;
-			IDictionaryEnumerator edumPriviligesHash = m_parentForm.m_PriviligesHash.GetEnumerator();
+			IDictionaryEnumerator enumPriviligesHash = m_parentForm.m_PriviligesHash.GetEnumerator();
 
-			while( edumPriviligesHash.MoveNext() )
+			while( enumPriviligesHash.MoveNext() )
 			{
-				objInfo = (CPrvlgInfo)edumPriviligesHash.Value;
+				objInfo = (CPrvlgInfo)enumPriviligesHash.Value;
 				
 				if (objInfo.stPrvlgNameID.bstrEntityName.Equals(m_listPreviliges.Items[SelectedIndex].ToString()))
 					return Convert.ToInt32(objInfo.stPrvlgNameID.iEntityId);
