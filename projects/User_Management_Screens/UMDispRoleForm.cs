@@ -404,8 +404,7 @@ namespace User_Management_Screens
 				objRole = (CRoleInfo)eumRoleEnumerator.Value;
 				if(objRole.stRoleName.bstrEntityName.Equals(m_listRoleDatabase.Items[SelectedIndex].Text))
 				{
-					Int32 iRoleId = Convert.ToInt32(objRole.stRoleName.iEntityId);
-					return iRoleId;
+					return Convert.ToInt32(objRole.stRoleName.iEntityId);
 				}
 			}
 			return -1;

@@ -479,8 +479,7 @@ namespace User_Management_Screens
                     objUser = (CUserInfo)eumUsersEnumerator.Value;
                     if (objUser.m_stUserNameID.bstrEntityName.Equals(m_listUserDatabase.Items[SelectedIndex].SubItems[1].Text))
                     {
-                        Int32 iUserId = Convert.ToInt32(objUser.m_stUserNameID.iEntityId);
-                        return iUserId;
+                        return Convert.ToInt32(objUser.m_stUserNameID.iEntityId);
                     }
                 }
             }
