@@ -314,7 +314,7 @@ namespace Honeywell.WirelessTool.PreCommView
 
                     switch (nMenuCode)
                     {
-                        case (int)PreCommMenuItems.FindDevice:
+                        case PreCommMenuItems.FindDevice:
                             // The previous scan result is dropped before a new scan so the old
                             // device list is not reused.
                             if (NodeManager.lstWirelessNodeForScan != null)
@@ -322,11 +322,11 @@ namespace Honeywell.WirelessTool.PreCommView
                             m_frmMainContainer.InvokeScanNode();
                             break;
 
-                        case (int)PreCommMenuItems.ExportProfile:
+                        case PreCommMenuItems.ExportProfile:
                             m_frmMainContainer.ExportProfile();
                             break;
 
-                        case (int)PreCommMenuItems.SetDeviceLabels:
+                        case PreCommMenuItems.SetDeviceLabels:
                             // Setting labels needs at least one scanned device; a null or empty
                             // list only shows the warning.
                             if ((NodeManager.lstWirelessNodeForScan != null) && (NodeManager.lstWirelessNodeForScan.Count > 0))
@@ -635,28 +635,28 @@ namespace Honeywell.WirelessTool.PreCommView
                 //Find Wireless Devices
                 CustomMenuItem findWirelessDevices = new CustomMenuItem();
                 findWirelessDevices.Text = findWirelessDevices.Name = findWirelessDevices.ToolTipText = ControlStrings.FINDWIRELESSDEVICES;
-                findWirelessDevices.MenuCode = (int)PreCommMenuItems.FindDevice;
+                findWirelessDevices.MenuCode = PreCommMenuItems.FindDevice;
                 findWirelessDevices.MenuType = enmType.ItemLeaf;
                 findWirelessDevices.Click += new EventHandler(MenuEventHandler);
-                m_dctPreComMenuItems.Add((int)PreCommMenuItems.FindDevice, findWirelessDevices);
+                m_dctPreComMenuItems.Add(PreCommMenuItems.FindDevice, findWirelessDevices);
 
                 //Export Profile
                 CustomMenuItem exportProfile = new CustomMenuItem();
                 exportProfile.Text = exportProfile.Name = exportProfile.ToolTipText = ControlStrings.EXPORTPROFILE;
-                exportProfile.MenuCode = (int)PreCommMenuItems.ExportProfile;
+                exportProfile.MenuCode = PreCommMenuItems.ExportProfile;
                 exportProfile.Enabled = false;
                 exportProfile.MenuType = enmType.ItemLeaf;
                 exportProfile.Click += new EventHandler(MenuEventHandler);
-                m_dctPreComMenuItems.Add((int)PreCommMenuItems.ExportProfile, exportProfile);
+                m_dctPreComMenuItems.Add(PreCommMenuItems.ExportProfile, exportProfile);
 
                 // SetDevice Label
                 CustomMenuItem SetDeviceLabel = new CustomMenuItem();
                 SetDeviceLabel.Text = SetDeviceLabel.Name = SetDeviceLabel.ToolTipText = ControlStrings.SET_DEVICE_LABEL;
-                SetDeviceLabel.MenuCode = (int)PreCommMenuItems.SetDeviceLabels;
+                SetDeviceLabel.MenuCode = PreCommMenuItems.SetDeviceLabels;
                 SetDeviceLabel.Enabled = true;
                 SetDeviceLabel.MenuType = enmType.ItemLeaf;
                 SetDeviceLabel.Click += new EventHandler(MenuEventHandler);
-                m_dctPreComMenuItems.Add((int)PreCommMenuItems.SetDeviceLabels, SetDeviceLabel);            
+                m_dctPreComMenuItems.Add(PreCommMenuItems.SetDeviceLabels, SetDeviceLabel);            
                 
                 bRetVal = true;
             }
