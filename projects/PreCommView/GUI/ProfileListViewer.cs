@@ -167,26 +167,26 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     btnRemove.Enabled = false;
                     mnuRenameProfile.Enabled = false;
 
-                    foreach (int menuname in PreCommPlugin.PlugInInstance.m_dctPreComMenuItems.Keys)
+                    foreach (int iMenuKey in PreCommPlugin.PlugInInstance.m_dctPreComMenuItems.Keys)
                     {
-                        ToolFramework.CustomMenuItem p = PreCommPlugin.PlugInInstance.m_dctPreComMenuItems[menuname] as ToolFramework.CustomMenuItem;
-                        if (p == null)
+                        ToolFramework.CustomMenuItem objMenuItem = PreCommPlugin.PlugInInstance.m_dctPreComMenuItems[iMenuKey] as ToolFramework.CustomMenuItem;
+                        if (objMenuItem == null)
                             continue;
                         int imenucode = -1;
-                        if (p.Tag != null)
+                        if (objMenuItem.Tag != null)
                         {
                             // TryParse sets imenucode to 0 when Tag isn't a number, so such an
                             // item never matches 1441.
-                            int.TryParse(p.Tag.ToString(), out imenucode);
+                            int.TryParse(objMenuItem.Tag.ToString(), out imenucode);
                         }
                         else
                         {
-                            imenucode = p.MenuCode;
+                            imenucode = objMenuItem.MenuCode;
                         }
 
-                        if (imenucode == 1441)
+                        if (imenucode == PreCommMenuItems.ExportProfile)
                         {
-                            p.Enabled = false;
+                            objMenuItem.Enabled = false;
                             // Resetting the flag makes the next AddListViewItem search for the
                             // menu item again and re-enable it.
                             isItemEnabled = false;
@@ -246,24 +246,24 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                 // once per added profile.
                 if (!isItemEnabled)
                 {
-                    foreach (int menuname in PreCommPlugin.PlugInInstance.m_dctPreComMenuItems.Keys)
+                    foreach (int iMenuKey in PreCommPlugin.PlugInInstance.m_dctPreComMenuItems.Keys)
                     {
-                        ToolFramework.CustomMenuItem p = PreCommPlugin.PlugInInstance.m_dctPreComMenuItems[menuname] as ToolFramework.CustomMenuItem;
-                        if (p == null)
+                        ToolFramework.CustomMenuItem objMenuItem = PreCommPlugin.PlugInInstance.m_dctPreComMenuItems[iMenuKey] as ToolFramework.CustomMenuItem;
+                        if (objMenuItem == null)
                             continue;
                         int imenucode = -1;
-                        if (p.Tag != null)
+                        if (objMenuItem.Tag != null)
                         {
-                            int.TryParse(p.Tag.ToString(), out imenucode);
+                            int.TryParse(objMenuItem.Tag.ToString(), out imenucode);
                         }
                         else
                         {
-                            imenucode = p.MenuCode;
+                            imenucode = objMenuItem.MenuCode;
                         }
 
-                        if (imenucode == 1441)
+                        if (imenucode == PreCommMenuItems.ExportProfile)
                         {
-                            p.Enabled = true;
+                            objMenuItem.Enabled = true;
                             isItemEnabled = true;
 
                         }
