@@ -638,9 +638,9 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
                     }
                     
                     // avoid showing "unknown" node.
-                    string devsate = node.GetPropertyValue("NodeState");
+                    string strDeviceState = node.GetPropertyValue("NodeState");
 
-                    if (devsate != null && devsate.Equals(strNodeStateunknown))
+                    if (strDeviceState != null && strDeviceState.Equals(strNodeStateunknown))
                         return;
                     
 

@@ -1349,8 +1349,6 @@ namespace Honeywell.WirelessTool.PreCommView.GUI
         private void btnSend_Click(object sender, EventArgs e)
         {
 
-            string retrun = string.Empty;
-
             // These checks cover every node type, unlike Save, which applies the FNM225A-only checks
             // just to the FNM225A.
             if (txtNetworkID.Text == string.Empty)
