@@ -516,7 +516,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                     //Copy the header
                                     objPacket = new WirelessPacket();
                                     CopyHeader(packet, ref objPacket);
-                                    //CHANGED to satisfy RFMesh100004
+                                    //Payload length depends on the firmware version
                                     if (!ToolGlobals.bIsVersion2)
                                     {
                                         // Length depends on the flags: 15 when bIsVersion2 is
@@ -564,7 +564,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                     else
                                         objPacket.Payload[7] = Convert.ToByte(strNewTroubRestVal.Length - nCount1);
 
-                                    //CHANGED to satisfy RFMesh100004
+                                    //With bIsVersion2 set, index 8 carries an extra field
                                     if (ToolGlobals.bIsVersion2)
                                     {
                                         // With 16 bytes the tail starts at 9, and with 19 bytes at

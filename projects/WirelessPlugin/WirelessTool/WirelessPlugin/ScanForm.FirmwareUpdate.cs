@@ -188,7 +188,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         // events are already active.
                         if (!(SerialCommLayer.IsLiveEventsActive))
                         {
-                            //6336: Set this flag to false, otherwise it will prevent starting of live events
+                            //Set this flag to false, otherwise it will prevent starting of live events
                             bISScanStoppedIn = false;
                             setScanState(true);
                             // Image index 0 marks scan on and index 1 marks scan off.
@@ -203,7 +203,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     }
                     else
                     {
-                        //Feature 7798: Bypass setting scan off flag if it is stopped because of switching page to mesh config.
+                        //Bypass setting scan off flag if it is stopped because of switching page to mesh config.
                         if ((SerialCommLayer.IsLiveEventsActive))
                         {
                             // Turning scan off does nothing unless live events are active.
@@ -275,7 +275,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         {
                             //For 5100 there is anti jam algo that was affecting switching fast between application and boot loader
                             //Only Display message if no message is being displayed
-                            //6815 FireRetry
                             if (!bMessageDisplayed)
                             {
                                 // The flag is set before ShowDialog, which blocks until the dialog
@@ -288,7 +287,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                 objUSBDisconnection = new USBDisconnection();
                                 objUSBDisconnection.ShowDialog(WirelessPlugin.objScanForm);
                                 //Set the flag to false after the message box is closed
-                                //6815 FireRety
                                 bMessageDisplayed = false;
                             }
                             else
@@ -301,7 +299,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     {
                         //For 5100 there is anti jam algo that was affecting switching fast between application and boot loader
                         //Only close message if any message is being displayed
-                        //6815 FireRetry
                         //The flag being set to true in if loop above at the same instance will not be set to false hence the below if condition
                         //is true.
                         if (!bIsUSBKeptInBootloader && bMessageDisplayed && objUSBDisconnection != null)
@@ -339,7 +336,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                WirelessPlugin.dlgInitializeDiagnosticsPlugin();
            }
             
-            //6211: Block if closing the project
+            //Block if closing the project
             if (bisClosingTheProject)
             {
                 WirelessPlugin.Log("firmwareupgrade", "firmwareupgrade", new Exception(), enmExceptionType.Information, "***************** bisClosingTheProject **************");
@@ -350,7 +347,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             {
                 WirelessPlugin.Log("firmwareupgrade", "firmwareupgrade", new Exception(), enmExceptionType.Information, "e.USBStatusMessage-----------" + e.USBStatusMessage);
                 WirelessPlugin.Log("firmwareupgrade", "firmwareupgrade", new Exception(), enmExceptionType.Information, "e.USBConnectionStatus--------------" + e.USBConnectionStatus.ToString());
-                //6815: Condition added to avoid multiple events
+                //Condition added to avoid multiple events
                 //while operations are being performed. Counter is used depicting incremental value of this event
                 if (iConnectCounter > 0)
                 {
@@ -362,7 +359,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 // Incremented before any step that can return. A failure below therefore still
                 // blocks later connect events until a disconnect resets the counter.
                 iConnectCounter++;
-                //6815: Message display flag is being kept as false before trying to open the port
+                //Message display flag is being kept as false before trying to open the port
                 //to discover intermittent problems and also to avoid missing intermediate message.
                 if (bMessageDisplayed)
                 {
@@ -431,12 +428,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             }
             else
             {
-                //6336: Call following only for startup. When application starts, config manager is initialized, this code
+                //Call following only for startup. When application starts, config manager is initialized, this code
                 //resets the value of bIsUSBKeptInBootloader to false, this creates an issue - FW update alert messages
                 // gets dispalyed
                 if (!bIsUSBFirmwareUpdate)
                     {
-                    //6879: Condition added to prevent disconnect if it has already
+                    //Condition added to prevent disconnect if it has already
                     //already disconnect. Counter is to keep track of incremental value of this event.
                     if (iDisconnectCount > 0)
                     {
@@ -470,7 +467,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     }
                     //Changing status of scan check box
                     ChangeStatusOfScanCheckboxBasedOnUSBStatus(false);
-                    //7533: flag introduced to properly turn off scan checkbox later if it is off when communicator hibernates
+                    //flag introduced to properly turn off scan checkbox later if it is off when communicator hibernates
                     //this flag will be set to false only when the scan is turned off on communicator.
                     bIsUSBInDiagnostics = isDiagnosticWithLiveEvents();
 
@@ -495,7 +492,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             //This is to avoid using stale data at places like configuration
             // for such scenarios like fw update portal is auto launched upon usb connect
             //next time user removes and plugs back usb do not load data from cache but
-            //freshly load it. DE23137
+            //freshly load it.
             try
             {
                 // Runs for the first disconnect and for every disconnect during a firmware update.
@@ -733,7 +730,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 }
                 else
                 {
-                    //wait for 5 sec before sending firmwareupdate for usb- DE25509
+                    //wait for 5 sec before sending firmwareupdate for usb
                     System.Threading.Thread.Sleep(5000);
                     iReturnValue = downloadAppCodeUSB(wNode, strFilename, newFirmwareVersion);
                     WirelessPlugin.Log("firmwareupgrade", "firmwareupgrade", new Exception(), enmExceptionType.Information, "DownloadAppCodeUSB");
@@ -756,7 +753,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 }
 
                 //if user is okay to cance firmware update progress, the firmware update progress flag would be false
-                //and the code should not send firmware packets to device - DE22476
+                //and the code should not send firmware packets to device
                 if (!WirelessPlugin.objScanForm.bIsFirmwareUpdateProgress)
                 {
                     return -111;
@@ -764,7 +761,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 System.Threading.Thread.Sleep(2000);
                 iReturnValue = launchAppCode(wNode);
                 WirelessPlugin.Log("firmwareupgrade", "firmwareupgrade", new Exception(), enmExceptionType.Information, "LaunchAppCode");
-                //Feature #7244: Wait for 8 seconds after sending launch command to usb boot loader, this is to allow time to reset.
+                //Wait for 8 seconds after sending launch command to usb boot loader, this is to allow time to reset.
                 //No packet should be sent to usb bootloader until the usb reset otherwise retries are being used based upon the port is closed event
                 //which may mess up the communication. So instead wait for 8 seconds, reset commmanager and open the port.
                 //closing the port after 8s enhancement - port is closed after the launch and the port will be opened after a certain period so
@@ -851,7 +848,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 bIsBootloader = bBootloader;
                 wNodeFirmwareUpdate = wNode;
                 strFirmwareFileName = strFilename;
-                //6379 : Just before firmware update, fill the icons and  set it to sync pending, will later be corrected when sync is completed
+                //Just before firmware update, fill the icons and  set it to sync pending, will later be corrected when sync is completed
                 if (wNodeFirmwareUpdate.Type == NodeType.USB_ADAPTER)
                 {
                     fillDataInOutOFRange();

@@ -16,7 +16,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 {
     public partial class ScanForm : CustomWindow
     {
-        #region Bootloader Firmware Version CR
+        #region Bootloader Firmware Version
         /// <summary>
         /// Find duplicates and update bootloader versions
         /// </summary>

@@ -578,7 +578,6 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             set
             {
                 isMeshUpdateInProgress = value;
-                //Added for issue DE13205
                 if (isMeshUpdateInProgress)
                 {
                     foreach (Diagnostics.PAL.FirmwareUpdate.OverTheMeshUpdate.MeshDetails item in OvertheMeshWinhost.overTheMeshUpdateUserControl.OverTheMeshUpdateCtrl.MeshesInRange)

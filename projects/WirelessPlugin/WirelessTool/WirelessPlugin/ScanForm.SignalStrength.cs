@@ -14,7 +14,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
     public partial class ScanForm : CustomWindow
     {
         /// <summary>
-        /// This function handles out of range spec letter ba issue
+        /// Records the children a gateway reports, for the out of range handling
         /// </summary>
         private void addGatewayChildsToList(WirelessNode wNode)
         {

@@ -661,7 +661,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     packet.SerialNo = wNode.SerialNo;
                     packet.NodeType = wNode.Type;
                     List<WirelessPacket> lstPackets = new List<WirelessPacket>();
-                    //Bug : 865226 - SWIFTComm: Over the Mesh Diagnostics throwing continous error popup
+                    //Over the mesh diagnostics must not throw a continuous error popup
                     EResult lockResult = m_objCommMgrLocal.SendPacket(packet, 600, 100, 3, out lstPackets, _caseState);
 
                     // True only on SUCCESS with at least two replies: the first has three or more
@@ -692,7 +692,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 packet.Payload = new byte[1];
                 packet.Payload[0] = (byte)1;
                 List<WirelessPacket> lstPackets = new List<WirelessPacket>();
-                //Bug : 865226 - SWIFTComm: Over the Mesh Diagnostics throwing continous error popup
+                //Over the mesh diagnostics must not throw a continuous error popup
                 m_objCommMgrLocal.SendPacket(packet, 600, 100, 3, out lstPackets, _caseState);                
             }
         }
@@ -711,7 +711,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 packet.NodeType = wNode.Type;
                 List<WirelessPacket> lstPackets = new List<WirelessPacket>();
                 DiagnosticParsing _caseState = DiagnosticParsing.MsgGetAttachedDevices;
-                //Bug : 865226 - SWIFTComm: Over the Mesh Diagnostics throwing continous error popup
+                //Over the mesh diagnostics must not throw a continuous error popup
                 if (m_objCommMgrLocal.SendPacket(packet, 600, 100, 3, out lstPackets, _caseState) != EResult.SUCCESS)
                 {
                     System.Windows.Forms.MessageBox.Show("error");
