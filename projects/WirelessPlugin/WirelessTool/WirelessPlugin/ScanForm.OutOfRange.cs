@@ -1168,9 +1168,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         }
                         if (wNode.strMeshID.Equals(strMeshId) && wNode.Type == NodeType.GATEWAY && wNode.gateOnlyAttributes !=null )
                         {
-                            for (int wTempment = 0; wTempment < wNode.gateOnlyAttributes.iNumberOfDevices; wTempment++)
+                            for (int iChild = 0; iChild < wNode.gateOnlyAttributes.iNumberOfDevices; iChild++)
                             {
-                                int iSLCAddress = wNode.gateOnlyAttributes.lstMeshSLCAddress[wTempment];
+                                int iSLCAddress = wNode.gateOnlyAttributes.lstMeshSLCAddress[iChild];
                                 // SLC addresses are compared as text, so a cell holding "05" does
                                 // not match address 5.
                                 if (iSLCAddress.ToString().Equals(strSLCAddress))
@@ -1178,7 +1178,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                                     // Here the serial always passes through converSerialNumber,
                                     // whatever the child's type, unlike when children are built
                                     // from gateOnlyAttributes.
-                                    strsLinkdedDeviceSerialNumber = wNode.gateOnlyAttributes.lstSerialNumbers[wTempment].ToString();
+                                    strsLinkdedDeviceSerialNumber = wNode.gateOnlyAttributes.lstSerialNumbers[iChild].ToString();
                                     strsLinkdedDeviceSerialNumber = converSerialNumber(strsLinkdedDeviceSerialNumber);
                                     bIsFound = true;
                                     break;
@@ -1199,12 +1199,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
                             if (wNode.strMeshID.Equals(strMeshId) && wNode.gateOnlyAttributes != null)
                             {
-                                for (int wTempment = 0; wTempment < wNode.gateOnlyAttributes.iNumberOfDevices; wTempment++)
+                                for (int iChild = 0; iChild < wNode.gateOnlyAttributes.iNumberOfDevices; iChild++)
                                 {
-                                    int iSLCAddress = wNode.gateOnlyAttributes.lstMeshSLCAddress[wTempment];
+                                    int iSLCAddress = wNode.gateOnlyAttributes.lstMeshSLCAddress[iChild];
                                     if (iSLCAddress.ToString().Equals(strSLCAddress))
                                     {
-                                        strsLinkdedDeviceSerialNumber = wNode.gateOnlyAttributes.lstSerialNumbers[wTempment].ToString();
+                                        strsLinkdedDeviceSerialNumber = wNode.gateOnlyAttributes.lstSerialNumbers[iChild].ToString();
                                         strsLinkdedDeviceSerialNumber = converSerialNumber(strsLinkdedDeviceSerialNumber);
                                         bIsFound = true;
                                         break;
@@ -1232,12 +1232,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     // then returns -1.
                     if (strsLinkdedDeviceSerialNumber.Equals(string.Empty))
                     {
-                        for (int wTempment = 0; wTempment < this.lstGUINodesOutOfRange.Count; wTempment++)
+                        for (int iChild = 0; iChild < this.lstGUINodesOutOfRange.Count; iChild++)
                         {
-                            int iSLCAddress = lstGUINodesOutOfRange[wTempment].iSLCAddress;
-                            if (iSLCAddress.Equals(Convert.ToInt32(strSLCAddress)) && lstGUINodesOutOfRange[wTempment].strMeshID.Equals(strMeshId))
+                            int iSLCAddress = lstGUINodesOutOfRange[iChild].iSLCAddress;
+                            if (iSLCAddress.Equals(Convert.ToInt32(strSLCAddress)) && lstGUINodesOutOfRange[iChild].strMeshID.Equals(strMeshId))
                             {
-                                this.lstGUINodesOutOfRange.RemoveAt(wTempment);
+                                this.lstGUINodesOutOfRange.RemoveAt(iChild);
                                 this.fillDataGrid();
                             }
                         }
