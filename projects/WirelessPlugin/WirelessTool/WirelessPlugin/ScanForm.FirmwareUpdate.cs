@@ -390,7 +390,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 }
 
                 ComCustomParam objParam = new ComCustomParam();
-                if ((EResult)WirelessPlugin.m_objICommManager.Initialize(objParam) != EResult.E_SUCCESS)
+                if (WirelessPlugin.m_objICommManager.Initialize(objParam) != EResult.E_SUCCESS)
                 {
                     // Returning here skips clearing bIsUSBKeptInBootloader, so a firmware update
                     // waiting on that flag keeps waiting until its own retry limit.

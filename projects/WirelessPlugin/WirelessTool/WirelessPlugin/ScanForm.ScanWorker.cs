@@ -679,7 +679,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     gridCommunicator[iColumnCounter++, iRowCounter].Value = sDevice.iSLCAddress.ToString();
                 }
 
-                gridCommunicator[iColumnCounter++, iRowCounter].Value = fillGUINodeTypeName((Honeywell.WirelessTool.WirelessInterfaces.NodeType)sDevice.Type);
+                gridCommunicator[iColumnCounter++, iRowCounter].Value = fillGUINodeTypeName(sDevice.Type);
                 if ((sDevice.Type == Honeywell.WirelessTool.WirelessInterfaces.NodeType.LongRange) || (sDevice.Type == Honeywell.WirelessTool.WirelessInterfaces.NodeType.LongRangePA))
                 {
                     if (sDevice.State.Equals(Honeywell.WirelessTool.WirelessInterfaces.NodeState.Mesh_Link_Test))
@@ -775,7 +775,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             }
                             else
                             {
-                                gridCommunicator[strColDeviceType, iRowCounter].Value = fillGUINodeTypeName((Honeywell.WirelessTool.WirelessInterfaces.NodeType)sDevice.gateOnlyAttributes.lstNodeTypes[iSlotCounter]);
+                                gridCommunicator[strColDeviceType, iRowCounter].Value = fillGUINodeTypeName(sDevice.gateOnlyAttributes.lstNodeTypes[iSlotCounter]);
                             }
                             if (sDevice.gateOnlyAttributes.lstNodeTypes[iSlotCounter] == Honeywell.WirelessTool.WirelessInterfaces.NodeType.Unknown)
                             {
