@@ -216,7 +216,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 if (byteData.Length == 4)
                 {
                     payload[11] = byteData[0]; //Start Address of Block 2 High
-                    payload[I_SW_VERSION_POSITION] = byteData[1]; //Start Address of Block 2
+                    payload[12] = byteData[1]; //Start Address of Block 2
                     payload[13] = byteData[2]; //Start Address of Block 2 Low
                     payload[14] = byteData[3]; //Start Address of Block 2 Extended
                 }
@@ -230,7 +230,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 {
                     payload[17] = byteData[0]; //Start Address of Block 3 High
                     payload[18] = byteData[1]; //Start Address of Block 3
-                    payload[I_OEM_POSITION] = byteData[2]; //Start Address of Block 3 Low
+                    payload[19] = byteData[2]; //Start Address of Block 3 Low
                     payload[20] = byteData[3]; //Start Address of Block 3 Extended
                 }
 

@@ -609,7 +609,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         // Only the timeout or a failed port open stops it here.
                         iReturnValue_PLB = 0;
                         WirelessPlugin.Log("firmwareupgrade", "firmwareupgrade", new Exception(), enmExceptionType.Information, "open port");
-                        if (m_objCommMgrLocal.OpenPort() != (EResult)I_SW_VERSION_POSITION)
+                        if (m_objCommMgrLocal.OpenPort() != EResult.USBINBootLoader)
                         {
                             return -1;
                         }

@@ -86,7 +86,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     // active), the one before is bit 1 (weak link), and the first four are the
                     // upper nibble (bootloader version). Example: 0x25 is 00100101, giving Class A
                     // true, weak link false, bootloader 2.
-                    int temp1 = Convert.ToInt32(bytearrPayload[I_SW_VERSION_POSITION]);
+                    int temp1 = Convert.ToInt32(bytearrPayload[12]);
                     string strBitToBase2 = UtilitySupport.DecimalToBase(temp1, 2);
                     string strBit0 = string.Empty;
                     // Padding to eight characters is what lines up the fixed Substring positions
