@@ -137,7 +137,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 {
                     if (sDevice.Type == HoneywellTool.WirelessInterfaces.NodeType.Handset)
                     {
-                        gridCommunicator[strColMoreInfo, iRowCounter].Value = imageList2.Images[7];
+                        gridCommunicator[strColMoreInfo, iRowCounter].Value = imageList2.Images[(int)charactarImages.INFO_SELECTED];
                     }
                     else
                     {
@@ -179,7 +179,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     }
                     if (bIsInfoDisabled == false)
                     {
-                        gridCommunicator[strColMoreInfo, iRowCounter].Value = imageList2.Images[7];
+                        gridCommunicator[strColMoreInfo, iRowCounter].Value = imageList2.Images[(int)charactarImages.INFO_SELECTED];
                     }
                 }
                 iRowCounter++;
@@ -813,7 +813,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         // This changes the model, not only the display.
                         sDevice.BatteyStatus = HoneywellTool.WirelessInterfaces.BatteryStatus.Unknown;
 
-                        gridCommunicator[strColMoreInfo, iRowCounter].Value = imageList2.Images[7];
+                        gridCommunicator[strColMoreInfo, iRowCounter].Value = imageList2.Images[(int)charactarImages.INFO_SELECTED];
 
                         iRowCounter++;
                     }
