@@ -131,9 +131,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 b[2] = 0;
                 // BitConverter reads b in the machine's byte order. The example above assumes
                 // little-endian, as on x86 and x64 Windows.
-                UInt32 i32val = BitConverter.ToUInt32(b, 0);
-
-                return i32val.ToString();
+                return BitConverter.ToUInt32(b, 0).ToString();
             }
             catch
             {

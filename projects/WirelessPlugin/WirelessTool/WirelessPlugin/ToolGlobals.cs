@@ -244,9 +244,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
             get
             {
                 var csAssemblyVer = System.Reflection.Assembly.GetExecutingAssembly().GetName().Version;
-                string strVersion;
-                strVersion = string.Format("{0}.{1}.B{2}", csAssemblyVer.Major, csAssemblyVer.Minor, csAssemblyVer.Build);
-                return strVersion;
+                return string.Format("{0}.{1}.B{2}", csAssemblyVer.Major, csAssemblyVer.Minor, csAssemblyVer.Build);
 
             }
 
