@@ -2808,15 +2808,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 							SwitchToolView(ViewType.NETWORKSTAT);
 							break;
 						case 1302:
-						case 2102:
+						case ToolBarItemCodes.DiagnosticView:
 							SwitchToolView(ViewType.DIAGNOSTIC_ALPHA3);
 							break;
 						case 1301:
-						case 2101:
+						case ToolBarItemCodes.PreCommView:
 							SwitchToolView(ViewType.PRECOMMISSION);
 							break;
 						case 1303:
-						case 2103:
+						case ToolBarItemCodes.SiteSurveyView:
 							SwitchToolView(ViewType.SITESURVEY_ALPHA3);
 							break;
 						case 1304:
@@ -3010,7 +3010,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 		private void EnablingMenu(bool bProject, bool bLicence)
 		{
 			int[] nMenuCodes = { 1305, 1306, 1307, 1308, 1309, 1310 };
-			int[] nToolCodes = { 2102, 2101, 2103 };
+			int[] nToolCodes = { ToolBarItemCodes.DiagnosticView, ToolBarItemCodes.PreCommView, ToolBarItemCodes.SiteSurveyView };
 
 			try
 			{
@@ -3056,12 +3056,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 							if (enable)
 							{
 								m_objIMenuMgr.EnableItem(1302);
-								m_objIToolbarMgr.EnableItem(2102);
+								m_objIToolbarMgr.EnableItem(ToolBarItemCodes.DiagnosticView);
 							}
 							else
 							{
 								m_objIMenuMgr.DisableItem(1302);
-								m_objIToolbarMgr.DisableItem(2102);
+								m_objIToolbarMgr.DisableItem(ToolBarItemCodes.DiagnosticView);
 							}
 						}
 						break;
@@ -3070,12 +3070,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 							if (enable)
 							{
 								m_objIMenuMgr.EnableItem(1301);
-								m_objIToolbarMgr.EnableItem(2101);
+								m_objIToolbarMgr.EnableItem(ToolBarItemCodes.PreCommView);
 							}
 							else
 							{
 								m_objIMenuMgr.DisableItem(1301);
-								m_objIToolbarMgr.DisableItem(2101);
+								m_objIToolbarMgr.DisableItem(ToolBarItemCodes.PreCommView);
 							}
 						}
 						break;
@@ -3084,12 +3084,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 							if (enable)
 							{
 								m_objIMenuMgr.EnableItem(1303);
-								m_objIToolbarMgr.EnableItem(2103);
+								m_objIToolbarMgr.EnableItem(ToolBarItemCodes.SiteSurveyView);
 							}
 							else
 							{
 								m_objIMenuMgr.DisableItem(1303);
-								m_objIToolbarMgr.DisableItem(2103);
+								m_objIToolbarMgr.DisableItem(ToolBarItemCodes.SiteSurveyView);
 							}
 						}
 						break;
