@@ -1158,11 +1158,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 }
                 if (new Honeywell.WirelessTool.DiagnosticView.Business.Export().exportToExcelNetworkStats(sfd.FileName, nStatData) == 0)
                 {
-                    MessageBox.Show(strMessage1, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    MessageBox.Show(strSuccessfullySaved, strExportToExcel, MessageBoxButtons.OK, MessageBoxIcon.Information);
                 }
                 else
                 {
-                    MessageBox.Show(strExportToExcelNetworkStatsFailed, strMessage2, MessageBoxButtons.OK, MessageBoxIcon.Stop);
+                    MessageBox.Show(strExportToExcelNetworkStatsFailed, strExportToExcel, MessageBoxButtons.OK, MessageBoxIcon.Stop);
                 }
             }
         }

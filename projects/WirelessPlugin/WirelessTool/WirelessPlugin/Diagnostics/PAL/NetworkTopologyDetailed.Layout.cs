@@ -598,12 +598,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 {
                     Common.LockingTracker lockingTrack = Common.LockUnLockCommonTracker.Instance.lstLockingTracker.FindLast(lt => lt.strSerialNumber.Equals(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo));
                     
-                    WirelessNode switchNode = WirelessPlugin.objScanForm.giveWirelessNode(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo);
+                    WirelessNode currentNode = WirelessPlugin.objScanForm.giveWirelessNode(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo);
 
                     // A lock record that is set and still within its interval for this node lets
                     // the request go without asking for the password again. Otherwise the password
                     // check below must allow access.
-                    if (lockingTrack != null && lockingTrack.enumLockStatus != Common.LockStatus.NOT_SET && Common.LockUnLockCommonTracker.Instance.LockingTracker_WithinInterval(lockingTrack, switchNode))
+                    if (lockingTrack != null && lockingTrack.enumLockStatus != Common.LockStatus.NOT_SET && Common.LockUnLockCommonTracker.Instance.LockingTracker_WithinInterval(lockingTrack, currentNode))
                     {
                         WirelessPacket wPacket = new WirelessPacket(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator);
                         wPacket.MessageType = MessageType.NETWORK_OPERATION_REQUEST;

@@ -71,30 +71,30 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 // entry added, and it is written without a trailing separator.
                 for (int i = dRSSI.rSSIFromNeighbors.Length - 1; i > -1; i--)
                 {
-                    String strTemp = string.Empty;
-                    String strTemp2 = string.Empty;
+                    String strNeighborAddress = string.Empty;
+                    String strNeighborRSSI = string.Empty;
                     // A neighbour address equal to str255 is shown as strNA.
                     if (nStatData.SLCForNeighbors[i] == str255)
                     {
-                        strTemp = strNA;
+                        strNeighborAddress = strNA;
                     }
                     else
                     {
-                        strTemp = nStatData.SLCForNeighbors[i];
+                        strNeighborAddress = nStatData.SLCForNeighbors[i];
                     }
                     // Both str127 and str255 RSSI values are shown as strNA, and no "-dBm" unit is
                     // added to them.
                     if (dRSSI.rSSIFromNeighbors[i] == str127 || dRSSI.rSSIFromNeighbors[i] == str255)
                     {
-                        strTemp2 = strNA;
+                        strNeighborRSSI = strNA;
                     }
                     else
                     {
-                        strTemp2 = dRSSI.rSSIFromNeighbors[i];
+                        strNeighborRSSI = dRSSI.rSSIFromNeighbors[i];
                     }
                     // A slot whose address or RSSI is the text "0" is skipped entirely, together
                     // with its separator.
-                    if (!(strTemp == "0") && !(strTemp2 == "0"))
+                    if (!(strNeighborAddress == "0") && !(strNeighborRSSI == "0"))
                     {
                         // The header is added only when the highest slot passes the "0" filter. If
                         // that slot is skipped, the line starts directly with the first neighbour
@@ -106,23 +106,23 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         }
                         // Only a real address gets a D/M/U prefix. The slot index is passed so the
                         // type comes from the list entry paired with this slot.
-                        if (strTemp != strNA)
+                        if (strNeighborAddress != strNA)
                         {
-                            strTemp = getDeviceTypeForStats(nStatData, strTemp, i) + strTemp;
+                            strNeighborAddress = getDeviceTypeForStats(nStatData, strNeighborAddress, i) + strNeighborAddress;
                         }
                         if (i == 0)
                         {
                             // Slot 0 is kept when it has either a real address or a real RSSI. Its
                             // address may therefore still read strNA.
-                            if (!(strTemp.Equals(strNA)) || !(strTemp2.Equals(strNA)))
+                            if (!(strNeighborAddress.Equals(strNA)) || !(strNeighborRSSI.Equals(strNA)))
                             {
-                                if (strTemp2.Equals(strNA))
+                                if (strNeighborRSSI.Equals(strNA))
                                 {
-                                    strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strTemp + ") : " + strTemp2;
+                                    strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strNeighborAddress + ") : " + strNeighborRSSI;
                                 }
                                 else
                                 {
-                                    strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strTemp + ") : " + strTemp2 + strMinusDbm;
+                                    strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strNeighborAddress + ") : " + strNeighborRSSI + strMinusDbm;
                                 }
                                 rSSIdisplayText += strRSSI;
                                 try
@@ -142,19 +142,19 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                             // For slots other than 0, an entry is added only when the neighbour
                             // address is known. An entry that has a known RSSI but no known
                             // address is dropped.
-                            if (!(strTemp.Equals(strNA)) || !(strTemp2.Equals(strNA)))
+                            if (!(strNeighborAddress.Equals(strNA)) || !(strNeighborRSSI.Equals(strNA)))
                             {
-                                if (!strTemp.Equals(strNA))
+                                if (!strNeighborAddress.Equals(strNA))
                                 {
-                                    if (strTemp2.Equals(strNA))
+                                    if (strNeighborRSSI.Equals(strNA))
                                     {
                                         // Two spaces follow the colon here, while slot 0 uses one
                                         // space. Both spacings are part of the exported text.
-                                        strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strTemp + ") :  " + strTemp2 + ",  ";
+                                        strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strNeighborAddress + ") :  " + strNeighborRSSI + ",  ";
                                     }
                                     else
                                     {
-                                        strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strTemp + ") :  " + strTemp2 + strMinusDbm + ",  ";
+                                        strRSSI = '(' + strSLCCaller + ' ' + "->" + ' ' + strNeighborAddress + ") :  " + strNeighborRSSI + strMinusDbm + ",  ";
                                     }
                                     rSSIdisplayText += strRSSI;
                                 }
@@ -283,15 +283,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         // Adds all rows at once so that each list entry can be written to the row
                         // with its own index.
                         gridNeighbors.Rows.Add(nStatData.lstDeviceStatisticsRSSI.Count);
-                        foreach (DeviceStatisticsRSSI tempRSSI in nStatData.lstDeviceStatisticsRSSI)
+                        foreach (DeviceStatisticsRSSI deviceRSSI in nStatData.lstDeviceStatisticsRSSI)
                         {
                             bIsNeigborsDataPresent = true;
-                            String strDeviceType = getDevcieTypeForStats(tempRSSI);
+                            String strDeviceType = getDevcieTypeForStats(deviceRSSI);
                             // The first column shows the prefix plus the device address. The same
                             // value is passed on as the source label in the neighbour text.
-                            gridNeighbors[iSecColumn, iRow].Value = strDeviceType + tempRSSI.deviceSLCAddress;
+                            gridNeighbors[iSecColumn, iRow].Value = strDeviceType + deviceRSSI.deviceSLCAddress;
                             //to make it more human readable, we are setting grid style wrapmode to true
-                            gridNeighbors[iFirstColumn, iRow].Value = rSSIdisplayText(tempRSSI, nStatData, (strDeviceType + tempRSSI.deviceSLCAddress));
+                            gridNeighbors[iFirstColumn, iRow].Value = rSSIdisplayText(deviceRSSI, nStatData, (strDeviceType + deviceRSSI.deviceSLCAddress));
                             gridNeighbors[iFirstColumn, iRow].Style.WrapMode = DataGridViewTriState.True;
                             iRow++;
                         }

@@ -50,13 +50,13 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                 // The node is looked up again by serial number so the lock-interval check runs
                 // against the scan form's current copy.
-                WirelessNode tempNode = WirelessPlugin.objScanForm.giveWirelessNode(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo);//get the wireless node for last saved serialnumber id
+                WirelessNode currentNode = WirelessPlugin.objScanForm.giveWirelessNode(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo);//get the wireless node for last saved serialnumber id
                 
                 
                 // With an active lock still inside its interval, the request goes ahead without a
                 // password prompt. Otherwise it goes through the password check in the else branch
                 // below.
-                if ((currentTracker != null) && (currentTracker.enumLockStatus != Common.LockStatus.NOT_SET) &&(Common.LockUnLockCommonTracker.Instance.LockingTracker_WithinInterval(currentTracker, tempNode))) //searches the tracker in list
+                if ((currentTracker != null) && (currentTracker.enumLockStatus != Common.LockStatus.NOT_SET) &&(Common.LockUnLockCommonTracker.Instance.LockingTracker_WithinInterval(currentTracker, currentNode))) //searches the tracker in list
                 #endregion
                 {
                     // handle events

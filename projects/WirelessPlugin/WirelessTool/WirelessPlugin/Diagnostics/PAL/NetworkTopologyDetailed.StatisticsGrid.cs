@@ -351,7 +351,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                 int noOfDevices = nStatData.lstDeviceStatistics.Count;
 
-                int counter1 = 0;
+                int iDeviceRow = 0;
                 int indexOfSnItem = -1;
                 // One row is added before the loop, and every field adds a row before it writes.
                 // This keeps a single empty spare row at the end of the grid, and the next
@@ -386,27 +386,27 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     indexOfSnItem++;
                     gridDeviceAttributes.Rows.Add(1);
 
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].DeviceSerialNumber;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].DeviceSerialNumber;
                     dev.SerialNo = nStatData.lstDeviceStatistics[indexOfSnItem].DeviceSerialNumber;
 
                     // The green serial-number row marks the start of each device block in the
                     // grid.
-                    gridDeviceAttributes.Rows[counter1].DefaultCellStyle.BackColor = Color.Green;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.DEVICE_SERIAL_NUMBER; 
+                    gridDeviceAttributes.Rows[iDeviceRow].DefaultCellStyle.BackColor = Color.Green;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.DEVICE_SERIAL_NUMBER; 
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value =
+                    gridDeviceAttributes[1, iDeviceRow].Value =
                             nStatData.lstDeviceStatistics[indexOfSnItem].deviceSlotNumber;
                     dev.SlotNo = nStatData.lstDeviceStatistics[indexOfSnItem].deviceSlotNumber;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.SLOT_NUMBER; 
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.SLOT_NUMBER; 
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].deviceSLCAddress;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].deviceSLCAddress;
                     dev.SLCAddress = nStatData.lstDeviceStatistics[indexOfSnItem].deviceSLCAddress;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.SLC_ADDRESS;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.SLC_ADDRESS;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value =
+                    gridDeviceAttributes[1, iDeviceRow].Value =
                         WirelessPlugin.objScanForm.fillGUINodeTypeName(nStatData.lstDeviceStatistics[indexOfSnItem].deviceType);
                     // The type name is looked up a second time for the export object. The grid and
                     // the export get separate calls, and both use the same lookup.
@@ -436,7 +436,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     dev.DisplayName = type + " (" + dev.DeviceType + ")";
 
 
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.DEVICE_TYPE;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.DEVICE_TYPE;
                     
                     gridDeviceAttributes.Rows.Add(1);
                     // Parent, child and RSSI readings are compared against str127, while
@@ -444,156 +444,156 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].parent1SlotNumber.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].parent1SlotNumber;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.PARENT + " 1 " + ControlStrings.SLOT_NO;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].parent1SlotNumber;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.PARENT + " 1 " + ControlStrings.SLOT_NO;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].parent2SlotNumber.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].parent2SlotNumber;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.PARENT + " 2 " + ControlStrings.SLOT_NO;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].parent2SlotNumber;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.PARENT + " 2 " + ControlStrings.SLOT_NO;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].minRSSIReceivedFromP1.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].minRSSIReceivedFromP1;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.MIN_RSSI_FRM_P + " " + ControlStrings.PARENT + " 1";
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].minRSSIReceivedFromP1;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.MIN_RSSI_FRM_P + " " + ControlStrings.PARENT + " 1";
                     // This records the grid row index of each RSSI row. Each device adds four
                     // indexes: its minimum and current RSSI from both parents.
-                    colorCodeHighlights.Add(counter1 - 1);
+                    colorCodeHighlights.Add(iDeviceRow - 1);
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].minRSSIReceivedFromP2.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].minRSSIReceivedFromP2;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.MIN_RSSI_FRM_P + " " + ControlStrings.PARENT + " 2";
-                    colorCodeHighlights.Add(counter1 - 1);
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].minRSSIReceivedFromP2;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.MIN_RSSI_FRM_P + " " + ControlStrings.PARENT + " 2";
+                    colorCodeHighlights.Add(iDeviceRow - 1);
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].currentRSSIReceivedFromP1.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].currentRSSIReceivedFromP1;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.CURRENT_RSSI_FRM + " " + ControlStrings.PARENT + " 1";
-                    colorCodeHighlights.Add(counter1 - 1);
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].currentRSSIReceivedFromP1;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.CURRENT_RSSI_FRM + " " + ControlStrings.PARENT + " 1";
+                    colorCodeHighlights.Add(iDeviceRow - 1);
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].currentRSSIReceivedFromP2.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].currentRSSIReceivedFromP2;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.CURRENT_RSSI_FRM + " " + ControlStrings.PARENT + " 2";
-                    colorCodeHighlights.Add(counter1 - 1);
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].currentRSSIReceivedFromP2;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.CURRENT_RSSI_FRM + " " + ControlStrings.PARENT + " 2";
+                    colorCodeHighlights.Add(iDeviceRow - 1);
 
                     gridDeviceAttributes.Rows.Add(1);
                     // The time-sync rows are shown as received, with no strNA substitution.
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].timeSyncCorrectionFromP1;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.TIME_SYNC_CRC_FRM + " " + ControlStrings.PARENT + " 1";
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].timeSyncCorrectionFromP1;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.TIME_SYNC_CRC_FRM + " " + ControlStrings.PARENT + " 1";
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].timeSyncCorrectionFromP2;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.TIME_SYNC_CRC_FRM + " " + ControlStrings.PARENT + " 2";
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].timeSyncCorrectionFromP2;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.TIME_SYNC_CRC_FRM + " " + ControlStrings.PARENT + " 2";
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].worstCaseTimeSyncCorrectionFromP1;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.WORST_CASE_TIME_SYNC_CRRC_FRM + " " + ControlStrings.PARENT + " 1";
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].worstCaseTimeSyncCorrectionFromP1;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.WORST_CASE_TIME_SYNC_CRRC_FRM + " " + ControlStrings.PARENT + " 1";
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].worstCaseTimeSyncCorrectionFromP2;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.WORST_CASE_TIME_SYNC_CRRC_FRM + " " + ControlStrings.PARENT + " 2";
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].worstCaseTimeSyncCorrectionFromP2;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.WORST_CASE_TIME_SYNC_CRRC_FRM + " " + ControlStrings.PARENT + " 2";
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].watchDogReset;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.WATCH_DOG_RESET;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].watchDogReset;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.WATCH_DOG_RESET;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].deviceRejoinEvent;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.DEVICE_REJOIN_COUNT;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].deviceRejoinEvent;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.DEVICE_REJOIN_COUNT;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].partialLinkRecoveryCount;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.PARTIAL_LINK_RECOVERY_CNT;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].partialLinkRecoveryCount;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.PARTIAL_LINK_RECOVERY_CNT;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].lastfailedState;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.LAST_FAIL_STATE;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].lastfailedState;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.LAST_FAIL_STATE;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].presentNoiseFloor.Equals(str255))
                     {
-                        gridDeviceAttributes[1, counter1].Value = strNA;
+                        gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].presentNoiseFloor;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.PRESENT_NOISE_FLOOR;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].presentNoiseFloor;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.PRESENT_NOISE_FLOOR;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].minNoiseFloor.Equals(str255))
                     {
-                        gridDeviceAttributes[1, counter1].Value = strNA;
+                        gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].minNoiseFloor;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.MIN_NOISE_FLOOR;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].minNoiseFloor;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.MIN_NOISE_FLOOR;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].maxNoiseFloor.Equals(str255))
                     {
-                        gridDeviceAttributes[1, counter1].Value = strNA;
+                        gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].maxNoiseFloor;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.MX_NOISE_FLOOR;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].maxNoiseFloor;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.MX_NOISE_FLOOR;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].pHY_THRESOLD.Equals(str255))
                     {
-                        gridDeviceAttributes[1, counter1].Value = strNA;
+                        gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].pHY_THRESOLD;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.PHY_THRESHOLD;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].pHY_THRESOLD;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.PHY_THRESHOLD;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].walkieTalkieDetectionCount;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.WALKIE_TALKIE_DET_CNT;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].walkieTalkieDetectionCount;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.WALKIE_TALKIE_DET_CNT;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].tamperTroubleCount;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.TAMPER_TRBLE_CNT;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].tamperTroubleCount;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.TAMPER_TRBLE_CNT;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].completeHealthPacketRetry;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.COMPLETE_HEALTH_PACKET_RETRY;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].completeHealthPacketRetry;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.COMPLETE_HEALTH_PACKET_RETRY;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].healthPacketRetryWithRespectToP1;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.HEALTH_PACKET_RETRY_WITH_RESPECT + " " + ControlStrings.PARENT + " 1";
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].healthPacketRetryWithRespectToP1;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.HEALTH_PACKET_RETRY_WITH_RESPECT + " " + ControlStrings.PARENT + " 1";
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].healthPacketRetryWithRespectToP2;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.HEALTH_PACKET_RETRY_WITH_RESPECT + " " + ControlStrings.PARENT + " 2";
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].healthPacketRetryWithRespectToP2;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.HEALTH_PACKET_RETRY_WITH_RESPECT + " " + ControlStrings.PARENT + " 2";
 
                     // Exactly four battery rows are always written, so every device block has the
                     // same size. System managers get strNA in all four. Other devices read
@@ -605,14 +605,14 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                             nStatData.lstDeviceStatistics[indexOfSnItem].deviceType == NodeType.SYSTEMMANAGER_S2)
                         {
                             gridDeviceAttributes.Rows.Add(1);
-                            gridDeviceAttributes[1, counter1].Value = strNA;
-                            gridDeviceAttributes[0, counter1++].Value = ControlStrings.BATTERY_LVL_INDIC_BATTERY + " " + (battery_index + 1);
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
+                            gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.BATTERY_LVL_INDIC_BATTERY + " " + (battery_index + 1);
                         }
                         else
                         {
                             gridDeviceAttributes.Rows.Add(1);
-                            gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].batteryLevelIndication[battery_index];
-                            gridDeviceAttributes[0, counter1++].Value = ControlStrings.BATTERY_LVL_INDIC_BATTERY + " " + (battery_index + 1);
+                            gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].batteryLevelIndication[battery_index];
+                            gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.BATTERY_LVL_INDIC_BATTERY + " " + (battery_index + 1);
                         }
                     }
                     gridDeviceAttributes.Rows.Add(1);
@@ -620,76 +620,76 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     // four battery rows above.
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].deviceType == NodeType.SYSTEMMANAGER || nStatData.lstDeviceStatistics[indexOfSnItem].deviceType == NodeType.SYSTEMMANAGER_S2)
                     {
-                        gridDeviceAttributes[1, counter1].Value = strNA;
+                        gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
                     {
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].overallBatteryVCC;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].overallBatteryVCC;
                     }
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.OVERALL_BATTERY + " VCC";
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.OVERALL_BATTERY + " VCC";
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].dataPacketsGenerated;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.DATA_PACKETS_GENERATED;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].dataPacketsGenerated;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.DATA_PACKETS_GENERATED;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].dataPacketsRouted;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.DATA_PACKETS_ROUTED;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].dataPacketsRouted;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.DATA_PACKETS_ROUTED;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].noHealthTrafficCount;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.NON_HEALTH_TRAFFIC_COUNT;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].noHealthTrafficCount;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.NON_HEALTH_TRAFFIC_COUNT;
 
                     gridDeviceAttributes.Rows.Add(1);
                     // Unlike the mesh-level value, this per-device false RSSI reading is shown as
                     // received, without the "65535" check.
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].falseRSSIDetected;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.FALSE_RSSI_DET;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].falseRSSIDetected;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.FALSE_RSSI_DET;
 
                     gridDeviceAttributes.Rows.Add(1);
-                    gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].slotTimeExceeded;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.SLOT_TIME_EXCEED;
+                    gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].slotTimeExceeded;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.SLOT_TIME_EXCEED;
 
                     gridDeviceAttributes.Rows.Add(1);
                     // Child slots follow the parent-slot rule: str127 is shown as strNA.
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].child1SlotNumber.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child1SlotNumber;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.CHILD + " 1 " + ControlStrings.SLOT_NO;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child1SlotNumber;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.CHILD + " 1 " + ControlStrings.SLOT_NO;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].child2SlotNumber.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child2SlotNumber;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.CHILD + " 2 " + ControlStrings.SLOT_NO;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child2SlotNumber;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.CHILD + " 2 " + ControlStrings.SLOT_NO;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].child3SlotNumber.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child3SlotNumber;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.CHILD + " 3 " + ControlStrings.SLOT_NO;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child3SlotNumber;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.CHILD + " 3 " + ControlStrings.SLOT_NO;
 
                     gridDeviceAttributes.Rows.Add(1);
                     if (nStatData.lstDeviceStatistics[indexOfSnItem].child4SlotNumber.Equals(str127))
                     {
                         
-                            gridDeviceAttributes[1, counter1].Value = strNA;
+                            gridDeviceAttributes[1, iDeviceRow].Value = strNA;
                     }
                     else
-                        gridDeviceAttributes[1, counter1].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child4SlotNumber;
-                    gridDeviceAttributes[0, counter1++].Value = ControlStrings.CHILD + " 4 " + ControlStrings.SLOT_NO;
+                        gridDeviceAttributes[1, iDeviceRow].Value = nStatData.lstDeviceStatistics[indexOfSnItem].child4SlotNumber;
+                    gridDeviceAttributes[0, iDeviceRow++].Value = ControlStrings.CHILD + " 4 " + ControlStrings.SLOT_NO;
 
                     // Each device block has 41 rows. With one device the grid ends at 42 rows:
                     // rows 0 to 40 hold data and row 41 is the spare row.

@@ -90,8 +90,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
         ToolTip toolTip1 = new ToolTip();
 
-        string strMessage1 = ControlStrings.SUCCESSFULLY_SAVED;
-        string strMessage2 = ControlStrings.EXPORT_TO_EXCEL;
+        string strSuccessfullySaved = ControlStrings.SUCCESSFULLY_SAVED;
+        string strExportToExcel = ControlStrings.EXPORT_TO_EXCEL;
         string strExportToExcelFailed = "History export failed. Please ensure Microsoft Excel 2003 or later is installed.";
         string strExportToExcelNetworkStatsFailed = "Network Statistics export failed. Please ensure Microsoft Excel 2003 or later is installed.";
         string strExportToExcelNeighborFailed = "Neighbor export failed. Please ensure Microsoft Excel 2003 or later is installed.";
@@ -542,189 +542,189 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     // Labels are filled in list order, one row of three labels per child, for at
                     // most twenty children; a twenty-first or later entry stays in the list but is
                     // not displayed.
-                    int i1 = 0;
+                    int iChild = 0;
 
                     // Each block returns as soon as the list runs out, so labels beyond the count
                     // keep whatever text they already had.
-                    if (lstChildPropertiesInfo.Count > i1)
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild1Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild1RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild1Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild1Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild1RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild1Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
+                    iChild++;
 
-                    if (lstChildPropertiesInfo.Count > i1)
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild2Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild2RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild2Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild2Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild2RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild2Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild3Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild3RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild3Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild3Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild3RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild3Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild4Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild4RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild4Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild4Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild4RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild4Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild5Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild5RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild5Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild5Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild5RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild5Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild6Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild6RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild6Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild6Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild6RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild6Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild7Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild7RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild7Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild7Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild7RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild7Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild8Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild8RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild8Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild8Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild8RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild8Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild9Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild9RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild9Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild9Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild9RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild9Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild10Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild10RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild10Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild10Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild10RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild10Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild11Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild11RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild11Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild11Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild11RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild11Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild12Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild12RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild12Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild12Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild12RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild12Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild13Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild13RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild13Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild13Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild13RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild13Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild14Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild14RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild14Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild14Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild14RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild14Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild15Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild15RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild15Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild15Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild15RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild15Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild16Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild16RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild16Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild16Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild16RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild16Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild17Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild17RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild17Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild17Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild17RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild17Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild18Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild18RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild18Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild18Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild18RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild18Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
-                    if (lstChildPropertiesInfo.Count > i1)
+                    iChild++;
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild19Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild19RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild19Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild19Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild19RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild19Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
                     else
                         return;
-                    i1++;
+                    iChild++;
                     // Last display slot; there is no early return after it because nothing
                     // follows.
-                    if (lstChildPropertiesInfo.Count > i1)
+                    if (lstChildPropertiesInfo.Count > iChild)
                     {
-                        labelChild20Address.Text = lstChildPropertiesInfo[i1].strAddress;
-                        labelChild20RSSI.Text = lstChildPropertiesInfo[i1].strRSSI;
-                        labelChild20Slot.Text = lstChildPropertiesInfo[i1].strSlot;
+                        labelChild20Address.Text = lstChildPropertiesInfo[iChild].strAddress;
+                        labelChild20RSSI.Text = lstChildPropertiesInfo[iChild].strRSSI;
+                        labelChild20Slot.Text = lstChildPropertiesInfo[iChild].strSlot;
                     }
 
                 }

@@ -463,10 +463,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         private List<EventEntities> GetSavedGatewayEvents()
         {
             List<EventEntities> colEvents = new List<EventEntities>();
-            IProjectMgr objIProjectMgr1 = WirelessPlugin.m_objIProjectMgr;
+            IProjectMgr objIProjectMgr = WirelessPlugin.m_objIProjectMgr;
             // Both the DiagnosticView and GatewayEvents entities must exist in the active project.
-            Entity objTempEntity = objIProjectMgr1.GetActiveProject().EntityCollection.GetEntity("DiagnosticView").EntityCollection.GetEntity("GatewayEvents");
-            objIProjectMgr1.LoadEntity(ref objTempEntity);
+            Entity objTempEntity = objIProjectMgr.GetActiveProject().EntityCollection.GetEntity("DiagnosticView").EntityCollection.GetEntity("GatewayEvents");
+            objIProjectMgr.LoadEntity(ref objTempEntity);
             EventEntities entEvent = null;
             foreach (Entity objEventsRoot in objTempEntity.EntityCollection)
             {
