@@ -305,16 +305,16 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 {
                     // FindLast picks the most recent tracker entry when the same serial number was
                     // recorded more than once.
-                    LockingTracker objLockUnLockCommonTracker_LockingTracker__ =
+                    LockingTracker lockingTracker =
             LockUnLockCommonTracker.Instance.lstLockingTracker.FindLast(lt => lt.strSerialNumber.Equals(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo));
-                    WirelessNode objNWWirelessNodeForLockUnlockTracker__ = WirelessPlugin.objScanForm.giveWirelessNode(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo);
+                    WirelessNode currentNode = WirelessPlugin.objScanForm.giveWirelessNode(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo);
 
                     // A lock entry counts only if it is the newest entry for this serial number,
                     // has a status other than NOT_SET, and is still within the tracker's interval
                     // for the scanned node. In that case the command is sent without asking
                     // AllowAccess. Otherwise the password check decides, and if it refuses,
                     // nothing is sent and no message is shown.
-                    if (objLockUnLockCommonTracker_LockingTracker__ != null && objLockUnLockCommonTracker_LockingTracker__.enumLockStatus != LockStatus.NOT_SET && LockUnLockCommonTracker.Instance.LockingTracker_WithinInterval(objLockUnLockCommonTracker_LockingTracker__, objNWWirelessNodeForLockUnlockTracker__))
+                    if (lockingTracker != null && lockingTracker.enumLockStatus != LockStatus.NOT_SET && LockUnLockCommonTracker.Instance.LockingTracker_WithinInterval(lockingTracker, currentNode))
                     {
                         WirelessPacket Packet = new WirelessPacket(WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator);
                         Packet.MessageType = MessageType.MAINTENANCE_MODE;

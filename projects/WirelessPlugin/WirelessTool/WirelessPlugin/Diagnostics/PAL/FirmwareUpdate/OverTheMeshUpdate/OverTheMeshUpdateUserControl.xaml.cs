@@ -1620,8 +1620,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
                         this.Cursor = System.Windows.Input.Cursors.Wait;
                         lstVwGatewaysInRangeSelectedItem = lstVwGatewaysInRange.SelectedItem;
 
-                        MeshDetails lstItems = lstVwGatewaysInRangeSelectedItem as MeshDetails;
-                        SelectedMeshMUAnalysis(lstItems);
+                        MeshDetails objMeshDetails = lstVwGatewaysInRangeSelectedItem as MeshDetails;
+                        SelectedMeshMUAnalysis(objMeshDetails);
                         this.Cursor = System.Windows.Input.Cursors.Arrow;
                     }
                 }
