@@ -1223,8 +1223,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             {
                 return null;
             }
-            WirelessPacket packTemp = new WirelessPacket() { NodeType = NodeType.FSIO_HANDHELD, SerialNo = wNode.SerialNo, Payload = new byte[] { 1 } };
-            return packTemp;
+            return new WirelessPacket() { NodeType = NodeType.FSIO_HANDHELD, SerialNo = wNode.SerialNo, Payload = new byte[] { 1 } };
         }
 
         /// <summary>The fonts of the full-screen statistics view, one step larger.</summary>

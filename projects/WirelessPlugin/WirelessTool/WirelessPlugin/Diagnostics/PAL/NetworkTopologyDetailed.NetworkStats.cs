@@ -46,7 +46,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 }
                     //Locking
                 #region
-                Common.LockingTracker currentTracker = Common.LockUnLockCommonTracker.Instance.lstLockingTracker.FindLast((lt) => lt.strSerialNumber.Equals( WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo)) as Common.LockingTracker;
+                Common.LockingTracker currentTracker = Common.LockUnLockCommonTracker.Instance.lstLockingTracker.FindLast((lt) => lt.strSerialNumber.Equals( WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo));
 
                 // The node is looked up again by serial number so the lock-interval check runs
                 // against the scan form's current copy.

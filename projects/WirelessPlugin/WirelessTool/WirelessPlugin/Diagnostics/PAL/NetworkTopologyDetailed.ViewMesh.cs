@@ -788,8 +788,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     yValue = yValue + base.Location.Y;
 
                     objLoadingStatusDisplayForm.StartPosition = System.Windows.Forms.FormStartPosition.Manual;
-                    System.Drawing.Point loc = new System.Drawing.Point(xValue, yValue);
-                    objLoadingStatusDisplayForm.Location = loc;
+                    objLoadingStatusDisplayForm.Location = new System.Drawing.Point(xValue, yValue);
                     objLoadingStatusDisplayForm.Show(this);
                 }
                 else
