@@ -92,7 +92,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 gridMeshAttributes.Rows.Add(iDATA_MESH + nStatData.lstGatewayChilds.Count + 2 + 3);
                 // This is the next free row of the mesh grid. Every label write post-increments
                 // it, so each label/value pair fills exactly one row.
-                int jsonRowCount = 0;
+                int iMeshRow = 0;
 
 
                 
@@ -101,113 +101,113 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                 // The value cell is written first and the label write advances the row. Keep that
                 // order, or the value lands on the following row.
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.rescueModeEntryCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.RESCUE_MODE_ENTRY_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.rescueModeEntryCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.RESCUE_MODE_ENTRY_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.eRMEntryCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.ERM_ENTRY_COUNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.eRMEntryCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.ERM_ENTRY_COUNT;
 
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.partialLinkRecoveryCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.PARTIAL_LINK_RECOVERY_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.partialLinkRecoveryCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.PARTIAL_LINK_RECOVERY_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.meshOptimizationCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.MESH_RESTRUCTURING_COUNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.meshOptimizationCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.MESH_RESTRUCTURING_COUNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.partialLinkRecoveryFailCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.PARTIAL_LINK_RECOVERY_FAIL_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.partialLinkRecoveryFailCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.PARTIAL_LINK_RECOVERY_FAIL_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.slotAllocationFailCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.SLOT_ALLOCATION_FAIL;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.slotAllocationFailCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.SLOT_ALLOCATION_FAIL;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.meshOptimizationFailCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.MESH_OPT_FAIL_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.meshOptimizationFailCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.MESH_OPT_FAIL_CNT;
 
                 // A reading equal to str255 is shown as strNA instead of the raw value. The same
                 // rule applies to the noise-floor and PHY threshold readings below.
                 if (nStatData.watchDogResetCount.Equals(str255))
                 {
                     
-                        gridMeshAttributes[1, jsonRowCount].Value = strNA;
+                        gridMeshAttributes[1, iMeshRow].Value = strNA;
                 }
                 else
-                    gridMeshAttributes[1, jsonRowCount].Value = nStatData.watchDogResetCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.WATCH_DOG_RESET_CNT;
+                    gridMeshAttributes[1, iMeshRow].Value = nStatData.watchDogResetCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.WATCH_DOG_RESET_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.commissioningModeCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.COMMISSIONING_MODE_COUNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.commissioningModeCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.COMMISSIONING_MODE_COUNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.walkieTalkieEntryCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.WALKIE_TALKIE_ENTRY_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.walkieTalkieEntryCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.WALKIE_TALKIE_ENTRY_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.walkieTalkieDetectionCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.WALKIE_TALKIE_DET_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.walkieTalkieDetectionCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.WALKIE_TALKIE_DET_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.panelCommands;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.PANEL_CMNDS;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.panelCommands;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.PANEL_CMNDS;
 
                 // This reading is compared against the literal "65535" rather than str255. The
                 // comparison is on strings, so only that exact text is replaced by strNA.
                 if (nStatData.falseRSSIDetected.Equals("65535"))
                 {
                     
-                        gridMeshAttributes[1, jsonRowCount].Value = strNA;
+                        gridMeshAttributes[1, iMeshRow].Value = strNA;
                 }
                 else
-                    gridMeshAttributes[1, jsonRowCount].Value = nStatData.falseRSSIDetected;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.FALSE_RSSI_DET;
+                    gridMeshAttributes[1, iMeshRow].Value = nStatData.falseRSSIDetected;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.FALSE_RSSI_DET;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.slotTimeExceeded;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.SLOT_TIME_EXCEED;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.slotTimeExceeded;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.SLOT_TIME_EXCEED;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.dMATransferFailCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.DMA_TRANS_FAIL;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.dMATransferFailCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.DMA_TRANS_FAIL;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.jammingCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.JAMMING_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.jammingCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.JAMMING_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.retryCount;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.RETRY_CNT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.retryCount;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.RETRY_CNT;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.dataPacketsRecieved;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.DATA_PACKETS_RECIEVED;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.dataPacketsRecieved;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.DATA_PACKETS_RECIEVED;
 
-                gridMeshAttributes[1, jsonRowCount].Value = nStatData.nextAvailableSlot;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.NEXT_AVAIL_SLOT;
+                gridMeshAttributes[1, iMeshRow].Value = nStatData.nextAvailableSlot;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.NEXT_AVAIL_SLOT;
 
                 if (nStatData.presentNoiseFloor.Equals(str255))
                 {
-                        gridMeshAttributes[1, jsonRowCount].Value = strNA;
+                        gridMeshAttributes[1, iMeshRow].Value = strNA;
                 }
                 else
-                   gridMeshAttributes[1, jsonRowCount].Value = nStatData.presentNoiseFloor;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.PRESENT_NOISE_FLOOR;
+                   gridMeshAttributes[1, iMeshRow].Value = nStatData.presentNoiseFloor;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.PRESENT_NOISE_FLOOR;
 
                 if (nStatData.minNoiseFloor.Equals(str255))
                 {
-                        gridMeshAttributes[1, jsonRowCount].Value = strNA;
+                        gridMeshAttributes[1, iMeshRow].Value = strNA;
                 }
                 else
-                   gridMeshAttributes[1, jsonRowCount].Value = nStatData.minNoiseFloor;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.MIN_NOISE_FLOOR;
+                   gridMeshAttributes[1, iMeshRow].Value = nStatData.minNoiseFloor;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.MIN_NOISE_FLOOR;
 
                 if (nStatData.maxNoiseFloor.Equals(str255))
                 {
-                        gridMeshAttributes[1, jsonRowCount].Value = strNA;
+                        gridMeshAttributes[1, iMeshRow].Value = strNA;
                 }
                 else
-                   gridMeshAttributes[1, jsonRowCount].Value = nStatData.maxNoiseFloor;
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.MX_NOISE_FLOOR;
+                   gridMeshAttributes[1, iMeshRow].Value = nStatData.maxNoiseFloor;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.MX_NOISE_FLOOR;
 
                 if (nStatData.pHY_THRESOLD.Equals(str255))
                 {
-                        gridMeshAttributes[1, jsonRowCount].Value = strNA;
+                        gridMeshAttributes[1, iMeshRow].Value = strNA;
                 }
                 else
                 {
-                    gridMeshAttributes[1, jsonRowCount].Value = nStatData.pHY_THRESOLD;
+                    gridMeshAttributes[1, iMeshRow].Value = nStatData.pHY_THRESOLD;
                 }
-                gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.PHY_THRESHOLD;
+                gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.PHY_THRESHOLD;
 
                 #region Cross Channel Form Mesh details Fileds
 
@@ -216,11 +216,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 // the reverse of the rows above.
                 if (WirelessPlugin.GetActiveRegionCode() == 2)
                 {
-                    gridMeshAttributes[0, jsonRowCount].Value = "Power Fail Recovery";
-                    gridMeshAttributes[1, jsonRowCount++].Value = nStatData.powerFailRecoveryCount;
+                    gridMeshAttributes[0, iMeshRow].Value = "Power Fail Recovery";
+                    gridMeshAttributes[1, iMeshRow++].Value = nStatData.powerFailRecoveryCount;
 
-                    gridMeshAttributes[0, jsonRowCount].Value = "Power Fail Detection";
-                    gridMeshAttributes[1, jsonRowCount++].Value = nStatData.powerFailDetectionCount;
+                    gridMeshAttributes[0, iMeshRow].Value = "Power Fail Detection";
+                    gridMeshAttributes[1, iMeshRow++].Value = nStatData.powerFailDetectionCount;
                 }
                 #endregion Cross Channel Form Mesh details Fileds
                 else
@@ -235,17 +235,17 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     if ((cWirelessNode != null ? new Version(cWirelessNode.strSoftwareVersion) : new Version(nStatData.sofwareVersion)).CompareTo(new Version("3.0")) >= 0)
                     {
 
-                        gridMeshAttributes[0, jsonRowCount].Value = "Power Fail Recovery";
-                        gridMeshAttributes[1, jsonRowCount++].Value = nStatData.powerFailRecoveryCount;
+                        gridMeshAttributes[0, iMeshRow].Value = "Power Fail Recovery";
+                        gridMeshAttributes[1, iMeshRow++].Value = nStatData.powerFailRecoveryCount;
 
-                        gridMeshAttributes[0, jsonRowCount].Value = "RF Version";
-                        gridMeshAttributes[1, jsonRowCount++].Value = nStatData.sofwareVersion;
+                        gridMeshAttributes[0, iMeshRow].Value = "RF Version";
+                        gridMeshAttributes[1, iMeshRow++].Value = nStatData.sofwareVersion;
 
-                        gridMeshAttributes[0, jsonRowCount].Value = "SLC Version";
-                        gridMeshAttributes[1, jsonRowCount++].Value = nStatData.SLCVersion;
+                        gridMeshAttributes[0, iMeshRow].Value = "SLC Version";
+                        gridMeshAttributes[1, iMeshRow++].Value = nStatData.SLCVersion;
 
-                        gridMeshAttributes[0, jsonRowCount].Value = "Hardware Version";
-                        gridMeshAttributes[1, jsonRowCount++].Value = nStatData.HWVersion;
+                        gridMeshAttributes[0, iMeshRow].Value = "Hardware Version";
+                        gridMeshAttributes[1, iMeshRow++].Value = nStatData.HWVersion;
                     }
                 }
                 #region Gateway Childs
@@ -254,8 +254,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 // first gateway child.
                 for (int gw = 0; gw < nStatData.lstGatewayChilds.Count; gw++)
                 {
-                    gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstGatewayChilds[gw];
-                    gridMeshAttributes[0, jsonRowCount++].Value = ControlStrings.GATEWAY_CHILD + " " + (gw + 1);
+                    gridMeshAttributes[1, iMeshRow].Value = nStatData.lstGatewayChilds[gw];
+                    gridMeshAttributes[0, iMeshRow++].Value = ControlStrings.GATEWAY_CHILD + " " + (gw + 1);
                 }
                 #endregion
 
@@ -271,35 +271,35 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         gridMeshAttributes.Rows.Add(1);
                         // Entry 0 is shown as the gateway itself: time, network ID, sync status
                         // and the fault flags.
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].MGWstatsDateTime;
-                        gridMeshAttributes[0, jsonRowCount++].Value = strMultipleGWTime;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].MGWstatsDateTime;
+                        gridMeshAttributes[0, iMeshRow++].Value = strMultipleGWTime;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].masterNetworkID;
-                        gridMeshAttributes[0, jsonRowCount++].Value = "Network ID Gateway 1";
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].masterNetworkID;
+                        gridMeshAttributes[0, iMeshRow++].Value = "Network ID Gateway 1";
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].synchronizationStatus;
-                        gridMeshAttributes[0, jsonRowCount++].Value = strSyncStatus;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].synchronizationStatus;
+                        gridMeshAttributes[0, iMeshRow++].Value = strSyncStatus;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].circularHopFault.ToString();
-                        gridMeshAttributes[0, jsonRowCount++].Value = strCircularHopFault;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].circularHopFault.ToString();
+                        gridMeshAttributes[0, iMeshRow++].Value = strCircularHopFault;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].linear_Hop_GREATER_255.ToString();
-                        gridMeshAttributes[0, jsonRowCount++].Value = strLinearHop_255;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].linear_Hop_GREATER_255.ToString();
+                        gridMeshAttributes[0, iMeshRow++].Value = strLinearHop_255;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].neighbor_3.ToString();
-                        gridMeshAttributes[0, jsonRowCount++].Value = strNeighbors_3;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].neighbor_3.ToString();
+                        gridMeshAttributes[0, iMeshRow++].Value = strNeighbors_3;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].parentMismatch.ToString();
-                        gridMeshAttributes[0, jsonRowCount++].Value = strParentMismatch;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].parentMismatch.ToString();
+                        gridMeshAttributes[0, iMeshRow++].Value = strParentMismatch;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].patternClash.ToString();
-                        gridMeshAttributes[0, jsonRowCount++].Value = strPatternClash;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].patternClash.ToString();
+                        gridMeshAttributes[0, iMeshRow++].Value = strPatternClash;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].seedClash.ToString();
-                        gridMeshAttributes[0, jsonRowCount++].Value = strSeedClash;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].seedClash.ToString();
+                        gridMeshAttributes[0, iMeshRow++].Value = strSeedClash;
                         gridMeshAttributes.Rows.Add(1);
-                        gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[0].timeDiff_More_3s.ToString();
-                        gridMeshAttributes[0, jsonRowCount++].Value = strTimeDifference_3seconds;
+                        gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[0].timeDiff_More_3s.ToString();
+                        gridMeshAttributes[0, iMeshRow++].Value = strTimeDifference_3seconds;
 
                     }
 
@@ -311,14 +311,14 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         for (int count = 1; count < nStatData.lstMGWSTATS.Count; count++)
                         {
                             gridMeshAttributes.Rows.Add(1);
-                            gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[count].masterNetworkID.ToString();
-                            gridMeshAttributes[0, jsonRowCount++].Value = "Network ID Neighbors " + count.ToString();
+                            gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[count].masterNetworkID.ToString();
+                            gridMeshAttributes[0, iMeshRow++].Value = "Network ID Neighbors " + count.ToString();
                             gridMeshAttributes.Rows.Add(1);
-                            gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[count].localFault.ToString();
-                            gridMeshAttributes[0, jsonRowCount++].Value = "Local Fault Neighbors " + count.ToString();
+                            gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[count].localFault.ToString();
+                            gridMeshAttributes[0, iMeshRow++].Value = "Local Fault Neighbors " + count.ToString();
                             gridMeshAttributes.Rows.Add(1);
-                            gridMeshAttributes[1, jsonRowCount].Value = nStatData.lstMGWSTATS[count].globalFault.ToString();
-                            gridMeshAttributes[0, jsonRowCount++].Value = "Global Fault Neighbors " + count.ToString();
+                            gridMeshAttributes[1, iMeshRow].Value = nStatData.lstMGWSTATS[count].globalFault.ToString();
+                            gridMeshAttributes[0, iMeshRow++].Value = "Global Fault Neighbors " + count.ToString();
 
                         }
                     }
