@@ -336,11 +336,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         {
             try
             {
-                // Builds the "not ready yet" message from the gateway's device count. The variable
-                // holds iNumberOfDevices, not an SLC address. Wait per band: 0 devices = 1 minute,
-                // 1-10 = 2, 11-20 = 3, 21-30 = 4, 31-50 = 5. Example: 25 devices gives "4
-                // minutes.".
-                int iSlcAddress = 0;
+                // Builds the "not ready yet" message from the gateway's device count. Wait per
+                // band: 0 devices = 1 minute, 1-10 = 2, 11-20 = 3, 21-30 = 4, 31-50 = 5. Example:
+                // 25 devices gives "4 minutes.".
+                int iNumberOfDevices = 0;
                 string minutes_unit = string.Empty;
                 minutes_unit = "1 minute";
 
@@ -348,35 +347,35 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 // builds and uses the 0-device wording.
                 if (WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.gateOnlyAttributes != null)
                 {
-                    iSlcAddress = WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.gateOnlyAttributes.iNumberOfDevices;    
+                    iNumberOfDevices = WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.gateOnlyAttributes.iNumberOfDevices;    
                 }
                 else
                 {
-                    iSlcAddress = 0;    
+                    iNumberOfDevices = 0;    
                 }
                 // Counts above 50 or below 0 match no band and keep the initial "1 minute", which
                 // has no trailing period.
-                if(iSlcAddress > 0 && iSlcAddress < 11)
+                if(iNumberOfDevices > 0 && iNumberOfDevices < 11)
                 {
                     minutes_unit = "2 minutes.";
                 }
-                else if (iSlcAddress >= 11 && iSlcAddress < 21)
+                else if (iNumberOfDevices >= 11 && iNumberOfDevices < 21)
                 {
                     minutes_unit = "3 minutes.";
                 }
-                else if (iSlcAddress >= 21 && iSlcAddress < 31)
+                else if (iNumberOfDevices >= 21 && iNumberOfDevices < 31)
                 {
                     minutes_unit = "4 minutes.";
                 }
-                else if (iSlcAddress >= 31 && iSlcAddress < 41)
+                else if (iNumberOfDevices >= 31 && iNumberOfDevices < 41)
                 {
                     minutes_unit = "5 minutes.";
                 }
-                else if (iSlcAddress >= 41 && iSlcAddress < 51)
+                else if (iNumberOfDevices >= 41 && iNumberOfDevices < 51)
                 {
                     minutes_unit = "5 minutes.";
                 }
-                else if (iSlcAddress == 0)
+                else if (iNumberOfDevices == 0)
                 {
                     minutes_unit = "1 minute.";
                 }

@@ -465,28 +465,28 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
             List<EventEntities> colEvents = new List<EventEntities>();
             IProjectMgr objIProjectMgr = WirelessPlugin.m_objIProjectMgr;
             // Both the DiagnosticView and GatewayEvents entities must exist in the active project.
-            Entity objTempEntity = objIProjectMgr.GetActiveProject().EntityCollection.GetEntity("DiagnosticView").EntityCollection.GetEntity("GatewayEvents");
-            objIProjectMgr.LoadEntity(ref objTempEntity);
+            Entity objGatewayEventsEntity = objIProjectMgr.GetActiveProject().EntityCollection.GetEntity("DiagnosticView").EntityCollection.GetEntity("GatewayEvents");
+            objIProjectMgr.LoadEntity(ref objGatewayEventsEntity);
             EventEntities entEvent = null;
-            foreach (Entity objEventsRoot in objTempEntity.EntityCollection)
+            foreach (Entity objEventRow in objGatewayEventsEntity.EntityCollection)
             {
-                if (objEventsRoot.Name == "DiagEvent")
+                if (objEventRow.Name == "DiagEvent")
                 {
                     // A Description ending in "<" opens a new event. One ending in "<>" opens and
                     // closes it in the same row. Rows before any opening marker are ignored.
-                    if (objEventsRoot.GetPropertyValue("Description").EndsWith("<>") || objEventsRoot.GetPropertyValue("Description").EndsWith("<"))
+                    if (objEventRow.GetPropertyValue("Description").EndsWith("<>") || objEventRow.GetPropertyValue("Description").EndsWith("<"))
                     {
                         entEvent = new EventEntities();
-                        entEvent.EventName = objEventsRoot.GetPropertyValue("Event Code");
-                        entEvent.EventId = objEventsRoot.GetPropertyValue("EventNumber");
-                        entEvent.TimeStamp = Convert.ToDateTime(objEventsRoot.GetPropertyValue("DateTime"));
+                        entEvent.EventName = objEventRow.GetPropertyValue("Event Code");
+                        entEvent.EventId = objEventRow.GetPropertyValue("EventNumber");
+                        entEvent.TimeStamp = Convert.ToDateTime(objEventRow.GetPropertyValue("DateTime"));
                     }
                     // Each Description of the form "name:value" adds one field. A row without ':'
                     // adds no field.
-                    if (entEvent != null && objEventsRoot.GetPropertyValue("Description").Contains(":"))
+                    if (entEvent != null && objEventRow.GetPropertyValue("Description").Contains(":"))
                     {
                         string[] strDescArray = 
-                        objEventsRoot.GetPropertyValue("Description").Split(':');
+                        objEventRow.GetPropertyValue("Description").Split(':');
 
                         // Values that contain ':' are rejoined from every piece after the first.
                         // "Time:12:30:05>" gives the field "Time" with the value "12:30:05".
@@ -513,7 +513,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     }
                     // A trailing ">" completes the event and adds it. A final event that is never
                     // closed is dropped.
-                    if (entEvent != null && objEventsRoot.GetPropertyValue("Description").EndsWith(">"))
+                    if (entEvent != null && objEventRow.GetPropertyValue("Description").EndsWith(">"))
                     {
                         colEvents.Add(entEvent);
                         entEvent = null;
