@@ -565,7 +565,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         }
                         else if (DialogResult.OK == MessageBox.Show(PopupMessages____MOVED.HISTORY_TAKES_TIME_CONTINUE, ControlStrings.MESH_WIRELESS, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk))
                         {
-                            RetriveHistortoryEvents();
+                            RetrieveHistoryEvents();
 
                         }
                         else
@@ -602,7 +602,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         }
                         else if (DialogResult.OK == MessageBox.Show(PopupMessages____MOVED.HISTORY_TAKES_TIME_CONTINUE, ControlStrings.MESH_WIRELESS, MessageBoxButtons.OKCancel, MessageBoxIcon.Asterisk))
                         {
-                            RetriveHistortoryEvents();
+                            RetrieveHistoryEvents();
 
                         }
                         else

@@ -538,7 +538,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 return null;
             }
         }
-        public void RetriveHistortoryEvents()
+        public void RetrieveHistoryEvents()
         {
             try
             {
