@@ -275,8 +275,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     if (nStatData.lstDeviceStatisticsRSSI.Count > 0)
                     {
                         //We need to fill from the last column to the first in order, to preserve the rSSIText is in order
-                        int iFirstColumn = 1;
-                        int iSecColumn = 0;
+                        int iNeighborsColumn = 1;
+                        int iDeviceColumn = 0;
                         int iRow = 0;
                         bool bIsNeigborsDataPresent = false;
                         gridNeighbors.Rows.Clear();
@@ -289,10 +289,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                             String strDeviceType = getDevcieTypeForStats(deviceRSSI);
                             // The first column shows the prefix plus the device address. The same
                             // value is passed on as the source label in the neighbour text.
-                            gridNeighbors[iSecColumn, iRow].Value = strDeviceType + deviceRSSI.deviceSLCAddress;
+                            gridNeighbors[iDeviceColumn, iRow].Value = strDeviceType + deviceRSSI.deviceSLCAddress;
                             //to make it more human readable, we are setting grid style wrapmode to true
-                            gridNeighbors[iFirstColumn, iRow].Value = rSSIdisplayText(deviceRSSI, nStatData, (strDeviceType + deviceRSSI.deviceSLCAddress));
-                            gridNeighbors[iFirstColumn, iRow].Style.WrapMode = DataGridViewTriState.True;
+                            gridNeighbors[iNeighborsColumn, iRow].Value = rSSIdisplayText(deviceRSSI, nStatData, (strDeviceType + deviceRSSI.deviceSLCAddress));
+                            gridNeighbors[iNeighborsColumn, iRow].Style.WrapMode = DataGridViewTriState.True;
                             iRow++;
                         }
                         // Inside this branch the loop always runs at least once, so the export
@@ -384,10 +384,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     pkt.SerialNo = WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo;
                     // Blocks the UI thread for one second before the statistics request is made.
                     Thread.Sleep(1000);
-                    int iRetValue = -1;
+                    int iNumberOfMinutes = -1;
                     // Return codes: 0 means data arrived; -1 and -2 show strNoData; -10 shows a
                     // failure message; -20 shows nothing.
-                    int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 2, ref iRetValue);
+                    int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 2, ref iNumberOfMinutes);
                     if (iRetVal == 0)
                     {
                         iRetVal = -1;
@@ -461,8 +461,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     pkt.MessageType = MessageType.TakeStats;
                     pkt.SerialNo = WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo;
                     Thread.Sleep(1000);
-                    int iRetValue = -1;
-                    int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 2, ref iRetValue);
+                    int iNumberOfMinutes = -1;
+                    int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 2, ref iNumberOfMinutes);
                     if (iRetVal == 0)
                     {
                         iRetVal = -1;

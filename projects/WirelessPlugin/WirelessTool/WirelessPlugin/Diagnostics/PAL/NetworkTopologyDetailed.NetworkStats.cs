@@ -88,11 +88,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     pkt.MessageType = MessageType.NeighbourDiscoveryStatsRequest;
                     pkt.SerialNo = WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo;
 
-                    int iErrorCode = 0;
+                    int iNumberOfMinutes = 0;
                     // Return codes: 0 means data was received, -1 means error, -2 means statistics
                     // are not gathered yet, and -3 means the gateway is busy. The detail for -3
-                    // comes back in iErrorCode.
-                    int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 1, ref iErrorCode);
+                    // comes back in iNumberOfMinutes.
+                    int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 1, ref iNumberOfMinutes);
 
                     if (iRetVal == 0)
                     {
@@ -162,8 +162,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                     }
                     else if (iRetVal == -3)
                     {
-                        // An iErrorCode of -1 means no message is shown for a busy gateway.
-                        if (iErrorCode != -1)
+                        // An iNumberOfMinutes of -1 means no message is shown for a busy gateway.
+                        if (iNumberOfMinutes != -1)
                         {
                             // In this branch the busy message depends on the gateway's sync state,
                             // with a fixed wait for each state. Unknown states fall back to the
@@ -220,8 +220,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         pkt.MessageType = MessageType.NeighbourDiscoveryStatsRequest;
                         pkt.SerialNo = WirelessPlugin.objNetworkTopologyDetailed.objWirelessNodeSelectedOnCommunicator.SerialNo;
 
-                        int iErrorCode = 0;
-                        int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 1, ref iErrorCode);
+                        int iNumberOfMinutes = 0;
+                        int iRetVal = WirelessPlugin.objScanForm.RetrieveNetworkStatsticsBG(ref nStatData, pkt, 1, ref iNumberOfMinutes);
 
                         if (iRetVal == 0)
                         {
@@ -294,11 +294,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
 
                         else if (iRetVal == -3)
                         {
-                            // In this path the busy message builds the error code into the text
+                            // In this path the busy message builds the number of minutes into the text
                             // instead of using the sync state.
-                            if (iErrorCode != -1)
+                            if (iNumberOfMinutes != -1)
                             {
-                                MessageBox.Show(strStatsMessage_First + iErrorCode.ToString() + strStatsMessage_Second + iErrorCode.ToString() + strStatsMessage_Third, ControlStrings.MESH_WIRELESS, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                                MessageBox.Show(strStatsMessage_First + iNumberOfMinutes.ToString() + strStatsMessage_Second + iNumberOfMinutes.ToString() + strStatsMessage_Third, ControlStrings.MESH_WIRELESS, MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                             }
                         }
                     }
