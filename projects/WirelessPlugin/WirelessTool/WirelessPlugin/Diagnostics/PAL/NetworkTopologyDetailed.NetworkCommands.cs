@@ -153,11 +153,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 // even after an exception.
                 this.mHandler.switchScanEvent(false);
                 List<WirelessPacket> packetList = new List<WirelessPacket>();
-                DiagnosticParsing eDiagnosticParsing = DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE;
                 // The arguments 700, 80 and 3 are passed as they stand to SendPacket. The reply
                 // list is replaced by the out parameter, so the list created above only serves as
                 // a default.
-                EResult eResult = m_objCommMgrLocal.SendPacket(Packet, 700, 80, 3, out packetList, eDiagnosticParsing);
+                EResult eResult = m_objCommMgrLocal.SendPacket(Packet, 700, 80, 3, out packetList, DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE);
                 // The check on Count > 1 already covers Count > 0. The reply read is at index 1,
                 // and a zero first payload byte there means the gateway refused, so false is
                 // returned. An exception, including an empty payload, also yields false.
@@ -208,8 +207,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 this.Cursor = Cursors.WaitCursor;
                 this.mHandler.switchScanEvent(false);
                 List<WirelessPacket> packetList = new List<WirelessPacket>();
-                DiagnosticParsing eDiagnosticParsing = DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE;
-                EResult eResult = m_objCommMgrLocal.SendPacket(Packet, 700, 80, 3, out packetList, eDiagnosticParsing);
+                EResult eResult = m_objCommMgrLocal.SendPacket(Packet, 700, 80, 3, out packetList, DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE);
                 if (eResult == EResult.SUCCESS && packetList != null && packetList.Count > 0 && packetList.Count > 1)
                 {
                     if (packetList[1].Payload[0] == 0)
@@ -257,8 +255,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                 this.Cursor = Cursors.WaitCursor;
                 this.mHandler.switchScanEvent(false);
                 List<WirelessPacket> packetList = new List<WirelessPacket>();
-                DiagnosticParsing eDiagnosticParsing = DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE;
-                EResult eResult = m_objCommMgrLocal.SendPacket(Packet, 700, 80, 3, out packetList, eDiagnosticParsing);
+                EResult eResult = m_objCommMgrLocal.SendPacket(Packet, 700, 80, 3, out packetList, DiagnosticParsing.MAINTENANCE_ENABLE_AND_DISABLE);
                 if (eResult == EResult.SUCCESS && packetList != null && packetList.Count > 0 && packetList.Count > 1)
                 {
                     if (packetList[1].Payload[0] == 0)
@@ -553,8 +550,8 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
         {
             // A screen that is not the normal gateway-selection topology counts as reached from
             // mesh configuration, which includes the full-screen topology.
-            bool bFullScreen = WirelessPlugin.enumScreenNameAlpha3 == WirelessPlugin.ScreenNameAlpha3.CREATE_MESH_NETWORK_FULL_SCREEN_TOPOLOGY ? true : false;
-            bool bCameFromMeshConfigurationAndNotDirectlyFromThirdView = WirelessPlugin.enumScreenNameAlpha3 != WirelessPlugin.ScreenNameAlpha3.NETWORK_TOPOLOGY_ON_GATEWAY_SELECTION_NORMAL ? true : false;
+            bool bFullScreen = WirelessPlugin.enumScreenNameAlpha3 == WirelessPlugin.ScreenNameAlpha3.CREATE_MESH_NETWORK_FULL_SCREEN_TOPOLOGY;
+            bool bCameFromMeshConfigurationAndNotDirectlyFromThirdView = WirelessPlugin.enumScreenNameAlpha3 != WirelessPlugin.ScreenNameAlpha3.NETWORK_TOPOLOGY_ON_GATEWAY_SELECTION_NORMAL;
             bool bShowInitialText = !ToolGlobals.bConnectedToAtleastOneGateway;
              
             if (bSetVisibility)

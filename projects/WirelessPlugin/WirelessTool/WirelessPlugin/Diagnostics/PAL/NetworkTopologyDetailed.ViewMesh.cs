@@ -136,12 +136,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                             if (enumWLStatusTracker == WeakLinksEnableDisableStatusTracker_Status.UNAVAILABLE)
                                 WirelessPlugin.objAdvancedFunctions.ChangeWeakLinkTroubleStatus(bEnableWeakLinkTroubleInAdvancedPopup);
                             else //Weak Links Enabled in GUI or Weak Links Disabled in GUI. Ignore the value read from the radio.
-                                WirelessPlugin.objAdvancedFunctions.ChangeWeakLinkTroubleStatus(enumWLStatusTracker == WeakLinksEnableDisableStatusTracker_Status.ENABLED ? true : false);
+                                WirelessPlugin.objAdvancedFunctions.ChangeWeakLinkTroubleStatus(enumWLStatusTracker == WeakLinksEnableDisableStatusTracker_Status.ENABLED);
                             MeshtoMeshEnableDisableStatusTracker_Status enummeshtomeshStatusTracker = MeshtoMeshEnableDisableStatusTracker_GetStatus(objWirelessNodeSelectedOnCommunicator.SerialNo);
                             if (enummeshtomeshStatusTracker == MeshtoMeshEnableDisableStatusTracker_Status.UNAVAILABLE)
                                 WirelessPlugin.objAdvancedFunctions.ChangeMeshToMeshTroubleStatus(bEnableMeshToMeshTroubleInAdvancedPopup);
                             else
-                                WirelessPlugin.objAdvancedFunctions.ChangeMeshToMeshTroubleStatus(enummeshtomeshStatusTracker == MeshtoMeshEnableDisableStatusTracker_Status.ENABLED ? true : false);
+                                WirelessPlugin.objAdvancedFunctions.ChangeMeshToMeshTroubleStatus(enummeshtomeshStatusTracker == MeshtoMeshEnableDisableStatusTracker_Status.ENABLED);
                             // The gateway value used for the max gateway fallback is the
                             // mesh-to-mesh flag, bIsSyncTroubleReportingOn; no separate gateway
                             // attribute is read here.
@@ -149,7 +149,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                             if (enumMaxGWStatusTracker == MaxGatewayEnableDisableStatusTracker_Status.UNAVAILABLE)
                                 WirelessPlugin.objAdvancedFunctions.ChangeMaxGatewayTroubleStatus(bEnableMeshToMeshTroubleInAdvancedPopup);
                             else
-                                WirelessPlugin.objAdvancedFunctions.ChangeMaxGatewayTroubleStatus(enumMaxGWStatusTracker == MaxGatewayEnableDisableStatusTracker_Status.ENABLED ? true : false);
+                                WirelessPlugin.objAdvancedFunctions.ChangeMaxGatewayTroubleStatus(enumMaxGWStatusTracker == MaxGatewayEnableDisableStatusTracker_Status.ENABLED);
                         }
                     }
                     catch
@@ -258,17 +258,17 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                             if (enumWLStatusTracker == WeakLinksEnableDisableStatusTracker_Status.UNAVAILABLE)
                                 WirelessPlugin.objAdvancedFunctions.ChangeWeakLinkTroubleStatus(bEnableWeakLinkTroubleInAdvancedPopup);
                             else //Weak Links Enabled in GUI or Weak Links Disabled in GUI. Ignore the value read from the radio.
-                                WirelessPlugin.objAdvancedFunctions.ChangeWeakLinkTroubleStatus(enumWLStatusTracker == WeakLinksEnableDisableStatusTracker_Status.ENABLED ? true : false);
+                                WirelessPlugin.objAdvancedFunctions.ChangeWeakLinkTroubleStatus(enumWLStatusTracker == WeakLinksEnableDisableStatusTracker_Status.ENABLED);
                             MeshtoMeshEnableDisableStatusTracker_Status enummeshtomeshStatusTracker = MeshtoMeshEnableDisableStatusTracker_GetStatus(objWirelessNodeSelectedOnCommunicator.SerialNo);
                             if (enummeshtomeshStatusTracker == MeshtoMeshEnableDisableStatusTracker_Status.UNAVAILABLE)
                                 WirelessPlugin.objAdvancedFunctions.ChangeMeshToMeshTroubleStatus(bEnableMeshToMeshTroubleInAdvancedPopup);
                             else
-                                WirelessPlugin.objAdvancedFunctions.ChangeMeshToMeshTroubleStatus(enummeshtomeshStatusTracker == MeshtoMeshEnableDisableStatusTracker_Status.ENABLED ? true : false);
+                                WirelessPlugin.objAdvancedFunctions.ChangeMeshToMeshTroubleStatus(enummeshtomeshStatusTracker == MeshtoMeshEnableDisableStatusTracker_Status.ENABLED);
                             MaxGatewayEnableDisableStatusTracker_Status enumMaxGWStatusTracker = MaxGatewayEnableDisableStatusTracker_GetStatus(objWirelessNodeSelectedOnCommunicator.SerialNo);
                             if (enumMaxGWStatusTracker == MaxGatewayEnableDisableStatusTracker_Status.UNAVAILABLE)
                                 WirelessPlugin.objAdvancedFunctions.ChangeMaxGatewayTroubleStatus(bEnableMeshToMeshTroubleInAdvancedPopup);
                             else
-                                WirelessPlugin.objAdvancedFunctions.ChangeMaxGatewayTroubleStatus(enumMaxGWStatusTracker == MaxGatewayEnableDisableStatusTracker_Status.ENABLED ? true : false);
+                                WirelessPlugin.objAdvancedFunctions.ChangeMaxGatewayTroubleStatus(enumMaxGWStatusTracker == MaxGatewayEnableDisableStatusTracker_Status.ENABLED);
                         }
                     }
                     catch

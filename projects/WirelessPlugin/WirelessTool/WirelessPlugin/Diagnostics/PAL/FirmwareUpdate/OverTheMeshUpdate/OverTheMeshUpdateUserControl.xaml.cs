@@ -2621,9 +2621,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
                         if (WirelessPlugin.objScanForm.lstGUINodesGateways.Where(x => x.SerialNo == radBtn.Tag.ToString()).FirstOrDefault() != null)
                         {
                             int index = WirelessPlugin.objScanForm.lstGUINodesGateways.IndexOf(WirelessPlugin.objScanForm.lstGUINodesGateways.Where(x => x.SerialNo == radBtn.Tag.ToString()).FirstOrDefault());
-                            WirelessPlugin.objScanForm.lstGUINodesGateways[index].isDeviceSelected = (radBtn.IsChecked == true) ? true : false;
+                            WirelessPlugin.objScanForm.lstGUINodesGateways[index].isDeviceSelected = (radBtn.IsChecked == true);
                         }
-                        MeshesInRange[iMeshIndex].SelectedGateway = (radBtn.IsChecked == true) ? true : false;
+                        MeshesInRange[iMeshIndex].SelectedGateway = (radBtn.IsChecked == true);
                         this.Cursor = Cursors.Wait;
                         lstVwGatewaysInRangeSelectedItem = MeshesInRange[iMeshIndex];
 
@@ -2654,13 +2654,13 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.O
                 if (WirelessPlugin.objScanForm.lstGUINodesGateways.Where(x => x.SerialNo == radBtn.Tag.ToString()).FirstOrDefault() != null)
                 {
                     int index = WirelessPlugin.objScanForm.lstGUINodesGateways.IndexOf(WirelessPlugin.objScanForm.lstGUINodesGateways.Where(x => x.SerialNo == radBtn.Tag.ToString()).FirstOrDefault());
-                    WirelessPlugin.objScanForm.lstGUINodesGateways[index].isDeviceSelected = (radBtn.IsChecked == true) ? true : false;
+                    WirelessPlugin.objScanForm.lstGUINodesGateways[index].isDeviceSelected = (radBtn.IsChecked == true);
                 }
 
                 if (MeshesInRange.Where(x => x.GatewaySerialNo == radBtn.Tag.ToString()).FirstOrDefault() != null)
                 {
                     int iMeshIndex = MeshesInRange.IndexOf(MeshesInRange.Where(x => x.GatewaySerialNo == radBtn.Tag.ToString()).FirstOrDefault());
-                    MeshesInRange[iMeshIndex].SelectedGateway = (radBtn.IsChecked == true) ? true : false;
+                    MeshesInRange[iMeshIndex].SelectedGateway = (radBtn.IsChecked == true);
                 }
             }
         }
