@@ -8,7 +8,7 @@ namespace ToolFramework
     /// <summary>
     /// The plug-in's rules. Property values and attributes of entity types, and which types may
     /// be children of which, come from the entity definitions (EDL). Editor, search and search
-    /// filter rules come from the rule files (RDL, RuleMgr.3.cs); enumeration, connection and
+    /// filter rules come from the rule files (RDL, RuleMgr.RuleFiles.cs); enumeration, connection and
     /// naming rules are not read: those lists stay empty.
     /// </summary>
     public partial class RuleMgr : IRuleMgr
