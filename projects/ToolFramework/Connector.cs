@@ -508,12 +508,12 @@ namespace ToolFramework
 
                     if (bMouseHoverflag)
                     {
-                        objPen = new Pen(Color.FromName((string)Constants.ConstConnectorPenColor),
+                        objPen = new Pen(Color.FromName(Constants.ConstConnectorPenColor),
                                                             3);
                     }
                     else
                     {
-                        objPen = new Pen(Color.FromName((string)Constants.ConstConnectorPenColor),
+                        objPen = new Pen(Color.FromName(Constants.ConstConnectorPenColor),
                                                             1);
                     }
                     // The hover flag is cleared after choosing the pen, so a later paint draws

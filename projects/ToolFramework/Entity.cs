@@ -762,7 +762,7 @@ namespace ToolFramework
                 memStream.Write(arrBytes, 0, arrBytes.Length);
                 memStream.Seek(0, SeekOrigin.Begin);
 
-                object obj = (object)binForm.Deserialize(memStream);
+                object obj = binForm.Deserialize(memStream);
 
                 return obj;
             }
@@ -1456,7 +1456,7 @@ namespace ToolFramework
             {
                 try
                 {
-                    m_strResult = m_strValue.Split(new char[] { (char)'.' })[0];
+                    m_strResult = m_strValue.Split(new char[] { '.' })[0];
                 }
                 catch (System.Exception)
                 {
@@ -1492,7 +1492,7 @@ namespace ToolFramework
             {
                 try
                 {
-                    m_strResult = m_strValue.Split(new char[] { (char)'.' })[0];
+                    m_strResult = m_strValue.Split(new char[] { '.' })[0];
                 }
                 catch (System.Exception)
                 {

@@ -689,7 +689,7 @@ namespace ToolFramework
             {
                 return null;
             }
-            return (string)m_objEntityCodeResxKeyMap[strEntityTypeCode];
+            return m_objEntityCodeResxKeyMap[strEntityTypeCode];
         }
 
         /// <summary>

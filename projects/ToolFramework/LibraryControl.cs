@@ -284,7 +284,7 @@ namespace ToolFramework
 
             // Create a label for "|"
             Label objLinkSeparator = new Label();
-            objLinkSeparator.Text = ((char)('|')).ToString();
+            objLinkSeparator.Text = '|'.ToString();
             objLinkSeparator.AutoSize = true;
             objLinkSeparator.Anchor = System.Windows.Forms.AnchorStyles.Right;
             objLinkSeparator.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;

@@ -224,7 +224,7 @@ namespace ToolFramework
                 }
 
                 if (objData.Parameter != null)
-                    objUndoRedoData.strIndex = ((System.Object)objData.Parameter).ToString();
+                    objUndoRedoData.strIndex = objData.Parameter.ToString();
 
                 objUndoRedoData.objEntitiesGuid = objData.EntitiesGuid;
                 objUndoRedoData.strOperation = objData.EventName;

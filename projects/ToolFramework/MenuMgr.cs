@@ -201,7 +201,7 @@ namespace ToolFramework
 							((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Enabled=false;
 						}
 						((CustomMenuItem)m_menuStrip.Items[i]).Visible = false;
-						((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i])).VisibleINUI = false;
+						((CustomMenuItem)m_menuStrip.Items[i]).VisibleINUI = false;
 						((CustomMenuItem)m_menuStrip.Items[i]).Enabled = false;
 					}
 				}
@@ -246,7 +246,7 @@ namespace ToolFramework
 						}
 					}					
 					((CustomMenuItem)m_menuStrip.Items[i]).Visible = true;
-					((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i])).VisibleINUI = true;
+					((CustomMenuItem)m_menuStrip.Items[i]).VisibleINUI = true;
 					((CustomMenuItem)m_menuStrip.Items[i]).Enabled = true;
 					// These commands stay disabled after showing everything until a document
 					// context enables them; the calls run once per top-level menu, and each pair

@@ -1134,7 +1134,7 @@ namespace ToolFramework
 				if( m_toolStripList[intCount] is CustomMenuItem )
 				{
 					desiredMenu = m_toolStripList[intCount] as CustomMenuItem;
-					if( strMenuName.Trim() == ((CustomMenuItem)desiredMenu).Text.Replace( Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim())
+					if( strMenuName.Trim() == desiredMenu.Text.Replace( Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim())
 					{
 						desiredMenu = m_toolStripList[intCount] as CustomMenuItem;
 						break;
@@ -1747,7 +1747,7 @@ namespace ToolFramework
 					ToolCodeDelegate InvokeDisable = new ToolCodeDelegate( DisableItem);
 					// The call is marshalled to the strip's owning thread with the same tool code,
 					// and its result replaces bReturn.
-					bReturn = (bool)(((System.Windows.Forms.ToolStrip)m_toolStripList[intCount]) as System.Windows.Forms.ToolStrip).Invoke(InvokeDisable,new object[]{iToolCode});
+					bReturn = (bool)((System.Windows.Forms.ToolStrip)m_toolStripList[intCount]).Invoke(InvokeDisable,new object[]{iToolCode});
 				}
 			}
 			return bReturn;
@@ -1874,7 +1874,7 @@ namespace ToolFramework
 				else
 				{
 					ToolCodeDelegate InvokeDisable = new ToolCodeDelegate(EnableItem );
-					bReturn = (bool)(((System.Windows.Forms.ToolStrip)m_toolStripList[intCount]) as System.Windows.Forms.ToolStrip).Invoke(InvokeDisable,new object[]{iToolCode});
+					bReturn = (bool)((System.Windows.Forms.ToolStrip)m_toolStripList[intCount]).Invoke(InvokeDisable,new object[]{iToolCode});
 				}
 
 			}

@@ -2969,8 +2969,8 @@ namespace ToolFramework
                         nMonth += (int)m_fXValInterval;
                         if (nMonth <= 31)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddDays((float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddDays((float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddDays(m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddDays(m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow7:
@@ -2978,8 +2978,8 @@ namespace ToolFramework
                         nMonth += (int)m_fXValInterval;
                         if (nMonth <= 23)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddHours((float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddHours((float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddHours(m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddHours(m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow8:
@@ -2987,8 +2987,8 @@ namespace ToolFramework
                         nMonth += (int)m_fXValInterval;
                         if (nMonth <= 59)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddMinutes((float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddMinutes((float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddMinutes(m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddMinutes(m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow9:
@@ -2996,13 +2996,13 @@ namespace ToolFramework
                         nMonth += (int)m_fXValInterval;
                         if (nMonth <= 59)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddSeconds((float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddSeconds((float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddSeconds(m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddSeconds(m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow10:
-                        m_objXAxisMinValue = dtMinVal.AddMilliseconds((float)m_fXValInterval);
-                        m_objXAxisMaxValue = dtMaxVal.AddMilliseconds((float)m_fXValInterval);
+                        m_objXAxisMinValue = dtMinVal.AddMilliseconds(m_fXValInterval);
+                        m_objXAxisMaxValue = dtMaxVal.AddMilliseconds(m_fXValInterval);
                         break;
                 }
             }
@@ -3051,8 +3051,8 @@ namespace ToolFramework
                         nMonth -= (int)m_fXValInterval;
                         if (nMonth >= 1)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddDays(-(float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddDays(-(float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddDays(-m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddDays(-m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow7:
@@ -3060,8 +3060,8 @@ namespace ToolFramework
                         nMonth -= (int)m_fXValInterval;
                         if (nMonth >= 0)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddHours(-(float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddHours(-(float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddHours(-m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddHours(-m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow8:
@@ -3069,8 +3069,8 @@ namespace ToolFramework
                         nMonth -= (int)m_fXValInterval;
                         if (nMonth >= 0)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddMinutes(-(float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddMinutes(-(float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddMinutes(-m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddMinutes(-m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow9:
@@ -3078,13 +3078,13 @@ namespace ToolFramework
                         nMonth -= (int)m_fXValInterval;
                         if (nMonth >= 0)
                         {
-                            m_objXAxisMinValue = dtMinVal.AddSeconds(-(float)m_fXValInterval);
-                            m_objXAxisMaxValue = dtMaxVal.AddSeconds(-(float)m_fXValInterval);
+                            m_objXAxisMinValue = dtMinVal.AddSeconds(-m_fXValInterval);
+                            m_objXAxisMaxValue = dtMaxVal.AddSeconds(-m_fXValInterval);
                         }
                         break;
                     case enmTrendCategory.Number_10Pow10:
-                        m_objXAxisMinValue = dtMinVal.AddMilliseconds(-(float)m_fXValInterval);
-                        m_objXAxisMaxValue = dtMaxVal.AddMilliseconds(-(float)m_fXValInterval);
+                        m_objXAxisMinValue = dtMinVal.AddMilliseconds(-m_fXValInterval);
+                        m_objXAxisMaxValue = dtMaxVal.AddMilliseconds(-m_fXValInterval);
                         break;
                 }
             }

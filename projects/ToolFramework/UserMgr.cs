@@ -713,7 +713,7 @@ namespace ToolFramework
                     // Convert.ToUInt16 throws for type codes below 0 or above 65535. The exception
                     // is caught below and the info is left partly filled.
                     objEnityInfo.iEntityTypeCode = Convert.ToUInt16(objEntity.EntityTypeCode);
-                    objEnityInfo.stEntityNameIdInfo.iEntityId = (System.UInt16)(Convert.ToUInt16(objEntity.EntityTypeCode));
+                    objEnityInfo.stEntityNameIdInfo.iEntityId = Convert.ToUInt16(objEntity.EntityTypeCode);
                     objEnityInfo.stEntityNameIdInfo.bstrEntityName = objEntity.EntityType;
 
                     arrLstEvents = GetAccesibleEventsCollection(objEntity);
@@ -934,7 +934,7 @@ namespace ToolFramework
                                 // value of another type throws on the cast, and the exception is
                                 // reported.
                                 arrViewInfo[iCount].iViewTypeCode = Convert.ToUInt16(iIndex);
-                                arrViewInfo[iCount].stViewNameIdInfo.iEntityId = (System.UInt16)(Convert.ToUInt16(iIndex));
+                                arrViewInfo[iCount].stViewNameIdInfo.iEntityId = Convert.ToUInt16(iIndex);
                                 arrViewInfo[iCount].stViewNameIdInfo.bstrEntityName = strName;
                                 arrViewInfo[iCount].bVisible = Convert.ToByte(true);
 
