@@ -42,8 +42,7 @@ namespace ToolFramework
 		/// </summary>
 		public Connection Clone()
 		{
-			Connection objConnection = new Connection();
-			return objConnection;
+			return new Connection();
 		} // end of method
 
 		public bool Initialize(IToolInfrastructure objIToolinfrastructure)
@@ -701,9 +700,7 @@ namespace ToolFramework
 
 		public override bool MouseHover(Point objPoint, Canvas objCnv)
 		{
-			bool bIsHit = false;
-
-			return bIsHit;
+			return false;
 		} // end of method
 
 		public override void Move(Point objPoint, Canvas objCnv)

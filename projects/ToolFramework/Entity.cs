@@ -729,9 +729,7 @@ namespace ToolFramework
         /// <returns></returns>
         private bool IsSerializable(object obj)
         {
-            bool isSerializable = obj.GetType().IsSerializable;
-            
-            return isSerializable;
+            return obj.GetType().IsSerializable;
         }
         /// <summary>
         /// Will convert the object given in to byte array
@@ -762,9 +760,7 @@ namespace ToolFramework
                 memStream.Write(arrBytes, 0, arrBytes.Length);
                 memStream.Seek(0, SeekOrigin.Begin);
 
-                object obj = binForm.Deserialize(memStream);
-
-                return obj;
+                return binForm.Deserialize(memStream);
             }
         }
 
@@ -1108,14 +1104,12 @@ namespace ToolFramework
 
         public System.Drawing.Bitmap GetBitmap()
         {
-            System.Drawing.Bitmap m_objBitmap = null;
-            return m_objBitmap;
+            return null;
         }
 
         public Boolean SetBitmap(System.Drawing.Bitmap objBitmap)
         {
-            Boolean m_blnIsSet = false;
-            return m_blnIsSet;
+            return false;
         }
 
         private void GetEntityByID(long lnID, ref Entity objEntity)

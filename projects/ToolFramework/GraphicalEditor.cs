@@ -1795,107 +1795,88 @@ namespace ToolFramework
 
 		public bool ShowEntity(string strEntityGUID)
 		{
-			bool bSuccessStatus=false;
-			
-			return bSuccessStatus;
+			return false;
 		}
 
 		public bool HideEntity(string strEntityGUID)
 		{
-			bool bSuccessStatus=false;
-			return bSuccessStatus;
+			return false;
 		}
 
 		public bool ShowProperty(string strPropertyName)
 		{
-			bool bSuccessStatus=false;
-			
-			return bSuccessStatus;
+			return false;
 		}
 
 		public bool HideProperty(string strPropertyName)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool BlinkEntity(string strEntityGUID,Color strBlinkColor,Color strFontColor)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool BlinkEntity(string strEntityGUID, Color strColor,enmBlinkType objenmBlinkType)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool BlinkProperty(string strEntityGUID,string strPropertyName,Color strBlinkColor,Color strFontColor)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool BlinkProperty(string strEntityGUID,string strPropertyName, Color strColor,enmBlinkType objenmBlinkType)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool BlinkProperty(string strEntityGUID, string strPropertyName, string strBlinkImage)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 		
 		public bool StopBlinkEntity(string strEntityGUID)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool StopAllBlinking()
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool StopBlinkProperty(string strEntityGUID,string strPropertyName)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool SetEntityBackColor(string strEntityGUID, string strBackColor)
 		{
-			bool bSuccessStatus=false;			
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool SetEntityForeColor(string strEntityGUID, string strForeColor)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 
 		public bool SetEntityFontStyle(string strEntityGUID, string strFontName)
 		{
-			bool bSuccessStatus=false;				
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool SetPropertyBackColor(string strEntityGUID, string strPropertyName, string strBackColor)
 		{
-			bool bSuccessStatus=false;
-						return bSuccessStatus;
+			return false;
 		}
 
 		public bool SetPropertyForeColor(string strEntityGUID, string strPropertyName, string strForeColor)
 		{
-			bool bSuccessStatus=false;
-			return bSuccessStatus;
+			return false;
 		}
 		#endregion
 
@@ -1933,9 +1914,7 @@ namespace ToolFramework
 
 		public int GetEntityCount()
 		{
-			int iCount=Constants.INT_0;
-			
-			return iCount;
+			return Constants.INT_0;
 		}
 
 		void IView.Show()

@@ -1108,14 +1108,12 @@ namespace ToolFramework
 
         public bool SetEntityBackColor(string strEntityGUID, string strBackColor)
         {
-            bool bReturn = false;
-            return bReturn;
+            return false;
         }
 
         public bool SetEntityForeColor(string strEntityGUID, string strForeColor)
         {
-            bool bReturn = false;
-            return bReturn;
+            return false;
         }
 
         public Entity GetParentEntity()

@@ -3074,8 +3074,7 @@ namespace ToolFramework
 		/// </returns>
 		public bool CloseEditorWindows()
 		{
-            bool bRet = true;
-            return bRet;
+            return true;
 		}
 
 		/// <summary>

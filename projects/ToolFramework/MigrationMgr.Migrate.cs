@@ -714,9 +714,7 @@ namespace ToolFramework
         /// <returns></returns>
         public bool Initialize()
         {
-           bool bRetVal = true;
-
-           return bRetVal;
+           return true;
         }
 
         /// <summary>
@@ -725,9 +723,7 @@ namespace ToolFramework
         /// <returns></returns>
         public bool Uninitialize()
         {
-            bool bRetVal = true;
-
-            return bRetVal;
+            return true;
         }
         /// <summary>
 		/// To test the class

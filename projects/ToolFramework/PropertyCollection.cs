@@ -268,8 +268,7 @@ public PropertyCollection()
 
         public bool SetPropertyValue(string strName, object objValue)
         {
-            bool isSet = this.SetAttributeValue(strName, Constants.ATTRIBUTE_VALUE, objValue);
-            return isSet;
+            return this.SetAttributeValue(strName, Constants.ATTRIBUTE_VALUE, objValue);
         }
 
         /// <summary>
@@ -532,8 +531,7 @@ public PropertyCollection()
             {
                 return false;
             }
-            bool isSet = objProp.TFAttrCollection.SetAttributeValue(strAttrName, objValue);
-            return isSet;
+            return objProp.TFAttrCollection.SetAttributeValue(strAttrName, objValue);
         }
 
         /// <summary>

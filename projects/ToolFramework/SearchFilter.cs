@@ -156,8 +156,7 @@ namespace ToolFramework
         /// <returns>Call Status</returns>
         public bool Uninitialize()
         {
-            bool blnSuccess = false;
-            return blnSuccess;
+            return false;
         }
 
         #endregion

@@ -119,8 +119,7 @@ namespace ToolFramework
             // 10,10,41,21.
             fX = Rect.X; fY = Rect.Y; fWidth = Rect.Width + 1; fHeight = Rect.Height + 1;
 
-            RectangleF PrimaryRect = new RectangleF(fX, fY, fWidth, fHeight);
-            return PrimaryRect;
+            return new RectangleF(fX, fY, fWidth, fHeight);
         }
         #endregion
 

@@ -182,14 +182,12 @@ namespace ToolFramework
 
         public bool SetAttributeValue(string strAttrName, string strValue)
         {
-            bool isDone = this.UpdateAttributeValue(strAttrName, strValue);
-            return isDone;
+            return this.UpdateAttributeValue(strAttrName, strValue);
         }
 
         public bool SetAttributeValue(string strAttrName, object objValue)
         {
-            bool isDone = this.UpdateAttributeValue(strAttrName, objValue);
-            return isDone;
+            return this.UpdateAttributeValue(strAttrName, objValue);
         }
 
         /// <summary>

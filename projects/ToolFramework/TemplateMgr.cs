@@ -214,8 +214,7 @@ namespace ToolFramework
 
 		public bool Uninitialize()
 		{
-			bool bStatus = false;
-			return bStatus;
+			return false;
 		}
 		/// <summary>
 		/// To execute test 

@@ -1947,14 +1947,12 @@ namespace ToolFramework
 		#region Toolbar - View Item
 		public bool ShowToolbarItems(string[] strItemNames)
 		{
-			bool		bReturn = true;
-			return bReturn;
+			return true;
 		}
 		
 		public bool HideToolbarItems(string[] strItemNames)
 		{
-			bool		bReturn = true;
-			return bReturn;
+			return true;
 		}
 		
 		public bool Hide()
@@ -2160,8 +2158,7 @@ namespace ToolFramework
         /// <returns></returns>
         public ArrayList GetToolbarItemsWithProperty(string strPropertyName, bool bState)
         {
-            ArrayList alstToolbarItems = new ArrayList();
-            return alstToolbarItems;
+            return new ArrayList();
         }
         #endregion
         #region Toolbar - Update ToolbarItem Check

@@ -80,8 +80,7 @@ namespace ToolFramework
                 byte[] imageBytes = ms.ToArray();
 
                 // Convert byte[] to Base64 String
-                string base64String = Convert.ToBase64String(imageBytes);
-                return base64String;
+                return Convert.ToBase64String(imageBytes);
             }
         }
 
@@ -95,9 +94,7 @@ namespace ToolFramework
             ms.Write(imageBytes, 0, imageBytes.Length);
             // The stream is left open because Image.FromStream needs it for as long as the image
             // is in use.
-            Image image = Image.FromStream(ms, true);
-            
-            return image;
+            return Image.FromStream(ms, true);
         }
 
         /// <summary>
@@ -105,8 +102,7 @@ namespace ToolFramework
         /// </summary>
         public string GetExecutablePath(string filepath)
         {
-            string execPath = Path.GetDirectoryName(filepath);
-            return execPath;
+            return Path.GetDirectoryName(filepath);
         }
     }
 }
