@@ -772,7 +772,7 @@ namespace ToolFramework
                 MenuItem item = new MenuItem(m_objRM.GetString("PROPERTIES"));
                 MenuDetails objMenuDetails = new MenuDetails();
                 objMenuDetails.MenuName = m_objRM.GetString("PROPERTIES");
-                objMenuDetails.MenuCode = 203;
+                objMenuDetails.MenuCode = Constants.MENU_CODE_PROPERTIES;
                 item.Tag = objMenuDetails;
                 item.Click += new EventHandler(ListViewControlClick);
                 menu.MenuItems.Add(item);
@@ -830,7 +830,7 @@ namespace ToolFramework
                     EntityEventArgs objEvent = new EntityEventArgs();
                     objEvent.EntityOnEvent = m_objSelectedEntity;
                     // 203 matches the MenuCode given to the Properties item in UpdateContextMenu.
-                    objEvent.EventCode = 203;
+                    objEvent.EventCode = Constants.MENU_CODE_PROPERTIES;
                     objEvent.EventName = "ShowProperties";
                     // The context is stored before raising so handlers can read it from the memory
                     // manager.

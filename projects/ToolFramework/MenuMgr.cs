@@ -168,7 +168,7 @@ namespace ToolFramework
 								{
 									// This is to change the name to Logon
 									((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text = Constants.MENU_SEPARATOR_KEY + m_objRM.GetString("LOGON");							
-									((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]).MenuCode = Convert.ToInt32(180);								
+									((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]).MenuCode = Constants.MENU_CODE_LOGON;								
 								}
 								// The text compared here was just rewritten to Logon when it was
 								// Logoff, so only the Exit item reaches this branch; it
@@ -225,7 +225,7 @@ namespace ToolFramework
 						{
 							// For the menu code to 178 so that these menu logon & logoff would work
 							((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j].Text = Constants.MENU_SEPARATOR_KEY + m_objRM.GetString("LOGOFF");							
-							((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]).MenuCode = Convert.ToInt32(178);			
+							((CustomMenuItem)((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j]).MenuCode = Constants.MENU_CODE_LOGOFF;			
 						}
 						if(((CustomMenuItem)m_menuStrip.Items[i]).DropDownItems[j] is CustomMenuItem)
 						{
