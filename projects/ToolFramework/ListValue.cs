@@ -87,9 +87,9 @@ namespace ToolFramework
                 {
                     // A cast failure for a non-ListValue argument is caught and reported as
                     // unequal.
-                    ListValue Temp = (ListValue)obj;
+                    ListValue objOther = (ListValue)obj;
 
-                    if(Temp.Name == this.Name && Temp.Value == this.Value)
+                    if(objOther.Name == this.Name && objOther.Value == this.Value)
                     {
                         boolResult = true;
                     }

@@ -23,12 +23,12 @@ namespace ToolFramework
 
 		public int CompareTo(object obj)
 		{
-			SimulationOrderTable temp;
+			SimulationOrderTable objOther;
 			// Throws when obj is not a SimulationOrderTable, including null.
-			temp=(SimulationOrderTable)obj;
-			if(ExecOrder>temp.ExecOrder)
+			objOther=(SimulationOrderTable)obj;
+			if(ExecOrder>objOther.ExecOrder)
 				return 1;
-			if(ExecOrder<temp.ExecOrder)
+			if(ExecOrder<objOther.ExecOrder)
 				return -1;
 			return 0;
 

@@ -1721,7 +1721,7 @@ namespace ToolFramework
         /// <returns>string</returns>
         private string GetMaxOfTrendItem(string[] arrYPointValues)
         {
-            float temp = float.MinValue;
+            float fMax = float.MinValue;
             string strMethodName = "GetMaxOfTrendItem";
             try
             {
@@ -1736,9 +1736,9 @@ namespace ToolFramework
                         {
                             break;
                         }
-                        if (temp < fVal)
+                        if (fMax < fVal)
                         {
-                            temp = fVal;
+                            fMax = fVal;
                         }
                     }
                 }
@@ -1751,7 +1751,7 @@ namespace ToolFramework
             // Empty or all-null input returns float.MinValue as text; an unparseable value returns
             // null after reporting. The text uses the current culture, which is the same culture
             // Convert.ToSingle reads it back with.
-            return temp.ToString();
+            return fMax.ToString();
         }
 
         /// <summary>

@@ -848,24 +848,24 @@ namespace ToolFramework
         {
             // Gathers menu items that the menu manager reports as tool functions. Each one starts
             // with the invoke right granted.
-            System.Collections.ArrayList arl = new System.Collections.ArrayList();
+            System.Collections.ArrayList arrToolFunctionalities = new System.Collections.ArrayList();
             string strMethodName = "FindToolFunctionalities";
             IMenuMgr objMenuMgr = m_objIMainFrame.GetIMenuMgr();
-            objMenuMgr.FindToolFunctionalities(ref arl);
+            objMenuMgr.FindToolFunctionalities(ref arrToolFunctionalities);
             // The array is sized to every returned item. Items that are not CustomMenuItem leave a
             // null slot.
-            User_Management_Screens.BRISARIAInfo[] arrTFInfo = new User_Management_Screens.BRISARIAInfo[arl.Count];
+            User_Management_Screens.BRISARIAInfo[] arrTFInfo = new User_Management_Screens.BRISARIAInfo[arrToolFunctionalities.Count];
             try
             {
-                for (int iCount = 0; iCount < arl.Count; iCount++)
+                for (int iCount = 0; iCount < arrToolFunctionalities.Count; iCount++)
                 {
-                    if (arl[iCount] is CustomMenuItem)
+                    if (arrToolFunctionalities[iCount] is CustomMenuItem)
                     {
                         User_Management_Screens.BRISARIAInfo objTFInfo = new User_Management_Screens.BRISARIAInfo();
                         // The menu separator key is stripped from the text, so the name stored for
                         // the privilege is the displayed label without it.
-                        objTFInfo.stTFNameIdInfo.bstrEntityName = (((CustomMenuItem)arl[iCount]).Text.Replace(Constants.MENU_SEPARATOR_KEY, ""));
-                        objTFInfo.iTFTypeCode = Convert.ToUInt16(((CustomMenuItem)arl[iCount]).MenuCode);
+                        objTFInfo.stTFNameIdInfo.bstrEntityName = (((CustomMenuItem)arrToolFunctionalities[iCount]).Text.Replace(Constants.MENU_SEPARATOR_KEY, ""));
+                        objTFInfo.iTFTypeCode = Convert.ToUInt16(((CustomMenuItem)arrToolFunctionalities[iCount]).MenuCode);
                         objTFInfo.bInvoke = Convert.ToByte(true);
                         arrTFInfo[iCount] = objTFInfo;
                     }
@@ -984,35 +984,35 @@ namespace ToolFramework
                             {
                                 if (objArrCustomDataList[iCount1] is User_Management_Screens.CEntityInfo)
                                 {
-                                    User_Management_Screens.CEntityInfo tmp = (User_Management_Screens.CEntityInfo)objArrCustomDataList[iCount1];
-                                    Entity objEntity = GetEntityFromEntityMgr(tmp.iEntityTypeCode);
+                                    User_Management_Screens.CEntityInfo objEntityInfo = (User_Management_Screens.CEntityInfo)objArrCustomDataList[iCount1];
+                                    Entity objEntity = GetEntityFromEntityMgr(objEntityInfo.iEntityTypeCode);
                                     if (objEntity != null)
                                     {
                                         // Write access clears read-only only when the user holds
                                         // more than one privilege. With a single privilege the
                                         // entity keeps the read-only state it was loaded with.
-                                        if (tmp.bRead && tmp.bWrite)
+                                        if (objEntityInfo.bRead && objEntityInfo.bWrite)
                                         {
                                             if (m_arrStrUserPrivileges.Count > 1)
                                             {
                                                 objEntity.ReadOnly = false;
                                             }
                                         }
-                                        else if (!tmp.bRead && tmp.bWrite)
+                                        else if (!objEntityInfo.bRead && objEntityInfo.bWrite)
                                         {
                                             if (m_arrStrUserPrivileges.Count > 1)
                                             {
                                                 objEntity.ReadOnly = false;
                                             }
                                         }
-                                        else if (tmp.bRead && !tmp.bWrite)
+                                        else if (objEntityInfo.bRead && !objEntityInfo.bWrite)
                                         {
                                             // Without write access the entity becomes read-only.
                                             // Its editor features are then adjusted to match.
                                             objEntity.ReadOnly = true;
                                             UpdateEditorRuleForEntity(objEntity);
                                         }
-                                        else if (!tmp.bRead && !tmp.bWrite)
+                                        else if (!objEntityInfo.bRead && !objEntityInfo.bWrite)
                                         {
                                             objEntity.ReadOnly = true;
                                             UpdateEditorRuleForEntity(objEntity);
@@ -1022,16 +1022,16 @@ namespace ToolFramework
                                         //based one want is the value we need to pass to method the parameter is passed to method 
                                         if (m_arrStrUserPrivileges.Count > 1)
                                         {
-                                            SetPropertyAccess(ref objEntity, tmp, true);
+                                            SetPropertyAccess(ref objEntity, objEntityInfo, true);
                                         }
                                         else
                                         {
-                                            SetPropertyAccess(ref objEntity, tmp, false);
+                                            SetPropertyAccess(ref objEntity, objEntityInfo, false);
                                         }
                                         // Events are removed after property rights are set.
                                         // Removal takes the event out of the entity, so applying a
                                         // later privilege cannot restore it.
-                                        SetEventAccess(ref objEntity, tmp);
+                                        SetEventAccess(ref objEntity, objEntityInfo);
 
                                         //if all properties of that entity are readonly make the entire as readonly Entity checking any refrence is situations like Graphical editor need
                                         //this infomation to construct Entity Info Message
@@ -1046,16 +1046,16 @@ namespace ToolFramework
                                 {
                                     //if tool functionality is not supported to list in the list then no value for bInvoke then remove the custom menu item from the menu manager plugin
                                     //in the perticular plugin project file;
-                                    User_Management_Screens.BRISARIAInfo tmp = (User_Management_Screens.BRISARIAInfo)objArrCustomDataList[iCount1];
+                                    User_Management_Screens.BRISARIAInfo objTFInfo = (User_Management_Screens.BRISARIAInfo)objArrCustomDataList[iCount1];
                                     // Zero means the tool function is denied. Its menu item, and
                                     // any toolbar button with the same text, is hidden.
-                                    if (0 == tmp.bInvoke)
+                                    if (0 == objTFInfo.bInvoke)
                                     {
 
                                         IMenuMgr objIMenuMgr = m_objIMainFrame.GetIMenuMgr();
                                         IToolbarMgr objIToolbarMgr = m_objIMainFrame.GetIToolbarMgr();
 
-                                        CustomMenuItem objCustomMenuItem = objIMenuMgr.FindMenuItemByCode((int)tmp.iTFTypeCode);
+                                        CustomMenuItem objCustomMenuItem = objIMenuMgr.FindMenuItemByCode((int)objTFInfo.iTFTypeCode);
                                         if (objCustomMenuItem != null)
                                         {
 
@@ -1362,7 +1362,7 @@ namespace ToolFramework
             // total number of plugin properties. An entity with no properties, or with none
             // counted, gives false.
             bool bRetValue = false;
-            int ival = 0;
+            int iReadOnlyCount = 0;
             string strMethodName = "IfAllPropertiesReadOnly";
             try
             {
@@ -1373,16 +1373,16 @@ namespace ToolFramework
                         if (objEntity.PluginPropertyCollection[iCount].GetAttributeValue("AccessControl") == "true" &&
                             objEntity.PluginPropertyCollection[iCount].GetAttributeValue("ReadOnly") == "true")
                         {
-                            ival += 1;
+                            iReadOnlyCount += 1;
                         }
                     }
                     // For example, 4 properties all access-controlled and read-only give true,
                     // while 3 of 4 give false.
-                    if (ival == objEntity.PluginPropertyCollection.Count)
+                    if (iReadOnlyCount == objEntity.PluginPropertyCollection.Count)
                     {
                         bRetValue = true;
                     }
-                    if (ival == 0)
+                    if (iReadOnlyCount == 0)
                     {
                         bRetValue = false;
                     }
