@@ -223,7 +223,7 @@ namespace ToolFramework
             m_objMigrationLog.WriteLog(enmLogType.INFORMATION, "Migration Process Started");
 
             bool migrationStatus = true;
-            string strNewFile = null;
+            string strBackupFile = null;
 
             //*********Taking Database File Backup Started*********
             try
@@ -256,11 +256,11 @@ namespace ToolFramework
                         }
                     }
 
-                    strNewFile = Path.Combine(Path.GetDirectoryName(strFilePath), fileName + datetime + Path.GetExtension(strFilePath));
+                    strBackupFile = Path.Combine(Path.GetDirectoryName(strFilePath), fileName + datetime + Path.GetExtension(strFilePath));
 
-                    // If the source file does not exist, no backup is made and strNewFile stays
+                    // If the source file does not exist, no backup is made and strBackupFile stays
                     // null. Both connection strings are then built from paths that may be missing.
-                    File.Copy(strFilePath, strNewFile, true);
+                    File.Copy(strFilePath, strBackupFile, true);
                 }
             }
             catch (Exception ex)
@@ -291,7 +291,7 @@ namespace ToolFramework
 
                     try
                     {
-                        string strOldDBConnectString, strNewDBConnectString;
+                        string strMigratedDBConnectString, strBackupDBConnectString;
 
                         string strCultureInfo;
 
@@ -308,14 +308,13 @@ namespace ToolFramework
                         if (m_objOldIDAM != null)
                         {
                             // The old data is read from the backup copy through
-                            // strNewDBConnectString. The original path is then recreated from the
-                            // template and reopened through strOldDBConnectString. The names are
-                            // the opposite of the roles.
-                            strNewDBConnectString = ConstructConnectString(strNewFile, enmProjectStorageType);
-                            strOldDBConnectString = ConstructConnectString(strFilePath, enmProjectStorageType);
+                            // strBackupDBConnectString. The original path is then recreated from the
+                            // template and reopened through strMigratedDBConnectString.
+                            strBackupDBConnectString = ConstructConnectString(strBackupFile, enmProjectStorageType);
+                            strMigratedDBConnectString = ConstructConnectString(strFilePath, enmProjectStorageType);
 
                             //Open
-                            bReturn = m_objOldIDAM.OpenDBConnection(strNewDBConnectString);
+                            bReturn = m_objOldIDAM.OpenDBConnection(strBackupDBConnectString);
                             if (bReturn == true)
                             {
                                 try
@@ -392,7 +391,7 @@ namespace ToolFramework
 
                                     // Reopens the recreated file to read the current schema and to
                                     // receive the migrated rows.
-                                    bReturn = m_objNewIDAM.OpenDBConnection(strOldDBConnectString);
+                                    bReturn = m_objNewIDAM.OpenDBConnection(strMigratedDBConnectString);
                                     if (bReturn == true)
                                     {
                                         m_objCurrentBRISARIAVersion = m_objNewIDAM.GetBRISARIAVersionInfo();
@@ -431,7 +430,7 @@ namespace ToolFramework
                                     else
                                     {
                                         //Error while Opening New DB
-                                        m_objMigrationLog.WriteLog(enmLogType.ERROR, "New DB Open failed Migrated File: " + strFilePath + ", Backup File: " + strNewFile);
+                                        m_objMigrationLog.WriteLog(enmLogType.ERROR, "New DB Open failed Migrated File: " + strFilePath + ", Backup File: " + strBackupFile);
 
                                         m_objIExceptionMgr.HandleInfo(m_strFileName, strFunctionName, m_objRM.GetString("MIGRATION_ERROR"), enmExceptionType.Warning, m_objRM.GetString("CHECK_MIGRATION_LOG") + " @ " + m_objMigrationLog.LogFilePath);
 
@@ -519,17 +518,17 @@ namespace ToolFramework
 
             if (migrationStatus)
             {
-                m_objMigrationLog.WriteLog(enmLogType.INFORMATION, "Migration Process Completed. Migrated File: " + strFilePath + ", Backup File: " + strNewFile);
+                m_objMigrationLog.WriteLog(enmLogType.INFORMATION, "Migration Process Completed. Migrated File: " + strFilePath + ", Backup File: " + strBackupFile);
 
-                m_objIExceptionMgr.HandleInfo(m_strFileName, strFunctionName, m_objRM.GetString("MIGRATE_COMPLETE") + " " + m_objRM.GetString("MIGRATE_FILE") + ":" + strFilePath + ", " + m_objRM.GetString("BACKUP_FILE") + ":" + strNewFile, enmExceptionType.Warning, m_objRM.GetString("CHECK_MIGRATION_LOG") + " @ " + m_objMigrationLog.LogFilePath);
+                m_objIExceptionMgr.HandleInfo(m_strFileName, strFunctionName, m_objRM.GetString("MIGRATE_COMPLETE") + " " + m_objRM.GetString("MIGRATE_FILE") + ":" + strFilePath + ", " + m_objRM.GetString("BACKUP_FILE") + ":" + strBackupFile, enmExceptionType.Warning, m_objRM.GetString("CHECK_MIGRATION_LOG") + " @ " + m_objMigrationLog.LogFilePath);
 
                 migrationStatusMessage = m_objRM.GetString("MIGRATE_COMPLETE");
             }
             else
             {
-                m_objMigrationLog.WriteLog(enmLogType.WARNING, "Migration Process Completed with Errors. Migrated File: " + strFilePath + ", Backup File: " + strNewFile);
+                m_objMigrationLog.WriteLog(enmLogType.WARNING, "Migration Process Completed with Errors. Migrated File: " + strFilePath + ", Backup File: " + strBackupFile);
 
-                m_objIExceptionMgr.HandleInfo(m_strFileName, strFunctionName, m_objRM.GetString("MIGRATE_COMPLETE_ERROR") + " " + m_objRM.GetString("MIGRATE_FILE") + ":" + strFilePath + ", " + m_objRM.GetString("BACKUP_FILE") + ":" + strNewFile, enmExceptionType.Warning, m_objRM.GetString("CHECK_MIGRATION_LOG") + " @ " + m_objMigrationLog.LogFilePath);
+                m_objIExceptionMgr.HandleInfo(m_strFileName, strFunctionName, m_objRM.GetString("MIGRATE_COMPLETE_ERROR") + " " + m_objRM.GetString("MIGRATE_FILE") + ":" + strFilePath + ", " + m_objRM.GetString("BACKUP_FILE") + ":" + strBackupFile, enmExceptionType.Warning, m_objRM.GetString("CHECK_MIGRATION_LOG") + " @ " + m_objMigrationLog.LogFilePath);
 
                 migrationStatusMessage = m_objRM.GetString("MIGRATE_COMPLETE_ERROR");
                 migrationResultStatus = MigrationStatus.MIGRATION_COMPLETE_WITH_ERRORS;
