@@ -274,8 +274,7 @@ namespace ToolFramework
                             break;
                         // This copies the passed text, not the current selection in the text box.
                         case enmOutputText.Copy: 
-                            object objData = strText;
-                            Clipboard.SetDataObject(objData, true);
+                            Clipboard.SetDataObject(strText, true);
                             blnRetVal = true;
                             break;
                         // This only repaints the text box; the text itself is unchanged.

@@ -135,8 +135,7 @@ namespace ToolFramework
                 {
                     m_objSearchFilter = (SearchFilterRules)objSearchFilterRules[0];
                 }
-                Entity objTreeEntity = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr().GetActiveProject();
-                m_objProjectEntity = objTreeEntity;
+                m_objProjectEntity = m_objIToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIProjectMgr().GetActiveProject();
                 blnSuccess = m_objSearchFilter != null;
             }
             

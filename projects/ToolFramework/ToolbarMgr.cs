@@ -582,8 +582,7 @@ namespace ToolFramework
 				{
 					// Icon paths for items are resolved against the application base directory,
 					// not the current directory. LoadDropDownItems uses the icon text as written.
-					String strTempImagePath = System.AppDomain.CurrentDomain.BaseDirectory + @"\" +xmlNode.SelectSingleNode(Constants.TOOLBAR_ICON).InnerText;
-					strImageName = strTempImagePath;
+					strImageName = System.AppDomain.CurrentDomain.BaseDirectory + @"\" +xmlNode.SelectSingleNode(Constants.TOOLBAR_ICON).InnerText;
 				}
 				if( xmlNode.SelectSingleNode(Constants.MENU_ITEM_EVENTMAP) != null)
 				{

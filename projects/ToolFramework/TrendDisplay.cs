@@ -3108,8 +3108,7 @@ namespace ToolFramework
 #pragma warning disable 618
                 IntPtr pIconCursor = btmpNewCursor.GetHicon();
 #pragma warning restore 618
-                Cursor cusNewCusror = new Cursor (pIconCursor);
-                this.Cursor = cusNewCusror;
+                this.Cursor = new Cursor (pIconCursor);
             }
             catch (Exception err)
             {
