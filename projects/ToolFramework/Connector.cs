@@ -90,7 +90,7 @@ namespace ToolFramework
             {
                 // If the attribute is missing or not numeric, the assert fires in debug builds and
                 // the result stays at the enum's zero value.
-                enmIOType eResult = (enmIOType)0;
+                enmIOType eResult = enmIOType.Undefined;
                 try
                 {
                     eResult = (enmIOType)short.Parse(Parent.m_objIRulesMgr.GetAttributeValue(Parent.Entity.EntityTypeCode, this.ConnectorName, Constants.ATTR_IOTYPE));

@@ -135,7 +135,7 @@ namespace ToolFramework
                 ((System.Windows.Forms.Control)m_objSpinControl).Name = "spinControl1";
                                 ((System.Windows.Forms.Control)m_objSpinControl).Size = new System.Drawing.Size(m_intLocScreenWth, 30);
                 m_objSpinControl.Speed = 50;
-                                m_objSpinControl.Style = (enmStyle)5;
+                                m_objSpinControl.Style = enmStyle.ChaserRight;
                                 ((System.Windows.Forms.Control)m_objSpinControl).TabIndex = 5;
 			}
 
