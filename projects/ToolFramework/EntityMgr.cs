@@ -470,10 +470,9 @@ namespace ToolFramework
                         if (xtr.NodeType == XmlNodeType.Element)
                         {
                             string s = xtr.Name;
-                            string s1 = s;
                             if (s != null)
                             {
-                                if (s1 == Constants.E_ELEMENT)
+                                if (s == Constants.E_ELEMENT)
                                 {
                                     // ParseEntity may replace objEntity with a clone of the
                                     // matching template.
@@ -1741,10 +1740,9 @@ namespace ToolFramework
                                     if (objXmlReader.NodeType == XmlNodeType.Element)
                                     {
                                         string s = objXmlReader.Name;
-                                        string s1 = s;
                                         if (s != null)
                                         {
-                                            if (s1 == Constants.E_ELEMENT)
+                                            if (s == Constants.E_ELEMENT)
                                             {
                                                 Entity objNewEntity = new Entity();
                                                 ParseEntity(objXmlReader, ref objNewEntity);
