@@ -52,7 +52,7 @@ namespace ToolFramework
 		private string m_strLicenseVersionName;
 		private string m_strLicenseVendorName;
 		private ExceptionInfo m_srtExceptioninfo;
-		private MDIInfo m_strMDIinfo;
+		private MDIInfo m_srtMDIinfo;
 		private string strAppStartPath = string.Empty;
 		private string m_strProjectFileExtension=string.Empty;
 		
@@ -151,7 +151,7 @@ namespace ToolFramework
 		/// </returns>
 		public MDIInfo GetMDIInfo()
 		{
-			return  m_strMDIinfo;
+			return  m_srtMDIinfo;
 		}
 
 		/// <summary>
@@ -2587,8 +2587,8 @@ namespace ToolFramework
 			{
 				// Both flags default to false, so a missing DocumentInterface section means the
 				// multi-document interface with no confirmation.
-				m_strMDIinfo.IsSDI = false;
-				m_strMDIinfo.IsConfirmationNeeded = false;
+				m_srtMDIinfo.IsSDI = false;
+				m_srtMDIinfo.IsConfirmationNeeded = false;
 				
 				XmlNode xmlNode = xmlPluginNode.SelectSingleNode("DocumentInterface");
 				if(xmlNode != null)
@@ -2599,7 +2599,7 @@ namespace ToolFramework
 						{
 							try
 							{
-								m_strMDIinfo.IsSDI = Convert.ToBoolean(xmlNode.Attributes["IsSDI"].Value);
+								m_srtMDIinfo.IsSDI = Convert.ToBoolean(xmlNode.Attributes["IsSDI"].Value);
 							}
 							catch(Exception)
 							{
@@ -2610,7 +2610,7 @@ namespace ToolFramework
 							try
 							{
 								
-								m_strMDIinfo.IsConfirmationNeeded = Convert.ToBoolean(xmlNode.Attributes["IsConfirmationNeeded"].Value);
+								m_srtMDIinfo.IsConfirmationNeeded = Convert.ToBoolean(xmlNode.Attributes["IsConfirmationNeeded"].Value);
 							}
 							catch(Exception)
 							{

@@ -1032,7 +1032,7 @@ namespace ToolFramework
             string _strMethodName = "DefaultMenuHandler";
             string strMenuName = Constants.EMPTY_STRING;
             bool _bSuccess = false;
-            EventMap strMenuEvent = new EventMap();
+            EventMap objMenuEvent = new EventMap();
             MenuDetails objMenuDetails = new MenuDetails();
             Image objImage = null;
 
@@ -1042,7 +1042,7 @@ namespace ToolFramework
                 {
                     strMenuName = sender.ToString();
                     nMenuCode = ((CustomMenuItem)sender).MenuCode;
-                    strMenuEvent = ((CustomMenuItem)sender).EventMap;
+                    objMenuEvent = ((CustomMenuItem)sender).EventMap;
                     objImage = ((CustomMenuItem)sender).Image;
                     _bSuccess = true;
                 }
@@ -1057,7 +1057,7 @@ namespace ToolFramework
                 {
                     strMenuName = ((MenuDetails)((MenuItem)sender).Tag).MenuName;
                     nMenuCode = ((MenuDetails)((MenuItem)sender).Tag).MenuCode;
-                    strMenuEvent = ((MenuDetails)((MenuItem)sender).Tag).MenuEventMap;
+                    objMenuEvent = ((MenuDetails)((MenuItem)sender).Tag).MenuEventMap;
                     objImage = ((MenuDetails)((MenuItem)sender).Tag).MenuImage;
                     _bSuccess = true;
                 }
@@ -1075,7 +1075,7 @@ namespace ToolFramework
                     MenuDetails objWpfMenuDetails = GetWpfMenuItemDetails(sender);
                     strMenuName = objWpfMenuDetails.MenuName;
                     nMenuCode = objWpfMenuDetails.MenuCode;
-                    strMenuEvent = objWpfMenuDetails.MenuEventMap;
+                    objMenuEvent = objWpfMenuDetails.MenuEventMap;
                     objImage = objWpfMenuDetails.MenuImage;
                     _bSuccess = true;
                 }
@@ -1090,7 +1090,7 @@ namespace ToolFramework
                 {
                     strMenuName = ((MenuDetails)((ToolStripMenuItem)sender).Tag).MenuName;
                     nMenuCode = ((MenuDetails)((ToolStripMenuItem)sender).Tag).MenuCode;
-                    strMenuEvent = ((MenuDetails)((ToolStripMenuItem)sender).Tag).MenuEventMap;
+                    objMenuEvent = ((MenuDetails)((ToolStripMenuItem)sender).Tag).MenuEventMap;
                     objImage = ((MenuDetails)((ToolStripMenuItem)sender).Tag).MenuImage;
                     _bSuccess = true;
                 }
@@ -1120,7 +1120,7 @@ namespace ToolFramework
                 strMenuName = strMenuName.Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
                 objMenuDetails.MenuName = strMenuName;
                 objMenuDetails.MenuCode = nMenuCode;
-                objMenuDetails.MenuEventMap = strMenuEvent;
+                objMenuDetails.MenuEventMap = objMenuEvent;
                 objMenuDetails.MenuImage = objImage;
 
                 DefaultHandler(sender, objMenuDetails);
@@ -1148,8 +1148,8 @@ namespace ToolFramework
             // an empty EventMap.
             int nToolCode = -1;
             string strMethodName = "DefaultToolHandler";
-            EventMap strToolEvent;
-            strToolEvent = new EventMap();
+            EventMap objToolEvent;
+            objToolEvent = new EventMap();
             MenuDetails objMenuDetails = new MenuDetails();
             Image objImage = null;
 
@@ -1164,7 +1164,7 @@ namespace ToolFramework
                 {
                     m_objIExceptionMgr.HandleInfo(m_strFileName, strMethodName, excp.Message, enmExceptionType.Critical, excp.StackTrace);
                 }
-                strToolEvent = ((CustomMenuItem)sender).EventMap;
+                objToolEvent = ((CustomMenuItem)sender).EventMap;
                 objImage = ((CustomMenuItem)sender).Image;
             }
             else if (sender is CustomToolbarItem)
@@ -1178,7 +1178,7 @@ namespace ToolFramework
                 {
                     m_objIExceptionMgr.HandleInfo(m_strFileName, strMethodName, excp.Message, enmExceptionType.Critical, excp.StackTrace);
                 }
-                strToolEvent = ((CustomToolbarItem)sender).EventMap;
+                objToolEvent = ((CustomToolbarItem)sender).EventMap;
                 objImage = ((CustomToolbarItem)sender).Image;
             }
             else if (sender is ToolStripSplitButton)
@@ -1200,7 +1200,7 @@ namespace ToolFramework
             strToolName = strToolName.Replace(Constants.MENU_SEPARATOR_KEY, Constants.EMPTY_STRING);
             objMenuDetails.MenuName = strToolName;
             objMenuDetails.MenuCode = nToolCode;
-            objMenuDetails.MenuEventMap = strToolEvent;
+            objMenuDetails.MenuEventMap = objToolEvent;
             objMenuDetails.MenuImage = objImage;
 
             DefaultHandler(sender, objMenuDetails);
@@ -3588,24 +3588,24 @@ namespace ToolFramework
             // file name without any dot is refused. For MSXML2 storage the extension must equal
             // the project manager's default, ignoring case. For OleDb or SqlClient storage the
             // handler returns without cancelling.
-            OpenFileDialog strOpenFileDlg = (OpenFileDialog)sender;
+            OpenFileDialog objOpenFileDlg = (OpenFileDialog)sender;
             string strFilePath = Constants.EMPTY_STRING;
 
-            if (strOpenFileDlg != null && strOpenFileDlg.FileName != null)
+            if (objOpenFileDlg != null && objOpenFileDlg.FileName != null)
             {
-                if (File.Exists(strOpenFileDlg.FileName))
+                if (File.Exists(objOpenFileDlg.FileName))
                 {
-                    strFilePath = strOpenFileDlg.FileName;
+                    strFilePath = objOpenFileDlg.FileName;
                     int nLastIndex = strFilePath.LastIndexOf('.');
                     
                     //Prepare a file name
                     int dLastIndex = strFilePath.LastIndexOf('\\');
-                    string strFileName = strOpenFileDlg.FileName.Substring((dLastIndex + 1), (strOpenFileDlg.FileName.Length - (dLastIndex + 1)));
+                    string strFileName = objOpenFileDlg.FileName.Substring((dLastIndex + 1), (objOpenFileDlg.FileName.Length - (dLastIndex + 1)));
                     
                     if (-1 != nLastIndex)
                     {
                         // Example: "C:\Data\Plant.XML" yields "XML".
-                        strFilePath = strOpenFileDlg.FileName.Substring((nLastIndex + 1), (strOpenFileDlg.FileName.Length - (nLastIndex + 1)));
+                        strFilePath = objOpenFileDlg.FileName.Substring((nLastIndex + 1), (objOpenFileDlg.FileName.Length - (nLastIndex + 1)));
 
                         if (strFilePath != null)
                         {
@@ -3725,10 +3725,10 @@ namespace ToolFramework
             string strProjName = null;
             string strFileName = null;
             string strFilePath = null;
-            SaveFileDialog strNewFileDlg = (SaveFileDialog)sender;
+            SaveFileDialog objNewFileDlg = (SaveFileDialog)sender;
             bool bIsValidFile = true;
 
-            if (!CheckAlphaNumeric(strNewFileDlg.FileName))
+            if (!CheckAlphaNumeric(objNewFileDlg.FileName))
             {
                 MessageBox.Show(m_objRM.GetString("FILENAME_FORMAT_NOTVALID"), m_objIToolInfrastructure.GetToolName(), MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 
@@ -3737,22 +3737,22 @@ namespace ToolFramework
                 return;
             }
 
-            if (strNewFileDlg != null && strNewFileDlg.FileName != null)
+            if (objNewFileDlg != null && objNewFileDlg.FileName != null)
             {
 
-                strProjName = strNewFileDlg.FileName.Trim();
+                strProjName = objNewFileDlg.FileName.Trim();
                 int nLastIndex = strProjName.LastIndexOf('.');
 
                 //Prepare a file name
                 int dLastIndex = strProjName.LastIndexOf(Path.DirectorySeparatorChar);
-                strFileName = strNewFileDlg.FileName.Substring((dLastIndex + 1), (strNewFileDlg.FileName.Length - (dLastIndex + 1)));
+                strFileName = objNewFileDlg.FileName.Substring((dLastIndex + 1), (objNewFileDlg.FileName.Length - (dLastIndex + 1)));
                 strProjName = strFileName.Substring(0, strFileName.LastIndexOf(".")).Trim();
 
                 // OverwritePrompt has already asked about replacing; a read-only target is still
                 // refused after that prompt.
-                if (File.Exists(strNewFileDlg.FileName))
+                if (File.Exists(objNewFileDlg.FileName))
                 {
-                    FileAttributes fa = File.GetAttributes(strNewFileDlg.FileName);
+                    FileAttributes fa = File.GetAttributes(objNewFileDlg.FileName);
 
                     if ((fa & FileAttributes.ReadOnly) !=0)
                     {
@@ -3771,7 +3771,7 @@ namespace ToolFramework
                     
                     if (-1 != nLastIndex)
                     {
-                        strFilePath = strNewFileDlg.FileName.Substring((nLastIndex + 1), (strNewFileDlg.FileName.Length - (nLastIndex + 1)));
+                        strFilePath = objNewFileDlg.FileName.Substring((nLastIndex + 1), (objNewFileDlg.FileName.Length - (nLastIndex + 1)));
                         
                         if (strFilePath != null && Constants.EMPTY_STRING != strFilePath)
                         {
