@@ -163,7 +163,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
         private USBDetection udtFormUSBDetection;
         private USBDisconnection objUSBDisconnection;
         private RetrieveForm importProgressForm;
-        public Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager udtLiveEvMaentnager;
+        public Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager udtLiveEventsManager;
         private Honeywell.WirelessTool.DiagnosticView.Business.NetworkStatisticsData nStasLocal;
         private Entity m_objRootEntity;
         private IProjectMgr m_objIProjectMgr;

@@ -397,7 +397,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                     return;
                 }
                 SetCommManagerProperties(WirelessPlugin.m_objICommManager);
-                udtLiveEvMaentnager = new LiveEventsManager(m_objCommMgrLocal);
+                udtLiveEventsManager = new LiveEventsManager(m_objCommMgrLocal);
               
                 //in case of firmware update after pressing ok or cancel button in scan form we get this event, at that time
                 //we are changing value of bIsUSBKeptInBootloader so resetting this value is required

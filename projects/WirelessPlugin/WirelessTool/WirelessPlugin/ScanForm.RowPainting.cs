@@ -92,7 +92,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                 EResult retVal = EResult.LIVE_EVENTS_STOP_FAILED;
 
                 if (SerialCommLayer.IsLiveEventsActive && !bIfUSBRemoved)
-                    retVal = udtLiveEvMaentnager.StopLiveEvents();
+                    retVal = udtLiveEventsManager.StopLiveEvents();
 
                 // The scan button is reset here even when stopping fails.
                 if (bStateRequestForScan == false && bUSBNotConnected == true)

@@ -148,20 +148,20 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             Honeywell.WirelessTool.WirelessComm.SerialCommLayer.IsLiveEventsActive = false;
                             break;
                         }
-                        if (udtLiveEvMaentnager == null)
+                        if (udtLiveEventsManager == null)
                         {
-                            udtLiveEvMaentnager = new Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager(m_objCommMgrLocal);
+                            udtLiveEventsManager = new Honeywell.WirelessTool.DiagnosticView.Business.LiveEventsManager(m_objCommMgrLocal);
                         }
                         m_objCommMgrLocal.IsAutoReceive = true;
-                        if (udtLiveEvMaentnager != null)
+                        if (udtLiveEventsManager != null)
                         {
                             lock (m_QueueLiveEvents)
                             {
                                 if (m_QueueLiveEvents.Count > 0)
                                 {
-                                    if (udtLiveEvMaentnager.m_lstWirelessPackets == null)
+                                    if (udtLiveEventsManager.m_lstWirelessPackets == null)
                                     {
-                                        udtLiveEvMaentnager.m_lstWirelessPackets = new System.Collections.Generic.List<Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket>();
+                                        udtLiveEventsManager.m_lstWirelessPackets = new System.Collections.Generic.List<Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket>();
                                     }
                                     object[] arrAvailablePackets = new object[1];
                                     if (m_QueueLiveEvents.Count > 1)
@@ -173,16 +173,16 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 
                                     for (int iCount = 0; iCount < arrAvailablePackets.Length; iCount++)
                                     {
-                                        udtLiveEvMaentnager.m_lstWirelessPackets.AddRange((System.Collections.Generic.List<Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket>)m_QueueLiveEvents.Dequeue());
+                                        udtLiveEventsManager.m_lstWirelessPackets.AddRange((System.Collections.Generic.List<Honeywell.WirelessTool.WirelessInterfaces.WirelessPacket>)m_QueueLiveEvents.Dequeue());
                                     }
                                 }
                             }
                         }
-                        if (udtLiveEvMaentnager.m_lstWirelessPackets != null && udtLiveEvMaentnager.m_lstWirelessPackets.Count > 0)
+                        if (udtLiveEventsManager.m_lstWirelessPackets != null && udtLiveEventsManager.m_lstWirelessPackets.Count > 0)
                         {
                             bIsInProcess = true;
                             ListoneTimeScannedList = new System.Collections.Generic.List<string>();
-                            int returnStatus = ParseScannedData(udtLiveEvMaentnager.m_lstWirelessPackets);
+                            int returnStatus = ParseScannedData(udtLiveEventsManager.m_lstWirelessPackets);
 
                             if (iNumberOfScans > 0)
                             {
@@ -202,9 +202,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                             iNumberOfScans++;
                             if (returnStatus == 0 && !bIsInProcess)
                             {
-                                if (udtLiveEvMaentnager.m_lstWirelessPackets != null)
+                                if (udtLiveEventsManager.m_lstWirelessPackets != null)
                                 {
-                                    udtLiveEvMaentnager.m_lstWirelessPackets.Clear();
+                                    udtLiveEventsManager.m_lstWirelessPackets.Clear();
                                 }
                             }
                         }
@@ -423,7 +423,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         bIsInLiveEventParsing = true;
                         if (isValidLiveEvent(wPackets[iCounter]))
                         {
-                            udtLiveEvMaentnager.ProcessLiveEvents(wPackets[iCounter]);
+                            udtLiveEventsManager.ProcessLiveEvents(wPackets[iCounter]);
                         }
                     }
                     lstNodes.Clear();

@@ -932,9 +932,9 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                     this.m_lstDeviceExtraProperties = WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.m_lstDeviceExtraProperties;
                 }
 
-                if (WirelessPlugin.WirelessPlugin.objScanForm.udtLiveEvMaentnager != null)
+                if (WirelessPlugin.WirelessPlugin.objScanForm.udtLiveEventsManager != null)
                 {
-                    WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.m_objLiveEventsManager = WirelessPlugin.WirelessPlugin.objScanForm.udtLiveEvMaentnager;
+                    WirelessPlugin.WirelessPlugin.objDiagnosticPlugin.m_objLiveEventsManager = WirelessPlugin.WirelessPlugin.objScanForm.udtLiveEventsManager;
                 }
 
                 // The list is new for each event. Every handler adds the rows it touched, and the
