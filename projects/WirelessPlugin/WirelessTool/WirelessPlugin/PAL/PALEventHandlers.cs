@@ -161,7 +161,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.PAL
 		/// No subscriber check either, so calling this with no handler attached throws
 		/// NullReferenceException.
 		/// </summary>
-		public void fillPacketDetaientlsForScanAndLiveEvents(WirelessPacket wpacket)
+		public void fillPacketDetailsForScanAndLiveEvents(WirelessPacket wpacket)
 		{
 			this.fillPacketDetails(wpacket);
 		}

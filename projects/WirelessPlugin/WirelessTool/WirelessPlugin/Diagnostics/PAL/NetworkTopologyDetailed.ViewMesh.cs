@@ -448,7 +448,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL
                         return false;
                     }
                     
-                    objPALEventHandlers.fillPacketDetaientlsForScanAndLiveEvents(fillWirelesspacket(objWirelessNode));
+                    objPALEventHandlers.fillPacketDetailsForScanAndLiveEvents(fillWirelesspacket(objWirelessNode));
 
                     Thread.Sleep(2000); // Wait for final message frame from gateway
 
