@@ -102,7 +102,7 @@ namespace Honeywell.WirelessTool.PreCommView
  		}
 
 
-		public static String GetCommaDelimitedString(String[] strarr)
+		public static String GetSemicolonDelimitedString(String[] strarr)
         {
 			String strreturn = String.Empty;
 			for (int i = 0; i < strarr.Length; i++)
@@ -123,7 +123,7 @@ namespace Honeywell.WirelessTool.PreCommView
 			{
 			// This runs outside the try, so an exception from joining the serial numbers reaches
 			// the caller instead of producing false.
-			String strNodesSerialNumbers = ToolGlobals.GetCommaDelimitedString(strarrNodesSerialNumbers);
+			String strNodesSerialNumbers = ToolGlobals.GetSemicolonDelimitedString(strarrNodesSerialNumbers);
 
 			try
 			{

@@ -382,7 +382,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// </summary>
         public static bool AddDownloadedNodesList(string strNetworkID, string[] strarrNodesSerialNumbers, ToolFramework.IProjectMgr m_objIProjectMgr, ToolFramework.Entity m_objPrjRootEntity, string projectID)
         {
-            string strNodesList = GetCommaDelimitedString(strarrNodesSerialNumbers);
+            string strNodesList = GetSemicolonDelimitedString(strarrNodesSerialNumbers);
             return AddDownloadedNodesList(strNetworkID, strNodesList, m_objIProjectMgr, m_objPrjRootEntity, projectID);
         }
         #endregion
@@ -392,7 +392,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
         /// Despite the name, the separator is ';'. Example: {"A","B"} gives "A;B", and an empty
         /// array gives an empty string.
         /// </summary>
-        public static string GetCommaDelimitedString(string[] strarr)
+        public static string GetSemicolonDelimitedString(string[] strarr)
         {
             string str = string.Empty;
             for (int i = 0; i < strarr.Length; i++)
