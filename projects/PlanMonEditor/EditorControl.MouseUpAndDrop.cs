@@ -19,7 +19,7 @@ namespace ToolFramework
 
 		#region Enumerations
 
-		// enmMode is declared once, in EditorControl.12.cs (the fuller copy); this older copy stays out of the build.
+		// enmMode is declared once, in EditorControl.TypesAndImages.cs (the fuller copy); this older copy stays out of the build.
 #if false
 		/// <summary>
 		/// Enumerates the different modes in which the editor control can operate.
