@@ -147,8 +147,8 @@ namespace ToolFramework
         private Stack<EntityEventArgs> NavigateEventContext = new Stack<EntityEventArgs>();
         private bool IsNavigateEventRaised;
 
-        private EventHandler<RotationModeEventArgs> b;
-        private EventHandler<LockModeChangedEventArgs> c;
+        private EventHandler<RotationModeEventArgs> m_objRotationModeChangedHandler;
+        private EventHandler<LockModeChangedEventArgs> m_objLockModeChangedHandler;
 
         #endregion
 

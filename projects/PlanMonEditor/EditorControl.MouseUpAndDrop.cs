@@ -289,17 +289,17 @@ namespace ToolFramework
 
 		private void RaiseRotationModeChangedEvent(RotationModeEventArgs args)
 		{
-			if (b != null)
+			if (m_objRotationModeChangedHandler != null)
 			{
-				b(this, args);
+				m_objRotationModeChangedHandler(this, args);
 			}
 		}
 
 		private void RaiseLockModeChangedEvent(LockModeChangedEventArgs args)
 		{
-			if (c != null)
+			if (m_objLockModeChangedHandler != null)
 			{
-				c(this, args);
+				m_objLockModeChangedHandler(this, args);
 			}
 		}
 
