@@ -217,24 +217,24 @@ namespace ToolFramework
         /// <returns>Current Mouse Pointer Coordinates.</returns>
         private Point GetCurrentMouseCoordinates()
         {
-            Point objCurrentMawsPointer = new Point(0, 0);
+            Point objCurrentMousePointer = new Point(0, 0);
             System.Drawing.Point objMouseCordinates;
             // The client point includes the scroll offset. AutoScrollPosition is zero or negative
             // while scrolled.
             objMouseCordinates = this.PointToClient(Cursor.Position);
 
-            Point objMawsPoint = new Point(objMouseCordinates.X, this.PointToClient(Cursor.Position).Y);
+            Point objMousePoint = new Point(objMouseCordinates.X, this.PointToClient(Cursor.Position).Y);
 
             //Calculate the current mouse pointer position for X,Y
 
-            Point objMousePosition = TransformPointForScale(new Point(objMawsPoint.X + this.AutoScrollPosition.X,
-                                                            objMawsPoint.Y + this.AutoScrollPosition.Y));
+            Point objMousePosition = TransformPointForScale(new Point(objMousePoint.X + this.AutoScrollPosition.X,
+                                                            objMousePoint.Y + this.AutoScrollPosition.Y));
 
             // This removes the scroll offset in plan units. For example, with scroll -200 and zoom
             // 2 the result becomes X plus 100.
-            objCurrentMawsPointer.X = objMousePosition.X - (int)(this.AutoScrollPosition.X / Fzoomlevel);
-            objCurrentMawsPointer.Y = objMousePosition.Y - (int)(this.AutoScrollPosition.Y / Fzoomlevel);
-            return objCurrentMawsPointer;
+            objCurrentMousePointer.X = objMousePosition.X - (int)(this.AutoScrollPosition.X / Fzoomlevel);
+            objCurrentMousePointer.Y = objMousePosition.Y - (int)(this.AutoScrollPosition.Y / Fzoomlevel);
+            return objCurrentMousePointer;
         }
 
         /// <summary>
