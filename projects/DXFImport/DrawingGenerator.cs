@@ -1876,7 +1876,6 @@ namespace DXFImport
 
             int iVertexCntr = 0;
             double linewidth;
-            double lwtemw = 0;
             string sLineType;
             int iRGB = 0;
             int iPlineRet = 0;
@@ -1892,7 +1891,6 @@ namespace DXFImport
 
             iPlineRet = curElement.Data.Polyline.iPolylineflg;
             linewidth = curElement.Data.Polyline.dGlobalWidth;
-            lwtemw = curElement.Data.Polyline.dGlobalWidth;
 
 
             sLineType = curElement.strLineTypeName;
@@ -2479,7 +2477,7 @@ namespace DXFImport
 
             ArrayList allstrObject = new ArrayList();
 
-            double x, y, dffh, dffw;
+            double x, y, dXFactor, dYFactor;
             string l;
 
             //storing current element in temporary element because in case no block parsing is done
@@ -2487,12 +2485,12 @@ namespace DXFImport
             Utilities.DXFElement Currentelement = curElement;
 
 
-            // The insert's X factor is stored in dffh and its Y factor in dffw. Both are then used
-            // as absolute values, so mirrored inserts are drawn unmirrored.
+            // The insert's X and Y factors are used as absolute values, so mirrored inserts are
+            // drawn unmirrored.
             fx = (float)curElement.Data.Insert.InputPoint.dxValue;
             fy = (float)curElement.Data.Insert.InputPoint.dyValue;
-            dffh = curElement.Data.Insert.dXSizeFactor;
-            dffw = curElement.Data.Insert.dYSizeFactor;
+            dXFactor = curElement.Data.Insert.dXSizeFactor;
+            dYFactor = curElement.Data.Insert.dYSizeFactor;
             str = curElement.Data.Insert.strBlockName;
             if (IsValidDrawingBlock(str) == false)
                 return iRetValue;
@@ -2528,8 +2526,8 @@ namespace DXFImport
 
             l = layername;
 
-            x = xScale * Math.Abs(dffh);
-            y = yScale * Math.Abs(dffw);
+            x = xScale * Math.Abs(dXFactor);
+            y = yScale * Math.Abs(dYFactor);
 
 
 
