@@ -90,7 +90,7 @@ namespace PlanningEditorDrawLib
             int horCounter = 0, verCounter = 0, lineCounter = 0;
             horizontalLines = new LineGeometry[rects.Count() * 4];
             verticalLines = new LineGeometry[rects.Count() * 4];
-            Point[] temp1 = new Point[rectLines.Count()];
+            Point[] edgeHits = new Point[rectLines.Count()];
             Point[] viPoints = new Point[rectLines.Count()];
             for (int i = 0; i < rects.Count(); i++)
             {
@@ -105,16 +105,16 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
                     // Only hits beyond the padded box on the cast side count as clipping
                     // obstacles. A hit must also fall within the obstacle edge's own Y span,
                     // because GetIntersection works with infinite lines.
-                    if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Left - offset, MidpointRounding.AwayFromZero))
+                    if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Left - offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
-                            if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                        if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                            if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         // A miss is recorded as X=0, so Max over viPoints falls back to the canvas
@@ -133,13 +133,13 @@ namespace PlanningEditorDrawLib
                 tempLines[++lineCounter] = new LineGeometry(new Point(drawingCanvas.Size.Width, Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero)), new Point(Math.Round(rects[i].Left + rects[i].Width / 2, MidpointRounding.AwayFromZero), Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero)));
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Right + offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Right + offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
-                            if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                        if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                            if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, 0);
@@ -165,14 +165,14 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
                     {
-                        if (Math.Round(temp1[j].X) < Math.Round(rects[i].Left - offset, MidpointRounding.AwayFromZero))
+                        if (Math.Round(edgeHits[j].X) < Math.Round(rects[i].Left - offset, MidpointRounding.AwayFromZero))
                         {
-                            if (Math.Round(temp1[j].Y) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
-                                if (Math.Round(temp1[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                            if (Math.Round(edgeHits[j].Y) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                                if (Math.Round(edgeHits[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
                                 {
-                                    viPoints[j] = temp1[j];
+                                    viPoints[j] = edgeHits[j];
                                     continue;
                                 }
                             viPoints[j] = new Point(0, 0);
@@ -190,13 +190,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Right + offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Right + offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
-                            if (Math.Round(temp1[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                        if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                            if (Math.Round(edgeHits[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, tempLines[lineCounter].StartPoint.Y);
@@ -220,13 +220,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Left - offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Left - offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].Y) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
-                            if (Math.Round(temp1[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                        if (Math.Round(edgeHits[j].Y) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                            if (Math.Round(edgeHits[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(0, 0);
@@ -250,13 +250,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].X) > Math.Round(rects[i].Right + offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].X) > Math.Round(rects[i].Right + offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].Y) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
-                            if (Math.Round(temp1[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                        if (Math.Round(edgeHits[j].Y) <= Math.Max(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
+                            if (Math.Round(edgeHits[j].Y) >= Math.Min(rectLines[j].StartPoint.Y, rectLines[j].EndPoint.Y))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, tempLines[lineCounter].StartPoint.Y);
@@ -280,13 +280,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
-                            if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                        if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                            if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, 0);
@@ -304,13 +304,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Bottom + offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Bottom + offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
-                            if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                        if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                            if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, tempLines[lineCounter].StartPoint.Y);
@@ -330,13 +330,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
-                            if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                        if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                            if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, 0);
@@ -354,13 +354,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Bottom + offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Bottom + offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
-                            if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                        if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                            if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, tempLines[lineCounter].StartPoint.Y);
@@ -384,13 +384,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) < Math.Round(rects[i].Top - offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
-                            if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                        if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                            if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, 0);
@@ -411,13 +411,13 @@ namespace PlanningEditorDrawLib
 
                 for (int j = 0; j < rectLines.Count(); j++)
                 {
-                    temp1[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
-                    if (Math.Round(temp1[j].Y, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Bottom + offset, MidpointRounding.AwayFromZero))
+                    edgeHits[j] = GetIntersection(tempLines[lineCounter], rectLines[j]);
+                    if (Math.Round(edgeHits[j].Y, MidpointRounding.AwayFromZero) > Math.Round(rects[i].Bottom + offset, MidpointRounding.AwayFromZero))
                     {
-                        if (Math.Round(temp1[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
-                            if (Math.Round(temp1[j].X) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                        if (Math.Round(edgeHits[j].X, MidpointRounding.AwayFromZero) <= Math.Max(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
+                            if (Math.Round(edgeHits[j].X) >= Math.Min(rectLines[j].StartPoint.X, rectLines[j].EndPoint.X))
                             {
-                                viPoints[j] = temp1[j];
+                                viPoints[j] = edgeHits[j];
                                 continue;
                             }
                         viPoints[j] = new Point(tempLines[lineCounter].StartPoint.X, tempLines[lineCounter].StartPoint.Y);
