@@ -40,13 +40,13 @@ namespace DXFImport
 							// and $EXTMIN and $EXTMAX fill the drawing dimension. The other header
 							// points are stored only in the node.
 							if(string.Compare(curHeaderNode.strVarName, "$LIMMIN") == 0)
-								m_totalDimension.dxMin = (double)dValue;
+								m_totalDimension.dxMin = dValue;
 							else if(string.Compare(curHeaderNode.strVarName, "$LIMMAX") == 0)
-								m_totalDimension.dxMax = (double)dValue;
+								m_totalDimension.dxMax = dValue;
 							else if(string.Compare(curHeaderNode.strVarName, "$EXTMIN") == 0)
-								m_drawingDimension.dxMin = (double)dValue;
+								m_drawingDimension.dxMin = dValue;
 							else if(string.Compare(curHeaderNode.strVarName, "$EXTMAX") == 0)
-								m_drawingDimension.dxMax = (double)dValue;
+								m_drawingDimension.dxMax = dValue;
 							break;
 						case states.INBLOCK:
 							curElement.Data.Block.BlockBasePoint.dxValue = 0;
@@ -445,13 +445,13 @@ namespace DXFImport
 							// This is the Y counterpart of the header limit and extent tracking
 							// under group 10.
 							if(string.Compare(curHeaderNode.strVarName, "$LIMMIN") == 0)
-								m_totalDimension.dyMin = (double)dValue;
+								m_totalDimension.dyMin = dValue;
 							else if(string.Compare(curHeaderNode.strVarName, "$LIMMAX") == 0)
-								m_totalDimension.dyMax = (double)dValue;
+								m_totalDimension.dyMax = dValue;
 							else if(string.Compare(curHeaderNode.strVarName, "$EXTMIN") == 0)
-								m_drawingDimension.dyMin = (double)dValue;
+								m_drawingDimension.dyMin = dValue;
 							else if(string.Compare(curHeaderNode.strVarName, "$EXTMAX") == 0)
-								m_drawingDimension.dyMax = (double)dValue;
+								m_drawingDimension.dyMax = dValue;
 							break;
 						case states.INBLOCK:
 							curElement.Data.Block.BlockBasePoint.dyValue = 0;
@@ -1195,11 +1195,11 @@ namespace DXFImport
 							break;
 						case states.INBATTRIB:
 						case states.INEATTRIB:
-							curAttrib.dErhebung = (double)dValue;
+							curAttrib.dErhebung = dValue;
 							break;
 						case states.INBVERTEX:
 						case states.INEVERTEX:
-							curVertex.dErhebung = (double)dValue;
+							curVertex.dErhebung = dValue;
 							break;
 					}
 					break;
@@ -1247,15 +1247,15 @@ namespace DXFImport
 							break;
 						case states.INBATTDEF:
 						case states.INEATTDEF:
-							curElement.Data.Attdef.dThickness = (double)dValue;
+							curElement.Data.Attdef.dThickness = dValue;
 							break;
 						case states.INBATTRIB:
 						case states.INEATTRIB:
-							curAttrib.dThickness = (double)dValue;
+							curAttrib.dThickness = dValue;
 							break;
 						case states.INBVERTEX:
 						case states.INEVERTEX:
-							curVertex.dObjectHeight = (double)dValue;
+							curVertex.dObjectHeight = dValue;
 							break;
 					}
 					break;
@@ -1351,15 +1351,15 @@ namespace DXFImport
 							break;
 						case states.INBVERTEX:
 						case states.INEVERTEX:
-							curVertex.dStartWidth = (double)dValue;
+							curVertex.dStartWidth = dValue;
 							break;
 						case states.INBATTDEF:
 						case states.INEATTDEF:
-							curElement.Data.Attdef.dHeight = (double)dValue;
+							curElement.Data.Attdef.dHeight = dValue;
 							break;
 						case states.INBATTRIB:
 						case states.INEATTRIB:
-							curAttrib.dHeight = (double)dValue;
+							curAttrib.dHeight = dValue;
 							break;
 						case states.INBMLINE:
 						case states.INEMLINE:
@@ -1367,7 +1367,7 @@ namespace DXFImport
 							break;
 						case states.INBPOLYLINE:
 						case states.INEPOLYLINE:
-							curElement.Data.Polyline.dStartWidth = (double)dValue;
+							curElement.Data.Polyline.dStartWidth = dValue;
 							break;
 						case states.INDLTYPE:
 							curtable.Entry.Ltype.dTotalpatternlen = dValue;
@@ -1379,7 +1379,7 @@ namespace DXFImport
 							curtable.Entry.View.dSectionheight = dValue;
 							break;
 						case states.INDVPORT:
-							curtable.Entry.Vport.dViewheight = (double)dValue;
+							curtable.Entry.Vport.dViewheight = dValue;
 							break;
 						case states.INDDIMSTYLE:
 							curtable.Entry.Dimstyle.dBemfktr = dValue;
@@ -1441,7 +1441,7 @@ namespace DXFImport
 						case states.INEMLINE:
 							// Every group 41 in an MLINE fills the next parameter slot, so the
 							// order in the file is kept.
-							curMlineElement.dParameter[curparamcount++] = (double)dValue;
+							curMlineElement.dParameter[curparamcount++] = dValue;
 							break;
 						case states.INBTEXT:
 						case states.INETEXT:
@@ -1457,7 +1457,7 @@ namespace DXFImport
 							break;
 						case states.INBVERTEX:
 						case states.INEVERTEX:
-							curVertex.dEndWidth = (double)dValue;
+							curVertex.dEndWidth = dValue;
 							break;
 						case states.INBINSERT:
 						case states.INEINSERT:
@@ -1465,15 +1465,15 @@ namespace DXFImport
 							break;
 						case states.INBATTDEF:
 						case states.INEATTDEF:
-							curElement.Data.Attdef.dRelXFactor = (double)dValue;
+							curElement.Data.Attdef.dRelXFactor = dValue;
 							break;
 						case states.INBATTRIB:
 						case states.INEATTRIB:
-							curAttrib.dRelXFactor = (double)dValue;
+							curAttrib.dRelXFactor = dValue;
 							break;
 						case states.INBPOLYLINE:
 						case states.INEPOLYLINE:
-							curElement.Data.Polyline.dEndWidth = (double)dValue;
+							curElement.Data.Polyline.dEndWidth = dValue;
 							break;
 						case states.INDSTYLE:
 							curtable.Entry.Style.dWidthFactor = dValue;
@@ -1482,7 +1482,7 @@ namespace DXFImport
 							curtable.Entry.View.dSectionwidth = dValue;
 							break;
 						case states.INDVPORT:
-							curtable.Entry.Vport.dAspektverh = (double)dValue;
+							curtable.Entry.Vport.dAspektverh = dValue;
 							break;
 						case states.INDDIMSTYLE:
 							curtable.Entry.Dimstyle.dBemplg = dValue;
@@ -1510,11 +1510,11 @@ namespace DXFImport
 						case states.INEMLINE:
 							// Every group 42 in an MLINE fills the next area parameter slot, in
 							// file order.
-							curMlineElement.dAreaParameter[curareaparamcount++] = (double)dValue;
+							curMlineElement.dAreaParameter[curareaparamcount++] = dValue;
 							break;
 						case states.INBVERTEX:
 						case states.INEVERTEX:
-							curVertex.dAusbuchtung = (double)dValue;
+							curVertex.dAusbuchtung = dValue;
 							break;
 						case states.INBINSERT:
 						case states.INEINSERT:
@@ -1527,7 +1527,7 @@ namespace DXFImport
 							curtable.Entry.View.dLinsenlaenge = dValue;
 							break;
 						case states.INDVPORT:
-							curtable.Entry.Vport.dLinsenlaenge = (double)dValue;
+							curtable.Entry.Vport.dLinsenlaenge = dValue;
 							break;
 						case states.INBLWPOLYLINE:
 						case states.INELWPOLYLINE:
@@ -1560,7 +1560,7 @@ namespace DXFImport
 							curtable.Entry.View.dSchnittfl_vorne = dValue;
 							break;
 						case states.INDVPORT:
-							curtable.Entry.Vport.dSchnitt_vo = (double)dValue;
+							curtable.Entry.Vport.dSchnitt_vo = dValue;
 							break;
 						case states.INBLWPOLYLINE:
 						case states.INELWPOLYLINE:
@@ -1586,7 +1586,7 @@ namespace DXFImport
 							curtable.Entry.View.dSchnittfl_hinten = dValue;
 							break;
 						case states.INDVPORT:
-							curtable.Entry.Vport.dSchnitt_hi = (double)dValue;
+							curtable.Entry.Vport.dSchnitt_hi = dValue;
 							break;
 						case states.INDDIMSTYLE:
 							curtable.Entry.Dimstyle.dBemveh = dValue;
@@ -1726,7 +1726,7 @@ namespace DXFImport
 							break;
 						case states.INBVERTEX:
 						case states.INEVERTEX:
-							curVertex.dCurveTan = (double)dValue;
+							curVertex.dCurveTan = dValue;
 							break;
 						case states.INBINSERT:
 						case states.INEINSERT:
@@ -1734,11 +1734,11 @@ namespace DXFImport
 							break;
 						case states.INBATTDEF:
 						case states.INEATTDEF:
-							curElement.Data.Attdef.dRotationAngle = (double)dValue;
+							curElement.Data.Attdef.dRotationAngle = dValue;
 							break;
 						case states.INBATTRIB:
 						case states.INEATTRIB:
-							curAttrib.dRotationAngle = (double)dValue;
+							curAttrib.dRotationAngle = dValue;
 							break;
 						case states.INDSTYLE:
 							curtable.Entry.Style.dSlantAngle = dValue;
@@ -1747,7 +1747,7 @@ namespace DXFImport
 							curtable.Entry.View.dTurnangle = dValue;
 							break;
 						case states.INDVPORT:
-							curtable.Entry.Vport.dFangturnangle = (double)dValue;
+							curtable.Entry.Vport.dFangturnangle = dValue;
 							break;
 					}
 					break;
@@ -1772,11 +1772,11 @@ namespace DXFImport
 							break;
 						case states.INBATTDEF:
 						case states.INEATTDEF:
-							curElement.Data.Attdef.dObliqueAngle = (double)dValue;
+							curElement.Data.Attdef.dObliqueAngle = dValue;
 							break;
 						case states.INBATTRIB:
 						case states.INEATTRIB:
-							curAttrib.dObliqueAngle = (double)dValue;
+							curAttrib.dObliqueAngle = dValue;
 							break;
 						case states.INBINSERT:
 						case states.INEINSERT:
@@ -1786,7 +1786,7 @@ namespace DXFImport
 						case states.INEDIMENSION:
 							break;
 						case states.INDVPORT:
-							curtable.Entry.Vport.dViewturnangle = (double)dValue;
+							curtable.Entry.Vport.dViewturnangle = dValue;
 							break;
 						case states.INMLINESTYLE:
 							curtable.Entry.Mlinestyle.dStartangle = dValue;

@@ -152,7 +152,7 @@ namespace DXFImport
                     int i = 0;
                     // An empty header list throws here. The catch then leaves the limits and
                     // extents at zero.
-                    curHeaderNode = (Utilities.HeaderNode)(listHeaderNodes[i]);
+                    curHeaderNode = listHeaderNodes[i];
                     for (; i != listHeaderNodes.Count; )
                     {
                         if (string.Compare(curHeaderNode.strVarName, "$LIMMIN") == 0)
@@ -201,7 +201,7 @@ namespace DXFImport
                         if (i == listHeaderNodes.Count)
                             break;
 
-                        curHeaderNode = (Utilities.HeaderNode)(listHeaderNodes[i]);
+                        curHeaderNode = listHeaderNodes[i];
 
                     }//end of while
                 }
@@ -294,7 +294,7 @@ namespace DXFImport
             int k = 0;
             for (; k != listTableNodes.Count;k++ )
             {
-                tablescur = (Utilities.TableNode)listTableNodes[k];
+                tablescur = listTableNodes[k];
                 if (tablescur.strTablename == "LAYER")//LAYER Table
                 {
                     for (int i = 0; i != tablescur.TableEntrySetList.Count; i++)
@@ -348,7 +348,7 @@ namespace DXFImport
         {
             for (int k = 0; k != listTableNodes.Count; k++)
             {
-                tablescur = (Utilities.TableNode)listTableNodes[k];
+                tablescur = listTableNodes[k];
                 if (tablescur.strTablename == "LAYER")//LAYER Table
                 {
                     for (int i = 0; i != tablescur.TableEntrySetList.Count; i++)
@@ -371,7 +371,7 @@ namespace DXFImport
             int iUnknownBlockCount = 1;
             for (i = 0; i != listBlockNodes.Count; i++)
             {
-                curBlock = (Utilities.BlockNode)(listBlockNodes[i]);
+                curBlock = listBlockNodes[i];
                 secondarylist = curBlock.ElementNodeList;
                 curElement = (Utilities.DXFElement)secondarylist[0];
                 name = curElement.Data.Block.strBlockName;
@@ -489,7 +489,7 @@ namespace DXFImport
                 try
                 {
                     int i = 0;
-                    curHeaderNode = (Utilities.HeaderNode)(listHeaderNodes[i]);
+                    curHeaderNode = listHeaderNodes[i];
                     for (; i != listHeaderNodes.Count; )
                     {
                         if (string.Compare(curHeaderNode.strVarName, "$LIMMIN") == 0)
@@ -536,7 +536,7 @@ namespace DXFImport
                         if (i == listHeaderNodes.Count)
                             break;
 
-                        curHeaderNode = (Utilities.HeaderNode)(listHeaderNodes[i]);
+                        curHeaderNode = listHeaderNodes[i];
 
                     }//end of while
                 }
@@ -729,14 +729,14 @@ namespace DXFImport
             {
                 // The index is read, then incremented. The loop stops after the last entity, and
                 // an empty list has already been refused by the callers.
-                curElement = (Utilities.DXFElement)listElementNodes[i++];
+                curElement = listElementNodes[i++];
                 while (i != listElementNodes.Count + 1)
                 {
                     if (this.DrawObject(ref strObjName, 0, fZoomFactor, fZoomFactor, "", 0, 0) == 0)
                         nvalid++;
                     if (i == listElementNodes.Count)
                         break;
-                    curElement = (Utilities.DXFElement)listElementNodes[i++];
+                    curElement = listElementNodes[i++];
                 }
                 if (bPreview)
                 { return nvalid; }
@@ -779,7 +779,7 @@ namespace DXFImport
                     {
                         for (int i = 0; i < sLayers.Length; i++)
                         {
-                            if (layername == (string)sLayers[i])
+                            if (layername == sLayers[i])
                             {
                                 bDraw = true;
                                 break;
@@ -1050,8 +1050,8 @@ namespace DXFImport
 
                 // The start and end parameters are in radians. Their sine and cosine pick the
                 // quadrant in which the drawn angle is measured.
-                float dParameter = (float)Math.Sin((double)curElement.Data.Ellipse.dStartParameter);
-                float dParameter1 = (float)Math.Cos((double)curElement.Data.Ellipse.dStartParameter);
+                float dParameter = (float)Math.Sin(curElement.Data.Ellipse.dStartParameter);
+                float dParameter1 = (float)Math.Cos(curElement.Data.Ellipse.dStartParameter);
 
                 // The atan of ratio times tan(parameter) is the angle at which the parameter's
                 // point is seen on the squashed ellipse. It is rounded to whole degrees.
@@ -1080,9 +1080,9 @@ namespace DXFImport
                     istartpara = (float)(270);
 
 
-                dParameter = (float)Math.Sin((double)curElement.Data.Ellipse.dEndParameter);
-                dParameter1 = (float)Math.Cos((double)curElement.Data.Ellipse.dEndParameter);
-                currentangle = (float)(Math.Round((Math.Atan((double)curElement.Data.Ellipse.dRatioMinorToMajor * dParameter / dParameter1)) * 180 / Math.PI));
+                dParameter = (float)Math.Sin(curElement.Data.Ellipse.dEndParameter);
+                dParameter1 = (float)Math.Cos(curElement.Data.Ellipse.dEndParameter);
+                currentangle = (float)(Math.Round((Math.Atan(curElement.Data.Ellipse.dRatioMinorToMajor * dParameter / dParameter1)) * 180 / Math.PI));
 
                 if (dParameter > 0 && dParameter1 > 0)
                     iendpara = (float)(180 + currentangle);
@@ -1618,7 +1618,7 @@ namespace DXFImport
 
                             // TectColFlag indexes the colour table. It starts at 7 and is reset to
                             // 7 by \F, by '}' and by a \C value of 0.
-                            Color c = Color.FromArgb((int)(c_table[TectColFlag].iRedno), (int)(c_table[TectColFlag].iGreenno), (int)(c_table[TectColFlag].iBlueno));
+                            Color c = Color.FromArgb(c_table[TectColFlag].iRedno, c_table[TectColFlag].iGreenno, c_table[TectColFlag].iBlueno);
                             ircgb = c.ToArgb();
 
                             iret++;
@@ -1822,7 +1822,7 @@ namespace DXFImport
 
                     }
 
-                    Color c = Color.FromArgb((int)(c_table[TectColFlag].iRedno), (int)(c_table[TectColFlag].iGreenno), (int)(c_table[TectColFlag].iBlueno));
+                    Color c = Color.FromArgb(c_table[TectColFlag].iRedno, c_table[TectColFlag].iGreenno, c_table[TectColFlag].iBlueno);
                     ircgb = c.ToArgb();
                     iret++;
                     if (bPreview)
@@ -2408,7 +2408,7 @@ namespace DXFImport
             bool lflageven = false;
             for (int k = 0; k != listTableNodes.Count;k++ )
             {
-                tablescur = (Utilities.TableNode)listTableNodes[k];
+                tablescur = listTableNodes[k];
                 if (tablescur.strTablename == "MLINESTYLE")
                 {
                     int i = 0;
@@ -2496,7 +2496,7 @@ namespace DXFImport
                 return iRetValue;
             int i = 0, j = 0;
 
-            curBlock = (Utilities.BlockNode)listBlockNodes[i];
+            curBlock = listBlockNodes[i];
             curElement = (Utilities.DXFElement)curBlock.ElementNodeList[j];
 
             // Blocks are matched by the block name in their first element. The search reads
@@ -2509,7 +2509,7 @@ namespace DXFImport
                     curElement = Currentelement;
                     break;
                 }
-                curBlock = (Utilities.BlockNode)listBlockNodes[i];
+                curBlock = listBlockNodes[i];
                 if (i != listBlockNodes.Count)
                     curElement = (Utilities.DXFElement)curBlock.ElementNodeList[j];
             }
@@ -2628,11 +2628,11 @@ namespace DXFImport
                     int n, m;
                     n = 0; m = 0;
 
-                    Utilities.BlockNode curBlockNode = (Utilities.BlockNode)listBlockNodes[n];
+                    Utilities.BlockNode curBlockNode = listBlockNodes[n];
                     Utilities.DXFElement curBlockElement = (Utilities.DXFElement)curBlockNode.ElementNodeList[m];
                     while (n != imgPrvw.listBlockNodes.Count && str != curBlockElement.Data.Block.strBlockName)
                     {
-                        curBlockNode = (Utilities.BlockNode)imgPrvw.listBlockNodes[n];
+                        curBlockNode = imgPrvw.listBlockNodes[n];
                         if (n != listBlockNodes.Count)
                             curBlockElement = (Utilities.DXFElement)curBlockNode.ElementNodeList[m];
                         n++;
@@ -2958,7 +2958,7 @@ namespace DXFImport
 
             for (int ictn = 0; ictn < listTableNodes.Count;ictn++)
             {
-                tablescur = (Utilities.TableNode)listTableNodes[ictn];
+                tablescur = listTableNodes[ictn];
                 if (tablescur.strTablename == "STYLE")
                 {
                     bFlag = true;
@@ -3052,7 +3052,7 @@ namespace DXFImport
 
                 for (int ictn = 0; ictn < listTableNodes.Count; ictn++)
                 {
-                    tablescur = (Utilities.TableNode)listTableNodes[ictn];
+                    tablescur = listTableNodes[ictn];
                     if (tablescur.strTablename == "LAYER")
                     {
                         bFlag = true;
@@ -3152,7 +3152,7 @@ namespace DXFImport
 
             for (int ictn = 0; ictn < listTableNodes.Count; ictn++)
             {
-                tablescur = (Utilities.TableNode)listTableNodes[ictn];
+                tablescur = listTableNodes[ictn];
                 if (tablescur.strTablename == "LAYER")
                 {
                     bFlag = true;

@@ -207,7 +207,7 @@ namespace DXFImport
 			float lPosX,lPosY,lWidth,lHeight;
 			lWidth = iRadius * 2;
 			lHeight = iRadius * 2;
-			iCenterX = iCenterX - (float)fMinX;
+			iCenterX = iCenterX - fMinX;
 			iCenterY = fMaxY - (float)iCenterY;
 			lPosX = iCenterX - iRadius;
 			lPosY = iCenterY - iRadius;
@@ -324,8 +324,8 @@ namespace DXFImport
 		{
             graphicsPathObject = GetGraphicsPathObject(layername);
 			float lPosX,lPosY,lWidth,lHeight;
-			iCenterX = iCenterX - (float)fMinX;
-			iCenterY = (float)fMaxY - iCenterY;
+			iCenterX = iCenterX - fMinX;
+			iCenterY = fMaxY - iCenterY;
 			lPosX = iCenterX - (float)(iMajorAxisLength/2);
 			lPosY = iCenterY - (float)(iMinorAxisLength/2);
 			lWidth = iMajorAxisLength;
@@ -444,8 +444,8 @@ namespace DXFImport
 			destpoint = new PointF[oXCoord.Count];
 			for(i = 0;i != oXCoord.Count;i++)
 			{
-				destpoint[i].X = (float)((float.Parse(oXCoord[i].ToString()) - (float)fMinX) * dAcadToJpgFactorX) + iOffSetX;
-                destpoint[i].Y = (float)(((float)fMaxY - float.Parse(oYcoord[i].ToString())) * dAcadToJpgFactorY) + iOffSetY;
+				destpoint[i].X = (float)((float.Parse(oXCoord[i].ToString()) - fMinX) * dAcadToJpgFactorX) + iOffSetX;
+                destpoint[i].Y = (float)((fMaxY - float.Parse(oYcoord[i].ToString())) * dAcadToJpgFactorY) + iOffSetY;
 			}
             GraphicsPath gpath = new GraphicsPath();
 			if(iFlag == 1)
@@ -516,10 +516,10 @@ namespace DXFImport
 		{
             graphicsPathObject = GetGraphicsPathObject(layername);
 			float lXStPos,lYStPos,lXEndPos,lYEndPos;   
-			iTopX -= (float)fMinX;
-			iTopY = (float)fMaxY - iTopY;
-			iBottomX -= (float)fMinX;
-			iBottomY = (float)fMaxY - iBottomY;
+			iTopX -= fMinX;
+			iTopY = fMaxY - iTopY;
+			iBottomX -= fMinX;
+			iBottomY = fMaxY - iBottomY;
 			lXStPos = iTopX;
 			lYStPos = iTopY;
 			lXEndPos = iBottomX;
@@ -586,8 +586,8 @@ namespace DXFImport
 			pointlist = new PointF[oXCoord.Count];
 			for(i = 0;i != oXCoord.Count;i++)
 			{
-				pointlist[i].X = (float)(((float)double.Parse(oXCoord[i].ToString()) - (float)fMinX) * dAcadToJpgFactorX) + iOffSetX;
-				pointlist[i].Y = (float)(((float)fMaxY - (float)double.Parse(oYCoord[i].ToString())) * dAcadToJpgFactorY) + iOffSetY;
+				pointlist[i].X = (float)(((float)double.Parse(oXCoord[i].ToString()) - fMinX) * dAcadToJpgFactorX) + iOffSetX;
+				pointlist[i].Y = (float)((fMaxY - (float)double.Parse(oYCoord[i].ToString())) * dAcadToJpgFactorY) + iOffSetY;
 			}
             GraphicsPath gpath = new GraphicsPath();
             // Winding fill makes self-overlapping solids count as filled wherever a fill is
@@ -622,8 +622,8 @@ namespace DXFImport
 			pointlist = new PointF[oXCoord.Count];
 			for(i = 0;i != oXCoord.Count;i++)
 			{
-				pointlist[i].X = (float)(((float)double.Parse(oXCoord[i].ToString()) - (float)fMinX) * dAcadToJpgFactorX) + iOffSetX;
-				pointlist[i].Y = (float)(((float)fMaxY - (float)double.Parse(oYCoord[i].ToString())) * dAcadToJpgFactorY) + iOffSetY;
+				pointlist[i].X = (float)(((float)double.Parse(oXCoord[i].ToString()) - fMinX) * dAcadToJpgFactorX) + iOffSetX;
+				pointlist[i].Y = (float)((fMaxY - (float)double.Parse(oYCoord[i].ToString())) * dAcadToJpgFactorY) + iOffSetY;
 			}
             GraphicsPath gpath = new GraphicsPath();
 			gpath.AddPolygon(pointlist);
@@ -691,8 +691,8 @@ namespace DXFImport
             graphicsPathObject = GetGraphicsPathObject(layername);
 
             float lPosX, lPosY, lWidth, lHeight;
-            lCenterX = (float)lCenterX - (float)fMinX;
-            lCenterY = (float)fMaxY - (float)lCenterY;
+            lCenterX = (float)lCenterX - fMinX;
+            lCenterY = fMaxY - (float)lCenterY;
            
             // A zero radius is raised to 1 drawing unit, so the size test below sees a non-empty
             // arc.
@@ -794,7 +794,7 @@ namespace DXFImport
                 arg.CADString = textstring;
                 arg.family = m_Font.FontFamily;
                 arg.style = 0;
-                arg.emSize = (float)m_Font.Size;
+                arg.emSize = m_Font.Size;
                 arg.layoutRect = layoutRect;
                 arg.format = StringFormat.GenericDefault;
                 byte[] colors = BitConverter.GetBytes(color);
@@ -841,7 +841,7 @@ namespace DXFImport
                 strOutPutImageName = strOutPutImageName;
             }
             Matrix matrix = new Matrix();
-            matrix.Scale((float)fZoomValue, (float)fZoomValue);
+            matrix.Scale(fZoomValue, fZoomValue);
 
             GraphicsPath gp;
             foreach (LayerNameInfoList entries in GraphicsObjectList)
@@ -952,7 +952,7 @@ namespace DXFImport
 			{
                 LayerNameInfoList entries = new LayerNameInfoList();
                 Matrix matrix = new Matrix();
-                matrix.Scale((float)fZoomValue, (float)fZoomValue);
+                matrix.Scale(fZoomValue, fZoomValue);
                 for (int i = 0; i < GraphicsObjectList.Count; i++)
                 {
                     entries = (LayerNameInfoList)GraphicsObjectList[i];
