@@ -754,7 +754,7 @@ namespace ToolFramework
                         // The partition's previous bounds are looked up by its position in the
                         // selected list, so m_arlstOldEntityData must hold one entry per selected
                         // entity in the same order.
-                        intindex1 = m_arlstListOfSelectedEntities.IndexOf((BaseShape)objBaseShape);
+                        intindex1 = m_arlstListOfSelectedEntities.IndexOf(objBaseShape);
                         RemoveOldPartitionReferences((RectangleF)((EntityData)m_arlstOldEntityData[intindex1]).m_objEntityShape, objCurrentPartitionTemp);
                         AddPartitionReferences(objCurrentPartitionTemp);
                         UpdatePartitionEntity(objCurrentPartitionTemp);

@@ -138,8 +138,8 @@ namespace ToolFramework
 								// editor coordinates. For example, a 32x32 device at zoom 0.5
 								// could be hit over 16x16 from its top-left corner, if
 								// ScalePointForZoom multiplies by the zoom.
-								RectangleF rectF = (RectangleF) ((Shape) m_arlstVirtualMatrices[intxIndex, intyIndex][intCount]).m_objRectangleF;
-								RectangleF tempRectF = (RectangleF) rectF;
+								RectangleF rectF = ((Shape) m_arlstVirtualMatrices[intxIndex, intyIndex][intCount]).m_objRectangleF;
+								RectangleF tempRectF = rectF;
 								Point widthHeightPoint = this.ScalePointForZoom(new Point(Convert.ToInt32(rectF.Width), Convert.ToInt32(rectF.Height)));
 								tempRectF.Width = widthHeightPoint.X;
 								tempRectF.Height = widthHeightPoint.Y;
@@ -222,9 +222,9 @@ namespace ToolFramework
 
 						if(null != part)
 						{
-							RectangleF rectF = (RectangleF) part.m_objRectangleF;
+							RectangleF rectF = part.m_objRectangleF;
 						
-							Partition currPart = (Partition) part;
+							Partition currPart = part;
 							PointF   ptOriginSource = CalculateOriginPointOfPartitionRect(currPart);
 							// The press is rotated back by the partition's angle around its
 							// origin. This lets the axis-aligned stored rectangle be hit-tested
@@ -342,7 +342,7 @@ namespace ToolFramework
 
 														m_arlstOldEntityData.Add(new EntityData(selectedShape.m_objRectangleF, selectedShape.GetType().ToString()));
 													
-														arlstDevicesOldRect.Add((RectangleF) selectedShape.m_objRectangleF);
+														arlstDevicesOldRect.Add(selectedShape.m_objRectangleF);
 
 													}
 												}
@@ -369,7 +369,7 @@ namespace ToolFramework
 										m_arlstOldRectOfDevices.Clear();
 										// The angle at press time is kept so that a later rotation
 										// can be measured from it.
-										m_fltCurrPartitionOriginalAngle = (float) this.m_objCurrentPartition.m_fltAngle;
+										m_fltCurrPartitionOriginalAngle = this.m_objCurrentPartition.m_fltAngle;
 										m_objCurrentPartition.m_blnIsSelected = true;
 
 										m_arlstOldEntityData.Add(new EntityData(m_objCurrentPartition.m_objRectangleF, m_objCurrentPartition.GetType().ToString()));
@@ -390,7 +390,7 @@ namespace ToolFramework
 
 													m_arlstOldEntityData.Add(new EntityData(selectedShape.m_objRectangleF, selectedShape.GetType().ToString()));
 
-													arlstDevicesOldRect.Add((RectangleF) selectedShape.m_objRectangleF);
+													arlstDevicesOldRect.Add(selectedShape.m_objRectangleF);
 												}
 											}
 											if(arlstDevices.Count == arlstDevicesOldRect.Count)
@@ -420,7 +420,7 @@ namespace ToolFramework
 										&& (IsEditorEntityLocked(m_objCurrentPartition.LockOptions, EntityLockMode.Move) == false)) // Mouse Down in partition
 									{
 										m_enmActionFlag = enmActionFlag.PartitionMove;
-										m_objOldPartitionRectF = (RectangleF) m_objCurrentPartition.m_objRectangleF;
+										m_objOldPartitionRectF = m_objCurrentPartition.m_objRectangleF;
 									}
 									if(true != m_blnIsMultiSelected)
 									{
@@ -646,7 +646,7 @@ namespace ToolFramework
 											continue;
 										}
 
-										Partition currPart1 = (Partition) m_objCurrentPartition;
+										Partition currPart1 = m_objCurrentPartition;
 										PointF   ptOriginSource = CalculateOriginPointOfPartitionRect(currPart1);
 										PointF   ptTargetOnInverseRotate = RotateEditorCoordinates(-currPart1.m_fltAngle, new PointF(m_intMouseDownX, m_intMouseDownY), ptOriginSource);
 						
@@ -675,12 +675,12 @@ namespace ToolFramework
 													}
 													m_arlstOldEntityData.Clear();
 
-													m_fltCurrPartitionOriginalAngle = (float) this.m_objCurrentPartition.m_fltAngle;
+													m_fltCurrPartitionOriginalAngle = this.m_objCurrentPartition.m_fltAngle;
 													m_objCurrentPartition.m_blnIsSelected = true;
 
 													m_arlstOldEntityData.Add(new EntityData(m_objCurrentPartition.m_objRectangleF, m_objCurrentPartition.GetType().ToString()));
 
-													m_arlstListOfSelectedEntities.Add((Partition) m_objCurrentPartition);
+													m_arlstListOfSelectedEntities.Add(m_objCurrentPartition);
 													this.SetContext(true);
 													ArrayList arlstDevices = this.GetDevicesWithinAPartition(m_objCurrentPartition);
 													// The right-click selection appends the partition's
@@ -806,7 +806,7 @@ namespace ToolFramework
 
 						if(null != shape)
 						{
-							RectangleF rectF = (RectangleF) shape.m_objRectangleF;
+							RectangleF rectF = shape.m_objRectangleF;
 							Point widthHeightPoint1 = this.ScalePointForZoom(new Point(Convert.ToInt32(rectF.Width), Convert.ToInt32(rectF.Height)));
 							rectF.Width = widthHeightPoint1.X;
 							rectF.Height = widthHeightPoint1.Y;
