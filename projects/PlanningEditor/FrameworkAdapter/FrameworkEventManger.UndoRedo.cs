@@ -751,7 +751,7 @@ namespace PlanningEditor.FrameworkAdapter
                             if (currentEntityCollection == null) { break; }
                             for (int entityIndex = 0; entityIndex < currentEntityCollection.Count; entityIndex++)
                             {
-                                string coordinateID = (string)currentEntityCollection[entityIndex].GetPropertyValue("Id");
+                                string coordinateID = currentEntityCollection[entityIndex].GetPropertyValue("Id");
                                 Entity currentEntityObject = null;
 
                                 // Map planning entity with application Entity[consistent with other stuffs].

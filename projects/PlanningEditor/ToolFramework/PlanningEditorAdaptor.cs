@@ -172,7 +172,7 @@ namespace ToolFramework
                 Entity entity = entityCollection.GetEntity(entityId, true);
                 // The display text comes from the search rule's property when one is set, and from
                 // "Name" otherwise.
-                SearchRule rule = (SearchRule)this.frameworkRulesMgr.GetSearchRule(entity.EntityTypeCode, sourceView, enmWindowType.CustomWindow);
+                SearchRule rule = this.frameworkRulesMgr.GetSearchRule(entity.EntityTypeCode, sourceView, enmWindowType.CustomWindow);
                 if (rule != null && !string.IsNullOrEmpty(rule.m_strPropertyName))
                 {
                     list.Add(entity.GetPropertyValue(rule.m_strPropertyName));
@@ -280,7 +280,7 @@ namespace ToolFramework
         /// </summary>
         private IList<Entity> GetEntitiesByCategory(Entity entity, GraphicalEntityCode graphicalCode)
         {
-            ArrayList entityCollection = (ArrayList)this.frameworkToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIEntityMgr().GetChildCollection(entity.EntityTypeCode.ToString());
+            ArrayList entityCollection = this.frameworkToolInfrastructure.GetIPluginMgr().GetIPluginContainer().GetIEntityMgr().GetChildCollection(entity.EntityTypeCode.ToString());
             IList<Entity> matchedEntities = new List<Entity>();
             try
             {
