@@ -1268,8 +1268,7 @@ namespace DXFImport
 
 		private int Make3dLine(MatrixStructure curBlockMatrix, int lInBlock, double xScale, double yScale, string layername)
 		{
-			int result = 0;
-			return result;
+			return 0;
 		}
 
 		public int MakeSymbol(MatrixStructure curBlockMatrix, int lInBlock, double xScale, double yScale, string layername, ref int elementCountInBlock)

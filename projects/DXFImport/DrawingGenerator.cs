@@ -2456,11 +2456,7 @@ namespace DXFImport
         /// <returns></returns>
         public int Make3dLine(ref string strObjName, int lInBlock, double xScale, double yScale, string layername)
         {
-            int iRetValue = 0;
-
-
-
-            return iRetValue;
+            return 0;
 
         }//end of Make3dLine
         #endregion

@@ -272,8 +272,7 @@ namespace ToolFramework
                 byte[] imageBytes = ms.ToArray();
 
                 // Convert byte[] to Base64 String
-                string base64String = Convert.ToBase64String(imageBytes);
-                return base64String;
+                return Convert.ToBase64String(imageBytes);
             }
         }
 
@@ -288,8 +287,7 @@ namespace ToolFramework
             ms.Write(imageBytes, 0, imageBytes.Length);
             // GDI+ expects the source stream to remain open for the lifetime of an image loaded
             // from it, so the memory stream is not disposed here.
-            System.Drawing.Image image = System.Drawing.Image.FromStream(ms, true);
-            return image;
+            return System.Drawing.Image.FromStream(ms, true);
         }
 
 
@@ -350,8 +348,7 @@ namespace ToolFramework
             fs.Close();
 
             // Convert byte[] to Base64 String
-            string base64String = Convert.ToBase64String(imageBytes, 0, imageBytes.Length);
-            return base64String;
+            return Convert.ToBase64String(imageBytes, 0, imageBytes.Length);
 
         }
 

@@ -72,8 +72,7 @@ namespace ToolFramework
         /// </summary>
         private int CalculateRelativePosition(int x, int x1, int _x)
         {
-            int intResult = ((x1 * _x) / x);
-            return intResult;
+            return ((x1 * _x) / x);
         }
 
         /// <summary>

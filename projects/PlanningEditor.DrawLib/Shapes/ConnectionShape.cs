@@ -1133,8 +1133,7 @@ namespace PlanningEditor.DrawLib.Shapes
                     break;
             }
 
-            Rect newRect = new Rect(decoratorPosX, decoratorPosY, decorateRect.Width, decorateRect.Height);
-            return newRect;
+            return new Rect(decoratorPosX, decoratorPosY, decorateRect.Width, decorateRect.Height);
         }
 
         private Point GetDecorateCornerPoint(LineDecoratorPosition position)

@@ -1366,8 +1366,7 @@ namespace PlanningEditor.DrawLib.Shapes
                     y = p.Y - decorateRect.Height+OffsetY/this.actualScale;
                     break;
             }
-            Rect r = new Rect(x, y, decorateRect.Width, decorateRect.Height);
-            return r;
+            return new Rect(x, y, decorateRect.Width, decorateRect.Height);
         }
        
         private Point GetDecorateCornerPoint(DecoratePosition position)

@@ -622,8 +622,7 @@ namespace PlanningEditor.DrawLib.Shapes
         /// </summary>
         protected bool IsLocked(LockMode targetVal, LockMode checkVal)
         {
-            bool ret = (targetVal & checkVal) == checkVal;
-            return ret;
+            return (targetVal & checkVal) == checkVal;
         }
 
         #endregion

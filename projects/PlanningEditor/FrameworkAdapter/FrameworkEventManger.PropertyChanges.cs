@@ -711,8 +711,7 @@ namespace PlanningEditor.FrameworkAdapter
             fs.Read(fileBytes, 0, (int)fs.Length);
             fs.Close();
             //Convert the byte array to base64 string
-            string base64String = Convert.ToBase64String(fileBytes, 0, fileBytes.Length);
-            return base64String;
+            return Convert.ToBase64String(fileBytes, 0, fileBytes.Length);
         }
         /// <summary>
         /// Convert the base64 string to file stream and stores the converted file stream based on input file path.
