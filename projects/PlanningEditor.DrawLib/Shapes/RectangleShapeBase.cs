@@ -1177,7 +1177,7 @@ namespace PlanningEditor.DrawLib.Shapes
 
             // The handle keeps 8 on-screen units but never shrinks below 1.1 line widths, e.g.
             // ActualScale 2 and line width 3 give max(4, 3.3) = 4.
-            double size = Math.Max(8.0 / actualScale, this.ActualLineWidth * 1.1);
+            double size = Math.Max(ConnectionHandleSize / actualScale, this.ActualLineWidth * 1.1);
             return new Rect(center.X - size / 2, center.Y - size / 2, size, size);
         }
 
