@@ -263,7 +263,7 @@ namespace ToolFramework
                             break;
                     }
                 }
-                //UAT 686 : Rotation angle must be applied from Property
+                //Rotation angle must be applied from Property
                 UpdatePartitionRotationFromEntity(objTempPartition);
             }
         }
@@ -387,7 +387,7 @@ namespace ToolFramework
                             break;
                     }
                 }
-                //UAT 686 : Rotation angle must be applied from Property
+                //Rotation angle must be applied from Property
                 UpdatePartitionRotationFromEntity(objTempPartition);
             }
         }
@@ -499,7 +499,7 @@ namespace ToolFramework
                     return;
                 }
 
-                //NA50002 - Changed not to use the Source and Destiantion property of the Entity. This was causing the Source and Destiantion being assigned. But Device does not know about this connection. Anything related to Device like Movement was not updated to the connection..
+                //The Source and Destination properties of the Entity are not used here: using them assigned the Source and Destination, but the Device did not know about this connection, so anything related to the Device, like Movement, was not updated to the connection.
                 string strFrstDevEntityName = objTempConnection.m_objFirstDevice.m_objEntity.GetPropertyValue("Id");
                 string strSecDevEntityName = objTempConnection.m_objSecondDevice.m_objEntity.GetPropertyValue("Id");
                 objTempConnection.m_strName = strFrstDevEntityName + strSecDevEntityName;
@@ -669,7 +669,7 @@ namespace ToolFramework
                 }
                 else if (m_enmActionFlag == enmActionFlag.PartitionRotate)
                 {
-                    //UAT 305 18 Aug 2012: To Update the Angle of Rotation Property Manager
+                    //To Update the Angle of Rotation Property Manager
                     // based on the Rectangle Corner 
 
                     //Used m_intMouseUpX and m_intMouseUpY instead of m_objCurrentPartition.m_objRectangleF.X 
@@ -700,7 +700,7 @@ namespace ToolFramework
                 }
                 else if (m_intMouseDownX != m_intMouseUpX || m_intMouseDownY != m_intMouseUpY)
                 {
-                    //UAT 305 18 Aug 2012: Partition should be movable even without Shapes.
+                    //Partition should be movable even without Shapes.
                     intPartitionCount++;
 
                     #region Update Device Co-ordinates
@@ -898,7 +898,7 @@ namespace ToolFramework
                 m_objHtAllGraphicObjects.Add(m_objCurrentShape.m_objEntity.GetPropertyValue("Id"), m_objCurrentShape);
                 m_blnEntityChangeBlockFlag = false;
                 SubscribePropertyValueChanged(m_objCurrentShape.m_objEntity);
-                //NA40111: To Deselect all the Objects on the Canvas, when a new object is created, including Partition
+                //To Deselect all the Objects on the Canvas, when a new object is created, including Partition
                 DeselectAll();
                 m_arlstShape.Add(m_objCurrentShape);
                 AddDeviceReferences(m_objCurrentShape);
