@@ -779,8 +779,8 @@ namespace ToolFramework
 		public bool Search(string strSearchText, string strSearchByEntityType)
 		{
 			bool blnIsFound = false;
-			bool result=  false;
-			bool result2 = false;
+			bool blnAnyMatch=  false;
+			bool blnIsMatch = false;
             string strMethodName = "Search(string strSearchText)";
             m_strSearchValue = strSearchText;
             DeselectAll();
@@ -828,13 +828,13 @@ namespace ToolFramework
                             if ((strSearchByEntityType == m_objRM.GetString("ALL")
                                 || (strSearchByEntityType != m_objRM.GetString("ALL") && ((Shape)m_arlstShape[i]).m_objEntity.EntityType == strSearchByEntityType)))
                             {
-                                result2 = false;
+                                blnIsMatch = false;
                                 Shape shape = ((Shape)m_arlstShape[i]);
                                 int iEntitytypecode = shape.m_objEntity.EntityTypeCode;
-                                result2 = SearchStatus(shape.m_objEntity.GetPropertyValue("Name"), iEntitytypecode, shape.m_objEntity.EntityType, strSearchByEntityType, shape);
-                                if (result2)
+                                blnIsMatch = SearchStatus(shape.m_objEntity.GetPropertyValue("Name"), iEntitytypecode, shape.m_objEntity.EntityType, strSearchByEntityType, shape);
+                                if (blnIsMatch)
                                 {
-                                    result = true;
+                                    blnAnyMatch = true;
                                     shape.m_blnIsSelected = true;
                                     m_arlstListOfSelectedEntities.Add(shape);
                                     // Every match is selected, but SetContext is called again for
@@ -852,14 +852,14 @@ namespace ToolFramework
                             if ((strSearchByEntityType == m_objRM.GetString("ALL")
                                 || (strSearchByEntityType != m_objRM.GetString("ALL") && ((Partition)m_arlstPartition[i]).m_objEntity.EntityType == strSearchByEntityType)))
                             {
-                                result2 = false;
+                                blnIsMatch = false;
 
                                 Partition partition = ((Partition)m_arlstPartition[i]);
                                 int iEntitytypecode = partition.m_objEntity.EntityTypeCode;
-                                result2 = SearchStatus(partition.m_objEntity.GetPropertyValue("Name"),iEntitytypecode, partition.m_objEntity.EntityType, strSearchByEntityType,partition);
-                                if (result2)
+                                blnIsMatch = SearchStatus(partition.m_objEntity.GetPropertyValue("Name"),iEntitytypecode, partition.m_objEntity.EntityType, strSearchByEntityType,partition);
+                                if (blnIsMatch)
                                 {
-                                    result =  true;
+                                    blnAnyMatch =  true;
                                     partition.m_blnIsSelected = true;
                                     m_arlstListOfSelectedEntities.Add(partition);
                                     SetContext(true);
@@ -868,9 +868,9 @@ namespace ToolFramework
                         }
                     }
 
-                    // Both operands test result, and result2 is not checked. The effect is the
-                    // same as testing result alone.
-                    if (!result && !result)
+                    // Both operands test blnAnyMatch, and blnIsMatch is not checked. The effect is the
+                    // same as testing blnAnyMatch alone.
+                    if (!blnAnyMatch && !blnAnyMatch)
                     {
                         m_objIExceptionMgr.HandleInfo(m_strEditorControlFileName, strMethodName, m_objRM.GetString("SEARCH_STRING_NOT_FOUND"),
                                     enmExceptionType.Warning, m_objRM.GetString("ENTER_DIFF_SEARCH_STRING"));
