@@ -1463,7 +1463,7 @@ namespace PlanningEditorDrawLib
         private void UpdateAdjacentPoints()
         {
             Rect newRect = new Rect();
-            int value = -1;
+            int rectIndex = -1;
             RectSide side = RectSide.None;
             int counter = 0;
             IList<IntersectionPoint> orderPoints = new List<IntersectionPoint>();
@@ -1474,16 +1474,16 @@ namespace PlanningEditorDrawLib
                 orderPoints = pair.Value;
                 for (int i = 0; i < orderPoints.Count; i++)
                 {
-                    IntersectionPoint value1 = orderPoints[i];
+                    IntersectionPoint currentPoint = orderPoints[i];
                     side = RectSide.None;
                     counter = 0;
-                    value = -1;
+                    rectIndex = -1;
                     for (int j = 0; j < rects.Count(); j++)
                     {
                         newRect = new Rect(Math.Round(rects[j].Left - offset, MidpointRounding.AwayFromZero), Math.Round(rects[j].Top - offset, MidpointRounding.AwayFromZero), Math.Round(rects[j].Size.Width + 2 * offset, MidpointRounding.AwayFromZero), Math.Round(rects[j].Size.Height + 2 * offset, MidpointRounding.AwayFromZero));
                         if (newRect.Contains(orderPoints[i].Point))
                         {
-                            value = j;
+                            rectIndex = j;
                             counter++;
                         }
                     }
@@ -1491,34 +1491,34 @@ namespace PlanningEditorDrawLib
                     // search treats them as dead ends.
                     if (counter <= 1)
                     {
-                        if (value != -1 && value < rects.Count())
+                        if (rectIndex != -1 && rectIndex < rects.Count())
                         {
-                            side = findIntersectingEdge(orderPoints[i].Point, rects[value]);
+                            side = findIntersectingEdge(orderPoints[i].Point, rects[rectIndex]);
                             
-                            value1.IntersectingEdge = side;
+                            currentPoint.IntersectingEdge = side;
                         }
                         // Row order gives the left and right neighbours. Column order is rebuilt
                         // from intersectionPoints, because columns are not stored.
                         if (i != 0 && side != RectSide.Right)
                         {
-                            value1.AdjacentLeftPoint = orderPoints[i - 1].Point;
+                            currentPoint.AdjacentLeftPoint = orderPoints[i - 1].Point;
                         }
                         if (i != orderPoints.Count - 1 && side != RectSide.Left)
                         {
-                            value1.AdjacentRightPoint = orderPoints[i + 1].Point;
+                            currentPoint.AdjacentRightPoint = orderPoints[i + 1].Point;
                         }
                         pointsWithSameX = GetPointsWithSameX(orderPoints[i].Point.X, intersectionPoints);
                         pointsWithSameX = (pointsWithSameX.OrderBy(p => p.Y)).ToList();
                         int index = pointsWithSameX.IndexOf(orderPoints[i].Point);
                         if (side != RectSide.Bottom && index != 0)
-                            value1.AdjacentTopPoint = pointsWithSameX[index - 1];
+                            currentPoint.AdjacentTopPoint = pointsWithSameX[index - 1];
                         if (side != RectSide.Top && index != pointsWithSameX.Count - 1)
-                            value1.AdjacentBottomPoint = pointsWithSameX[index + 1];
+                            currentPoint.AdjacentBottomPoint = pointsWithSameX[index + 1];
 
                     }
                     // IntersectionPoint is written back by index. If it is a value type, editing
-                    // value1 alone would not change the stored row.
-                    orderPoints[i] = value1;
+                    // currentPoint alone would not change the stored row.
+                    orderPoints[i] = currentPoint;
                 }
 
 
