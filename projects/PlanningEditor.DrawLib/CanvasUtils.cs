@@ -1741,9 +1741,9 @@ namespace PlanningEditor.DrawLib
                         {
                              try
                              {
-                                 var value1 =
+                                 var lineColor =
                                     (System.Windows.Media.Color)(ColorConverter.ConvertFromString(thirdLevelSticks[4]));
-                                 lineInfo.brushColor = new SolidColorBrush(value1);
+                                 lineInfo.brushColor = new SolidColorBrush(lineColor);
                              }
                              catch (FormatException)
                              {
