@@ -2172,7 +2172,7 @@ namespace DXFImport
             ArrayList MlineStyleElementList = new ArrayList();
 
 
-            float fx, fy, fdistax, fdistay, res1, res2;
+            float fx, fy, fdistax, fdistay, fStartX, fStartY;
             float nx, ny, nnx, nny;
 
             string sMLineStyleName;
@@ -2277,13 +2277,13 @@ namespace DXFImport
 
                 // The fill outline is built as a ring: along the first line forwards, back along
                 // the last line, then to the start again.
-                res1 = (float)al_ox[0][iwidth];
-                res2 = (float)al_oy[0][iwidth];
+                fStartX = (float)al_ox[0][iwidth];
+                fStartY = (float)al_oy[0][iwidth];
                 fdistax = (float)al_nx[0][iwidth];
                 fdistay = (float)al_ny[0][iwidth];
 
-                fx = res1;
-                fy = res2;
+                fx = fStartX;
+                fy = fStartY;
                 nnx = fdistax;
                 nny = fdistay;
 
@@ -2323,8 +2323,8 @@ namespace DXFImport
 
 
 
-                ax.Add(res1);
-                ay.Add(res2);
+                ax.Add(fStartX);
+                ay.Add(fStartY);
                 bx.Add(fdistax);
                 by.Add(fdistay);
 
