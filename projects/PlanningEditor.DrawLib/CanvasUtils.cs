@@ -461,13 +461,12 @@ namespace PlanningEditor.DrawLib
             {
                 return;
             }
-            // Despite the name, this holds the x offset.
-            var dy = flag ? 5 : -5;
-            var point = new Point(dy, 0);
+            var dx = flag ? 5 : -5;
+            var point = new Point(dx, 0);
             var rect = new Rect(0, 0, drawingCanvas.Width, drawingCanvas.Height);
             if (movable.CanMove(rect, point))
             {
-                movable.Move(dy, 0);
+                movable.Move(dx, 0);
                 drawingCanvas.NotifyCanvasOnShapeEventChanged(ShapeEventMode.MoveShape, shapeObject);
             }
         }
@@ -487,12 +486,12 @@ namespace PlanningEditor.DrawLib
             {
                 return;
             }
-            var dy = flag ? -5 : 5;
-            var point = new Point(dy, 0);
+            var dx = flag ? -5 : 5;
+            var point = new Point(dx, 0);
             var rect = new Rect(0, 0, drawingCanvas.Width, drawingCanvas.Height);
             if (movable.CanMove(rect, point))
             {
-                movable.Move(dy, 0);
+                movable.Move(dx, 0);
                 drawingCanvas.NotifyCanvasOnShapeEventChanged(ShapeEventMode.MoveShape, shapeObject);
             }
         }
