@@ -51,7 +51,7 @@ namespace ToolFramework
         /// <summary>
         /// Returns the "Id" property of each match. An empty or null search text gives an empty
         /// list. The first argument of CompareTexts is the pattern and the second the entity's
-        /// value, despite the parameter names.
+        /// value.
         /// </summary>
         public IList<string> Search(String searchText, String searchByEntityType, Entity parentEntity)
         {
@@ -200,7 +200,7 @@ namespace ToolFramework
             return found;
         }
 
-        private bool CompareTexts(String originalValue, String searchValue)
+        private bool CompareTexts(String searchPattern, String entityValue)
         {
             bool found = false;
             try
@@ -212,11 +212,11 @@ namespace ToolFramework
                     {
                         // The search text is the pattern and the entity value is the input. A null
                         // entity value throws here, which is logged and counted as a non-match.
-                        match = Regex.Match(searchValue, originalValue, RegexOptions.IgnoreCase);
+                        match = Regex.Match(entityValue, searchPattern, RegexOptions.IgnoreCase);
                     }
                     else
                     {
-                        match = Regex.Match(searchValue, originalValue);
+                        match = Regex.Match(entityValue, searchPattern);
                     }
                     found = match.Success;
                 }
@@ -224,11 +224,11 @@ namespace ToolFramework
                 {
                     if (!allowCaseSenseSearch)
                     {
-                        found = originalValue.Equals(searchValue, StringComparison.CurrentCultureIgnoreCase);
+                        found = searchPattern.Equals(entityValue, StringComparison.CurrentCultureIgnoreCase);
                     }
                     else
                     {
-                        found = originalValue.Equals(searchValue, StringComparison.CurrentCulture);
+                        found = searchPattern.Equals(entityValue, StringComparison.CurrentCulture);
                     }
                 }
             }
@@ -263,7 +263,7 @@ namespace ToolFramework
             return found;
         }
 
-        private bool CompareTexts(String originalValue, String searchValue, SearchOption searchOption)
+        private bool CompareTexts(String searchPattern, String entityValue, SearchOption searchOption)
         {
             bool found = false;
             try
@@ -273,11 +273,11 @@ namespace ToolFramework
                     Match match = null;
                     if (!allowCaseSenseSearch)
                     {
-                        match = Regex.Match(searchValue, originalValue, RegexOptions.IgnoreCase);
+                        match = Regex.Match(entityValue, searchPattern, RegexOptions.IgnoreCase);
                     }
                     else
                     {
-                        match = Regex.Match(searchValue, originalValue);
+                        match = Regex.Match(entityValue, searchPattern);
                     }
                     found = match.Success;
                 }
@@ -285,11 +285,11 @@ namespace ToolFramework
                 {
                     if (!allowCaseSenseSearch && searchOption == SearchOption.Exact)
                     {
-                        found = originalValue.Equals(searchValue, StringComparison.CurrentCultureIgnoreCase);
+                        found = searchPattern.Equals(entityValue, StringComparison.CurrentCultureIgnoreCase);
                     }
                     else
                     {
-                        found = originalValue.Equals(searchValue, StringComparison.CurrentCulture);
+                        found = searchPattern.Equals(entityValue, StringComparison.CurrentCulture);
                     }
                 }
             }
