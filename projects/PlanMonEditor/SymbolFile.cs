@@ -96,7 +96,7 @@ namespace ToolFramework
         /// <summary>
         /// Stores whether Control is visible or not.
         /// </summary>
-        public bool tempVisible = true;
+        public bool m_blnVisible = true;
 
         /// <summary>
         /// Returns the visibility
@@ -106,23 +106,23 @@ namespace ToolFramework
             get
             {
                 // Reads the same field as m_blnIsVisible, so both members always agree.
-                return tempVisible;
+                return m_blnVisible;
             }
         }//IsVisible property definition ends
 
         /// <summary>
-        /// Stores the value of tempvisible.
+        /// Stores the value of m_blnVisible.
         /// </summary>
         public bool m_blnIsVisible
         {
-            // Despite the field-style name, this is a property that writes tempVisible.
+            // Despite the field-style name, this is a property that writes m_blnVisible.
             set
             {
-                tempVisible = value;
+                m_blnVisible = value;
             }
             get
             {
-                return tempVisible;
+                return m_blnVisible;
             }
         }//m_blnIsVisible property definition ends
 
