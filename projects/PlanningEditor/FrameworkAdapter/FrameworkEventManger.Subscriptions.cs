@@ -474,7 +474,7 @@ namespace PlanningEditor.FrameworkAdapter
                 // event code is 224 or 186. The second path uses e.Parent and accepts only codes
                 // 191 or 208, or undo/redo. An entity under another parent, or with an excluded
                 // code and no match in the second test, gets no shape.
-                if (eventCode != 224 && eventCode != 186
+                if (eventCode != Constants.MENU_CODE_PASTESPECIAL && eventCode != Constants.MENU_CODE_PASTE
                     && graphicalEntity.ParentEntity == this.EditorEntity)
                 {
                     string categoryValue = RuleManager.GetPropertyValue(graphicalEntity.EntityTypeCode, "Category");
@@ -492,7 +492,7 @@ namespace PlanningEditor.FrameworkAdapter
                 }
                 else
                 {
-                    if ((eventCode == 191 || eventCode == 208 || this.isUndoRedoInProgress)
+                    if ((eventCode == Constants.MENU_CODE_REDO || eventCode == Constants.MENU_CODE_UNDO || this.isUndoRedoInProgress)
                         && parentEntity == this.EditorEntity)
                     {
                         string categoryValue = RuleManager.GetPropertyValue(graphicalEntity.EntityTypeCode, "Category");
