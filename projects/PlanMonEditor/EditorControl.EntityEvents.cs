@@ -958,8 +958,8 @@ namespace ToolFramework
             {
                 int intActiveEvent = m_objIToolInfrastructure.GetIMemoryMgr().GetEventContext().EventCode;
 
-                if (intActiveEvent != 224
-                        && intActiveEvent != 186
+                if (intActiveEvent != Constants.MENU_CODE_PASTESPECIAL
+                        && intActiveEvent != Constants.MENU_CODE_PASTE
                         && objEntity.ParentEntity == m_objEditorEntity && !m_blnEntityChangeBlockFlag)
                 {
                     CreateCanvasObjects(objEntity, false);
