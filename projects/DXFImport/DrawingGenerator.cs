@@ -907,10 +907,10 @@ namespace DXFImport
 
             // Inside a block, a colour number of COLORLAYER or 0 takes the colour of the element's
             // layer. Outside a block, the element's own RGB value is always used.
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -946,10 +946,10 @@ namespace DXFImport
             int iRGB = 0;
 
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -985,10 +985,10 @@ namespace DXFImport
 
             int iRGB = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -1129,10 +1129,10 @@ namespace DXFImport
 
             // Inside a block, a POINT whose colour comes from its layer keeps RGB 0. It does not
             // look the layer colour up as the other shapes do.
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
             {
             }
 
@@ -1177,10 +1177,10 @@ namespace DXFImport
 
             int iRGB = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -1266,10 +1266,10 @@ namespace DXFImport
             string sLineType = "";
             int iRGB = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -1355,10 +1355,10 @@ namespace DXFImport
             int iRGB = 0;
             int iFlags = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -1461,10 +1461,10 @@ namespace DXFImport
 
             int iRGB = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -1545,10 +1545,10 @@ namespace DXFImport
 
             int iRGB = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -1880,10 +1880,10 @@ namespace DXFImport
             int iRGB = 0;
             int iPlineRet = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -2189,10 +2189,10 @@ namespace DXFImport
 
             sMLineStyleName = curElement.Data.MLine.strStylename;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -2689,10 +2689,10 @@ namespace DXFImport
             float dx;
             int iRGB = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
@@ -3107,10 +3107,10 @@ namespace DXFImport
 
             int iRGB = 0;
 
-            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != 0)
+            if (lInBlock > 0 && curElement.iColorNumber != COLORLAYER && curElement.iColorNumber != BlockDrawing.COLORBLOCK)
                 iRGB = curElement.iRgbColorNumber;
 
-            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == 0))
+            else if ((lInBlock > 0) && (curElement.iColorNumber == COLORLAYER || curElement.iColorNumber == BlockDrawing.COLORBLOCK))
                 iRGB = GetColor(COLORLAYER, layername);
 
             else
