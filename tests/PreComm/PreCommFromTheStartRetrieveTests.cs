@@ -13,7 +13,7 @@ using Xunit;
 namespace Tests.PreComm
 {
     /// <summary>
-    /// Authenticate and retrieve (job 6), device labels and profile export (job 7), from
+    /// Authenticate and retrieve, device labels and profile export, from
     /// the program's start (PreCommProgram.OpenPreCommissioning) on the radio adapter stand-in's
     /// nodes: the plug-in's own password dialog, the framework's Tools menu, the jobsite database.
     /// </summary>
