@@ -202,5 +202,92 @@ namespace Tests.Network
                 Directory.Delete(dir, true);
             }
         }
+
+        /// <summary>
+        /// A service pack that takes longer than the timeout is a failed download, and its
+        /// completion, arriving afterwards, is handled without an exception.
+        /// </summary>
+        [Fact]
+        public void WebFileDownloader_ADownloadLongerThanItsTimeout_FailsAndItsLateCompletionPasses()
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            byte[] content = Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            Thread serving = new Thread(() =>
+            {
+                try
+                {
+                    HttpListenerContext context = server.GetContext();
+                    Thread.Sleep(1500);
+                    context.Response.ContentLength64 = content.Length;
+                    context.Response.OutputStream.Write(content, 0, content.Length);
+                    context.Response.Close();
+                }
+                catch (Exception)
+                {
+                }
+            }) { IsBackground = true };
+            serving.Start();
+            MethodInfo download = typeof(FirmwareFileHelper).Assembly
+                .GetType("Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.WebFileDownloader")
+                .GetMethod("Download", BindingFlags.Public | BindingFlags.Static);
+            string dir = TempDir("web-slow");
+            // The download's events are posted to the context current when it starts; this one
+            // runs them and keeps what they throw.
+            CompletionContext events = new CompletionContext();
+            SynchronizationContext previous = SynchronizationContext.Current;
+            try
+            {
+                SynchronizationContext.SetSynchronizationContext(events);
+                Assert.False((bool)download.Invoke(null, new object[] { "http://127.0.0.1:" + port + "/sp.zip", Path.Combine(dir, "slow"), 300 }));
+                SynchronizationContext.SetSynchronizationContext(previous);
+
+                Assert.True(events.Completed.Wait(15000));
+                Assert.Null(events.Error);
+            }
+            finally
+            {
+                SynchronizationContext.SetSynchronizationContext(previous);
+                server.Close();
+                Directory.Delete(dir, true);
+            }
+        }
+
+        /// <summary>
+        /// Runs each posted callback on the thread pool, keeps the first exception one throws and
+        /// signals once the completion of an asynchronous operation has run.
+        /// </summary>
+        private class CompletionContext : SynchronizationContext
+        {
+            public readonly ManualResetEventSlim Completed = new ManualResetEventSlim();
+            public Exception Error;
+
+            public override void Post(SendOrPostCallback d, object state)
+            {
+                ThreadPool.QueueUserWorkItem(_ =>
+                {
+                    try
+                    {
+                        d(state);
+                    }
+                    catch (Exception e)
+                    {
+                        Interlocked.CompareExchange(ref Error, e, null);
+                    }
+                    finally
+                    {
+                        if (state is System.ComponentModel.AsyncCompletedEventArgs)
+                        {
+                            Completed.Set();
+                        }
+                    }
+                });
+            }
+        }
     }
 }

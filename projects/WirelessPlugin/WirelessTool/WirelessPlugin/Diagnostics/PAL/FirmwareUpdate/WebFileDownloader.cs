@@ -57,6 +57,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
         /// <returns>True if the file was downloaded.</returns>
         public bool Download(int timeout)
         {
+            // True once the completion handler has released the semaphore; until then a download
+            // still running after the timeout will release it later.
+            bool bCompleted = false;
             try
             {   // Create Dir if not available
                 // Creates the parent folder first; the target folder itself is created below if it
@@ -81,9 +84,9 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
                     webClient.DownloadFileAsync(fileUri, targetFolderFullPath + "\\tempSP.zip");
 
 
-                    // The return value of Wait is not checked. On timeout, result stays false
-                    // unless the completion handler has already run.
-                    semaphore.Wait(timeout);
+                    // On timeout, result stays false unless the completion handler has already
+                    // run.
+                    bCompleted = semaphore.Wait(timeout);
 
                     // Success needs a completion that was not cancelled and the downloaded file
                     // present on disk.
@@ -97,8 +100,12 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
             finally
             {
                 // The semaphore is disposed after one call, so each instance supports a single
-                // Download.
-                semaphore.Dispose();
+                // Download. After a timeout it is left undisposed, since the completion handler
+                // still releases it when the download ends.
+                if (bCompleted)
+                {
+                    semaphore.Dispose();
+                }
             }
         }
 
@@ -136,7 +143,7 @@ namespace Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate
 
         /// <summary>
         /// The default timeout is 30000 ms, which is 30 seconds. The new instance's semaphore is
-        /// disposed by the finally block in Download.
+        /// disposed by the finally block in Download when the download ends within the timeout.
         /// </summary>
         public static bool Download(string fileUrl, string targetFolderFullPath, int timeoutInMilliSec = 30000)
         {
