@@ -106,9 +106,8 @@ namespace CADWPFAdapter
             }
 
             /// <summary>
-            /// Each read builds a new Path, and it also resets LineType to Solid and Hidden,
-            /// Locked, LayerStatus and LayerID to false or 0, overwriting the ID and status that
-            /// AddToLayer copied in.
+            /// Each read builds a new Path over LayerGeometries; the layer's ID, status and flags
+            /// stay as AddToLayer set them.
             /// </summary>
             public System.Windows.Shapes.Path LayerPath
             {
@@ -119,11 +118,6 @@ namespace CADWPFAdapter
                     // Color.ToString gives an "#AARRGGBB" string, which BrushConverter parses back
                     // into a brush of the same colour with the same alpha.
                     System.Windows.Media.SolidColorBrush solidBrush = brushConverter.ConvertFromString(LayerColor.ToString()) as SolidColorBrush;
-                     LineType = LineType.Solid;
-                     Hidden = new bool();
-                     Locked = new bool();
-                     LayerStatus = new bool();
-                     LayerID = new int();
                      path.Data = LayerGeometries;
 
                      path.Stroke = solidBrush ;
