@@ -216,6 +216,7 @@ namespace CADWPFAdapter
             // Both paths are set on every call, even when the dialog is cancelled.
             OpenDialogFileFullPath = AppDomain.CurrentDomain.BaseDirectory;
             ExportedFilePath = System.Windows.Forms.Application.StartupPath;
+            DxFResult = false;
 
             Microsoft.Win32.OpenFileDialog objOpenDXFFile = new Microsoft.Win32.OpenFileDialog();
             objOpenDXFFile.Filter = FILTEREDFILES;
@@ -258,8 +259,8 @@ namespace CADWPFAdapter
                 }
             }
 
-            // DxFResult is never reset to false, so after one success a later cancel, failed parse
-            // or wrong file type still returns true.
+            // DxFResult is reset above, so a cancel, failed parse or wrong file type returns false
+            // even after an earlier success.
             return DxFResult;
         }
         #endregion
@@ -311,7 +312,7 @@ namespace CADWPFAdapter
                 Result = true;
                 DxFResult = Result;
             }
-            // On a failed parse this returns whatever DxFResult already held, not false.
+            // On a failed parse this returns DxFResult as OpenDXFFile left it, false.
             return DxFResult;
         }
         #endregion
