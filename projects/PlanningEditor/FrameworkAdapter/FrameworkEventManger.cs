@@ -264,7 +264,7 @@ namespace PlanningEditor.FrameworkAdapter
 
             // Drop data is "EntityName" or "EntityName:ItemName"; only the part before the first
             // colon is used to look up the entity type.
-            var toolData = dragEventArgs.Data.GetData(DataFormats.Text).ToString();
+            var toolData = dragEventArgs.Data.GetData(DataFormats.Text) as string;
             if (String.IsNullOrWhiteSpace(toolData))
             {
                 return;
