@@ -310,7 +310,7 @@ namespace PlanningEditor.FrameworkAdapter
                     var category = (GraphicalEntityCode)Enum.Parse(typeof(GraphicalEntityCode), RuleManager.GetPropertyValue(createdGraphicalEntityRecord.EntityTypeCode,
                     EntityPropertyKeyConstants.Category));
                 }
-                catch (InvalidCastException ex)
+                catch (ArgumentException ex)
                 {
                     ExceptionMgr.HandleInfo("FrameworkEventManager.cs", "editorCanvas_Drop", "Err: " + ex.Message,
                     enmExceptionType.Error, ex.StackTrace);
