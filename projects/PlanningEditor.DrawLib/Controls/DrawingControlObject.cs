@@ -108,9 +108,8 @@ namespace PlanningEditor.DrawLib.Controls
 
         public override void SetShapeArgs(Globals.ShapeArgs shapeArgs)
         {
-            // Arguments are stored only when some are already set; with none stored, the call has
-            // no effect.
-            if (drawShapeArgs != null)
+            // Null arguments are not stored, so the settings given last are kept.
+            if (shapeArgs != null)
                 drawShapeArgs = shapeArgs;
         }
 
