@@ -82,7 +82,7 @@ namespace PlanningEditor
             // Get the current culture so that numbers will be rendered correctly
             currentCulture = System.Threading.Thread.CurrentThread.CurrentCulture;
 
-            // We have to also set the CurrentUICulture to make the numbers appear with the correct decimal and thousands separators.
+            // The UI culture is set to match the formatting culture, as the editor's host sets both to one culture.
             System.Threading.Thread.CurrentThread.CurrentUICulture = currentCulture;
 
             // Localization
