@@ -1,10 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Windows.Forms;
 using Honeywell.PCTools.SiteSurvey.BAL;
 using Honeywell.WirelessTool.WirelessPlugin.SiteSurvey.BAL;
 using Honeywell.WirelessTool.DiagnosticView;
 using Honeywell.WirelessTool.DiagnosticView.Business;
+using Honeywell.WirelessTool.DiagnosticView.Presentation;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using Xunit;
 
@@ -115,6 +118,41 @@ namespace Tests.Diagnostics
             Assert.Equal("2", lstEvents[0].Fields["Number of devices"]);
             Assert.EndsWith(":21", lstEvents[0].Fields["Device 1 SLC "]);
             Assert.EndsWith(":22", lstEvents[0].Fields["Device 2 SLC "]);
+        }
+
+        /// <summary>
+        /// The device attributes window (after a device's diagnostics are read): each neighbour's
+        /// slot number stands beside its slot label and its RSSI beside its RSSI label.
+        /// </summary>
+        [Fact]
+        public void DeviceDiagnosticDisplay_ShowsEachNeighboursSlotAndRSSIBesideTheirLabels()
+        {
+            DeviceDiagnosticManager manager = new DeviceDiagnosticManager();
+            manager.NumnberOfNeighbor = 8;
+            for (int i = 1; i <= 8; i++)
+            {
+                manager.DeviceNeighborSlotNumber.Add(i.ToString());
+                manager.DeviceNeighborRSSIMAP.Add((60 + i).ToString());
+            }
+
+            using (DeviceDiagnosticDisplay display = new DeviceDiagnosticDisplay())
+            {
+                display.dManager = manager;
+                display.Show();
+                DataGridView grid = display.Controls.OfType<Panel>().SelectMany(p => p.Controls.OfType<DataGridView>()).Single();
+                DataGridViewRow slotRow = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == Text("NEIGHBOR_SLOT") + " 2");
+                DataGridViewRow rssiRow = grid.Rows.Cast<DataGridViewRow>().Single(r => (string)r.Cells[0].Value == Text("NEIGHBOR_RSSI") + " 2");
+
+                Assert.Equal("2", slotRow.Cells[1].Value.ToString());
+                Assert.Equal("62", rssiRow.Cells[1].Value.ToString());
+            }
+        }
+
+        /// <summary>A text of the view's ControlStrings resource.</summary>
+        private static string Text(string strName)
+        {
+            return (string)typeof(DeviceDiagnosticDisplay).Assembly.GetType("Honeywell.WirelessTool.DiagnosticView.Presentation.ControlStrings")
+                .GetProperty(strName, System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.NonPublic).GetValue(null);
         }
     }
 }

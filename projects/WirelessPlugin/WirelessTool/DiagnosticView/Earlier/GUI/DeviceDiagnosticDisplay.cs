@@ -205,7 +205,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 // catch returns -1, and the rows after that point stay blank.
                 for (i = 0; i < maxNUMBER_NEIGHBOR; i++)
                 {
-                    datagridViewDeviceAttributes[iColumnWidthOffset, j].Value = dManagerToFill.DeviceNeighborRSSIMAP[i];
+                    datagridViewDeviceAttributes[iColumnWidthOffset, j].Value = dManagerToFill.DeviceNeighborSlotNumber[i];
                     // An entry equal to INVALID_ID is replaced with placeholder text and its row
                     // is hidden, so unused neighbour slots do not show.
                     if (datagridViewDeviceAttributes[iColumnWidthOffset, j].Value.ToString().Equals(ControlStrings.INVALID_ID))
@@ -216,7 +216,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                     // Each neighbour takes two consecutive rows, so j advances twice per pass: 7
                     // leading rows plus 8 × 2 brings j to 23 after the loop.
                     j++;
-                    datagridViewDeviceAttributes[iColumnWidthOffset, j].Value = dManagerToFill.DeviceNeighborSlotNumber[i];
+                    datagridViewDeviceAttributes[iColumnWidthOffset, j].Value = dManagerToFill.DeviceNeighborRSSIMAP[i];
                     if (datagridViewDeviceAttributes[iColumnWidthOffset, j].Value.ToString().Equals(ControlStrings.INVALID_ID))
                     {
                         datagridViewDeviceAttributes[iColumnWidthOffset, j].Value = ControlStrings.INVALID_RSSI;
