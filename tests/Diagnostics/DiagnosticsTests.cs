@@ -148,6 +148,33 @@ namespace Tests.Diagnostics
             }
         }
 
+        /// <summary>
+        /// A gateway's mesh-to-mesh statistics: each peer network's trouble flags are told in that
+        /// peer's trouble message, and the own network's stays its own.
+        /// </summary>
+        [Fact]
+        public void FillNetworkStatDataMesh2Mesh_KeepsEachNetworksTroubleApart()
+        {
+            // Timestamp (7), sync trouble, own network ID (4), type, hop level, slot, own trouble
+            // (2, from byte 15), version, mesh ID, OEM ID, master and parent network IDs (4 each):
+            // 28 bytes; then four peer networks of ID (4), version, mesh ID, OEM ID and trouble (2).
+            // Of each trouble's two bytes, the second holds the flags read here.
+            byte[] payload = new byte[200];
+            payload[16] = 0x80;                                     // own: firmware compatibility
+            payload[28 + 8] = 0x40;                                 // peer 1: max gateway
+            WirelessPacket packet = new WirelessPacket();
+            packet.Payload = payload;
+            NetworkStatisticsData objStats = new NetworkStatisticsData();
+            int nCounter = 0;
+
+            Assert.Equal(0, new NetworkStatsManager().fillNetworkStatDataMesh2Mesh(packet, ref objStats, ref nCounter));
+
+            Assert.Equal("Firmware version compatibility", objStats.troubleInfoOwnErrorMesg);
+            Assert.Equal("Max gateway", objStats.troubleInfoOneErrorMesg);
+            Assert.Equal("No Trouble", objStats.troubleInfoTwoErrorMesg);
+            Assert.Equal("No Trouble", objStats.troubleInfoFourErrorMesg);
+        }
+
         /// <summary>A text of the view's ControlStrings resource.</summary>
         private static string Text(string strName)
         {

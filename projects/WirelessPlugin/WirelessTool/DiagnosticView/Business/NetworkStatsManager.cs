@@ -1458,68 +1458,68 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
                     if (numArray[0] == 0 && numArray[1] == 0)
                     {
-                        nStatsData.troubleInfoOwnErrorMesg = "No Trouble";
+                        nStatsData.troubleInfoOneErrorMesg = "No Trouble";
                     }
                     else
                     {
                         if (M2MCompatibilityError == 1)
-                            nStatsData.troubleInfoOwnErrorMesg = "Firmware version compatibility";
+                            nStatsData.troubleInfoOneErrorMesg = "Firmware version compatibility";
 
                         if (M2MMaxGatewayExceed == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Max gateway";
+                            nStatsData.troubleInfoOneErrorMesg += "Max gateway";
                         }
                         if (M2MInsufficientDeviceOverlap == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Insufficient device overlap";
+                            nStatsData.troubleInfoOneErrorMesg += "Insufficient device overlap";
                         }
                         if (M2MLowRssiPair1 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 1";
+                            nStatsData.troubleInfoOneErrorMesg += "Low RSSI between overlapping pair 1";
                         }
                         if (M2MLowRssiPair2 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 2";
+                            nStatsData.troubleInfoOneErrorMesg += "Low RSSI between overlapping pair 2";
                         }
                         if (M2MHopLevel == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Hop level more than 1";
+                            nStatsData.troubleInfoOneErrorMesg += "Hop level more than 1";
                         }
                         if (M2MOverlapLinkLost == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Overlapping link lost";
+                            nStatsData.troubleInfoOneErrorMesg += "Overlapping link lost";
                         }
                         if (M2MGWRevJoin == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Rejected From Master";
+                            nStatsData.troubleInfoOneErrorMesg += "Rejected From Master";
                         }
                         if (M2MSlaveRequestTimedOut == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoOneErrorMesg != "")
+                                nStatsData.troubleInfoOneErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Slave Request Timed Out";
+                            nStatsData.troubleInfoOneErrorMesg += "Slave Request Timed Out";
                         }
                     }
                 }
@@ -1587,68 +1587,68 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
                     if (numArray[0] == 0 && numArray[1] == 0)
                     {
-                        nStatsData.troubleInfoOwnErrorMesg = "No Trouble";
+                        nStatsData.troubleInfoTwoErrorMesg = "No Trouble";
                     }
                     else
                     {
                         if (M2MCompatibilityError == 1)
-                            nStatsData.troubleInfoOwnErrorMesg = "Firmware version compatibility";
+                            nStatsData.troubleInfoTwoErrorMesg = "Firmware version compatibility";
 
                         if (M2MMaxGatewayExceed == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Max gateway";
+                            nStatsData.troubleInfoTwoErrorMesg += "Max gateway";
                         }
                         if (M2MInsufficientDeviceOverlap == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Insufficient device overlap";
+                            nStatsData.troubleInfoTwoErrorMesg += "Insufficient device overlap";
                         }
                         if (M2MLowRssiPair1 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 1";
+                            nStatsData.troubleInfoTwoErrorMesg += "Low RSSI between overlapping pair 1";
                         }
                         if (M2MLowRssiPair2 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 2";
+                            nStatsData.troubleInfoTwoErrorMesg += "Low RSSI between overlapping pair 2";
                         }
                         if (M2MHopLevel == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Hop level more than 1";
+                            nStatsData.troubleInfoTwoErrorMesg += "Hop level more than 1";
                         }
                         if (M2MOverlapLinkLost == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Overlapping link lost";
+                            nStatsData.troubleInfoTwoErrorMesg += "Overlapping link lost";
                         }
                         if (M2MGWRevJoin == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Rejected From Master";
+                            nStatsData.troubleInfoTwoErrorMesg += "Rejected From Master";
                         }
                         if (M2MSlaveRequestTimedOut == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoTwoErrorMesg != "")
+                                nStatsData.troubleInfoTwoErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Slave Request Timed Out";
+                            nStatsData.troubleInfoTwoErrorMesg += "Slave Request Timed Out";
                         }
                     }
                 }
@@ -1715,68 +1715,68 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
                     if (numArray[0] == 0 && numArray[1] == 0)
                     {
-                        nStatsData.troubleInfoOwnErrorMesg = "No Trouble";
+                        nStatsData.troubleInfoThreeErrorMesg = "No Trouble";
                     }
                     else
                     {
                         if (M2MCompatibilityError == 1)
-                            nStatsData.troubleInfoOwnErrorMesg = "Firmware version compatibility";
+                            nStatsData.troubleInfoThreeErrorMesg = "Firmware version compatibility";
 
                         if (M2MMaxGatewayExceed == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Max gateway";
+                            nStatsData.troubleInfoThreeErrorMesg += "Max gateway";
                         }
                         if (M2MInsufficientDeviceOverlap == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Insufficient device overlap";
+                            nStatsData.troubleInfoThreeErrorMesg += "Insufficient device overlap";
                         }
                         if (M2MLowRssiPair1 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 1";
+                            nStatsData.troubleInfoThreeErrorMesg += "Low RSSI between overlapping pair 1";
                         }
                         if (M2MLowRssiPair2 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 2";
+                            nStatsData.troubleInfoThreeErrorMesg += "Low RSSI between overlapping pair 2";
                         }
                         if (M2MHopLevel == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Hop level more than 1";
+                            nStatsData.troubleInfoThreeErrorMesg += "Hop level more than 1";
                         }
                         if (M2MOverlapLinkLost == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Overlapping link lost";
+                            nStatsData.troubleInfoThreeErrorMesg += "Overlapping link lost";
                         }
                         if (M2MGWRevJoin == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Rejected From Master";
+                            nStatsData.troubleInfoThreeErrorMesg += "Rejected From Master";
                         }
                         if (M2MSlaveRequestTimedOut == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoThreeErrorMesg != "")
+                                nStatsData.troubleInfoThreeErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Slave Request Timed Out";
+                            nStatsData.troubleInfoThreeErrorMesg += "Slave Request Timed Out";
                         }
                     }
                 }
@@ -1844,68 +1844,68 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
 
                     if (numArray[0] == 0 && numArray[1] == 0)
                     {
-                        nStatsData.troubleInfoOwnErrorMesg = "No Trouble";
+                        nStatsData.troubleInfoFourErrorMesg = "No Trouble";
                     }
                     else
                     {
                         if (M2MCompatibilityError == 1)
-                            nStatsData.troubleInfoOwnErrorMesg = "Firmware version compatibility";
+                            nStatsData.troubleInfoFourErrorMesg = "Firmware version compatibility";
 
                         if (M2MMaxGatewayExceed == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Max gateway";
+                            nStatsData.troubleInfoFourErrorMesg += "Max gateway";
                         }
                         if (M2MInsufficientDeviceOverlap == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Insufficient device overlap";
+                            nStatsData.troubleInfoFourErrorMesg += "Insufficient device overlap";
                         }
                         if (M2MLowRssiPair1 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 1";
+                            nStatsData.troubleInfoFourErrorMesg += "Low RSSI between overlapping pair 1";
                         }
                         if (M2MLowRssiPair2 == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Low RSSI between overlapping pair 2";
+                            nStatsData.troubleInfoFourErrorMesg += "Low RSSI between overlapping pair 2";
                         }
                         if (M2MHopLevel == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Hop level more than 1";
+                            nStatsData.troubleInfoFourErrorMesg += "Hop level more than 1";
                         }
                         if (M2MOverlapLinkLost == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Overlapping link lost";
+                            nStatsData.troubleInfoFourErrorMesg += "Overlapping link lost";
                         }
                         if (M2MGWRevJoin == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Rejected From Master";
+                            nStatsData.troubleInfoFourErrorMesg += "Rejected From Master";
                         }
                         if (M2MSlaveRequestTimedOut == 1)
                         {
-                            if (nStatsData.troubleInfoOwnErrorMesg != "")
-                                nStatsData.troubleInfoOwnErrorMesg += ", ";
+                            if (nStatsData.troubleInfoFourErrorMesg != "")
+                                nStatsData.troubleInfoFourErrorMesg += ", ";
 
-                            nStatsData.troubleInfoOwnErrorMesg += "Slave Request Timed Out";
+                            nStatsData.troubleInfoFourErrorMesg += "Slave Request Timed Out";
                         }
                     }
                 }
