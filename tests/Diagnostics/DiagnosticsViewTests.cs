@@ -223,6 +223,36 @@ namespace Tests.Diagnostics
             });
         }
 
+        /// <summary>
+        /// A jobsite opened while the view is the current one (the wireless plug-in passes on the
+        /// host's OpenFileCompleted): the jobsite's name and Id are told as information, not as an
+        /// error.
+        /// </summary>
+        [Fact]
+        public void OpeningAJobsite_TellsItsNameAsInformation()
+        {
+            Run(plugin =>
+            {
+                string strBox = null;
+                using (Timer timer = new Timer { Interval = 100 })
+                {
+                    timer.Tick += (sender, e) =>
+                    {
+                        Form box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.GetType().Name == "MessageBoxForm" && f.Visible);
+                        if (box == null) return;
+                        timer.Stop();
+                        strBox = box.GetType().GetField("alert_type", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box) + " " + box.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(box);
+                        Button ok = box.Controls.OfType<Button>().First();
+                        box.BeginInvoke(new MethodInvoker(ok.PerformClick));
+                    };
+                    timer.Start();
+                    plugin.EventHandler(null, new EntityEventArgs { EventCode = 184, EventName = "OpenFileCompleted", EntityOnEvent = m_project });
+                }
+
+                Assert.Equal("Information Site1-1", strBox);
+            });
+        }
+
         private static readonly string[] SavedProperties =
         {
             "UniqueID", "SerialNumber", "SlotNumber", "SLCAddress", "DeviceType", "NetworkID", "MeshNetworkType", "DeviceCount", "BuildNumber",

@@ -338,9 +338,9 @@ namespace Honeywell.WirelessTool.DiagnosticView
                         if (m_objIToolInfrastructure != null)
                         {
                             m_objIToolInfrastructure.GetToolName();
-                            // The name and Id are shown using the ERROR message type. The return
-                            // value of GetToolName is ignored.
-                            DisplayMessageToUser(strName + "-" + strId, DisplayMessageType.ERROR);
+                            // The name and Id are shown using the INFORMATION message type. The
+                            // return value of GetToolName is ignored.
+                            DisplayMessageToUser(strName + "-" + strId, DisplayMessageType.INFORMATION);
                         }
                     }
                 }

@@ -1187,7 +1187,7 @@ namespace Honeywell.WirelessTool.DiagnosticView
                                 if (m_objIToolInfrastructure != null)
                                 {
                                     string strToolname = m_objIToolInfrastructure.GetToolName();
-                                    DisplayMessageToUser(strEntityName + "-" + strEntityID, DisplayMessageType.ERROR);
+                                    DisplayMessageToUser(strEntityName + "-" + strEntityID, DisplayMessageType.INFORMATION);
                                 }
                             }
                             break;
