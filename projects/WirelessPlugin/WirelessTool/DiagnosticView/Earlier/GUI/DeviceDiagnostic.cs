@@ -641,7 +641,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
         #region fillDeviceFaults
         /// <summary>
         /// Sets fault flags from one byte: 0x80 tamper, 0x40 radio failure, 0x08 head removal. The
-        /// ESS flags are tested only on the low two bits.
+        /// ESS flags are read from the code in the low three bits.
         /// </summary>
         int fillDeviceFaults(byte bBattrey, ref DeviceDiagnosticManager m_deviceAttributeForBattery)
         {
@@ -679,7 +679,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 }
 
                 // ESS Detector Fault
-                if ((bValue & 0x03) > 0 && ((bValue & 0x02) == 0) && ((bValue & 0x01) == 0))
+                if ((bValue & 0x04) > 0 && ((bValue & 0x02) == 0) && ((bValue & 0x01) == 0))
                 {
                     m_deviceAttributeForBattery.ESSDetectorFault = true;
                 }
@@ -689,7 +689,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 }
 
                 // ESS Trouble Bit Fault
-                if (((bValue & 0x03) == 0) && ((bValue & 0x02) == 0) && ((bValue & 0x01) > 1))
+                if (((bValue & 0x04) == 0) && ((bValue & 0x02) == 0) && ((bValue & 0x01) > 0))
                 {
                     m_deviceAttributeForBattery.ESSTroubleBitFault = true;
                 }
@@ -699,7 +699,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 }
 
                 // ESS Trouble Base Fault
-                if (((bValue & 0x03) == 0) && ((bValue & 0x02) > 0) && ((bValue & 0x01) > 1))
+                if (((bValue & 0x04) == 0) && ((bValue & 0x02) > 0) && ((bValue & 0x01) > 0))
                 {
                     m_deviceAttributeForBattery.ESSTroubleBaseFault = true;
                 }
@@ -709,7 +709,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 }
 
                 // ESS Query Trouble Bit Fault
-                if (((bValue & 0x03) == 0) && ((bValue & 0x02) > 0) && ((bValue & 0x01) == 0))
+                if (((bValue & 0x04) == 0) && ((bValue & 0x02) > 0) && ((bValue & 0x01) == 0))
                 {
                     m_deviceAttributeForBattery.ESSQueryTroubleBitFault = true;
                 }
@@ -719,7 +719,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
                 }
 
                 // ESS Communication Loss Fault
-                if (((bValue & 0x03) > 0) && ((bValue & 0x02) == 0) && ((bValue & 0x01) > 0))
+                if (((bValue & 0x04) > 0) && ((bValue & 0x02) == 0) && ((bValue & 0x01) > 0))
                 {
                     m_deviceAttributeForBattery.ESSCommunicationLossFault = true;
                 }
