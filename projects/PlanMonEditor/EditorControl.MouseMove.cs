@@ -3,6 +3,7 @@ using System.Collections;
 using System.Drawing;
 using System.Drawing.Drawing2D;
 using System.Drawing.Imaging;
+using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using DXFImport;
 
@@ -12,6 +13,9 @@ namespace ToolFramework
 {
     public partial class EditorControl : UserControl
     {
+        [DllImport("user32.dll")]
+        private static extern bool DestroyIcon(IntPtr hIcon);
+
         #region Events
 
         /// <summary>
@@ -163,14 +167,17 @@ namespace ToolFramework
                             if (IsExistingPartitionToBeRotated(m_objCurrentPartition, intTempMouseMoveX, intTempMouseMoveY) && m_objCurrentPartition.m_enmShapeCategory != enmShapeCategory.Polygon)
                             {
                                 // The cursor is made from an icon file in the image folder each
-                                // time this runs. Both the bitmap and the cursor are disposed
-                                // right after SetCursor.
+                                // time this runs. The bitmap and the cursor are disposed right
+                                // after SetCursor, and the icon handle from GetHicon, which the
+                                // cursor does not own, is destroyed with them.
                                 using (Bitmap bitMap = new Bitmap(m_ImagePath + "PE_Rotation.ico"))
                                 {
-                                    using (Cursor cursorNew = new Cursor(bitMap.GetHicon()))
+                                    IntPtr hIcon = bitMap.GetHicon();
+                                    using (Cursor cursorNew = new Cursor(hIcon))
                                     {
                                         SetCursor(cursorNew);
                                     }
+                                    DestroyIcon(hIcon);
                                 }
                             }
                         }
@@ -271,10 +278,12 @@ namespace ToolFramework
                             {
                                 using (Bitmap bitMap = new Bitmap(m_ImagePath + "PE_Rotation.ico"))
                                 {
-                                    using (Cursor cursorNew = new Cursor(bitMap.GetHicon()))
+                                    IntPtr hIcon = bitMap.GetHicon();
+                                    using (Cursor cursorNew = new Cursor(hIcon))
                                     {
                                         SetCursor(cursorNew);
                                     }
+                                    DestroyIcon(hIcon);
                                 }
                                 // The mouse point is turned back into zoomed coordinates before it
                                 // is passed to the rotation code.
