@@ -632,7 +632,7 @@ namespace ToolFramework
                             UpdateBRISARIAShapeObject(intShapeCount, objBaseShape);
                             break;
                         case CanvasShapeType.Partition:
-                            UpdateBRISARIAPartionObject(intPartitionCount, objBaseShape);
+                            UpdateBRISARIAPartionObject(ref intPartitionCount, objBaseShape);
                             break;
                         case CanvasShapeType.Connection:
                             UpdateBRISARIAConnectionObject();
@@ -650,11 +650,11 @@ namespace ToolFramework
         }
 
         /// <summary>
-        /// Reached only through UpdateBRISARIAObjects, which always passes -1, so the move branch's
-        /// increment brings intPartitionCount to 0 and the first saved device group is the one
-        /// used.
+        /// Reached only through UpdateBRISARIAObjects, which passes its partition count by
+        /// reference; the move branch's increment makes it the index of this partition's saved
+        /// device group, 0 for the first moved partition.
         /// </summary>
-        private void UpdateBRISARIAPartionObject(int intPartitionCount, BaseShape objBaseShape)
+        private void UpdateBRISARIAPartionObject(ref int intPartitionCount, BaseShape objBaseShape)
         {
             try
             {

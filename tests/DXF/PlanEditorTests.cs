@@ -191,6 +191,38 @@ namespace Tests.DXF
         }
 
         [Fact]
+        public void MovingTwoZonesTogetherKeepsTheNewPlaceOfEachZonesDevices()
+        {
+            Entity floor = Floor();
+            RulerControl ruler = OpenEditor(Infrastructure(), floor, DXFImportTests.DataFile("plan.dxf"));
+            EditorControl editor = ruler.m_objEditorCtrl;
+
+            editor.DeselectAll();
+            // With Ctrl held, a press on each zone adds it and the device inside it to the
+            // selection; a drag on the second zone then moves both.
+            typeof(EditorControl).GetMethod("EditorControl_KeyDown", BindingFlags.NonPublic | BindingFlags.Instance)
+                .Invoke(editor, new object[] { editor, new KeyEventArgs(Keys.ControlKey | Keys.Control) });
+            editor.CurrentMode = EditorControl.enmMode.SectionMode;
+            Mouse(editor, "EditorControl_MouseDown", 400, 300);
+            Mouse(editor, "EditorControl_MouseUp", 400, 300);
+            editor.CurrentMode = EditorControl.enmMode.SectionMode;
+            Mouse(editor, "EditorControl_MouseDown", 850, 450);
+            Mouse(editor, "EditorControl_MouseMove", 830, 430);
+            Mouse(editor, "EditorControl_MouseUp", 830, 430);
+
+            Assert.Equal("80,60", floor.EntityCollection.GetEntity("ZoneA", false).GetPropertyValue("Coordinates"));
+            Assert.Equal("680,280", floor.EntityCollection.GetEntity("ZoneB", false).GetPropertyValue("Coordinates"));
+            Assert.Equal("180,130", floor.EntityCollection.GetEntity("Dev1", false).GetPropertyValue("Coordinates"));
+            Assert.Equal("780,400", floor.EntityCollection.GetEntity("Dev2", false).GetPropertyValue("Coordinates"));
+            // the start places kept for the next move are the new places of both zones' devices
+            ArrayList arlstGroups = List(editor, "m_arlstOldRectOfDevices");
+            Assert.Equal(2, arlstGroups.Count);
+            Assert.Equal(new PointF(180, 130), ((RectangleF)((ArrayList)arlstGroups[0])[0]).Location);
+            Assert.Equal(new PointF(780, 400), ((RectangleF)((ArrayList)arlstGroups[1])[0]).Location);
+            ruler.Dispose();
+        }
+
+        [Fact]
         public void ExportWritesThePlanIntoTheDxfThatReadsBack()
         {
             string file = Export(Thread.CurrentThread.CurrentCulture);
