@@ -120,13 +120,13 @@ namespace LogManager
             {
                 InitLogManager();
             }
-            // DEBUG messages always pass. Any other level passes only when it equals m_enLogLevel
-            // exactly, not when it is more severe.
+            // DEBUG messages always pass. Any other level passes when it is as severe as
+            // m_enLogLevel or more (ERROR before WARNING before DEBUG).
             if( eILOG_LEVEL.DEBUG == enLogLevel )
             {
                 bRetVal = true;
             }
-            else if( enLogLevel == m_enLogLevel )
+            else if( enLogLevel <= m_enLogLevel )
             {
                 bRetVal = true;
             }

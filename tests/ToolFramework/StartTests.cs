@@ -2,6 +2,7 @@ using System;
 using System.Globalization;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using System.Resources;
 using System.Windows.Forms;
 using System.Xml;
@@ -45,6 +46,32 @@ namespace ToolFramework.Tests
         private int m_iHeard;
 
         private void Heard(object sender, EntityEventArgs args) { m_iHeard++; }
+
+        [Fact]
+        public void TheLogWritesErrorsAndWarningsAtTheDebugLevel()
+        {
+            // A log of its own, in a folder of the test's, at the level it starts with (DEBUG).
+            global::LogManager.CLogManager objLog = (global::LogManager.CLogManager)Activator.CreateInstance(typeof(global::LogManager.CLogManager), true);
+            string strDir = Path.Combine(Path.GetTempPath(), "LogTest" + Guid.NewGuid().ToString("N"));
+            typeof(global::LogManager.CLogManager).GetField("m_szFilePathName", BindingFlags.NonPublic | BindingFlags.Instance).SetValue(objLog, strDir);
+
+            string strText;
+            try
+            {
+                Assert.True(objLog.LogMsg("an error", global::LogManager.eILOG_LEVEL.ERROR));
+                Assert.True(objLog.LogMsg("a warning", global::LogManager.eILOG_LEVEL.WARNING));
+                Assert.True(objLog.LogMsg("a debug line", global::LogManager.eILOG_LEVEL.DEBUG));
+                using (StreamReader objReader = new StreamReader(new FileStream(strDir + "\\HMLog.txt", FileMode.Open, FileAccess.Read, FileShare.ReadWrite)))
+                    strText = objReader.ReadToEnd();
+            }
+            finally
+            {
+                objLog.Close();
+            }
+            Assert.Contains("an error", strText);
+            Assert.Contains("a warning", strText);
+            Assert.Contains("a debug line", strText);
+        }
     }
 
     /// <summary>
