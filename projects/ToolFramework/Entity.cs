@@ -371,7 +371,7 @@ namespace ToolFramework
                 bool isByteArray = (typeof(T) == typeof(byte[]));
                 if (!isByteArray && propertyVal != null)
                 {
-                    propertyVal = this.ByteArrayToObject((byte[])propertyVal);
+                    propertyVal = this.ByteArrayToObject((byte[])propertyVal, typeof(T));
                 }
             }
             return (T)propertyVal;
@@ -752,15 +752,68 @@ namespace ToolFramework
             }
         }
 
-        private object ByteArrayToObject(byte[] arrBytes)
+        /// <summary>
+        /// Reads back an object stored by SetPropertyValueAsObject. The bytes come from the project
+        /// file, so only the type asked for and the types it is made of (StoredTypeBinder) are read.
+        /// </summary>
+        private object ByteArrayToObject(byte[] arrBytes, Type objType)
         {
             using (MemoryStream memStream = new MemoryStream())
             {
                 System.Runtime.Serialization.Formatters.Binary.BinaryFormatter binForm = new System.Runtime.Serialization.Formatters.Binary.BinaryFormatter();
+                binForm.Binder = new StoredTypeBinder(objType);
                 memStream.Write(arrBytes, 0, arrBytes.Length);
                 memStream.Seek(0, SeekOrigin.Begin);
 
                 return binForm.Deserialize(memStream);
+            }
+        }
+
+        /// <summary>
+        /// Binds the types named in a stored object's bytes to the type it is read as and the
+        /// types of its serialized fields, their base classes', generic arguments' and array
+        /// elements', in turn; any other type is refused. Names are compared without assembly
+        /// versions, so that the bytes another build of the program wrote still read.
+        /// </summary>
+        private class StoredTypeBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            private System.Collections.Generic.Dictionary<string, Type> m_objTypes = new System.Collections.Generic.Dictionary<string, Type>();
+
+            public StoredTypeBinder(Type objType)
+            {
+                AddType(objType);
+            }
+
+            private void AddType(Type objType)
+            {
+                if (objType.FullName == null || m_objTypes.ContainsKey(Unversioned(objType.FullName)))
+                    return;
+                m_objTypes.Add(Unversioned(objType.FullName), objType);
+                if (objType.HasElementType)
+                    AddType(objType.GetElementType());
+                foreach (Type objArgument in objType.GetGenericArguments())
+                    AddType(objArgument);
+                for (Type objDeclaring = objType; objDeclaring != null; objDeclaring = objDeclaring.BaseType)
+                {
+                    foreach (System.Reflection.FieldInfo objField in objDeclaring.GetFields(System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.NonPublic | System.Reflection.BindingFlags.DeclaredOnly))
+                    {
+                        if (!objField.IsNotSerialized)
+                            AddType(objField.FieldType);
+                    }
+                }
+            }
+
+            private static string Unversioned(string strTypeName)
+            {
+                return System.Text.RegularExpressions.Regex.Replace(strTypeName, @", (Version|Culture|PublicKeyToken)=[^,\]]*", String.Empty);
+            }
+
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                Type objType;
+                if (!m_objTypes.TryGetValue(Unversioned(typeName), out objType))
+                    throw new System.Runtime.Serialization.SerializationException("The stored value names a type it is not made of: " + typeName);
+                return objType;
             }
         }
 

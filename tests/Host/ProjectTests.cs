@@ -1,5 +1,7 @@
 using System;
+using System.Collections.Generic;
 using System.IO;
+using Honeywell.WirelessTool.WirelessInterfaces;
 using Xunit;
 
 namespace ToolFramework.Tests
@@ -59,6 +61,66 @@ namespace ToolFramework.Tests
             string strClosed = objHost.ProjectMgr.GetActiveProject() != null ? "open" : "closed";
             objHost.ProjectMgr.OpenProject(strPath);
             return new[] { string.Join(",", fnMessages()), strCancelled, strContext, strClosed, HostRunner.Tree(objHost.ProjectMgr.GetActiveProject()) };
+        }
+
+        /// <summary>
+        /// The objects the plug-in keeps as property values (scan results, site survey, network
+        /// statistics, modification records) read back from their bytes, as a project file holds them.
+        /// </summary>
+        [Fact]
+        public void ObjectValuesReadBackFromTheirBytes()
+        {
+            WirelessNode objNode = new WirelessNode { SerialNo = "1234", gateOnlyAttributes = new GatewayMeshAttribute(2), bLocations = new BatteryLocations() };
+            Honeywell.WirelessTool.WirelessPlugin.ScanDataBlob objScan = new Honeywell.WirelessTool.WirelessPlugin.ScanDataBlob();
+            objScan.sScannedData.Add(new List<WirelessNode> { objNode });
+            Honeywell.PCTools.SiteSurvey.BAL.SiteSurveyBlob objSurvey = new Honeywell.PCTools.SiteSurvey.BAL.SiteSurveyBlob();
+            objSurvey.sBlobManager.Add(new Honeywell.WirelessTool.WirelessPlugin.SiteSurvey.BAL.Site_Survey_Manager());
+            Honeywell.WirelessTool.DiagnosticView.Business.NetworkStatisticsDataCollection objStats = new Honeywell.WirelessTool.DiagnosticView.Business.NetworkStatisticsDataCollection();
+            objStats.lstStatsData.Add(new Honeywell.WirelessTool.DiagnosticView.Business.NetworkStatisticsData());
+            Assert.Equal("1234", ReadBack(objScan).sScannedData[0][0].SerialNo);
+            Assert.Single(ReadBack(objSurvey).sBlobManager);
+            Assert.Single(ReadBack(objStats).lstStatsData);
+            Assert.Equal("2026-12-17", ReadBack(new Honeywell.WirelessTool.DiagnosticView.ModificationRecordsClass { strSiteSurvey = "2026-12-17" }).strSiteSurvey);
+        }
+
+        /// <summary>Bytes of another type read as one of those: refused, and the other type is not made.</summary>
+        [Fact]
+        public void ObjectValueOfAnotherTypeIsNotRead()
+        {
+            Entity objEntity = WithBlob();
+            objEntity.SetPropertyValueAsObject("Blob", new ReadMarker());
+            Exception objError = Record.Exception(() => objEntity.GetPropertyValueAsObject<Honeywell.WirelessTool.DiagnosticView.ModificationRecordsClass>("Blob"));
+            Assert.False(ReadMarker.Read);
+            Assert.IsType<System.Runtime.Serialization.SerializationException>(objError);
+        }
+
+        /// <summary>The value stored as an object, its bytes set on another entity (as a project load sets them) and read from there.</summary>
+        private static T ReadBack<T>(T objValue)
+        {
+            Entity objStored = WithBlob();
+            objStored.SetPropertyValueAsObject("Blob", objValue);
+            Entity objLoaded = WithBlob();
+            objLoaded.SetPropertyValueAsObject("Blob", objStored.GetPropertyValueAsObject<byte[]>("Blob"));
+            return objLoaded.GetPropertyValueAsObject<T>("Blob");
+        }
+
+        private static Entity WithBlob()
+        {
+            Entity objEntity = new Entity();
+            objEntity.AddProperty(new Property { Name = "Blob" }, enmType.Custom);
+            return objEntity;
+        }
+
+        [Serializable]
+        public class ReadMarker
+        {
+            public static bool Read;
+
+            [System.Runtime.Serialization.OnDeserialized]
+            private void OnRead(System.Runtime.Serialization.StreamingContext objContext)
+            {
+                Read = true;
+            }
         }
     }
 }
