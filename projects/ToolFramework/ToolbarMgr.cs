@@ -1128,19 +1128,32 @@ namespace ToolFramework
 			CustomMenuItem			desiredMenu = null;
 			// A null name throws here, because Replace is called on it before any check.
 			strMenuName = strMenuName.Replace(Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING);
-			for( int intCount = 0; intCount < m_toolStripList.Count; intCount++ )
+			// The list holds the tool strips; menu items are the drop-down items of their split
+			// buttons.
+			ArrayList objItems = new ArrayList();
+			foreach( System.Windows.Forms.ToolStrip objToolStrip in m_toolStripList )
 			{
-				if( m_toolStripList[intCount] is CustomMenuItem )
+				foreach( System.Windows.Forms.ToolStripItem objStripItem in objToolStrip.Items )
 				{
-					desiredMenu = m_toolStripList[intCount] as CustomMenuItem;
+					if( objStripItem is System.Windows.Forms.ToolStripSplitButton )
+					{
+						objItems.AddRange( ((System.Windows.Forms.ToolStripSplitButton)objStripItem).DropDownItems );
+					}
+				}
+			}
+			for( int intCount = 0; intCount < objItems.Count; intCount++ )
+			{
+				if( objItems[intCount] is CustomMenuItem )
+				{
+					desiredMenu = objItems[intCount] as CustomMenuItem;
 					if( strMenuName.Trim() == desiredMenu.Text.Replace( Constants.MENU_SEPARATOR_KEY,Constants.EMPTY_STRING).Trim())
 					{
-						desiredMenu = m_toolStripList[intCount] as CustomMenuItem;
+						desiredMenu = objItems[intCount] as CustomMenuItem;
 						break;
 					}
 					else
 					{
-						desiredMenu = this.FindMenuItemByName((CustomMenuItem)m_toolStripList[intCount],strMenuName);
+						desiredMenu = this.FindMenuItemByName((CustomMenuItem)objItems[intCount],strMenuName);
 						if( desiredMenu != null)
 						{
 							break;

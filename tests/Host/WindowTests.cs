@@ -66,6 +66,26 @@ namespace ToolFramework.Tests
             Assert.Equal("Help/WirelessTool.chm", arrResult[1]);
         }
 
+        [Fact]
+        public void ToolbarMenuItemIsFoundByItsText()
+        {
+            // A strip with a drop-down button, as the TDL's toolbars load (an item of a dropdown
+            // toolbar item): the item, by its shown text.
+            Assert.Equal(new[] { "ZoomIn" }, Host.Run(FindToolbarMenuItem));
+        }
+
+        private static string[] FindToolbarMenuItem(HostRunner objHost)
+        {
+            IToolbarMgr objToolbars = objHost.MainFrame.GetIToolbarMgr();
+            ToolStripSplitButton objZoom = new ToolStripSplitButton("Zoom") { Name = "Zoom" };
+            objZoom.DropDownItems.Add(new CustomMenuItem("Zoom In") { Name = "ZoomIn" });
+            ToolStrip objStrip = new ToolStrip();
+            objStrip.Items.Add(objZoom);
+            objToolbars.GetMainFrameToolStipList().Add(objStrip);
+            CustomMenuItem objFound = objToolbars.FindMenuItemByName("Zoom In");
+            return new[] { objFound == null ? "none" : objFound.Name };
+        }
+
         private static string[] ShowAbout(HostRunner objHost)
         {
             string[] arrAbout = null;
