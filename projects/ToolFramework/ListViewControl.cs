@@ -546,6 +546,12 @@ namespace ToolFramework
                             }
                         }
                     }
+                    if (objEntity == null)
+                    {
+                        // Nothing to list: the entity was not found, or the library type is
+                        // listed already.
+                        return false;
+                    }
                     if (strImageFilePath != null && File.Exists(strImageFilePath))
                     {
                         // Only the large 32-bit colour icon from the file is used. Without an
