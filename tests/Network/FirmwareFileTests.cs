@@ -25,6 +25,26 @@ namespace Tests.Network
             return dir;
         }
 
+        /// <summary>A web server on a free port of this machine.</summary>
+        private static HttpListener LocalServer(out int port)
+        {
+            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            HttpListener server = new HttpListener();
+            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
+            server.Start();
+            return server;
+        }
+
+        private static MethodInfo WebFileDownload()
+        {
+            return typeof(FirmwareFileHelper).Assembly
+                .GetType("Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.WebFileDownloader")
+                .GetMethod("Download", BindingFlags.Public | BindingFlags.Static);
+        }
+
         private static byte[] Der(byte[] r, byte[] s)
         {
             byte[] body = new byte[] { 0x02, (byte)r.Length }.Concat(r).Concat(new byte[] { 0x02, (byte)s.Length }).Concat(s).ToArray();
@@ -152,14 +172,9 @@ namespace Tests.Network
         [Fact]
         public void WebFileDownloader_FetchesFromALocalServer_AndFailsOnAMissingFile()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port;
+            HttpListener server = LocalServer(out port);
             byte[] content = Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray();
-            HttpListener server = new HttpListener();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            server.Start();
             Thread serving = new Thread(() =>
             {
                 try
@@ -184,9 +199,7 @@ namespace Tests.Network
                 }
             }) { IsBackground = true };
             serving.Start();
-            MethodInfo download = typeof(FirmwareFileHelper).Assembly
-                .GetType("Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.WebFileDownloader")
-                .GetMethod("Download", BindingFlags.Public | BindingFlags.Static);
+            MethodInfo download = WebFileDownload();
             string dir = TempDir("web");
             try
             {
@@ -210,14 +223,9 @@ namespace Tests.Network
         [Fact]
         public void WebFileDownloader_ADownloadLongerThanItsTimeout_FailsAndItsLateCompletionPasses()
         {
-            TcpListener probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
+            int port;
+            HttpListener server = LocalServer(out port);
             byte[] content = Enumerable.Range(0, 5000).Select(i => (byte)i).ToArray();
-            HttpListener server = new HttpListener();
-            server.Prefixes.Add("http://127.0.0.1:" + port + "/");
-            server.Start();
             Thread serving = new Thread(() =>
             {
                 try
@@ -233,9 +241,7 @@ namespace Tests.Network
                 }
             }) { IsBackground = true };
             serving.Start();
-            MethodInfo download = typeof(FirmwareFileHelper).Assembly
-                .GetType("Honeywell.WirelessTool.WirelessPlugin.Diagnostics.PAL.FirmwareUpdate.WebFileDownloader")
-                .GetMethod("Download", BindingFlags.Public | BindingFlags.Static);
+            MethodInfo download = WebFileDownload();
             string dir = TempDir("web-slow");
             // The download's events are posted to the context current when it starts; this one
             // runs them and keeps what they throw.
