@@ -1250,7 +1250,7 @@ namespace Honeywell.WirelessTool.DiagnosticView.Presentation
         }
         
         /// <summary>
-        ///   Looks up a localized string similar to Neighbor Serial Number.
+        ///   Looks up a localized string similar to Neighbor RSSI.
         /// </summary>
         internal static string NEIGHBOR_RSSI {
             get {
