@@ -205,30 +205,21 @@ namespace ToolFramework.Tests
 
         private static string[] ListLibrary(HostRunner objHost)
         {
-            string strLibrary = Path.Combine(objHost.Folder, "Types.xml");
+            // The library beside the program, where the framework's resources read it by its path.
+            string strLibrary = "ListLibraryTypes.xml";
             File.WriteAllText(strLibrary, "<Library><Tab><Entity EntityType=\"Device\" /><Entity EntityType=\"Device\" /><Entity EntityType=\"Pump\" /></Tab></Library>");
-            ListViewControl objList = new ListViewControl();
-            objList.Connect(objHost.Infrastructure, strLibrary, "Types", "Name", "");
-            objList.Localize(objHost.Infrastructure.GetCultureInfo(), new LibraryResources(objHost.Infrastructure.GetResourceManager(), strLibrary));
-            objList.Initialize();
-            return objList.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.Tag).ToArray();
-        }
-
-        /// <summary>The framework's resources, and the library file's bytes under its path (where the list view reads a library).</summary>
-        private class LibraryResources : System.Resources.ResourceManager
-        {
-            private readonly System.Resources.ResourceManager m_objResources;
-            private readonly string m_strLibrary;
-
-            public LibraryResources(System.Resources.ResourceManager objResources, string strLibrary)
+            try
             {
-                m_objResources = objResources;
-                m_strLibrary = strLibrary;
+                ListViewControl objList = new ListViewControl();
+                objList.Connect(objHost.Infrastructure, strLibrary, "Types", "Name", "");
+                objList.Localize(objHost.Infrastructure.GetCultureInfo(), objHost.Infrastructure.GetResourceManager());
+                objList.Initialize();
+                return objList.Controls.OfType<ListView>().Single().Items.Cast<ListViewItem>().Select(i => i.Text + "|" + i.Tag).ToArray();
             }
-
-            public override string GetString(string strName) { return m_objResources.GetString(strName); }
-            public override string GetString(string strName, System.Globalization.CultureInfo objCulture) { return m_objResources.GetString(strName, objCulture); }
-            public override object GetObject(string strName) { return strName == m_strLibrary ? File.ReadAllBytes(m_strLibrary) : m_objResources.GetObject(strName); }
+            finally
+            {
+                File.Delete(strLibrary);
+            }
         }
 
         private static string[] ListDevices(HostRunner objHost)

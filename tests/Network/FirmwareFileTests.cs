@@ -251,7 +251,6 @@ namespace Tests.Network
             {
                 SynchronizationContext.SetSynchronizationContext(events);
                 Assert.False((bool)download.Invoke(null, new object[] { "http://127.0.0.1:" + port + "/sp.zip", Path.Combine(dir, "slow"), 300 }));
-                SynchronizationContext.SetSynchronizationContext(previous);
 
                 Assert.True(events.Completed.Wait(15000));
                 Assert.Null(events.Error);
