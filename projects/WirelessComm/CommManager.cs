@@ -92,6 +92,13 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// </summary>
         private CommState m_enmCommState = CommState.Unintialized;
 
+        /// <summary>
+        /// The communicator's scan and the views send through the one port from threads of their
+        /// own: an exchange (the port opened, a request sent, its reply read) runs whole before
+        /// another thread opens the port or sends.
+        /// </summary>
+        private readonly object m_objExchangeLock = new object();
+
         #endregion Variables
 
         /// <summary>
@@ -363,41 +370,91 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult OpenPort()
         {
-            EResult enmResult = EResult.E_UNKNOWN;
-
-            try
+            lock (m_objExchangeLock)
             {
-                if (m_objIPhyLayer != null)
+                EResult enmResult = EResult.E_UNKNOWN;
+
+                try
                 {
-                    // m_enmConnectionType is always Serial here, so the probe runs no matter what
-                    // ConnectionType was passed to Initialize.
-                    if (m_enmConnectionType == ConnectionType.SerialPort)
+                    if (m_objIPhyLayer != null)
                     {
-                        bool bPortFound = false;
-
-                        //## When the port is not been stored.
-                        while (true)
+                        // m_enmConnectionType is always Serial here, so the probe runs no matter what
+                        // ConnectionType was passed to Initialize.
+                        if (m_enmConnectionType == ConnectionType.SerialPort)
                         {
-                            // With no remembered port, every system port is opened in turn and
-                            // sent a repeater scan, and the first one that answers with
-                            // SCAN_NODES_REPLY wins. If none answers, the loop ends and E_FAIL is
-                            // raised.
-                            if (m_strPort == null || m_strPort == string.Empty)
+                            bool bPortFound = false;
+
+                            //## When the port is not been stored.
+                            while (true)
                             {
-                                string[] astrPortNames = SerialPort.GetPortNames();
-
-                                for (int i = 0; i < astrPortNames.Length; i++)
+                                // With no remembered port, every system port is opened in turn and
+                                // sent a repeater scan, and the first one that answers with
+                                // SCAN_NODES_REPLY wins. If none answers, the loop ends and E_FAIL is
+                                // raised.
+                                if (m_strPort == null || m_strPort == string.Empty)
                                 {
-                                    string strPortName = astrPortNames[i];
+                                    string[] astrPortNames = SerialPort.GetPortNames();
 
-                                    m_objIPhyLayer.PortName = strPortName;
+                                    for (int i = 0; i < astrPortNames.Length; i++)
+                                    {
+                                        string strPortName = astrPortNames[i];
+
+                                        m_objIPhyLayer.PortName = strPortName;
+
+                                        enmResult = m_objIPhyLayer.OpenConnection();
+                                        if (enmResult == EResult.OK)
+                                        {
+                                            //## Mange the port.
+                                            m_strPort = strPortName;
+
+                                            m_enmCommState = CommState.Idle;
+
+                                            WirelessPacket packet = new WirelessPacket();
+
+                                            packet.MessageType = MessageType.SCAN_NODES;
+                                            packet.NodeType = NodeType.REPEATER;
+
+                                            enmResult = SendPacket(packet);
+
+                                            if (enmResult == EResult.OK)
+                                            {
+                                                // A fresh probe waits 1 second for the reply; a
+                                                // remembered port gets 3 seconds.
+                                                Thread.Sleep(1000);
+                                                enmResult = ReceiveData(out packet);
+                                                if (enmResult == EResult.OK && packet != null)
+                                                {
+                                                    if (packet.MessageType == MessageType.SCAN_NODES_REPLY)
+                                                    {
+                                                        bPortFound = true;
+                                                        break;
+                                                    }
+                                                }
+                                            }
+                                            // Ports that open but fail the probe are not closed here
+                                            // before the next name is tried.
+                                            if (!bPortFound)
+                                            {
+                                                m_enmCommState = CommState.Initialized;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            m_strPort = string.Empty;
+                                        }
+                                    }
+                                }
+                                else
+                                {
+                                    // A remembered port that fails to open or to answer is forgotten,
+                                    // and the loop starts over with the full scan; the full scan then
+                                    // ends the loop whatever its result.
+                                    m_objIPhyLayer.PortName = m_strPort;
 
                                     enmResult = m_objIPhyLayer.OpenConnection();
+
                                     if (enmResult == EResult.OK)
                                     {
-                                        //## Mange the port.
-                                        m_strPort = strPortName;
-
                                         m_enmCommState = CommState.Idle;
 
                                         WirelessPacket packet = new WirelessPacket();
@@ -409,121 +466,74 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                                         if (enmResult == EResult.OK)
                                         {
-                                            // A fresh probe waits 1 second for the reply; a
-                                            // remembered port gets 3 seconds.
-                                            Thread.Sleep(1000);
+                                            Thread.Sleep(3000);
                                             enmResult = ReceiveData(out packet);
                                             if (enmResult == EResult.OK && packet != null)
                                             {
                                                 if (packet.MessageType == MessageType.SCAN_NODES_REPLY)
                                                 {
                                                     bPortFound = true;
-                                                    break;
                                                 }
                                             }
+                                            else
+                                            {
+                                                m_strPort = string.Empty;
+                                                continue;
+                                            }
                                         }
-                                        // Ports that open but fail the probe are not closed here
-                                        // before the next name is tried.
                                         if (!bPortFound)
                                         {
                                             m_enmCommState = CommState.Initialized;
+                                            m_strPort = string.Empty;
+
+                                            continue;
                                         }
                                     }
                                     else
                                     {
                                         m_strPort = string.Empty;
-                                    }
-                                }
-                            }
-                            else
-                            {
-                                // A remembered port that fails to open or to answer is forgotten,
-                                // and the loop starts over with the full scan; the full scan then
-                                // ends the loop whatever its result.
-                                m_objIPhyLayer.PortName = m_strPort;
-
-                                enmResult = m_objIPhyLayer.OpenConnection();
-
-                                if (enmResult == EResult.OK)
-                                {
-                                    m_enmCommState = CommState.Idle;
-
-                                    WirelessPacket packet = new WirelessPacket();
-
-                                    packet.MessageType = MessageType.SCAN_NODES;
-                                    packet.NodeType = NodeType.REPEATER;
-
-                                    enmResult = SendPacket(packet);
-
-                                    if (enmResult == EResult.OK)
-                                    {
-                                        Thread.Sleep(3000);
-                                        enmResult = ReceiveData(out packet);
-                                        if (enmResult == EResult.OK && packet != null)
-                                        {
-                                            if (packet.MessageType == MessageType.SCAN_NODES_REPLY)
-                                            {
-                                                bPortFound = true;
-                                            }
-                                        }
-                                        else
-                                        {
-                                            m_strPort = string.Empty;
-                                            continue;
-                                        }
-                                    }
-                                    if (!bPortFound)
-                                    {
-                                        m_enmCommState = CommState.Initialized;
-                                        m_strPort = string.Empty;
-
                                         continue;
                                     }
                                 }
-                                else
-                                {
-                                    m_strPort = string.Empty;
-                                    continue;
-                                }
+                                break;
                             }
-                            break;
+
+                            if (bPortFound)
+                            {
+                                //## port is found and open.
+                                enmResult = EResult.OK;
+
+                                m_enmCommState = CommState.Idle;
+                                RaiseUSBAdapterConnectivityEvent(true, m_strPort);
+                            }
+                            else
+                            {
+                                enmResult = EResult.E_FAIL;
+                                m_enmCommState = CommState.Initialized;
+
+                                RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
+                            }
+
                         }
-
-                        if (bPortFound)
-                        {
-                            //## port is found and open.
-                            enmResult = EResult.OK;
-
-                            m_enmCommState = CommState.Idle;
-                            RaiseUSBAdapterConnectivityEvent(true, m_strPort);
-                        }
-                        else
-                        {
-                            enmResult = EResult.E_FAIL;
-                            m_enmCommState = CommState.Initialized;
-
-                            RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
-                        }
-
+                    }
+                    else
+                    {
+                        m_enmCommState = CommState.Unintialized;
+                        RaiseErrorOccuredEvent(CommStrings.E_PHY_NOT_INIT);
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    m_enmCommState = CommState.Unintialized;
-                    RaiseErrorOccuredEvent(CommStrings.E_PHY_NOT_INIT);
+                    enmResult = EResult.E_EXCEPTION;
+                    if (m_objIPhyLayer != null)
+                    {
+                        m_objIPhyLayer.CloseConnection();
+                        m_enmCommState = CommState.Initialized;
+                    }
+                    RaiseErrorOccuredEvent(ex);
                 }
+                return enmResult;
             }
-            catch (Exception ex)
-            {
-                enmResult = EResult.E_EXCEPTION;
-                if (m_objIPhyLayer != null)
-                {
-                    m_objIPhyLayer.CloseConnection();
-                    m_enmCommState = CommState.Initialized;
-                }
-                RaiseErrorOccuredEvent(ex);
-            }
-            return enmResult;
         }
 
         /// <summary>
@@ -588,67 +598,70 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// </summary>
         public EResult VerifyPassword(WirelessNode node, string password, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            EResult enmResult = EResult.E_UNKNOWN;
-
-            try
+            lock (m_objExchangeLock)
             {
-                //## To verify the port and send the passwork for authentication.
-                m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
-                // A null password throws here, before the port is opened; the finally block still
-                // closes the port and reattaches the handler.
-                byte[] bytPassword = new byte[password.Length];
-                for (int i = 0; i < password.Length; i++)
+                EResult enmResult = EResult.E_UNKNOWN;
+
+                try
                 {
-                    bytPassword[i] = (byte)password[i];
-                }
-
-                WirelessPacket packet = new WirelessPacket(node, bytPassword);
-
-                if (openCon() == EResult.OK)
-                {
-                    packet.MessageType = MessageType.AUTHENTICATE_NODE;
-
-                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
-                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                    if (enmResult == EResult.OK)
+                    //## To verify the port and send the passwork for authentication.
+                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+                    // A null password throws here, before the port is opened; the finally block still
+                    // closes the port and reattaches the handler.
+                    byte[] bytPassword = new byte[password.Length];
+                    for (int i = 0; i < password.Length; i++)
                     {
-                        enmResult = EResult.E_UNKNOWN;
-                        m_enmCommState = CommState.Idle;
+                        bytPassword[i] = (byte)password[i];
+                    }
 
-                        //## Wait till response come or we timeout
-                        bool bPassed = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+                    WirelessPacket packet = new WirelessPacket(node, bytPassword);
 
-                        if (bPassed)
+                    if (openCon() == EResult.OK)
+                    {
+                        packet.MessageType = MessageType.AUTHENTICATE_NODE;
+
+                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                        if (enmResult == EResult.OK)
                         {
-                            Thread.Sleep(2000);
-                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 13 && m_objIPhyLayer.byteResponse[13] == 1)
+                            enmResult = EResult.E_UNKNOWN;
+                            m_enmCommState = CommState.Idle;
+
+                            //## Wait till response come or we timeout
+                            bool bPassed = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+
+                            if (bPassed)
                             {
-                                //## Login Successfull.
-                                enmResult = EResult.OK;
-                                m_lstAuthenticatedNodes.Add(node);
-                                return enmResult;
-                            }
-                            else
-                            {
-                                //## Wrong Password Supplied.
-                                return enmResult;
+                                Thread.Sleep(2000);
+                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 13 && m_objIPhyLayer.byteResponse[13] == 1)
+                                {
+                                    //## Login Successfull.
+                                    enmResult = EResult.OK;
+                                    m_lstAuthenticatedNodes.Add(node);
+                                    return enmResult;
+                                }
+                                else
+                                {
+                                    //## Wrong Password Supplied.
+                                    return enmResult;
+                                }
                             }
                         }
                     }
+                    return enmResult;
                 }
-                return enmResult;
-            }
-            catch (Exception)
-            {
-                return enmResult;
-            }
-            finally
-            {
-                // Always closes the port and restores the data-received handler, including on the
-                // early returns above.
-                ClosePort();
-                m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                catch (Exception)
+                {
+                    return enmResult;
+                }
+                finally
+                {
+                    // Always closes the port and restores the data-received handler, including on the
+                    // early returns above.
+                    ClosePort();
+                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                }
             }
         }
 
@@ -660,93 +673,96 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns></returns>
         public EResult VerifyPassword(WirelessNode node, string password)
         {
-            EResult enmResult = EResult.E_UNKNOWN;
-
-            try
+            lock (m_objExchangeLock)
             {
-                //## To verify the port and send the passwork for authentication.
-                if (OpenPort() == EResult.OK)
+                EResult enmResult = EResult.E_UNKNOWN;
+
+                try
                 {
-                    if (password != null)
+                    //## To verify the port and send the passwork for authentication.
+                    if (OpenPort() == EResult.OK)
                     {
-                        byte[] bytPassword = new byte[password.Length];
-
-                        for (int i = 0; i < password.Length; i++)
+                        if (password != null)
                         {
-                            bytPassword[i] = (byte)password[i];
-                        }
+                            byte[] bytPassword = new byte[password.Length];
 
-                        WirelessPacket packet = new WirelessPacket(node, bytPassword);
-
-                        packet.MessageType = MessageType.AUTHENTICATE_NODE;
-
-                        enmResult = SendPacket(packet);
-
-                        if (enmResult == EResult.OK)
-                        {
-                            //## Wait till response come or we timeout
-
-                            int iIterator = 0;
-
-                            // Up to RETRY reads spaced TIMEDELAY apart: 54 × 700 ms, about 38
-                            // seconds, on top of each ReceiveData's own retries.
-                            while (iIterator < RETRY)
+                            for (int i = 0; i < password.Length; i++)
                             {
-                                Thread.Sleep(TIMEDELAY);
-                                enmResult = ReceiveData(out packet);
-                                // Other packets on the port (a scan's replies) are read past.
-                                if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
-                                {
-                                    break;
-                                }
-                                else
-                                {
-                                    iIterator++;
-                                }
+                                bytPassword[i] = (byte)password[i];
                             }
 
-                            // A reply other than AUTHENTICATE_NODE_REPLY, or one with an empty
-                            // payload, counts as a failed login.
-                            if (enmResult == EResult.OK && (packet.MessageType != MessageType.AUTHENTICATE_NODE_REPLY || packet.Payload == null || packet.Payload.Length == 0))
-                            {
-                                enmResult = EResult.E_FAIL;
-                            }
-                            if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
-                            {
-                                if (packet.Payload != null && packet.Payload.Length > 0)
-                                {
-                                    byte bPacket = packet.Payload[0];
+                            WirelessPacket packet = new WirelessPacket(node, bytPassword);
 
-                                    if (bPacket == 1)
+                            packet.MessageType = MessageType.AUTHENTICATE_NODE;
+
+                            enmResult = SendPacket(packet);
+
+                            if (enmResult == EResult.OK)
+                            {
+                                //## Wait till response come or we timeout
+
+                                int iIterator = 0;
+
+                                // Up to RETRY reads spaced TIMEDELAY apart: 54 × 700 ms, about 38
+                                // seconds, on top of each ReceiveData's own retries.
+                                while (iIterator < RETRY)
+                                {
+                                    Thread.Sleep(TIMEDELAY);
+                                    enmResult = ReceiveData(out packet);
+                                    // Other packets on the port (a scan's replies) are read past.
+                                    if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
                                     {
-                                        enmResult = EResult.OK;
-                                        m_lstAuthenticatedNodes.Add(node);
+                                        break;
                                     }
                                     else
                                     {
-                                        enmResult = EResult.E_FAIL;
+                                        iIterator++;
+                                    }
+                                }
+
+                                // A reply other than AUTHENTICATE_NODE_REPLY, or one with an empty
+                                // payload, counts as a failed login.
+                                if (enmResult == EResult.OK && (packet.MessageType != MessageType.AUTHENTICATE_NODE_REPLY || packet.Payload == null || packet.Payload.Length == 0))
+                                {
+                                    enmResult = EResult.E_FAIL;
+                                }
+                                if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
+                                {
+                                    if (packet.Payload != null && packet.Payload.Length > 0)
+                                    {
+                                        byte bPacket = packet.Payload[0];
+
+                                        if (bPacket == 1)
+                                        {
+                                            enmResult = EResult.OK;
+                                            m_lstAuthenticatedNodes.Add(node);
+                                        }
+                                        else
+                                        {
+                                            enmResult = EResult.E_FAIL;
+                                        }
                                     }
                                 }
                             }
                         }
                     }
+                    else
+                    {
+                        RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
+                    }
+                    // Reached after both branches, so the state is back to Idle before ClosePort even
+                    // when the port could not be opened.
+                    m_enmCommState = CommState.Idle;
                 }
-                else
+                catch (Exception ex)
                 {
-                    RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
+                    m_enmCommState = CommState.Idle;
+                    enmResult = EResult.E_EXCEPTION;
+                    RaiseErrorOccuredEvent(ex);
                 }
-                // Reached after both branches, so the state is back to Idle before ClosePort even
-                // when the port could not be opened.
-                m_enmCommState = CommState.Idle;
+                ClosePort();
+                return enmResult;
             }
-            catch (Exception ex)
-            {
-                m_enmCommState = CommState.Idle;
-                enmResult = EResult.E_EXCEPTION;
-                RaiseErrorOccuredEvent(ex);
-            }
-            ClosePort();
-            return enmResult;
         }
 
         /// <summary>
@@ -821,82 +837,85 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult SendPacket(WirelessPacket packet)
         {
-            EResult enmResult = EResult.E_UNKNOWN;
-            byte[] bytSendBuffer;
-
-            // Does nothing unless the state is Idle, and then returns E_UNKNOWN without raising an
-            // error.
-            if (m_enmCommState == CommState.Idle)
+            lock (m_objExchangeLock)
             {
-                try
-                {
-                    if (m_objIProtocol != null && m_objIPhyLayer != null)
-                    {
-                        m_enmCommState = CommState.Transmission;
-                        bytSendBuffer = m_objIProtocol.Encode(packet);
-                        // Keeps the last encoded frame in liveEventsFrame.
-                        liveEventsFrame = bytSendBuffer;
-                        enmResult = m_objIPhyLayer.SendFrame(bytSendBuffer);
+                EResult enmResult = EResult.E_UNKNOWN;
+                byte[] bytSendBuffer;
 
-                        m_enmCommState = CommState.Idle;
-                        // Every command except a scan must be ACKed. Node optimization waits 5
-                        // seconds before the ACK is read and everything else waits 2 seconds, so
-                        // send time is dominated by these sleeps.
-                        if (enmResult == EResult.OK && packet.MessageType != MessageType.SCAN_NODES)
+                // Does nothing unless the state is Idle, and then returns E_UNKNOWN without raising an
+                // error.
+                if (m_enmCommState == CommState.Idle)
+                {
+                    try
+                    {
+                        if (m_objIProtocol != null && m_objIPhyLayer != null)
                         {
-                            if (packet.MessageType == MessageType.OPTIMIZE_NODE)
-                            {
-                                Thread.Sleep(5000);
-                            }
-                            else
-                            {
-                                Thread.Sleep(2000);
-                            }
-                            enmResult = CheckAck();
-                        }
-                        if (enmResult == EResult.OK)
-                        {
-                            // Live events stay active only after an acknowledged live status or
-                            // live events request; any other acknowledged command turns them off.
-                            if (packet.MessageType == MessageType.NODE_LIVE_STATUS || packet.MessageType == MessageType.NODE_LIVE_EVENTS)
-                            {
-                                SerialCommLayer.IsLiveEventsActive = true;
-                            }
-                            else
-                            {
-                                SerialCommLayer.IsLiveEventsActive = false;
-                            }
-                        }
+                            m_enmCommState = CommState.Transmission;
+                            bytSendBuffer = m_objIProtocol.Encode(packet);
+                            // Keeps the last encoded frame in liveEventsFrame.
+                            liveEventsFrame = bytSendBuffer;
+                            enmResult = m_objIPhyLayer.SendFrame(bytSendBuffer);
 
-                        if (enmResult != EResult.OK)
-                        {
-                            if (m_objIPhyLayer.ErrorMessage != null && m_objIPhyLayer.ErrorMessage != string.Empty)
+                            m_enmCommState = CommState.Idle;
+                            // Every command except a scan must be ACKed. Node optimization waits 5
+                            // seconds before the ACK is read and everything else waits 2 seconds, so
+                            // send time is dominated by these sleeps.
+                            if (enmResult == EResult.OK && packet.MessageType != MessageType.SCAN_NODES)
                             {
-                                RaiseErrorOccuredEvent(m_objIPhyLayer.ErrorMessage);
+                                if (packet.MessageType == MessageType.OPTIMIZE_NODE)
+                                {
+                                    Thread.Sleep(5000);
+                                }
+                                else
+                                {
+                                    Thread.Sleep(2000);
+                                }
+                                enmResult = CheckAck();
+                            }
+                            if (enmResult == EResult.OK)
+                            {
+                                // Live events stay active only after an acknowledged live status or
+                                // live events request; any other acknowledged command turns them off.
+                                if (packet.MessageType == MessageType.NODE_LIVE_STATUS || packet.MessageType == MessageType.NODE_LIVE_EVENTS)
+                                {
+                                    SerialCommLayer.IsLiveEventsActive = true;
+                                }
+                                else
+                                {
+                                    SerialCommLayer.IsLiveEventsActive = false;
+                                }
+                            }
+
+                            if (enmResult != EResult.OK)
+                            {
+                                if (m_objIPhyLayer.ErrorMessage != null && m_objIPhyLayer.ErrorMessage != string.Empty)
+                                {
+                                    RaiseErrorOccuredEvent(m_objIPhyLayer.ErrorMessage);
+                                }
                             }
                         }
+                        else
+                        {
+                            RaiseErrorOccuredEvent(CommStrings.E_PHY_PROTOCOL_NOT_INIT);
+                        }
                     }
-                    else
+                    catch (Exception ex)
                     {
-                        RaiseErrorOccuredEvent(CommStrings.E_PHY_PROTOCOL_NOT_INIT);
+                        enmResult = EResult.E_EXCEPTION;
+                        RaiseErrorOccuredEvent(ex);
                     }
-                }
-                catch (Exception ex)
-                {
-                    enmResult = EResult.E_EXCEPTION;
-                    RaiseErrorOccuredEvent(ex);
-                }
-                finally
-                {
-                    //## reattaches the serial transmission
-                    if (packet.MessageType == MessageType.NODE_LIVE_EVENTS)
+                    finally
                     {
-                        if (m_objIPhyLayer != null) m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                        //## reattaches the serial transmission
+                        if (packet.MessageType == MessageType.NODE_LIVE_EVENTS)
+                        {
+                            if (m_objIPhyLayer != null) m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                        }
                     }
                 }
+
+                return enmResult;
             }
-
-            return enmResult;
         }
 
         /// <summary>
@@ -2570,50 +2589,57 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult SendProfile(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            EResult enmResult = EResult.E_UNKNOWN;
-            bool bIsEventLogList = false;
-
-            try
+            lock (m_objExchangeLock)
             {
-                // Opening the port first may rescan every port. The data-received handler is
-                // detached only after a successful open, and the flag makes sure it is reattached
-                // only in that case.
-                if (OpenPort() == EResult.OK)
+                EResult enmResult = EResult.E_UNKNOWN;
+                bool bIsEventLogList = false;
+
+                try
                 {
-                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
-
-                    bIsEventLogList = true;
-
-                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
-
-                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                    if (enmResult == EResult.OK)
+                    // Opening the port first may rescan every port. The data-received handler is
+                    // detached only after a successful open, and the flag makes sure it is reattached
+                    // only in that case.
+                    if (OpenPort() == EResult.OK)
                     {
-                        m_enmCommState = CommState.Idle;
+                        m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
 
-                        bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+                        bIsEventLogList = true;
 
-                        if (bIsPacketReceived)
+                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+
+                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                        if (enmResult == EResult.OK)
                         {
-                            Thread.Sleep(2000);
-                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
-                            {
-                                // Accepts the reply if the message type is found at offset 6 or at
-                                // offset 2, which covers two reply framings.
-                                MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
-                                MessageType m_MessageType2 = (MessageType)m_objIPhyLayer.byteResponse[2];
+                            m_enmCommState = CommState.Idle;
 
-                                //## Supports only new firmwares
-                                if (m_MessageType == MessageType.CONFIGURATION_REPLY || m_MessageType2 == MessageType.CONFIGURATION_REPLY)
+                            bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+
+                            if (bIsPacketReceived)
+                            {
+                                Thread.Sleep(2000);
+                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
                                 {
-                                    enmResult = EResult.OK;
+                                    // Accepts the reply if the message type is found at offset 6 or at
+                                    // offset 2, which covers two reply framings.
+                                    MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
+                                    MessageType m_MessageType2 = (MessageType)m_objIPhyLayer.byteResponse[2];
+
+                                    //## Supports only new firmwares
+                                    if (m_MessageType == MessageType.CONFIGURATION_REPLY || m_MessageType2 == MessageType.CONFIGURATION_REPLY)
+                                    {
+                                        enmResult = EResult.OK;
+                                    }
+                                    else
+                                    {
+                                        enmResult = EResult.E_FAIL;
+                                    }
+
                                 }
                                 else
                                 {
-                                    enmResult = EResult.E_FAIL;
+                                    enmResult = EResult.E_NODATA;
                                 }
-
                             }
                             else
                             {
@@ -2622,33 +2648,29 @@ namespace Honeywell.WirelessTool.WirelessComm
                         }
                         else
                         {
-                            enmResult = EResult.E_NODATA;
+                            enmResult = EResult.E_NODE_REJECTED;
                         }
                     }
                     else
                     {
-                        enmResult = EResult.E_NODE_REJECTED;
+                        enmResult = EResult.E_CANNOT_OPEN_PORT;
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    enmResult = EResult.E_CANNOT_OPEN_PORT;
+                    enmResult = EResult.E_FAIL;
                 }
-            }
-            catch (Exception ex)
-            {
-                enmResult = EResult.E_FAIL;
-            }
-            finally
-            {
-                ClosePort();
+                finally
+                {
+                    ClosePort();
 
-                if (bIsEventLogList)
-                {
-                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                    if (bIsEventLogList)
+                    {
+                        m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                    }
                 }
+                return enmResult;
             }
-            return enmResult;
         }
 
         /// <summary>
@@ -2667,58 +2689,65 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult RetrieveProfile(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount, out WirelessPacket m_objPacket)
         {
-            EResult enmResult = EResult.E_UNKNOWN;
-            bool bIsProfileRetrive = false;
-            m_objPacket = null;
-
-            try
+            lock (m_objExchangeLock)
             {
-                if (OpenPort() == EResult.OK)
+                EResult enmResult = EResult.E_UNKNOWN;
+                bool bIsProfileRetrive = false;
+                m_objPacket = null;
+
+                try
                 {
-                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
-                    bIsProfileRetrive = true;
-
-                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
-
-                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                    if (enmResult == EResult.OK)
+                    if (OpenPort() == EResult.OK)
                     {
-                        m_enmCommState = CommState.Idle;
+                        m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+                        bIsProfileRetrive = true;
 
-                        bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
 
-                        if (bIsPacketReceived)
+                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                        if (enmResult == EResult.OK)
                         {
-                            Thread.Sleep(2000);
-                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
+                            m_enmCommState = CommState.Idle;
+
+                            bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+
+                            if (bIsPacketReceived)
                             {
-                                MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
-
-                                if (m_MessageType == MessageType.RETRIEVE_CONFIGURATION_REPLY)
+                                Thread.Sleep(2000);
+                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
                                 {
-                                    //## removing the r/2 and r/3 escape sequence characters along with starting and end delimeters.
-                                    int iValidResponseLength = m_objIPhyLayer.byteResponse.Length - 7;
+                                    MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
 
-                                    byte[] bValidResponse = new byte[iValidResponseLength];
-
-                                    int iIterator = 0;
-
-                                    for (int iStartDelimeter = 5, iEndDelimeter = iValidResponseLength + 5; iStartDelimeter < iEndDelimeter; )
+                                    if (m_MessageType == MessageType.RETRIEVE_CONFIGURATION_REPLY)
                                     {
-                                        bValidResponse[iIterator++] = m_objIPhyLayer.byteResponse[iStartDelimeter++];
-                                    }
-                                    bValidResponse = m_objIPhyLayer.RemovePacketDelimeters(bValidResponse);
+                                        //## removing the r/2 and r/3 escape sequence characters along with starting and end delimeters.
+                                        int iValidResponseLength = m_objIPhyLayer.byteResponse.Length - 7;
 
-                                    m_objPacket = m_objIProtocol.Decode(bValidResponse);
-                                    if (m_objPacket == null)
-                                        enmResult = EResult.E_FAIL;
+                                        byte[] bValidResponse = new byte[iValidResponseLength];
+
+                                        int iIterator = 0;
+
+                                        for (int iStartDelimeter = 5, iEndDelimeter = iValidResponseLength + 5; iStartDelimeter < iEndDelimeter; )
+                                        {
+                                            bValidResponse[iIterator++] = m_objIPhyLayer.byteResponse[iStartDelimeter++];
+                                        }
+                                        bValidResponse = m_objIPhyLayer.RemovePacketDelimeters(bValidResponse);
+
+                                        m_objPacket = m_objIProtocol.Decode(bValidResponse);
+                                        if (m_objPacket == null)
+                                            enmResult = EResult.E_FAIL;
+                                        else
+                                            enmResult = EResult.OK;
+                                    }
                                     else
-                                        enmResult = EResult.OK;
+                                    {
+                                        enmResult = EResult.E_FAIL;
+                                    }
                                 }
                                 else
                                 {
-                                    enmResult = EResult.E_FAIL;
+                                    enmResult = EResult.E_NODATA;
                                 }
                             }
                             else
@@ -2728,33 +2757,29 @@ namespace Honeywell.WirelessTool.WirelessComm
                         }
                         else
                         {
-                            enmResult = EResult.E_NODATA;
+                            enmResult = EResult.E_NODE_REJECTED;
                         }
                     }
                     else
                     {
-                        enmResult = EResult.E_NODE_REJECTED;
+                        enmResult = EResult.E_CANNOT_OPEN_PORT;
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    enmResult = EResult.E_CANNOT_OPEN_PORT;
+                    enmResult = EResult.E_FAIL;
                 }
-            }
-            catch (Exception ex)
-            {
-                enmResult = EResult.E_FAIL;
-            }
-            finally
-            {
-                ClosePort();
+                finally
+                {
+                    ClosePort();
 
-                if (bIsProfileRetrive)
-                {
-                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                    if (bIsProfileRetrive)
+                    {
+                        m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                    }
                 }
+                return enmResult;
             }
-            return enmResult;
         }
 
         /// <summary>
@@ -2764,42 +2789,49 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult ResetDevice(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            EResult enmResult = EResult.E_UNKNOWN;
-            bool bIsProfileRetrive = false;
-
-            try
+            lock (m_objExchangeLock)
             {
-                if (OpenPort() == EResult.OK)
+                EResult enmResult = EResult.E_UNKNOWN;
+                bool bIsProfileRetrive = false;
+
+                try
                 {
-                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
-                    bIsProfileRetrive = true;
-
-                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
-
-                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                    if (enmResult == EResult.OK)
+                    if (OpenPort() == EResult.OK)
                     {
-                        m_enmCommState = CommState.Idle;
+                        m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+                        bIsProfileRetrive = true;
 
-                        bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
 
-                        if (bIsPacketReceived)
+                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                        if (enmResult == EResult.OK)
                         {
-                            Thread.Sleep(2000);
-                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
-                            {
-                                // Only the message type byte at offset 6 is checked; a reply
-                                // framed with the type at offset 2 is reported as E_FAIL.
-                                MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
+                            m_enmCommState = CommState.Idle;
 
-                                if (m_MessageType == MessageType.DEVICE_RESET_REPLY)
+                            bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
+
+                            if (bIsPacketReceived)
+                            {
+                                Thread.Sleep(2000);
+                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
                                 {
-                                    enmResult = EResult.OK;
+                                    // Only the message type byte at offset 6 is checked; a reply
+                                    // framed with the type at offset 2 is reported as E_FAIL.
+                                    MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
+
+                                    if (m_MessageType == MessageType.DEVICE_RESET_REPLY)
+                                    {
+                                        enmResult = EResult.OK;
+                                    }
+                                    else
+                                    {
+                                        enmResult = EResult.E_FAIL;
+                                    }
                                 }
                                 else
                                 {
-                                    enmResult = EResult.E_FAIL;
+                                    enmResult = EResult.E_NODATA;
                                 }
                             }
                             else
@@ -2809,33 +2841,29 @@ namespace Honeywell.WirelessTool.WirelessComm
                         }
                         else
                         {
-                            enmResult = EResult.E_NODATA;
+                            enmResult = EResult.E_NODE_REJECTED;
                         }
                     }
                     else
                     {
-                        enmResult = EResult.E_NODE_REJECTED;
+                        enmResult = EResult.E_CANNOT_OPEN_PORT;
                     }
                 }
-                else
+                catch (Exception ex)
                 {
-                    enmResult = EResult.E_CANNOT_OPEN_PORT;
+                    enmResult = EResult.E_FAIL;
                 }
-            }
-            catch (Exception ex)
-            {
-                enmResult = EResult.E_FAIL;
-            }
-            finally
-            {
-                ClosePort();
+                finally
+                {
+                    ClosePort();
 
-                if (bIsProfileRetrive)
-                {
-                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                    if (bIsProfileRetrive)
+                    {
+                        m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                    }
                 }
+                return enmResult;
             }
-            return enmResult;
         }
         #endregion History Reports
 

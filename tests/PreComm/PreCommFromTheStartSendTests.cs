@@ -47,7 +47,7 @@ namespace Tests.PreComm
                 PreCommTests.FillIn(node, user, "12");
                 user.Answer("TextInputForm", PreCommTests.TypeText("Site profile"));
                 PreCommTests.Click(node, "btnApply");
-                PreCommProgram.PressAndRetry(user, node, "btnSend", "could not be sent", null);
+                PreCommTests.Click(node, "btnSend");
                 seen.Add("sent: " + user.Messages.LastOrDefault());
                 seen.Add("row: " + PreCommTests.NodeRow(nodes, "200002").SubItems[3].Text);
 
@@ -64,9 +64,6 @@ namespace Tests.PreComm
                     PreCommTests.AllControls(form).OfType<TextBox>().First().Text = "1111";
                     Button ok = PreCommTests.AllControls(form).OfType<Button>().First(b => b.Text == "OK");
                     ok.PerformClick();
-                    // A user presses OK again when the device gave no answer in time.
-                    for (int i = 0; i < 2 && PreCommTests.AllControls(form).OfType<Label>().Last().Text.StartsWith("No response"); i++)
-                        ok.PerformClick();
                     if (form.Visible)
                     {
                         seen.Add("password status: " + PreCommTests.AllControls(form).OfType<Label>().Last().Text);

@@ -170,24 +170,6 @@ namespace Tests.PreComm
                 && WirelessPlugin.objScanForm.lstGUINodesGateways.Count + WirelessPlugin.objScanForm.lstGUINodesInRange.Count >= 6, 60000);
         }
 
-        /// <summary>
-        /// Presses a node panel's button, and once more when the view reports failure, as a user
-        /// would: after each command of the view the communicator's scan opens the port anew and
-        /// probes the adapter while the view waits for the node's reply, which then now and then
-        /// is lost and fails the operation. fnBeforePress queues the
-        /// answers to the dialogs the press opens (the FNM225A's password).
-        /// </summary>
-        internal static void PressAndRetry(UserAtScreen objUser, Control objPanel, string strButton, string strFailure, Action fnBeforePress)
-        {
-            for (int i = 0; i < 2; i++)
-            {
-                int nBefore = objUser.Messages.Count;
-                if (fnBeforePress != null) fnBeforePress();
-                PreCommTests.Click(objPanel, strButton);
-                if (!objUser.Messages.Skip(nBefore).Any(m => m.Contains(strFailure))) return;
-            }
-        }
-
         /// <summary>Ticks every device the plug-in's scan dialog offers and presses OK; returns their serials.</summary>
         internal static string[] TickAll(Form objScanDialog)
         {
