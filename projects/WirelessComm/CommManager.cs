@@ -92,13 +92,6 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// </summary>
         private CommState m_enmCommState = CommState.Unintialized;
 
-        /// <summary>
-        /// The communicator's scan and the views send through the one port from threads of their
-        /// own: an exchange (the port opened, a request sent, its reply read) runs whole before
-        /// another thread opens the port or sends.
-        /// </summary>
-        private readonly object m_objExchangeLock = new object();
-
         #endregion Variables
 
         /// <summary>
@@ -370,91 +363,41 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult OpenPort()
         {
-            lock (m_objExchangeLock)
+            EResult enmResult = EResult.E_UNKNOWN;
+
+            try
             {
-                EResult enmResult = EResult.E_UNKNOWN;
-
-                try
+                if (m_objIPhyLayer != null)
                 {
-                    if (m_objIPhyLayer != null)
+                    // m_enmConnectionType is always Serial here, so the probe runs no matter what
+                    // ConnectionType was passed to Initialize.
+                    if (m_enmConnectionType == ConnectionType.SerialPort)
                     {
-                        // m_enmConnectionType is always Serial here, so the probe runs no matter what
-                        // ConnectionType was passed to Initialize.
-                        if (m_enmConnectionType == ConnectionType.SerialPort)
+                        bool bPortFound = false;
+
+                        //## When the port is not been stored.
+                        while (true)
                         {
-                            bool bPortFound = false;
-
-                            //## When the port is not been stored.
-                            while (true)
+                            // With no remembered port, every system port is opened in turn and
+                            // sent a repeater scan, and the first one that answers with
+                            // SCAN_NODES_REPLY wins. If none answers, the loop ends and E_FAIL is
+                            // raised.
+                            if (m_strPort == null || m_strPort == string.Empty)
                             {
-                                // With no remembered port, every system port is opened in turn and
-                                // sent a repeater scan, and the first one that answers with
-                                // SCAN_NODES_REPLY wins. If none answers, the loop ends and E_FAIL is
-                                // raised.
-                                if (m_strPort == null || m_strPort == string.Empty)
+                                string[] astrPortNames = SerialPort.GetPortNames();
+
+                                for (int i = 0; i < astrPortNames.Length; i++)
                                 {
-                                    string[] astrPortNames = SerialPort.GetPortNames();
+                                    string strPortName = astrPortNames[i];
 
-                                    for (int i = 0; i < astrPortNames.Length; i++)
-                                    {
-                                        string strPortName = astrPortNames[i];
-
-                                        m_objIPhyLayer.PortName = strPortName;
-
-                                        enmResult = m_objIPhyLayer.OpenConnection();
-                                        if (enmResult == EResult.OK)
-                                        {
-                                            //## Mange the port.
-                                            m_strPort = strPortName;
-
-                                            m_enmCommState = CommState.Idle;
-
-                                            WirelessPacket packet = new WirelessPacket();
-
-                                            packet.MessageType = MessageType.SCAN_NODES;
-                                            packet.NodeType = NodeType.REPEATER;
-
-                                            enmResult = SendPacket(packet);
-
-                                            if (enmResult == EResult.OK)
-                                            {
-                                                // A fresh probe waits 1 second for the reply; a
-                                                // remembered port gets 3 seconds.
-                                                Thread.Sleep(1000);
-                                                enmResult = ReceiveData(out packet);
-                                                if (enmResult == EResult.OK && packet != null)
-                                                {
-                                                    if (packet.MessageType == MessageType.SCAN_NODES_REPLY)
-                                                    {
-                                                        bPortFound = true;
-                                                        break;
-                                                    }
-                                                }
-                                            }
-                                            // Ports that open but fail the probe are not closed here
-                                            // before the next name is tried.
-                                            if (!bPortFound)
-                                            {
-                                                m_enmCommState = CommState.Initialized;
-                                            }
-                                        }
-                                        else
-                                        {
-                                            m_strPort = string.Empty;
-                                        }
-                                    }
-                                }
-                                else
-                                {
-                                    // A remembered port that fails to open or to answer is forgotten,
-                                    // and the loop starts over with the full scan; the full scan then
-                                    // ends the loop whatever its result.
-                                    m_objIPhyLayer.PortName = m_strPort;
+                                    m_objIPhyLayer.PortName = strPortName;
 
                                     enmResult = m_objIPhyLayer.OpenConnection();
-
                                     if (enmResult == EResult.OK)
                                     {
+                                        //## Mange the port.
+                                        m_strPort = strPortName;
+
                                         m_enmCommState = CommState.Idle;
 
                                         WirelessPacket packet = new WirelessPacket();
@@ -466,74 +409,121 @@ namespace Honeywell.WirelessTool.WirelessComm
 
                                         if (enmResult == EResult.OK)
                                         {
-                                            Thread.Sleep(3000);
+                                            // A fresh probe waits 1 second for the reply; a
+                                            // remembered port gets 3 seconds.
+                                            Thread.Sleep(1000);
                                             enmResult = ReceiveData(out packet);
                                             if (enmResult == EResult.OK && packet != null)
                                             {
                                                 if (packet.MessageType == MessageType.SCAN_NODES_REPLY)
                                                 {
                                                     bPortFound = true;
+                                                    break;
                                                 }
                                             }
-                                            else
-                                            {
-                                                m_strPort = string.Empty;
-                                                continue;
-                                            }
                                         }
+                                        // Ports that open but fail the probe are not closed here
+                                        // before the next name is tried.
                                         if (!bPortFound)
                                         {
                                             m_enmCommState = CommState.Initialized;
-                                            m_strPort = string.Empty;
-
-                                            continue;
                                         }
                                     }
                                     else
                                     {
                                         m_strPort = string.Empty;
-                                        continue;
                                     }
                                 }
-                                break;
-                            }
-
-                            if (bPortFound)
-                            {
-                                //## port is found and open.
-                                enmResult = EResult.OK;
-
-                                m_enmCommState = CommState.Idle;
-                                RaiseUSBAdapterConnectivityEvent(true, m_strPort);
                             }
                             else
                             {
-                                enmResult = EResult.E_FAIL;
-                                m_enmCommState = CommState.Initialized;
+                                // A remembered port that fails to open or to answer is forgotten,
+                                // and the loop starts over with the full scan; the full scan then
+                                // ends the loop whatever its result.
+                                m_objIPhyLayer.PortName = m_strPort;
 
-                                RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
+                                enmResult = m_objIPhyLayer.OpenConnection();
+
+                                if (enmResult == EResult.OK)
+                                {
+                                    m_enmCommState = CommState.Idle;
+
+                                    WirelessPacket packet = new WirelessPacket();
+
+                                    packet.MessageType = MessageType.SCAN_NODES;
+                                    packet.NodeType = NodeType.REPEATER;
+
+                                    enmResult = SendPacket(packet);
+
+                                    if (enmResult == EResult.OK)
+                                    {
+                                        Thread.Sleep(3000);
+                                        enmResult = ReceiveData(out packet);
+                                        if (enmResult == EResult.OK && packet != null)
+                                        {
+                                            if (packet.MessageType == MessageType.SCAN_NODES_REPLY)
+                                            {
+                                                bPortFound = true;
+                                            }
+                                        }
+                                        else
+                                        {
+                                            m_strPort = string.Empty;
+                                            continue;
+                                        }
+                                    }
+                                    if (!bPortFound)
+                                    {
+                                        m_enmCommState = CommState.Initialized;
+                                        m_strPort = string.Empty;
+
+                                        continue;
+                                    }
+                                }
+                                else
+                                {
+                                    m_strPort = string.Empty;
+                                    continue;
+                                }
                             }
-
+                            break;
                         }
-                    }
-                    else
-                    {
-                        m_enmCommState = CommState.Unintialized;
-                        RaiseErrorOccuredEvent(CommStrings.E_PHY_NOT_INIT);
+
+                        if (bPortFound)
+                        {
+                            //## port is found and open.
+                            enmResult = EResult.OK;
+
+                            m_enmCommState = CommState.Idle;
+                            RaiseUSBAdapterConnectivityEvent(true, m_strPort);
+                        }
+                        else
+                        {
+                            enmResult = EResult.E_FAIL;
+                            m_enmCommState = CommState.Initialized;
+
+                            RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
+                        }
+
                     }
                 }
-                catch (Exception ex)
+                else
                 {
-                    enmResult = EResult.E_EXCEPTION;
-                    if (m_objIPhyLayer != null)
-                    {
-                        m_objIPhyLayer.CloseConnection();
-                        m_enmCommState = CommState.Initialized;
-                    }
-                    RaiseErrorOccuredEvent(ex);
+                    m_enmCommState = CommState.Unintialized;
+                    RaiseErrorOccuredEvent(CommStrings.E_PHY_NOT_INIT);
                 }
-                return enmResult;
             }
+            catch (Exception ex)
+            {
+                enmResult = EResult.E_EXCEPTION;
+                if (m_objIPhyLayer != null)
+                {
+                    m_objIPhyLayer.CloseConnection();
+                    m_enmCommState = CommState.Initialized;
+                }
+                RaiseErrorOccuredEvent(ex);
+            }
+            return enmResult;
         }
 
         /// <summary>
@@ -598,70 +588,67 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// </summary>
         public EResult VerifyPassword(WirelessNode node, string password, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            lock (m_objExchangeLock)
+            EResult enmResult = EResult.E_UNKNOWN;
+
+            try
             {
-                EResult enmResult = EResult.E_UNKNOWN;
-
-                try
+                //## To verify the port and send the passwork for authentication.
+                m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+                // A null password throws here, before the port is opened; the finally block still
+                // closes the port and reattaches the handler.
+                byte[] bytPassword = new byte[password.Length];
+                for (int i = 0; i < password.Length; i++)
                 {
-                    //## To verify the port and send the passwork for authentication.
-                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
-                    // A null password throws here, before the port is opened; the finally block still
-                    // closes the port and reattaches the handler.
-                    byte[] bytPassword = new byte[password.Length];
-                    for (int i = 0; i < password.Length; i++)
+                    bytPassword[i] = (byte)password[i];
+                }
+
+                WirelessPacket packet = new WirelessPacket(node, bytPassword);
+
+                if (openCon() == EResult.OK)
+                {
+                    packet.MessageType = MessageType.AUTHENTICATE_NODE;
+
+                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                    if (enmResult == EResult.OK)
                     {
-                        bytPassword[i] = (byte)password[i];
-                    }
+                        enmResult = EResult.E_UNKNOWN;
+                        m_enmCommState = CommState.Idle;
 
-                    WirelessPacket packet = new WirelessPacket(node, bytPassword);
+                        //## Wait till response come or we timeout
+                        bool bPassed = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
 
-                    if (openCon() == EResult.OK)
-                    {
-                        packet.MessageType = MessageType.AUTHENTICATE_NODE;
-
-                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
-                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                        if (enmResult == EResult.OK)
+                        if (bPassed)
                         {
-                            enmResult = EResult.E_UNKNOWN;
-                            m_enmCommState = CommState.Idle;
-
-                            //## Wait till response come or we timeout
-                            bool bPassed = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
-
-                            if (bPassed)
+                            Thread.Sleep(2000);
+                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 13 && m_objIPhyLayer.byteResponse[13] == 1)
                             {
-                                Thread.Sleep(2000);
-                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 13 && m_objIPhyLayer.byteResponse[13] == 1)
-                                {
-                                    //## Login Successfull.
-                                    enmResult = EResult.OK;
-                                    m_lstAuthenticatedNodes.Add(node);
-                                    return enmResult;
-                                }
-                                else
-                                {
-                                    //## Wrong Password Supplied.
-                                    return enmResult;
-                                }
+                                //## Login Successfull.
+                                enmResult = EResult.OK;
+                                m_lstAuthenticatedNodes.Add(node);
+                                return enmResult;
+                            }
+                            else
+                            {
+                                //## Wrong Password Supplied.
+                                return enmResult;
                             }
                         }
                     }
-                    return enmResult;
                 }
-                catch (Exception)
-                {
-                    return enmResult;
-                }
-                finally
-                {
-                    // Always closes the port and restores the data-received handler, including on the
-                    // early returns above.
-                    ClosePort();
-                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
-                }
+                return enmResult;
+            }
+            catch (Exception)
+            {
+                return enmResult;
+            }
+            finally
+            {
+                // Always closes the port and restores the data-received handler, including on the
+                // early returns above.
+                ClosePort();
+                m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
             }
         }
 
@@ -673,7 +660,10 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns></returns>
         public EResult VerifyPassword(WirelessNode node, string password)
         {
-            lock (m_objExchangeLock)
+            // One exchange at a time, here and in SendProfile, RetrieveProfile and ResetDevice:
+            // the communicator's scan takes the manager's lock to open the port and to send, so it
+            // does not reopen the port or probe the adapter while the node's reply is awaited.
+            lock (this)
             {
                 EResult enmResult = EResult.E_UNKNOWN;
 
@@ -837,85 +827,82 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult SendPacket(WirelessPacket packet)
         {
-            lock (m_objExchangeLock)
+            EResult enmResult = EResult.E_UNKNOWN;
+            byte[] bytSendBuffer;
+
+            // Does nothing unless the state is Idle, and then returns E_UNKNOWN without raising an
+            // error.
+            if (m_enmCommState == CommState.Idle)
             {
-                EResult enmResult = EResult.E_UNKNOWN;
-                byte[] bytSendBuffer;
-
-                // Does nothing unless the state is Idle, and then returns E_UNKNOWN without raising an
-                // error.
-                if (m_enmCommState == CommState.Idle)
+                try
                 {
-                    try
+                    if (m_objIProtocol != null && m_objIPhyLayer != null)
                     {
-                        if (m_objIProtocol != null && m_objIPhyLayer != null)
+                        m_enmCommState = CommState.Transmission;
+                        bytSendBuffer = m_objIProtocol.Encode(packet);
+                        // Keeps the last encoded frame in liveEventsFrame.
+                        liveEventsFrame = bytSendBuffer;
+                        enmResult = m_objIPhyLayer.SendFrame(bytSendBuffer);
+
+                        m_enmCommState = CommState.Idle;
+                        // Every command except a scan must be ACKed. Node optimization waits 5
+                        // seconds before the ACK is read and everything else waits 2 seconds, so
+                        // send time is dominated by these sleeps.
+                        if (enmResult == EResult.OK && packet.MessageType != MessageType.SCAN_NODES)
                         {
-                            m_enmCommState = CommState.Transmission;
-                            bytSendBuffer = m_objIProtocol.Encode(packet);
-                            // Keeps the last encoded frame in liveEventsFrame.
-                            liveEventsFrame = bytSendBuffer;
-                            enmResult = m_objIPhyLayer.SendFrame(bytSendBuffer);
-
-                            m_enmCommState = CommState.Idle;
-                            // Every command except a scan must be ACKed. Node optimization waits 5
-                            // seconds before the ACK is read and everything else waits 2 seconds, so
-                            // send time is dominated by these sleeps.
-                            if (enmResult == EResult.OK && packet.MessageType != MessageType.SCAN_NODES)
+                            if (packet.MessageType == MessageType.OPTIMIZE_NODE)
                             {
-                                if (packet.MessageType == MessageType.OPTIMIZE_NODE)
-                                {
-                                    Thread.Sleep(5000);
-                                }
-                                else
-                                {
-                                    Thread.Sleep(2000);
-                                }
-                                enmResult = CheckAck();
+                                Thread.Sleep(5000);
                             }
-                            if (enmResult == EResult.OK)
+                            else
                             {
-                                // Live events stay active only after an acknowledged live status or
-                                // live events request; any other acknowledged command turns them off.
-                                if (packet.MessageType == MessageType.NODE_LIVE_STATUS || packet.MessageType == MessageType.NODE_LIVE_EVENTS)
-                                {
-                                    SerialCommLayer.IsLiveEventsActive = true;
-                                }
-                                else
-                                {
-                                    SerialCommLayer.IsLiveEventsActive = false;
-                                }
+                                Thread.Sleep(2000);
                             }
-
-                            if (enmResult != EResult.OK)
+                            enmResult = CheckAck();
+                        }
+                        if (enmResult == EResult.OK)
+                        {
+                            // Live events stay active only after an acknowledged live status or
+                            // live events request; any other acknowledged command turns them off.
+                            if (packet.MessageType == MessageType.NODE_LIVE_STATUS || packet.MessageType == MessageType.NODE_LIVE_EVENTS)
                             {
-                                if (m_objIPhyLayer.ErrorMessage != null && m_objIPhyLayer.ErrorMessage != string.Empty)
-                                {
-                                    RaiseErrorOccuredEvent(m_objIPhyLayer.ErrorMessage);
-                                }
+                                SerialCommLayer.IsLiveEventsActive = true;
+                            }
+                            else
+                            {
+                                SerialCommLayer.IsLiveEventsActive = false;
                             }
                         }
-                        else
+
+                        if (enmResult != EResult.OK)
                         {
-                            RaiseErrorOccuredEvent(CommStrings.E_PHY_PROTOCOL_NOT_INIT);
+                            if (m_objIPhyLayer.ErrorMessage != null && m_objIPhyLayer.ErrorMessage != string.Empty)
+                            {
+                                RaiseErrorOccuredEvent(m_objIPhyLayer.ErrorMessage);
+                            }
                         }
                     }
-                    catch (Exception ex)
+                    else
                     {
-                        enmResult = EResult.E_EXCEPTION;
-                        RaiseErrorOccuredEvent(ex);
-                    }
-                    finally
-                    {
-                        //## reattaches the serial transmission
-                        if (packet.MessageType == MessageType.NODE_LIVE_EVENTS)
-                        {
-                            if (m_objIPhyLayer != null) m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
-                        }
+                        RaiseErrorOccuredEvent(CommStrings.E_PHY_PROTOCOL_NOT_INIT);
                     }
                 }
-
-                return enmResult;
+                catch (Exception ex)
+                {
+                    enmResult = EResult.E_EXCEPTION;
+                    RaiseErrorOccuredEvent(ex);
+                }
+                finally
+                {
+                    //## reattaches the serial transmission
+                    if (packet.MessageType == MessageType.NODE_LIVE_EVENTS)
+                    {
+                        if (m_objIPhyLayer != null) m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                    }
+                }
             }
+
+            return enmResult;
         }
 
         /// <summary>
@@ -2589,7 +2576,7 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult SendProfile(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            lock (m_objExchangeLock)
+            lock (this)
             {
                 EResult enmResult = EResult.E_UNKNOWN;
                 bool bIsEventLogList = false;
@@ -2689,7 +2676,7 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult RetrieveProfile(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount, out WirelessPacket m_objPacket)
         {
-            lock (m_objExchangeLock)
+            lock (this)
             {
                 EResult enmResult = EResult.E_UNKNOWN;
                 bool bIsProfileRetrive = false;
@@ -2789,7 +2776,7 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <returns>EResult</returns>
         public EResult ResetDevice(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            lock (m_objExchangeLock)
+            lock (this)
             {
                 EResult enmResult = EResult.E_UNKNOWN;
                 bool bIsProfileRetrive = false;

@@ -29,7 +29,11 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         {
                             bIsScanIsOffByOpearation = true;
                         }
-                        Honeywell.WirelessTool.WirelessInterfaces.EResult result = m_objCommMgrLocal.OpenPort();
+                        // Under the manager's lock, which a view's exchange holds while it awaits the
+                        // node's reply (CommManager.VerifyPassword).
+                        Honeywell.WirelessTool.WirelessInterfaces.EResult result;
+                        lock (m_objCommMgrLocal)
+                            result = m_objCommMgrLocal.OpenPort();
                         if (bisFirstScan)
                         {
                             bIsScanIsOffByOpearation = false;
@@ -38,7 +42,10 @@ namespace Honeywell.WirelessTool.WirelessPlugin
                         if (result == Honeywell.WirelessTool.WirelessInterfaces.EResult.E_SUCCESS)
                         {
                             ScanAndLiveEventspacket.MessageType = (Honeywell.WirelessTool.WirelessInterfaces.MessageType)I_LIVE_EVENTS_REQUEST_MESSAGE_TYPE;
-                            if (m_objCommMgrLocal.SendPacket(ScanAndLiveEventspacket) == Honeywell.WirelessTool.WirelessInterfaces.EResult.E_SUCCESS)
+                            Honeywell.WirelessTool.WirelessInterfaces.EResult sendResult;
+                            lock (m_objCommMgrLocal)
+                                sendResult = m_objCommMgrLocal.SendPacket(ScanAndLiveEventspacket);
+                            if (sendResult == Honeywell.WirelessTool.WirelessInterfaces.EResult.E_SUCCESS)
                             {
                                 dTimeForScanOnn = System.DateTime.Now;
                                 giveTimeSpanForScanOff();
