@@ -45,7 +45,7 @@ namespace Tests.PreComm
         private void Timer_Tick(object sender, EventArgs e)
         {
             List<Form> open;
-            // The program opens some dialogs on threads of their own (the password dialog of a send);
+            // The program opens some dialogs on threads of their own (the busy spinner);
             // one opened or closed there while Mono's list of open forms is read fails the reading,
             // which is made again on the next tick.
             try { open = Application.OpenForms.Cast<Form>().ToList(); }

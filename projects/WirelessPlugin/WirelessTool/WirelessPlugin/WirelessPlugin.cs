@@ -3302,7 +3302,15 @@ namespace Honeywell.WirelessTool.WirelessPlugin
 							userAuth.m_objICommManager = m_objICommManager;
 							userAuth.m_objWirelessNode = (WirelessNode)e.Parameter;
 
-							if (userAuth.ShowDialog() == DialogResult.OK)
+							// A view asks from its worker thread (a pre-commissioning send); the dialog is
+							// shown on the main window's thread, like the windows it stands over.
+							Control objMainWindow = m_objIMainFrame as Control;
+							DialogResult result;
+							if (objMainWindow != null && objMainWindow.InvokeRequired)
+								result = (DialogResult)objMainWindow.Invoke(new Func<DialogResult>(userAuth.ShowDialog));
+							else
+								result = userAuth.ShowDialog();
+							if (result == DialogResult.OK)
 							{
 								e.Result = EResult.RESULT_OK;
 							}
