@@ -4,6 +4,7 @@ using System.Threading;
 using Honeywell.WirelessTool.WirelessInterfaces;
 using System.IO.Ports;
 using System.IO;
+using System.Runtime.CompilerServices;
 
 namespace Honeywell.WirelessTool.WirelessComm
 {
@@ -658,101 +659,99 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// <param name="node"></param>
         /// <param name="password"></param>
         /// <returns></returns>
+        // One exchange at a time (the manager's lock), here and in SendProfile, RetrieveProfile and
+        // ResetDevice: the communicator's scan takes the manager's lock to open the port and to send,
+        // so it does not reopen the port or probe the adapter while the node's reply is awaited.
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public EResult VerifyPassword(WirelessNode node, string password)
         {
-            // One exchange at a time, here and in SendProfile, RetrieveProfile and ResetDevice:
-            // the communicator's scan takes the manager's lock to open the port and to send, so it
-            // does not reopen the port or probe the adapter while the node's reply is awaited.
-            lock (this)
+            EResult enmResult = EResult.E_UNKNOWN;
+
+            try
             {
-                EResult enmResult = EResult.E_UNKNOWN;
-
-                try
+                //## To verify the port and send the passwork for authentication.
+                if (OpenPort() == EResult.OK)
                 {
-                    //## To verify the port and send the passwork for authentication.
-                    if (OpenPort() == EResult.OK)
+                    if (password != null)
                     {
-                        if (password != null)
-                        {
-                            byte[] bytPassword = new byte[password.Length];
+                        byte[] bytPassword = new byte[password.Length];
 
-                            for (int i = 0; i < password.Length; i++)
+                        for (int i = 0; i < password.Length; i++)
+                        {
+                            bytPassword[i] = (byte)password[i];
+                        }
+
+                        WirelessPacket packet = new WirelessPacket(node, bytPassword);
+
+                        packet.MessageType = MessageType.AUTHENTICATE_NODE;
+
+                        enmResult = SendPacket(packet);
+
+                        if (enmResult == EResult.OK)
+                        {
+                            //## Wait till response come or we timeout
+
+                            int iIterator = 0;
+
+                            // Up to RETRY reads spaced TIMEDELAY apart: 54 × 700 ms, about 38
+                            // seconds, on top of each ReceiveData's own retries.
+                            while (iIterator < RETRY)
                             {
-                                bytPassword[i] = (byte)password[i];
+                                Thread.Sleep(TIMEDELAY);
+                                enmResult = ReceiveData(out packet);
+                                // Other packets on the port (a scan's replies) are read past.
+                                if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
+                                {
+                                    break;
+                                }
+                                else
+                                {
+                                    iIterator++;
+                                }
                             }
 
-                            WirelessPacket packet = new WirelessPacket(node, bytPassword);
-
-                            packet.MessageType = MessageType.AUTHENTICATE_NODE;
-
-                            enmResult = SendPacket(packet);
-
-                            if (enmResult == EResult.OK)
+                            // A reply other than AUTHENTICATE_NODE_REPLY, or one with an empty
+                            // payload, counts as a failed login.
+                            if (enmResult == EResult.OK && (packet.MessageType != MessageType.AUTHENTICATE_NODE_REPLY || packet.Payload == null || packet.Payload.Length == 0))
                             {
-                                //## Wait till response come or we timeout
-
-                                int iIterator = 0;
-
-                                // Up to RETRY reads spaced TIMEDELAY apart: 54 × 700 ms, about 38
-                                // seconds, on top of each ReceiveData's own retries.
-                                while (iIterator < RETRY)
+                                enmResult = EResult.E_FAIL;
+                            }
+                            if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
+                            {
+                                if (packet.Payload != null && packet.Payload.Length > 0)
                                 {
-                                    Thread.Sleep(TIMEDELAY);
-                                    enmResult = ReceiveData(out packet);
-                                    // Other packets on the port (a scan's replies) are read past.
-                                    if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
+                                    byte bPacket = packet.Payload[0];
+
+                                    if (bPacket == 1)
                                     {
-                                        break;
+                                        enmResult = EResult.OK;
+                                        m_lstAuthenticatedNodes.Add(node);
                                     }
                                     else
                                     {
-                                        iIterator++;
-                                    }
-                                }
-
-                                // A reply other than AUTHENTICATE_NODE_REPLY, or one with an empty
-                                // payload, counts as a failed login.
-                                if (enmResult == EResult.OK && (packet.MessageType != MessageType.AUTHENTICATE_NODE_REPLY || packet.Payload == null || packet.Payload.Length == 0))
-                                {
-                                    enmResult = EResult.E_FAIL;
-                                }
-                                if (enmResult == EResult.OK && packet.MessageType == MessageType.AUTHENTICATE_NODE_REPLY)
-                                {
-                                    if (packet.Payload != null && packet.Payload.Length > 0)
-                                    {
-                                        byte bPacket = packet.Payload[0];
-
-                                        if (bPacket == 1)
-                                        {
-                                            enmResult = EResult.OK;
-                                            m_lstAuthenticatedNodes.Add(node);
-                                        }
-                                        else
-                                        {
-                                            enmResult = EResult.E_FAIL;
-                                        }
+                                        enmResult = EResult.E_FAIL;
                                     }
                                 }
                             }
                         }
                     }
-                    else
-                    {
-                        RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
-                    }
-                    // Reached after both branches, so the state is back to Idle before ClosePort even
-                    // when the port could not be opened.
-                    m_enmCommState = CommState.Idle;
                 }
-                catch (Exception ex)
+                else
                 {
-                    m_enmCommState = CommState.Idle;
-                    enmResult = EResult.E_EXCEPTION;
-                    RaiseErrorOccuredEvent(ex);
+                    RaiseErrorOccuredEvent(CommStrings.E_CANNOT_OPEN_PORT);
                 }
-                ClosePort();
-                return enmResult;
+                // Reached after both branches, so the state is back to Idle before ClosePort even
+                // when the port could not be opened.
+                m_enmCommState = CommState.Idle;
             }
+            catch (Exception ex)
+            {
+                m_enmCommState = CommState.Idle;
+                enmResult = EResult.E_EXCEPTION;
+                RaiseErrorOccuredEvent(ex);
+            }
+            ClosePort();
+            return enmResult;
         }
 
         /// <summary>
@@ -2574,59 +2573,53 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// </summary>
         /// <param name="packet">Packet to send</param>
         /// <returns>EResult</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public EResult SendProfile(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            lock (this)
+            EResult enmResult = EResult.E_UNKNOWN;
+            bool bIsEventLogList = false;
+
+            try
             {
-                EResult enmResult = EResult.E_UNKNOWN;
-                bool bIsEventLogList = false;
-
-                try
+                // Opening the port first may rescan every port. The data-received handler is
+                // detached only after a successful open, and the flag makes sure it is reattached
+                // only in that case.
+                if (OpenPort() == EResult.OK)
                 {
-                    // Opening the port first may rescan every port. The data-received handler is
-                    // detached only after a successful open, and the flag makes sure it is reattached
-                    // only in that case.
-                    if (OpenPort() == EResult.OK)
+                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+
+                    bIsEventLogList = true;
+
+                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+
+                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                    if (enmResult == EResult.OK)
                     {
-                        m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+                        m_enmCommState = CommState.Idle;
 
-                        bIsEventLogList = true;
+                        bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
 
-                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
-
-                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                        if (enmResult == EResult.OK)
+                        if (bIsPacketReceived)
                         {
-                            m_enmCommState = CommState.Idle;
-
-                            bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
-
-                            if (bIsPacketReceived)
+                            Thread.Sleep(2000);
+                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
                             {
-                                Thread.Sleep(2000);
-                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
+                                // Accepts the reply if the message type is found at offset 6 or at
+                                // offset 2, which covers two reply framings.
+                                MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
+                                MessageType m_MessageType2 = (MessageType)m_objIPhyLayer.byteResponse[2];
+
+                                //## Supports only new firmwares
+                                if (m_MessageType == MessageType.CONFIGURATION_REPLY || m_MessageType2 == MessageType.CONFIGURATION_REPLY)
                                 {
-                                    // Accepts the reply if the message type is found at offset 6 or at
-                                    // offset 2, which covers two reply framings.
-                                    MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
-                                    MessageType m_MessageType2 = (MessageType)m_objIPhyLayer.byteResponse[2];
-
-                                    //## Supports only new firmwares
-                                    if (m_MessageType == MessageType.CONFIGURATION_REPLY || m_MessageType2 == MessageType.CONFIGURATION_REPLY)
-                                    {
-                                        enmResult = EResult.OK;
-                                    }
-                                    else
-                                    {
-                                        enmResult = EResult.E_FAIL;
-                                    }
-
+                                    enmResult = EResult.OK;
                                 }
                                 else
                                 {
-                                    enmResult = EResult.E_NODATA;
+                                    enmResult = EResult.E_FAIL;
                                 }
+
                             }
                             else
                             {
@@ -2635,29 +2628,33 @@ namespace Honeywell.WirelessTool.WirelessComm
                         }
                         else
                         {
-                            enmResult = EResult.E_NODE_REJECTED;
+                            enmResult = EResult.E_NODATA;
                         }
                     }
                     else
                     {
-                        enmResult = EResult.E_CANNOT_OPEN_PORT;
+                        enmResult = EResult.E_NODE_REJECTED;
                     }
                 }
-                catch (Exception ex)
+                else
                 {
-                    enmResult = EResult.E_FAIL;
+                    enmResult = EResult.E_CANNOT_OPEN_PORT;
                 }
-                finally
-                {
-                    ClosePort();
-
-                    if (bIsEventLogList)
-                    {
-                        m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
-                    }
-                }
-                return enmResult;
             }
+            catch (Exception ex)
+            {
+                enmResult = EResult.E_FAIL;
+            }
+            finally
+            {
+                ClosePort();
+
+                if (bIsEventLogList)
+                {
+                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                }
+            }
+            return enmResult;
         }
 
         /// <summary>
@@ -2674,67 +2671,61 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// </summary>
         /// <param name="packet">Packet to send</param>
         /// <returns>EResult</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public EResult RetrieveProfile(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount, out WirelessPacket m_objPacket)
         {
-            lock (this)
+            EResult enmResult = EResult.E_UNKNOWN;
+            bool bIsProfileRetrive = false;
+            m_objPacket = null;
+
+            try
             {
-                EResult enmResult = EResult.E_UNKNOWN;
-                bool bIsProfileRetrive = false;
-                m_objPacket = null;
-
-                try
+                if (OpenPort() == EResult.OK)
                 {
-                    if (OpenPort() == EResult.OK)
+                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+                    bIsProfileRetrive = true;
+
+                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+
+                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                    if (enmResult == EResult.OK)
                     {
-                        m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
-                        bIsProfileRetrive = true;
+                        m_enmCommState = CommState.Idle;
 
-                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+                        bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
 
-                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                        if (enmResult == EResult.OK)
+                        if (bIsPacketReceived)
                         {
-                            m_enmCommState = CommState.Idle;
-
-                            bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
-
-                            if (bIsPacketReceived)
+                            Thread.Sleep(2000);
+                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
                             {
-                                Thread.Sleep(2000);
-                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
+                                MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
+
+                                if (m_MessageType == MessageType.RETRIEVE_CONFIGURATION_REPLY)
                                 {
-                                    MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
+                                    //## removing the r/2 and r/3 escape sequence characters along with starting and end delimeters.
+                                    int iValidResponseLength = m_objIPhyLayer.byteResponse.Length - 7;
 
-                                    if (m_MessageType == MessageType.RETRIEVE_CONFIGURATION_REPLY)
+                                    byte[] bValidResponse = new byte[iValidResponseLength];
+
+                                    int iIterator = 0;
+
+                                    for (int iStartDelimeter = 5, iEndDelimeter = iValidResponseLength + 5; iStartDelimeter < iEndDelimeter; )
                                     {
-                                        //## removing the r/2 and r/3 escape sequence characters along with starting and end delimeters.
-                                        int iValidResponseLength = m_objIPhyLayer.byteResponse.Length - 7;
-
-                                        byte[] bValidResponse = new byte[iValidResponseLength];
-
-                                        int iIterator = 0;
-
-                                        for (int iStartDelimeter = 5, iEndDelimeter = iValidResponseLength + 5; iStartDelimeter < iEndDelimeter; )
-                                        {
-                                            bValidResponse[iIterator++] = m_objIPhyLayer.byteResponse[iStartDelimeter++];
-                                        }
-                                        bValidResponse = m_objIPhyLayer.RemovePacketDelimeters(bValidResponse);
-
-                                        m_objPacket = m_objIProtocol.Decode(bValidResponse);
-                                        if (m_objPacket == null)
-                                            enmResult = EResult.E_FAIL;
-                                        else
-                                            enmResult = EResult.OK;
+                                        bValidResponse[iIterator++] = m_objIPhyLayer.byteResponse[iStartDelimeter++];
                                     }
-                                    else
-                                    {
+                                    bValidResponse = m_objIPhyLayer.RemovePacketDelimeters(bValidResponse);
+
+                                    m_objPacket = m_objIProtocol.Decode(bValidResponse);
+                                    if (m_objPacket == null)
                                         enmResult = EResult.E_FAIL;
-                                    }
+                                    else
+                                        enmResult = EResult.OK;
                                 }
                                 else
                                 {
-                                    enmResult = EResult.E_NODATA;
+                                    enmResult = EResult.E_FAIL;
                                 }
                             }
                             else
@@ -2744,29 +2735,33 @@ namespace Honeywell.WirelessTool.WirelessComm
                         }
                         else
                         {
-                            enmResult = EResult.E_NODE_REJECTED;
+                            enmResult = EResult.E_NODATA;
                         }
                     }
                     else
                     {
-                        enmResult = EResult.E_CANNOT_OPEN_PORT;
+                        enmResult = EResult.E_NODE_REJECTED;
                     }
                 }
-                catch (Exception ex)
+                else
                 {
-                    enmResult = EResult.E_FAIL;
+                    enmResult = EResult.E_CANNOT_OPEN_PORT;
                 }
-                finally
-                {
-                    ClosePort();
-
-                    if (bIsProfileRetrive)
-                    {
-                        m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
-                    }
-                }
-                return enmResult;
             }
+            catch (Exception ex)
+            {
+                enmResult = EResult.E_FAIL;
+            }
+            finally
+            {
+                ClosePort();
+
+                if (bIsProfileRetrive)
+                {
+                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                }
+            }
+            return enmResult;
         }
 
         /// <summary>
@@ -2774,51 +2769,45 @@ namespace Honeywell.WirelessTool.WirelessComm
         /// </summary>
         /// <param name="packet">Packet to send</param>
         /// <returns>EResult</returns>
+        [MethodImpl(MethodImplOptions.Synchronized)]
         public EResult ResetDevice(WirelessPacket packet, int iReadTimer, int iTimeout, int iRetryCount)
         {
-            lock (this)
+            EResult enmResult = EResult.E_UNKNOWN;
+            bool bIsProfileRetrive = false;
+
+            try
             {
-                EResult enmResult = EResult.E_UNKNOWN;
-                bool bIsProfileRetrive = false;
-
-                try
+                if (OpenPort() == EResult.OK)
                 {
-                    if (OpenPort() == EResult.OK)
+                    m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
+                    bIsProfileRetrive = true;
+
+                    byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+
+                    enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
+
+                    if (enmResult == EResult.OK)
                     {
-                        m_objIPhyLayer.DetachSerialDataReceivedEventHandler();
-                        bIsProfileRetrive = true;
+                        m_enmCommState = CommState.Idle;
 
-                        byte[] bSendBuffer = m_objIProtocol.Encode(packet);
+                        bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
 
-                        enmResult = m_objIPhyLayer.SendFrame(bSendBuffer);
-
-                        if (enmResult == EResult.OK)
+                        if (bIsPacketReceived)
                         {
-                            m_enmCommState = CommState.Idle;
-
-                            bool bIsPacketReceived = m_objIPhyLayer.readResponseFromCommPort(bSendBuffer, iReadTimer, iTimeout, iRetryCount);
-
-                            if (bIsPacketReceived)
+                            Thread.Sleep(2000);
+                            if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
                             {
-                                Thread.Sleep(2000);
-                                if (m_objIPhyLayer != null && m_objIPhyLayer.byteResponse != null && m_objIPhyLayer.byteResponse.Length > 6)
-                                {
-                                    // Only the message type byte at offset 6 is checked; a reply
-                                    // framed with the type at offset 2 is reported as E_FAIL.
-                                    MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
+                                // Only the message type byte at offset 6 is checked; a reply
+                                // framed with the type at offset 2 is reported as E_FAIL.
+                                MessageType m_MessageType = (MessageType)m_objIPhyLayer.byteResponse[6];
 
-                                    if (m_MessageType == MessageType.DEVICE_RESET_REPLY)
-                                    {
-                                        enmResult = EResult.OK;
-                                    }
-                                    else
-                                    {
-                                        enmResult = EResult.E_FAIL;
-                                    }
+                                if (m_MessageType == MessageType.DEVICE_RESET_REPLY)
+                                {
+                                    enmResult = EResult.OK;
                                 }
                                 else
                                 {
-                                    enmResult = EResult.E_NODATA;
+                                    enmResult = EResult.E_FAIL;
                                 }
                             }
                             else
@@ -2828,29 +2817,33 @@ namespace Honeywell.WirelessTool.WirelessComm
                         }
                         else
                         {
-                            enmResult = EResult.E_NODE_REJECTED;
+                            enmResult = EResult.E_NODATA;
                         }
                     }
                     else
                     {
-                        enmResult = EResult.E_CANNOT_OPEN_PORT;
+                        enmResult = EResult.E_NODE_REJECTED;
                     }
                 }
-                catch (Exception ex)
+                else
                 {
-                    enmResult = EResult.E_FAIL;
+                    enmResult = EResult.E_CANNOT_OPEN_PORT;
                 }
-                finally
-                {
-                    ClosePort();
-
-                    if (bIsProfileRetrive)
-                    {
-                        m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
-                    }
-                }
-                return enmResult;
             }
+            catch (Exception ex)
+            {
+                enmResult = EResult.E_FAIL;
+            }
+            finally
+            {
+                ClosePort();
+
+                if (bIsProfileRetrive)
+                {
+                    m_objIPhyLayer.AttachSerialDataReceivedEventHandler();
+                }
+            }
+            return enmResult;
         }
         #endregion History Reports
 
