@@ -35,14 +35,14 @@ namespace CADWPFAdapter
         }
 
         /// <summary>
-        /// Compared with ==, so a file ending in ".DXF" does not match this and falls through to
-        /// the "please select" message.
+        /// Compared with the lower-cased extension, so a file ending in ".DXF" is read as a
+        /// drawing too.
         /// </summary>
         const string DXF = ".dxf";
         /// <summary>
-        /// The filter lists upper-case *.JPEG but not *.JPG; the extension check in OpenDXFFile
-        /// compares case-sensitively, so a new spelling has to be added both here and to the
-        /// extension constants.
+        /// The filter lists upper-case *.JPEG but not *.JPG; the image extension check in
+        /// OpenDXFFile compares case-sensitively, so a new spelling has to be added both here and
+        /// to the extension constants.
         /// </summary>
         const string FILTEREDFILES = "DXF (.dxf)|*.dxf|JPEG (*.jpg,*.jpeg)|*.jpg;*.JPEG";
         const string jpg = ".jpg";
@@ -232,7 +232,7 @@ namespace CADWPFAdapter
                 System.IO.FileInfo info = new System.IO.FileInfo(OpenDialogFileFullPath);
                 try
                 {
-                    if (info.Extension == DXF)
+                    if (info.Extension.ToLower() == DXF)
                     {
                         // ParseImportedFile reports success by setting DxFResult; the Result
                         // parameter only receives a copy of it, and the method returns DxFResult.

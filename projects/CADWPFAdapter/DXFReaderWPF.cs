@@ -554,8 +554,14 @@ namespace CADWPFAdapter
         public ImageSource GetImageSource(string FileName)
         {
             // Each call replaces the source of the one shared Image, and the returned value is
-            // that new source.
-            image.Source = new BitmapImage(new Uri(FileName));
+            // that new source. OnLoad reads the whole file during EndInit, so the file is not kept
+            // open for the next import's clearing of the temp folder.
+            BitmapImage bitmap = new BitmapImage();
+            bitmap.BeginInit();
+            bitmap.CacheOption = BitmapCacheOption.OnLoad;
+            bitmap.UriSource = new Uri(FileName);
+            bitmap.EndInit();
+            image.Source = bitmap;
             return image.Source;
         }
 

@@ -121,6 +121,27 @@ namespace Tests.Diagnostics
         }
 
         /// <summary>
+        /// A trouble messages event of two records (6 bytes each) whose first is a low battery:
+        /// its radio battery status is the code in the event's trailing byte, not a byte of the
+        /// second record.
+        /// </summary>
+        [Fact]
+        public void ParseEvents_ReadsALowBatteryTroublesRadioBatteryFromTheTrailingByte()
+        {
+            // 80, 2 records (serial, slot, trouble code: 0x83 low battery active, 0x84 tamper),
+            // the battery code 2 (more than 6 months), then the time.
+            byte[] record = { 80, 2, 0x11, 0, 0, 0, 3, 0x83, 0x05, 0, 0, 0, 4, 0x84, 2, 5, 4, 3, 13, 12, 0xEA, 0x07 };
+            // The event layouts are read from beside the program, in a test the runner's folder.
+            File.Copy(Path.Combine(Path.GetDirectoryName(typeof(EventManager).Assembly.Location), "EventManagment.xml"), Path.Combine(Application.StartupPath, "EventManagment.xml"), true);
+
+            List<EventEntities> lstEvents = new EventManager().ParseEvents(new List<byte[]> { record }, false);
+
+            Assert.Single(lstEvents);
+            Assert.Equal("Trouble Messages", lstEvents[0].EventName);
+            Assert.Equal("More than 6 months", lstEvents[0].Fields["Radio Battery status"]);
+        }
+
+        /// <summary>
         /// The device attributes window (after a device's diagnostics are read): each neighbour's
         /// slot number stands beside its slot label and its RSSI beside its RSSI label.
         /// </summary>

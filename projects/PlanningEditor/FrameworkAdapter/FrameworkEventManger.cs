@@ -645,7 +645,9 @@ namespace PlanningEditor.FrameworkAdapter
                 bmpImg.BeginInit();
                 bmpImg.StreamSource = ms;
                 bmpImg.EndInit();
-                var workingDirectory = AppDomain.CurrentDomain.BaseDirectory;
+                // The copy goes to the user's temp folder, which is writable where the program's
+                // own folder may not be.
+                var workingDirectory = System.IO.Path.GetTempPath();
                 var tempFilePath = System.IO.Path.Combine(workingDirectory, "Temp");
                 if (!Directory.Exists(tempFilePath))
                 {
@@ -653,7 +655,7 @@ namespace PlanningEditor.FrameworkAdapter
                 }
                 var jEncoder = new JpegBitmapEncoder();
                 jEncoder.Frames.Add(BitmapFrame.Create(bmpImg));
-                // Every call writes to the same fixed file name under the application folder,
+                // Every call writes to the same fixed file name under the temp folder,
                 // overwriting the previous copy.
                 tempFilePath = System.IO.Path.Combine(tempFilePath, "Temp.jpg");
                 using (var jstream = new FileStream(tempFilePath, FileMode.Create))

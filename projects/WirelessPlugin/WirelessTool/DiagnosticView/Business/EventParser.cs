@@ -813,8 +813,8 @@ namespace Honeywell.WirelessTool.DiagnosticView.Business
                             }
                             else
                             {
-                                // v2.3+
-                                switch (objEventCommandContent.bytearr[2 + (6 * i) + 3 + 1 + 1 + 1] % 16)
+                                // v2.3+: the battery code is the event's one trailing byte after the records
+                                switch (objEventCommandContent.bytearr[2 + (6 * nTempCount)] % 16)
                                 {
                                     case (int)BatteryLifeMessages.NONE:
                                         objEventEntitiesResult.AddField("Radio Battery status", "-");
